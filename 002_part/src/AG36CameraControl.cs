@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class AG36CameraControl : MonoBehaviour
+{
+	public GameObject @object;
+
+	public float speed = 4f;
+
+	public bool silenced;
+
+	public bool knifeActive;
+
+	public bool canNavigate;
+
+	public int slowMoFactor = 1;
+
+	public Transform cameraTransform;
+
+	public bool zoomedIn;
+
+	public bool zoomedOut;
+
+	public float thumbstickDirection;
+
+	public float cameraX;
+
+	public Joystick moveTouchPad;
+
+	public virtual IEnumerator Start()
+	{
+		cameraTransform = (Transform)GetComponent(typeof(Transform));
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		thumbstickDirection = 1f;
+		yield return null;
+		// The hide runs one frame after start, so the pad stays hidden until SetZoom(true) flashes
+		// it.
+		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+	}
+
+	public virtual void Update()
+	{
+		if (zoomedIn)
+		{
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			// Speed scales with the larger stick axis. For example, with the pad at (0.3, -0.5)
+			// and speed 4, the view-space vector is multiplied by 4 × 0.5 = 2 before the
+			// frame-time scaling.
+			direction = direction * speed * ((!(axes.x > axes.y)) ? axes.y : axes.x);
+			// Multiplying by the frame time makes the pan rate per second rather than per frame.
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
+			// A zoomed silenced weapon or knife gets a wider right limit (0.35), and its height is
+			// pinned rather than clamped.
+			if (silenced || knifeActive)
+			{
+				float xPos = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+				Vector3 vector = transform.position;
+				vector.x = xPos;
+				transform.position = vector;
+				float yPos = 0.3999996f;
+				Vector3 vector5 = transform.position;
+				vector5.y = yPos;
+				transform.position = vector5;
+			}
+			else
+			{
+				float xPos2 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+				Vector3 vector9 = transform.position;
+				vector9.x = xPos2;
+				transform.position = vector9;
+				// Ordinary zoom allows vertical panning only between 0.38 and 0.44.
+				float yPos2 = Mathf.Clamp(transform.position.y, 0.38f, 0.44f);
+				Vector3 vector13 = transform.position;
+				vector13.y = yPos2;
+				transform.position = vector13;
+			}
+		}
+		else if (silenced || knifeActive)
+		{
+			Vector3 direction2 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction2 = direction2 * speed * ((!(axes2.x > axes2.y)) ? axes2.y : axes2.x);
+			direction2 *= Time.deltaTime;
+			transform.position = transform.position + direction2 * thumbstickDirection;
+			float xPos3 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 vector17 = transform.position;
+			vector17.x = xPos3;
+			transform.position = vector17;
+			float yPos3 = 0.3999996f;
+			Vector3 vector21 = transform.position;
+			vector21.y = yPos3;
+			transform.position = vector21;
+		}
+	}
+
+	public virtual void SetZoom(bool i)
+	{
+		zoomedIn = i;
+		if (zoomedIn)
+		{
+			moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+		}
+		else
+		{
+			moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+		}
+	}
+
+	public virtual void SetNavigate(bool canMove)
+	{
+		canNavigate = canMove;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

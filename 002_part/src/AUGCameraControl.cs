@@ -1,0 +1,108 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class AUGCameraControl : MonoBehaviour
+{
+	public GameObject @object;
+	public float speed = 4f;
+	public bool silenced;
+	public bool knifeActive;
+	public bool canNavigate;
+	public int slowMoFactor = 1;
+	public Transform cameraTransform;
+	public bool zoomedIn;
+	public bool zoomedOut;
+	public float thumbstickDirection;
+	public float cameraX;
+	public Joystick moveTouchPad;
+
+	public virtual IEnumerator Start()
+	{
+		cameraTransform = (Transform)GetComponent(typeof(Transform));
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		thumbstickDirection = 1f;
+		yield return null;
+		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
+	}
+
+	public virtual void Update()
+	{
+		if (zoomedIn)
+		{
+			// TransformDirection maps the stick axes onto the camera's own right and up in world
+			// space.
+			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			// Scaling by the larger absolute stick axis keeps diagonal pushes as fast as straight
+			// ones. With speed 4 and a stick at (0.3, -0.6), the direction is scaled by 4 × 0.6 =
+			// 2.4.
+			vector *= speed * ((vector2.x > vector2.y) ? vector2.x : vector2.y);
+			vector *= Time.deltaTime;
+			transform.position = transform.position + vector * thumbstickDirection;
+			if (silenced || knifeActive)
+			{
+				// With a silenced weapon or knife, y is pinned rather than clamped, so only
+				// horizontal input has an effect.
+				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+				Vector3 position = transform.position;
+				float num2 = (position.x = num);
+				Vector3 vector3 = (transform.position = position);
+				float num3 = 0.3999996f;
+				vector3 = transform.position;
+				float num4 = (vector3.y = num3);
+				Vector3 vector4 = (transform.position = vector3);
+			}
+			else
+			{
+				float num5 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+				Vector3 position2 = transform.position;
+				float num6 = (position2.x = num5);
+				Vector3 vector5 = (transform.position = position2);
+				// Without a silenced weapon or knife, vertical panning is allowed, but only within
+				// 0.36 to 0.42.
+				float num7 = Mathf.Clamp(transform.position.y, 0.36f, 0.42f);
+				vector5 = transform.position;
+				float num8 = (vector5.y = num7);
+				Vector3 vector6 = (transform.position = vector5);
+			}
+		}
+		else if (silenced || knifeActive)
+		{
+			Vector3 vector7 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 vector8 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			vector7 *= speed * ((vector8.x > vector8.y) ? vector8.x : vector8.y);
+			vector7 *= Time.deltaTime;
+			transform.position = transform.position + vector7 * thumbstickDirection;
+			float num9 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position3 = transform.position;
+			float num10 = (position3.x = num9);
+			Vector3 vector9 = (transform.position = position3);
+			float num11 = 0.3999996f;
+			vector9 = transform.position;
+			float num12 = (vector9.y = num11);
+			Vector3 vector10 = (transform.position = vector9);
+		}
+	}
+
+	public virtual void SetZoom(bool i)
+	{
+		zoomedIn = i;
+		if (zoomedIn)
+		{
+			// Coroutines are started on the joystick, so they run under its object rather than
+			// this one.
+			moveTouchPad.StartCoroutine(moveTouchPad.FlashGUI());
+		}
+		else
+		{
+			moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
+		}
+	}
+
+	public virtual void SetNavigate(bool canMove)
+	{
+		canNavigate = canMove;
+	}
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class BlunderbussCameraControl : MonoBehaviour
+{
+    public GameObject @object;
+
+    public float speed = 4f;
+
+    public bool silenced;
+
+    public bool canNavigate;
+
+    public int slowMoFactor = 1;
+
+    public Transform cameraTransform;
+
+    public bool zoomedIn;
+
+    public bool zoomedOut;
+
+    public float thumbstickDirection;
+
+    public float cameraX;
+
+    public Joystick moveTouchPad;
+
+    /// <summary>
+    /// Starts with the thumbstick hidden.
+    /// </summary>
+    public virtual IEnumerator Start()
+    {
+        cameraTransform = (Transform)GetComponent(typeof(Transform));
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = 1f;
+        // The thumbstick is hidden one frame after start.
+        yield return null;
+        moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+    }
+
+    public virtual void Update()
+    {
+        if (zoomedIn)
+        {
+            Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            // Scaling by the larger axis magnitude makes speed grow with stick deflection, so a
+            // half-pushed stick moves at a quarter speed.
+            vector = vector * (float)speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
+            vector *= Time.deltaTime;
+            transform.position += vector * thumbstickDirection;
+            // X is clamped before Y because the Y floor depends on the already clamped X.
+            float x = Mathf.Clamp(transform.position.x, -0.222f, 0.231f);
+            Vector3 vector3 = transform.position;
+            vector3.x = x;
+            transform.position = vector3;
+            // The lower Y bound rises with X: at the left edge (x = -0.222) the floor is 0.33, at
+            // the right edge (x = 0.231) it is about 0.481, so Y is clamped into a sloped band.
+            float num3 = Mathf.Clamp(transform.position.y, 0.33f + (transform.position.x + 0.222f) / 3f, 0.488f);
+            Vector3 vector4 = transform.position;
+            vector4.y = num3;
+            transform.position = vector4;
+        }
+    }
+
+    public virtual void SetZoom(bool i)
+    {
+        zoomedIn = i;
+        if (zoomedIn)
+        {
+            moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+        }
+        else
+        {
+            moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+        }
+    }
+
+    public virtual void SetNavigate(bool canMove)
+    {
+        canNavigate = canMove;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class CannonCameraControl : MonoBehaviour
+{
+    public GameObject @object;
+    public float speed;
+    public bool silenced;
+    public bool knifeActive;
+    public bool canNavigate;
+    public int slowMoFactor;
+    public Transform cameraTransform;
+    public bool zoomedIn;
+    public bool zoomedOut;
+    public bool sightsViewActive;
+    public float thumbstickDirection;
+    public float cameraX;
+    public Joystick moveTouchPad;
+    
+    public CannonCameraControl()
+    {
+        speed = (float) 4;
+        slowMoFactor = 1;
+    }
+    
+    public virtual IEnumerator Start()
+    {
+        cameraTransform = (Transform) ((Component) this).GetComponent(typeof(Transform));
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        // The stored preference is read and then overwritten, so panning direction is always 1
+        // here.
+        thumbstickDirection = (float) 1;
+        // Hiding the stick waits one frame before it runs.
+        yield return null;
+        moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+    }
+    
+    public virtual void Update()
+    {
+        // Panning happens only while zoomed in and out of sights view.
+        if (zoomedIn && !sightsViewActive)
+        {
+            Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            // Speed scales with the larger stick axis, not the vector length, so a full diagonal
+            // deflection moves no faster than a full straight one; with speed 4 and stick (0.6,
+            // 0.8) the factor is 4 * 0.8 = 3.2.
+            vector = vector * (speed * (vector2.x <= vector2.y ? vector2.y : vector2.x)) * Time.deltaTime;
+            ((Component) this).transform.position = ((Component) this).transform.position + vector * thumbstickDirection;
+            Vector3 position = ((Component) this).transform.position;
+            // Each axis is clamped and written back separately, so panning stops at the bounds
+            // even under a large frame step.
+            position.x = Mathf.Clamp(position.x, -0.268468f, 0.231532f);
+            ((Component) this).transform.position = position;
+            position = ((Component) this).transform.position;
+            position.y = Mathf.Clamp(position.y, 0.3f, 0.432f);
+            ((Component) this).transform.position = position;
+        }
+    }
+    
+    public virtual void SetZoom(bool i)
+    {
+        zoomedIn = i;
+        if (zoomedIn)
+        {
+            moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+        }
+        else
+        {
+            moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+        }
+    }
+    
+    public virtual void SetNavigate(bool canMove)
+    {
+        canNavigate = canMove;
+    }
+    
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Shows the average frame rate over each updateInterval as text in the attached GUIText.
+/// </summary>
+[Serializable]
+public class FPS : MonoBehaviour
+{
+    public float updateInterval;
+    private float accum;
+    private int frames;
+    private float timeleft;
+    public FPS()
+    {
+        this.updateInterval = 0.5f;
+    }
+    
+    public void Start()
+    {
+        if (!((Component) this).guiText)
+        {
+            print((object) "FramesPerSecond needs a GUIText component!");
+            ((Behaviour) this).enabled = false;
+        }
+        else
+            this.timeleft = this.updateInterval;
+    }
+    
+    public void Update()
+    {
+        this.timeleft -= Time.deltaTime;
+        // Adds one frame's rate, scaled by timeScale. At timeScale 1 and 1/60 s frames, 30 frames
+        // add 1800, and 1800 / 30 shows "60.00".
+        this.accum += (float) (Time.timeScale / Time.deltaTime);
+        ++this.frames;
+        // Only refreshes the text and resets the counters once the interval has run out.
+        if ((double) this.timeleft > 0)
+            return;
+        ((Component) this).guiText.text = string.Empty + (this.accum / (float) this.frames).ToString("f2");
+        this.timeleft = this.updateInterval;
+        this.accum = (float) 0;
+        this.frames = 0;
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class HKG3CameraControl : MonoBehaviour
+{
+    public GameObject @object;
+    public float speed;
+    public bool silenced;
+    public bool knifeActive;
+    public bool canNavigate;
+    public bool followingGrenade;
+    public int slowMoFactor;
+    public Transform cameraTransform;
+    public bool zoomedIn;
+    public bool zoomedOut;
+    public float thumbstickDirection;
+    public float cameraX;
+    public Joystick moveTouchPad;
+
+    public HKG3CameraControl()
+    {
+        this.speed = 4f;
+        this.slowMoFactor = 1;
+    }
+
+    public virtual IEnumerator Start()
+    {
+        this.cameraTransform = base.GetComponent<Transform>();
+        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        // This overwrites the stored preference, so the pan direction is always 1 whatever
+        // "thumbstickDirection" holds.
+        this.thumbstickDirection = 1f;
+        // Waits one frame before hiding the joystick; the joystick stays hidden until
+        // SetZoom(true) shows it.
+        yield return null;
+        this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
+    }
+
+    public virtual void Update()
+    {
+        if (this.zoomedIn)
+        {
+            Vector3 vector6 = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
+            Vector2 vector = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+            // Speed scales with the larger absolute stick axis, so a diagonal push moves no faster
+            // than a straight one; e.g. stick (0.6, -0.8) gives a factor of 0.8.
+            vector6 *= this.speed * ((vector.x <= vector.y) ? vector.y : vector.x);
+            vector6 *= Time.deltaTime;
+            base.transform.position = base.transform.position + (vector6 * this.thumbstickDirection);
+            if (this.silenced || this.knifeActive)
+            {
+                vector6 = base.transform.position;
+                vector6.x = Mathf.Clamp(base.transform.position.x, -0.2684680f, 0.3f);
+                base.transform.position = vector6;
+                vector6.y = 0.3999996f;
+                base.transform.position = vector6;
+            }
+            else
+            {
+                vector6 = base.transform.position;
+                vector6.x = Mathf.Clamp(base.transform.position.x, -0.2684680f, 0.2315320f);
+                base.transform.position = vector6;
+                // Only the plain zoomed view allows vertical panning, within 0.38 to 0.44.
+                vector6.y = Mathf.Clamp(base.transform.position.y, 0.3800000f, 0.4400000f);
+                base.transform.position = vector6;
+            }
+        }
+        else
+        {
+            if (this.silenced || this.knifeActive)
+            {
+                Vector3 vector8 = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
+                Vector2 vector2 = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+                float num1 = (vector2.x <= vector2.y) ? vector2.y : vector2.x;
+                vector8 *= this.speed * num1;
+                vector8 *= Time.deltaTime;
+                // While a grenade is being followed the stick input is computed but never applied,
+                // so only the clamp below moves the camera.
+                if (!this.followingGrenade)
+                {
+                    base.transform.position = base.transform.position + (vector8 * this.thumbstickDirection);
+                }
+                vector8 = base.transform.position;
+                if (!this.followingGrenade)
+                {
+                    float num;
+                    num = Mathf.Clamp(base.transform.position.x, -0.02f, 0.1f);
+                    vector8.x = num;
+                    base.transform.position = vector8;
+                }
+                else
+                {
+                    // The upper bound of 5 leaves room for the grenade-following movement, which
+                    // the -0.02 to 0.1 range would cut off.
+                    vector8.x = Mathf.Clamp(base.transform.position.x, -0.02f, 5f);
+                    base.transform.position = vector8;
+                }
+                // Height is pinned, not clamped, so vertical stick input never changes y in this
+                // mode.
+                vector8.y = 0.3999996f;
+                base.transform.position = vector8;
+            }
+        }
+    }
+
+    /// <summary>
+    /// True flashes the joystick into view and false hides it; the zoom state is stored before
+    /// either coroutine starts.
+    /// </summary>
+    public virtual void SetZoom(bool i)
+    {
+        this.zoomedIn = i;
+        if (this.zoomedIn)
+        {
+            this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.FlashGUI());
+        }
+        else
+        {
+            this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
+        }
+    }
+
+    public virtual void SetNavigate(bool canMove) =>
+        this.canNavigate = canMove;
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Pans the scope camera with the joystick while zoomed in, or while a silencer or knife is active;
+/// x is clamped and y is pinned every frame.
+/// </summary>
+[Serializable]
+public class M1903CameraControl : MonoBehaviour
+{
+    public GameObject @object;
+    public float speed;
+    public bool silenced;
+    public bool knifeActive;
+    public bool canNavigate;
+    public bool followingGrenade;
+    public int slowMoFactor;
+    public Transform cameraTransform;
+    public bool zoomedIn;
+    public bool zoomedOut;
+    public float thumbstickDirection;
+    public float cameraX;
+    public Joystick moveTouchPad;
+
+    public M1903CameraControl()
+    {
+        speed = 4f;
+        slowMoFactor = 1;
+    }
+
+    public virtual IEnumerator Start()
+    {
+        cameraTransform = (Transform)GetComponent(typeof(Transform));
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = 1f;
+        // Waits one frame before hiding the joystick graphic.
+        yield return null;
+        moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
+    }
+
+    public virtual void Update()
+    {
+        if (zoomedIn)
+        {
+            Vector3 val = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 val2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            // Speed scales with the larger axis magnitude, so a stick at (0.5, 0) with speed 4
+            // moves 0.5 * 4 * 0.5 = 1 unit per second.
+            float num = val2.x <= val2.y ? val2.y : val2.x;
+            val *= speed * num;
+            val *= Time.deltaTime;
+            // A negative thumbstickDirection inverts the pan.
+            transform.position = transform.position + val * thumbstickDirection;
+            if (silenced || knifeActive)
+            {
+                // A silencer or knife allows a wider right limit, 0.35 instead of 0.231532.
+                float num2 = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+                Vector3 position = transform.position;
+                position.x = num2;
+                transform.position = position;
+                // Height is reset after the move, so stick input never changes y.
+                float num4 = 0.3999996f;
+                Vector3 position2 = transform.position;
+                position2.y = num4;
+                transform.position = position2;
+            }
+            else
+            {
+                float num6 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+                Vector3 position3 = transform.position;
+                position3.x = num6;
+                transform.position = position3;
+                float num7 = 0.3999996f;
+                Vector3 position4 = transform.position;
+                position4.y = num7;
+                transform.position = position4;
+            }
+        }
+        else if (silenced || knifeActive)
+        {
+            Vector3 val7 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 val8 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            float num9 = val8.x <= val8.y ? val8.y : val8.x;
+            val7 *= speed * num9;
+            val7 *= Time.deltaTime;
+            transform.position = transform.position + val7 * thumbstickDirection;
+            // X is not clamped while following a grenade; y is still pinned below.
+            if (!followingGrenade)
+            {
+                float num10 = Mathf.Clamp(transform.position.x, -0.08f, 0.18f);
+                Vector3 position5 = transform.position;
+                position5.x = num10;
+                transform.position = position5;
+            }
+            float num12 = 0.3999996f;
+            Vector3 position6 = transform.position;
+            position6.y = num12;
+            transform.position = position6;
+        }
+    }
+
+    /// <summary>
+    /// Shows the joystick graphic when zooming in and hides it when zooming out.
+    /// </summary>
+    public virtual void SetZoom(bool i)
+    {
+        zoomedIn = i;
+        if (zoomedIn)
+        {
+            moveTouchPad.StartCoroutine(moveTouchPad.FlashGUI());
+        }
+        else
+        {
+            moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
+        }
+    }
+
+    public virtual void SetNavigate(bool canMove)
+    {
+        canNavigate = canMove;
+    }
+}

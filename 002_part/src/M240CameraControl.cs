@@ -1,0 +1,126 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class M240CameraControl : MonoBehaviour
+{
+	public GameObject @object;
+
+	public float speed = 4f;
+
+	public bool silenced;
+
+	public bool knifeActive;
+
+	public bool canNavigate;
+
+	public int slowMoFactor = 1;
+
+	public Transform cameraTransform;
+
+	public bool zoomedIn;
+
+	public bool zoomedOut;
+
+	public float thumbstickDirection;
+
+	public float cameraX;
+
+	public Joystick moveTouchPad;
+
+	public virtual IEnumerator Start()
+	{
+		cameraTransform = (Transform)GetComponent(typeof(Transform));
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		// This overwrites the stored preference, so the stick is never inverted.
+		thumbstickDirection = 1f;
+		// The thumbstick is hidden only after waiting one frame.
+		yield return null;
+		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+	}
+
+	public virtual void Update()
+	{
+		if (zoomedIn)
+		{
+			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			// Step length scales with the larger of the stick's two axis magnitudes, so a diagonal
+			// push moves no faster than a full push along one axis; e.g. stick (0.6, -0.8) scales
+			// by 0.8.
+			vector *= speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
+			vector *= Time.deltaTime;
+			// A thumbstickDirection of -1 would invert the stick; 1 keeps it as pushed.
+			transform.position = transform.position + vector * thumbstickDirection;
+			// With a silencer or knife, height is pinned to one value and only horizontal movement
+			// survives.
+			if (silenced || knifeActive)
+			{
+				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+				Vector3 position = transform.position;
+				float num2 = (position.x = num);
+				Vector3 vector3 = (transform.position = position);
+				float num3 = 0.3999996f;
+				Vector3 position2 = transform.position;
+				float num4 = (position2.y = num3);
+				Vector3 vector5 = (transform.position = position2);
+			}
+			else
+			{
+				float num5 = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
+				Vector3 position3 = transform.position;
+				float num6 = (position3.x = num5);
+				Vector3 vector7 = (transform.position = position3);
+				// Without a silencer or knife, the zoomed camera may also move vertically within a
+				// narrow band.
+				float num7 = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
+				Vector3 position4 = transform.position;
+				float num8 = (position4.y = num7);
+				Vector3 vector9 = (transform.position = position4);
+			}
+		}
+		else if (silenced || knifeActive)
+		{
+			Vector3 vector10 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 vector11 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			vector10 *= speed * ((vector11.x <= vector11.y) ? vector11.y : vector11.x);
+			vector10 *= Time.deltaTime;
+			transform.position = transform.position + vector10 * thumbstickDirection;
+			float num9 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position5 = transform.position;
+			float num10 = (position5.x = num9);
+			Vector3 vector12 = (transform.position = position5);
+			float num11 = 0.3999996f;
+			Vector3 position6 = transform.position;
+			float num12 = (position6.y = num11);
+			Vector3 vector14 = (transform.position = position6);
+		}
+	}
+
+	/// <summary>
+	/// Showing or hiding the stick follows every call, even when the zoom state is unchanged.
+	/// </summary>
+	public virtual void SetZoom(bool i)
+	{
+		zoomedIn = i;
+		if (zoomedIn)
+		{
+			moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+		}
+		else
+		{
+			moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+		}
+	}
+
+	public virtual void SetNavigate(bool canMove)
+	{
+		canNavigate = canMove;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class M72CameraControl : MonoBehaviour
+{
+    public GameObject @object;
+
+    public float speed = 4;
+
+    public bool silenced;
+
+    public bool knifeActive;
+
+    public bool canNavigate;
+
+    public int slowMoFactor = 1;
+
+    public Transform cameraTransform;
+
+    public bool zoomedIn;
+
+    public bool zoomedOut;
+
+    public float thumbstickDirection;
+
+    public float cameraX;
+
+    public float flameOffset;
+
+    public float grenadeOffset;
+
+    public Joystick moveTouchPad;
+
+    public virtual void Start()
+    {
+        cameraTransform = (Transform)GetComponent(typeof(Transform));
+        moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = 1f;
+    }
+
+    public virtual void Update()
+    {
+        if (zoomedIn) {
+            // Stick input is turned from camera-local into world space, so panning follows the
+            // camera's facing.
+            var screenDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+
+            Vector2 vector = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            // The step scales with the larger stick axis. Input (0.3, -0.8) with speed 4 gives a
+            // factor of 3.2, applied to the already-rotated direction.
+            screenDirection *= speed * (vector.x <= vector.y ? vector.y : vector.x);
+
+            screenDirection *= Time.deltaTime;
+            transform.position += screenDirection * thumbstickDirection;
+            // Zoomed-in panning keeps x within -0.251 to 0.4, and grenadeOffset widens only the
+            // upper bound.
+            var x = Mathf.Clamp(transform.position.x, -0.251f, 0.4f + grenadeOffset);
+            Vector3 pos = transform.position;
+            float @float = x;
+            pos.x = @float;
+            var vector2 = pos;
+            transform.position = vector2;
+            // Zoomed in, y is clamped separately to 0.37 to 0.5, so vertical panning is allowed.
+            var y = Mathf.Clamp(transform.position.y, 0.37f, 0.5f);
+            Vector3 pos2 = transform.position;
+            float float2 = y;
+            pos2.y = float2;
+            var vector3 = pos2;
+            transform.position = vector3;
+        } else {
+            var direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            direction *= speed * (vector4.x <= vector4.y ? vector4.y : vector4.x);
+            // The extra factor of 5 makes zoomed-out panning five times faster per frame than
+            // zoomed-in panning.
+            direction *= Time.deltaTime * 5;
+            transform.position += direction * thumbstickDirection;
+            var x2 = Mathf.Clamp(transform.position.x, -0.04f, 0.25f + grenadeOffset);
+            Vector3 pos3 = transform.position;
+            float float3 = x2;
+            pos3.x = float3;
+            var vector5 = pos3;
+            transform.position = vector5;
+            // Zoomed out, y is pinned at 0.4, so only horizontal panning takes effect.
+            var y2 = 0.4f;
+            Vector3 pos4 = transform.position;
+            float float4 = y2;
+            pos4.y = float4;
+            var vector6 = pos4;
+            transform.position = vector6;
+        }
+    }
+
+    public virtual void SetZoom(bool i)
+    {
+        zoomedIn = i;
+        if (zoomedIn)
+            moveTouchPad.StartCoroutine(moveTouchPad.FlashGUI());
+        else
+            moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
+    }
+
+    public virtual IEnumerator DecreaseFlameOffset()
+    {
+        var temp = flameOffset;
+        // The offset is stepped down by 0.05 roughly every 16 ms. The loop exits once the next
+        // step would reach zero or below.
+        while (temp > 0) {
+            Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("flameOffset is ", flameOffset));
+            flameOffset = temp;
+            yield return new WaitForSeconds(0.016f);
+            temp -= 0.05f;
+        }
+        yield break;
+    }
+
+    public virtual void SetNavigate(bool canMove)
+    {
+        canNavigate = canMove;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class M79CameraControl : MonoBehaviour
+{
+    public GameObject @object;
+
+    public float speed;
+
+    public bool silenced;
+
+    public bool knifeActive;
+
+    public bool canNavigate;
+
+    public int slowMoFactor;
+
+    public Transform cameraTransform;
+
+    public bool zoomedIn;
+
+    public bool zoomedOut;
+
+    public float thumbstickDirection;
+
+    public float cameraX;
+
+    public float flameOffset;
+
+    public float grenadeOffset;
+
+    public Joystick moveTouchPad;
+
+    public M79CameraControl()
+    {
+        speed = 4.0f;
+        slowMoFactor = 1;
+    }
+
+    public virtual void Start()
+    {
+        cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
+        // The stick starts hidden, matching the initial zoomed-out state.
+        moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = 1f;
+    }
+
+    public virtual void Update()
+    {
+        if (zoomedIn)
+        {
+            Vector3 a = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 i = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            // Speed scales with the larger of the two stick axes. For example, a stick at (0.3,
+            // -0.8) with speed 4 gives a factor of 0.8 × 4 = 3.2.
+            a *= speed * ((i.x <= i.y) ? i.y : i.x);
+            a *= Time.deltaTime;
+            ((Component)this).transform.position = ((Component)this).transform.position + (a * thumbstickDirection);
+            // The x position is clamped after moving, so the camera cannot leave its bounds. The
+            // right edge extends by grenadeOffset.
+            float cam = Mathf.Clamp(((Component)this).transform.position.x, -0.251f, 0.4f + grenadeOffset);
+            Vector3 or = ((Component)this).transform.position;
+            or.x = cam;
+            Vector3 add = ((Component)this).transform.position = or;
+            // The y position is clamped to 0.37–0.5 only while zoomed in.
+            float cam2 = Mathf.Clamp(((Component)this).transform.position.y, 0.37f, 0.5f);
+            Vector3 or2 = ((Component)this).transform.position;
+            or2.y = cam2;
+            Vector3 for_ = ((Component)this).transform.position = or2;
+        }
+        else
+        {
+            Vector3 w = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 x = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            w *= speed * ((x.x <= x.y) ? x.y : x.x);
+            // The zoomed-out view moves five times faster per second than the zoomed-in view.
+            w *= Time.deltaTime * 5;
+            ((Component)this).transform.position = ((Component)this).transform.position + (w * thumbstickDirection);
+            float get = Mathf.Clamp(((Component)this).transform.position.x, -0.04f, 0.25f + grenadeOffset);
+            Vector3 gui = ((Component)this).transform.position;
+            gui.x = get;
+            Vector3 let = ((Component)this).transform.position = gui;
+            // When zoomed out, the height is pinned at 0.4 instead of clamped.
+            float num = 0.4f;
+            Vector3 or3 = ((Component)this).transform.position;
+            or3.y = num;
+            Vector3 let2 = ((Component)this).transform.position = or3;
+        }
+    }
+
+    public virtual void SetZoom(bool i)
+    {
+        zoomedIn = i;
+        if (zoomedIn)
+        {
+            // The stick is shown only while zoomed in.
+            moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+        }
+        else
+        {
+            moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+        }
+    }
+
+    /// <summary>
+    /// Lowers flameOffset by 0.05 about every 16 ms. Starting at 0.2, it takes roughly four steps.
+    /// The loop ends once the next step would not be above zero, so the last value written stays
+    /// positive.
+    /// </summary>
+    public virtual IEnumerator DecreaseFlameOffset()
+    {
+        float i = flameOffset;
+        while (i > 0)
+        {
+            Debug.Log("flameOffset is " + flameOffset);
+            flameOffset = i;
+            yield return new WaitForSeconds(0.016f);
+            i -= 0.05f;
+        }
+    }
+
+    public virtual void SetNavigate(bool canMove)
+    {
+        canNavigate = canMove;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

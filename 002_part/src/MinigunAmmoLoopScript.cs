@@ -1,0 +1,24 @@
+using UnityEngine;
+using System;
+    /// <summary>
+    /// Scrolls the ammo belt texture horizontally between two frames, stepping once per physics
+    /// tick.
+    /// </summary>
+    [Serializable]
+    public class MinigunAmmoLoopScript : MonoBehaviour
+    {
+        public int indexV;
+        public virtual void FixedUpdate()
+        {
+            // Wrapping first keeps the offset at 0 or 0.125 even if the inspector sets a larger
+            // start value.
+            indexV %= 2;
+            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2((float)(indexV * 0.125d), ((float)0)));
+            indexV++;
+        }
+        
+        public virtual void Main()
+        {
+        }
+        
+    }

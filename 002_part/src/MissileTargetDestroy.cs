@@ -1,0 +1,26 @@
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+
+[System.Serializable]
+public class MissileTargetDestroy : MonoBehaviour
+{
+	public GameObject missileTarget;
+	
+	public virtual  void Update()
+	{
+	}
+	
+	/// <summary>
+	/// Removes the target once this object touches the object named Ground.
+	/// </summary>
+	public virtual  void OnTriggerEnter( Collider other )
+	{
+		GameObject brick = other.gameObject;
+		string brickParentName  =  brick.transform.parent.name;
+		if( brick.name == "Ground")
+			Destroy( missileTarget );
+	}
+	
+}

@@ -1,0 +1,110 @@
+using System;
+using Boo.Lang.Runtime;
+using Boo.Lang;
+using UnityEngine;
+
+[System.Serializable]
+public class MortarCameraControl : MonoBehaviour{
+	public  GameObject  @object;
+	public float speed = 4f;
+	public bool silenced;
+	public bool knifeActive;
+	public bool canNavigate = false;
+	public int slowMoFactor = 1;
+	public Transform cameraTransform;
+	public bool zoomedIn;
+	public bool zoomedOut;
+	public bool loadingRound;
+	public float thumbstickDirection;
+	public float cameraX;
+	public float flameOffset;
+	public float grenadeOffset;
+	public Joystick moveTouchPad;
+	
+	// Use this for initialization
+	public virtual void  Start() {
+		cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
+		// The joystick stays hidden until SetZoom(true) shows it.
+		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		// The saved preference is overwritten here, so the inversion factor is always 1.
+		thumbstickDirection = 1f;
+	}
+	
+	// Update is called once per frame
+	public virtual void  Update() {
+		if(zoomedIn)
+		{
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+			Vector2 directionMag = new Vector2(UnityEngine.Mathf.Abs(moveTouchPad.position.x), UnityEngine.Mathf.Abs(moveTouchPad.position.y));
+			// Speed scales with the larger stick axis rather than the vector length, so a full
+			// diagonal moves at the same rate as full travel on one axis.
+			direction = direction * (speed * ((directionMag.x <= directionMag.y) ?  directionMag.y :  directionMag.x));
+			direction = direction * UnityEngine.Time.deltaTime;
+			((Component)this).transform.position = ((Component)this).transform.position + (direction * thumbstickDirection);
+			// When zoomed in, the camera is clamped each frame to x in [-0.2, 0.15+grenadeOffset]
+			// and y in [0.2, 0.55], applied after the move.
+			float horizontalClamp = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.2f, (0.15f + grenadeOffset));
+			Vector3 position = ((Component)this).transform.position;
+			position.x = horizontalClamp;
+			((Component)this).transform.position = position;
+			float verticalClamp = UnityEngine.Mathf.Clamp(((Component)this).transform.position.y, 0.2f, 0.55f);
+			position = ((Component)this).transform.position;
+			position.y = verticalClamp;
+			((Component)this).transform.position = position;
+		}
+		else
+		{
+			// When not zoomed, the camera is pinned to y 0.4 and a narrower x range, except while
+			// a round is loading, when it is left free.
+			if(!( loadingRound ))
+			{
+				float horizontalClamp2 = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.04f, (0.25f + grenadeOffset));
+				Vector3 position = ((Component)this).transform.position;
+				position.x = horizontalClamp2;
+				((Component)this).transform.position = position;
+			}
+			if(!( loadingRound ))
+			{
+				float floorClamp = 0.4f;
+				Vector3 position = ((Component)this).transform.position;
+				position.y = floorClamp;
+				((Component)this).transform.position = position;
+			}
+		}
+	}
+	
+	public virtual void  SetZoom( bool i ) {
+		zoomedIn = i;
+		if(zoomedIn)
+		{
+			moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+		}
+		else
+		{
+			moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+		}
+	}
+	
+	/// <summary>
+	/// Ramps flameOffset down by 0.05 about every 16 ms. The last value written stays above 0, for
+	/// example 0.12, 0.07, 0.02, and it never reaches 0.
+	/// </summary>
+	public virtual  System.Collections.IEnumerator DecreaseFlameOffset() {
+		float t =  flameOffset;
+		while(t > 0)
+		{
+			UnityEngine.Debug.Log(RuntimeServices.op_Addition("flameOffset is ", (object)flameOffset));
+			flameOffset = t;
+			yield return new WaitForSeconds(0.016f);
+			t -= 0.05f;
+		}
+	}
+	
+	public virtual void  SetNavigate( bool canMove ) {
+		canNavigate = canMove;
+	}
+	
+	public virtual void  Main() {
+	}
+}

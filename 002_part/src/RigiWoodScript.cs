@@ -1,0 +1,110 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class RigiWoodScript : MonoBehaviour
+{
+    public bool isMultiPiece;
+    public int hitsBeforeBreak;
+    public int hitsOccurred;
+    public float torqueMultiplier;
+    public float explosiveMultiplier;
+    public bool needsConnectionArray;
+    public bool hasSideConnection;
+    public Transform[] connectionArray;
+    public bool[] connectionStatus;
+    public bool hasBrokenAway;
+    public bool hasLoneConnection;
+    public RigiWoodScript()
+    {
+        this.hitsBeforeBreak = 5;
+        this.torqueMultiplier = (float) 1;
+        this.explosiveMultiplier = (float) 1;
+    }
+    
+    /// <summary>
+    /// Only objects tagged "Projectile" count as hits. Every hit from hitsBeforeBreak onward pushes
+    /// the body again.
+    /// </summary>
+    public void OnTriggerEnter(Collider other)
+    {
+        if (((Component) other).tag != "Projectile")
+            return;
+        ++this.hitsOccurred;
+        if (this.hitsOccurred < this.hitsBeforeBreak)
+            return;
+        // Connected pieces are told only once, because hasBrokenAway stays set.
+        if (!this.hasBrokenAway & this.needsConnectionArray)
+        {
+            this.hasBrokenAway = true;
+            int index = 0;
+            Transform[] array = this.connectionArray;
+            for (int length = ((Array) array).Length; index < length; ++index)
+                ((Component) array[index]).gameObject.SendMessage("DisconnectPiece", (object) ((Component) this).transform, SendMessageOptions.DontRequireReceiver);
+        }
+        Rigidbody rigidbody = (Rigidbody) null;
+        if (!this.isMultiPiece)
+        {
+            rigidbody = (Rigidbody) ((Component) this).gameObject.GetComponent(typeof (Rigidbody));
+            if (!rigidbody)
+                rigidbody = (Rigidbody) ((Component) this).gameObject.AddComponent(typeof (Rigidbody));
+        }
+        else
+        {
+            // Multi-piece parts need a parent, and they push the parent's body instead of their
+            // own.
+            rigidbody = (Rigidbody) ((Component) ((Component) this).transform.parent).GetComponent(typeof (Rigidbody));
+            if (!rigidbody)
+                rigidbody = (Rigidbody) ((Component) ((Component) this).gameObject.transform.parent).gameObject.AddComponent(typeof (Rigidbody));
+        }
+        // With explosiveMultiplier 1, the push along world x ranges from -10 to 54.
+        float num1 = UnityEngine.Random.Range(-1f, 5.4f);
+        float num2 = UnityEngine.Random.Range(-30f, 30f);
+        float num3 = UnityEngine.Random.Range(-15f, 15f);
+        rigidbody.isKinematic = false;
+        rigidbody.detectCollisions = true;
+        rigidbody.AddForce((float) 10 * num1 * this.explosiveMultiplier, (float) 0, (float) 0);
+        // The y and z torque share one random value.
+        rigidbody.AddRelativeTorque(num2 * this.torqueMultiplier, num3 * this.torqueMultiplier, num3 * this.torqueMultiplier);
+    }
+    /// <summary>
+    /// Clears the status of every connection whose name matches, so pieces with the same name are
+    /// all cleared. connectionStatus needs at least as many entries as connectionArray.
+    /// </summary>
+    public void DisconnectPiece(Transform disconnectThisTransform)
+    {
+        bool flag = true;
+        int statusIndex = 0;
+        int index = 0;
+        Transform[] array = this.connectionArray;
+        for (int length = ((Array) array).Length; index < length; ++index)
+        {
+            if (((UnityEngine.Object) array[index]).name == ((UnityEngine.Object) disconnectThisTransform).name)
+                this.connectionStatus[statusIndex] = false;
+            ++statusIndex;
+        }
+        // Pieces with a side connection are never re-parented.
+        if (this.hasSideConnection)
+            return;
+        statusIndex = 0;
+        int num1 = 0;
+        int num2 = 0;
+        int num3 = 0;
+        bool[] boolArray = this.connectionStatus;
+        for (int length = ((Array) boolArray).Length; num3 < length; ++num3)
+        {
+            if (boolArray[num3] == flag)
+            {
+                ++num2;
+                num1 = statusIndex;
+            }
+            ++statusIndex;
+        }
+        // Re-parents only when exactly one connection is left. With none, or with two or more, the
+        // piece stays where it is.
+        if (num2 != 1)
+            return;
+        this.hasLoneConnection = true;
+        ((Component) this).transform.parent = this.connectionArray[num1];
+    }
+}

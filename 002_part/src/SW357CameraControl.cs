@@ -1,0 +1,72 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class SW357CameraControl : MonoBehaviour {
+	public GameObject @object;
+	public float speed = 4f;
+	public bool silenced;
+	public bool canNavigate;
+	public int slowMoFactor = 1;
+	public Transform cameraTransform;
+	public bool zoomedIn;
+	public bool zoomedOut;
+	public float thumbstickDirection;
+	public float cameraX;
+	public Joystick moveTouchPad;
+	public IEnumerator Start() {
+		cameraTransform = (Transform)GetComponent(typeof(Transform));
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		thumbstickDirection = 1f;
+		// The guide is hidden one frame later, after the first frame's Start calls have run.
+		yield return null;
+		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+	}
+
+	public void Update() {
+		if (zoomedIn) {
+			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			// Speed scales with the larger stick axis. For example, a stick at (0.3, -0.8) gives a
+			// factor of 0.8.
+			vector *= speed * (vector2.x > vector2.y ? vector2.x : vector2.y);
+			// Scaling by frame time keeps movement per second the same at any frame rate.
+			vector *= Time.deltaTime;
+			transform.position = transform.position + vector * thumbstickDirection;
+			Vector3 position;
+			position = this.transform.position;
+			float x;
+			position.x = x = Mathf.Clamp(this.transform.position.x, -0.222f, 0.231f);
+			Vector3 position2;
+			this.transform.position = position2 = position;
+			Vector3 position3;
+			position = this.transform.position;
+			float y;
+			// The lower bound rises with x, from 0.33 at x = -0.222 to about 0.481 at x = 0.231
+			// (0.33 + 0.453 / 3). The x clamp above must run first so this bound uses the clamped
+			// x.
+			position.y = y = Mathf.Clamp(this.transform.position.y, 0.33f + (this.transform.position.x + 0.222f) / 3f, 0.488f);
+			position3 = this.transform.position;
+			float z;
+			position3.y = z = y;
+			Vector3 position4;
+			this.transform.position = position4 = position3;
+		}
+	}
+
+	public void SetZoom(bool i) {
+		zoomedIn = i;
+		// The guide is shown only while zoomed in.
+		if (zoomedIn) moveTouchPad.StartCoroutine_Auto(moveTouchPad.FlashGUI());
+		else moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
+	}
+
+	public void SetNavigate(bool canMove) {
+		canNavigate = canMove;
+	}
+
+	public void Main() {
+	}
+}
