@@ -9,8 +9,8 @@ using Object = UnityEngine.Object;
 
 public static class Commands
 {
-	const int Cell = 16;
-	static int cellsGiven;
+	public const int Cell = 16;
+	static int cellsGiven, bottomCellsGiven;
 	static Vector3 finger;
 
 	/// <summary>Runs one command; false ends the run.</summary>
@@ -91,7 +91,7 @@ public static class Commands
 				Vector3 p = gui.transform.position;
 				if (p.x == 0f && p.y == 0f)
 				{
-					Vector3 cell = FreeCell();
+					Vector3 cell = FreeCell(false);
 					gui.transform.position = new Vector3(cell.x / UnityEngine.Screen.width, cell.y / UnityEngine.Screen.height, p.z);
 				}
 				if (gui is GUITexture texture) texture.pixelInset = new Rect(-Cell / 2 + 2, -Cell / 2 + 2, Cell - 4, Cell - 4);
@@ -104,7 +104,7 @@ public static class Commands
 		if (collider != null) return camera.WorldToScreenPoint(collider.bounds.center);
 		// A collider that the level does not hold: made in front of the main camera under the tap
 		// point, large enough to stay under the finger for the whole drag.
-		Vector3 at = FreeCell();
+		Vector3 at = FreeCell(true);
 		Ray ray = camera.ScreenPointToRay(at + new Vector3(dx / 2f, dy / 2f, 0f));
 		const float distance = 0.5f;
 		float pixel = 2f * distance * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad) / UnityEngine.Screen.height;
@@ -115,10 +115,10 @@ public static class Commands
 		return at;
 	}
 
-	/// <summary>A screen cell that no other tap target was given, from the lower left.</summary>
-	static Vector3 FreeCell()
+	/// <summary>A screen cell that no other tap target was given: GUI textures from the second row up, made colliders in the bottom row, outside the level's panels.</summary>
+	static Vector3 FreeCell(bool bottomRow)
 	{
-		int across = UnityEngine.Screen.width / Cell, k = cellsGiven++;
+		int across = UnityEngine.Screen.width / Cell, k = bottomRow ? bottomCellsGiven++ % across : across + cellsGiven++;
 		return new Vector3(Cell / 2 + Cell * (k % across), Cell / 2 + Cell * (k / across), 0f);
 	}
 
@@ -137,5 +137,5 @@ public static class Commands
 
 	static string Rect(Rect r) { return string.Format(CultureInfo.InvariantCulture, "({0:0},{1:0},{2:0},{3:0})", r.x, r.y, r.width, r.height); }
 
-	internal static void Reset() { cellsGiven = 0; finger = Vector3.zero; }
+	internal static void Reset() { cellsGiven = bottomCellsGiven = 0; finger = Vector3.zero; }
 }

@@ -23,6 +23,9 @@ public static class Levels
 		["Start"] = () => Add<Initialise>("Initialise"),
 	};
 
+	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
+	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
+
 	/// <summary>Gun levels whose name is not their classes' name.</summary>
 	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>();
 
@@ -44,15 +47,17 @@ public static class Levels
 		if (!Engine.LoadLevelNow(first)) Debug.Log("level " + first + " is not in this build");
 	}
 
-	static bool Build(string name)
+	static Action Build(string name)
 	{
-		if (!table.TryGetValue(name, out Action build) && !GunLevel(name, out build)) return false;
-		Debug.Log("[level] " + name);
-		Scripts.Clear();
-		new GameObject("Main Camera", typeof(Camera), typeof(AudioSource)) { tag = "MainCamera" };
-		build();
-		for (int i = 0; i < Scripts.Count; i++) Fill(Scripts[i]);
-		return true;
+		if (!table.TryGetValue(name, out Action build) && !GunLevel(name, out build)) return null;
+		return () =>
+		{
+			Debug.Log("[level] " + name);
+			Scripts.Clear();
+			new GameObject("Main Camera", typeof(Camera), typeof(AudioSource)) { tag = "MainCamera", isPlaceholder = true };
+			build();
+			for (int i = 0; i < Scripts.Count; i++) Fill(Scripts[i]);
+		};
 	}
 
 	static bool GunLevel(string name, out Action build)
@@ -63,12 +68,12 @@ public static class Levels
 		build = () =>
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);
-			if (constructor != null) Add(new GameObject("Gun"), constructor);
+			if (constructor != null) Add(Placeholder("Gun"), constructor);
 		};
 		return constructor != null || cameraControl != null;
 	}
 
-	public static T Add<T>(string objectName) where T : MonoBehaviour { return (T)Add(new GameObject(objectName), typeof(T)); }
+	public static T Add<T>(string objectName) where T : MonoBehaviour { return (T)Add(Placeholder(objectName), typeof(T)); }
 	static MonoBehaviour Add(GameObject go, Type script)
 	{
 		MonoBehaviour b = (MonoBehaviour)go.AddComponent(script);
@@ -106,7 +111,13 @@ public static class Levels
 		if (typeof(Component).IsAssignableFrom(type))
 		{
 			GameObject go = Placeholder(name);
-			return type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			if (made is GUITexture panel && panels.Contains(name))
+			{
+				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
+				panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
+			}
+			return made;
 		}
 		if (type.Namespace == "UnityEngine" && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
 		{
@@ -148,6 +159,7 @@ public static class Levels
 
 	public static string Describe(object value)
 	{
+		if (value is Transform t && t) return t.name + " " + t.position;
 		if (value is Object o) return o ? o.name : "null";
 		if (value is Array a) return "[" + string.Join(", ", a.Cast<object>().Select(Describe)) + "]";
 		return value == null ? "null" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);

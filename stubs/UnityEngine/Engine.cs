@@ -21,8 +21,8 @@ namespace UnityEngine
 				static bool building;
 		internal static string pendingLevel;
 
-		/// <summary>Builds the named level: the Player's level table. Returns false where no level of that name is in the build.</summary>
-		public static Func<string, bool> LevelLoader;
+		/// <summary>Gives what builds the named level: the Player's level table; null where no level of that name is in the build.</summary>
+		public static Func<string, Action> LevelLoader;
 		/// <summary>Gives the object that a GameObject.Find names and the level does not hold (the Player's placeholders), or null.</summary>
 		public static Func<string, GameObject> MissingObject;
 		/// <summary>What OnGUI drew in the last frame, a line an element.</summary>
@@ -46,14 +46,14 @@ namespace UnityEngine
 		/// <summary>Loads a level now (the host's start): the level's objects are built, then awoken.</summary>
 		public static bool LoadLevelNow(string name)
 		{
+			Action build = LevelLoader?.Invoke(name);
+			if (build == null) return false;
 			foreach (GameObject go in objects.ToList())
 				if (go && !go.keepOnLoad) DestroyNow(go);
 			objects.RemoveAll(o => !o);
 			building = true;
-			bool loaded;
-			try { loaded = LevelLoader != null && LevelLoader(name); }
+			try { build(); }
 			finally { building = false; }
-			if (!loaded) return false;
 			Application.loadedLevelName = name;
 			Application.loadedLevel++;
 			foreach (GameObject go in objects.ToList())
@@ -295,6 +295,8 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Runs an action in the next frame, as an answer from outside arrives.</summary>
+		internal static void NextFrame(Action action) { Schedule(Time.time + 1e-4f, action); }
 		internal static void Schedule(float time, Action action, MonoBehaviour owner = null, string name = null)
 		{
 			timers.Add(new Timer { time = time, action = action, owner = owner, name = name });

@@ -138,6 +138,7 @@ namespace UnityEngine
 		public ParticleAnimator particleAnimator { get { return Shortcut<ParticleAnimator>(); } }
 		public Camera camera { get { return Shortcut<Camera>(); } }
 		public Light light { get { return Shortcut<Light>(); } }
+		public ConstantForce constantForce { get { return Shortcut<ConstantForce>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }

@@ -118,6 +118,9 @@ namespace UnityEngine
 		public void WakeUp() { }
 	}
 
+	/// <summary>A force added to its rigidbody each fixed step.</summary>
+	public class ConstantForce : Behaviour { public Vector3 force, relativeForce, torque; }
+
 	public class Collision
 	{
 		public Collider collider;
@@ -146,6 +149,7 @@ namespace UnityEngine
 			}
 			return found;
 		}
+		public static bool Raycast(Ray ray, float distance) { return Raycast(ray, out RaycastHit _, distance); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray, out hitInfo, distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(new Ray(origin, direction), out hitInfo, distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(new Ray(origin, direction), out RaycastHit _, distance); }
@@ -163,6 +167,8 @@ namespace UnityEngine
 			foreach (Rigidbody r in Engine.objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody>().Where(r => r && !r.isKinematic).ToList())
 			{
 				if (r.useGravity) r.velocity += gravity * dt;
+				ConstantForce push = r.GetComponent<ConstantForce>();
+				if (push != null && push.enabled) r.velocity += (push.force + r.transform.TransformDirection(push.relativeForce)) * (dt / r.mass);
 				r.velocity *= Mathf.Clamp01(1f - r.drag * dt);
 				r.transform.position += r.velocity * dt;
 				r.transform.rotation = Quaternion.Euler(r.angularVelocity * (dt * Mathf.Rad2Deg)) * r.transform.rotation;

@@ -65,6 +65,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKeyUp(string name) { return keysUp.Any(k => k.ToString().Equals(name, StringComparison.OrdinalIgnoreCase)); }
 
 		public static Touch[] touches
 		{
@@ -142,4 +143,10 @@ namespace UnityEngine
 		public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
 		public static void UnloadUnusedAssets() { }
 	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	/// <summary>The social platform's namespace, which MP7Constructor imports and calls nothing of.</summary>
+	public interface ISocialPlatform { }
 }

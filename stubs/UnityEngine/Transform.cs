@@ -78,7 +78,7 @@ namespace UnityEngine
 			get { return parentTransform == null ? localEulerAngles : rotation.eulerAngles; }
 			set { if (parentTransform == null) localEulerAngles = value; else rotation = Quaternion.Euler(value); }
 		}
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 

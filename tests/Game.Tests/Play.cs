@@ -12,17 +12,26 @@ public static class Play
 
 	public static string Run(string commands, bool google = false, string level = null)
 	{
+		return Capture(() => { Levels.Start(google, level); Type(commands); });
+	}
+
+	/// <summary>Types more commands into the run that is up.</summary>
+	public static string Continue(string commands) { return Capture(() => Type(commands)); }
+
+	static void Type(string commands)
+	{
+		foreach (string line in commands.Split('\n'))
+			if (!Commands.Run(line)) break;
+	}
+
+	static string Capture(Action run)
+	{
 		lock (gate)
 		{
 			TextWriter console = Console.Out;
 			StringWriter output = new StringWriter();
 			Console.SetOut(output);
-			try
-			{
-				Levels.Start(google, level);
-				foreach (string line in commands.Split('\n'))
-					if (!Commands.Run(line)) break;
-			}
+			try { run(); }
 			finally { Console.SetOut(console); }
 			return output.ToString();
 		}
