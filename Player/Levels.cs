@@ -21,13 +21,29 @@ public static class Levels
 	{
 		[Startup] = () => Add<PackedContentManager>("PackedContentManager").isGoogleProject = googleBuild,
 		["Start"] = () => Add<Initialise>("Initialise"),
+		["Loading"] = () =>
+		{
+			Fill(Add<LoadingConstructor>("LoadingConstructor"));
+			// The loading screen's pictures and texts stay over the loaded level (DestroyAfterLoad) until a tap, "tap to continue" flashing (ContinueScript).
+			Transform screen = Add<DestroyAfterLoad>("LoadingScreen").transform;
+			foreach (GameObject go in Engine.Objects.Where(o => o.transform.parent == null && o.GetComponent<GUIElement>()).ToList()) go.transform.parent = screen;
+			ContinueScript tapToContinue = Add<ContinueScript>("LoadingScreen/GUIContinue");
+			tapToContinue.thisGUITexture = tapToContinue.guiTexture;
+		},
+		["Encyclopaedia"] = () => { Add<EncyclopaediaConstructor>("Constructor"); Add<MoreInfoConstructor>("MoreInfo1"); },
 	};
 
 	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
 	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
 
-	/// <summary>Gun levels whose name is not their classes' name.</summary>
-	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>();
+	/// <summary>Gun levels whose name is not their classes' name: the classes' name, or the constructor's and the camera control's class where those differ.</summary>
+	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>
+	{
+		["1777Corrige"] = "Corrige1777", ["50CalTurret"] = "Turret50Cal", ["Browning30Cal"] = "B30", ["M1Garand"] = "M1",
+		["M1915-305mm"] = "M1915", ["SilencedColt"] = "Colt", ["21K"] = "Constructor21K CameraControl21K",
+		["590A1"] = "M590TacticalConstructor M590A1TacticalCameraControl", ["SWModel3"] = "SWModel3RifleConstructor SWModel3CameraControl",
+		["Deringer"] = "DeringerConstructor PistolCameraControl", ["Volcanic"] = "VolcanicConstructor PistolCameraControl",
+	};
 
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
 		.Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)
@@ -62,9 +78,10 @@ public static class Levels
 
 	static bool GunLevel(string name, out Action build)
 	{
-		string key = Key(gunNames.TryGetValue(name, out string className) ? className : name);
-		scriptTypes.TryGetValue(key + "constructor", out Type constructor);
-		scriptTypes.TryGetValue(key + "cameracontrol", out Type cameraControl);
+		string[] classes = (gunNames.TryGetValue(name, out string named) ? named : name).Split(' ');
+		string key = Key(classes[0]);
+		scriptTypes.TryGetValue(classes.Length > 1 ? key : key + "constructor", out Type constructor);
+		scriptTypes.TryGetValue(classes.Length > 1 ? Key(classes[1]) : key + "cameracontrol", out Type cameraControl);
 		build = () =>
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);

@@ -2376,9 +2376,8 @@ loadingBundle.Unload(false);
 // The event records the resolved name, so any of the three selection names is logged as
 // GunSelection4.
 dict.Add("GunType", loadNow);
-// This sends the "LoadedGun" event with the gun name as its only parameter. The false argument
-// marks it as an untimed event.
-FlurryAndroid.logEvent("LoadedGun", dict, false); 
+// This sends the "LoadedGun" event with the gun name as its only parameter, as an untimed event.
+FlurryAndroid.logEvent("LoadedGun", dict); 
 
 
 // Waits until one of the two images has a texture. Unity objects test false when null or

@@ -124,7 +124,7 @@ namespace UnityEngine
 		public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(new Vector2(screenPosition.x, screenPosition.y)); }
 		public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }
 		/// <summary>The element's screen rect: centred on the transform's viewport position, sized by its scale, moved and grown by the pixel inset.</summary>
-		public Rect GetScreenRect()
+		public virtual Rect GetScreenRect()
 		{
 			Vector3 p = transform.position, s = transform.localScale;
 			Rect inset = PixelInset();
@@ -151,6 +151,14 @@ namespace UnityEngine
 		public TextAlignment alignment;
 		public TextAnchor anchor;
 		public float lineSpacing = 1f;
+		/// <summary>The text's screen rect, as the engine lays it out: its upper left corner at the transform's viewport position moved by the pixel offset, a glyph half the font size wide (trailing spaces draw nothing) and a line the font size high (16 pixels by default).</summary>
+		public override Rect GetScreenRect()
+		{
+			string[] lines = (text ?? "").Split('\n');
+			float size = fontSize > 0 ? fontSize : 16, w = lines.Max(l => l.TrimEnd().Length) * size * 0.5f, h = lines.Length * size * lineSpacing;
+			Vector3 p = transform.position;
+			return new Rect(p.x * Screen.width + pixelOffset.x, p.y * Screen.height + pixelOffset.y - h, w, h);
+		}
 	}
 
 	public class Light : Behaviour { public float intensity = 1f, range = 10f; public Color color = Color.white; }

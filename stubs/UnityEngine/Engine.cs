@@ -49,7 +49,7 @@ namespace UnityEngine
 			Action build = LevelLoader?.Invoke(name);
 			if (build == null) return false;
 			foreach (GameObject go in objects.ToList())
-				if (go && !go.keepOnLoad) DestroyNow(go);
+				if (go && !go.transform.root.gameObject.keepOnLoad) DestroyNow(go);
 			objects.RemoveAll(o => !o);
 			building = true;
 			try { build(); }

@@ -114,7 +114,7 @@ namespace UnityEngine
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);
-			if (isPlaceholder && c is GUIElement) transform.localScale = Vector3.zero;
+			if (isPlaceholder && c is GUITexture) transform.localScale = Vector3.zero;
 			Engine.Added(c);
 			return c;
 		}
