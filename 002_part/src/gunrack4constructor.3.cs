@@ -228,7 +228,7 @@ public partial class gunrack4constructor : MonoBehaviour
             dict.Add("From", "ClubCoins");
         }
 
-        FlurryAndroid.logEvent("Shortcut", dict, false);
+        FlurryAndroid.logEvent("Shortcut", dict);
         if (flag)
         {
             if (GUIScreens[0].guiTexture.texture != emptyTex)
@@ -543,7 +543,7 @@ public partial class gunrack4constructor : MonoBehaviour
             }
         }
 
-        FlurryAndroid.logEvent("Market Restored", dict, false);
+        FlurryAndroid.logEvent("Market Restored", dict);
     }
 
     public virtual void AmazonRestore(string productID)
@@ -659,7 +659,7 @@ public partial class gunrack4constructor : MonoBehaviour
             }
         }
 
-        FlurryAndroid.logEvent("Market Restored", dict, false);
+        FlurryAndroid.logEvent("Market Restored", dict);
     }
 
     public virtual void Main()

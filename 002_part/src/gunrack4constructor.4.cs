@@ -404,38 +404,43 @@ public partial class gunrack4constructor : MonoBehaviour
 		movingPages = false;
 	}
 
+	public virtual IEnumerator ChangeGunPage(int toPage)
+	{
+		return new ChangeGunPageGenerator(toPage, this).GetEnumerator();
+	}
+
 	[Serializable]
-	internal sealed partial class akt : GenericGenerator<WaitForSeconds>
+	internal sealed partial class ChangeGunPageGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal int toPage;
 
 		internal gunrack4constructor self_;
 
-		public akt(int toPage, gunrack4constructor self_)
+		public ChangeGunPageGenerator(int toPage, gunrack4constructor self_)
 		{
 			this.toPage = toPage;
 			this.self_ = self_;
 		}
 
-		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator() => new aku(toPage, self_);
+		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator() => new Enumerator(toPage, self_);
 
 		[Serializable]
-		internal sealed partial class aku : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed partial class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal int i;
+			internal int pageIndex;
 
-			internal int j;
+			internal int screenIndex;
 
-			internal int t;
+			internal int clearIndex;
 
-			internal int toPage;
+			internal int page;
 
-			internal gunrack4constructor self_;
+			internal gunrack4constructor owner;
 
-			public aku(int toPage, gunrack4constructor self_)
+			public Enumerator(int toPage, gunrack4constructor self_)
 			{
-				this.toPage = toPage;
-				this.self_ = self_;
+				this.page = toPage;
+				this.owner = self_;
 			}
 		}
 	}

@@ -1,8 +1,163 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 public partial class gunrack4constructor : MonoBehaviour
 {
+	// The rack's fields, declared once for all six files from how they are read and set. Objects,
+	// textures and sounds are the scene's; the numbers are the layout that SlideTouch and the page
+	// moves assume: pages one unit apart, each resting at x 0.5 when it is shown.
+	public GameObject[] GUIScreens;
+	public GameObject[] GunPages;
+	public GUITexture GUIScreenTitle;
+	public GUITexture GUIScreenInitialTitle;
+	public GUITexture GUIScreenSneakPeek;
+	public GUITexture GUIScreenAdvertisementBG;
+	public GUITexture GUITextureNavArrows;
+	public GUITexture GUITextureTouchScreen;
+	public GUITexture audioButton;
+	public GUITexture adContinueGUI;
+	public GUITexture adLinkGUI;
+	public string adLinkString;
+	public Texture emptyTex;
+	public Texture GUIScreenTitleTexture;
+	public Texture GUIScreenTitleAdvertisementTexture;
+	public Texture touchScreenEnter;
+	public Texture audioOnTexture;
+	public Texture audioOffTexture;
+	public Texture navPosition0, navPosition1, navPosition2, navPosition3, navPosition4, navPosition5, navPosition6, navPosition7,
+		navPosition8, navPosition9, navPosition10, navPosition11, navPosition12, navPosition13, navPosition14, navPosition15,
+		navPosition16, navPosition17, navPosition18, navPosition19, navPosition20, navPosition21, navPosition22, navPosition23, navPosition24;
+	public GameObject titleObjects;
+	public GameObject openingAdObjects;
+	public GameObject whatsNewButton;
+	public GameObject itunesLoader;
+	public GameObject inAppParent;
+	public Transform inAppParentTransform;
+	public Transform inAppScrollBarTransform;
+	public GameObject inAppButtonAllied, inAppButtonAxis, inAppButtonHeavy, inAppButtonSwat, inAppButtonModern, inAppButtonSpecial,
+		inAppButtonMafia, inAppButtonPistol, inAppButtonWestern, inAppButtonMercenary, inAppButtonOverwatch, inAppButtonCoastGuard,
+		inAppButtonSpecialsPage;
+	public GameObject alliedLock, axisLock, heavyLock1, heavyLock2, swatLock, modernLock1, modernLock2, specialLock, mafiaLock,
+		pistolLock, westernLock1, westernLock2, mercenaryLock1, mercenaryLock2, overwatchLock1, overwatchLock2, coastguardLock1,
+		coastguardLock2;
+	public GameObject[] sixPackOneRestore;
+	public GameObject[] sixPackTwoRestore;
+	public GameObject[] allAccessRestore;
+	public LobbyLockScript lobbyLock;
+	public TapjoyListener TapjoyListener;
+	public GUIText coinText;
+	public GUIText newsObject;
+	public GUIText textVersionNumber;
+	public Font newsNormalFont;
+	public Font newsSmallFont;
+	public Material greyFontMaterial;
+	public Material yellowFontMaterial;
+	public AudioSource menuSound;
+	public AudioSource advertisementLoopSource;
+	public AudioClip titleScreenSound;
+	public AudioClip disclaimerScreenSound1;
+	public AudioClip gunSelectedSound;
+
+	public float originalSalePos = 0.5f;
+	public float originalTitlePos = 0.5f;
+	public float originalGunPos = 0.5f;
+	public float originalVerticalPos = 0.5f;
+	public float parentOriginalYPos = 0f;
+	public float guiscrollMovementX = 1f;
+	public float guiTotalOffset = 1f;
+	public float guiOffsetX = 0f;
+	public float titleObjectMoveOffset = 1f;
+	public float secondButtonMovementOffset = 0f;
+	public float rayDistance = 51f;
+	public float scrollingLowerBounds = 0.01f;
+	public float scrollingUpperBounds = 2.1f;
+	public Vector2 inAppScrollBarBounds = new Vector2(0f, 1f);
+	public float inAppMovementSmoothing = 25f;
+	public float scrollBarMultiplier = 1f;
+	public float timeBetweenStopNumbers = 3f;
+	public int highestInAppStopNumber = 11;
+	public int highestProductStopNumber;
+	public int maxHouseAdsAllowed;
+	public bool showSneakPeekScreen;
+	public int sneakPeekScreenNumber = 24;
+
+	public int currentPage;
+	public int currentGunPage;
+	public int previousPage;
+	public bool movingPages;
+	public bool ChangingGunPage;
+	public bool gunPageChanged;
+	public bool userSliding;
+	public bool canSlide = true;
+	public bool slideOffsetCalc;
+	public float slideOffset;
+	public float slideCalc;
+	public float mouseX;
+	public float mouseY;
+	public Vector3 fingerPos;
+	public Vector2 originalTouchLocation;
+	public float currentTouchLocationX;
+	public float currentTouchLocationY;
+	public bool loadGun;
+	public bool loadGunCheck;
+	public bool delayInput;
+	public bool isTitleScreen;
+	public bool isDisclaimerScreen;
+	public bool isAdvertisementScreen;
+	public bool showStartAd;
+	public bool isGoogleProject;
+	public string obbVersionNumber;
+	public bool audioIsOn;
+	public bool firstLaunch = true;
+	public bool firstLoad;
+	public int coins;
+	public bool gettingPoints;
+	public bool coinDisplayAnimating;
+	public bool coinDisplayShown;
+	public bool inAppScrolling;
+	public bool inAppScrollingBar;
+	public bool inAppsMoving;
+	public int inAppScrollingStopNumber;
+	public float inAppParentPosition;
+	public float inAppParentMaxMovement;
+	public float scrollPositionLastFrame;
+	public float scrollVelocity;
+	public bool productScrolling;
+	public bool productsMoving;
+	public int productScrollingStopNumber;
+	public bool autoScrollHold;
+	public bool autoScrollHoldPurchase;
+	public bool hasAlliedWeaponPack, hasAxisWeaponPack, hasHeavyWeaponPack, hasSwatWeaponPack, hasModernWeaponPack, hasSpecialWeaponPack,
+		hasMafiaWeaponPack, hasPistolWeaponPack, hasWesternWeaponPack, hasMercenaryWeaponPack, hasOverwatchWeaponPack, hasCoastGuardWeaponPack,
+		hasHuntingWeaponPack, hasNavyWeaponPack, hasPirateWeaponPack, hasRailWeaponPack, hasSasWeaponPack, hasSpetsnaz1WeaponPack,
+		hasUrbanWarfareWeaponPack, hasVietnam1WeaponPack, hasVietnam2WeaponPack;
+	public System.Collections.Generic.Dictionary<string, string> dict;
+
+	Transform GUISaleTransform, GUITitleTransform, titleObjectsTransform, GUI1Transform, GUI2Transform, GUI3Transform, GUI4Transform,
+		GUI5Transform, GUI6Transform, GUI7Transform, GUI8Transform, GUI9Transform, GUI10Transform, GUI11Transform, GUI12Transform,
+		GUI13Transform, GUI14Transform, GUI15Transform, GUI16Transform, GUI17Transform, GUI18Transform, GUI19Transform, GUI20Transform,
+		GUI21Transform, GUI22Transform, GUI23Transform, GUI24Transform;
+
+	// Main() caches the pages' transforms that Start and Update move: run it on load, as the
+	// other UnityScript behaviours do from Awake.
+	public void Awake()
+	{
+		Main();
+	}
+
+	// The pack's theme by name; no file holds its body, and no sound of that name is in the
+	// scene's fields, so it plays nothing.
+	public virtual void AudioTheme(string theme)
+	{
+	}
+
+	// Each page change clears loadGun and ends by starting this: the page's guns can be picked again.
+	public virtual IEnumerator ActivateLoadGun()
+	{
+		loadGun = true;
+		yield break;
+	}
 	/// <summary>
 	/// Runs once per frame. Page moves use frame-rate-scaled Lerp steps, so a move takes several
 	/// frames and the settle checks below close it out. The title, disclaimer and house-ad screens
