@@ -21,7 +21,81 @@ public static class Levels
 	{
 		[Startup] = () => Add<PackedContentManager>("PackedContentManager").isGoogleProject = googleBuild,
 		["Start"] = () => Add<Initialise>("Initialise"),
+		["GunSelection"] = GunRack,
+		["GunSelection3"] = GunRack,
+		["GunSelection4"] = GunRack,
+		["GunSelectionLite"] = GunRack,
 	};
+
+	/// <summary>The packs of the gun rack: the end of its inAppButton and lock field names, and the first of their pages.</summary>
+	static readonly (string pack, string locks, int page)[] packs =
+	{
+		("Allied", "alliedLock", 7), ("Axis", "axisLock", 8), ("Heavy", "heavyLock", 9), ("Swat", "swatLock", 11),
+		("Modern", "modernLock", 12), ("Special", "specialLock", 14), ("Mafia", "mafiaLock", 15), ("Pistol", "pistolLock", 16),
+		("Western", "westernLock", 17), ("Mercenary", "mercenaryLock", 19), ("Overwatch", "overwatchLock", 21), ("CoastGuard", "coastguardLock", 23),
+	};
+
+	/// <summary>The gun rack on the main camera with its 25 page screens and pages. Each pack's store button (a child of the in-app
+	/// list, which the rack broadcasts to) and each of its locks holds a LobbyDecisionScript and a PurchaseHandler with the pack's
+	/// names; the news button a LobbyDecisionScript and a URLOpener. A button's decision overlay lies over it: the store option on
+	/// its left half, the club-coins option on its right. The loader and the purchase error start hidden.</summary>
+	static void GunRack()
+	{
+		gunrack4constructor rack = (gunrack4constructor)Add(Camera.main.gameObject, typeof(gunrack4constructor));
+		rack.GUIScreens = Enumerable.Range(0, 25).Select(i => Placeholder("GUIScreen" + i)).ToArray();
+		rack.GunPages = Enumerable.Range(0, 25).Select(i => Placeholder("GunPage" + i)).ToArray();
+		rack.itunesLoader = Placeholder("itunesLoader");
+		rack.itunesLoader.active = false;
+		Placeholder("itunesError").active = false;
+		rack.coinText = Placeholder("coinText").AddComponent<GUIText>();
+		rack.coinText.font = new Font { name = "coinFont" };
+		// The pages' drag collider, square to the main camera where the screen is two world units wide: SlideTouch moves the pages half
+		// the finger's world travel, so a drag across the screen's width moves one page.
+		Camera camera = Camera.main;
+		BoxCollider pages = Placeholder("GunPagesCollider").AddComponent<BoxCollider>();
+		pages.transform.position = camera.transform.position + camera.transform.forward * (Screen.height / (Screen.width * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad)));
+		pages.size = new Vector3(40f, 40f, 0.001f);
+		int slot = 0;
+		LobbyDecisionScript Button(string path, string product, int page)
+		{
+			GameObject go = Placeholder(path);
+			Vector3 at = new Vector3(0.0625f + 0.125f * (slot % 8), 0.92f - 0.1f * (slot++ / 8), 0f);
+			GUITexture Texture(GameObject o, Rect inset) { o.transform.position = at; GUITexture t = o.AddComponent<GUITexture>(); t.pixelInset = inset; return t; }
+			Texture(go, new Rect(-40, -16, 80, 32));
+			LobbyDecisionScript decision = (LobbyDecisionScript)Add(go, typeof(LobbyDecisionScript));
+			decision.productName = product;
+			decision.pageToActivate = page;
+			decision.constructorObject = rack.gameObject;
+			decision.decisionTexture = Texture(Placeholder(path + "/decisionTexture"), new Rect(-40, -16, 80, 32));
+			decision.googleTexture = Texture(Placeholder(path + "/googleTexture"), new Rect(-40, -16, 40, 32));
+			decision.clubCoinsTexture = Texture(Placeholder(path + "/clubCoinsTexture"), new Rect(0, -16, 40, 32));
+			foreach (GUITexture t in new[] { decision.decisionTexture, decision.googleTexture, decision.clubCoinsTexture }) t.enabled = false;
+			return decision;
+		}
+		void Store(LobbyDecisionScript decision, string pack)
+		{
+			PurchaseHandler store = (PurchaseHandler)Add(decision.gameObject, typeof(PurchaseHandler));
+			store.productName = decision.productName;
+			store.storeName = pack.ToLowerInvariant() + "pack";
+			store.amazonSkuName = "weaponpack." + pack.ToLowerInvariant();
+			store.constructorObject = rack.gameObject;
+		}
+		Placeholder("inAppParent");
+		foreach (var (pack, locks, page) in packs)
+		{
+			LobbyDecisionScript button = Button("inAppParent/inAppButton" + pack, "test" + pack, 0);
+			typeof(gunrack4constructor).GetField("inAppButton" + pack).SetValue(rack, button.gameObject);
+			Store(button, pack);
+			foreach (FieldInfo f in typeof(gunrack4constructor).GetFields().Where(f => f.Name == locks || f.Name.StartsWith(locks) && char.IsDigit(f.Name[locks.Length])))
+			{
+				LobbyDecisionScript lockButton = Button(f.Name, "test" + pack, f.Name.EndsWith("2") ? page + 1 : page);
+				f.SetValue(rack, lockButton.gameObject);
+				Store(lockButton, pack);
+			}
+		}
+		rack.inAppButtonSpecialsPage = Button("inAppParent/inAppButtonSpecialsPage", "specialsPage", 0).gameObject;
+		Add(Button("whatsNewButton", "whatsNew", 0).gameObject, typeof(URLOpener));
+	}
 
 	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
 	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
