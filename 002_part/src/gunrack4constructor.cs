@@ -100,7 +100,7 @@ public partial class gunrack4constructor : MonoBehaviour
 	public float currentTouchLocationX;
 	public float currentTouchLocationY;
 	public bool loadGun;
-	public bool loadGunCheck;
+	public bool loadGunCheck = true;	// open: the page that Start places at rest has no settle to open it
 	public bool delayInput;
 	public bool isTitleScreen;
 	public bool isDisclaimerScreen;
@@ -204,7 +204,7 @@ public partial class gunrack4constructor : MonoBehaviour
 	    					if(movingPages == true && ChangingGunPage == false)
 	    					{
 	    						//The offset should be near 0 (within 0.01f), so do the final movement check
-	    						if(Mathf.Abs(GUISaleTransform.position.x) <= (originalSalePos - 0.01f))
+	    						if(Mathf.Abs(GUISaleTransform.position.x - originalSalePos) <= 0.01f)
 	    						{
 	    							// Clearing movingPages stops this settle check from firing
 	    							// again on later frames.
@@ -270,7 +270,7 @@ public partial class gunrack4constructor : MonoBehaviour
 		    				if(movingPages == true && ChangingGunPage == false)
 			    			{
 			    				//The offset should be near 0 (within 0.01f), so do the final movement check
-			    				if(Mathf.Abs(GUITitleTransform.position.x) <= (originalTitlePos - 0.01f))
+			    				if(Mathf.Abs(GUITitleTransform.position.x - originalTitlePos) <= 0.01f)
 			    				{
 			    					// Arrows are shown again on page 0, undoing the hide done on
 			    					// the sale page.
@@ -679,7 +679,7 @@ public partial class gunrack4constructor : MonoBehaviour
 			    			if(movingPages == true && ChangingGunPage == false)
 			    			{
 			    				//The offset should be near 0 (within 0.01f), so do the final movement check
-			    				if(Mathf.Abs(GUI1Transform.position.x) <= (originalGunPos - 0.01f))
+			    				if(Mathf.Abs(GUI1Transform.position.x - originalGunPos) <= 0.01f)
 			    				{
 			    					movingPages = false;
 
@@ -736,7 +736,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					    	if(movingPages == true && ChangingGunPage == false)
 					    	{
 							//The offset should be near 0 (within 0.01f), so do the final movement check
-							if(Mathf.Abs(GUI2Transform.position.x) <= (originalGunPos - 0.01f))
+							if(Mathf.Abs(GUI2Transform.position.x - originalGunPos) <= 0.01f)
 							{
 								movingPages = false;
 
@@ -779,7 +779,7 @@ public partial class gunrack4constructor : MonoBehaviour
 							if(movingPages == true && ChangingGunPage == false)
 							{
 								//The offset should be near 0 (within 0.01f), so do the final movement check
-								if(Mathf.Abs(GUI3Transform.position.x) <= (originalGunPos - 0.01f))
+								if(Mathf.Abs(GUI3Transform.position.x - originalGunPos) <= 0.01f)
 								{
 									movingPages = false;
 
@@ -822,7 +822,7 @@ public partial class gunrack4constructor : MonoBehaviour
 							if(movingPages == true && ChangingGunPage == false)
 							{
 								//The offset should be near 0 (within 0.01f), so do the final movement check
-								if(Mathf.Abs(GUI4Transform.position.x) <= (originalGunPos - 0.01f))
+								if(Mathf.Abs(GUI4Transform.position.x - originalGunPos) <= 0.01f)
 								{
 									movingPages = false;
 
@@ -865,7 +865,7 @@ public partial class gunrack4constructor : MonoBehaviour
 							if(movingPages == true && ChangingGunPage == false)
 							{
 								//The offset should be near 0 (within 0.01f), so do the final movement check
-								if(Mathf.Abs(GUI5Transform.position.x) <= (originalGunPos - 0.01f))
+								if(Mathf.Abs(GUI5Transform.position.x - originalGunPos) <= 0.01f)
 								{
 									movingPages = false;
 
@@ -908,7 +908,7 @@ public partial class gunrack4constructor : MonoBehaviour
 							if(movingPages == true && ChangingGunPage == false)
 							{
 								//The offset should be near 0 (within 0.01f), so do the final movement check
-								if(Mathf.Abs(GUI6Transform.position.x) <= (originalGunPos - 0.01f))
+								if(Mathf.Abs(GUI6Transform.position.x - originalGunPos) <= 0.01f)
 								{
 									movingPages = false;
 
@@ -964,7 +964,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI7Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI7Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1021,7 +1021,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI8Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI8Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1075,7 +1075,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI9Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI9Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1130,7 +1130,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI10Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI10Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1181,7 +1181,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI11Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI11Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1235,7 +1235,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI12Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI12Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1289,7 +1289,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI13Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI13Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1343,7 +1343,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI14Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI14Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1397,7 +1397,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI15Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI15Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1451,7 +1451,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI16Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI16Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1500,7 +1500,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI17Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI17Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1554,7 +1554,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI18Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI18Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1608,7 +1608,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI19Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI19Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1662,7 +1662,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI20Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI20Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1711,7 +1711,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI21Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI21Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1765,7 +1765,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI22Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI22Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1819,7 +1819,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI23Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI23Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 
@@ -1871,7 +1871,7 @@ public partial class gunrack4constructor : MonoBehaviour
 								if(movingPages == true && ChangingGunPage == false)
 								{
 									//The offset should be near 0 (within 0.01f), so do the final movement check
-									if(Mathf.Abs(GUI24Transform.position.x) <= (originalGunPos - 0.01f))
+									if(Mathf.Abs(GUI24Transform.position.x - originalGunPos) <= 0.01f)
 									{
 										movingPages = false;
 

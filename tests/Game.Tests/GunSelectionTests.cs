@@ -1,0 +1,66 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The gun rack (GunSelection4): its menu screens, pages, gun picks, store, coins, news and keys, driven through the Player.</summary>
+public class GunSelectionTests
+{
+	const string PastTitle = "frames 30\ntap GUITextureTouchScreen\nframes 10\ntap GUITextureTouchScreen\nframes 60\n";
+	const string ToStartMenu = PastTitle + "tap BottomQuickLinkButton\nframes 60\n";
+	const string Loading = @"\[level\] Loading|level Loading is not in this build";
+
+	static gunrack4constructor Rack { get { return Levels.Scripts.OfType<gunrack4constructor>().Single(); } }
+	static GameObject Find(string path) { return GameObject.Find(path); }
+
+	/// <summary>The rack as the game opens it: Initialise's prefs written by the Start level, then the rack's level loaded as Loading would.</summary>
+	static string Open(string commands, bool google = false)
+	{
+		string output = Play.Run("frames 2", level: "Start");
+		PlayerPrefs.SetInt("IsGoogleProject", google ? 1 : 0);
+		Application.LoadLevel("GunSelection4");
+		return output + Play.Continue("frames 1\n" + commands);
+	}
+
+	[Fact]
+	public void TheDisclaimerThenTheTitleEachGoOnATapAndThePagesFollow()
+	{
+		string output = Open("frames 30\nscreen");
+		Assert.True(Rack.isDisclaimerScreen && Rack.isTitleScreen);
+		Assert.Contains("texture GUIScreenInitialTitle null", output);
+		output = Play.Continue("tap GUITextureTouchScreen\nframes 10\nscreen");
+		Assert.Contains("[audio] disclaimerScreenSound1", output);
+		Assert.Contains("texture GUIScreenInitialTitle GUIScreenTitleTexture", output);
+		Assert.False(Rack.isDisclaimerScreen);
+		output = Play.Continue("tap GUITextureTouchScreen\nframes 60\nscreen");
+		Assert.Contains("[audio] titleScreenSound", output);
+		Assert.DoesNotContain("GUIScreenInitialTitle", output);
+		Assert.False(Rack.isTitleScreen);
+		Assert.Equal(1, Rack.currentPage);
+	}
+
+	[Fact]
+	public void ADragAcrossTheScreenMovesOnePageEachWayAndThePageIsRemembered()
+	{
+		Open(PastTitle + "drag GunPagesCollider -800 0\nframes 60");
+		Assert.Equal(2, Rack.currentPage);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentPageMemory"));
+		Assert.Equal(0.5f, Rack.GUIScreens[2].transform.position.x, 3);
+		Assert.False(Rack.movingPages);
+		Play.Continue("drag GunPagesCollider 800 0\nframes 60");
+		Assert.Equal(1, Rack.currentPage);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentPageMemory"));
+		Assert.Equal(0.5f, Rack.GUIScreens[1].transform.position.x, 3);
+		Assert.False(Rack.movingPages);
+	}
+
+	[Theory]
+	[InlineData("OldColtButton", "OldColtConversion")]
+	[InlineData("UziButton", "Uzi")]
+	public void ATapOnAGunOfThePageSavesItsLevelAndLoadsLoading(string button, string level)
+	{
+		string output = Open(PastTitle + "tap " + button + "\nframes 2");
+		Assert.Equal(level, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Contains("[audio] gunSelectedSound", output);
+		Assert.Matches(Loading, output);
+	}
+}
