@@ -34,9 +34,12 @@ namespace UnityEngine
 			public float time; public Action action; public MonoBehaviour owner; public string name;
 		}
 
-		/// <summary>Clears every object, timer and coroutine, as a new run of the host.</summary>
+		/// <summary>Clears every object, timer and coroutine, as a new run of the host. The old run's objects are destroyed first, so
+		/// that their scripts' OnDisable drops what they registered (the plug-ins' static events).</summary>
 		public static void Reset()
 		{
+			building = false;
+			foreach (GameObject go in objects.ToList()) DestroyNow(go);
 			objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); timers.Clear(); guiDrawn.Clear();
 			pendingLevel = null; building = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Application.loadedLevelName = "";

@@ -10,7 +10,7 @@ public class GunSelectionTests
 	const string Loading = @"\[level\] Loading|level Loading is not in this build";
 
 	static gunrack4constructor Rack { get { return Levels.Scripts.OfType<gunrack4constructor>().Single(); } }
-	static GameObject Find(string path) { return GameObject.Find(path); }
+	static GameObject Find(string path) { return Engine.FindObject(path); }
 
 	/// <summary>The rack as the game opens it: Initialise's prefs written by the Start level, then the rack's level loaded as Loading would.</summary>
 	static string Open(string commands, bool google = false)
@@ -62,5 +62,43 @@ public class GunSelectionTests
 		Assert.Equal(level, PlayerPrefs.GetString("LoadLevel"));
 		Assert.Contains("[audio] gunSelectedSound", output);
 		Assert.Matches(Loading, output);
+	}
+
+	[Theory]
+	[InlineData(true, "[billing] purchase alliedpack", "Purchasing_GoogleOn")]
+	[InlineData(false, "[billing] purchase request weaponpack.allied", "Purchasing_AmazonOn")]
+	public void BuyingALockedPackAsksTheStoreShowsTheUnpaidErrorForItsTimeAndLeavesItLocked(bool google, string asked, string option)
+	{
+		string output = Open(ToStartMenu + "tap inAppParent/inAppButtonAllied\nframes 2\nscreen", google);
+		Assert.Contains("texture googleTexture " + option, output);
+		Assert.Contains("texture decisionTexture", output);
+		output = Play.Continue("tap inAppParent/inAppButtonAllied/googleTexture\nframes 2");
+		Assert.Contains(asked, output);
+		Assert.True(Find("itunesError").active);
+		Assert.Equal(1, PlayerPrefs.GetInt("IsPurchasing"));
+		Play.Continue("frames 205");
+		Assert.True(Find("itunesError").active);
+		Play.Continue("frames 10");
+		Assert.False(Find("itunesError").active);
+		Assert.Equal(0, PlayerPrefs.GetInt("IsPurchasing"));
+		Assert.Equal(0, PlayerPrefs.GetInt("testAllied"));
+		Assert.True(Rack.alliedLock.active);
+	}
+
+	[Fact]
+	public void APackBoughtByTheTestsOwnBillingCallShowsUnlockedOnTheNextOpeningAndItsButtonGoesToItsPage()
+	{
+		Open(ToStartMenu + "tap inAppParent/inAppButtonCoastGuard\nframes 2\ntap inAppParent/inAppButtonCoastGuard/googleTexture");
+		AmazonIAPManager.purchaseSuccessful("weaponpack.coastguard");
+		Assert.Equal(1, PlayerPrefs.GetInt("testCoastGuard"));
+		Assert.Equal(0, PlayerPrefs.GetInt("testAllied"));
+		Application.LoadLevel("GunSelection4");
+		Play.Continue("frames 30");
+		Assert.True(Rack.hasCoastGuardWeaponPack);
+		Assert.False(Rack.coastguardLock1.active);
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.5f), Rack.GUIScreens[23].guiTexture.color);
+		Play.Continue("tap inAppParent/inAppButtonCoastGuard\nframes 60");
+		Assert.Equal(23, Rack.currentPage);
+		Assert.Equal(23, PlayerPrefs.GetInt("CurrentPageMemory"));
 	}
 }
