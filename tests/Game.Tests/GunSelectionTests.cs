@@ -101,4 +101,48 @@ public class GunSelectionTests
 		Assert.Equal(23, Rack.currentPage);
 		Assert.Equal(23, PlayerPrefs.GetInt("CurrentPageMemory"));
 	}
+
+	[Fact]
+	public void LeavingTheTitleAsksTheStoreToRestoreAndNothingIsRestored()
+	{
+		string output = Open(PastTitle + "frames 60", google: true);
+		Assert.Contains("[billing] restore", output);
+		Assert.Equal(1, PlayerPrefs.GetInt("hasRestored"));
+		Assert.All(new[] { "Allied", "Axis", "Heavy", "Swat", "Modern", "Special", "Mafia", "Pistol", "Western", "Mercenary", "Overwatch", "CoastGuard" },
+			pack => Assert.Equal(0, PlayerPrefs.GetInt("test" + pack)));
+		Assert.True(Rack.alliedLock.active && Rack.coastguardLock2.active);
+	}
+
+	[Fact]
+	public void TheOfferWallReportsNoCoinsAndTheCoinOptionStaysDisabledBelowThePrice()
+	{
+		string output = Open(ToStartMenu + "tap inAppParent/inAppButtonAxis\nframes 2\nscreen\ntap inAppParent/inAppButtonAxis/clubCoinsTexture\nframes 2");
+		Assert.Equal(0, Rack.coins);
+		Assert.Equal(0, PlayerPrefs.GetInt("CurrentCoins"));
+		Assert.Contains("text coinText \"0\"", output);
+		Assert.Contains("texture clubCoinsTexture clubCoinsDisabled", output);
+		Assert.DoesNotContain("[tapjoy]", output);
+		Assert.True(Find("inAppParent/inAppButtonAxis").GetComponent<LobbyDecisionScript>().isDecision);
+	}
+
+	[Fact]
+	public void TheNewsOptionLogsItsEventAndOpensTheNewsPage()
+	{
+		string output = Open(ToStartMenu + "tap whatsNewButton\nframes 2\ntap whatsNewButton/googleTexture\nframes 2");
+		Assert.Contains("FlurryAgent.logEvent(\"Hit News Button\", False)", output);
+		Assert.Contains("[url] http://www.studio.example", output);
+	}
+
+	[Theory]
+	[InlineData(PastTitle, "Escape", 0, "[audio] gunSelectedSound")]
+	[InlineData(ToStartMenu, "Escape", 0, "[quit]")]
+	[InlineData(PastTitle, "Menu", 1, null)]
+	public void EscapeGoesBackToTheStartMenuOrQuitsFromItAndTheMenuKeyDoesNothing(string before, string key, int page, string said)
+	{
+		Open(before);
+		string output = Play.Continue("key " + key + "\nframes 30");
+		Assert.Equal(page, Rack.currentPage);
+		if (said != null) Assert.Contains(said, output);
+		else Assert.DoesNotContain("[audio]", output);
+	}
 }
