@@ -95,6 +95,7 @@ public class GunSelectionTests
 		Application.LoadLevel("GunSelection4");
 		Play.Continue("frames 30");
 		Assert.True(Rack.hasCoastGuardWeaponPack);
+		Assert.False(Find("packLockIcon").guiTexture.enabled);
 		Assert.False(Rack.coastguardLock1.active);
 		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.5f), Rack.GUIScreens[23].guiTexture.color);
 		Play.Continue("tap inAppParent/inAppButtonCoastGuard\nframes 60");
