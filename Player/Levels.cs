@@ -26,6 +26,13 @@ public static class Levels
 	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
 	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
 
+	/// <summary>Script fields that the scene puts on the object of another field, where the names differ: the constructor reads the script from that object.</summary>
+	static readonly Dictionary<string, string> scriptHosts = new Dictionary<string, string>
+	{
+		["newMuzzleAnimationScript"] = "newMuzzleFlash",
+		["ADSMuzzleFlashAnimationScript"] = "ADSMuzzleFlash",
+	};
+
 	/// <summary>Gun levels whose name is not their classes' name.</summary>
 	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>();
 
@@ -43,6 +50,7 @@ public static class Levels
 		Commands.Reset();
 		Engine.LevelLoader = Build;
 		Engine.MissingObject = Placeholder;
+		Engine.MissingScript = PrefabScript;
 		string first = level ?? Startup;
 		if (!Engine.LoadLevelNow(first)) Debug.Log("level " + first + " is not in this build");
 	}
@@ -106,7 +114,11 @@ public static class Levels
 			return items;
 		}
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
-			return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
+		{
+			if (!scriptHosts.TryGetValue(name, out string host)) return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
+			GameObject go = Placeholder(host);
+			return go.GetComponent(type) ?? Add(go, type);
+		}
 		if (type == typeof(GameObject)) return Placeholder(name);
 		if (typeof(Component).IsAssignableFrom(type))
 		{
@@ -126,6 +138,15 @@ public static class Levels
 			return made;
 		}
 		return null;
+	}
+
+	/// <summary>A clone of a placeholder prefab, asked for a script it lacks, is given one, filled as the level's scripts are: the prefab carries the script that its clones are asked for.</summary>
+	static Component PrefabScript(GameObject clone, Type script)
+	{
+		if (!clone.name.EndsWith("(Clone)")) return null;
+		MonoBehaviour b = (MonoBehaviour)clone.AddComponent(script);
+		Fill(b);
+		return b;
 	}
 
 	/// <summary>A blank object that stands for the scene's object of that name or "Parent/Child" path.</summary>

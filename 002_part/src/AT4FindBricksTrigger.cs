@@ -241,6 +241,7 @@ public class AT4FindBricksTrigger : MonoBehaviour {
 	}
 	public virtual IEnumerator CreateFlash()
 	{
+		CreateMark();
 		Debug.Log("explosion at " + explosionPosition);
 	// change the position to the seed
 	rubble.transform.position = explosionPosition;

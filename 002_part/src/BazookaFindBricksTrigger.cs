@@ -249,6 +249,7 @@ public class BazookaFindBricksTrigger : MonoBehaviour
     /// </summary>
     public virtual IEnumerator CreateFlash()
     {
+        CreateMark();
         rubble.transform.position = explosionPosition;
         flash.transform.position = explosionPosition;
         rubble.Emit(30);

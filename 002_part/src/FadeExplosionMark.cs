@@ -8,6 +8,7 @@ public class FadeExplosionMark : MonoBehaviour
     public virtual IEnumerator Start()
     {
         yield return new WaitForSeconds(5f);
+        StartCoroutine(FadeExplosion());
     }
 
     public virtual IEnumerator FadeExplosion()

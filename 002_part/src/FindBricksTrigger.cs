@@ -269,6 +269,7 @@ public class FindBricksTrigger : MonoBehaviour {
 	}
 
 	public IEnumerator CreateFlash() {
+		CreateMark();
 		rubble.transform.position = explosionPosition;
 		flash.transform.position = explosionPosition;
 		rubble.Emit(30);

@@ -253,6 +253,7 @@ public class FindBricksTrigger21K : MonoBehaviour
 	
 	public virtual  IEnumerator CreateFlash()
 	{
+		CreateMark();
 		rubble.transform.position = explosionPosition;
 		flash.transform.position = explosionPosition;
 		rubble.Emit(30);

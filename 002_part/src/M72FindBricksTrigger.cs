@@ -262,6 +262,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 	/// emitted once at the explosion point.
 	/// </summary>
 	public virtual  System.Collections.IEnumerator CreateFlash() {
+		CreateMark();
 		rubble.transform.position = explosionPosition;
 		flash.transform.position = explosionPosition;
 		rubble.Emit(30);

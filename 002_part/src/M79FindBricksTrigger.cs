@@ -312,6 +312,7 @@ public class M79FindBricksTrigger : MonoBehaviour {
  	}
  	
  	public IEnumerator CreateFlash() {
+		CreateMark();
  		
  		rubble.transform.position = explosionPosition;
 		flash.transform.position = explosionPosition;

@@ -275,6 +275,7 @@ public class MortarFindBricksTrigger : MonoBehaviour
 	/// </summary>
 	public IEnumerator CreateFlash()
 	{
+		CreateMark();
 		rubble.transform.position = explosionPosition;
 		flash.transform.position = explosionPosition;
 		rubble.Emit(30);

@@ -274,6 +274,7 @@ public class RPG7FindBricksTrigger : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator CreateFlash()
 	{
+		CreateMark();
 		Debug.Log(("explosion at " + explosionPosition));
 		rubble.transform.position = explosionPosition;
 		flash.transform.position = explosionPosition;

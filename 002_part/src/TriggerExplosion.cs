@@ -140,6 +140,7 @@ public class TriggerExplosion : MonoBehaviour
     
     public virtual IEnumerator CreateFlash()
     {
+        CreateMark();
         Debug.Log("explosion at "+explosionPosition);
         rubble.transform.position = explosionPosition;
         flash.transform.position = explosionPosition;

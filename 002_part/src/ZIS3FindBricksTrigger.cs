@@ -314,6 +314,7 @@ public class ZIS3FindBricksTrigger : MonoBehaviour
     /// </summary>
     public virtual IEnumerator CreateFlash()
     {
+        CreateMark();
         rubble.transform.position = explosionPosition;
         flash.transform.position = explosionPosition;
         

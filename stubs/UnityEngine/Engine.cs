@@ -25,6 +25,8 @@ namespace UnityEngine
 		public static Func<string, Action> LevelLoader;
 		/// <summary>Gives the object that a GameObject.Find names and the level does not hold (the Player's placeholders), or null.</summary>
 		public static Func<string, GameObject> MissingObject;
+		/// <summary>Gives the script that a placeholder is asked for and lacks (the Player's prefab clones), or null.</summary>
+		public static Func<GameObject, Type, Component> MissingScript;
 		/// <summary>What OnGUI drew in the last frame, a line an element.</summary>
 		public static IReadOnlyList<string> GuiDrawn { get { return guiDrawn; } }
 		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => o); } }

@@ -97,7 +97,13 @@ namespace UnityEngine
 		}
 		public bool CompareTag(string t) { return tag == t; }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
+		/// <summary>The first component of that kind; a placeholder asked for a script it lacks gets what Engine.MissingScript gives (the Player's prefab clones).</summary>
+		public Component GetComponent(Type type)
+		{
+			Component found = components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
+			if (found == null && isPlaceholder && Engine.MissingScript != null && typeof(MonoBehaviour).IsAssignableFrom(type)) found = Engine.MissingScript(this, type);
+			return found;
+		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c && c.GetType().Name == type); }
 		public Component[] GetComponents(Type type) { return components.Where(c => c && type.IsInstanceOfType(c)).ToArray(); }
