@@ -42,7 +42,7 @@ namespace UnityEngine
 			objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); timers.Clear(); guiDrawn.Clear();
 			pendingLevel = null; building = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Application.loadedLevelName = "";
-			Time.timeScale = 1f; Random.random = new System.Random(0);
+			Time.timeScale = 1f; Random.random = new System.Random(0); Physics.gravity = new Vector3(0f, -9.81f, 0f);
 		}
 
 		/// <summary>Loads a level now (the host's start): the level's objects are built, then awoken.</summary>

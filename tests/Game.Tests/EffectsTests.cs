@@ -38,4 +38,132 @@ public class EffectsTests
 		Assert.Equal(new Vector2(0.25f, 0.75f), shown[0]); // the second cell: the press showed the first
 		Assert.False(gun.newMuzzleFlash.active);
 	}
+
+	/// <summary>A wall that explodes the grenades that meet it, as the scene's wall carries TriggerExplosion.</summary>
+	static TriggerExplosion Wall()
+	{
+		GameObject wall = Thing("Wall", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(AudioSource));
+		wall.GetComponent<BoxCollider>().isTrigger = true;
+		TriggerExplosion blast = wall.AddComponent<TriggerExplosion>();
+		blast.grenadeSmoke = Thing("smoke", Vector3.zero, typeof(ParticleEmitter));
+		blast.rubble = Thing("rubble", Vector3.zero, typeof(ParticleEmitter)).particleEmitter;
+		blast.flash = Thing("flash", Vector3.zero, typeof(Renderer));
+		blast.explosionMarkPrefab = Thing("mark", Vector3.zero, typeof(Renderer), typeof(FadeExplosionMark));
+		blast.explosionMarkInitialPosition = Thing("marks", new Vector3(0, 0, 4.5f)).transform;
+		blast.explosionSound = new AudioClip { name = "explosion" };
+		return blast;
+	}
+
+	/// <summary>A grenade flying at the wall, as the gun instantiates it.</summary>
+	static GameObject Grenade(string tag = "Untagged")
+	{
+		GameObject prefab = Thing("3DGrenade", new Vector3(0, 0, 3), typeof(Renderer), typeof(BoxCollider), typeof(Rigidbody));
+		prefab.SetActive(false);
+		GameObject grenade = (GameObject)Object.Instantiate(prefab, prefab.transform.position, Quaternion.identity);
+		grenade.SetActive(true);
+		grenade.tag = tag;
+		grenade.rigidbody.useGravity = false;
+		grenade.rigidbody.velocity = new Vector3(0, 0, 20);
+		return grenade;
+	}
+
+	[Fact]
+	public void AGrenadeMeetingTheWallExplodesOnceAndItsMarkFades()
+	{
+		Play.Run("", level: "AK47");
+		TriggerExplosion blast = Wall();
+		GameObject grenade = Grenade();
+		string output = Play.Continue("frames 10");
+		Assert.False(grenade);
+		Assert.Equal(1, output.Split('\n').Count(l => l == "[audio] explosion"));
+		Assert.Equal(30, blast.rubble.emitted);
+		Assert.Equal(10, blast.grenadeSmoke.particleEmitter.emitted);
+		Assert.False(blast.flash.renderer.enabled);
+		Transform mark = blast.explosionMarkInitialPosition.GetChild(0);
+		Assert.Equal("mark(Clone)", mark.name);
+
+		Grenade(); // inside the reset time
+		Assert.DoesNotContain("[audio] explosion", Play.Continue("frames 6"));
+		Play.Continue("frames 20");
+		Grenade("projectile");
+		Assert.DoesNotContain("[audio] explosion", Play.Continue("frames 6"));
+		Grenade();
+		Assert.Contains("[audio] explosion", Play.Continue("frames 6"));
+
+		Play.Continue("frames 240"); // 4.8 s: the mark lies; it fades from 5 s and is gone by 6
+		Assert.True(mark);
+		Play.Continue("frames 120");
+		Assert.False(mark);
+	}
+
+	[Theory]
+	[InlineData(typeof(FindBricksTrigger), "M203")]
+	[InlineData(typeof(FindBricksTrigger21K), "21K")]
+	[InlineData(typeof(AT4FindBricksTrigger), "AT4")]
+	[InlineData(typeof(BazookaFindBricksTrigger), "Bazooka")]
+	[InlineData(typeof(M72FindBricksTrigger), "M72")]
+	[InlineData(typeof(M79FindBricksTrigger), "M79")]
+	[InlineData(typeof(MortarFindBricksTrigger), "Mortar")]
+	[InlineData(typeof(RPG7FindBricksTrigger), "RPG7")]
+	[InlineData(typeof(ZIS3FindBricksTrigger), "ZIS3")]
+	public void AFiredGrenadeMeetingTheBricksExplodesOnceAndKnocksThem(Type script, string level)
+	{
+		Play.Run("", level: level);
+		GameObject bricks = Thing("RigiBricks", new Vector3(0, 0, 5));
+		GameObject brick = Thing("brick", new Vector3(0, 0, 5), typeof(BoxCollider)), brick2 = Thing("brick", new Vector3(0, 0, 5.2f), typeof(BoxCollider));
+		brick.tag = brick2.tag = "Bricks";
+		brick.transform.parent = brick2.transform.parent = bricks.transform;
+		GameObject grenade = (GameObject)Object.Instantiate(Levels.Placeholder("FireGrenadePrefab"), new Vector3(0, 0, 3), Quaternion.identity);
+		MonoBehaviour trigger = (MonoBehaviour)grenade.GetComponent(script); // as the gun reads it from its clone
+		script.GetField("grenade").SetValue(trigger, grenade); // the prefab's own object
+		script.GetField("grenadeNormal").SetValue(trigger, true);
+		grenade.collider.isTrigger = true;
+		grenade.rigidbody.useGravity = false;
+		grenade.rigidbody.velocity = new Vector3(0, 0, 20);
+
+		string output = Play.Continue("frames 200");
+		Assert.Equal(1, output.Split('\n').Count(l => l == "[audio] explosionSound"));
+		Assert.Equal(30, ((ParticleEmitter)script.GetField("rubble").GetValue(trigger)).emitted);
+		Assert.Equal(10, ((GameObject)script.GetField("grenadeSmoke").GetValue(trigger)).particleEmitter.emitted);
+		Assert.Equal("explosionMarkPrefab(Clone)", ((Transform)script.GetField("explosionMarkInitialPosition").GetValue(trigger)).GetChild(0).name);
+		Assert.False(grenade);
+		Assert.True(brick.rigidbody.velocity != Vector3.zero && brick2.rigidbody.velocity != Vector3.zero);
+	}
+
+	[Theory]
+	[InlineData(typeof(FindBricks))]
+	[InlineData(typeof(FindBricksSmoke))]
+	public void TheBlastKnocksTheBricksItMeets(Type script)
+	{
+		Play.Run("", level: "AK47");
+		GameObject bricks = Thing("RigiBricks", new Vector3(0, 0, 5));
+		GameObject brick = Thing("brick", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(Rigidbody));
+		brick.transform.parent = bricks.transform;
+		brick.rigidbody.isKinematic = true;
+		GameObject blast = Thing("blast", new Vector3(0, 0, 2), typeof(SphereCollider), typeof(Rigidbody), script);
+		blast.collider.isTrigger = true;
+		blast.rigidbody.isKinematic = true;
+		Play.Continue("frames 2");
+		Assert.Equal(Vector3.zero, brick.rigidbody.velocity);
+		blast.transform.position = new Vector3(0, 0, 5);
+		Play.Continue("frames 2");
+		Assert.False(brick.rigidbody.isKinematic);
+		Assert.NotEqual(Vector3.zero, brick.rigidbody.velocity);
+	}
+
+	[Theory]
+	[InlineData(typeof(ShellSoundTrigger))]
+	[InlineData(typeof(ShellSoundTrigger21K))]
+	[InlineData(typeof(ZIS3ShellSoundTrigger))]
+	public void ASpentCaseMeetingTheGroundPlaysItsSoundOnce(Type script)
+	{
+		Play.Run("", level: "AK47");
+		Thing("GroundCollider", new Vector3(0, -2, 5), typeof(BoxCollider));
+		GameObject shell = Thing("shell", new Vector3(0, 0, 5), typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), script);
+		script.GetField("shellSound").SetValue(shell.GetComponent(script), new AudioClip { name = "shellDrop" });
+		Assert.Contains("[audio] shellDrop", Play.Continue("frames 40"));
+		shell.transform.position = new Vector3(0, 0, 5); // bounces up and falls again
+		shell.rigidbody.velocity = Vector3.zero;
+		Assert.DoesNotContain("[audio] shellDrop", Play.Continue("frames 40"));
+	}
 }
