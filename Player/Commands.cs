@@ -82,7 +82,7 @@ public static class Commands
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
 		GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-		GUIElement gui = target as GUIElement ?? (go != null ? (GUIElement)go.GetComponent<GUITexture>() ?? go.GetComponent<GUIText>() : null);
+		GUIElement gui = target as GUIElement ?? (GUIElement)go?.GetComponents(typeof(GUITexture)).FirstOrDefault() ?? (GUIElement)go?.GetComponents(typeof(GUIText)).FirstOrDefault();
 		if (gui != null)
 		{
 			Rect r = gui.GetScreenRect();
@@ -99,7 +99,7 @@ public static class Commands
 			}
 			return new Vector3(r.x + r.width / 2f, r.y + r.height / 2f, 0f);
 		}
-		Collider collider = target as Collider ?? (go != null ? go.GetComponent<Collider>() : null);
+		Collider collider = target as Collider ?? (Collider)go?.GetComponents(typeof(Collider)).FirstOrDefault();
 		Camera camera = Camera.main;
 		if (collider != null) return camera.WorldToScreenPoint(collider.bounds.center);
 		// A collider that the level does not hold: made in front of the main camera under the tap

@@ -97,12 +97,17 @@ namespace UnityEngine
 		}
 		public bool CompareTag(string t) { return tag == t; }
 
-		/// <summary>The first component of that kind; a placeholder asked for a script it lacks gets what Engine.MissingScript gives (the Player's prefab clones).</summary>
+		/// <summary>The kinds that a placeholder gives blank when asked, by shortcut property or GetComponent: the scene's object carries them.</summary>
+		static readonly HashSet<Type> blankKinds = new HashSet<Type> { typeof(Animation), typeof(AudioSource), typeof(Renderer), typeof(Rigidbody), typeof(Collider), typeof(GUITexture), typeof(GUIText), typeof(ParticleEmitter), typeof(ParticleAnimator), typeof(Camera), typeof(Light), typeof(ConstantForce) };
+		/// <summary>The first component of that kind that the object holds.</summary>
+		internal Component Own(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
+		/// <summary>The first component of that kind; a placeholder asked for one that it lacks gives a blank one of the shortcut kinds, or for a script what Engine.MissingScript gives (the Player's prefab clones).</summary>
 		public Component GetComponent(Type type)
 		{
-			Component found = components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
-			if (found == null && isPlaceholder && Engine.MissingScript != null && typeof(MonoBehaviour).IsAssignableFrom(type)) found = Engine.MissingScript(this, type);
-			return found;
+			Component found = Own(type);
+			if (found != null || !isPlaceholder) return found;
+			if (blankKinds.Contains(type)) return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			return Engine.MissingScript != null && typeof(MonoBehaviour).IsAssignableFrom(type) ? Engine.MissingScript(this, type) : null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c && c.GetType().Name == type); }
@@ -137,7 +142,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return Shortcut<AudioSource>(); } }
 		public Renderer renderer { get { return Shortcut<Renderer>(); } }
 		public Rigidbody rigidbody { get { return Shortcut<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>() ?? (isPlaceholder ? AddComponent<BoxCollider>() : null); } }
+		public Collider collider { get { return Shortcut<Collider>(); } }
 		public GUITexture guiTexture { get { return Shortcut<GUITexture>(); } }
 		public GUIText guiText { get { return Shortcut<GUIText>(); } }
 		public ParticleEmitter particleEmitter { get { return Shortcut<ParticleEmitter>(); } }

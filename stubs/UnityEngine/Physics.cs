@@ -59,7 +59,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true, isTrigger;
 		public PhysicMaterial material;
-		public Rigidbody attachedRigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
+		public Rigidbody attachedRigidbody { get { return (Rigidbody)gameObject.Own(typeof(Rigidbody)); } }
 		/// <summary>The collider's axis-aligned bounds in world space.</summary>
 		public Bounds bounds { get { return new Bounds(transform.TransformPoint(Center), Vector3.Scale(Abs(transform.lossyScale), Size)); } }
 		internal virtual Vector3 Center { get { return Vector3.zero; } }
@@ -167,7 +167,7 @@ namespace UnityEngine
 			foreach (Rigidbody r in Engine.objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody>().Where(r => r && !r.isKinematic).ToList())
 			{
 				if (r.useGravity) r.velocity += gravity * dt;
-				ConstantForce push = r.GetComponent<ConstantForce>();
+				ConstantForce push = (ConstantForce)r.gameObject.Own(typeof(ConstantForce));
 				if (push != null && push.enabled) r.velocity += (push.force + r.transform.TransformDirection(push.relativeForce)) * (dt / r.mass);
 				r.velocity *= Mathf.Clamp01(1f - r.drag * dt);
 				r.transform.position += r.velocity * dt;

@@ -166,4 +166,105 @@ public class EffectsTests
 		shell.rigidbody.velocity = Vector3.zero;
 		Assert.DoesNotContain("[audio] shellDrop", Play.Continue("frames 40"));
 	}
+
+	[Fact]
+	public void TheFlameLoopsWhileFiringThenFadesOutAndHides()
+	{
+		Play.Run("tap GUIFireButton\nframes 30", level: "Flamer");
+		FlamerConstructor gun = Levels.Scripts.OfType<FlamerConstructor>().Single();
+		gun.ammo = 100; gun.pilotLit = true; // fuel in and the pilot lit, at the gun's screen
+		gun.flameLoop.SetActive(false); // as the scene holds it until the flame is lit
+		Play.Continue("drag GUIFireButton 0 0"); // held 11 frames, then let go
+		Assert.Same(gun.flameLoop, gun.flameLoopScript.gameObject);
+		Vector2 was = Offset(gun.flameLoopScript);
+		Play.Continue("frames 2");
+		Assert.True(gun.flameLoop.active);
+		Assert.NotEqual(was, Offset(gun.flameLoopScript));
+		Play.Continue("frames 60");
+		Assert.False(gun.flameLoop.active);
+		was = Offset(gun.flameLoopScript);
+		Play.Continue("frames 10");
+		Assert.Equal(was, Offset(gun.flameLoopScript));
+	}
+
+	[Fact]
+	public void TheMinigunLoopsRunWhileTheTriggerIsHeldAndStopAfter()
+	{
+		Play.Run("frames 2", level: "Minigun");
+		MinigunConstructor gun = Levels.Scripts.OfType<MinigunConstructor>().Single();
+		GameObject[] loops = { gun.barrelSpin, gun.muzzleFlash, gun.shells };
+		Assert.All(loops, l => Assert.False(l.active));
+		gun.triggerHeldDown = true; // the finger held on the fire control
+		gun.StartCoroutine(gun.FireGun());
+		Play.Continue("frames 60");
+		Assert.All(loops, l => Assert.True(l.active));
+		Vector2[] was = loops.Select(Offset).ToArray();
+		Play.Continue("frames 1");
+		Assert.All(loops.Zip(was), p => Assert.NotEqual(p.Second, Offset(p.First)));
+		gun.triggerHeldDown = false;
+		Play.Continue("frames 180");
+		Assert.All(loops, l => Assert.False(l.active));
+	}
+
+	static Vector2 Offset(GameObject go) { return Offset(go.transform); }
+
+	[Theory]
+	[InlineData(typeof(MinigunAmmoLoopScript))]
+	[InlineData(typeof(AnimatedTextureExtendedUV))]
+	public void ALoopThatTheSceneCarriesStepsItsTextureWhileItsObjectIsActive(Type script)
+	{
+		Play.Run("", level: "AK47");
+		GameObject belt = Thing("belt", Vector3.zero, typeof(Renderer), script);
+		Play.Continue("frames 1");
+		Vector2 was = Offset(belt);
+		Play.Continue("frames 2");
+		Assert.NotEqual(was, Offset(belt));
+		belt.SetActive(false);
+		was = Offset(belt);
+		Play.Continue("frames 5");
+		Assert.Equal(was, Offset(belt));
+	}
+
+	[Theory]
+	[InlineData(typeof(hcf), 3f)]
+	[InlineData(typeof(DestroyMe), 1f)]
+	public void ATimedObjectIsDestroyedAfterItsTime(Type script, float seconds)
+	{
+		Play.Run("", level: "AK47");
+		GameObject spent = Thing("spent", Vector3.zero, script);
+		Play.Continue("frames " + (int)(seconds * 60 - 2));
+		Assert.True(spent);
+		Play.Continue("frames 8");
+		Assert.False(spent);
+	}
+
+	[Fact]
+	public void ABallMeetingTheCatcherIsDestroyedAndReloaded()
+	{
+		Play.Run("", level: "Blunderbuss");
+		BlunderbussConstructor gun = Levels.Scripts.OfType<BlunderbussConstructor>().Single();
+		GameObject catcher = Thing("catcher", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(DestroyAmmo));
+		catcher.collider.isTrigger = true;
+		catcher.GetComponent<DestroyAmmo>().constructorObject = gun.gameObject;
+		GameObject ball = Thing("Ball(Clone)", new Vector3(0, 0, 3), typeof(SphereCollider), typeof(Rigidbody));
+		ball.rigidbody.useGravity = false;
+		ball.rigidbody.velocity = new Vector3(0, 0, 20);
+		Play.Continue("frames 10");
+		Assert.False(ball);
+	}
+
+	[Fact]
+	public void FollowTransformKeepsItsObjectOnTheTargetAndFpsShowsTheFrameRate()
+	{
+		Play.Run("", level: "AK47");
+		GameObject target = Thing("target", new Vector3(1, 2, 3));
+		FollowTransform follow = Thing("follower", Vector3.zero, typeof(FollowTransform)).GetComponent<FollowTransform>();
+		follow.targetTransform = target.transform;
+		GUIText fps = Thing("fps", Vector3.zero, typeof(GUIText), typeof(FPS)).guiText;
+		Play.Continue("frames 2");
+		target.transform.position = new Vector3(4, 5, 6);
+		Play.Continue("frames 40");
+		Assert.Equal(new Vector3(4, 5, 6), follow.transform.position);
+		Assert.Equal("60.00", fps.text);
+	}
 }
