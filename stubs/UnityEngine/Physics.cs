@@ -59,7 +59,8 @@ namespace UnityEngine
 	{
 		public bool enabled = true, isTrigger;
 		public PhysicMaterial material;
-		public Rigidbody attachedRigidbody { get { return (Rigidbody)gameObject.Own(typeof(Rigidbody)); } }
+		/// <summary>The rigidbody that the collider moves with: its object's or the nearest parent's.</summary>
+		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) if (t.gameObject.Own(typeof(Rigidbody)) is Rigidbody r) return r; return null; } }
 		/// <summary>The collider's axis-aligned bounds in world space.</summary>
 		public Bounds bounds { get { return new Bounds(transform.TransformPoint(Center), Vector3.Scale(Abs(transform.lossyScale), Size)); } }
 		internal virtual Vector3 Center { get { return Vector3.zero; } }
@@ -179,7 +180,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
+					if (a.gameObject == b.gameObject || a.attachedRigidbody == b.attachedRigidbody) continue; // neither moves, or both with one body
 					if (!a.bounds.Intersects(b.bounds)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;

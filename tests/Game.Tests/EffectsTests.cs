@@ -131,6 +131,22 @@ public class EffectsTests
 	}
 
 	[Theory]
+	[InlineData(typeof(TriggerExplosionRemotelyRPG), "RPG7", "Missile3D")]
+	[InlineData(typeof(TriggerExplosionRemotelyM202A1), "M202A1", "LowerRocket")]
+	public void TheRocketMeetingTheFarWallSetsOffTheGunsExplosion(Type script, string level, string rocketName)
+	{
+		Play.Run("frames 2", level: level);
+		GameObject wall = Thing("FarWall", new Vector3(0, 0, 5), typeof(BoxCollider), script);
+		wall.collider.isTrigger = true;
+		script.GetField("constructorObject").SetValue(wall.GetComponent(script), Levels.Scripts.Single(b => b.GetType().Name.EndsWith("Constructor")).gameObject);
+		GameObject stray = Thing("Stray", new Vector3(0, 0, 3), typeof(BoxCollider), typeof(Rigidbody)), rocket = Thing(rocketName, new Vector3(0, 0, 1), typeof(BoxCollider), typeof(Rigidbody));
+		stray.rigidbody.useGravity = rocket.rigidbody.useGravity = false;
+		stray.rigidbody.velocity = rocket.rigidbody.velocity = new Vector3(0, 0, 20);
+		Assert.DoesNotContain("[audio] explosionSound", Play.Continue("frames 4"));
+		Assert.Contains("[audio] explosionSound", Play.Continue("frames 8"));
+	}
+
+	[Theory]
 	[InlineData(typeof(FindBricks))]
 	[InlineData(typeof(FindBricksSmoke))]
 	public void TheBlastKnocksTheBricksItMeets(Type script)
@@ -155,16 +171,54 @@ public class EffectsTests
 	[InlineData(typeof(ShellSoundTrigger))]
 	[InlineData(typeof(ShellSoundTrigger21K))]
 	[InlineData(typeof(ZIS3ShellSoundTrigger))]
+	[InlineData(typeof(PlaySoundOnCollision))]
 	public void ASpentCaseMeetingTheGroundPlaysItsSoundOnce(Type script)
 	{
 		Play.Run("", level: "AK47");
 		Thing("GroundCollider", new Vector3(0, -2, 5), typeof(BoxCollider));
 		GameObject shell = Thing("shell", new Vector3(0, 0, 5), typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), script);
-		script.GetField("shellSound").SetValue(shell.GetComponent(script), new AudioClip { name = "shellDrop" });
-		Assert.Contains("[audio] shellDrop", Play.Continue("frames 40"));
+		Component sound = shell.GetComponent(script);
+		script.GetFields().First(f => f.FieldType == typeof(AudioClip)).SetValue(sound, new AudioClip { name = "shellDrop" });
+		script.GetField("collisionColliderNames")?.SetValue(sound, new[] { "GroundCollider" });
+		Assert.Contains("[audio] shellDrop", Play.Continue("frames 25"));
 		shell.transform.position = new Vector3(0, 0, 5); // bounces up and falls again
 		shell.rigidbody.velocity = Vector3.zero;
-		Assert.DoesNotContain("[audio] shellDrop", Play.Continue("frames 40"));
+		Assert.DoesNotContain("[audio] shellDrop", Play.Continue("frames 25"));
+	}
+
+	[Fact]
+	public void AThrownBottleMeetingTheGroundExplodesAfterItsDelay()
+	{
+		Play.Run("frames 2", level: "Bomb");
+		Thing("Ground", new Vector3(0, -2, 5), typeof(BoxCollider));
+		GameObject bottle = Thing("bottle", new Vector3(0, 0, 5), typeof(SphereCollider), typeof(Rigidbody), typeof(GroundCollision));
+		GroundCollision fuse = bottle.GetComponent<GroundCollision>();
+		fuse.constructorObject = Levels.Scripts.OfType<BombConstructor>().Single().gameObject;
+		fuse.explodeIn = 0.5f;
+		bottle.rigidbody.useGravity = false; // the level's gravity follows the tilt: thrown straight down
+		bottle.rigidbody.velocity = new Vector3(0, -2.5f, 0);
+		Assert.DoesNotContain("[audio] explode", Play.Continue("frames 40"));
+		Assert.Contains("[audio] explode", Play.Continue("frames 30"));
+	}
+
+	[Fact]
+	public void AShellMeetingTheRearGroundBlowsOnceAndHides()
+	{
+		Play.Run("frames 2", level: "M1915");
+		GameObject rear = Thing("RearGround", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(AudioSource), typeof(RearGroundCollider));
+		rear.collider.isTrigger = true;
+		RearGroundCollider blast = rear.GetComponent<RearGroundCollider>();
+		blast.explosionSound = new AudioClip { name = "rearBlast" };
+		blast.explosionSmoke = Thing("smoke", Vector3.zero, typeof(ParticleEmitter)).particleEmitter;
+		blast.constructorObject = Levels.Scripts.OfType<M1915Constructor>().Single().gameObject;
+		GameObject shell = Thing("shell", new Vector3(0, 0, 3), typeof(Renderer), typeof(Rigidbody));
+		Thing("AmmoControl", new Vector3(0, 0, 3), typeof(BoxCollider)).transform.parent = shell.transform;
+		shell.rigidbody.useGravity = false;
+		shell.rigidbody.velocity = new Vector3(0, 0, 20);
+		string output = Play.Continue("frames 8");
+		Assert.Single(output.Split('\n'), l => l == "[audio] rearBlast");
+		Assert.False(shell.renderer.enabled);
+		Assert.Equal(15, blast.explosionSmoke.emitted);
 	}
 
 	[Fact]
