@@ -96,8 +96,34 @@ public class EffectsTests
 		Assert.False(mark);
 	}
 
+	/// <summary>Bricks of the wall, as the scene holds them under RigiBricks.</summary>
+	static GameObject[] Bricks(float x, float z)
+	{
+		GameObject bricks = Thing("RigiBricks", new Vector3(x, 0, z));
+		GameObject[] each = { Thing("brick", new Vector3(x, 0, z), typeof(BoxCollider)), Thing("brick", new Vector3(x, 0, z + 0.2f), typeof(BoxCollider)) };
+		foreach (GameObject brick in each) { brick.tag = "Bricks"; brick.transform.parent = bricks.transform; }
+		return each;
+	}
+
+	[Fact]
+	public void AShellFiredFromTheGunCarriesTheScriptTheGunReadsAndExplodesOnTheBricks()
+	{
+		Play.Run("frames 2\ntap GUIFireButton\nframes 30\ntap GUIFireButton\nframes 30", level: "M102");
+		GameObject[] bricks = Bricks(4, 0);
+		Assert.Contains("[audio] ", Play.Continue("tap GUIFireButton"));
+		GameObject shell = Engine.Objects.Single(g => g.name == "FireGrenadePrefab(Clone)");
+		FindBricksTrigger trigger = shell.GetComponent<FindBricksTrigger>();
+		Assert.True(trigger.disablePhysics); // set by the gun: the shell is not followed
+		trigger.grenade = shell; trigger.grenadeNormal = true; // as the prefab is set up
+		shell.collider.isTrigger = true;
+		string output = Play.Continue("frames 160");
+		Assert.Single(output.Split('\n'), l => l == "[audio] explosionSound");
+		Assert.Equal(30, trigger.rubble.emitted);
+		Assert.False(shell);
+		Assert.Null(bricks[0].GetComponent<Rigidbody>()); // no brick physics for an unfollowed shell
+	}
+
 	[Theory]
-	[InlineData(typeof(FindBricksTrigger), "M203")]
 	[InlineData(typeof(FindBricksTrigger21K), "21K")]
 	[InlineData(typeof(AT4FindBricksTrigger), "AT4")]
 	[InlineData(typeof(BazookaFindBricksTrigger), "Bazooka")]
@@ -109,10 +135,7 @@ public class EffectsTests
 	public void AFiredGrenadeMeetingTheBricksExplodesOnceAndKnocksThem(Type script, string level)
 	{
 		Play.Run("", level: level);
-		GameObject bricks = Thing("RigiBricks", new Vector3(0, 0, 5));
-		GameObject brick = Thing("brick", new Vector3(0, 0, 5), typeof(BoxCollider)), brick2 = Thing("brick", new Vector3(0, 0, 5.2f), typeof(BoxCollider));
-		brick.tag = brick2.tag = "Bricks";
-		brick.transform.parent = brick2.transform.parent = bricks.transform;
+		GameObject[] bricks = Bricks(0, 5);
 		GameObject grenade = (GameObject)Object.Instantiate(Levels.Placeholder("FireGrenadePrefab"), new Vector3(0, 0, 3), Quaternion.identity);
 		MonoBehaviour trigger = (MonoBehaviour)grenade.GetComponent(script); // as the gun reads it from its clone
 		script.GetField("grenade").SetValue(trigger, grenade); // the prefab's own object
@@ -127,7 +150,7 @@ public class EffectsTests
 		Assert.Equal(10, ((GameObject)script.GetField("grenadeSmoke").GetValue(trigger)).particleEmitter.emitted);
 		Assert.Equal("explosionMarkPrefab(Clone)", ((Transform)script.GetField("explosionMarkInitialPosition").GetValue(trigger)).GetChild(0).name);
 		Assert.False(grenade);
-		Assert.True(brick.rigidbody.velocity != Vector3.zero && brick2.rigidbody.velocity != Vector3.zero);
+		Assert.All(bricks, b => Assert.NotEqual(Vector3.zero, b.rigidbody.velocity));
 	}
 
 	[Theory]
@@ -165,6 +188,26 @@ public class EffectsTests
 		Play.Continue("frames 2");
 		Assert.False(brick.rigidbody.isKinematic);
 		Assert.NotEqual(Vector3.zero, brick.rigidbody.velocity);
+	}
+
+	[Fact]
+	public void AWoodPieceBreaksAwayAtItsFifthProjectileHit()
+	{
+		Play.Run("", level: "AK47");
+		GameObject wood = Thing("plank", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(RigiWoodScript));
+		wood.collider.isTrigger = true;
+		GameObject bullet = Thing("bullet", new Vector3(0, 0, 3), typeof(SphereCollider), typeof(Rigidbody));
+		bullet.rigidbody.isKinematic = true;
+		foreach (string tag in new[] { "Untagged", "Projectile", "Projectile", "Projectile", "Projectile", "Projectile" })
+		{
+			Assert.Null(wood.GetComponent<Rigidbody>());
+			bullet.tag = tag;
+			bullet.transform.position = new Vector3(0, 0, 5);
+			Play.Continue("frames 2");
+			bullet.transform.position = new Vector3(0, 0, 3);
+			Play.Continue("frames 2");
+		}
+		Assert.NotEqual(Vector3.zero, wood.rigidbody.velocity);
 	}
 
 	[Theory]
