@@ -323,12 +323,16 @@ public class EffectsTests
 	}
 
 	[Theory]
-	[InlineData(typeof(hcf), 3f)]
-	[InlineData(typeof(DestroyMe), 1f)]
-	public void ATimedObjectIsDestroyedAfterItsTime(Type script, float seconds)
+	[InlineData(false, 1.5f)] // a second, then its extended death
+	[InlineData(true, 2f)] // its own life
+	public void ASpentObjectIsDestroyedAfterItsTime(bool specificLife, float seconds)
 	{
 		Play.Run("", level: "AK47");
-		GameObject spent = Thing("spent", Vector3.zero, script);
+		GameObject spent = new GameObject("spent");
+		DestroyMe death = spent.AddComponent<DestroyMe>();
+		death.specificLife = specificLife;
+		death.extendedDeath = 0.5f;
+		death.liveFor = 2f;
 		Play.Continue("frames " + (int)(seconds * 60 - 2));
 		Assert.True(spent);
 		Play.Continue("frames 8");
@@ -346,8 +350,10 @@ public class EffectsTests
 		GameObject ball = Thing("Ball(Clone)", new Vector3(0, 0, 3), typeof(SphereCollider), typeof(Rigidbody));
 		ball.rigidbody.useGravity = false;
 		ball.rigidbody.velocity = new Vector3(0, 0, 20);
+		int loaded = gun.ballsLoaded;
 		Play.Continue("frames 10");
 		Assert.False(ball);
+		Assert.Equal(loaded + 1, gun.ballsLoaded);
 	}
 
 	[Fact]
