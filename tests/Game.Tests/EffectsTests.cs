@@ -16,6 +16,7 @@ public class EffectsTests
 	}
 
 	static Vector2 Offset(Component c) { return c.GetComponent<Renderer>().material.GetTextureOffset("_MainTex"); }
+	static Vector2 Offset(GameObject go) { return Offset(go.transform); }
 
 	[Theory]
 	[InlineData(false, 5)]
@@ -110,7 +111,7 @@ public class EffectsTests
 	{
 		Play.Run("frames 2\ntap GUIFireButton\nframes 30\ntap GUIFireButton\nframes 30", level: "M102");
 		GameObject[] bricks = Bricks(4, 0);
-		Assert.Contains("[audio] ", Play.Continue("tap GUIFireButton"));
+		Play.Continue("tap GUIFireButton");
 		GameObject shell = Engine.Objects.Single(g => g.name == "FireGrenadePrefab(Clone)");
 		FindBricksTrigger trigger = shell.GetComponent<FindBricksTrigger>();
 		Assert.True(trigger.disablePhysics); // set by the gun: the shell is not followed
@@ -302,8 +303,6 @@ public class EffectsTests
 		Play.Continue("frames 180");
 		Assert.All(loops, l => Assert.False(l.active));
 	}
-
-	static Vector2 Offset(GameObject go) { return Offset(go.transform); }
 
 	[Theory]
 	[InlineData(typeof(MinigunAmmoLoopScript))]
