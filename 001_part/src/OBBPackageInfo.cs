@@ -27,6 +27,8 @@ public static class OBBPackageInfo
 		TextureMercenaryGuns,
 		TextureOverwatchGuns,
 		TextureCoastGuardGuns,
+		AA12,
+		Skins,
 	};
 
 	public static AssetBundle loadingBundle;
@@ -45,7 +47,9 @@ public static class OBBPackageInfo
 		"WesternGunTextures",
 		"MercenaryGunTextures",
 		"OverwatchGunTextures",
-		"CoastGuardGunTextures"
+		"CoastGuardGunTextures",
+		"AA12GunTextures",
+		"SkinsGunTextures"
 	};
 	
 	/// <summary>
@@ -67,7 +71,9 @@ public static class OBBPackageInfo
 		"10_WesternGunTextures",
 		"11_MercenaryGunTextures",
 		"12_OverwatchGunTextures",
-		"13_CoastGuardGunTextures"
+		"13_CoastGuardGunTextures",
+		"14_AA12GunTextures",
+		"15_SkinsGunTextures"
 	};
 
 	/// <summary>
@@ -89,7 +95,9 @@ public static class OBBPackageInfo
 		"MaterialsWesternGuns" ,
 		"MaterialsMercenaryGuns" ,
 		"MaterialsOverwatchGuns" ,
-		"MaterialsCoastGuardGuns"
+		"MaterialsCoastGuardGuns" ,
+		"MaterialsAA12" ,
+		"MaterialsSkins"
 	};
 
 	public static bool unpacked = false;

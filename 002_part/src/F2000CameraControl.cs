@@ -104,8 +104,8 @@ public class F2000CameraControl : MonoBehaviour
 		}
 	}
 	
-	public virtual void SetNavigate(bool canMove){
-		canNavigate = canMove;
+	public virtual void SetNavigate(bool flag){
+		canNavigate = flag;
 		
 	}
 	

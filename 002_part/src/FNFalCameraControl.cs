@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-[System.@Serializable]
+[System.Serializable]
 public class FNFalCameraControl : UnityEngine.MonoBehaviour
 {
   
