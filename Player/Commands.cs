@@ -82,6 +82,8 @@ public static class Commands
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
 		GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+		// A placeholder object that the code reads as a GUI texture (go.guiTexture) is one.
+		if (go != null && go.isPlaceholder && target is GameObject && !go.GetComponent<GUIElement>() && !go.GetComponent<Collider>()) go.AddComponent<GUITexture>();
 		GUIElement gui = target as GUIElement ?? (go != null ? (GUIElement)go.GetComponent<GUITexture>() ?? go.GetComponent<GUIText>() : null);
 		if (gui != null)
 		{

@@ -63,8 +63,10 @@ public static class Levels
 	static bool GunLevel(string name, out Action build)
 	{
 		string key = Key(gunNames.TryGetValue(name, out string className) ? className : name);
-		scriptTypes.TryGetValue(key + "constructor", out Type constructor);
-		scriptTypes.TryGetValue(key + "cameracontrol", out Type cameraControl);
+		if (!scriptTypes.TryGetValue(key + "constructor", out Type constructor)) scriptTypes.TryGetValue("constructor" + key, out constructor);
+		// The camera control is the one that the constructor's cameraControlScript field takes.
+		Type cameraControl = constructor?.GetField("cameraControlScript")?.FieldType;
+		if (cameraControl == null) scriptTypes.TryGetValue(key + "cameracontrol", out cameraControl);
 		build = () =>
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);
@@ -107,11 +109,14 @@ public static class Levels
 		}
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 			return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
-		if (type == typeof(GameObject)) return Placeholder(name);
+		// A gun's mainCamera is the level's main camera, which holds its camera control.
+		if (type == typeof(GameObject)) return name == "mainCamera" ? Camera.main.gameObject : Placeholder(name);
 		if (typeof(Component).IsAssignableFrom(type))
 		{
-			GameObject go = Placeholder(name);
+			GameObject go = name == "mainCamera" ? Camera.main.gameObject : Placeholder(name);
 			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			// A scene's sound source holds its clip: a blank one named after the field.
+			if (made is AudioSource source && source.clip == null) source.clip = new AudioClip { name = name };
 			if (made is GUITexture panel && panels.Contains(name))
 			{
 				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
