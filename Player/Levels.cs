@@ -70,7 +70,8 @@ public static class Levels
 		build = () =>
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);
-			if (constructor != null) Add(Placeholder("Gun"), constructor);
+			// The gun's object holds its sound source, as the scene's does.
+			if (constructor != null) Add(new GameObject("Gun", typeof(AudioSource)) { isPlaceholder = true }, constructor);
 		};
 		return constructor != null || cameraControl != null;
 	}
@@ -103,7 +104,7 @@ public static class Levels
 		{
 			Type element = type.GetElementType();
 			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, 0);
-			Array items = Array.CreateInstance(element, 4);
+			Array items = Array.CreateInstance(element, 16);
 			for (int i = 0; i < items.Length; i++) items.SetValue(Make(element, name + i), i);
 			return items;
 		}

@@ -97,7 +97,13 @@ namespace UnityEngine
 		}
 		public bool CompareTag(string t) { return tag == t; }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
+		/// <summary>On a placeholder, a script or renderer that it lacks is one of the scene's object: a blank one is put on.</summary>
+		public Component GetComponent(Type type)
+		{
+			Component c = components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
+			if (c == null && isPlaceholder && (typeof(MonoBehaviour).IsAssignableFrom(type) || type == typeof(Renderer)) && !type.IsAbstract) c = AddComponent(type);
+			return c;
+		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c && c.GetType().Name == type); }
 		public Component[] GetComponents(Type type) { return components.Where(c => c && type.IsInstanceOfType(c)).ToArray(); }
