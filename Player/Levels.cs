@@ -108,6 +108,8 @@ public static class Levels
 			for (int i = 0; i < items.Length; i++) items.SetValue(Make(element, name + i), i);
 			return items;
 		}
+		// The startup level's content manager is in no other level's scene (AUG holds a field of it that it never reads).
+		if (type == typeof(PackedContentManager)) return null;
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 			return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
 		// A gun's mainCamera is the level's main camera, which holds its camera control.

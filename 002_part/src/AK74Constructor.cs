@@ -1359,16 +1359,9 @@ public class AK74Constructor : MonoBehaviour {
         	{              
 				FireGun();
 				StartCoroutine(ConstantFireTimer());
-				// FireGun has already taken a round here, so one button shot can use up two rounds
-				// from ammo.
 				if (ammo == 0)
 				{
 					chambered = false;
-				}
-				if(ammo > 0)
-				{
-					ammo = ammo - 1;
-					UpdateClip();
 				}
 				// With unlimited ammo, a pending bump unchambers the gun after the shot, so the
 				// player must bump or rack before firing again.

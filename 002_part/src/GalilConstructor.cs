@@ -1520,12 +1520,6 @@ public class GalilConstructor : MonoBehaviour {
                 if (ammo == 0) {
                     chambered = false;
                 }
-                // After FireGun's own decrement, a button shot takes a second round off the count
-                // and refreshes the indicator.
-                if (ammo > 0) {
-                    ammo--;
-                    UpdateClip ();
-                }
 
             
 

@@ -1,0 +1,72 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The gun screens 0-9 and A to L, each from its own level.</summary>
+public class GunsAtoLTests
+{
+	const string Arm = "tap GUIFireButton\nframes 30\n";
+	const string Rack = "drag SlideControl -500 0\nframes 30\n";
+	const string Hammer = "drag HammerControl -300 0\nframes 60\n";
+	const string Unlimited = "tap GUISettingsButton\nframes 60\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 60\n";
+	const string Fire = "tap GUIFireButton\nframes 30";
+
+	/// <summary>Load the gun's level, arm it, work its action as the gun asks, then fire: the fire's sound plays and the field that the shot changes changes.</summary>
+	[Theory]
+	[InlineData("21K", Arm, Fire, "soundMaker0", "ammo", "1", "0")]
+	[InlineData("AA12", Arm + Rack, Fire, "gunShot", "ammo", "20", "19")]
+	[InlineData("ACR", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("AG36", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28")]
+	[InlineData("AK74", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("AT4", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True")]
+	[InlineData("AUG", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("AZP57mm", Arm, Fire, "soundMaker0", "ammo", "12", "11")]
+	[InlineData("Arx", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28")]
+	[InlineData("B30", Arm + Rack, Fire, "soundMaker0", "ammo", "249", "248")]
+	[InlineData("BattleBat", "tap barbWireButton\nframes 90", "shake\nframes 30", "breakSound", "broken", "False", "True")]
+	[InlineData("Bazooka", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True")]
+	[InlineData("Blunderbuss", Arm + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
+	[InlineData("Bofors", Arm, Fire, "soundMaker0", "ammo", "6", "5")]
+	[InlineData("Bren", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("BrownBess", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
+	[InlineData("BrowningHP", Arm + "drag DecockerControl 0 100\nframes 30\n" + Rack, Fire, "gunShot", "ammo", "9", "8")]
+	[InlineData("CDS38", Arm + Rack, Fire, "gunShot", "ammo", "6", "5")]
+	[InlineData("Chainsaw", Arm + "shake\nframes 200", Fire, "rev", "revPlaying", "False", "True")]
+	[InlineData("Colt", Arm + Rack, Fire, "gunShot", "ammo", "6", "5")]
+	[InlineData("Colt1851", Arm + Rack, Fire + "\nframes 30", "gunShot", "ammo", "6", "5")]
+	[InlineData("Colt1860", Arm + Rack, Fire, "gunShot", "ammo", "6", "5")]
+	[InlineData("Corrige1777", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
+	[InlineData("Crossbow", Arm + Rack, Fire, "gunShot", "isCocked", "True", "False")]
+	[InlineData("DP28", Arm + Rack, Fire, "soundMaker0", "ammo", "46", "45")]
+	[InlineData("Deagle", Arm + Rack, Fire, "gunShot", "ammo", "7", "6")]
+	[InlineData("Deringer", Arm + "drag HammerControl 0 -300\nframes 60", Fire, "gunShot", "ammo", "15", "14")]
+	[InlineData("DoubleBarrelFlintlock", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
+	[InlineData("Dragunov", Arm + Rack, Fire, "gunShot", "ammo", "9", "8")]
+	[InlineData("F2000", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("FG42", Arm + Rack, Fire, "soundMaker0", "ammo", "20", "19")]
+	[InlineData("FGM148", Arm + Unlimited, "tap TriggerControl\nframes 30", "gunShot", "missileFired", "False", "True")]
+	[InlineData("FNFal", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("Famas", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("Flintlock50Cal", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
+	[InlineData("G36C", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("GAU12", Arm, "drag GUIFireButton 0 0", "gunShot", "isFiring", "False", "True")]
+	[InlineData("GAU4", Arm, "drag GUIFireButton 0 0", "gunShot", "windingUp", "False", "True")]
+	[InlineData("Galil", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("Glock18", Arm + Rack, Fire, "gunShot", "ammo", "18", "17")]
+	[InlineData("HK416", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("HK417", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18")]
+	[InlineData("HKG3", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18")]
+	[InlineData("HKP8", Arm + Rack, Fire, "soundMaker0", "ammo", "14", "13")]
+	[InlineData("Kar98", Arm + "tap GUIControlReload\nframes 300", Fire, "gunShot", "chamberedIsSpent", "False", "True")]
+	[InlineData("L85A2", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("LR308", Arm + Rack, Fire, "soundMaker0", "ammo", "9", "8")]
+	public void FiringDoesWhatTheGunsCodeDoes(string level, string ready, string fire, string sound, string field, string before, string after)
+	{
+		Play.Run(ready, level: level);
+		Assert.Equal(before, Levels.Describe(Levels.Field(field)));
+		string output = Play.Continue(fire);
+		Assert.Contains("[audio] " + sound + "\n", output);
+		Assert.Equal(after, Levels.Describe(Levels.Field(field)));
+	}
+}
