@@ -9,6 +9,7 @@ public class GunsAtoLTests
 	const string Rack = "drag SlideControl -500 0\nframes 30\n";
 	const string Hammer = "drag HammerControl -300 0\nframes 60\n";
 	const string Unlimited = "tap GUISettingsButton\nframes 60\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 60\n";
+	const string Valve = "drag WheelControlTop -100 0\n";
 	const string Fire = "tap GUIFireButton\nframes 30";
 
 	/// <summary>Load the gun's level, arm it, work its action as the gun asks, then fire: the fire's sound plays and the field that the shot changes changes.</summary>
@@ -25,6 +26,7 @@ public class GunsAtoLTests
 	[InlineData("Arx", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28")]
 	[InlineData("B30", Arm + Rack, Fire, "soundMaker0", "ammo", "249", "248")]
 	[InlineData("BattleBat", "tap barbWireButton\nframes 90", "shake\nframes 30", "breakSound", "broken", "False", "True")]
+	[InlineData("Awp", Arm + "drag SlideControl -500 30\nframes 30\ndrag SlideControl 500 30\nframes 30\ndrag SlideControl 0 -30\nframes 30", Fire, "gunShot", "chamberedIsSpent", "False", "True")]
 	[InlineData("Bazooka", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True")]
 	[InlineData("Blunderbuss", Arm + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
 	[InlineData("Bofors", Arm, Fire, "soundMaker0", "ammo", "6", "5")]
@@ -48,11 +50,13 @@ public class GunsAtoLTests
 	[InlineData("FGM148", Arm + Unlimited, "tap TriggerControl\nframes 30", "gunShot", "missileFired", "False", "True")]
 	[InlineData("FNFal", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
 	[InlineData("Famas", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("Flamer", Arm + "tap PilotControl\nframes 30\n" + Valve + Valve + Valve + Valve + Valve + "frames 200", "drag GUIFireButton 0 0", "gunShot", "ammo", "17", "17")]
 	[InlineData("Flintlock50Cal", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False")]
 	[InlineData("G36C", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
 	[InlineData("GAU12", Arm, "drag GUIFireButton 0 0", "gunShot", "isFiring", "False", "True")]
 	[InlineData("GAU4", Arm, "drag GUIFireButton 0 0", "gunShot", "windingUp", "False", "True")]
 	[InlineData("Galil", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
+	[InlineData("Gatling", Arm, "drag GUIFireButton 0 0\ndrag GUIFireButton 0 0\nframes 30", "soundMaker0", "ammo", "50", "49")]
 	[InlineData("Glock18", Arm + Rack, Fire, "gunShot", "ammo", "18", "17")]
 	[InlineData("HK416", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28")]
 	[InlineData("HK417", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18")]
