@@ -24,7 +24,7 @@ public static class Levels
 	};
 
 	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
-	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
+	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI", "GUITexture-SettingsPanel" };
 
 	/// <summary>Gun levels whose name is not their classes' name.</summary>
 	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>();
@@ -42,7 +42,7 @@ public static class Levels
 		Engine.Reset();
 		Commands.Reset();
 		Engine.LevelLoader = Build;
-		Engine.MissingObject = Placeholder;
+		Engine.MissingObject = Found;
 		string first = level ?? Startup;
 		if (!Engine.LoadLevelNow(first)) Debug.Log("level " + first + " is not in this build");
 	}
@@ -113,18 +113,14 @@ public static class Levels
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 			return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
 		// A gun's mainCamera is the level's main camera, which holds its camera control.
-		if (type == typeof(GameObject)) return name == "mainCamera" ? Camera.main.gameObject : Placeholder(name);
+		if (type == typeof(GameObject)) return name == "mainCamera" ? Camera.main.gameObject : panels.Contains(name) ? ((Component)Make(typeof(GUITexture), name)).gameObject : Placeholder(name);
 		if (typeof(Component).IsAssignableFrom(type))
 		{
 			GameObject go = name == "mainCamera" ? Camera.main.gameObject : Placeholder(name);
 			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
 			// A scene's sound source holds its clip: a blank one named after the field.
 			if (made is AudioSource source && source.clip == null) source.clip = new AudioClip { name = name };
-			if (made is GUITexture panel && panels.Contains(name))
-			{
-				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
-				panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
-			}
+			if (made is GUITexture panel && panels.Contains(name)) Panel(panel);
 			return made;
 		}
 		if (type.Namespace == "UnityEngine" && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
@@ -134,6 +130,20 @@ public static class Levels
 			return made;
 		}
 		return null;
+	}
+
+	static void Panel(GUITexture panel)
+	{
+		panel.transform.position = new Vector3(0.5f, 0.5f, 0f);
+		panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
+	}
+
+	/// <summary>The scene's object that a GameObject.Find names and the level does not hold: a placeholder, a panel's with its GUI texture.</summary>
+	static GameObject Found(string path)
+	{
+		GameObject go = Placeholder(path);
+		if (panels.Contains(go.name) && !go.GetComponent<GUITexture>()) Panel(go.AddComponent<GUITexture>());
+		return go;
 	}
 
 	/// <summary>A blank object that stands for the scene's object of that name or "Parent/Child" path.</summary>
