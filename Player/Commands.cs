@@ -67,10 +67,11 @@ public static class Commands
 		Frame(false, finger, up: key);
 	}
 
-	/// <summary>One jolt of the accelerometer, then the device at rest again.</summary>
+	/// <summary>One jolt of the accelerometer, then the device at rest again. The jolt lasts two frames, so a fixed step (FixedUpdate) sees it too.</summary>
 	static void Shake()
 	{
 		Input.acceleration = new Vector3(3f, 3f, -1f);
+		Frame(false, finger);
 		Frame(false, finger);
 		Input.acceleration = new Vector3(0f, 0f, -1f);
 		Frame(false, finger);
