@@ -73,4 +73,66 @@ public class GunsAtoLTests
 		Assert.Contains("[audio] " + sound + "\n", output);
 		Assert.Equal(after, Levels.Describe(Levels.Field(field)));
 	}
+
+	/// <summary>After a shot, the gun's reload control (and a bump where the gun asks for one) fills the magazine again.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\n" + Rack + "tap GUIControlFire\nframes 30", "tap GUIControlReload\nframes 300", "30")]
+	[InlineData("AA12", Arm + Rack + Fire, "tap GUIControlReload\nframes 300", "20")]
+	[InlineData("Deagle", Arm + Rack + Fire, "tap GUIControlReload\nframes 300\nshake\nframes 60", "8")]
+	[InlineData("Colt1851", Arm + Rack + Fire + "\nframes 30", "tap reloadAll\nframes 300", "6")]
+	[InlineData("Gatling", Arm + "drag GUIFireButton 0 0\ndrag GUIFireButton 0 0\nframes 30", "tap GUIControlReload\nframes 300", "50")]
+	public void TheReloadControlFillsTheMagazine(string level, string shot, string reload, string full)
+	{
+		Play.Run(shot, level: level);
+		Assert.NotEqual(full, Levels.Describe(Levels.Field("ammo")));
+		Play.Continue(reload);
+		Assert.Equal(full, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>The settings panel: slow motion on and off, the thumbstick direction kept in PlayerPrefs where the gun keeps it, unlimited ammo.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire", 0f)]
+	[InlineData("AA12", "tap GUIFireButton", -1f)]
+	[InlineData("Colt1851", "tap GUIFireButton", -1f)]
+	public void TheSettingsPanelSetsSlowMotionTheThumbstickAndUnlimitedAmmo(string level, string arm, float keptDirection)
+	{
+		Play.Run(arm + "\nframes 30\ntap GUISettingsButton\nframes 60\ntap slowMoGUI\nframes 5", level: level);
+		Assert.Equal(0.25f, Time.timeScale);
+		Play.Continue("tap slowMoGUI\nframes 5\ntap thumbstickControlGUI\nframes 5\ntap unlimitedAmmoGUI\nframes 5");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(keptDirection, PlayerPrefs.GetFloat("thumbstickDirection"));
+		Assert.Equal(true, Levels.Field("unlimitedAmmo"));
+		Assert.Equal(true, Levels.Field("isSettingsMenu"));
+	}
+
+	/// <summary>The zoom control narrows the field of view step by step and a second tap brings it back.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire", "GUIControlZoom")]
+	[InlineData("AA12", "tap GUIFireButton", "GUIZoomButton")]
+	[InlineData("Colt1851", "tap GUIFireButton", "GUIZoomButton")]
+	public void ZoomNarrowsTheViewAndComesBack(string level, string arm, string zoom)
+	{
+		Play.Run(arm + "\nframes 30\ntap " + zoom + "\nframes 5", level: level);
+		float midway = Camera.main.fieldOfView;
+		Play.Continue("frames 55");
+		Assert.True(Camera.main.fieldOfView < midway);
+		Assert.Equal(true, Levels.Field("zoomedIn"));
+		Play.Continue("tap " + zoom + "\nframes 60");
+		Assert.Equal(18.25f, Camera.main.fieldOfView);
+		Assert.Equal(false, Levels.Field("zoomedIn"));
+	}
+
+	/// <summary>Leaving: Escape or the back-to-selection control saves the gun selection that the gun's code names and loads Loading.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\nkey Escape", "GunSelection4")]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\ntap GUISettingsButton\nframes 60\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("Deagle", Arm + "key Escape", "GunSelection4")]
+	[InlineData("Colt1851", Arm + "tap GUISettingsButton\nframes 60\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("BattleBat", "tap barbWireButton\nframes 30\ntap GUIPanel", "GunSelection3")]
+	public void LeavingSavesTheGunSelectionAndLoadsLoading(string level, string leave, string selection)
+	{
+		string output = Play.Run(leave + "\nframes 2", level: level);
+		Assert.Equal(selection, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
+	}
 }
