@@ -135,4 +135,14 @@ public class GunsAtoLTests
 		Assert.Equal(selection, PlayerPrefs.GetString("LoadLevel"));
 		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
 	}
+
+	/// <summary>The skin button in the accessories tab puts on the next skin, its texture loaded from the gun's bundle group.</summary>
+	[Theory]
+	[InlineData("AA12", "upperAccessoriesGUI", "jungleMaterial", "AA12Sheet-Jungle")]
+	[InlineData("AUG", "skinAccessoriesGUI", "bushMaterial", "AUGSheet-Bush")]
+	public void TheSkinButtonPutsOnTheNextSkin(string level, string skinButton, string material, string texture)
+	{
+		Play.Run(Arm + "tap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 30\ntap " + skinButton + "\nframes 5", level: level);
+		Assert.Equal(texture, ((Material)Levels.Field(material)).mainTexture.name);
+	}
 }
