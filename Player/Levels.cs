@@ -103,7 +103,7 @@ public static class Levels
 		if (type.IsArray)
 		{
 			Type element = type.GetElementType();
-			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, 0);
+			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, element.IsValueType ? 16 : 0);
 			Array items = Array.CreateInstance(element, 16);
 			for (int i = 0; i < items.Length; i++) items.SetValue(Make(element, name + i), i);
 			return items;

@@ -23,6 +23,7 @@ public class GunsAtoLTests
 	[InlineData("AT4", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True", null)]
 	[InlineData("AUG", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
 	[InlineData("AZP57mm", Arm, Fire, "soundMaker0", "ammo", "12", "11", null)]
+	[InlineData("Arwen37", Arm + Unlimited, Fire, "gunShot", "currentChamber", "0", "1", null)]
 	[InlineData("Arx", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28", "ammo28")]
 	[InlineData("B30", Arm + Rack, Fire, "soundMaker0", "ammo", "249", "248", null)]
 	[InlineData("BattleBat", "tap barbWireButton\nframes 90", "shake\nframes 30", "breakSound", "broken", "False", "True", null)]
