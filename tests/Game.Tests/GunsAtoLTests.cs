@@ -159,4 +159,31 @@ public class GunsAtoLTests
 		Play.Run(Arm + "tap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 30\ntap " + skinButton + "\nframes 5", level: level);
 		Assert.Equal(texture, ((Material)Levels.Field(material)).mainTexture.name);
 	}
+
+	/// <summary>The tutorial button shows the tutorial's first text, and working the action steps it on.</summary>
+	[Theory]
+	[InlineData("AA12", "tutorialStep3")]
+	[InlineData("Colt1851", "tutorialStep2")]
+	public void TheTutorialStepsOnWithTheGun(string level, string next)
+	{
+		Play.Run(Arm + "tap GUITutorialButton\nframes 30", level: level);
+		GUITexture text = (GUITexture)Levels.Field("tutorialText");
+		Assert.True(text.enabled);
+		Assert.Equal("tutorialStep1", text.texture.name);
+		Play.Continue(Rack);
+		Assert.Equal(next, text.texture.name);
+	}
+
+	/// <summary>The other-side control turns the view to the gun's other side and back.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire")]
+	[InlineData("AA12", "tap GUIFireButton")]
+	[InlineData("Colt1851", "tap GUIFireButton")]
+	public void TheOtherSideControlTurnsTheViewAndBack(string level, string arm)
+	{
+		Play.Run(arm + "\nframes 30\ntap otherSideGUI\nframes 90", level: level);
+		Assert.Equal(false, Levels.Field("viewNormal"));
+		Play.Continue("tap otherSideGUI\nframes 90");
+		Assert.Equal(true, Levels.Field("viewNormal"));
+	}
 }
