@@ -67,10 +67,11 @@ public static class Commands
 		Frame(false, finger, up: key);
 	}
 
-	/// <summary>One jolt of the accelerometer, then the device at rest again.</summary>
+	/// <summary>One jolt of the accelerometer, then the device at rest again. The jolt lasts two frames, so a fixed step (FixedUpdate) sees it too.</summary>
 	static void Shake()
 	{
 		Input.acceleration = new Vector3(3f, 3f, -1f);
+		Frame(false, finger);
 		Frame(false, finger);
 		Input.acceleration = new Vector3(0f, 0f, -1f);
 		Frame(false, finger);
@@ -82,6 +83,8 @@ public static class Commands
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
 		GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+		// A placeholder object that the code reads as a GUI texture (go.guiTexture) is one.
+		if (go != null && go.isPlaceholder && target is GameObject && go.GetComponents(typeof(GUIElement)).Length == 0 && go.GetComponents(typeof(Collider)).Length == 0) go.AddComponent<GUITexture>();
 		GUIElement gui = target as GUIElement ?? (GUIElement)go?.GetComponents(typeof(GUITexture)).FirstOrDefault() ?? (GUIElement)go?.GetComponents(typeof(GUIText)).FirstOrDefault();
 		if (gui != null)
 		{

@@ -108,7 +108,7 @@ public static class Levels
 	}
 
 	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
-	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
+	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI", "GUITexture-SettingsPanel" };
 
 	/// <summary>Script fields that the scene puts on the object of another field, where the names differ: the constructor reads the script from that object.</summary>
 	static readonly Dictionary<string, string> scriptHosts = new Dictionary<string, string>
@@ -139,7 +139,7 @@ public static class Levels
 		Engine.Reset();
 		Commands.Reset();
 		Engine.LevelLoader = Build;
-		Engine.MissingObject = Placeholder;
+		Engine.MissingObject = Found;
 		Engine.MissingScript = PrefabScript;
 		string first = level ?? Startup;
 		if (!Engine.LoadLevelNow(first)) Debug.Log("level " + first + " is not in this build");
@@ -162,12 +162,17 @@ public static class Levels
 	{
 		string[] classes = (gunNames.TryGetValue(name, out string named) ? named : name).Split(' ');
 		string key = Key(classes[0]);
-		scriptTypes.TryGetValue(classes.Length > 1 ? key : key + "constructor", out Type constructor);
-		scriptTypes.TryGetValue(classes.Length > 1 ? Key(classes[1]) : key + "cameracontrol", out Type cameraControl);
+		Type constructor, cameraControl = null;
+		if (classes.Length > 1) { scriptTypes.TryGetValue(key, out constructor); scriptTypes.TryGetValue(Key(classes[1]), out cameraControl); }
+		else if (!scriptTypes.TryGetValue(key + "constructor", out constructor)) scriptTypes.TryGetValue("constructor" + key, out constructor);
+		// The camera control is the one that the constructor's cameraControlScript field takes.
+		cameraControl = cameraControl ?? constructor?.GetField("cameraControlScript")?.FieldType;
+		if (cameraControl == null) scriptTypes.TryGetValue(key + "cameracontrol", out cameraControl);
 		build = () =>
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);
-			if (constructor != null) Add(Placeholder("Gun"), constructor);
+			// The gun's object holds its sound source, as the scene's does.
+			if (constructor != null) Add(new GameObject("Gun", typeof(AudioSource)) { isPlaceholder = true }, constructor);
 		};
 		return constructor != null || cameraControl != null;
 	}
@@ -199,27 +204,28 @@ public static class Levels
 		if (type.IsArray)
 		{
 			Type element = type.GetElementType();
-			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, 0);
-			Array items = Array.CreateInstance(element, 4);
+			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, element.IsValueType ? 16 : 0);
+			Array items = Array.CreateInstance(element, 16);
 			for (int i = 0; i < items.Length; i++) items.SetValue(Make(element, name + i), i);
 			return items;
 		}
+		// The startup level's content manager is in no other level's scene (AUG holds a field of it that it never reads).
+		if (type == typeof(PackedContentManager)) return null;
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 		{
 			if (!scriptHosts.TryGetValue(name, out string host)) return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
 			GameObject go = Placeholder(host);
 			return go.GetComponent(type) ?? Add(go, type);
 		}
-		if (type == typeof(GameObject)) return Placeholder(name);
+		// A gun's mainCamera is the level's main camera, which holds its camera control.
+		if (type == typeof(GameObject)) return name == "mainCamera" ? Camera.main.gameObject : panels.Contains(name) ? ((Component)Make(typeof(GUITexture), name)).gameObject : Placeholder(name);
 		if (typeof(Component).IsAssignableFrom(type))
 		{
-			GameObject go = Placeholder(name);
+			GameObject go = name == "mainCamera" ? Camera.main.gameObject : Placeholder(name);
 			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
-			if (made is GUITexture panel && panels.Contains(name))
-			{
-				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
-				panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
-			}
+			// A scene's sound source holds its clip: a blank one named after the field.
+			if (made is AudioSource source && source.clip == null) source.clip = new AudioClip { name = name };
+			if (made is GUITexture panel && panels.Contains(name)) Panel(panel);
 			return made;
 		}
 		if (type.Namespace == "UnityEngine" && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
@@ -231,13 +237,27 @@ public static class Levels
 		return null;
 	}
 
-	/// <summary>A clone of a placeholder prefab, asked for a script it lacks, is given one, filled as the level's scripts are: the prefab carries the script that its clones are asked for.</summary>
-	static Component PrefabScript(GameObject clone, Type script)
+	/// <summary>A placeholder (a prefab's clone among them), asked for a script it lacks, is given one, filled as the level's scripts are: the scene's object carries the script that it is asked for.</summary>
+	static Component PrefabScript(GameObject placeholder, Type script)
 	{
-		if (!clone.name.EndsWith("(Clone)")) return null;
-		MonoBehaviour b = (MonoBehaviour)clone.AddComponent(script);
+		if (script.IsAbstract) return null;
+		MonoBehaviour b = (MonoBehaviour)placeholder.AddComponent(script);
 		Fill(b);
 		return b;
+	}
+
+	static void Panel(GUITexture panel)
+	{
+		panel.transform.position = new Vector3(0.5f, 0.5f, 0f);
+		panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
+	}
+
+	/// <summary>The scene's object that a GameObject.Find names and the level does not hold: a placeholder, a panel's with its GUI texture.</summary>
+	static GameObject Found(string path)
+	{
+		GameObject go = Placeholder(path);
+		if (panels.Contains(go.name)) Panel(go.guiTexture);
+		return go;
 	}
 
 	/// <summary>A blank object that stands for the scene's object of that name or "Parent/Child" path.</summary>

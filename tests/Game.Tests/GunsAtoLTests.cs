@@ -1,0 +1,189 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The gun screens 0-9 and A to L, each from its own level.</summary>
+public class GunsAtoLTests
+{
+	const string Arm = "tap GUIFireButton\nframes 30\n";
+	const string Rack = "drag SlideControl -500 0\nframes 30\n";
+	const string Hammer = "drag HammerControl -300 0\nframes 60\n";
+	const string Unlimited = "tap GUISettingsButton\nframes 60\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 60\n";
+	const string Valve = "drag WheelControlTop -100 0\n";
+	const string Fire = "tap GUIFireButton\nframes 30";
+
+	/// <summary>Load the gun's level, arm it, work its action as the gun asks, then fire: the fire's sound plays and the field that the shot changes changes.</summary>
+	[Theory]
+	[InlineData("21K", Arm, Fire, "soundMaker0", "ammo", "1", "0", null)]
+	[InlineData("AA12", Arm + Rack, Fire, "gunShot", "ammo", "20", "19", "ammo19")]
+	[InlineData("ACR", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("AG36", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("AK74", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("AT4", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True", null)]
+	[InlineData("AUG", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("AZP57mm", Arm, Fire, "soundMaker0", "ammo", "12", "11", null)]
+	[InlineData("Arwen37", Arm + Unlimited, Fire, "gunShot", "currentChamber", "0", "1", null)]
+	[InlineData("Arx", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("B30", Arm + Rack, Fire, "soundMaker0", "ammo", "249", "248", null)]
+	[InlineData("BattleBat", "tap barbWireButton\nframes 90", "shake\nframes 30", "breakSound", "broken", "False", "True", null)]
+	[InlineData("Awp", Arm + "drag SlideControl -500 30\nframes 30\ndrag SlideControl 500 30\nframes 30\ndrag SlideControl 0 -30\nframes 30", Fire, "gunShot", "chamberedIsSpent", "False", "True", null)]
+	[InlineData("Bazooka", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True", null)]
+	[InlineData("Blunderbuss", Arm + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
+	[InlineData("Bofors", Arm, Fire, "soundMaker0", "ammo", "6", "5", null)]
+	[InlineData("Bren", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("BrownBess", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
+	[InlineData("BrowningHP", Arm + "drag DecockerControl 0 100\nframes 30\n" + Rack, Fire, "gunShot", "ammo", "9", "8", "ammo8")]
+	[InlineData("CDS38", Arm + Rack, Fire, "gunShot", "ammo", "6", "5", "ammo5")]
+	[InlineData("Chainsaw", Arm + "shake\nframes 200", Fire, "rev", "revPlaying", "False", "True", null)]
+	[InlineData("Colt", Arm + Rack, Fire, "gunShot", "ammo", "6", "5", "ammo5")]
+	[InlineData("Colt1851", Arm + Rack, Fire + "\nframes 30", "gunShot", "ammo", "6", "5", null)]
+	[InlineData("Colt1860", Arm + Rack, Fire, "gunShot", "ammo", "6", "5", "ammo5")]
+	[InlineData("Corrige1777", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
+	[InlineData("Crossbow", Arm + Rack, Fire, "gunShot", "isCocked", "True", "False", null)]
+	[InlineData("DP28", Arm + Rack, Fire, "soundMaker0", "ammo", "46", "45", "ammo45")]
+	[InlineData("Deagle", Arm + Rack, Fire, "gunShot", "ammo", "7", "6", "ammo6")]
+	[InlineData("Deringer", Arm + "drag HammerControl 0 -300\nframes 60", Fire, "gunShot", "ammo", "15", "14", "ammo2SU")]
+	[InlineData("DoubleBarrelFlintlock", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
+	[InlineData("Dragunov", Arm + Rack, Fire, "gunShot", "ammo", "9", "8", "ammo8")]
+	[InlineData("F2000", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("FG42", Arm + Rack, Fire, "soundMaker0", "ammo", "20", "19", "ammo19")]
+	[InlineData("FGM148", Arm + Unlimited, "tap TriggerControl\nframes 30", "gunShot", "missileFired", "False", "True", null)]
+	[InlineData("FNFal", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("Famas", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("Flamer", Arm + "tap PilotControl\nframes 30\n" + Valve + Valve + Valve + Valve + Valve + "frames 200", "drag GUIFireButton 0 0", "gunShot", "ammo", "17", "17", null)]
+	[InlineData("Flintlock50Cal", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
+	[InlineData("G36C", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("GAU12", Arm, "drag GUIFireButton 0 0", "gunShot", "isFiring", "False", "True", null)]
+	[InlineData("GAU4", Arm, "drag GUIFireButton 0 0", "gunShot", "windingUp", "False", "True", null)]
+	[InlineData("Galil", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("Gatling", Arm, "drag GUIFireButton 0 0\ndrag GUIFireButton 0 0\nframes 30", "soundMaker0", "ammo", "50", "49", null)]
+	[InlineData("Glock18", Arm + Rack, Fire, "gunShot", "ammo", "18", "17", "ammo17")]
+	[InlineData("HK416", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("HK417", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18", "ammo18")]
+	[InlineData("HKG3", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18", "ammo18")]
+	[InlineData("HKP8", Arm + Rack, Fire, "soundMaker0", "ammo", "14", "13", "ammo13")]
+	[InlineData("Kar98", Arm + "tap GUIControlReload\nframes 300", Fire, "gunShot", "chamberedIsSpent", "False", "True", "ammo4")]
+	[InlineData("L85A2", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("LR308", Arm + Rack, Fire, "soundMaker0", "ammo", "9", "8", "ammo8")]
+	public void FiringDoesWhatTheGunsCodeDoes(string level, string ready, string fire, string sound, string field, string before, string after, string indicator)
+	{
+		Play.Run(ready, level: level);
+		Assert.Equal(before, Levels.Describe(Levels.Field(field)));
+		string output = Play.Continue(fire);
+		Assert.Contains("[audio] " + sound + "\n", output);
+		Assert.Equal(after, Levels.Describe(Levels.Field(field)));
+		if (indicator != null) Assert.Equal(indicator, ((GUITexture)Levels.Field("clipIndicator")).texture.name);
+	}
+
+	/// <summary>Before the action is worked, the fire control only clicks: no round leaves the magazine.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire", "30")]
+	[InlineData("AA12", "tap GUIFireButton", "20")]
+	[InlineData("Colt1851", "tap GUIFireButton", "6")]
+	public void FiringUnreadyClicks(string level, string fire, string ammo)
+	{
+		string output = Play.Run(fire + "\nframes 30\n" + fire + "\nframes 30", level: level);
+		Assert.Contains("[audio] emptyClick\n", output);
+		Assert.Equal(ammo, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>After a shot, the gun's reload control (and a bump where the gun asks for one) fills the magazine again.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\n" + Rack + "tap GUIControlFire\nframes 30", "tap GUIControlReload\nframes 300", "30")]
+	[InlineData("AA12", Arm + Rack + Fire, "tap GUIControlReload\nframes 300", "20")]
+	[InlineData("Deagle", Arm + Rack + Fire, "tap GUIControlReload\nframes 300\nshake\nframes 60", "8")]
+	[InlineData("Colt1851", Arm + Rack + Fire + "\nframes 30", "tap reloadAll\nframes 300", "6")]
+	[InlineData("Gatling", Arm + "drag GUIFireButton 0 0\ndrag GUIFireButton 0 0\nframes 30", "tap GUIControlReload\nframes 300", "50")]
+	public void TheReloadControlFillsTheMagazine(string level, string shot, string reload, string full)
+	{
+		Play.Run(shot, level: level);
+		Assert.NotEqual(full, Levels.Describe(Levels.Field("ammo")));
+		Play.Continue(reload);
+		Assert.Equal(full, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>The settings panel: slow motion on and off, the thumbstick direction kept in PlayerPrefs where the gun keeps it, unlimited ammo.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire", 0f)]
+	[InlineData("AA12", "tap GUIFireButton", -1f)]
+	[InlineData("Colt1851", "tap GUIFireButton", -1f)]
+	public void TheSettingsPanelSetsSlowMotionTheThumbstickAndUnlimitedAmmo(string level, string arm, float keptDirection)
+	{
+		Play.Run(arm + "\nframes 30\ntap GUISettingsButton\nframes 60\ntap slowMoGUI\nframes 5", level: level);
+		Assert.Equal(0.25f, Time.timeScale);
+		Play.Continue("tap slowMoGUI\nframes 5\ntap thumbstickControlGUI\nframes 5\ntap unlimitedAmmoGUI\nframes 5");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(keptDirection, PlayerPrefs.GetFloat("thumbstickDirection"));
+		Assert.Equal(true, Levels.Field("unlimitedAmmo"));
+		Assert.Equal(true, Levels.Field("isSettingsMenu"));
+	}
+
+	/// <summary>The zoom control narrows the field of view step by step and a second tap brings it back.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire", "GUIControlZoom")]
+	[InlineData("AA12", "tap GUIFireButton", "GUIZoomButton")]
+	[InlineData("Colt1851", "tap GUIFireButton", "GUIZoomButton")]
+	public void ZoomNarrowsTheViewAndComesBack(string level, string arm, string zoom)
+	{
+		Play.Run(arm + "\nframes 30\ntap " + zoom + "\nframes 5", level: level);
+		float midway = Camera.main.fieldOfView;
+		Play.Continue("frames 55");
+		Assert.True(Camera.main.fieldOfView < midway);
+		Assert.Equal(true, Levels.Field("zoomedIn"));
+		Play.Continue("tap " + zoom + "\nframes 60");
+		Assert.Equal(18.25f, Camera.main.fieldOfView);
+		Assert.Equal(false, Levels.Field("zoomedIn"));
+	}
+
+	/// <summary>Leaving: Escape or the back-to-selection control saves the gun selection that the gun's code names and loads Loading.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\nkey Escape", "GunSelection4")]
+	[InlineData("AK47", "tap GUIControlFire\nframes 30\ntap GUISettingsButton\nframes 60\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("Deagle", Arm + "key Escape", "GunSelection4")]
+	[InlineData("Colt1851", Arm + "tap GUISettingsButton\nframes 60\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("BattleBat", "tap barbWireButton\nframes 30\ntap GUIPanel", "GunSelection3")]
+	public void LeavingSavesTheGunSelectionAndLoadsLoading(string level, string leave, string selection)
+	{
+		string output = Play.Run(leave + "\nframes 2", level: level);
+		Assert.Equal(selection, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
+	}
+
+	/// <summary>The skin button in the accessories tab puts on the next skin, its texture loaded from the gun's bundle group.</summary>
+	[Theory]
+	[InlineData("AA12", "upperAccessoriesGUI", "jungleMaterial", "AA12Sheet-Jungle")]
+	[InlineData("AUG", "skinAccessoriesGUI", "bushMaterial", "AUGSheet-Bush")]
+	public void TheSkinButtonPutsOnTheNextSkin(string level, string skinButton, string material, string texture)
+	{
+		Play.Run(Arm + "tap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 30\ntap " + skinButton + "\nframes 5", level: level);
+		Assert.Equal(texture, ((Material)Levels.Field(material)).mainTexture.name);
+	}
+
+	/// <summary>The tutorial button shows the tutorial's first text, and working the action steps it on.</summary>
+	[Theory]
+	[InlineData("AA12", "tutorialStep3")]
+	[InlineData("Colt1851", "tutorialStep2")]
+	public void TheTutorialStepsOnWithTheGun(string level, string next)
+	{
+		Play.Run(Arm + "tap GUITutorialButton\nframes 30", level: level);
+		GUITexture text = (GUITexture)Levels.Field("tutorialText");
+		Assert.True(text.enabled);
+		Assert.Equal("tutorialStep1", text.texture.name);
+		Play.Continue(Rack);
+		Assert.Equal(next, text.texture.name);
+	}
+
+	/// <summary>The other-side control turns the view to the gun's other side and back.</summary>
+	[Theory]
+	[InlineData("AK47", "tap GUIControlFire")]
+	[InlineData("AA12", "tap GUIFireButton")]
+	[InlineData("Colt1851", "tap GUIFireButton")]
+	public void TheOtherSideControlTurnsTheViewAndBack(string level, string arm)
+	{
+		Play.Run(arm + "\nframes 30\ntap otherSideGUI\nframes 90", level: level);
+		Assert.Equal(false, Levels.Field("viewNormal"));
+		Play.Continue("tap otherSideGUI\nframes 90");
+		Assert.Equal(true, Levels.Field("viewNormal"));
+	}
+}
