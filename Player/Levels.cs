@@ -122,6 +122,7 @@ public static class Levels
 		{
 			GameObject go = Placeholder(name);
 			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			if (made is AudioSource source && source.clip == null) source.clip = new AudioClip { name = name };
 			if (made is GUITexture panel && panels.Contains(name))
 			{
 				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
