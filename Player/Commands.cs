@@ -82,7 +82,8 @@ public static class Commands
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
 		GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-		GUIElement gui = target as GUIElement ?? (go != null ? (GUIElement)go.GetComponent<GUITexture>() ?? go.GetComponent<GUIText>() : null);
+		// A placeholder with neither a GUI element nor a collider stands for a GUI texture of the scene.
+		GUIElement gui = target as GUIElement ?? (go != null ? (GUIElement)go.GetComponent<GUITexture>() ?? (GUIElement)go.GetComponent<GUIText>() ?? (go.isPlaceholder && go.GetComponent<Collider>() == null ? go.guiTexture : null) : null);
 		if (gui != null)
 		{
 			Rect r = gui.GetScreenRect();
