@@ -24,7 +24,7 @@ public static class Levels
 	};
 
 	/// <summary>GUI textures that stand for a panel behind the buttons: the screen above the bottom row, so a tap on a button lies inside it and a tap on a made collider outside.</summary>
-	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
+	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI", "GUITexture-SettingsPanel" };
 
 	/// <summary>Gun levels whose name is not their classes' name.</summary>
 	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>
@@ -123,11 +123,7 @@ public static class Levels
 			GameObject go = Placeholder(name);
 			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
 			if (made is AudioSource source && source.clip == null) source.clip = new AudioClip { name = name };
-			if (made is GUITexture panel && panels.Contains(name))
-			{
-				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
-				panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
-			}
+			if (made is GUITexture panel && panels.Contains(name)) Panel(panel);
 			return made;
 		}
 		if (type.Namespace == "UnityEngine" && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
@@ -137,6 +133,12 @@ public static class Levels
 			return made;
 		}
 		return null;
+	}
+
+	static void Panel(GUITexture panel)
+	{
+		panel.transform.position = new Vector3(0.5f, 0.5f, 0f);
+		panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
 	}
 
 	/// <summary>A blank object that stands for the scene's object of that name or "Parent/Child" path.</summary>
@@ -150,6 +152,7 @@ public static class Levels
 			{
 				GameObject go = new GameObject(part) { isPlaceholder = true };
 				if (parent != null) go.transform.parent = parent;
+				if (panels.Contains(part)) Panel(go.AddComponent<GUITexture>());
 				found = go.transform;
 			}
 			parent = found;
