@@ -393,7 +393,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Vector3 originalCameraPosition;
 
-	public HKP8CameraControl cameraControlScript;
+	public USPCameraControl cameraControlScript;
 
 	public AnimatedTextureUV newMuzzleAnimationScript;
 
@@ -2543,7 +2543,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Main()
 	{
-		this.cameraControlScript = (HKP8CameraControl)this.mainCamera.GetComponent(typeof(HKP8CameraControl));
+		this.cameraControlScript = (USPCameraControl)this.mainCamera.GetComponent(typeof(USPCameraControl));
 		this.newMuzzleAnimationScript = (AnimatedTextureUV)this.newMuzzleFlash.GetComponent(typeof(AnimatedTextureUV));
 		this.newMuzzleFlash.active = false;
 	}
