@@ -9,7 +9,7 @@ public class GunsNtoZTests
 
 	static string Run(string level, string commands) { return Play.Run(Arm + commands + "\nframes 30", level: level); }
 
-	/// <summary>The level's gun fires: the first tap armed the screen, working the action chambered a round, the fire button spends it with the shot sound.</summary>
+	/// <summary>The level's gun fires: the first tap armed the screen, working the action chambered a round, the fire button spends it with the shot sound (the PIAT, whose safety nothing releases, dry-fires and lets its spring go).</summary>
 	[Theory]
 	[InlineData("NavyFlintlock", "drag HammerControl -20 0\nframes 10\ndrag HammerControl -20 0", "gunShot", "isChambered")]
 	[InlineData("OldColtConversion", "drag SlideControl -200 0", "gunShot", "ammo")]
@@ -18,6 +18,7 @@ public class GunsNtoZTests
 	[InlineData("P38", "drag DecockerControl 0 20\ndrag SlideControl -500 0", "gunShot", "ammo")]
 	[InlineData("P90", "drag SlideControl -200 0", "soundMaker0", "ammo")]
 	[InlineData("P99", "drag SlideControl -200 0", "gunShot", "ammo")]
+	[InlineData("PIAT", "drag SlideControl -590 0", "emptyClick", "buttSoundHasTriggered")]
 	[InlineData("PPK", "drag SlideControl -400 0", "gunShot", "ammo")]
 	[InlineData("PPSH41", "drag SlideControl -200 0", "soundMaker0", "ammo")]
 	[InlineData("PocketFlintlock", "drag HammerControl -20 0\nframes 10\ndrag HammerControl -20 0", "gunShot", "isChambered")]
@@ -43,7 +44,7 @@ public class GunsNtoZTests
 	[InlineData("Volcanic", "drag LeverControlControl 100 0\nframes 20\ndrag LeverControlControl -100 0", "soundMaker0", "chambered")]
 	[InlineData("Vz61", "drag SlideControl -400 0", "soundMaker0", "ammo")]
 	[InlineData("ZIS3", "frames 1", "soundMaker0", "ammo")]
-	public void TheFireButtonSpendsAChamberedRoundWithTheShotSound(string level, string work, string shot, string spent)
+	public void TheFireButtonDoesWhatTheGunsFireDoes(string level, string work, string shot, string spent)
 	{
 		Run(level, work);
 		object before = Levels.Field(spent);
@@ -56,5 +57,106 @@ public class GunsNtoZTests
 			if (indicator != null) Assert.Equal("ammo" + (rounds - 1), indicator.name);
 		}
 		else Assert.Equal((true, false), ((bool)before, (bool)Levels.Field(spent)));
+	}
+
+	[Theory]
+	[InlineData("P226", "drag SlideControl -200 0\nframes 30\ntap GUIFireButton", "tap GUIControlReload\nframes 150\ntap GUIControlReload", 15)]
+	[InlineData("SKS", "tap GUIFireButton", "tap GUIControlReload", 10)]
+	[InlineData("Shotgun", "drag SlideControl -100 0\nframes 20\ndrag SlideControl 100 0\nframes 30\ntap GUIFireButton", "tap GUIControlReload", 7)]
+	[InlineData("50CalTurret", "tap GUIFireButton", "tap GUIControlReload\nframes 150\ntap GUIControlReload", 150)]
+	[InlineData("ZIS3", "tap GUIFireButton", "tap GUIControlReload", 1)]
+	public void TheReloadControlFillsTheGunAsItsCodeSays(string level, string fire, string reload, int full)
+	{
+		Run(level, fire);
+		Assert.True((int)Levels.Field("ammo") < full);
+		Play.Continue(reload + "\nframes 150");
+		Assert.Equal(full, Levels.Field("ammo"));
+	}
+
+	/// <summary>The settings, whether the gun holds its GUI textures in fields (P90) or finds them by path (P08, Vz61).</summary>
+	[Theory]
+	[InlineData("P90")]
+	[InlineData("P08")]
+	[InlineData("Vz61")]
+	public void TheSettingsPanelSetsSlowMotionUnlimitedAmmoAndTheThumbstick(string level)
+	{
+		Run(level, "tap GUISettingsButton\nframes 60\ntap slowMoGUI\nframes 5");
+		Assert.True((bool)Levels.Field("isSettingsMenu"));
+		Assert.Equal(0.25f, Time.timeScale);
+		Play.Continue("tap unlimitedAmmoGUI\nframes 10\ntap thumbstickControlGUI\nframes 10\ntap slowMoGUI\nframes 10");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True((bool)Levels.Field("unlimitedAmmo"));
+		Assert.Equal(-1f, PlayerPrefs.GetFloat("thumbstickDirection"));
+		Play.Continue("tap background\nframes 30");
+		Assert.False((bool)Levels.Field("isSettingsMenu"));
+	}
+
+	[Theory]
+	[InlineData("P08")]
+	[InlineData("USP")]
+	public void TheTutorialButtonShowsTheTextsAndTheOtherSideTurnsTheGun(string level)
+	{
+		Run(level, "tap GUITutorialButton\nframes 5");
+		Assert.True((bool)Levels.Field("isTutorialOn"));
+		Play.Continue("tap GUITutorialButton\nframes 5\ntap otherSideGUI\nframes 90");
+		Assert.False((bool)Levels.Field("isTutorialOn"));
+		Assert.False((bool)Levels.Field("viewNormal"));
+	}
+
+	/// <summary>Zoom steps the field of view in and back out; USP's constructor reaches its own camera control.</summary>
+	[Theory]
+	[InlineData("P90")]
+	[InlineData("USP")]
+	[InlineData("SWModel3")]
+	[InlineData("Volcanic")]
+	public void TheZoomButtonStepsTheFieldOfViewInAndBack(string level)
+	{
+		Run(level, "");
+		float normal = Camera.main.fieldOfView;
+		Play.Continue("tap GUIZoomButton\nframes 2");
+		float stepping = Camera.main.fieldOfView;
+		Play.Continue("frames 60");
+		Assert.True(Camera.main.fieldOfView < stepping && stepping < normal);
+		MonoBehaviour cameraControl = Levels.Scripts.Single(s => s.GetType().Name.EndsWith("CameraControl"));
+		Assert.True((bool)cameraControl.GetType().GetField("zoomedIn").GetValue(cameraControl));
+		Play.Continue("tap GUIZoomButton\nframes 60");
+		Assert.False((bool)cameraControl.GetType().GetField("zoomedIn").GetValue(cameraControl));
+		Assert.True(Camera.main.fieldOfView > stepping);
+	}
+
+	/// <summary>Leaving saves the rack to go back to and loads the loading screen: by Escape, or by the back-to-selection control where the gun has no Escape (USP) or names another rack (PIAT).</summary>
+	[Theory]
+	[InlineData("P90", "key Escape", "GunSelection3")]
+	[InlineData("SMG", "key Escape", "GunSelection4")]
+	[InlineData("USP", "tap GUISettingsButton\nframes 60\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("PIAT", "tap GUISettingsButton\nframes 60\ntap GUIControlSelectGun", "GunSelection4")]
+	[InlineData("TNT", "tap GUISettingsPanel", "GunSelection3")]
+	public void LeavingSavesTheRackAndLoadsTheLoadingScreen(string level, string leave, string rack)
+	{
+		string output = Run(level, leave);
+		Assert.Equal(rack, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
+	}
+
+	/// <summary>Scar's camera control, with no constructor in this build, runs on its level: once zoomed in, as its gun would set it, the camera pans with the touch pad.</summary>
+	[Fact]
+	public void ACameraControlWithoutItsGunPansWithTheTouchPad()
+	{
+		Play.Run("frames 2", level: "Scar");
+		ScarCameraControl control = Levels.Scripts.OfType<ScarCameraControl>().Single();
+		Assert.True(control.moveTouchPad.touchPadHidden);
+		control.SetZoom(true);
+		Vector3 before = Camera.main.transform.position;
+		Play.Continue("frames 30\ndrag moveTouchPad 40 0");
+		Assert.True(Camera.main.transform.position.x > before.x);
+	}
+
+	/// <summary>TNT has no camera control: a tap on the match box takes out a match, ready to strike.</summary>
+	[Fact]
+	public void TheMatchBoxGivesAMatchToStrike()
+	{
+		Run("TNT", "tap MatchBoxCollider\nframes 150");
+		Assert.True((bool)Levels.Field("matchBoxIsOpen"));
+		Assert.True(((GameObject)Levels.Field("useableMatch")).active);
 	}
 }
