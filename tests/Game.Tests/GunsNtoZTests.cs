@@ -48,7 +48,15 @@ public class GunsNtoZTests
 	{
 		Run(level, work);
 		object before = Levels.Field(spent);
-		string output = Play.Continue("tap GUIFireButton\nframes 30");
+		AnimatedTextureUV flash = Levels.Field("newMuzzleAnimationScript") as AnimatedTextureUV;
+		string output = Play.Continue("tap GUIFireButton");
+		bool flashed = false;
+		for (int frame = 0; frame < 40; frame++)
+		{
+			output += Play.Continue("frames 1");
+			flashed |= flash != null && flash.animationIndex < 16;
+		}
+		Assert.True(flash == null || flashed, "the muzzle flash animates");
 		Assert.Contains("[audio] " + shot, output);
 		if (before is int rounds)
 		{
