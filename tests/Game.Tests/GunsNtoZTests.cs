@@ -167,4 +167,24 @@ public class GunsNtoZTests
 		Assert.True((bool)Levels.Field("matchBoxIsOpen"));
 		Assert.True(((GameObject)Levels.Field("useableMatch")).active);
 	}
+
+	static object GunField(string name)
+	{
+		MonoBehaviour gun = Levels.Scripts.Single(s => s.GetType().Name.EndsWith("Constructor"));
+		return gun.GetType().GetField(name).GetValue(gun);
+	}
+
+	/// <summary>The accessories tab of the settings fits or takes off what the gun offers.</summary>
+	[Theory]
+	[InlineData("P90", "silencerGUI", "silenced")]
+	[InlineData("Vz61", "silencerAttachedGUI", "silenced")]
+	[InlineData("SuperV", "scopeAttachedGUI", "scopeAttached")]
+	[InlineData("SR25", "bipodHit", "bipodActive")]
+	public void TheAccessoriesTabFitsAndTakesOffAnAccessory(string level, string control, string fitted)
+	{
+		Run(level, "tap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 20");
+		bool before = (bool)GunField(fitted);
+		Play.Continue("tap " + control + "\nframes 60");
+		Assert.Equal(!before, (bool)GunField(fitted));
+	}
 }
