@@ -187,4 +187,18 @@ public class GunsNtoZTests
 		Play.Continue("tap " + control + "\nframes 60");
 		Assert.Equal(!before, (bool)GunField(fitted));
 	}
+
+	/// <summary>With nothing chambered the fire button clicks and spends nothing: a magazine gun never racked, a single shot already fired.</summary>
+	[Theory]
+	[InlineData("P90", "frames 1", 50)]
+	[InlineData("Sharps1874", "tap HammerControl\nframes 20\ntap GUIFireButton\nframes 60\ntap HammerControl\nframes 20", 0)]
+	public void AnEmptyChamberClicks(string level, string work, int rounds)
+	{
+		Run(level, work);
+		string output = Play.Continue("tap GUIFireButton\nframes 30");
+		Assert.Contains("[audio] emptyClick", output);
+		Assert.DoesNotContain("[audio] gunShot", output);
+		Assert.DoesNotContain("[audio] soundMaker", output);
+		Assert.Equal(rounds, Levels.Field("ammo"));
+	}
 }
