@@ -271,6 +271,7 @@ public static class Levels
 			{
 				GameObject go = new GameObject(part) { isPlaceholder = true };
 				if (parent != null) go.transform.parent = parent;
+				if (panels.Contains(part)) Panel(go.AddComponent<GUITexture>());
 				found = go.transform;
 			}
 			parent = found;
