@@ -411,7 +411,7 @@ public class M1014Constructor : MonoBehaviour
 
 	public float blueShellReturnPosition4;
 
-	public Array blueShellStatusArray = new Array(new System.Object[]{1, 1, 1, 1});
+	public UnityScript.Lang.Array blueShellStatusArray = new UnityScript.Lang.Array(new System.Object[]{1, 1, 1, 1});
 
 	public int currentBlueShell;
 
