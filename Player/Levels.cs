@@ -27,7 +27,16 @@ public static class Levels
 	static readonly HashSet<string> panels = new HashSet<string> { "settingsMenuGUI" };
 
 	/// <summary>Gun levels whose name is not their classes' name.</summary>
-	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>();
+	static readonly Dictionary<string, string> gunNames = new Dictionary<string, string>
+	{
+		["50CalTurret"] = "Turret50Cal", ["SWModel3"] = "SWModel3Rifle",
+	};
+
+	/// <summary>Guns whose camera control is not named after their constructor.</summary>
+	static readonly Dictionary<string, string> cameraControlNames = new Dictionary<string, string>
+	{
+		["SWModel3Rifle"] = "SWModel3", ["Volcanic"] = "Pistol",
+	};
 
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
 		.Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)
@@ -62,13 +71,13 @@ public static class Levels
 
 	static bool GunLevel(string name, out Action build)
 	{
-		string key = Key(gunNames.TryGetValue(name, out string className) ? className : name);
-		scriptTypes.TryGetValue(key + "constructor", out Type constructor);
-		scriptTypes.TryGetValue(key + "cameracontrol", out Type cameraControl);
+		string gun = gunNames.TryGetValue(name, out string className) ? className : name;
+		scriptTypes.TryGetValue(Key(gun) + "constructor", out Type constructor);
+		scriptTypes.TryGetValue(Key(cameraControlNames.TryGetValue(gun, out string camera) ? camera : gun) + "cameracontrol", out Type cameraControl);
 		build = () =>
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);
-			if (constructor != null) Add(Placeholder("Gun"), constructor);
+			if (constructor != null) Add(new GameObject("Gun", typeof(AudioSource)) { isPlaceholder = true }, constructor);
 		};
 		return constructor != null || cameraControl != null;
 	}
@@ -101,13 +110,14 @@ public static class Levels
 		{
 			Type element = type.GetElementType();
 			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, 0);
-			Array items = Array.CreateInstance(element, 4);
+			Array items = Array.CreateInstance(element, 8);
 			for (int i = 0; i < items.Length; i++) items.SetValue(Make(element, name + i), i);
 			return items;
 		}
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 			return Scripts.FirstOrDefault(type.IsInstanceOfType) ?? Add(Placeholder(name), type);
 		if (type == typeof(GameObject)) return Placeholder(name);
+		if (type == typeof(Camera)) return Camera.main;
 		if (typeof(Component).IsAssignableFrom(type))
 		{
 			GameObject go = Placeholder(name);
