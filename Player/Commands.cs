@@ -82,7 +82,9 @@ public static class Commands
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
 		GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-		GUIElement gui = target as GUIElement ?? (go != null ? (GUIElement)go.GetComponent<GUITexture>() ?? go.GetComponent<GUIText>() : null);
+		// A placeholder with neither yet, named as a GUI control, is a GUI texture that the code has not touched yet.
+		GUIElement gui = target as GUIElement ?? (go != null ? (GUIElement)go.GetComponent<GUITexture>() ?? go.GetComponent<GUIText>()
+			?? (go.isPlaceholder && go.GetComponent<Collider>() == null && (go.name + " " + name).Contains("GUI") ? (GUIElement)go.guiTexture : null) : null);
 		if (gui != null)
 		{
 			Rect r = gui.GetScreenRect();

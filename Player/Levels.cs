@@ -35,7 +35,7 @@ public static class Levels
 	/// <summary>Guns whose camera control is not named after their constructor.</summary>
 	static readonly Dictionary<string, string> cameraControlNames = new Dictionary<string, string>
 	{
-		["SWModel3Rifle"] = "SWModel3", ["Volcanic"] = "Pistol",
+		["SWModel3Rifle"] = "SWModel3", ["Volcanic"] = "Pistol", ["M590Tactical"] = "M590A1Tactical", ["M200"] = "Awp",
 	};
 
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
@@ -109,7 +109,7 @@ public static class Levels
 		if (type.IsArray)
 		{
 			Type element = type.GetElementType();
-			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, 0);
+			if (!typeof(Object).IsAssignableFrom(element)) return Array.CreateInstance(element, element.IsValueType ? 8 : 0);
 			Array items = Array.CreateInstance(element, 8);
 			for (int i = 0; i < items.Length; i++) items.SetValue(Make(element, name + i), i);
 			return items;
