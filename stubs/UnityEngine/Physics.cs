@@ -135,7 +135,7 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity); }
-		/// <summary>The nearest enabled collider of an active object whose world bounds the ray meets within the distance.</summary>
+		/// <summary>The nearest enabled collider of an active object whose world bounds the ray meets within the distance; as in the engine, not one that the ray starts inside.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
@@ -143,7 +143,7 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in Colliders())
 			{
-				if (!c.bounds.IntersectRay(ray, out float d) || d > best) continue;
+				if (!c.bounds.IntersectRay(ray, out float d) || d <= 0f || d > best) continue;
 				best = d; found = true;
 				hitInfo = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d, normal = -ray.direction };
 			}
