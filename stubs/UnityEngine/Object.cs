@@ -97,10 +97,10 @@ namespace UnityEngine
 		}
 		public bool CompareTag(string t) { return tag == t; }
 
-		/// <summary>On a placeholder, a script asked for is the scene object's own: made on first use, as a shortcut property's component is.</summary>
+		/// <summary>On a placeholder, a script or renderer asked for is the scene object's own: made on first use, as a shortcut property's component is.</summary>
 		public Component GetComponent(Type type)
 		{
-			return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)) ?? (isPlaceholder && typeof(MonoBehaviour).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(type) : null);
+			return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)) ?? (isPlaceholder && (typeof(MonoBehaviour).IsAssignableFrom(type) || type == typeof(Renderer)) && !type.IsAbstract ? AddComponent(type) : null);
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c && c.GetType().Name == type); }
