@@ -79,6 +79,7 @@ public static class Commands
 	/// <summary>The screen point of the GUI element or collider that NAME gives: a field of the level's scripts or an object path.</summary>
 	static Vector3 Point(string name, float dx, float dy)
 	{
+		Levels.LayOutPanels();
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
 		GameObject go = target as GameObject ?? (target as Component)?.gameObject;

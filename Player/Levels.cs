@@ -122,11 +122,7 @@ public static class Levels
 		{
 			GameObject go = Placeholder(name);
 			Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
-			if (made is GUITexture panel && panels.Contains(name))
-			{
-				go.transform.position = new Vector3(0.5f, 0.5f, 0f);
-				panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
-			}
+			if (made is GUITexture panel && panels.Contains(name)) LayOut(panel);
 			return made;
 		}
 		if (type.Namespace == "UnityEngine" && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
@@ -136,6 +132,19 @@ public static class Levels
 			return made;
 		}
 		return null;
+	}
+
+	static void LayOut(GUITexture panel)
+	{
+		panel.transform.position = new Vector3(0.5f, 0.5f, 0f);
+		panel.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2 + Commands.Cell, Screen.width, Screen.height - Commands.Cell);
+	}
+
+	/// <summary>Lays out a panel that the level's code found or made as an object after the level was built, as the field's own placeholder is.</summary>
+	public static void LayOutPanels()
+	{
+		foreach (string name in panels)
+			if (Field(name) is GameObject go && go && go.isPlaceholder && go.guiTexture.GetScreenRect().width <= 0f) LayOut(go.guiTexture);
 	}
 
 	/// <summary>A blank object that stands for the scene's object of that name or "Parent/Child" path.</summary>

@@ -60,12 +60,108 @@ public class GunsMTests
 	[InlineData("Mk38", "", "soundMaker", 6)]
 	[InlineData("Mortar", "", "emptyClick", 1)]
 	[InlineData("MosinNagant", "", "emptyClick", 5)]
-	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int ammoAfter)
+	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "gunShot", 29)]
+	[InlineData("M203", "drag GrenadeSlideControl 400 0\ntap GUIControlReload\nframes 60\ndrag GrenadeSlideControl -400 0", "gunShot", 6)]
+	[InlineData("Minigun", "", "gunShot", 660, "drag GUIFireButton 0 0")]
+	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int ammoAfter, string fire = "tap GUIFireButton")
 	{
 		Play.Run(Arm + action + "\nframes 30", level: level);
 		Assert.True((bool)Show("firstTouch"));
-		string output = Play.Continue("tap GUIFireButton\nframes 20");
+		string output = Play.Continue(fire + "\nframes 20");
 		AssertSound(sound, output);
 		Assert.Equal(ammoAfter, (int)Show("ammo"));
+	}
+
+	/// <summary>A camera control whose gun has no constructor in this commit: it hides the touch pad, and once zoomed (the call that the missing constructor would make) the pad pans the camera.</summary>
+	[Theory]
+	[InlineData("M107")]
+	[InlineData("M14Socom")]
+	[InlineData("M38")]
+	[InlineData("Mk11Mod0")]
+	[InlineData("Mk18Mod0")]
+	[InlineData("Mk43Mod0")]
+	[InlineData("M4Tactical")]
+	public void ACameraControlWithoutItsGunPansWithTheTouchPad(string level)
+	{
+		Play.Run("", level: level);
+		PlayerPrefs.SetFloat("thumbstickDirection", 1f);
+		Play.Continue("frames 5");
+		MonoBehaviour control = Levels.Scripts[0];
+		Assert.EndsWith("CameraControl", control.GetType().Name);
+		Assert.True(((Joystick)Show("moveTouchPad")).touchPadHidden);
+		control.SendMessage("SetZoom", true);
+		Play.Continue("frames 60");
+		float x = Camera.main.transform.position.x;
+		Play.Continue("drag moveTouchPad 40 0");
+		Assert.True(Camera.main.transform.position.x > x);
+	}
+
+	[Theory]
+	[InlineData("M4A1", "drag SlideControl -300 0", 30)]
+	[InlineData("MP5K", "drag SlideControl -150 0", 30)]
+	[InlineData("M1", "", 8)]
+	public void TheReloadControlReloadsAFullMagazine(string level, string action, int full)
+	{
+		Play.Run(Arm + action + "\nframes 30\ntap GUIFireButton\nframes 30", level: level);
+		Assert.True((int)Show("ammo") < full);
+		Play.Continue("tap GUIControlReload\nframes 120");
+		Assert.Equal(full, (int)Show("ammo"));
+	}
+
+	/// <summary>The settings panel: slow motion and back, unlimited ammo, the thumbstick direction kept; on guns whose controls are objects or GUI textures.</summary>
+	[Theory]
+	[InlineData("M4A1")]
+	[InlineData("M3")]
+	[InlineData("MP7")]
+	[InlineData("M60")]
+	public void TheSettingsPanelSetsSlowMotionUnlimitedAmmoAndTheThumbstick(string level)
+	{
+		Play.Run(Arm + "tap GUISettingsButton\nframes 30", level: level);
+		Assert.True((bool)Show("isSettingsMenu"));
+		Play.Continue("tap slowMoGUI\nframes 10");
+		Assert.Equal(0.25f, Time.timeScale);
+		Play.Continue("tap slowMoGUI\nframes 10");
+		Assert.Equal(1f, Time.timeScale);
+		Play.Continue("tap unlimitedAmmoGUI\nframes 5\ntap thumbstickControlGUI\nframes 5");
+		Assert.True((bool)Show("unlimitedAmmo"));
+		Assert.Equal(-1f, PlayerPrefs.GetFloat("thumbstickDirection"));
+		Play.Continue("tap background\nframes 30");
+		Assert.False((bool)Show("isSettingsMenu"));
+	}
+
+	/// <summary>Zoom narrows the field of view step by step and tells the camera control; a second tap goes back out (to the scene's own view, which the code names). M200 and M590Tactical zoom through camera controls named after other guns.</summary>
+	[Theory]
+	[InlineData("M4A1")]
+	[InlineData("M3")]
+	[InlineData("M200")]
+	[InlineData("M590Tactical")]
+	public void ZoomNarrowsTheViewStepByStepAndBack(string level)
+	{
+		Play.Run(Arm, level: level);
+		float wide = Camera.main.fieldOfView;
+		Play.Continue("tap GUIZoomButton\nframes 2");
+		float step = Camera.main.fieldOfView;
+		Play.Continue("frames 60");
+		float zoomed = Camera.main.fieldOfView;
+		Assert.True(zoomed < step && step < wide);
+		MonoBehaviour control = Levels.Scripts[0];
+		Assert.True((bool)control.GetType().GetField("zoomedIn").GetValue(control));
+		Play.Continue("tap GUIZoomButton\nframes 60");
+		Assert.False((bool)control.GetType().GetField("zoomedIn").GetValue(control));
+		Assert.True(Camera.main.fieldOfView > zoomed);
+	}
+
+	/// <summary>Leaving saves the rack to go back to and loads Loading: Escape, or the back-to-selection control in the settings where the gun reads no Escape.</summary>
+	[Theory]
+	[InlineData("M4A1", "key Escape", "GunSelection3")]
+	[InlineData("M24", "key Escape", "GunSelection4")]
+	[InlineData("Molotov", "key Escape", "GunSelection3")]
+	[InlineData("M590Tactical", "tap GUISettingsButton\nframes 30\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("MP5SD3", "tap GUISettingsButton\nframes 30\ntap GUIControlSelectGun", "GunSelection3")]
+	public void LeavingSavesTheRackAndLoadsLoading(string level, string leave, string rack)
+	{
+		string output = Play.Run("frames 5\ntap background\nframes 30\n" + leave + "\nframes 2", level: level);
+		Assert.Equal(rack, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
 	}
 }
