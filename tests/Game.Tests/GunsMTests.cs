@@ -164,4 +164,35 @@ public class GunsMTests
 		Assert.Equal(rack, PlayerPrefs.GetString("LoadLevel"));
 		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
 	}
+
+	/// <summary>The tutorial button shows the first text; working the action steps it on.</summary>
+	[Theory]
+	[InlineData("M4A1", "drag SlideControl -300 0", 3)]
+	[InlineData("M590Tactical", "drag SlideControl -300 0", 2)]
+	public void TheTutorialStepsItsTextsWithTheAction(string level, string action, int step)
+	{
+		Play.Run(Arm + "tap GUITutorialButton\nframes 30", level: level);
+		Assert.True((bool)Show("isTutorialOn"));
+		Assert.Equal("tutorialStep1", TutorialText());
+		Play.Continue(action + "\nframes 30");
+		Assert.Equal("tutorialStep" + step, TutorialText());
+	}
+
+	static string TutorialText()
+	{
+		object text = Show("tutorialText");
+		return (text as GUITexture ?? ((GameObject)text).guiTexture).texture.name;
+	}
+
+	/// <summary>The other-side control turns the view round and back, on guns whose controls are objects or GUI textures.</summary>
+	[Theory]
+	[InlineData("M4A1")]
+	[InlineData("M3")]
+	public void TheOtherSideControlTurnsTheViewAndBack(string level)
+	{
+		Play.Run(Arm + "tap otherSideGUI\nframes 120", level: level);
+		Assert.False((bool)Show("viewNormal"));
+		Play.Continue("tap otherSideGUI\nframes 120");
+		Assert.True((bool)Show("viewNormal"));
+	}
 }
