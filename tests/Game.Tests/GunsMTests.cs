@@ -17,6 +17,7 @@ public class GunsMTests
 		else Assert.Contains("[audio] " + sound + "\n", output);
 	}
 
+	/// <summary>A row a gun: arm, work its action as its SlideTouch reads it, fire; the shot sound (or the click), the count and the indicator's texture for it.</summary>
 	[Theory]
 	[InlineData("M1014", "drag SlideControl -150 0", "gunShot", 6)]
 	[InlineData("M102", "", "soundMaker", 0)]
@@ -54,7 +55,7 @@ public class GunsMTests
 	[InlineData("MP7", "drag SlideControl -700 0", "soundMaker", 18)]
 	[InlineData("Mac11", "drag SlideControl -150 0", "soundMaker", 29)]
 	[InlineData("Magnum", "", "gunShot", 5)]
-	[InlineData("Makarov", "drag SlideControl -300 0\ndrag DecockerControl 0 150", "gunShot", 6)]
+	[InlineData("Makarov", "drag SlideControl -300 0\ndrag DecockerControl 0 150", "gunShot", 6, "tap GUIFireButton", "ammo11")]
 	[InlineData("Mateba6", "", "gunShot", 5)]
 	[InlineData("MaximM4", "", "emptyClick", 6)]
 	[InlineData("Mk38", "", "soundMaker", 6)]
@@ -63,13 +64,16 @@ public class GunsMTests
 	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "gunShot", 29)]
 	[InlineData("M203", "drag GrenadeSlideControl 400 0\ntap GUIControlReload\nframes 60\ndrag GrenadeSlideControl -400 0", "gunShot", 6)]
 	[InlineData("Minigun", "", "gunShot", 660, "drag GUIFireButton 0 0")]
-	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int ammoAfter, string fire = "tap GUIFireButton")
+	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int ammoAfter, string fire = "tap GUIFireButton", string countTexture = null)
 	{
 		Play.Run(Arm + action + "\nframes 30", level: level);
 		Assert.True((bool)Show("firstTouch"));
 		string output = Play.Continue(fire + "\nframes 20");
 		AssertSound(sound, output);
 		Assert.Equal(ammoAfter, (int)Show("ammo"));
+		object indicator = Show("clipIndicator");
+		Texture count = (indicator as GUITexture ?? (indicator as GameObject)?.guiTexture)?.texture;
+		if (count != null) Assert.Equal(countTexture ?? "ammo" + ammoAfter, count.name);
 	}
 
 	/// <summary>A camera control whose gun has no constructor in this commit: it hides the touch pad, and once zoomed (the call that the missing constructor would make) the pad pans the camera.</summary>
