@@ -100,15 +100,19 @@ public class GunsMTests
 		Assert.True(Camera.main.transform.position.x > x);
 	}
 
+	/// <summary>The reload control reloads a full magazine at once, or takes the old one out and a second tap or a shake seats the new one (the bump).</summary>
 	[Theory]
-	[InlineData("M4A1", "drag SlideControl -300 0", 30)]
-	[InlineData("MP5K", "drag SlideControl -150 0", 30)]
-	[InlineData("M1", "", 8)]
-	public void TheReloadControlReloadsAFullMagazine(string level, string action, int full)
+	[InlineData("M4A1", "drag SlideControl -300 0", "", 30)]
+	[InlineData("MP5K", "drag SlideControl -150 0", "", 30)]
+	[InlineData("M1", "", "", 8)]
+	[InlineData("M9", "drag SlideControl -300 0\ndrag DecockerControl 0 -20", "tap GUIControlReload", 15)]
+	[InlineData("M14", "", "shake", 20)]
+	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "tap GUIControlReload", 30)]
+	public void TheReloadControlReloadsAFullMagazine(string level, string action, string bump, int full)
 	{
 		Play.Run(Arm + action + "\nframes 30\ntap GUIFireButton\nframes 30", level: level);
 		Assert.True((int)Show("ammo") < full);
-		Play.Continue("tap GUIControlReload\nframes 120");
+		Play.Continue("tap GUIControlReload\nframes 120\n" + bump + "\nframes 60");
 		Assert.Equal(full, (int)Show("ammo"));
 	}
 
