@@ -203,4 +203,17 @@ public class GunsMTests
 		Play.Continue("tap otherSideGUI\nframes 120");
 		Assert.True((bool)Show("viewNormal"));
 	}
+
+	/// <summary>An accessory from the settings' accessories tab: the silencer swaps the shot's sound sources for the silenced ones.</summary>
+	[Fact]
+	public void TheSilencerFromTheAccessoriesTabSilencesTheShot()
+	{
+		Play.Run(Arm + "drag SlideControl -300 0\nframes 30\ntap GUISettingsButton\nframes 30\ntap GUIControlAccessoriesTab\nframes 10\ntap silencerAttachedGUI\nframes 10\ntap GUIControlCloseMenu\nframes 30", level: "M4A1");
+		Assert.True((bool)Show("silencerAttached"));
+		Assert.False((bool)Show("isSettingsMenu"));
+		AudioSource silenced = (AudioSource)Show("silencedSound1");
+		Assert.Same(silenced, ((AudioSource[])Show("soundMaker"))[0]);
+		Play.Continue("tap GUIFireButton\nframes 20");
+		Assert.True(silenced.isPlaying);
+	}
 }
