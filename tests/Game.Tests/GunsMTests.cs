@@ -216,4 +216,16 @@ public class GunsMTests
 		Play.Continue("tap GUIFireButton\nframes 20");
 		Assert.True(silenced.isPlaying);
 	}
+
+	/// <summary>The stick grenade: swiping the cap down unscrews it until it drops off; a shake then drops the cord out.</summary>
+	[Fact]
+	public void TheStickGrenadesCapUnscrewsAndAShakeDropsTheCord()
+	{
+		string output = Play.Run("frames 5\ntap background\nframes 30\n" + string.Concat(Enumerable.Repeat("drag LidControl 0 -400\n", 7)) + "frames 120", level: "M24");
+		Assert.Contains("[audio] lidScrew\n", output);
+		Assert.Contains("[audio] lidDrop\n", output);
+		Assert.False((bool)Show("lidOn"));
+		Play.Continue("shake\nframes 5");
+		Assert.True((bool)Show("ballOut"));
+	}
 }
