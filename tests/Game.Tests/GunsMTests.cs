@@ -1,0 +1,231 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The gun screens M, each from its level: arm, work the action, fire, reload, settings, zoom, leave.</summary>
+public class GunsMTests
+{
+	const string Arm = "frames 5\ntap GUIFireButton\nframes 30\n";
+
+	static object Show(string field) { return Levels.Field(field); }
+
+	/// <summary>The shot: a named sound, or "soundMaker" where the scene's sound sources (whose clip the scene sets) play the shot in turn.</summary>
+	static void AssertSound(string sound, string output)
+	{
+		if (sound == "soundMaker") Assert.Contains(((AudioSource[])Show("soundMaker")), s => s.isPlaying);
+		else Assert.Contains("[audio] " + sound + "\n", output);
+	}
+
+	/// <summary>A row a gun: arm, work its action as its SlideTouch reads it, fire; the shot sound (or the click), the count and the indicator's texture for it.</summary>
+	[Theory]
+	[InlineData("M1014", "drag SlideControl -150 0", "gunShot", 6)]
+	[InlineData("M102", "", "soundMaker", 0)]
+	[InlineData("M14", "", "soundMaker", 19)]
+	[InlineData("M14EBR", "", "soundMaker", 19)]
+	[InlineData("M16A4", "drag SlideControl -300 0", "soundMaker", 28)]
+	[InlineData("M16", "drag SlideControl -600 0", "soundMaker", 16)]
+	[InlineData("M1887", "drag LeverControl 150 0\ndrag LeverControl -150 0", "gunShot", 4)]
+	[InlineData("M1903", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 4)]
+	[InlineData("M1915", "", "soundMaker", 0)]
+	[InlineData("M1928", "drag SlideControl -150 0", "soundMaker", 49)]
+	[InlineData("M1", "", "gunShot", 6)]
+	[InlineData("M200", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 6)]
+	[InlineData("M202A1", "", "emptyClick", 4)]
+	[InlineData("M240", "drag SlideControl -300 0", "soundMaker", 99)]
+	[InlineData("M249", "drag SlideControl -300 0", "soundMaker", 99)]
+	[InlineData("M2", "drag SlideControl -600 0", "soundMaker", 98)]
+	[InlineData("M4A1", "drag SlideControl -300 0", "soundMaker", 28)]
+	[InlineData("M4", "drag SlideControl -300 0", "soundMaker", 28)]
+	[InlineData("M590Tactical", "drag SlideControl -150 0\ndrag SlideControl 150 0", "gunShot", 6)]
+	[InlineData("M60", "drag SlideControl -600 0", "soundMaker", 98)]
+	[InlineData("M72", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30\ndrag SlideControl -600 0", "gunShot", 1)]
+	[InlineData("M79", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30\n", "gunShot", 1)]
+	[InlineData("M870", "drag SlideControl -150 0", "gunShot", 6)]
+	[InlineData("M870Tactical", "drag SlideControl -150 0\ndrag SlideControl 150 0", "gunShot", 6)]
+	[InlineData("M9", "drag SlideControl -300 0\ndrag DecockerControl 0 -20", "gunShot", 13)]
+	[InlineData("MG3", "drag SlideControl -600 0", "soundMaker", 99)]
+	[InlineData("MGL140", "", "gunShot", 5)]
+	[InlineData("ML20", "", "soundMaker", 0)]
+	[InlineData("MP40", "drag SlideControl -300 0", "soundMaker", 31)]
+	[InlineData("MP44", "drag SlideControl -300 0", "soundMaker", 28)]
+	[InlineData("MP5K", "drag SlideControl -150 0", "soundMaker", 28)]
+	[InlineData("MP5Mark2", "drag SlideControl -150 0", "soundMaker", 28)]
+	[InlineData("MP5SD3", "drag SlideControl -150 0", "soundMaker", 28)]
+	[InlineData("MP7", "drag SlideControl -700 0", "soundMaker", 18)]
+	[InlineData("Mac11", "drag SlideControl -150 0", "soundMaker", 29)]
+	[InlineData("Magnum", "", "gunShot", 5)]
+	[InlineData("Makarov", "drag SlideControl -300 0\ndrag DecockerControl 0 150", "gunShot", 6, "tap GUIFireButton", "ammo11")]
+	[InlineData("Mateba6", "", "gunShot", 5)]
+	[InlineData("MaximM4", "", "emptyClick", 6)]
+	[InlineData("Mk38", "", "soundMaker", 6)]
+	[InlineData("Mortar", "", "emptyClick", 1)]
+	[InlineData("MosinNagant", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 4)]
+	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "gunShot", 29)]
+	[InlineData("M203", "drag GrenadeSlideControl 400 0\ntap GUIControlReload\nframes 60\ndrag GrenadeSlideControl -400 0", "gunShot", 6)]
+	[InlineData("Minigun", "", "gunShot", 660, "drag GUIFireButton 0 0")]
+	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int ammoAfter, string fire = "tap GUIFireButton", string countTexture = null)
+	{
+		Play.Run(Arm + action + "\nframes 30", level: level);
+		Assert.True((bool)Show("firstTouch"));
+		string output = Play.Continue(fire + "\nframes 20");
+		AssertSound(sound, output);
+		Assert.Equal(ammoAfter, (int)Show("ammo"));
+		object indicator = Show("clipIndicator");
+		Texture count = (indicator as GUITexture ?? (indicator as GameObject)?.guiTexture)?.texture;
+		if (count != null) Assert.Equal(countTexture ?? "ammo" + ammoAfter, count.name);
+	}
+
+	/// <summary>A camera control whose gun has no constructor in this commit: it hides the touch pad, and once zoomed (the call that the missing constructor would make) the pad pans the camera.</summary>
+	[Theory]
+	[InlineData("M107")]
+	[InlineData("M14Socom")]
+	[InlineData("M38")]
+	[InlineData("Mk11Mod0")]
+	[InlineData("Mk18Mod0")]
+	[InlineData("Mk43Mod0")]
+	[InlineData("M4Tactical")]
+	public void ACameraControlWithoutItsGunPansWithTheTouchPad(string level)
+	{
+		Play.Run("", level: level);
+		PlayerPrefs.SetFloat("thumbstickDirection", 1f);
+		Play.Continue("frames 5");
+		MonoBehaviour control = Levels.Scripts[0];
+		Assert.EndsWith("CameraControl", control.GetType().Name);
+		Assert.True(((Joystick)Show("moveTouchPad")).touchPadHidden);
+		control.SendMessage("SetZoom", true);
+		Play.Continue("frames 60");
+		float x = Camera.main.transform.position.x;
+		Play.Continue("drag moveTouchPad 40 0");
+		Assert.True(Camera.main.transform.position.x > x);
+	}
+
+	/// <summary>The reload control reloads a full magazine at once, or takes the old one out and a second tap or a shake seats the new one (the bump).</summary>
+	[Theory]
+	[InlineData("M4A1", "drag SlideControl -300 0", "", 30)]
+	[InlineData("MP5K", "drag SlideControl -150 0", "", 30)]
+	[InlineData("M1", "", "", 8)]
+	[InlineData("M9", "drag SlideControl -300 0\ndrag DecockerControl 0 -20", "tap GUIControlReload", 15)]
+	[InlineData("M14", "", "shake", 20)]
+	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "tap GUIControlReload", 30)]
+	public void TheReloadControlReloadsAFullMagazine(string level, string action, string bump, int full)
+	{
+		Play.Run(Arm + action + "\nframes 30\ntap GUIFireButton\nframes 30", level: level);
+		Assert.True((int)Show("ammo") < full);
+		Play.Continue("tap GUIControlReload\nframes 120\n" + bump + "\nframes 60");
+		Assert.Equal(full, (int)Show("ammo"));
+	}
+
+	/// <summary>The settings panel: slow motion and back, unlimited ammo, the thumbstick direction kept; on guns whose controls are objects or GUI textures.</summary>
+	[Theory]
+	[InlineData("M4A1")]
+	[InlineData("M3")]
+	[InlineData("MP7")]
+	[InlineData("M60")]
+	public void TheSettingsPanelSetsSlowMotionUnlimitedAmmoAndTheThumbstick(string level)
+	{
+		Play.Run(Arm + "tap GUISettingsButton\nframes 30", level: level);
+		Assert.True((bool)Show("isSettingsMenu"));
+		Play.Continue("tap slowMoGUI\nframes 10");
+		Assert.Equal(0.25f, Time.timeScale);
+		Play.Continue("tap slowMoGUI\nframes 10");
+		Assert.Equal(1f, Time.timeScale);
+		Play.Continue("tap unlimitedAmmoGUI\nframes 5\ntap thumbstickControlGUI\nframes 5");
+		Assert.True((bool)Show("unlimitedAmmo"));
+		Assert.Equal(-1f, PlayerPrefs.GetFloat("thumbstickDirection"));
+		Play.Continue("tap background\nframes 30");
+		Assert.False((bool)Show("isSettingsMenu"));
+	}
+
+	/// <summary>Zoom narrows the field of view step by step and tells the camera control; a second tap goes back out (to the scene's own view, which the code names). M200 and M590Tactical zoom through camera controls named after other guns.</summary>
+	[Theory]
+	[InlineData("M4A1")]
+	[InlineData("M3")]
+	[InlineData("M200")]
+	[InlineData("M590Tactical")]
+	public void ZoomNarrowsTheViewStepByStepAndBack(string level)
+	{
+		Play.Run(Arm, level: level);
+		float wide = Camera.main.fieldOfView;
+		Play.Continue("tap GUIZoomButton\nframes 2");
+		float step = Camera.main.fieldOfView;
+		Play.Continue("frames 60");
+		float zoomed = Camera.main.fieldOfView;
+		Assert.True(zoomed < step && step < wide);
+		MonoBehaviour control = Levels.Scripts[0];
+		Assert.True((bool)control.GetType().GetField("zoomedIn").GetValue(control));
+		Play.Continue("tap GUIZoomButton\nframes 60");
+		Assert.False((bool)control.GetType().GetField("zoomedIn").GetValue(control));
+		Assert.True(Camera.main.fieldOfView > zoomed);
+	}
+
+	/// <summary>Leaving saves the rack to go back to and loads Loading: Escape, or the back-to-selection control in the settings where the gun reads no Escape.</summary>
+	[Theory]
+	[InlineData("M4A1", "key Escape", "GunSelection3")]
+	[InlineData("M24", "key Escape", "GunSelection4")]
+	[InlineData("Molotov", "key Escape", "GunSelection3")]
+	[InlineData("M590Tactical", "tap GUISettingsButton\nframes 30\ntap GUIControlSelectGun", "GunSelection3")]
+	[InlineData("MP5SD3", "tap GUISettingsButton\nframes 30\ntap GUIControlSelectGun", "GunSelection3")]
+	public void LeavingSavesTheRackAndLoadsLoading(string level, string leave, string rack)
+	{
+		string output = Play.Run("frames 5\ntap background\nframes 30\n" + leave + "\nframes 2", level: level);
+		Assert.Equal(rack, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
+	}
+
+	/// <summary>The tutorial button shows the first text; working the action steps it on.</summary>
+	[Theory]
+	[InlineData("M4A1", "drag SlideControl -300 0", 3)]
+	[InlineData("M590Tactical", "drag SlideControl -300 0", 2)]
+	public void TheTutorialStepsItsTextsWithTheAction(string level, string action, int step)
+	{
+		Play.Run(Arm + "tap GUITutorialButton\nframes 30", level: level);
+		Assert.True((bool)Show("isTutorialOn"));
+		Assert.Equal("tutorialStep1", TutorialText());
+		Play.Continue(action + "\nframes 30");
+		Assert.Equal("tutorialStep" + step, TutorialText());
+	}
+
+	static string TutorialText()
+	{
+		object text = Show("tutorialText");
+		return (text as GUITexture ?? ((GameObject)text).guiTexture).texture.name;
+	}
+
+	/// <summary>The other-side control turns the view round and back, on guns whose controls are objects or GUI textures.</summary>
+	[Theory]
+	[InlineData("M4A1")]
+	[InlineData("M3")]
+	public void TheOtherSideControlTurnsTheViewAndBack(string level)
+	{
+		Play.Run(Arm + "tap otherSideGUI\nframes 120", level: level);
+		Assert.False((bool)Show("viewNormal"));
+		Play.Continue("tap otherSideGUI\nframes 120");
+		Assert.True((bool)Show("viewNormal"));
+	}
+
+	/// <summary>An accessory from the settings' accessories tab: the silencer swaps the shot's sound sources for the silenced ones.</summary>
+	[Fact]
+	public void TheSilencerFromTheAccessoriesTabSilencesTheShot()
+	{
+		Play.Run(Arm + "drag SlideControl -300 0\nframes 30\ntap GUISettingsButton\nframes 30\ntap GUIControlAccessoriesTab\nframes 10\ntap silencerAttachedGUI\nframes 10\ntap GUIControlCloseMenu\nframes 30", level: "M4A1");
+		Assert.True((bool)Show("silencerAttached"));
+		Assert.False((bool)Show("isSettingsMenu"));
+		AudioSource silenced = (AudioSource)Show("silencedSound1");
+		Assert.Same(silenced, ((AudioSource[])Show("soundMaker"))[0]);
+		Play.Continue("tap GUIFireButton\nframes 20");
+		Assert.True(silenced.isPlaying);
+	}
+
+	/// <summary>The stick grenade: swiping the cap down unscrews it until it drops off; a shake then drops the cord out.</summary>
+	[Fact]
+	public void TheStickGrenadesCapUnscrewsAndAShakeDropsTheCord()
+	{
+		string output = Play.Run("frames 5\ntap background\nframes 30\n" + string.Concat(Enumerable.Repeat("drag LidControl 0 -400\n", 7)) + "frames 120", level: "M24");
+		Assert.Contains("[audio] lidScrew\n", output);
+		Assert.Contains("[audio] lidDrop\n", output);
+		Assert.False((bool)Show("lidOn"));
+		Play.Continue("shake\nframes 5");
+		Assert.True((bool)Show("ballOut"));
+	}
+}
