@@ -126,6 +126,20 @@ public static class Levels
 		["Deringer"] = "DeringerConstructor PistolCameraControl", ["Volcanic"] = "VolcanicConstructor PistolCameraControl",
 	};
 
+	/// <summary>Values that a gun's scene holds where the code never sets them and shows what they must be (README).</summary>
+	static readonly Dictionary<Type, Action<MonoBehaviour>> sceneValues = new Dictionary<Type, Action<MonoBehaviour>>
+	{
+		// Every fire path asks for the decocker up (or the hammer's flag), which nothing sets.
+		[typeof(AutoMag180Constructor)] = s => ((AutoMag180Constructor)s).decockerUp = true,
+		[typeof(DoubleBarrelConstructor)] = s => ((DoubleBarrelConstructor)s).hammerSoundHasTriggered = true,
+		// The cocking handle's rear stop, a world x as the bolt's beside it, which the handle drags back with it.
+		[typeof(HKGMGConstructor)] = s => ((HKGMGConstructor)s).slideBackPosition = ((HKGMGConstructor)s).boltBackPosition,
+		// The cannon's seven slots (it takes fewer than seven objects), empty ones "none" as the code compares them.
+		[typeof(CannonConstructor)] = s => ((CannonConstructor)s).objectsInCannon = Enumerable.Repeat("none", 7).ToArray(),
+		// The pin's control over the pin's touch zone that Start sets for this screen's width.
+		[typeof(GrenadeConstructor)] = s => { GUITexture pin = ((GrenadeConstructor)s).GUIControlPin; pin.transform.position = new Vector3(175f / Screen.width, 250f / Screen.height, 0f); pin.pixelInset = new Rect(-40, -40, 80, 80); },
+	};
+
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
 		.Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)
 		.GroupBy(t => Key(t.Name)).ToDictionary(g => g.Key, g => g.First());
@@ -155,6 +169,7 @@ public static class Levels
 			new GameObject("Main Camera", typeof(Camera), typeof(AudioSource)) { tag = "MainCamera", isPlaceholder = true };
 			build();
 			for (int i = 0; i < Scripts.Count; i++) Fill(Scripts[i]);
+			foreach (MonoBehaviour s in Scripts.ToList()) if (sceneValues.TryGetValue(s.GetType(), out Action<MonoBehaviour> set)) set(s);
 		};
 	}
 
