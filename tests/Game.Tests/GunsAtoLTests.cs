@@ -11,6 +11,10 @@ public class GunsAtoLTests
 	const string Unlimited = "tap GUISettingsButton\nframes 60\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 60\n";
 	const string Valve = "drag WheelControlTop -100 0\n";
 	const string Fire = "tap GUIFireButton\nframes 30";
+	/// <summary>The grenade's pin pulled up from its touch zone, one finger, a drag at a time: with the handle not held it flies off.</summary>
+	const string PullThePin = "drag GUIControlPin 0 150\ndrag GUIControlPin 0 150\ndrag GUIControlPin 0 150\ndrag GUIControlPin 0 150\n";
+	/// <summary>The bomb's match up to the box's strike strip, struck along it till it lights, and held to the bottle's cloth.</summary>
+	const string Strike = "drag MatchControl 40 452\ndrag MatchControl -36 0\ndrag MatchControl -30 0\ndrag MatchControl -36 30\ndrag MatchControl -30 0\nframes 200";
 
 	/// <summary>Load the gun's level, arm it, work its action as the gun asks, then fire: the fire's sound plays and the field that the shot changes changes.</summary>
 	[Theory]
@@ -22,6 +26,7 @@ public class GunsAtoLTests
 	[InlineData("AK74", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
 	[InlineData("AT4", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True", null)]
 	[InlineData("AUG", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
+	[InlineData("AutoMag180", Arm + "drag SlideControl -600 0\nframes 30", Fire, "gunShot", "ammo", "7", "6", "ammo6")]
 	[InlineData("AZP57mm", Arm, Fire, "soundMaker0", "ammo", "12", "11", null)]
 	[InlineData("Arwen37", Arm + Unlimited, Fire, "gunShot", "currentChamber", "0", "1", null)]
 	[InlineData("Arx", "tap GUIControlFire\nframes 30\n" + Rack, "tap GUIControlFire\nframes 30", "soundMaker0", "ammo", "29", "28", "ammo28")]
@@ -31,10 +36,12 @@ public class GunsAtoLTests
 	[InlineData("Bazooka", Arm + Unlimited, Fire, "gunShot", "grenadeLaunched", "False", "True", null)]
 	[InlineData("Blunderbuss", Arm + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
 	[InlineData("Bofors", Arm, Fire, "soundMaker0", "ammo", "6", "5", null)]
+	[InlineData("Bomb", "tap MatchBoxCollider\nframes 5\ntap MatchBoxCollider\nframes 140", Strike, "explode", "exploded", "False", "True", null)]
 	[InlineData("Bren", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
 	[InlineData("BrownBess", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
 	[InlineData("BrowningHP", Arm + "drag DecockerControl 0 100\nframes 30\n" + Rack, Fire, "gunShot", "ammo", "9", "8", "ammo8")]
 	[InlineData("CDS38", Arm + Rack, Fire, "gunShot", "ammo", "6", "5", "ammo5")]
+	[InlineData("Cannon", Arm + "tap PowderbagControl\nframes 120\ntap CannonballControl\nframes 120\ntap RammerControl\nframes 150", "tap TriggerControl\nframes 100", "cannonExplosionSound", "grenadeLaunched", "False", "True", null)]
 	[InlineData("Chainsaw", Arm + "shake\nframes 200", Fire, "rev", "revPlaying", "False", "True", null)]
 	[InlineData("Colt", Arm + Rack, Fire, "gunShot", "ammo", "6", "5", "ammo5")]
 	[InlineData("Colt1851", Arm + Rack, Fire + "\nframes 30", "gunShot", "ammo", "6", "5", null)]
@@ -44,6 +51,7 @@ public class GunsAtoLTests
 	[InlineData("DP28", Arm + Rack, Fire, "soundMaker0", "ammo", "46", "45", "ammo45")]
 	[InlineData("Deagle", Arm + Rack, Fire, "gunShot", "ammo", "7", "6", "ammo6")]
 	[InlineData("Deringer", Arm + "drag HammerControl 0 -300\nframes 60", Fire, "gunShot", "ammo", "15", "14", "ammo2SU")]
+	[InlineData("DoubleBarrel", Arm, Fire, "gunShot", "ammo", "2", "1", "ammoFrontTexture")]
 	[InlineData("DoubleBarrelFlintlock", Arm + Hammer + Hammer, Fire, "gunShot", "isChambered", "True", "False", null)]
 	[InlineData("Dragunov", Arm + Rack, Fire, "gunShot", "ammo", "9", "8", "ammo8")]
 	[InlineData("F2000", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
@@ -58,10 +66,12 @@ public class GunsAtoLTests
 	[InlineData("GAU4", Arm, "drag GUIFireButton 0 0", "gunShot", "windingUp", "False", "True", null)]
 	[InlineData("Galil", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
 	[InlineData("Gatling", Arm, "drag GUIFireButton 0 0\ndrag GUIFireButton 0 0\nframes 30", "soundMaker0", "ammo", "50", "49", null)]
+	[InlineData("Grenade", "tap GUIControlPin\nframes 5", PullThePin + "frames 200", "explode", "exploded", "False", "True", null)]
 	[InlineData("Glock18", Arm + Rack, Fire, "gunShot", "ammo", "18", "17", "ammo17")]
 	[InlineData("HK416", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
 	[InlineData("HK417", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18", "ammo18")]
 	[InlineData("HKG3", Arm + Rack, Fire, "soundMaker0", "ammo", "19", "18", "ammo18")]
+	[InlineData("HKGMG", Arm + "drag TiltControl -300 0\nframes 30", Fire, "soundMaker0", "ammo", "32", "31", null)]
 	[InlineData("HKP8", Arm + Rack, Fire, "soundMaker0", "ammo", "14", "13", "ammo13")]
 	[InlineData("Kar98", Arm + "tap GUIControlReload\nframes 300", Fire, "gunShot", "chamberedIsSpent", "False", "True", "ammo4")]
 	[InlineData("L85A2", Arm + Rack, Fire, "soundMaker0", "ammo", "29", "28", "ammo28")]
@@ -70,10 +80,29 @@ public class GunsAtoLTests
 	{
 		Play.Run(ready, level: level);
 		Assert.Equal(before, Levels.Describe(Levels.Field(field)));
+		// The muzzle flash, where the gun has one, steps through the cells of its sheet (a quarter of it each) once the shot restarts it.
+		Material flash = (Levels.Field("newMuzzleAnimationScript") as AnimatedTextureUV)?.renderer.material;
+		if (flash != null) Assert.Equal(new Vector2(1f, 1f), flash.mainTextureScale);
 		string output = Play.Continue(fire);
+		if (flash != null) Assert.Equal(new Vector2(0.25f, 0.25f), flash.mainTextureScale);
 		Assert.Contains("[audio] " + sound + "\n", output);
 		Assert.Equal(after, Levels.Describe(Levels.Field(field)));
 		if (indicator != null) Assert.Equal(indicator, ((GUITexture)Levels.Field("clipIndicator")).texture.name);
+	}
+
+	/// <summary>The store build from its start: the gun rack, the gun picked on its page, the loading screen, then the gun's level, handled.</summary>
+	[Theory]
+	[InlineData(1, "AK47Button", "AK47", "tap GUIControlFire\nframes 30\n" + Rack + "tap GUIControlFire\nframes 30", "ammo", "28")]
+	[InlineData(2, "GrenadeButton", "Grenade", "tap GUIControlPin\nframes 5\n" + PullThePin + "frames 200", "exploded", "True")]
+	public void AGunPickedInTheRackLoadsItsLevelThroughLoading(int pages, string button, string level, string handle, string field, string after)
+	{
+		string pastTitle = "frames 75\ntap GUITextureTouchScreen\nframes 10\ntap GUITextureTouchScreen\nframes 60\n";
+		string output = Play.Run(pastTitle + string.Concat(Enumerable.Repeat("drag GunPagesCollider -800 0\nframes 60\n", pages)) + "tap " + button + "\nframes 45\ntap background\nframes 10");
+		Assert.Contains("[level] GunSelection4\n", output);
+		Assert.Contains("[audio] gunSelectedSound\n", output);
+		Assert.Matches(@"\[level\] Loading\n(.*\n)*\[level\] " + level + "\n", output.Substring(output.IndexOf("gunSelectedSound")));
+		Play.Continue(handle);
+		Assert.Equal(after, Levels.Describe(Levels.Field(field)));
 	}
 
 	/// <summary>Before the action is worked, the fire control only clicks: no round leaves the magazine.</summary>
