@@ -124,6 +124,7 @@ public class GunsAtoLTests
 	[InlineData("Deagle", Arm + Rack + Fire, "tap GUIControlReload\nframes 300\nshake\nframes 60", "8")]
 	[InlineData("Colt1851", Arm + Rack + Fire + "\nframes 30", "tap reloadAll\nframes 300", "6")]
 	[InlineData("Gatling", Arm + "drag GUIFireButton 0 0\ndrag GUIFireButton 0 0\nframes 30", "tap GUIControlReload\nframes 300", "50")]
+	[InlineData("HKGMG", Arm + "drag TiltControl -300 0\nframes 30\n" + Fire, "tap GUIControlReload\nframes 300", "32")]
 	public void TheReloadControlFillsTheMagazine(string level, string shot, string reload, string full)
 	{
 		Play.Run(shot, level: level);
