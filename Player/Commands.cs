@@ -22,7 +22,7 @@ public static class Commands
 		{
 			case "frames": Frames(int.Parse(w[1])); break;
 			case "tap": Tap(w[1]); break;
-			case "drag": Drag(w[1], Number(w[2]), Number(w[3])); break;
+			case "drag": Drag(w[1], Number(w[2]), Number(w[3]), w.Length > 4 ? int.Parse(w[4]) : 10); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "shake": Shake(); break;
 			case "show": Console.WriteLine(w[1] + " = " + Levels.Describe(Levels.Field(w[1]))); break;
@@ -52,9 +52,8 @@ public static class Commands
 		Frame(false, at);
 	}
 
-	public static void Drag(string name, float dx, float dy)
+	public static void Drag(string name, float dx, float dy, int steps = 10)
 	{
-		const int steps = 10;
 		Vector3 at = Point(name, dx, dy);
 		Frame(true, at);
 		for (int i = 1; i <= steps; i++) Frame(true, at + new Vector3(dx * i / steps, dy * i / steps, 0f));
