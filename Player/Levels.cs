@@ -126,6 +126,12 @@ public static class Levels
 		["Deringer"] = "DeringerConstructor PistolCameraControl", ["Volcanic"] = "VolcanicConstructor PistolCameraControl",
 	};
 
+	/// <summary>Values that a gun's scene sets on its constructor, where the field is zero here and the code shows what it must be: MaximM4's cocking handle turns back by the drag times slideMultiplier (1000, the example in the code's comment).</summary>
+	static readonly Dictionary<string, (string field, object value)> sceneValues = new Dictionary<string, (string, object)>
+	{
+		["MaximM4"] = ("slideMultiplier", 1000f),
+	};
+
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
 		.Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)
 		.GroupBy(t => Key(t.Name)).ToDictionary(g => g.Key, g => g.First());
@@ -172,7 +178,9 @@ public static class Levels
 		{
 			if (cameraControl != null) Add(Camera.main.gameObject, cameraControl);
 			// The gun's object holds its sound source, as the scene's does.
-			if (constructor != null) Add(new GameObject("Gun", typeof(AudioSource)) { isPlaceholder = true }, constructor);
+			if (constructor == null) return;
+			MonoBehaviour gun = Add(new GameObject("Gun", typeof(AudioSource)) { isPlaceholder = true }, constructor);
+			if (sceneValues.TryGetValue(name, out var scene)) constructor.GetField(scene.field).SetValue(gun, scene.value);
 		};
 		return constructor != null || cameraControl != null;
 	}
