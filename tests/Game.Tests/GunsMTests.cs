@@ -10,70 +10,75 @@ public class GunsMTests
 
 	static object Show(string field) { return Levels.Field(field); }
 
-	/// <summary>The shot: a named sound, or "soundMaker" where the scene's sound sources (whose clip the scene sets) play the shot in turn.</summary>
-	static void AssertSound(string sound, string output)
-	{
-		if (sound == "soundMaker") Assert.Contains(((AudioSource[])Show("soundMaker")), s => s.isPlaying);
-		else Assert.Contains("[audio] " + sound + "\n", output);
-	}
+	/// <summary>The count of rounds: MaximM4 keeps its belt's in ammoGroup[1].</summary>
+	static int Rounds() { return Show("ammoGroup") is int[] belt ? belt[1] : (int)Show("ammo"); }
 
-	/// <summary>A row a gun: arm, work its action as its SlideTouch reads it, fire; the shot sound (or the click), the count and the indicator's texture for it.</summary>
+	/// <summary>A row a gun: arm, work its action as its SlideTouch reads it (or load as its code asks), fire; the shot sound, the muzzle flash that the fire drives
+	/// (none where a launcher's fire drives none), the count and the indicator's texture for it.</summary>
 	[Theory]
 	[InlineData("M1014", "drag SlideControl -150 0", "gunShot", 6)]
-	[InlineData("M102", "", "soundMaker", 0)]
-	[InlineData("M14", "", "soundMaker", 19)]
-	[InlineData("M14EBR", "", "soundMaker", 19)]
-	[InlineData("M16A4", "drag SlideControl -300 0", "soundMaker", 28)]
-	[InlineData("M16", "drag SlideControl -600 0", "soundMaker", 16)]
+	[InlineData("M102", "", "soundMaker0", 0)]
+	[InlineData("M14", "", "soundMaker0", 19)]
+	[InlineData("M14EBR", "", "soundMaker0", 19)]
+	[InlineData("M16A4", "drag SlideControl -300 0", "soundMaker0", 28)]
+	[InlineData("M16", "drag SlideControl -600 0", "soundMaker0", 16)]
 	[InlineData("M1887", "drag LeverControl 150 0\ndrag LeverControl -150 0", "gunShot", 4)]
 	[InlineData("M1903", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 4)]
-	[InlineData("M1915", "", "soundMaker", 0)]
-	[InlineData("M1928", "drag SlideControl -150 0", "soundMaker", 49)]
+	[InlineData("M1915", "", "soundMaker0", 0)]
+	[InlineData("M1928", "drag SlideControl -150 0", "soundMaker0", 49)]
 	[InlineData("M1", "", "gunShot", 6)]
 	[InlineData("M200", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 6)]
-	[InlineData("M202A1", "", "emptyClick", 4)]
-	[InlineData("M240", "drag SlideControl -300 0", "soundMaker", 99)]
-	[InlineData("M249", "drag SlideControl -300 0", "soundMaker", 99)]
-	[InlineData("M2", "drag SlideControl -600 0", "soundMaker", 98)]
-	[InlineData("M4A1", "drag SlideControl -300 0", "soundMaker", 28)]
-	[InlineData("M4", "drag SlideControl -300 0", "soundMaker", 28)]
+	[InlineData("M202A1", "tap FrontLidControl\nframes 30\ntap RearLidControl\nframes 30\ndrag HandleControl 600 0\nframes 10\ntap RearLidControl\nframes 30\ndrag HandleControl -600 0", "gunShot", 3)]
+	[InlineData("M240", "drag SlideControl -300 0", "soundMaker0", 99)]
+	[InlineData("M249", "drag SlideControl -300 0", "soundMaker0", 99)]
+	[InlineData("M2", "drag SlideControl -600 0", "soundMaker0", 98)]
+	[InlineData("M4A1", "drag SlideControl -300 0", "soundMaker0", 28)]
+	[InlineData("M4", "drag SlideControl -300 0", "soundMaker0", 28)]
 	[InlineData("M590Tactical", "drag SlideControl -150 0\ndrag SlideControl 150 0", "gunShot", 6)]
-	[InlineData("M60", "drag SlideControl -600 0", "soundMaker", 98)]
+	[InlineData("M60", "drag SlideControl -600 0", "soundMaker0", 98)]
 	[InlineData("M72", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30\ndrag SlideControl -600 0", "gunShot", 1)]
 	[InlineData("M79", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30\n", "gunShot", 1)]
 	[InlineData("M870", "drag SlideControl -150 0", "gunShot", 6)]
 	[InlineData("M870Tactical", "drag SlideControl -150 0\ndrag SlideControl 150 0", "gunShot", 6)]
 	[InlineData("M9", "drag SlideControl -300 0\ndrag DecockerControl 0 -20", "gunShot", 13)]
-	[InlineData("MG3", "drag SlideControl -600 0", "soundMaker", 99)]
-	[InlineData("MGL140", "", "gunShot", 5)]
-	[InlineData("ML20", "", "soundMaker", 0)]
-	[InlineData("MP40", "drag SlideControl -300 0", "soundMaker", 31)]
-	[InlineData("MP44", "drag SlideControl -300 0", "soundMaker", 28)]
-	[InlineData("MP5K", "drag SlideControl -150 0", "soundMaker", 28)]
-	[InlineData("MP5Mark2", "drag SlideControl -150 0", "soundMaker", 28)]
-	[InlineData("MP5SD3", "drag SlideControl -150 0", "soundMaker", 28)]
-	[InlineData("MP7", "drag SlideControl -700 0", "soundMaker", 18)]
-	[InlineData("Mac11", "drag SlideControl -150 0", "soundMaker", 29)]
+	[InlineData("MG3", "drag SlideControl -600 0", "soundMaker0", 99)]
+	[InlineData("MGL140", "", "gunShot", 5, "tap GUIFireButton", null, null)]
+	[InlineData("ML20", "", "soundMaker0", 0)]
+	[InlineData("MP40", "drag SlideControl -300 0", "soundMaker0", 31)]
+	[InlineData("MP44", "drag SlideControl -300 0", "soundMaker0", 28)]
+	[InlineData("MP5K", "drag SlideControl -150 0", "soundMaker0", 28)]
+	[InlineData("MP5Mark2", "drag SlideControl -150 0", "soundMaker0", 28)]
+	[InlineData("MP5SD3", "drag SlideControl -150 0", "soundMaker0", 28)]
+	[InlineData("MP7", "drag SlideControl -700 0", "soundMaker0", 18)]
+	[InlineData("Mac11", "drag SlideControl -150 0", "soundMaker0", 29)]
 	[InlineData("Magnum", "", "gunShot", 5)]
 	[InlineData("Makarov", "drag SlideControl -300 0\ndrag DecockerControl 0 150", "gunShot", 6, "tap GUIFireButton", "ammo11")]
 	[InlineData("Mateba6", "", "gunShot", 5)]
-	[InlineData("MaximM4", "", "emptyClick", 6)]
-	[InlineData("Mk38", "", "soundMaker", 6)]
-	[InlineData("Mortar", "", "emptyClick", 1)]
+	[InlineData("MaximM4", "drag SlideControl -300 0", "soundMaker0", 249)]
+	[InlineData("Mk38", "", "soundMaker0", 6)]
+	[InlineData("Mortar", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30", "roundFalling", 1, "tap GUIFireButton\nframes 60")]
 	[InlineData("MosinNagant", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 4)]
 	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "gunShot", 29)]
-	[InlineData("M203", "drag GrenadeSlideControl 400 0\ntap GUIControlReload\nframes 60\ndrag GrenadeSlideControl -400 0", "gunShot", 6)]
-	[InlineData("Minigun", "", "gunShot", 660, "drag GUIFireButton 0 0")]
-	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int ammoAfter, string fire = "tap GUIFireButton", string countTexture = null)
+	[InlineData("M203", "drag GrenadeSlideControl 400 0\ntap GUIControlReload\nframes 60\ndrag GrenadeSlideControl -400 0", "gunShot", 6, "tap GUIFireButton", null, null)]
+	[InlineData("Minigun", "", "soundMaker0", 570, "drag GUIFireButton 0 0 120", null, "muzzleFlash")]
+	public void EachGunFiresAsItsCodeSays(string level, string action, string sound, int roundsAfter, string fire = "tap GUIFireButton", string countTexture = null, string flashField = "newMuzzleAnimationScript")
 	{
 		Play.Run(Arm + action + "\nframes 30", level: level);
 		Assert.True((bool)Show("firstTouch"));
-		string output = Play.Continue(fire + "\nframes 20");
-		AssertSound(sound, output);
-		Assert.Equal(ammoAfter, (int)Show("ammo"));
+		object flash = flashField == null ? null : Show(flashField);
+		string output = Play.Continue(fire);
+		bool flashed = false;
+		for (int frame = 0; frame < 40; frame++)
+		{
+			flashed |= flash is AnimatedTextureUV animation ? animation.animationIndex < 16 : flash is GameObject flashObject && flashObject.active;
+			output += Play.Continue("frames 1");
+		}
+		Assert.True(flash == null || flashed, "the muzzle flash animates");
+		Assert.Contains("[audio] " + sound + "\n", output);
+		Assert.Equal(roundsAfter, Rounds());
 		object indicator = Show("clipIndicator");
 		Texture count = (indicator as GUITexture ?? (indicator as GameObject)?.guiTexture)?.texture;
-		if (count != null) Assert.Equal(countTexture ?? "ammo" + ammoAfter, count.name);
+		if (count != null) Assert.Equal(countTexture ?? "ammo" + roundsAfter, count.name);
 	}
 
 	/// <summary>A camera control whose gun has no constructor in this commit: it hides the touch pad, and once zoomed (the call that the missing constructor would make) the pad pans the camera.</summary>
@@ -217,15 +222,51 @@ public class GunsMTests
 		Assert.True(silenced.isPlaying);
 	}
 
-	/// <summary>The stick grenade: swiping the cap down unscrews it until it drops off; a shake then drops the cord out.</summary>
+	/// <summary>The stick grenade: swiping the cap down unscrews it until it drops off; a shake drops the cord out; a pull down the cord, held past the ball's
+	/// pull, lights the fuse, and the grenade explodes four seconds on.</summary>
 	[Fact]
-	public void TheStickGrenadesCapUnscrewsAndAShakeDropsTheCord()
+	public void TheStickGrenadesCapUnscrewsAShakeDropsTheCordAndAPullSetsItOff()
 	{
 		string output = Play.Run("frames 5\ntap background\nframes 30\n" + string.Concat(Enumerable.Repeat("drag LidControl 0 -400\n", 7)) + "frames 120", level: "M24");
 		Assert.Contains("[audio] lidScrew\n", output);
 		Assert.Contains("[audio] lidDrop\n", output);
 		Assert.False((bool)Show("lidOn"));
-		Play.Continue("shake\nframes 5");
+		Play.Continue("shake\nframes 200");
 		Assert.True((bool)Show("ballOut"));
+		output = Play.Continue("drag StringControl 0 -300 60");
+		Assert.Contains("[audio] fuseBurn\n", output);
+		Assert.True((bool)Show("detonationStarted"));
+		output = Play.Continue("frames 250");
+		Assert.Contains("[audio] explode\n", output);
+		Assert.True((bool)Show("exploded"));
+	}
+
+	/// <summary>The Molotov: the match box gives a match, rubbed along the strip until it lights; the lit match lights the rag, and the release throws the bottle.</summary>
+	[Fact]
+	public void TheMolotovIsLitFromAStruckMatchAndThrownOnRelease()
+	{
+		Play.Run("frames 5\ntap background\nframes 30\ntap MatchBoxCollider\nframes 150\ndrag MatchControl -160 500\ndrag MatchControl 60 0\ndrag MatchControl 60 0", level: "Molotov");
+		string output = Play.Continue("drag MatchControl 20 0\ndrag MatchControl -20 0\ndrag MatchControl 20 0");
+		Assert.Contains("[audio] matchFlickSound\n", output);
+		Assert.Contains("[audio] matchLightSound\n", output);
+		output = Play.Continue("drag MatchControl -67 12");
+		Assert.Contains("[audio] molotovLightSound\n", output);
+		Assert.True((bool)Show("isAlight"));
+		Assert.True((bool)Show("isThrown"));
+		Assert.True(((Rigidbody)Show("bottleRigidBody")).useGravity);
+	}
+
+	/// <summary>From the store build's start: the gun rack, the gun picked on its page, Loading, then the gun's own level, armed by a tap.</summary>
+	[Theory]
+	[InlineData("", "MagnumButton", "Magnum", typeof(MagnumConstructor))]
+	[InlineData("drag GunPagesCollider -800 0\nframes 60\n", "M16Button", "M16", typeof(M16Constructor))]
+	public void AGunPickedOnItsPageOfTheRackLoadsItsLevel(string page, string button, string level, Type constructor)
+	{
+		string output = Play.Run("frames 45\nframes 30\ntap GUITextureTouchScreen\nframes 10\ntap GUITextureTouchScreen\nframes 60\n" + page + "tap " + button + "\nframes 45\ntap background\nframes 30\nlevel");
+		Assert.Matches(@"\[level\] GunSelection4\n[\s\S]*\[level\] Loading\n[\s\S]*\[level\] " + level + "\n", output);
+		Assert.Equal(level, PlayerPrefs.GetString("LoadLevel"));
+		Assert.Contains("level " + level + "\n", output);
+		Assert.Contains(Levels.Scripts, constructor.IsInstanceOfType);
+		Assert.True((bool)Show("firstTouch"));
 	}
 }
