@@ -138,6 +138,8 @@ public static class Levels
 		[typeof(CannonConstructor)] = s => ((CannonConstructor)s).objectsInCannon = Enumerable.Repeat("none", 7).ToArray(),
 		// The pin's control over the pin's touch zone that Start sets for this screen's width.
 		[typeof(GrenadeConstructor)] = s => { GUITexture pin = ((GrenadeConstructor)s).GUIControlPin; pin.transform.position = new Vector3(175f / Screen.width, 250f / Screen.height, 0f); pin.pixelInset = new Rect(-40, -40, 80, 80); },
+		// The cocking handle turns back by the drag times slideMultiplier: 1000, the example in the code's comment.
+		[typeof(MaximM4Constructor)] = s => ((MaximM4Constructor)s).slideMultiplier = 1000f,
 	};
 
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
