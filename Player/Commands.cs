@@ -22,7 +22,7 @@ public static class Commands
 		{
 			case "frames": Frames(int.Parse(w[1])); break;
 			case "tap": Tap(w[1]); break;
-			case "drag": Drag(w[1], Number(w[2]), Number(w[3])); break;
+			case "drag": Drag(w[1], Number(w[2]), Number(w[3]), w.Length > 4 ? w[4] : null); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "shake": Shake(); break;
 			case "show": Console.WriteLine(w[1] + " = " + Levels.Describe(Levels.Field(w[1]))); break;
@@ -52,10 +52,11 @@ public static class Commands
 		Frame(false, at);
 	}
 
-	public static void Drag(string name, float dx, float dy)
+	/// <summary>Presses on NAME (or on the GUI texture ON, where a collider NAME that the level does not hold is made under the finger), moves DX, DY over ten frames, releases.</summary>
+	public static void Drag(string name, float dx, float dy, string on = null)
 	{
 		const int steps = 10;
-		Vector3 at = Point(name, dx, dy);
+		Vector3 at = Point(name, dx, dy, on);
 		Frame(true, at);
 		for (int i = 1; i <= steps; i++) Frame(true, at + new Vector3(dx * i / steps, dy * i / steps, 0f));
 		Frame(false, finger);
@@ -78,7 +79,7 @@ public static class Commands
 	}
 
 	/// <summary>The screen point of the GUI element or collider that NAME gives: a field of the level's scripts or an object path.</summary>
-	static Vector3 Point(string name, float dx, float dy)
+	static Vector3 Point(string name, float dx, float dy, string on = null)
 	{
 		object target = Levels.Field(name);
 		if (!(target is Object found && found)) target = Engine.FindObject(name);
@@ -107,7 +108,7 @@ public static class Commands
 		if (collider != null) return camera.WorldToScreenPoint(collider.bounds.center);
 		// A collider that the level does not hold: made in front of the main camera under the tap
 		// point, large enough to stay under the finger for the whole drag.
-		Vector3 at = FreeCell(true);
+		Vector3 at = on != null ? Point(on, 0f, 0f) : FreeCell(true);
 		Ray ray = camera.ScreenPointToRay(at + new Vector3(dx / 2f, dy / 2f, 0f));
 		const float distance = 0.5f;
 		float pixel = 2f * distance * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad) / UnityEngine.Screen.height;

@@ -126,6 +126,15 @@ public static class Levels
 		["Deringer"] = "DeringerConstructor PistolCameraControl", ["Volcanic"] = "VolcanicConstructor PistolCameraControl",
 	};
 
+	/// <summary>Values that a level's scene holds, which the code reads and no input reaches, where the code shows what they must be.</summary>
+	static readonly Dictionary<string, Action> sceneValues = new Dictionary<string, Action>
+	{
+		// The match stands on the strike strip of its box (x -0.0221..0.0067, y 0.409..0.415), where SlideTouch strikes it.
+		["TNT"] = () => ((Transform)Field("matchTransform")).position = new Vector3(0f, 0.412f, -1.82f),
+		// Nothing in the PIAT's code takes its safety off, which its fire needs: the scene's gun holds it off.
+		["PIAT"] = () => ((PIATConstructor)Scripts.Single(s => s is PIATConstructor)).safetyOn = false,
+	};
+
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
 		.Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)
 		.GroupBy(t => Key(t.Name)).ToDictionary(g => g.Key, g => g.First());
@@ -155,6 +164,7 @@ public static class Levels
 			new GameObject("Main Camera", typeof(Camera), typeof(AudioSource)) { tag = "MainCamera", isPlaceholder = true };
 			build();
 			for (int i = 0; i < Scripts.Count; i++) Fill(Scripts[i]);
+			if (sceneValues.TryGetValue(name, out Action values)) values();
 		};
 	}
 

@@ -9,7 +9,10 @@ public class GunsNtoZTests
 
 	static string Run(string level, string commands) { return Play.Run(Arm + commands + "\nframes 30", level: level); }
 
-	/// <summary>The level's gun fires: the first tap armed the screen, working the action chambered a round, the fire button spends it with the shot sound (the PIAT, whose safety nothing releases, dry-fires and lets its spring go).</summary>
+	/// <summary>PIAT: the bomb is dragged round to the left end, up to the barrel's height, in, and forward to lock.</summary>
+	const string LoadBomb = "drag Bomb 420 300\ndrag Bomb 0 150\ndrag Bomb 0 150\ndrag Bomb 0 65\ndrag Bomb -220 0\ndrag Bomb -220 0\nframes 30\n";
+
+	/// <summary>The level's gun fires: the first tap armed the screen, working the action chambered a round (the PIAT's bomb loaded and its spring drawn), the fire button spends it with the shot sound.</summary>
 	[Theory]
 	[InlineData("NavyFlintlock", "drag HammerControl -20 0\nframes 10\ndrag HammerControl -20 0", "gunShot", "isChambered")]
 	[InlineData("OldColtConversion", "drag SlideControl -200 0", "gunShot", "ammo")]
@@ -18,7 +21,7 @@ public class GunsNtoZTests
 	[InlineData("P38", "drag DecockerControl 0 20\ndrag SlideControl -500 0", "gunShot", "ammo")]
 	[InlineData("P90", "drag SlideControl -200 0", "soundMaker0", "ammo")]
 	[InlineData("P99", "drag SlideControl -200 0", "gunShot", "ammo")]
-	[InlineData("PIAT", "drag SlideControl -590 0", "emptyClick", "buttSoundHasTriggered")]
+	[InlineData("PIAT", LoadBomb + "drag SlideControl -590 0", "gunShot", "missileInFirePosition")]
 	[InlineData("PPK", "drag SlideControl -400 0", "gunShot", "ammo")]
 	[InlineData("PPSH41", "drag SlideControl -200 0", "soundMaker0", "ammo")]
 	[InlineData("PocketFlintlock", "drag HammerControl -20 0\nframes 10\ndrag HammerControl -20 0", "gunShot", "isChambered")]
@@ -67,12 +70,19 @@ public class GunsNtoZTests
 		else Assert.Equal((true, false), ((bool)before, (bool)Levels.Field(spent)));
 	}
 
+	const string Cock = "drag SlideControl -200 0\nframes 30\ntap GUIFireButton\nframes 60";
+	/// <summary>The revolvers' cylinder opened, and the rounds dragged in from the one that the finger starts on (all six), then closed with a shake.</summary>
+	const string Revolver = "tap GUIControlReload\nframes 30\ndrag ReloadControl 150 0 ";
+
 	[Theory]
 	[InlineData("P226", "drag SlideControl -200 0\nframes 30\ntap GUIFireButton", "tap GUIControlReload\nframes 150\ntap GUIControlReload", 15)]
 	[InlineData("SKS", "tap GUIFireButton", "tap GUIControlReload", 10)]
 	[InlineData("Shotgun", "drag SlideControl -100 0\nframes 20\ndrag SlideControl 100 0\nframes 30\ntap GUIFireButton", "tap GUIControlReload", 7)]
 	[InlineData("50CalTurret", "tap GUIFireButton", "tap GUIControlReload\nframes 150\ntap GUIControlReload", 150)]
 	[InlineData("ZIS3", "tap GUIFireButton", "tap GUIControlReload", 1)]
+	[InlineData("SW357", Cock, Revolver + "GUIControl6Move\nframes 60\nshake", 6)]
+	[InlineData("SWModel3", Cock, Revolver + "GUIControlBullet1\nframes 60\nshake", 6)]
+	[InlineData("RevolvingRifle", Cock, Revolver + "GUIControlBullet1\nframes 60\nshake", 6)]
 	public void TheReloadControlFillsTheGunAsItsCodeSays(string level, string fire, string reload, int full)
 	{
 		Run(level, fire);
@@ -159,13 +169,30 @@ public class GunsNtoZTests
 		Assert.True(Camera.main.transform.position.x > before.x);
 	}
 
-	/// <summary>TNT has no camera control: a tap on the match box takes out a match, ready to strike.</summary>
-	[Fact]
-	public void TheMatchBoxGivesAMatchToStrike()
+	/// <summary>The flintlocks: the reload button tilts the gun, the flask dragged over the pan pours, the ramrod dragged down seats the charge and the gun comes back level.</summary>
+	[Theory]
+	[InlineData("NavyFlintlock")]
+	[InlineData("PocketFlintlock")]
+	public void TheFlaskAndTheRamrodLoadTheFlintlock(string level)
 	{
-		Run("TNT", "tap MatchBoxCollider\nframes 150");
-		Assert.True((bool)Levels.Field("matchBoxIsOpen"));
-		Assert.True(((GameObject)Levels.Field("useableMatch")).active);
+		Run(level, "drag HammerControl -20 0\nframes 10\ndrag HammerControl -20 0\nframes 30\ntap GUIFireButton\nframes 100");
+		Assert.False((bool)Levels.Field("isChambered"));
+		Play.Continue("tap clipIndicator\nframes 60\ndrag FlaskControl -260 -30\nframes 120\ndrag SlideControl 0 60\nframes 300");
+		Assert.True((bool)Levels.Field("isChambered"));
+		Assert.False((bool)Levels.Field("isTilted"));
+	}
+
+	/// <summary>TNT has no camera control: a tap on the match box takes out a match, struck on the strip it lights, held to the fuse it lights the stick, which the release throws and which blows up.</summary>
+	[Fact]
+	public void TheMatchLightsTheFuseAndTheStickIsThrownAndBlowsUp()
+	{
+		// The finger's first sweep over the match, while the box opens, lays the match's made collider over the whole way it goes.
+		string output = Run("TNT", "tap MatchBoxCollider\ndrag MatchControl 200 0\nframes 150\ndrag MatchControl -24 0\ndrag MatchControl -80 8");
+		Assert.Contains("[audio] matchLightSound", output);
+		Assert.Contains("[audio] molotovLightSound", output);
+		Assert.True((bool)Levels.Field("isThrown"));
+		output = Play.Continue("frames 200");
+		Assert.Contains("[audio] explode", output);
 	}
 
 	static object GunField(string name)
@@ -200,5 +227,19 @@ public class GunsNtoZTests
 		Assert.DoesNotContain("[audio] gunShot", output);
 		Assert.DoesNotContain("[audio] soundMaker", output);
 		Assert.Equal(rounds, Levels.Field("ammo"));
+	}
+
+	/// <summary>From the start: the store build opens the rack, the drags turn to the gun's page, its button loads it through the loading screen, and the gun fires.</summary>
+	[Theory]
+	[InlineData(1, "ShotgunButton", "Shotgun", typeof(ShotgunConstructor))]
+	[InlineData(3, "Spas12Button", "Spas12", typeof(Spas12Constructor))]
+	public void AGunPickedOnItsPageOfTheRackLoadsItsLevel(int pages, string button, string level, System.Type constructor)
+	{
+		string turn = string.Concat(Enumerable.Repeat("drag GunPagesCollider -800 0\nframes 60\n", pages));
+		Play.Run("frames 50\nframes 30\ntap GUITextureTouchScreen\nframes 10\ntap GUITextureTouchScreen\nframes 60\n" + turn + "tap " + button + "\nframes 40");
+		Assert.Equal(level, Application.loadedLevelName);
+		Assert.Contains(Levels.Scripts, constructor.IsInstanceOfType);
+		string output = Play.Continue("tap background\nframes 10\ndrag SlideControl -100 0\nframes 20\ndrag SlideControl 100 0\nframes 30\ntap GUIFireButton\nframes 30");
+		Assert.Contains("[audio] gunShot", output);
 	}
 }
