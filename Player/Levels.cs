@@ -140,6 +140,10 @@ public static class Levels
 		[typeof(GrenadeConstructor)] = s => { GUITexture pin = ((GrenadeConstructor)s).GUIControlPin; pin.transform.position = new Vector3(175f / Screen.width, 250f / Screen.height, 0f); pin.pixelInset = new Rect(-40, -40, 80, 80); },
 		// The cocking handle turns back by the drag times slideMultiplier: 1000, the example in the code's comment.
 		[typeof(MaximM4Constructor)] = s => ((MaximM4Constructor)s).slideMultiplier = 1000f,
+		// The match stands on the strike strip of its box (x -0.0221..0.0067, y 0.409..0.415), where SlideTouch strikes it.
+		[typeof(TNTConstructor)] = s => ((TNTConstructor)s).matchTransform.position = new Vector3(0f, 0.412f, -1.82f),
+		// Nothing in the PIAT's code takes its safety off, which its fire needs: the scene's gun holds it off.
+		[typeof(PIATConstructor)] = s => ((PIATConstructor)s).safetyOn = false,
 	};
 
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()
