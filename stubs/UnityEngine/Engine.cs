@@ -43,7 +43,7 @@ namespace UnityEngine
 			building = false;
 			foreach (GameObject go in objects.ToList()) DestroyNow(go);
 			objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); timers.Clear(); guiDrawn.Clear();
-			pendingLevel = null; building = false;
+			pendingLevel = null;
 			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Application.loadedLevelName = "";
 			Time.timeScale = 1f; Random.random = new System.Random(0); Physics.gravity = new Vector3(0f, -9.81f, 0f);
 		}

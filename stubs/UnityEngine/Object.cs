@@ -132,24 +132,18 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 
-		internal T Shortcut<T>() where T : Component
-		{
-			T c = GetComponent<T>();
-			if (c == null && isPlaceholder) c = AddComponent<T>();
-			return c;
-		}
-		public Animation animation { get { return Shortcut<Animation>(); } }
-		public AudioSource audio { get { return Shortcut<AudioSource>(); } }
-		public Renderer renderer { get { return Shortcut<Renderer>(); } }
-		public Rigidbody rigidbody { get { return Shortcut<Rigidbody>(); } }
-		public Collider collider { get { return Shortcut<Collider>(); } }
-		public GUITexture guiTexture { get { return Shortcut<GUITexture>(); } }
-		public GUIText guiText { get { return Shortcut<GUIText>(); } }
-		public ParticleEmitter particleEmitter { get { return Shortcut<ParticleEmitter>(); } }
-		public ParticleAnimator particleAnimator { get { return Shortcut<ParticleAnimator>(); } }
-		public Camera camera { get { return Shortcut<Camera>(); } }
-		public Light light { get { return Shortcut<Light>(); } }
-		public ConstantForce constantForce { get { return Shortcut<ConstantForce>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+		public ParticleAnimator particleAnimator { get { return GetComponent<ParticleAnimator>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Light light { get { return GetComponent<Light>(); } }
+		public ConstantForce constantForce { get { return GetComponent<ConstantForce>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
