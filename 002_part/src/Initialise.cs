@@ -15,7 +15,7 @@ public class Initialise : MonoBehaviour
     {
         Screen.orientation = ScreenOrientation.Portrait;
         PlayerPrefs.SetInt("LoadTitleScreen", 1);
-        PlayerPrefs.SetString("LoadSilenced", "No");
+        PlayerPrefs.SetString("loadSilenced", "No");
         PlayerPrefs.SetInt("CurrentPageMemory", 1);
         PlayerPrefs.SetString("LoadInitial", "No");
         PlayerPrefs.SetString("LoadLevel", "GunSelection3");

@@ -1892,16 +1892,9 @@ public class glock18constructor : MonoBehaviour
                                 if(this.chambered == true)
                                 {
                                     this.PrepFireGun();
-                                    if(this.ammo == 0)
-                                        this.chambered = false;
-                                    if(this.ammo > 0)
-                                    {
-                                        this.ammo--;
-                                        this.UpdateClip();
-                                        if(this.unlimitedAmmo == true)
-                                            if(this.needsBump == true)
-                                                this.chambered = false;
-                                    }
+                                    if(this.unlimitedAmmo == true)
+                                        if(this.needsBump == true)
+                                            this.chambered = false;
                                     if(this.fullAuto == true)
                                     {
                                         this.StartCoroutine(this.triggerHold());

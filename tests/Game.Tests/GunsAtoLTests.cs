@@ -105,6 +105,16 @@ public class GunsAtoLTests
 		Assert.Equal(after, Levels.Describe(Levels.Field(field)));
 	}
 
+	/// <summary>Zoomed in, the Glock18's trigger dragged back fires as the fire button does: one round a shot.</summary>
+	[Fact]
+	public void TheGlockTriggerTakesOneRoundAShot()
+	{
+		Play.Run(Arm + Rack + "tap GUIZoomButton\nframes 120", level: "Glock18");
+		string output = Play.Continue("drag TriggerControl -400 0 2\nframes 30");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, @"\[audio\] gunShot\n"));
+		Assert.Equal(17, Levels.Field("ammo"));
+	}
+
 	/// <summary>Before the action is worked, the fire control only clicks: no round leaves the magazine.</summary>
 	[Theory]
 	[InlineData("AK47", "tap GUIControlFire", "30")]

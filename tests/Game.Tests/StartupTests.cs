@@ -16,6 +16,7 @@ public class StartupTests
 		Assert.Equal("GunSelection3", PlayerPrefs.GetString("LoadLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("CurrentPageMemory"));
 		Assert.Equal("No", PlayerPrefs.GetString("DisclaimerInput"));
+		Assert.Equal("No", PlayerPrefs.GetString("loadSilenced"));
 		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
 	}
 
