@@ -144,6 +144,14 @@ public static class Levels
 		[typeof(TNTConstructor)] = s => ((TNTConstructor)s).matchTransform.position = new Vector3(0f, 0.412f, -1.82f),
 		// Nothing in the PIAT's code takes its safety off, which its fire needs: the scene's gun holds it off.
 		[typeof(PIATConstructor)] = s => ((PIATConstructor)s).safetyOn = false,
+		// The launchers start with ammo = 1 and no loading action before the first shot; fire asks for missileInFirePosition, which only a reload sets:
+		// M72 (M72Constructor.cs:420 ammo, 1450 fire, 2005 set), AT4 (AT4Constructor.cs:556 ammo, 1447 fire, 1948 set), Bazooka (BazookaConstructor.cs:269 ammo,
+		// 1052 fire, 1493 set when a missile is loaded; its tutorial's first step points at the trigger, 100 and 1505), M79 (M79Constructor.cs:142 grenadeLoaded,
+		// 454 Start's tutorial step 4 over the trigger, 1445 fire, 1910 set).
+		[typeof(M72Constructor)] = s => ((M72Constructor)s).missileInFirePosition = true,
+		[typeof(AT4Constructor)] = s => ((AT4Constructor)s).missileInFirePosition = true,
+		[typeof(BazookaConstructor)] = s => ((BazookaConstructor)s).missileInFirePosition = true,
+		[typeof(M79Constructor)] = s => ((M79Constructor)s).missileInFirePosition = true,
 	};
 
 	static readonly Dictionary<string, Type> scriptTypes = typeof(Initialise).Assembly.GetTypes()

@@ -90,6 +90,20 @@ public class GunsAtoLTests
 		if (indicator != null) Assert.Equal(indicator, ((GUITexture)Levels.Field("clipIndicator")).texture.name);
 	}
 
+	/// <summary>A launcher on limited ammo fires the round that its scene holds loaded; the round gone, a second tap clicks empty.</summary>
+	[Theory]
+	[InlineData("AT4")]
+	[InlineData("Bazooka")]
+	public void ALauncherFiresItsLoadedRoundThenClicksEmpty(string level)
+	{
+		Play.Run(Arm, level: level);
+		Assert.Contains("[audio] gunShot\n", Play.Continue(Fire));
+		Assert.Equal("False", Levels.Describe(Levels.Field("missileInFirePosition")));
+		string second = Play.Continue(Fire);
+		Assert.Contains("[audio] emptyClick\n", second);
+		Assert.DoesNotContain("gunShot", second);
+	}
+
 	/// <summary>The store build from its start: the gun rack, the gun picked on its page, the loading screen, then the gun's level, handled.</summary>
 	[Theory]
 	[InlineData(1, "AK47Button", "AK47", "tap GUIControlFire\nframes 30\n" + Rack + "tap GUIControlFire\nframes 30", "ammo", "28")]

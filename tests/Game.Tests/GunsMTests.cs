@@ -81,6 +81,20 @@ public class GunsMTests
 		if (count != null) Assert.Equal(countTexture ?? "ammo" + roundsAfter, count.name);
 	}
 
+	/// <summary>A launcher on limited ammo fires the round that its scene holds loaded, with the sight up where its code asks for it (M72); the round gone, a second tap clicks empty.</summary>
+	[Theory]
+	[InlineData("M72", "drag SlideControl -600 0\nframes 5\n")]
+	[InlineData("M79", "")]
+	public void ALauncherFiresItsLoadedRoundThenClicksEmpty(string level, string sight)
+	{
+		Play.Run(Arm + sight, level: level);
+		Assert.Contains("[audio] gunShot\n", Play.Continue("tap GUIFireButton\nframes 5"));
+		Assert.False((bool)Show("missileInFirePosition"));
+		string second = Play.Continue(sight + "tap GUIFireButton\nframes 5");
+		Assert.Contains("[audio] emptyClick\n", second);
+		Assert.DoesNotContain("gunShot", second);
+	}
+
 	/// <summary>A camera control whose gun has no constructor in this commit: it hides the touch pad, and once zoomed (the call that the missing constructor would make) the pad pans the camera.</summary>
 	[Theory]
 	[InlineData("M107")]
