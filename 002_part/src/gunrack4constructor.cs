@@ -146,10 +146,18 @@ public partial class gunrack4constructor : MonoBehaviour
 		Main();
 	}
 
-	// The pack's theme by name; no file holds its body, and no sound of that name is in the
-	// scene's fields, so it plays nothing.
+	// The section's theme by name becomes the menu music, played where sound is on; a theme
+	// that is already the menu music goes on without a restart.
 	public virtual void AudioTheme(string theme)
 	{
+		if(menuSound.clip.name != theme)
+		{
+			menuSound.clip = Resources.Load(theme, typeof(AudioClip)) as AudioClip;
+			if(audioIsOn)
+			{
+				menuSound.Play();
+			}
+		}
 	}
 
 	// Each page change clears loadGun and ends by starting this: the page's guns can be picked again.
@@ -1906,7 +1914,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					// During a drag, a page whose x moves 0.05 or more past its rest position in
 					// either direction commits a page change right away. The change happens
 					// mid-drag, not when the finger lifts.
-					if(GUISaleTransform.position.x >= (originalSalePos + 0.05f))
+					if(GUISaleTransform.position.x <= (originalSalePos - 0.05f))
 					{
 						// These repeated currentPage checks act as guards. Each block reassigns
 						// currentPage, so the second test in a branch cannot fire in the same

@@ -53,6 +53,36 @@ public class GunSelectionTests
 		Assert.False(Rack.movingPages);
 	}
 
+	[Fact]
+	public void TheSalePageOfTheCoinButtonIsSwipedOffToTheStartMenu()
+	{
+		Open(PastTitle + "tap CoinButtonCollider\nframes 60");
+		Assert.Equal(-1, Rack.currentPage);
+		Play.Continue("drag GunPagesCollider -800 0\nframes 60");
+		Assert.Equal(0, Rack.currentPage);
+		Assert.Equal(0, PlayerPrefs.GetInt("CurrentPageMemory"));
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void APacksPageMakesItsThemeTheMenuMusicPlayedOnlyWhereTheAudioButtonIsOn(bool audioOn)
+	{
+		const string NextPage = "drag GunPagesCollider -800 0\nframes 60\n";
+		Open(PastTitle + (audioOn ? "tap AudioButtonCollider\nframes 5" : ""));
+		Assert.DoesNotContain("[audio]", Play.Continue(string.Concat(Enumerable.Repeat(NextPage, 5))));
+		string toAllied = Play.Continue(NextPage), toAxis = Play.Continue(NextPage);
+		Assert.Equal(8, Rack.currentPage);
+		Assert.Equal("axisSound", Rack.menuSound.clip.name);
+		if (audioOn)
+		{
+			Assert.Contains("[audio] alliedSound", toAllied);
+			Assert.DoesNotContain("[audio] axisSound", toAllied);
+			Assert.Contains("[audio] axisSound", toAxis);
+		}
+		else Assert.DoesNotContain("[audio]", toAllied + toAxis);
+	}
+
 	[Theory]
 	[InlineData("OldColtButton", "OldColtConversion")]
 	[InlineData("UziButton", "Uzi")]
