@@ -15,7 +15,8 @@ namespace UnityEngine
 	}
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
-	public class AudioClip : Object { public float length; }
+	/// <summary>No sound ships: every clip is a placeholder, half a second long, so that a loop waiting for its clip runs at a clip's pace.</summary>
+	public class AudioClip : Object { public float length = 0.5f; }
 	public class Font : Object { public Material material = new Material(); }
 	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 
@@ -119,7 +120,7 @@ namespace UnityEngine
 		internal override Component CloneTo(GameObject go) { Animation a = (Animation)base.CloneTo(go); return a; }
 	}
 
-	public class GUIElement : Behaviour
+	public abstract class GUIElement : Behaviour
 	{
 		public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(new Vector2(screenPosition.x, screenPosition.y)); }
 		public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }

@@ -97,16 +97,16 @@ namespace UnityEngine
 		}
 		public bool CompareTag(string t) { return tag == t; }
 
-		/// <summary>The kinds that a placeholder gives blank when asked, by shortcut property or GetComponent: the scene's object carries them.</summary>
-		static readonly HashSet<Type> blankKinds = new HashSet<Type> { typeof(Animation), typeof(AudioSource), typeof(Renderer), typeof(Rigidbody), typeof(Collider), typeof(GUITexture), typeof(GUIText), typeof(ParticleEmitter), typeof(ParticleAnimator), typeof(Camera), typeof(Light), typeof(ConstantForce) };
+		/// <summary>The kinds that a placeholder gives blank when asked, by shortcut property or GetComponent: every engine component kind (this assembly's), as the scene's object carries them.</summary>
+		static bool BlankKind(Type type) { return type.Assembly == typeof(Component).Assembly && !type.IsAbstract; }
 		/// <summary>The first component of that kind that the object holds.</summary>
 		internal Component Own(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
-		/// <summary>The first component of that kind; a placeholder asked for one that it lacks gives a blank one of the shortcut kinds, or for a script what Engine.MissingScript gives (the Player's prefab clones).</summary>
+		/// <summary>The first component of that kind; a placeholder asked for one that it lacks gives a blank one of an engine kind, or for a script what Engine.MissingScript gives (the Player's prefab clones).</summary>
 		public Component GetComponent(Type type)
 		{
 			Component found = Own(type);
 			if (found != null || !isPlaceholder) return found;
-			if (blankKinds.Contains(type)) return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			if (BlankKind(type)) return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
 			return Engine.MissingScript != null && typeof(MonoBehaviour).IsAssignableFrom(type) ? Engine.MissingScript(this, type) : null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }

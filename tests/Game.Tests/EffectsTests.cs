@@ -231,6 +231,25 @@ public class EffectsTests
 	}
 
 	[Fact]
+	public void TheCannonWithTwoBagsFiresItsBallWithTheGrownBlast()
+	{
+		string output = Play.Run("tap GUIFireButton\nframes 30\ntap PowderbagControl\nframes 120\ntap PowderbagControl\nframes 120\ntap CannonballControl\nframes 120\ntap RammerControl\nframes 150\ntap TriggerControl\nframes 100", level: "Cannon");
+		Assert.DoesNotContain("[exception]", output);
+		GameObject ball = Engine.Objects.Single(g => g.name == "FireGrenadePrefab(Clone)");
+		Assert.Equal(1.8f, ball.GetComponent<SphereCollider>().radius, 3); // 1.5 + 0.15 a bag
+		Assert.True(ball.rigidbody.velocity.x > 0);
+	}
+
+	[Fact]
+	public void TheTNTsFuseSoundPlaysAtItsClipsPace()
+	{
+		string output = Play.Run("tap GUIFireButton\nframes 30\ntap MatchBoxCollider\ndrag MatchControl 200 0\nframes 150\ndrag MatchControl -24 0\ndrag MatchControl -80 8\nframes 200", level: "TNT");
+		Assert.Contains("[audio] explode", output);
+		// Lit 2.65 s before the blast: the loop starts after the light sound and its 25 ms, then once a clip.
+		Assert.Equal(5, output.Split('\n').Count(l => l == "[audio] fuseLoopSound"));
+	}
+
+	[Fact]
 	public void AThrownBottleMeetingTheGroundExplodesAfterItsDelay()
 	{
 		Play.Run("frames 2", level: "Bomb");

@@ -13,8 +13,8 @@ public class GunsAtoLTests
 	const string Fire = "tap GUIFireButton\nframes 30";
 	/// <summary>The grenade's pin pulled up from its touch zone, one finger, a drag at a time: with the handle not held it flies off.</summary>
 	const string PullThePin = "drag GUIControlPin 0 150\ndrag GUIControlPin 0 150\ndrag GUIControlPin 0 150\ndrag GUIControlPin 0 150\n";
-	/// <summary>The bomb's match up to the box's strike strip, struck along it till it lights, and held to the bottle's cloth.</summary>
-	const string Strike = "drag MatchControl 40 452\ndrag MatchControl -36 0\ndrag MatchControl -30 0\ndrag MatchControl -36 30\ndrag MatchControl -30 0\nframes 200";
+	/// <summary>The bomb's match up to the box's strike strip, struck along it till it lights, and held to the bottle's cloth: it blows 3 s after the light sound ends.</summary>
+	const string Strike = "drag MatchControl 40 452\ndrag MatchControl -36 0\ndrag MatchControl -30 0\ndrag MatchControl -36 30\ndrag MatchControl -30 0\nframes 240";
 
 	/// <summary>Load the gun's level, arm it, work its action as the gun asks, then fire: the fire's sound plays and the field that the shot changes changes.</summary>
 	[Theory]
