@@ -25,7 +25,9 @@ public static class Commands
 			case "drag": Drag(w[1], Number(w[2]), Number(w[3]), w.Skip(4).Where(x => !char.IsDigit(x[0])).FirstOrDefault(), w.Skip(4).Where(x => char.IsDigit(x[0])).Select(int.Parse).DefaultIfEmpty(10).First()); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "shake": Shake(); break;
-			case "show": Console.WriteLine(w[1] + " = " + Levels.Describe(Levels.Field(w[1]))); break;
+			case "show": foreach (var (script, value) in Levels.Fields(w[1])) Console.WriteLine(script.GetType().Name + " on " + script.name + ": " + w[1] + " = " + Levels.Describe(value)); break;
+			case "pause": Engine.ApplicationPause(true); break;
+			case "resume": Engine.ApplicationPause(false); break;
 			case "screen": Screen(); break;
 			case "level": Console.WriteLine("level " + Application.loadedLevelName); break;
 			case "quit": return false;

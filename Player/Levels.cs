@@ -300,15 +300,17 @@ public static class Levels
 		return parent.gameObject;
 	}
 
-	/// <summary>A field of the level's scripts, by name.</summary>
-	public static object Field(string name)
+	/// <summary>A field of the level's scripts, by name: the first script's that has it.</summary>
+	public static object Field(string name) { return Fields(name).Select(f => f.value).FirstOrDefault(); }
+
+	/// <summary>The field of that name on each of the level's scripts that has it.</summary>
+	public static IEnumerable<(MonoBehaviour script, object value)> Fields(string name)
 	{
 		foreach (MonoBehaviour s in Scripts.Where(s => s))
 		{
 			FieldInfo f = s.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			if (f != null) return f.GetValue(s);
+			if (f != null) yield return (s, f.GetValue(s));
 		}
-		return null;
 	}
 
 	public static string Describe(object value)

@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): immediate-mode GUI (what OnGUI draws is kept for the
 // Player's `screen`), WWW (file:// and jar:file://ARCHIVE!/ENTRY read for real, anything else ends
 // with an error: no network), asset bundles, and the Java bridge (no Java runtime here: each call
-// prints "[android] CLASS.METHOD(ARGS)" and gives the type's default).
+// prints "[android] CLASS.METHOD(ARGS)" and gives the type's default, a Java object a stand-in).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -92,12 +92,15 @@ namespace UnityEngine
 		{
 			Console.WriteLine("[android] " + className + "." + method + "(" + string.Join(", ", (args ?? new object[0]).Select(a => a == null ? "null" : a is string s ? "\"" + s + "\"" : a.ToString())) + ")");
 		}
+		// A Java object given back (the activity, its context) is a stand-in named after what gave it, so a call on it prints too.
+		static T Answer<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name, true) : default(T); }
+		public override string ToString() { return className; }
 		public void Call(string methodName, params object[] args) { Print(methodName, args); }
-		public T Call<T>(string methodName, params object[] args) { Print(methodName, args); return default(T); }
+		public T Call<T>(string methodName, params object[] args) { Print(methodName, args); return Answer<T>(methodName); }
 		public void CallStatic(string methodName, params object[] args) { Print(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return default(T); }
-		public T GetStatic<T>(string fieldName) { Print(fieldName, null); return default(T); }
-		public T Get<T>(string fieldName) { Print(fieldName, null); return default(T); }
+		public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return Answer<T>(methodName); }
+		public T GetStatic<T>(string fieldName) { Print(fieldName, null); return Answer<T>(fieldName); }
+		public T Get<T>(string fieldName) { Print(fieldName, null); return Answer<T>(fieldName); }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject

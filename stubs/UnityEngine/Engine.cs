@@ -125,7 +125,15 @@ namespace UnityEngine
 			if (b.awoken) return;
 			b.awoken = true;
 			Deliver(b, "Awake");
+			// As the engine does, every behaviour hears OnApplicationPause(false) as it initialises, just after Awake.
+			Deliver(b, "OnApplicationPause", false);
 			if (Runs(b)) Deliver(b, "OnEnable");
+		}
+		/// <summary>The application paused or resumed by the host: every awoken behaviour on an active object hears OnApplicationPause.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in Live().ToList())
+				if (b.awoken && b.gameObject.activeInHierarchy) Deliver(b, "OnApplicationPause", paused);
 		}
 		internal static void ActiveChanged(GameObject go, bool wasActive)
 		{

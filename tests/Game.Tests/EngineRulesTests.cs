@@ -17,6 +17,25 @@ public class EngineRulesTests
 	}
 
 	[Fact]
+	public void PausingTheAppEndsTheAnalyticsSessionAndResumingStartsItAgain()
+	{
+		Assert.Contains("[android] com.flurry.android.FlurryAgent.onStartSession(", Play.Run("frames 2", level: "AK47"));
+		string paused = Play.Continue("pause");
+		Assert.Contains("[android] com.flurry.android.FlurryAgent.setContinueSession(120000)", paused);
+		Assert.Contains("[android] com.flurry.android.FlurryAgent.onEndSession(", paused);
+		Assert.DoesNotContain("onStartSession", paused);
+		Assert.Contains("[android] com.flurry.android.FlurryAgent.onStartSession(", Play.Continue("resume"));
+	}
+
+	[Fact]
+	public void ShowPrintsTheFieldOfEachScriptThatHasItNamingTheScript()
+	{
+		string output = Play.Run("frames 5\ntap GUIFireButton\nframes 30\ntap GUISettingsButton\nframes 60\ntap slowMoGUI\nframes 5\nshow slowMoFactor", level: "M9");
+		Assert.Contains("M9Constructor on Gun: slowMoFactor = 0.25", output);
+		Assert.Contains("M9CameraControl on Main Camera: slowMoFactor = 1", output);
+	}
+
+	[Fact]
 	public void DraggingTheTouchPadWhileZoomedInMovesTheCameraAndLettingGoStopsIt()
 	{
 		Play.Run(Arm + "tap GUIControlZoom\nframes 120", level: "AK47");
