@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -12,6 +13,7 @@ public static class Commands
 	public const int Cell = 16;
 	static int cellsGiven, bottomCellsGiven;
 	static Vector3 finger;
+	static readonly HashSet<Collider> made = new HashSet<Collider>();
 
 	/// <summary>Runs one command; false ends the run.</summary>
 	public static bool Run(string line)
@@ -104,24 +106,43 @@ public static class Commands
 		}
 		Collider collider = target as Collider ?? (Collider)go?.GetComponents(typeof(Collider)).FirstOrDefault();
 		Camera camera = Camera.main;
+		// A made collider's later drag starts at the end of its cells that the drag leads away from: one the first drag's way where that one started.
+		if (collider != null && made.Contains(collider))
+		{
+			Vector3 a = camera.WorldToScreenPoint(collider.bounds.min), b = camera.WorldToScreenPoint(collider.bounds.max);
+			return new Vector3(End(a.x, b.x, dx), End(a.y, b.y, dy), 0f);
+		}
 		if (collider != null) return camera.WorldToScreenPoint(collider.bounds.center);
-		// A collider that the level does not hold: made in front of the main camera under the tap
-		// point, large enough to stay under the finger for the whole drag.
-		Vector3 at = on != null ? Point(on, 0f, 0f) : FreeCell(true);
-		Ray ray = camera.ScreenPointToRay(at + new Vector3(dx / 2f, dy / 2f, 0f));
+		// A collider that the level does not hold: made in front of the main camera, and kept there as it moves, over the cells that
+		// the drag passes over from the tap point. Where a field of that name, ignoring case, holds an object with a box collider, that
+		// is the collider, named as the code compares it (RPG7's "Missile": missileBoxCollider on its `missile`).
+		Vector3 at = on != null ? Point(on, 0f, 0f) : FreeCell(true, dx), end = at + new Vector3(dx, dy, 0f);
+		Vector3 low = new Vector3(MathF.Floor(Math.Min(at.x, end.x) / Cell), MathF.Floor(Math.Min(at.y, end.y) / Cell), 0f) * Cell;
+		Vector3 high = new Vector3(MathF.Floor(Math.Max(at.x, end.x) / Cell) + 1f, MathF.Floor(Math.Max(at.y, end.y) / Cell) + 1f, 0f) * Cell;
 		const float distance = 0.5f;
 		float pixel = 2f * distance * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad) / UnityEngine.Screen.height;
-		BoxCollider box = new GameObject(name.Substring(name.LastIndexOf('/') + 1)).AddComponent<BoxCollider>();
-		box.transform.position = ray.origin + ray.direction * distance;
+		object field = Levels.Scripts.Where(s => s).Select(s => s.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(s)).FirstOrDefault(v => v != null);
+		GameObject holder = field as GameObject ?? (field as Component)?.gameObject;
+		BoxCollider box = (BoxCollider)holder?.GetComponents(typeof(BoxCollider)).FirstOrDefault() ?? new GameObject().AddComponent<BoxCollider>();
+		box.name = name.Substring(name.LastIndexOf('/') + 1);
+		box.transform.position = camera.ScreenToWorldPoint((low + high) / 2f + new Vector3(0f, 0f, distance));
 		box.transform.rotation = camera.transform.rotation;
-		box.size = new Vector3((Mathf.Abs(dx) + Cell) * pixel, (Mathf.Abs(dy) + Cell) * pixel, 0.001f);
+		box.transform.parent = camera.transform;
+		box.size = (high - low) * pixel + new Vector3(0f, 0f, 0.001f);
+		made.Add(box);
 		return at;
 	}
 
-	/// <summary>A screen cell that no other tap target was given: GUI textures from the second row up, made colliders in the bottom row, outside the level's panels.</summary>
-	static Vector3 FreeCell(bool bottomRow)
+	static float End(float a, float b, float d) { return d > 0f ? Math.Min(a, b) + Cell / 2 : d < 0f ? Math.Max(a, b) - Cell / 2 : (a + b) / 2f; }
+
+	/// <summary>A screen cell that no other tap target was given, outside the level's panels: GUI textures from the second row up; made colliders in the bottom row, a
+	/// drag's run of cells to the right of those given (the start at its right end for a drag to the left), from the row's start again when full.</summary>
+	static Vector3 FreeCell(bool bottomRow, float dx = 0f)
 	{
-		int across = UnityEngine.Screen.width / Cell, k = bottomRow ? bottomCellsGiven++ % across : across + cellsGiven++;
+		int across = UnityEngine.Screen.width / Cell, more = Math.Min(Math.Abs((int)MathF.Floor((Cell / 2 + dx) / Cell)), across - 1);
+		if (bottomRow && bottomCellsGiven % across + more >= across) bottomCellsGiven += across - bottomCellsGiven % across;
+		int k = bottomRow ? bottomCellsGiven % across + (dx < 0f ? more : 0) : across + cellsGiven++;
+		if (bottomRow) bottomCellsGiven += more + 1;
 		return new Vector3(Cell / 2 + Cell * (k % across), Cell / 2 + Cell * (k / across), 0f);
 	}
 
@@ -140,5 +161,5 @@ public static class Commands
 
 	static string Rect(Rect r) { return string.Format(CultureInfo.InvariantCulture, "({0:0},{1:0},{2:0},{3:0})", r.x, r.y, r.width, r.height); }
 
-	internal static void Reset() { cellsGiven = bottomCellsGiven = 0; finger = Vector3.zero; }
+	internal static void Reset() { cellsGiven = bottomCellsGiven = 0; finger = Vector3.zero; made.Clear(); }
 }

@@ -247,6 +247,8 @@ public static class Levels
 			// A scene's sound source holds its clip: a blank one named after the field.
 			if (made is AudioSource source && source.clip == null) source.clip = new AudioClip { name = name };
 			if (made is GUITexture panel && panels.Contains(name)) Panel(panel);
+			// A blank box collider has no extent until the code sizes it: where the scene's lies is not known (a box at the origin would meet the rays of a camera that moves off it).
+			if (made is BoxCollider box) box.size = Vector3.zero;
 			return made;
 		}
 		if (type.Namespace == "UnityEngine" && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)

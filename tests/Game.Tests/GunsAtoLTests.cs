@@ -14,7 +14,7 @@ public class GunsAtoLTests
 	/// <summary>The grenade's pin pulled up from its touch zone, one finger, a drag at a time: with the handle not held it flies off.</summary>
 	const string PullThePin = "drag GUIControlPin 0 150\ndrag GUIControlPin 0 150\ndrag GUIControlPin 0 150\ndrag GUIControlPin 0 150\n";
 	/// <summary>The bomb's match up to the box's strike strip, struck along it till it lights, and held to the bottle's cloth.</summary>
-	const string Strike = "drag MatchControl 40 452\ndrag MatchControl -36 0\ndrag MatchControl -30 0\ndrag MatchControl -36 30\ndrag MatchControl -30 0\nframes 200";
+	const string Strike = "drag MatchControl 60 343\ndrag MatchControl -60 0\ndrag MatchControl -16 0\ndrag MatchControl -54 24\nframes 200";
 
 	/// <summary>Load the gun's level, arm it, work its action as the gun asks, then fire: the fire's sound plays and the field that the shot changes changes.</summary>
 	[Theory]
@@ -188,6 +188,15 @@ public class GunsAtoLTests
 	{
 		Play.Run(Arm + "tap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 30\ntap " + skinButton + "\nframes 5", level: level);
 		Assert.Equal(texture, ((Material)Levels.Field(material)).mainTexture.name);
+	}
+
+	/// <summary>Glock18's laser, fitted in the accessories tab after the slide was racked, is switched on by a tap on its own control, which the rack's drag lies clear of.</summary>
+	[Fact]
+	public void TheLaserControlIsReachedAfterTheSlideIsRacked()
+	{
+		string output = Play.Run(Arm + Rack + "tap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 10\ntap laserGUI\nframes 10\ntap background\nframes 60\ntap LaserControl\nframes 10", level: "Glock18");
+		Assert.Contains("[audio] laserBeamOnSound", output);
+		Assert.True((bool)Levels.Field("laserOn"));
 	}
 
 	/// <summary>The tutorial button shows the tutorial's first text, and working the action steps it on.</summary>

@@ -7,6 +7,8 @@ using Xunit;
 public class GunsMTests
 {
 	const string Arm = "frames 5\ntap GUIFireButton\nframes 30\n";
+	/// <summary>A bolt's handle lifted and drawn back, pushed forward and turned down; the finger kept two pixels above where each level drag starts, as the handle drops once the finger goes below that.</summary>
+	const string Bolt = "drag SlideControl -300 300\ndrag SlideControl -150 2\ndrag SlideControl 150 2\ndrag SlideControl 0 -150";
 
 	static object Show(string field) { return Levels.Field(field); }
 
@@ -23,11 +25,11 @@ public class GunsMTests
 	[InlineData("M16A4", "drag SlideControl -300 0", "soundMaker0", 28)]
 	[InlineData("M16", "drag SlideControl -600 0", "soundMaker0", 16)]
 	[InlineData("M1887", "drag LeverControl 150 0\ndrag LeverControl -150 0", "gunShot", 4)]
-	[InlineData("M1903", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 4)]
+	[InlineData("M1903", Bolt, "gunShot", 4)]
 	[InlineData("M1915", "", "soundMaker0", 0)]
 	[InlineData("M1928", "drag SlideControl -150 0", "soundMaker0", 49)]
 	[InlineData("M1", "", "gunShot", 6)]
-	[InlineData("M200", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 6)]
+	[InlineData("M200", Bolt, "gunShot", 6)]
 	[InlineData("M202A1", "tap FrontLidControl\nframes 30\ntap RearLidControl\nframes 30\ndrag HandleControl 600 0\nframes 10\ntap RearLidControl\nframes 30\ndrag HandleControl -600 0", "gunShot", 3)]
 	[InlineData("M240", "drag SlideControl -300 0", "soundMaker0", 99)]
 	[InlineData("M249", "drag SlideControl -300 0", "soundMaker0", 99)]
@@ -35,7 +37,7 @@ public class GunsMTests
 	[InlineData("M4A1", "drag SlideControl -300 0", "soundMaker0", 28)]
 	[InlineData("M4", "drag SlideControl -300 0", "soundMaker0", 28)]
 	[InlineData("M590Tactical", "drag SlideControl -150 0\ndrag SlideControl 150 0", "gunShot", 6)]
-	[InlineData("M60", "drag SlideControl -600 0", "soundMaker0", 98)]
+	[InlineData("M60", "drag SlideControl -600 0", "soundMaker0", 99)]
 	[InlineData("M72", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30\ndrag SlideControl -600 0", "gunShot", 1)]
 	[InlineData("M79", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30\n", "gunShot", 1)]
 	[InlineData("M870", "drag SlideControl -150 0", "gunShot", 6)]
@@ -57,7 +59,7 @@ public class GunsMTests
 	[InlineData("MaximM4", "drag SlideControl -300 0", "soundMaker0", 249)]
 	[InlineData("Mk38", "", "soundMaker0", 6)]
 	[InlineData("Mortar", "tap GUISettingsButton\nframes 30\ntap unlimitedAmmoGUI\nframes 5\ntap background\nframes 30", "roundFalling", 1, "tap GUIFireButton\nframes 60")]
-	[InlineData("MosinNagant", "drag SlideControl -300 300\ndrag SlideControl -150 0\ndrag SlideControl 150 0\ndrag SlideControl 0 -150", "gunShot", 4)]
+	[InlineData("MosinNagant", Bolt, "gunShot", 4)]
 	[InlineData("M3", "drag SlideControl 0 150\ndrag HandleControl -100 0", "gunShot", 29)]
 	[InlineData("M203", "drag GrenadeSlideControl 400 0\ntap GUIControlReload\nframes 60\ndrag GrenadeSlideControl -400 0", "gunShot", 6, "tap GUIFireButton", null, null)]
 	[InlineData("Minigun", "", "soundMaker0", 570, "drag GUIFireButton 0 0 120", null, "muzzleFlash")]
@@ -245,7 +247,7 @@ public class GunsMTests
 	[Fact]
 	public void TheMolotovIsLitFromAStruckMatchAndThrownOnRelease()
 	{
-		Play.Run("frames 5\ntap background\nframes 30\ntap MatchBoxCollider\nframes 150\ndrag MatchControl -160 500\ndrag MatchControl 60 0\ndrag MatchControl 60 0", level: "Molotov");
+		Play.Run("frames 5\ntap background\nframes 30\ntap MatchBoxCollider\nframes 150\ndrag MatchControl -160 343\ndrag MatchControl 68 0\ndrag MatchControl 68 0", level: "Molotov");
 		string output = Play.Continue("drag MatchControl 20 0\ndrag MatchControl -20 0\ndrag MatchControl 20 0");
 		Assert.Contains("[audio] matchFlickSound\n", output);
 		Assert.Contains("[audio] matchLightSound\n", output);

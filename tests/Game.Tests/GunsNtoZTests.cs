@@ -10,7 +10,10 @@ public class GunsNtoZTests
 	static string Run(string level, string commands) { return Play.Run(Arm + commands + "\nframes 30", level: level); }
 
 	/// <summary>PIAT: the bomb is dragged round to the left end, up to the barrel's height, in, and forward to lock.</summary>
-	const string LoadBomb = "drag Bomb 420 300\ndrag Bomb 0 150\ndrag Bomb 0 150\ndrag Bomb 0 65\ndrag Bomb -220 0\ndrag Bomb -220 0\nframes 30\n";
+	const string LoadBomb = "drag Bomb 420 300\ndrag Bomb 0 150\ndrag Bomb 0 38\ndrag Bomb -220 0\ndrag Bomb -220 0\nframes 30\n";
+
+	/// <summary>RPG7: the safety taken off, the rocket drawn out to the right and up to the barrel's height (the camera pans after it), then, the pan done, pushed in and forward till it locks.</summary>
+	const string LoadRocket = "drag SafetyControl 0 -40\ndrag Missile 640 440\nframes 30\ndrag Missile -640 0 64\nframes 30";
 
 	/// <summary>The level's gun fires: the first tap armed the screen, working the action chambered a round (the PIAT's bomb loaded and its spring drawn), the fire button spends it with the shot sound.</summary>
 	[Theory]
@@ -26,6 +29,7 @@ public class GunsNtoZTests
 	[InlineData("PPSH41", "drag SlideControl -200 0", "soundMaker0", "ammo")]
 	[InlineData("PocketFlintlock", "drag HammerControl -20 0\nframes 10\ndrag HammerControl -20 0", "gunShot", "isChambered")]
 	[InlineData("RPG7", "tap GUISettingsButton\nframes 60\ntap unlimitedAmmoGUI\nframes 5\ntap GUISettingsButton\nframes 60\ndrag SafetyControl 0 -40", "gunShot", "missileInFirePosition")]
+	[InlineData("RPG7", LoadRocket, "gunShot", "missileInFirePosition")]
 	[InlineData("RevolvingRifle", "drag SlideControl -200 0", "gunShot", "ammo")]
 	[InlineData("SKS", "frames 1", "gunShot", "ammo")]
 	[InlineData("SMG", "drag SlideControl -200 0", "soundMaker0", "ammo")]
@@ -187,7 +191,7 @@ public class GunsNtoZTests
 	public void TheMatchLightsTheFuseAndTheStickIsThrownAndBlowsUp()
 	{
 		// The finger's first sweep over the match, while the box opens, lays the match's made collider over the whole way it goes.
-		string output = Run("TNT", "tap MatchBoxCollider\ndrag MatchControl 200 0\nframes 150\ndrag MatchControl -24 0\ndrag MatchControl -80 8");
+		string output = Run("TNT", "tap MatchBoxCollider\ndrag MatchControl 200 0\nframes 150\ndrag MatchControl -18 0\ndrag MatchControl -52 6");
 		Assert.Contains("[audio] matchLightSound", output);
 		Assert.Contains("[audio] molotovLightSound", output);
 		Assert.True((bool)Levels.Field("isThrown"));
