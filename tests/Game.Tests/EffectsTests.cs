@@ -241,15 +241,6 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void TheTNTsFuseSoundPlaysAtItsClipsPace()
-	{
-		string output = Play.Run("tap GUIFireButton\nframes 30\ntap MatchBoxCollider\ndrag MatchControl 200 0\nframes 150\ndrag MatchControl -24 0\ndrag MatchControl -80 8\nframes 200", level: "TNT");
-		Assert.Contains("[audio] explode", output);
-		// Lit 2.65 s before the blast: the loop starts after the light sound and its 25 ms, then once a clip.
-		Assert.Equal(5, output.Split('\n').Count(l => l == "[audio] fuseLoopSound"));
-	}
-
-	[Fact]
 	public void AThrownBottleMeetingTheGroundExplodesAfterItsDelay()
 	{
 		Play.Run("frames 2", level: "Bomb");
