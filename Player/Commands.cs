@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -123,7 +122,7 @@ public static class Commands
 		Vector3 high = new Vector3(MathF.Floor(Math.Max(at.x, end.x) / Cell) + 1f, MathF.Floor(Math.Max(at.y, end.y) / Cell) + 1f, 0f) * Cell;
 		const float distance = 0.5f;
 		float pixel = 2f * distance * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad) / UnityEngine.Screen.height;
-		object field = Levels.Scripts.Where(s => s).Select(s => s.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(s)).FirstOrDefault(v => v != null);
+		object field = Levels.Fields(name, ignoreCase: true).Select(f => f.value).FirstOrDefault(v => v != null);
 		GameObject holder = field as GameObject ?? (field as Component)?.gameObject;
 		BoxCollider box = (BoxCollider)holder?.GetComponents(typeof(BoxCollider)).FirstOrDefault() ?? new GameObject().AddComponent<BoxCollider>();
 		box.name = name.Substring(name.LastIndexOf('/') + 1);

@@ -313,12 +313,12 @@ public static class Levels
 	/// <summary>A field of the level's scripts, by name: the first script's that has it.</summary>
 	public static object Field(string name) { return Fields(name).Select(f => f.value).FirstOrDefault(); }
 
-	/// <summary>The field of that name on each of the level's scripts that has it.</summary>
-	public static IEnumerable<(MonoBehaviour script, object value)> Fields(string name)
+	/// <summary>The field of that name (or, where asked, of that name ignoring case) on each of the level's scripts that has it.</summary>
+	public static IEnumerable<(MonoBehaviour script, object value)> Fields(string name, bool ignoreCase = false)
 	{
 		foreach (MonoBehaviour s in Scripts.Where(s => s))
 		{
-			FieldInfo f = s.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			FieldInfo f = s.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | (ignoreCase ? BindingFlags.IgnoreCase : 0));
 			if (f != null) yield return (s, f.GetValue(s));
 		}
 	}
