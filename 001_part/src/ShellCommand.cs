@@ -10,6 +10,7 @@ public static class ShellCommand
 		
 		UnityEngine.Debug.Log ("Running: "+fileName+arguments);
 		Process proc = ShellP (fileName, arguments);
+		proc.BeginErrorReadLine();
 		// Output is read to the end before waiting so a full output pipe cannot stall the child.
 		string result = proc.StandardOutput.ReadToEnd();
 		
