@@ -353,11 +353,11 @@ public class AK47Constructor : MonoBehaviour
 			// jump from 0 to 1 gives 0.1, 0.19, 0.271, so a sudden jolt stands far off the
 			// smoothed value.
 			myAccelerometer1 =0.1f*Input.acceleration.x + (1.0f-0.1f)*myAccelerometer1;
-			myAccelerometer2 =0.1f*Input.acceleration.y + (1.0f-0.1f)*myAccelerometer1;
-			myAccelerometer3 =0.1f*Input.acceleration.z + (1.0f-0.1f)*myAccelerometer1;			
+			myAccelerometer2 =0.1f*Input.acceleration.y + (1.0f-0.1f)*myAccelerometer2;
+			myAccelerometer3 =0.1f*Input.acceleration.z + (1.0f-0.1f)*myAccelerometer3;			
 			float deltaX = Input.acceleration.x - myAccelerometer1;
-			float deltaY = Input.acceleration.y - myAccelerometer1;
-			float deltaZ = Input.acceleration.z - myAccelerometer1;			
+			float deltaY = Input.acceleration.y - myAccelerometer2;
+			float deltaZ = Input.acceleration.z - myAccelerometer3;			
 
 			float acceleration = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
 			
@@ -1312,10 +1312,10 @@ public class AK47Constructor : MonoBehaviour
 			    
 			    public IEnumerator Reload()
 			    {//Reset the clip/load it up with bullets
-			    // The clip is zeroed before the busy check.
-			    ammo=0;
+			    // The clip is zeroed once the busy check passes.
 			    if ((isBusy==false) && (isFiring==false))
 			    	{
+			    	ammo=0;
 			    	isBusy=true;
 			    	gunBody.animation.Rewind("Reload");
 					gunBody.animation.Play("Reload");	
