@@ -31,12 +31,12 @@ public class AT4FindBricksTrigger : MonoBehaviour {
 	
 	/// <summary>
 	/// Runs as a coroutine so a brick can wait out the explosion delay before being pushed; only
-	/// children of "RigiBricks" or "RigiBricks3" take part, and a collider with no parent would
-	/// throw here.
+	/// children of "RigiBricks" or "RigiBricks3" take part, and a collider with no parent is
+	/// skipped here.
 	/// </summary>
 	public virtual IEnumerator OnTriggerEnter( Collider other  )  {
 		GameObject brick = other.gameObject;
-		if(((brick.transform.parent)).name == "RigiBricks" || ((brick.transform.parent)).name == "RigiBricks3")
+		if(brick.transform.parent != null && (((brick.transform.parent)).name == "RigiBricks" || ((brick.transform.parent)).name == "RigiBricks3"))
 		{
 			if(!boltNormal)
 				{
