@@ -682,11 +682,11 @@ public class AUGConstructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the old value and takes 10% of the new reading,
 		// so the filtered value follows slow tilt but not a sudden jerk.
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
+		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
 		float y = Input.acceleration.x - myAccelerometer1;
-		float y2 = Input.acceleration.y - myAccelerometer1;
-		float y3 = Input.acceleration.z - myAccelerometer1;
+		float y2 = Input.acceleration.y - myAccelerometer2;
+		float y3 = Input.acceleration.z - myAccelerometer3;
 		float num = Mathf.Sqrt((y * y) + (y2 * y2) + (y3 * y3));
 		// A shake counts when the distance from the filtered value reaches 2.2 and at least 0.5 s
 		// has passed since the last shake, so one shake cannot trigger more than once.
@@ -1845,10 +1845,10 @@ public class AUGConstructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		// The count is zero during the whole swap and becomes 30 once the new magazine is in.
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			// The count is zero during the whole swap and becomes 30 once the new magazine is in.
+			ammo = 0;
 			isBusy = true;
 			// When a fresh magazine is already on screen, the clip-out animation is skipped.
 			if (!newAmmoOnScreen)
