@@ -1193,7 +1193,6 @@ public class AZP57mmConstructor : MonoBehaviour
 			if ( chambered )			{
 				FireGun();
 				if ( ammo  ==  0 )chambered  =  false;
-				if ( ammo  >  0 )ammo -=  1;
 			}
 			else
 			{
