@@ -15,10 +15,11 @@ public class AnimatedTextureUV : MonoBehaviour {
 	public bool isSlowMo;
 	
 	public Vector3 originalPosition;
+	private bool isFiring;
 
     /// <summary>
     /// Each frame shows the current cell and then advances. Once the index reaches 16 the object
-    /// deactivates, so setting animationIndex below 16 restarts playback.
+    /// deactivates unless FireOnce is playing, so setting animationIndex below 16 restarts playback.
     /// </summary>
     public void Update(){
         if(animationIndex < 16){
@@ -43,13 +44,14 @@ public class AnimatedTextureUV : MonoBehaviour {
 		            animationIndex += 2;
 		        }
 		    }
-        } else {
+        } else if (!isFiring) {
             gameObject.active = false;
         }
     }
 	
 	/// fire animation area
 	public IEnumerator FireOnce () {
+        isFiring = true;
         int index = 0;
 		// This waits about one 60 fps frame per cell, so the 16 cells take roughly a quarter
 		// second.
@@ -69,6 +71,7 @@ public class AnimatedTextureUV : MonoBehaviour {
         }
 		// The offset is reset before hiding so the next play does not start on the last cell.
 		renderer.material.SetTextureOffset ("_MainTex", Vector2.zero);
+		isFiring = false;
 		gameObject.active = false;
 	}
 	
