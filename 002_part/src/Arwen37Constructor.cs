@@ -546,11 +546,11 @@ public class Arwen37Constructor : MonoBehaviour
 			// This is a low-pass filter: each step keeps 90% of the old value and takes 10% of the
 			// new sample, so a sudden jolt stands out against the smoothed value.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 			differenceX = Input.acceleration.x - myAccelerometer1;
-			differenceY = Input.acceleration.y - myAccelerometer1;
-			difference = Input.acceleration.z - myAccelerometer1;
+			differenceY = Input.acceleration.y - myAccelerometer2;
+			difference = Input.acceleration.z - myAccelerometer3;
 			totalDifference = Mathf.Sqrt(differenceX * differenceX + differenceY * differenceY + difference * difference);
 			// A shake stronger than 2.2 g away from the smoothed value triggers an action, at most
 			// once every 0.5 s of game time.
@@ -1165,7 +1165,7 @@ public class Arwen37Constructor : MonoBehaviour
 	{
 		audio.PlayOneShot(menuSound1);
 		Vector3 calibrationVector = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		// Only x is recalibrated here. The y calibration set on entering sights view is kept.
 		sightsCalibrationVector.x = -calibrationVector.x;
 	}
@@ -1225,9 +1225,10 @@ public class Arwen37Constructor : MonoBehaviour
 			calibrateGUI.enabled = true;
 			cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 			cameraControlScript.sightsViewActive = true;
-			// The current tilt becomes the neutral pose. y is negated to match how FixedUpdate
-			// maps acceleration y onto the target.
+			// The current tilt becomes the neutral pose. x and y are negated so that FixedUpdate
+			// reads this pose as zero offset.
 			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector.x = -Input.acceleration.x;
 			sightsCalibrationVector.y = -Input.acceleration.y;
 			StartCoroutine_Auto(MoveCameraToSightsView());
 			gunBack.renderer.enabled = false;
@@ -1453,7 +1454,7 @@ public class Arwen37Constructor : MonoBehaviour
 	}
 	public virtual void Reload()
 	{
-		// loadingDelayActive blocks a second load until the first load's delay has run out. Each
+		// loadingDelayActive blocks a second load until the first load has finished. Each
 		// tap therefore starts at most one LoadShell at a time.
 		if (!sightsViewActive && !isBusy && !loadingDelayActive)
 		{
@@ -1487,7 +1488,6 @@ public class Arwen37Constructor : MonoBehaviour
 		grenadeLoadReference++;
 		grenadeLoadReference = grenadeLoadReference % grenadeLoadGroup.Length;
 		yield return new WaitForSeconds(loadingDelayTime);
-		loadingDelayActive = false;
 		shellWaitingOnscreen = false;
 		offLoaded = 0;
 		{
@@ -1529,6 +1529,7 @@ public class Arwen37Constructor : MonoBehaviour
 		AdvanceChamber(false);
 		loadedGroup[chamberToFix] = true;
 		grenadeGroup[chamberToFix].renderer.enabled = true;
+		loadingDelayActive = false;
 	}
 	public virtual void ShowNextShell()
 	{
