@@ -293,11 +293,11 @@ public class AutoMag180Constructor : MonoBehaviour
         // Shake detection. Each axis is low-pass filtered at 0.1 new against 0.9 old, and the
         // shake size is the distance of the raw reading from the filtered one.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float dx = Input.acceleration.x - myAccelerometer1;
-        float dy = Input.acceleration.y - myAccelerometer1;
-        float dz = Input.acceleration.z - myAccelerometer1;
+        float dy = Input.acceleration.y - myAccelerometer2;
+        float dz = Input.acceleration.z - myAccelerometer3;
         float acceleration = Mathf.Sqrt(dx * dx + dy * dy + dz * dz);
         // A shake counts only at 2.2 or more, and at most once per 0.5 s of scaled time. lastTime
         // is refreshed even when the gun was busy, so a shake during a busy moment still restarts
@@ -1085,8 +1085,8 @@ public class AutoMag180Constructor : MonoBehaviour
             if (chambered && decockerUp)
             {
                 // Order matters here: PrepFireGun may call FireGun right away, and FireGun picks
-                // FireLock or Fire from the ammo value it sees. That value is read before the
-                // decrement below only when the hammer was already cocked.
+                // FireLock or Fire from the ammo value it sees. That value is the one from before
+                // the decrement below, whether or not the hammer was already cocked.
                 StartCoroutine(PrepFireGun());
                 if (ammo == 0)
                 {
@@ -1312,15 +1312,19 @@ public class AutoMag180Constructor : MonoBehaviour
     /// <summary>
     /// StartCoroutine runs this body up to its first yield before returning to the caller. When the
     /// hammer is already cocked, FireGun therefore runs before the caller decrements ammo. When it
-    /// is not cocked, FireGun runs one frame later, after the decrement.
+    /// is not cocked, FireGun runs one frame later but still sees the count from before the decrement.
     /// </summary>
     public virtual IEnumerator PrepFireGun (){
+        int ammoAtPull = ammo;
 		if (!isCocked) {
             gunBody.animation.Play("HammerBack");
             yield return null;
         }
         gunBody.animation.Play("HammerForward");
+        int ammoNow = ammo;
+        ammo = ammoAtPull;
 		FireGun();
+        ammo = ammoNow;
     }
 
     public virtual void  FireGun (){
