@@ -23,8 +23,7 @@ public class AwpCameraControl : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start () 
 	{
 		cameraTransform = (Transform) GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		// HideGUI runs as a coroutine on the thumbstick's own component.
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
