@@ -340,13 +340,13 @@ public virtual void FixedUpdate ()
 {
 	// Shake: fire, or restock ammo when a bump is pending
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
     // Subtracting the filtered value leaves only the sudden part of the motion, which is the
     // shake.
     float xMag = Input.acceleration.x - myAccelerometer1;
-    float yMag = Input.acceleration.y - myAccelerometer1;
-    float zMag = Input.acceleration.z - myAccelerometer1;
+    float yMag = Input.acceleration.y - myAccelerometer2;
+    float zMag = Input.acceleration.z - myAccelerometer3;
 
     // Shake size is the length of the difference vector. A jolt of 2.2 or more counts as a shake;
     // normal handling stays below that.
