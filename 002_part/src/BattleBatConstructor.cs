@@ -226,13 +226,13 @@ public class BattleBatConstructor : MonoBehaviour
         // Low-pass filter: 10% of the new x reading plus 90% of the previous value, e.g. 0.9*0 +
         // 0.1*2 = 0.2 after one sample of 2.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        // The y and z filters blend against the x filter value, and every offset below subtracts
-        // the x filter value too.
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        // The y and z filters blend against their own previous values, and each offset below
+        // subtracts the filter value of its own axis.
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float xOffset = Input.acceleration.x - myAccelerometer1;
-        float yOffset = Input.acceleration.y - myAccelerometer1;
-        float zOffset = Input.acceleration.z - myAccelerometer1;
+        float yOffset = Input.acceleration.y - myAccelerometer2;
+        float zOffset = Input.acceleration.z - myAccelerometer3;
         // Magnitude of the deviation from the filtered value; a swing needs at least 1.65, and
         // above 3 the bat breaks outright.
         float move = Mathf.Sqrt(xOffset * xOffset + yOffset * yOffset + zOffset * zOffset);
