@@ -610,11 +610,11 @@ public class BlunderbussConstructor  : MonoBehaviour
     	// the new reading, so a steady tilt settles in the filtered value while a sudden jolt
     	// stands out as a large difference.
     	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f ;
-    	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f ;
-    	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f ;
+    	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f ;
+    	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f ;
     	float deltaX = Input.acceleration.x - myAccelerometer1;
-    	float deltaY = Input.acceleration.y - myAccelerometer1;
-    	float deltaZ = Input.acceleration.z - myAccelerometer1;
+    	float deltaY = Input.acceleration.y - myAccelerometer2;
+    	float deltaZ = Input.acceleration.z - myAccelerometer3;
     	float deltaTotal = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
     	// A jolt of 2.2 or more away from the filtered value counts as a shake and fires the gun
     	// as if the fire button were pressed.
