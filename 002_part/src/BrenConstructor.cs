@@ -431,12 +431,12 @@ public class BrenConstructor : MonoBehaviour {
 		// Exponential smoothing with weight 0.1 on each new sample. Subtracting the smoothed value
 		// below leaves only the sudden change, so a steady tilt never fires.
 		myAccelerometer1 = Input.acceleration.x*0.1F + myAccelerometer1*0.9f;
-		myAccelerometer2 = Input.acceleration.y*0.1F + myAccelerometer1*0.9f;
-		myAccelerometer3 = Input.acceleration.z*0.1F + myAccelerometer1*0.9f;
+		myAccelerometer2 = Input.acceleration.y*0.1F + myAccelerometer2*0.9f;
+		myAccelerometer3 = Input.acceleration.z*0.1F + myAccelerometer3*0.9f;
 		
 		float x = Input.acceleration.x - myAccelerometer1; 
-		float y = Input.acceleration.y - myAccelerometer1;  
-		float z = Input.acceleration.z - myAccelerometer1; 
+		float y = Input.acceleration.y - myAccelerometer2;  
+		float z = Input.acceleration.z - myAccelerometer3; 
 		
 		float deltaAcceleration = Mathf.Sqrt(x * x + y * y + z * z);
 		
@@ -1214,8 +1214,8 @@ public class BrenConstructor : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Reload(){
 		reloading = true;
-		ammo = 0;
 		if(!isBusy && !isFiring){
+			ammo = 0;
 			isBusy = true;
 			if(ammoAttached){
 				gunBody.animation.Rewind("ClipOut");
