@@ -613,17 +613,17 @@ public class BrownBessConstructor : MonoBehaviour
 
 	/// <summary>
 	/// Shake-to-fire. A low-pass filter with factor 0.1 tracks gravity, and the deviation from it
-	/// is the shake. Only the x filter is fed back into itself: the y and z filters blend with
-	/// myAccelerometer1, and all three deltas subtract myAccelerometer1.
+	/// is the shake. Each axis filter is fed back into itself, and each delta subtracts the filter
+	/// of its own axis.
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeAcceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A magnitude of 2.2 g or more fires at most once per 0.5 s. lastTime is updated even when
 		// firing is blocked, so a shake during a busy period still starts the cooldown.
