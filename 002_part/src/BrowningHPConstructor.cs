@@ -914,8 +914,8 @@ public class BrowningHPConstructor : MonoBehaviour {
 			clipFull.renderer.enabled = true;
 			magazineOtherSide.renderer.enabled = false;
 			
-			innerBarrel.renderer.enabled = false;
-			innerBarrelOtherSide.renderer.enabled = true;
+			innerBarrel.renderer.enabled = true;
+			innerBarrelOtherSide.renderer.enabled = false;
 			
 			if ( isTutorialOn ) TutorialStep(tutorialStep);
 			clipIndicator.transform.localScale = new Vector3( 0.11f, clipIndicator.transform.localScale.y, clipIndicator.transform.localScale.z  );
