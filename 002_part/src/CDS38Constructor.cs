@@ -2168,6 +2168,7 @@ public class CDS38Constructor : MonoBehaviour {
             }
             chamberSpinning = false;
         }
+        chamberSpinning = false;
         yield break;
     }
 
