@@ -1169,7 +1169,7 @@ public class CannonConstructor : MonoBehaviour {
 		audio.PlayOneShot(menuSound1);
 		var baseVector = Input.acceleration;
 		//I need to cache the camera target position here for the nav control
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		// Storing the negated x reading makes the current device tilt count as zero in
 		// FixedUpdate's aim input.
 		sightsCalibrationVector.x = -baseVector.x;
@@ -1229,7 +1229,7 @@ public class CannonConstructor : MonoBehaviour {
 			cameraControlScript.sightsViewActive = true;
 			// The calibration is taken from the tilt at the moment of entering. Only x is used for
 			// aiming in FixedUpdate.
-			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector = -Input.acceleration;
 			sightsCalibrationVector.y = -Input.acceleration.y;
 			StartCoroutine(MoveCameraToSightsView());
 			if (isTutorialOn) ToggleTutorialObjects();
