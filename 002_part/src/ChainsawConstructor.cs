@@ -285,7 +285,7 @@ public class ChainsawConstructor : MonoBehaviour
 	{
 		// Checks again after one loop length plus miniOffset. If the trigger is still held, the
 		// loop continues. If not, the rev-down clip plays and the blade stops.
-		yield return new WaitForSeconds(loopSound.length + miniOffset);
+		yield return new WaitForSeconds((loopSound.length + miniOffset) * slowMoFactor);
 		if (triggerHeldDown)
 			PlayLoopSound();
 		else
