@@ -1627,7 +1627,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             ReloadAllGUI.guiTexture.guiTexture.enabled = false;
             flaskOnScreen = true;
         }
-        else
+        else if (tilted)
         {
             TutorialStep(4);
             tilted = false;
