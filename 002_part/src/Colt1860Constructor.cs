@@ -316,13 +316,13 @@ public virtual void Awake (){
 	/////////////////////////
 	// we are using the last accelerometer input as a low-pass filter to separate movement from gravity
     myAccelerometer1 = Input.acceleration.x * 0.1F + myAccelerometer1 * (1.0F - 0.1F);
-    myAccelerometer2 = Input.acceleration.y * 0.1F + myAccelerometer1 * (1.0F - 0.1F);
-    myAccelerometer3 = Input.acceleration.z * 0.1F + myAccelerometer1 * (1.0F - 0.1F);
+    myAccelerometer2 = Input.acceleration.y * 0.1F + myAccelerometer2 * (1.0F - 0.1F);
+    myAccelerometer3 = Input.acceleration.z * 0.1F + myAccelerometer3 * (1.0F - 0.1F);
     
     // we get the movement by substracting from the accelerometer value its last filter output
     float myMovementX = Input.acceleration.x - myAccelerometer1;
-    float myMovementY = Input.acceleration.y - myAccelerometer1;
-    float myMovementZ = Input.acceleration.z - myAccelerometer1;
+    float myMovementY = Input.acceleration.y - myAccelerometer2;
+    float myMovementZ = Input.acceleration.z - myAccelerometer3;
     
     // calculate total movement
     float myMovement = Mathf.Sqrt(myMovementX * myMovementX + myMovementY * myMovementY + myMovementZ * myMovementZ);
