@@ -506,12 +506,12 @@ public class Constructor21K : MonoBehaviour
     public virtual void  FixedUpdate()
     {
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
         float alpha = Input.acceleration.x - myAccelerometer1;
-        float beta = Input.acceleration.y - myAccelerometer1;
-        float gamma = Input.acceleration.z - myAccelerometer1;
+        float beta = Input.acceleration.y - myAccelerometer2;
+        float gamma = Input.acceleration.z - myAccelerometer3;
 
         float aMagnitude = Mathf.Sqrt(alpha * alpha + beta * beta + gamma * gamma);
 
@@ -1536,7 +1536,7 @@ public class Constructor21K : MonoBehaviour
     {
         if (triggerHeldDown == true && !isFiring)
         {
-            if (chambered == true)
+            if (chambered == true && chamberedIsSpent == false && rearCoverOpen == false)
             {
                 FireGun();
                     
