@@ -494,14 +494,14 @@ public class CrossbowConstructor : MonoBehaviour {
 		if(!sightsViewActive){
 			// This is a low-pass filter with a weight of 0.1 on the new sample. For example, a
 			// reading of 1.0 against a filtered value of 0 gives 0.1, then 0.19 on the next step.
-			// The y and z lines below also blend against myAccelerometer1, and every delta below
-			// subtracts myAccelerometer1, so only the x axis has its own history.
+			// Each axis keeps its own history, and each delta below subtracts the filtered value
+			// of its own axis.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 			float deltaX = Input.acceleration.x - myAccelerometer1;
-			float deltaY = Input.acceleration.y - myAccelerometer1;
-			float deltaZ = Input.acceleration.z - myAccelerometer1;
+			float deltaY = Input.acceleration.y - myAccelerometer2;
+			float deltaZ = Input.acceleration.z - myAccelerometer3;
 			float shakeAcceleration = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
 			if(shakeAcceleration >= 2.2f){
 				// A cooldown of 0.5 s in Time.time stops a single shake from firing on several
@@ -605,6 +605,8 @@ public class CrossbowConstructor : MonoBehaviour {
 			// branch checks it. This means the tap that opened the scene is not taken as a
 			// command.
 			if(firstTouch){
+				Time.timeScale = 1;
+				Time.fixedDeltaTime = 0.033f;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -1115,9 +1117,9 @@ public class CrossbowConstructor : MonoBehaviour {
 	public virtual void Calibrate() {
 		audio.PlayOneShot(menuSound1);
 		Vector3 accelerometer = Input.acceleration;
-		// This sets the world position to a value that was cached as localPosition. Only the x
+		// This restores the cached local position of the target. Only the x
 		// tilt is re-zeroed, and the y calibration from entering the view is kept.
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		sightsCalibrationVector.x = -accelerometer.x;
 	}
 	
@@ -1164,9 +1166,10 @@ public class CrossbowConstructor : MonoBehaviour {
 			calibrateGUI.guiTexture.enabled = true;
 			cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 			cameraControlScript.sightsViewActive = true;
-			// The current tilt becomes neutral. y is negated because FixedUpdate maps it to dir.z
-			// with the opposite sign from x.
+			// The current tilt becomes neutral. x and y are negated so that adding them in
+			// FixedUpdate cancels the current tilt.
 			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector.x = - Input.acceleration.x;
 			sightsCalibrationVector.y = - Input.acceleration.y;
 			StartCoroutine(MoveCameraToSightsView());
 			gunBack.renderer.enabled = false;
