@@ -318,14 +318,14 @@ public class DeagleConstructor : MonoBehaviour {
 		// Low-pass filter with 10% new sample and 90% history. A reading that stops changing loses
 		// 0.9^10 ≈ 35% of its old weight after ten fixed steps.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 		// Subtracting the filtered value keeps only the fast change, so a steady tilt or gravity
 		// does not count as a shake.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// This is the magnitude of the change in g, not its square. A jolt of about 2.2 g counts
 		// as a shake.
 		float accelerationSqr = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
