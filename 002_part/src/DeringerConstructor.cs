@@ -887,6 +887,8 @@ public class DeringerConstructor : MonoBehaviour
 			TutorialArrow.transform.position = arrowPos;
 			TutorialTrigger.guiTexture.enabled = false;
 			TutorialSafety.guiTexture.enabled = false;
+			TutorialHammer.guiTexture.enabled = false;
+			TutorialArrowVertical.guiTexture.enabled = false;
 		}
 	}
 	/// <summary>
@@ -1289,16 +1291,16 @@ public class DeringerConstructor : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The shell object is picked from ejectShellReference. Only values 1 and 2 have objects.
+	/// The shell object is picked from ejectShellReference. Odd values use the first shell object and even values the second.
 	/// </summary>
 	public virtual IEnumerator  EjectShell (){
 		ejectionBullet1.renderer.enabled = false;
 		GameObject ejectedShell = null;
 		int shellSoundReference = Random.Range(0,3);
 		switch(ejectShellReference){
-		case 1: ejectedShell = ejectShell1;
+		case 1: case 3: case 5: ejectedShell = ejectShell1;
 			break;
-		case 2: ejectedShell = ejectShell2;
+		case 2: case 4: case 6: ejectedShell = ejectShell2;
 			break;
 		}
 		ejectedShell.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (0.125f,0));
@@ -1476,9 +1478,9 @@ public class DeringerConstructor : MonoBehaviour
 	public virtual IEnumerator  EjectBullet () {
 	GameObject ejectedBullet = null;
 	switch (ejectBulletReference) {
-		case 1: ejectedBullet = ejectBullet1;
+		case 1: case 3: case 5: ejectedBullet = ejectBullet1;
 			break;
-		case 2: ejectedBullet = ejectBullet2;
+		case 2: case 4: case 6: ejectedBullet = ejectBullet2;
 			break;
 		}
 		ejectionBullet1.renderer.enabled = false;
@@ -1487,7 +1489,7 @@ public class DeringerConstructor : MonoBehaviour
 		ejectedBullet.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (0, 0.5f));
 		ejectedBullet.active = true;
 		ejectedBullet.animation.Play("Eject");
-		// Same 1..6 cycle as ejectShellReference. Only 1 and 2 map to objects.
+		// Same 1..6 cycle as ejectShellReference. Odd values map to the first object and even values to the second.
 		ejectBulletReference %= 6;
 		ejectBulletReference++;
 		// random origin spin
