@@ -1270,11 +1270,13 @@ public virtual IEnumerator CheckColliders ()
 	
 	
 	// firstShot picks the barrel and flips on every call: front, back, front.
+	bool shellSpent = false;
 	if (firstShot)
 	{
 		if (frontShellChambered && !frontShellIsSpent)
 		{
 			frontShellIsSpent = true;
+			shellSpent = true;
 		}
 		firstShot = false;
 	}
@@ -1283,6 +1285,7 @@ public virtual IEnumerator CheckColliders ()
 		if (backShellChambered && !backShellIsSpent)
 		{
 			backShellIsSpent = true;
+			shellSpent = true;
 		}
 		firstShot = true;
 	}
@@ -1293,7 +1296,7 @@ public virtual IEnumerator CheckColliders ()
 		// With unlimited ammo, both barrels are refilled live after every shot, so ammo stays at
 		// 2.
 		if (!unlimitedAmmo)
-		ammo--;
+		ammo -= shellSpent ? 1 : 0;
 		else
 		{
 			ammo = 2;
@@ -1867,7 +1870,7 @@ public virtual IEnumerator CheckColliders ()
 					angleShellBack.animation.Play("Extract");
 					if (backShellIsSpent && angleView)
 						StartCoroutine(ChamberPuff("Back"));
-					if (backShellChambered && !frontShellIsSpent)
+					if (backShellChambered && !backShellIsSpent)
 						ammo--;
 					backShellChambered = false;
 					UpdateClip();
