@@ -584,12 +584,12 @@ public class DoubleBarrelFlintlockConstructor : MonoBehaviour {
 		// This is a low-pass filter: 10% of the new reading plus 90% of the previous filtered
 		// value. The difference between the raw reading and this filter is treated as a jolt.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (0.9f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (0.9f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (0.9f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (0.9f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (0.9f);
 		
 		float currentAcceleration1 = Input.acceleration.x - myAccelerometer1;
-		float currentAcceleration2 = Input.acceleration.y - myAccelerometer1;
-		float currentAcceleration3 = Input.acceleration.z - myAccelerometer1;
+		float currentAcceleration2 = Input.acceleration.y - myAccelerometer2;
+		float currentAcceleration3 = Input.acceleration.z - myAccelerometer3;
 		float currentAcceleration = Mathf.Sqrt(currentAcceleration1 * currentAcceleration1 + 
 		                                       currentAcceleration2 * currentAcceleration2 +
 		                                       currentAcceleration3 * currentAcceleration3);
@@ -1657,6 +1657,7 @@ public class DoubleBarrelFlintlockConstructor : MonoBehaviour {
 		// re-cock. CheckReloadButton only starts a reload while isChambered is false.
 		isReloadable = true;
 		isChambered = false;
+		isDoubleChambered = false;
 		isHammered = false;
 		isFrizzened = false;
 		
