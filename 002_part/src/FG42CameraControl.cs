@@ -25,7 +25,8 @@ public class FG42CameraControl : MonoBehaviour
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		if (!PlayerPrefs.HasKey("thumbstickDirection"))
+			thumbstickDirection = 1f;
 	}
 	public virtual void Update()
 	{
