@@ -353,12 +353,12 @@ public class FG42Constructor : MonoBehaviour {
 		// Exponential smoothing keeps 90% of the filtered value and adds 10% of the new reading.
 		// For example, readings of 1 from 0 give 0.1, then 0.19.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1-0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1-0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1-0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1-0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1-0.1f);
 		
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		
 		// Distance of the raw reading from the filtered value. A sudden jolt makes it large, while
 		// steady tilt decays toward 0.
@@ -1156,10 +1156,10 @@ public class FG42Constructor : MonoBehaviour {
 	}
 	
 	public IEnumerator Reload() {
-		ammo = 0;
 		// Ignored while busy or firing. isBusy keeps firing and the bolt blocked for the 1.1 s of
 		// the animation.
 		if(isBusy == false && isFiring == false) {
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");
