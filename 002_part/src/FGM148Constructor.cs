@@ -466,12 +466,12 @@ public class FGM148Constructor : MonoBehaviour {
 			
 	        // Low pass filter  
            myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-           myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-           myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
+           myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f));
+           myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f));
             // high pass = raw - low  
            var accelerationX = Input.acceleration.x - myAccelerometer1;
-           var accelerationY = Input.acceleration.y - myAccelerometer1;
-           var accelerationZ = Input.acceleration.z - myAccelerometer1;
+           var accelerationY = Input.acceleration.y - myAccelerometer2;
+           var accelerationZ = Input.acceleration.z - myAccelerometer3;
             // Shake detection. A combined magnitude of at least 2.2 g counts as a shake and fires
             // the launcher. lastTime limits this to at most one shot per 0.5 s of game time.
             var Acceleration = Mathf.Sqrt(accelerationX * accelerationX + accelerationY * accelerationY + accelerationZ * accelerationZ);
@@ -1883,12 +1883,12 @@ public class FGM148Constructor : MonoBehaviour {
 	
 	public IEnumerator AttackFromTop()
 	{
-		// The dive vector points from the aim target to the missile, and the force along it is
+		// The dive vector points from the missile to the aim target, and the force along it is
 		// spread over thrusterFrames physics steps. Gravity and the current velocity are cleared
 		// first so the push alone sets the new path.
 		Vector3 missileCurrentPosition = currentMissile.transform.position;
 		Vector3 missileTargetPosition = cameraTargetTransform.position;
-		Vector3 missileVector = missileCurrentPosition - missileTargetPosition;
+		Vector3 missileVector = missileTargetPosition - missileCurrentPosition;
 		missileVector.Normalize();
 		
 		Rigidbody missileRigidbody = currentMissile.rigidbody;
