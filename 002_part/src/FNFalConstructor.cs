@@ -389,14 +389,14 @@ public class FNFalConstructor : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX;
 		deltaX = Input.acceleration.x - myAccelerometer1;
 		float deltaY;
-		deltaY = Input.acceleration.y - myAccelerometer1;
+		deltaY = Input.acceleration.y - myAccelerometer2;
 		float deltaZ;
-		deltaZ = Input.acceleration.z - myAccelerometer1;
+		deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeAcceleration;
 		shakeAcceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only above 2.2 in magnitude and at least 0.5 s after the previous shake.
@@ -598,6 +598,8 @@ public class FNFalConstructor : MonoBehaviour
 				StartCoroutine_Auto(AutoFireHold());
 				stockTouched = false;
 				slideTouched = false;
+				bool ammoWasTouched;
+				ammoWasTouched = ammoControlTouched;
 				ammoControlTouched = false;
 				// Restores the magazine collider to its idle size on every release. 2131 enlarges
 				// it while the magazine is being dragged.
@@ -651,7 +653,7 @@ public class FNFalConstructor : MonoBehaviour
 					trigger.transform.localPosition = returnedTriggerPosition;
 					otherColliders.SetActiveRecursively(true);
 					magazineCollider.active = true;
-					if (ammoControlTouched)
+					if (ammoWasTouched)
 					{
 						if (ammoAttached)
 						{
