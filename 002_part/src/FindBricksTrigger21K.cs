@@ -50,7 +50,7 @@ public class FindBricksTrigger21K : MonoBehaviour
 	{
 		bool shouldMove = true;
 	 	GameObject brick = other.gameObject;
-		string brickParentName = brick.transform.parent.name;
+		string brickParentName = brick.transform.parent != null ? brick.transform.parent.name : null;
 		if( brickParentName  !=  null )
 		{
 			if( brickParentName == "RigiBricks" || brickParentName == "RigiBricks3" )
