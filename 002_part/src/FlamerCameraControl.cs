@@ -72,8 +72,8 @@ public class FlamerCameraControl : MonoBehaviour
 	public virtual IEnumerator DecreaseFlameOffset()
 	{
 		float i = flameOffset;
-		// Steps down 0.05 every 0.016 s; the last assigned value stays above zero, so flameOffset
-		// never reaches 0 here.
+		// Steps down 0.05 every 0.016 s; the last stepped value stays above zero, so flameOffset
+		// is set to 0 once the steps are done.
 		while (i > 0)
 		{
 			Debug.Log(RuntimeServices.op_Addition("flameOffset is ", flameOffset));
@@ -81,6 +81,7 @@ public class FlamerCameraControl : MonoBehaviour
 			yield return new WaitForSeconds(0.016f);
 			i -= 0.05f;
 		}
+		flameOffset = 0;
 	}
 
 	public virtual void SetNavigate(bool canMove)
