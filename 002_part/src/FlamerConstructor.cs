@@ -337,12 +337,12 @@ public class FlamerConstructor : MonoBehaviour {
       // This low-pass filter keeps 10% of the new reading and 90% of the old. Starting from 0 with
       // a steady 1.0, the value goes 0.1, 0.19, 0.271.
       myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f-0.1f));
-      myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f-0.1f));
-      myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f-0.1f));
+      myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f-0.1f));
+      myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f-0.1f));
       
       float deltaX = Input.acceleration.x - myAccelerometer1;
-      float deltaY = Input.acceleration.y - myAccelerometer1;
-      float deltaZ = Input.acceleration.z - myAccelerometer1;
+      float deltaY = Input.acceleration.y - myAccelerometer2;
+      float deltaZ = Input.acceleration.z - myAccelerometer3;
       
       float shake = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
       // A shake counts only at magnitude 2.2 or more and at least 0.5 s after the last one, so a
