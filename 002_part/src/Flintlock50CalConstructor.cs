@@ -599,14 +599,14 @@ public class Flintlock50CalConstructor : MonoBehaviour
         // toward the raw reading. For example, a raw value of 1.0 against a smoothed 0.0 gives
         // 0.1, then 0.19, then 0.271.
         myAccelerometer1 = ( Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-        myAccelerometer2 = ( Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-        myAccelerometer3 = ( Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
+        myAccelerometer2 = ( Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+        myAccelerometer3 = ( Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
         
-		// Each axis is compared against myAccelerometer1, so a steady tilt gives a delta near zero
+		// Each axis is compared against its own smoothed value, so a steady tilt gives a delta near zero
 		// and only a sudden change counts as a shake.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float acceleration = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ));
 		// A shake fires only when the jolt is at least 2.2 and half a second has passed since the
 		// last shake, so one shake cannot fire twice.
