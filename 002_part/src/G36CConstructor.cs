@@ -638,12 +638,12 @@ public class G36CConstructor : MonoBehaviour {
 	//accelerometer inputs for proper time reference
 	public void FixedUpdate () {
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1 - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1 - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1 - 0.1f);
 		
 		float deltaX = Input.acceleration.x - myAccelerometer1; 
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		
 		float shakeMagnitude = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ));
 		
