@@ -27,7 +27,8 @@ public class GAU4CameraControl : MonoBehaviour
 		cameraTransform = GetComponent<Transform>();
 		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 
-		thumbstickDirection = 1;
+		if(!PlayerPrefs.HasKey("thumbstickDirection"))
+			thumbstickDirection = 1;
 		// Waits one frame before hiding the stick.
 		yield return null;
 
