@@ -545,7 +545,7 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
 
                     if (!(ammoTransform.localPosition.y >= -7))
                     {
-                        ammoOnscreen = false;
+                        newAmmoOnscreen = false;
                         StartCoroutine(GetNewAmmo());
                         ammoAcceleration = 0;
                     }
@@ -1369,8 +1369,7 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Ammo is decremented here after FireGun has already decremented it, so each chained shot uses
-    /// two rounds while the count is above 0.
+    /// Ammo is decremented by FireGun, so each chained shot uses one round.
     /// </summary>
     public virtual void CheckAutoFire()
     {
@@ -1382,9 +1381,6 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
 
                 if (ammo == 0)
                     chambered = false;
-
-                if (ammo > 0)
-                    ammo--;
 
                 if (unlimitedAmmo && needsBump)
                     chambered = false;
@@ -1506,9 +1502,6 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
 
                             if (ammo == 0)
                                 chambered = false;
-
-                            if (ammo > 0)
-                                ammo--;
 
                             if (unlimitedAmmo && needsBump)
                                 chambered = false;
