@@ -219,11 +219,11 @@ public class GrenadeConstructor : UnityEngine.MonoBehaviour
             // This is a low-pass filter with weight 0.1 on the new sample, so each value follows
             // the slow gravity part of the reading.
             myAccelerometer1 = UnityEngine.Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-            myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-            myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+            myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+            myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
             float deltaAccelerationX = UnityEngine.Input.acceleration.x - myAccelerometer1;
-            float deltaAccelerationY = UnityEngine.Input.acceleration.y - myAccelerometer1;
-            float deltaAccelerationZ = UnityEngine.Input.acceleration.z - myAccelerometer1;
+            float deltaAccelerationY = UnityEngine.Input.acceleration.y - myAccelerometer2;
+            float deltaAccelerationZ = UnityEngine.Input.acceleration.z - myAccelerometer3;
             float totalDeltaAcceleration = UnityEngine.Mathf.Sqrt(deltaAccelerationX * deltaAccelerationX + deltaAccelerationY * deltaAccelerationY + deltaAccelerationZ * deltaAccelerationZ);
             // The deviation must reach 2.2 g. Counted shakes are at least 0.25 s apart, so six
             // shakes (shake > 5) take at least 1.25 s.
