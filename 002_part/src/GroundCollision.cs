@@ -14,10 +14,11 @@ public class GroundCollision : MonoBehaviour
 	public virtual IEnumerator OnCollisionEnter( Collision other )
 	{
 		Debug.Log( ( "CollisionWith " + other.gameObject.name ) );
+		Vector3 contactPosition = other.transform.position;
 		yield return new WaitForSeconds( explodeIn );
 		Debug.Log( "Collision Explosion" );
 		// DontRequireReceiver means nothing fails if constructorObject has no Explode method.
-		constructorObject.SendMessage( "Explode", other.transform.position, SendMessageOptions.DontRequireReceiver );
+		constructorObject.SendMessage( "Explode", contactPosition, SendMessageOptions.DontRequireReceiver );
 	}
 	
 	public virtual void Main()
