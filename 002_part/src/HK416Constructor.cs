@@ -905,8 +905,7 @@ public class HK416Constructor : MonoBehaviour
 		slideReturnPosition = slide.transform.position.x;
 		ejectionPortResetPosition = ejectionPort.transform.localPosition.x;
 		GrenadeSlideReturnPosition = grenadeSlide.transform.position.x;
-		// Stored boxed in an object field. ToggleBarrel later unboxes it as a float, so it must be
-		// assigned here before the barrel is switched back to assault.
+		// Stored boxed in an object field.
 		mainCameraResetPosition = mainCamera.transform.position.x;
 		ammoTransform = magazine.transform;
 		// The magazine collider is parented to the magazine so it moves with it during drags and
@@ -1974,9 +1973,8 @@ public class HK416Constructor : MonoBehaviour
 			Vector3 localPosition = newMuzzleFlash.transform.localPosition;
 			localPosition.x = -0.16f;
 			newMuzzleFlash.transform.localPosition = localPosition;
-			// Restores the camera x cached by cacheReturnPosition as the follow offset for the
-			// short barrel.
-			grenadeFollowOffset = RuntimeServices.UnboxSingle(mainCameraResetPosition);
+			// The short barrel uses no sideways camera offset.
+			grenadeFollowOffset = 0;
 		}
 	}
 
@@ -2287,7 +2285,7 @@ public class HK416Constructor : MonoBehaviour
 				grenade.renderer.enabled = false;
 				grenadeReverse.renderer.enabled = false;
 			}
-			else
+			else if (grenadeAttached)
 			{
 				grenade.renderer.enabled = true;
 				grenadeReverse.renderer.enabled = false;
@@ -2932,13 +2930,13 @@ public class HK416Constructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		// The count reads 0 while the clip-out and clip-in animations play (0.82 s + 0.4 s). The
-		// magazine is full again only at the end.
-		ammo = 0;
 		dirtLeft = 30;
 		if (!isBusy && !isFiring)
 		{
 			isBusy = true;
+			// The count reads 0 while the clip-out and clip-in animations play (0.82 s + 0.4 s). The
+			// magazine is full again only at the end.
+			ammo = 0;
 			// A new magazine already on screen skips the clip-out sequence and just floats into
 			// place.
 			if (!newAmmoOnScreen)
