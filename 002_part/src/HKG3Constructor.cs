@@ -1325,7 +1325,7 @@ public class HKG3Constructor : MonoBehaviour
 			GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 			// Leaving zoom shows the grenade launcher model again only when no silencer is fitted;
 			// while zoomed or silenced the grenade is handled through grenadeButtonGUI instead.
-			if (!silencerAttached && grenadeAttached)
+			if (!silenced && grenadeAttached)
 			{
 				grenadeButtonGUI.guiTexture.enabled = false;
 				if (viewNormal)
