@@ -548,12 +548,12 @@ public class HKGMGConstructor : MonoBehaviour
 			// Low-pass filter that keeps 10% of the new sample and 90% of the old one. Subtracting
 			// it leaves only sudden movement for shake detection.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1*0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1*0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1*0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2*0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3*0.9f;
 			
 			float a1 = Input.acceleration.x - myAccelerometer1;
-			float a2 = Input.acceleration.y - myAccelerometer1;
-			float a3 = Input.acceleration.z - myAccelerometer1;
+			float a2 = Input.acceleration.y - myAccelerometer2;
+			float a3 = Input.acceleration.z - myAccelerometer3;
 			
 			// A shake counts when the high-pass magnitude reaches 2.2 g. The 0.5 s check below
 			// stops one shake from firing or bumping more than once.
