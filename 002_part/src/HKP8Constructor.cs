@@ -1507,13 +1507,17 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		// An uncocked hammer plays the back animation first and waits one frame, giving double
 		// action. A cocked hammer falls at once.
+		int shotAmmo = ammo;
 		if (!isCocked)
 		{
 			gunBody.animation.Play("HammerBack");
 			yield return null;
 		}
 		gunBody.animation.Play("HammerForward");
+		int currentAmmo = ammo;
+		ammo = shotAmmo;
 		FireGun();
+		ammo = currentAmmo;
 	}
 
 	public virtual void FireGun()
