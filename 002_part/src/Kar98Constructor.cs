@@ -389,14 +389,14 @@ public class Kar98Constructor : UnityEngine.MonoBehaviour { //<-----------------
 
 		//Check for high peak accel >= 2.2 and time interval then fire
 		myAccelerometer1 = UnityEngine.Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 		float deltaX, deltaY, deltaZ;
 		float smoothDeltaAccelaration;
 		deltaX = UnityEngine.Input.acceleration.x - myAccelerometer1;
-		deltaY = UnityEngine.Input.acceleration.y - myAccelerometer1;
-		deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer1;
+		deltaY = UnityEngine.Input.acceleration.y - myAccelerometer2;
+		deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer3;
 		smoothDeltaAccelaration = UnityEngine.Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		
 		// A jolt counts when the deviation from the smoothed value reaches 2.2 g. Jolts closer
@@ -1476,6 +1476,7 @@ public class Kar98Constructor : UnityEngine.MonoBehaviour { //<-----------------
 					grenadeFollowOffset = 0;
 					smoothing = 25;
 					yield return new UnityEngine.WaitForSeconds(0.5f);
+					GUIGrenade.enabled = true;
 					grenadeOnScreen = true;
 					firingGrenade = false;
 					yield return new UnityEngine.WaitForSeconds(0.25f);
