@@ -820,11 +820,11 @@ public class L85A2Constructor : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		
 		if (!(num4 < 2.2f))
@@ -2524,13 +2524,13 @@ public class L85A2Constructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		
 		if (!isBusy)
 		{
 			if (!isFiring)
 			{
 				isBusy = true;
+				ammo = 0;
 				
 				if (newAmmoOnScreen)
 				{
