@@ -21,10 +21,9 @@ using UnityEngine;
         {
             cameraTransform = (Transform) this.GetComponent(typeof (Transform));
             this.moveTouchPad.StartCoroutine(this.moveTouchPad.HideGUI());
-            // The saved value is read and then always overwritten with 1, so the stored preference
-            // never affects panning.
+            // The saved value is read, falling back to 1 when no preference has been stored.
             this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-            this.thumbstickDirection = 1f;
+            if (!PlayerPrefs.HasKey("thumbstickDirection")) this.thumbstickDirection = 1f;
         }
 
         public virtual void Update()
