@@ -358,11 +358,11 @@ public class LR308Constructor : MonoBehaviour
 		// Low-pass filter: each FixedUpdate moves the smoothed value 10% toward the raw reading,
 		// so a steady tilt is absorbed and only sudden jolts leave a large difference.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		var deltaX = Input.acceleration.x - myAccelerometer1;
-		var deltaY = Input.acceleration.y - myAccelerometer1;
-		var deltaZ = Input.acceleration.z - myAccelerometer1;
+		var deltaY = Input.acceleration.y - myAccelerometer2;
+		var deltaZ = Input.acceleration.z - myAccelerometer3;
 		// Magnitude of the jolt relative to the smoothed value; it must reach 2.2 and at least 0.5
 		// s must have passed since the last accepted shake, so one shake cannot fire repeatedly.
 		var shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
@@ -1176,6 +1176,7 @@ public class LR308Constructor : MonoBehaviour
 	{
 		if (GUIFireButton.guiTexture.HitTest(fingerPos))
 		{
+			triggerHeldDown = true;
 			if (!autoFireHold)
 				currentTapReference = triggerTapReference;
 			if (!isBusy && !isFiring)
@@ -1350,6 +1351,7 @@ public class LR308Constructor : MonoBehaviour
 			{
 				if (hit.collider.name == "TriggerControl")
 				{
+					triggerHeldDown = true;
 					if (!autoFireHold)
 						currentTapReference = triggerTapReference;
 					cameraControlScript.SetNavigate(false);
