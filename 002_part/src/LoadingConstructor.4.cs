@@ -82,6 +82,44 @@ case "OldColtConversion":
 case "SilencedColt":
 case "MG3":
 case "MP7":
+case "Bomb":
+case "Cannon":
+case "NavyFlintlock":
+case "BrownBess":
+case "PocketFlintlock":
+case "1777Corrige":
+case "Blunderbuss":
+case "Flintlock50Cal":
+case "DoubleBarrelFlintlock":
+case "Mac11":
+case "L85A2":
+case "G36C":
+case "M16A4":
+case "HKG3":
+case "BrowningHP":
+case "M870Tactical":
+case "FGM148":
+case "L115A3":
+case "ML20":
+case "Bazooka":
+case "DP-28":
+case "M1915-305mm":
+case "SKS":
+case "AZP-57mm":
+case "Zis3":
+case "MosinNagant":
+case "MaximM4":
+case "ZPU4":
+case "21K":
+case "Mk18Mod0":
+case "USP":
+case "MP5SD3":
+case "Mk11Mod0":
+case "M14Socom":
+case "Arwen37":
+case "590A1":
+case "Mk43Mod0":
+case "M4Tactical":
 
 // On a device, the bundle is read from inside the expansion file through a jar:file URL. In the
 // editor, the same bundle name is read from the local packaged folder. The version argument 0 is
