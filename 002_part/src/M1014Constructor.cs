@@ -535,11 +535,11 @@ public class M1014Constructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the previous value and adds 10% of the new
 		// reading, so the pulses below measure change against the recent average.
 		this.myAccelerometer1 = Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer1 * 0.9f;
+		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
+		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
 		float xPulse = Input.acceleration.x - this.myAccelerometer1;
-		float yPulse = Input.acceleration.y - this.myAccelerometer1;
-		float zPulse = Input.acceleration.z - this.myAccelerometer1;
+		float yPulse = Input.acceleration.y - this.myAccelerometer2;
+		float zPulse = Input.acceleration.z - this.myAccelerometer3;
 		float accelerationTotal = Mathf.Sqrt(xPulse * xPulse + yPulse * yPulse + zPulse * zPulse);
 		// A shake needs a pulse magnitude of at least 2.2 and more than 0.5 s since the last one.
 		// lastTime is updated even when firing is blocked, so a blocked shake still restarts the
