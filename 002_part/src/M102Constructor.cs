@@ -551,11 +551,11 @@ public class M102Constructor : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1 - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1 - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1 - 0.1f);
 		float deltaAccelerometerX = Input.acceleration.x - myAccelerometer1;
-		float deltaAccelerometerY = Input.acceleration.y - myAccelerometer1;
-		float deltaAccelerometerZ = Input.acceleration.z - myAccelerometer1;
+		float deltaAccelerometerY = Input.acceleration.y - myAccelerometer2;
+		float deltaAccelerometerZ = Input.acceleration.z - myAccelerometer3;
 		float accelerometerVelocity = Mathf.Sqrt(deltaAccelerometerX * deltaAccelerometerX + deltaAccelerometerY * deltaAccelerometerY + deltaAccelerometerZ * deltaAccelerometerZ);
 		// A jolt below 2.2 g, or one within 0.5 s of the last accepted jolt, is ignored, so one
 		// shake cannot fire twice.
@@ -1444,9 +1444,9 @@ public class M102Constructor : MonoBehaviour
 
 	public virtual void CheckAutoFire()
 	{
-		if (triggerHeldDown && !isFiring)
+		if (triggerHeldDown && !isFiring && !rearCoverOpen)
 		{
-			if (chambered)
+			if (chambered && !chamberedIsSpent)
 			{
 				FireGun();
 				if (ammo == 0)
