@@ -127,11 +127,11 @@ public class M14EBRConstructor : MonoBehaviour
 		// is the jolt. Example: filter at 0 and a sudden 2.5 g on x gives a jolt of about 2.5,
 		// which passes the 2.2 threshold.
 		this.myAccelerometer1 = Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer1 * 0.9f;
+		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
+		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
 		float num = Mathf.Abs(Input.acceleration.x - this.myAccelerometer1);
-		float num2 = Mathf.Abs(Input.acceleration.y - this.myAccelerometer1);
-		float num3 = Mathf.Abs(Input.acceleration.z - this.myAccelerometer1);
+		float num2 = Mathf.Abs(Input.acceleration.y - this.myAccelerometer2);
+		float num3 = Mathf.Abs(Input.acceleration.z - this.myAccelerometer3);
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// A shake counts only at 2.2 or more, and at most once per 0.5 s, so one jolt does not
 		// fire several rounds.
