@@ -79,15 +79,15 @@ public class M16A4CameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            // The step is scaled by the smaller of the two axis magnitudes. For example, x = 0.8
-            // and y = 0.3 move by speed * 0.3 per second, and a purely horizontal push gives zero.
+            // The step is scaled by the larger of the two axis magnitudes. For example, x = 0.8
+            // and y = 0.3 move by speed * 0.8 per second, and a purely horizontal push still moves.
             Vector3 directionTouch = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
             // We get the direction of the rotation
 
             Vector2 swipeDirectionComponent = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Here we get range of the rotation based on the value of the thumbstick on each axis
 
-            directionTouch *= speed * (swipeDirectionComponent.x > swipeDirectionComponent.y ? swipeDirectionComponent.y : swipeDirectionComponent.x);
+            directionTouch *= speed * (swipeDirectionComponent.x > swipeDirectionComponent.y ? swipeDirectionComponent.x : swipeDirectionComponent.y);
             // We setup the rotation pan
 
             directionTouch *= Time.deltaTime;
@@ -140,7 +140,7 @@ public class M16A4CameraControl : MonoBehaviour
                 Vector2 swipeDirectionComponent = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
                 // Here we get range of the rotation based on the value of the thumbstick on each axis
 
-                directionTouch *= speed * (swipeDirectionComponent.x > swipeDirectionComponent.y ? swipeDirectionComponent.y : swipeDirectionComponent.x);
+                directionTouch *= speed * (swipeDirectionComponent.x > swipeDirectionComponent.y ? swipeDirectionComponent.x : swipeDirectionComponent.y);
                 // We setup the rotation pan
 
                 directionTouch *= Time.deltaTime;
