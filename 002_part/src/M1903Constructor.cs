@@ -322,12 +322,12 @@ public class M1903Constructor : global::UnityEngine.MonoBehaviour
         // Low-pass filter: each sample keeps 90% of the running value and adds 10% of the new
         // reading. Subtracting it below leaves only sudden motion.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         
         var x = Input.acceleration.x- myAccelerometer1;
-        var y = Input.acceleration.y- myAccelerometer1;
-        var z = Input.acceleration.z- myAccelerometer1;
+        var y = Input.acceleration.y- myAccelerometer2;
+        var z = Input.acceleration.z- myAccelerometer3;
         // Magnitude of the short-term change, in g. A shake of 2.2 or more counts as a fire
         // gesture.
         var differenceX = Mathf.Sqrt(x*x + y*y + z*z);
