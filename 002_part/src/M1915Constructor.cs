@@ -1234,7 +1234,7 @@ public class M1915Constructor : MonoBehaviour
 	
 	public virtual void CheckAutoFire(){
 		if (triggerHeldDown && !isFiring){
-			if (chambered){
+			if (chambered && !chamberedIsSpent){
 				FireGun();
 				if (ammo == 0){
 					chambered = false;
@@ -1414,6 +1414,7 @@ public class M1915Constructor : MonoBehaviour
 				autoReloading = false;
 				handleCollider.active = true;
 			}
+			autoReloading = false;
 		}
 		TutorialStep(1);
 		
@@ -1609,7 +1610,7 @@ public class M1915Constructor : MonoBehaviour
 				yield return new WaitForSeconds(0.016f*slowMoFactor);
 				handleFrameRef++;
 			}
-			hatchClosed.renderer.enabled = true;
+			hatchOpen.renderer.enabled = true;
 		}else{
 			foreach (GameObject item in handleFramesOtherSide) {
 				if (handleFrameRef < handleFramesOtherSide.Length-1){
@@ -1621,7 +1622,7 @@ public class M1915Constructor : MonoBehaviour
 				yield return new WaitForSeconds(0.016f*slowMoFactor);
 				handleFrameRef++;
 			}
-			hatchClosedOtherSide.renderer.enabled = true;
+			hatchOpenOtherSide.renderer.enabled = true;
 		}
 		
 	}
