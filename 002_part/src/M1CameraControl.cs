@@ -45,10 +45,11 @@ public class M1CameraControl : MonoBehaviour
 			if (silenced || knifeActive)
 			{
 				// Silenced or knife while zoomed allows the widest range, -0.268468 to 0.35;
-				// height is not locked on this path.
+				// height is locked as on the other paths.
 				float cam = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 _vec = transform.position;
 				_vec.x = cam;
+				_vec.y = 0.3999996f;
 				transform.position = _vec;
 			}
 			else
