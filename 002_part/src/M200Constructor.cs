@@ -335,11 +335,11 @@ public virtual void FixedUpdate ()
 	// Low-pass filter of the accelerometer: 10% of the new reading plus 90% of the previous
 	// filtered value. The difference from the raw value then shows only sudden jolts.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
-	myAccelerometer2 = Input.acceleration.y * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
-	myAccelerometer3 = Input.acceleration.z * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
+	myAccelerometer2 = Input.acceleration.y * 0.1f + (myAccelerometer2 * (1.0f-0.1f));
+	myAccelerometer3 = Input.acceleration.z * 0.1f + (myAccelerometer3 * (1.0f-0.1f));
     float deltaX = Input.acceleration.x - myAccelerometer1;
-    float deltaY = Input.acceleration.y - myAccelerometer1;
-    float deltaZ = Input.acceleration.z - myAccelerometer1;
+    float deltaY = Input.acceleration.y - myAccelerometer2;
+    float deltaZ = Input.acceleration.z - myAccelerometer3;
     float acceleration = Mathf.Sqrt( deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ );
 	// A jolt of at least 2.2 g counts as a shake. The check runs in FixedUpdate, and lastTime
 	// limits shakes to one every 0.5 s.
