@@ -432,11 +432,11 @@ public class M202A1Constructor : MonoBehaviour
     public virtual void FixedUpdate()
     {
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float aX = Input.acceleration.x - myAccelerometer1;
-        float aY = Input.acceleration.y - myAccelerometer1;
-        float aZ = Input.acceleration.z - myAccelerometer1;
+        float aY = Input.acceleration.y - myAccelerometer2;
+        float aZ = Input.acceleration.z - myAccelerometer3;
         // Example: raw (0, 0, -1) against a smoothed value near 0 gives a magnitude of about 1,
         // which is below 2.2, so only a hard shake triggers.
         float acceleration = Mathf.Sqrt(aX * aX + aY * aY + aZ * aZ);
