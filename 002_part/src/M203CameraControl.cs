@@ -17,8 +17,8 @@ public Joystick moveTouchPad;
 	public void Start () {
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", thumbstickDirection);
 	}
 	
 	public void Update () {
