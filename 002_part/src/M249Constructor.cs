@@ -462,13 +462,13 @@ public virtual void FixedUpdate() {
 // Low-pass filter: 10% of each new reading plus 90% of the running value, so the filtered value
 // follows slow tilt but not sudden jolts.
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
  // The difference from the filtered value isolates sudden motion. With deltas of 2, 1 and 0.5 the
  // length is sqrt(4+1+0.25), about 2.29, which passes the 2.2 threshold.
  float deltaX = Input.acceleration.x - myAccelerometer1;
- float deltaY = Input.acceleration.y - myAccelerometer1;
- float deltaZ = Input.acceleration.z - myAccelerometer1;
+ float deltaY = Input.acceleration.y - myAccelerometer2;
+ float deltaZ = Input.acceleration.z - myAccelerometer3;
 float shake = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
   // Shakes closer than 0.5 s apart are ignored, so one physical shake fires once.
   if (shake >= 2.2f && Time.time > lastTime + 0.5f) { //Shake event has occurred!
