@@ -1076,8 +1076,8 @@ public class M2Constructor : MonoBehaviour
 			ammoCrate.renderer.enabled = true;
 			ammoCrateOtherSide.renderer.enabled = false;
 			ammoChainHider.renderer.enabled = true;
-			sightsBack.renderer.enabled = false;
-			sightsBackOtherSide.renderer.enabled = true;
+			sightsBack.renderer.enabled = true;
+			sightsBackOtherSide.renderer.enabled = false;
 			foreach (GameObject ammoframe in ammoLoopFramesOtherSide)
 			{
 				ammoframe.renderer.enabled = false;
@@ -1455,6 +1455,7 @@ public class M2Constructor : MonoBehaviour
 				ammo = 100;
 				newAmmoOnscreen = false;
 				AttachAmmoChain();
+				reloadCalled = false;
 			}
 		}
 		else
@@ -1878,14 +1879,30 @@ public class M2Constructor : MonoBehaviour
 					triggerPulledBack = true;
 					triggerHeldDown = true;
 					currentTapReference = triggerTapReference;
-					if (chambered)
+					if (!isBusy && !lidOpen && !lidAnimating)
 					{
-						FireGun();
-						StartCoroutine(ConstantFireTimer());
-					}
-					else
-					{
-						GetComponent<AudioSource>().PlayOneShot(emptyClick);
+						if (chambered)
+						{
+							FireGun();
+							StartCoroutine(ConstantFireTimer());
+							if (ammo == 0)
+							{
+								chambered = false;
+							}
+							if (ammo > 0 && !unlimitedAmmo)
+							{
+								ammo--;
+							}
+							if (unlimitedAmmo && needsBump)
+							{
+								chambered = false;
+							}
+							StartCoroutine(triggerHold());
+						}
+						else
+						{
+							GetComponent<AudioSource>().PlayOneShot(emptyClick);
+						}
 					}
 				}
 				if (!(triggerOffset <= -20) && triggerPulledBack)
