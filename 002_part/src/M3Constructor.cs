@@ -350,14 +350,14 @@ public class M3Constructor : MonoBehaviour {
 		// Low-pass filter with weight 0.1 on the new sample; the shake magnitude below is the
 		// distance of the raw reading from the smoothed value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 		
 
 		var deltaX = Input.acceleration.x - myAccelerometer1;
-		var deltaY = Input.acceleration.y - myAccelerometer1;
-		var deltaZ = Input.acceleration.z - myAccelerometer1;
+		var deltaY = Input.acceleration.y - myAccelerometer2;
+		var deltaZ = Input.acceleration.z - myAccelerometer3;
 
 		float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 
