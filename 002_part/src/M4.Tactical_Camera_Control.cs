@@ -31,7 +31,7 @@ public class M4TacticalCameraControl : MonoBehaviour
     public IEnumerator Start()
     {
         cameraTransform = (Transform) GetComponent(typeof (Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1f);
         // Waits one frame before hiding the stick, so the joystick has run its own Start first.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
@@ -47,8 +47,8 @@ public class M4TacticalCameraControl : MonoBehaviour
             // same top speed as a diagonal; e.g. (0.3, 0.8) scales by 0.8.
             directionalShift *= speed*((dif.x <= dif.y) ? dif.y : dif.x);
             directionalShift *= Time.deltaTime;
-            // thumbstickDirection is read from PlayerPrefs and multiplies the whole shift, so a
-            // stored 0 (the default when unset) freezes the camera and a negative value inverts
+            // thumbstickDirection is read from PlayerPrefs (1 when unset) and multiplies the whole
+            // shift, so a stored 0 freezes the camera and a negative value inverts
             // it.
             transform.position = transform.position + (directionalShift*thumbstickDirection);
 
