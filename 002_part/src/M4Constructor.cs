@@ -1457,7 +1457,7 @@ public class M4Constructor : MonoBehaviour
 			}
 			else
 			{
-				grenadeReverse.renderer.enabled = false;
+				grenadeReverse.renderer.enabled = true;
 				grenadeReverse.animation.Play("Appear");
 			}
 			audio.PlayOneShot(menuSound2);
