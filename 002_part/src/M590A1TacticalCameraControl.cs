@@ -16,7 +16,7 @@ public class M590A1TacticalCameraControl : UnityEngine.MonoBehaviour {
         this.cameraTransform = (UnityEngine.Transform)(object)this.GetComponent(typeof(UnityEngine.Transform));
         this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
         // Read once at start, so changing the setting later needs a restart of this component.
-        this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
+        this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1f);
     }
     public virtual void Update() {
         if (this.zoomedIn) {
@@ -24,7 +24,7 @@ public class M590A1TacticalCameraControl : UnityEngine.MonoBehaviour {
             // moves at speed times 0.5 along the camera-space direction, per second via deltaTime.
             UnityEngine.Vector3 characterDelta = this.cameraTransform.TransformDirection(new UnityEngine.Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0.0f)) * this.speed * ((UnityEngine.Mathf.Abs(this.moveTouchPad.position.x) <= UnityEngine.Mathf.Abs(this.moveTouchPad.position.y)) ? UnityEngine.Mathf.Abs(this.moveTouchPad.position.y) : UnityEngine.Mathf.Abs(this.moveTouchPad.position.x)) * UnityEngine.Time.deltaTime;
             // thumbstickDirection multiplies the delta, so a saved value of -1 inverts panning and
-            // 0, the PlayerPrefs default when unset, stops it entirely.
+            // 0 stops it entirely; when unset it reads as 1.
             this.transform.position += (characterDelta * this.thumbstickDirection);
             var position = this.transform.position;
             {
