@@ -328,11 +328,11 @@ public class M60Constructor : MonoBehaviour {
 	{
 		// Custom accelerometer iOS implementation
 		myAccelerometer1 = (Input.acceleration.x ) * 0.1f  + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = (Input.acceleration.y ) * 0.1f  + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = (Input.acceleration.z ) * 0.1f  + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = (Input.acceleration.y ) * 0.1f  + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = (Input.acceleration.z ) * 0.1f  + myAccelerometer3 * (1.0f - 0.1f);
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// This local hides the inputAcceleration field, so the field is never written here.
 		float inputAcceleration= Mathf.Sqrt (deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
 		
