@@ -486,14 +486,14 @@ public class M72Constructor : MonoBehaviour{
 			// Low-pass filter: 10% of the new reading plus 90% of the previous value. A reading of
 			// 1.0 against a stored 0 gives 0.1.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 			// Subtracting the filtered value leaves only the sudden change, so a steady tilt does
 			// not count as a shake.
 			var accelerationMagnitudeX = Input.acceleration.x - myAccelerometer1;
-			var accelerationMagnitudeY = Input.acceleration.y - myAccelerometer1;
-			var accelerationMagnitudeZ = Input.acceleration.z - myAccelerometer1;
+			var accelerationMagnitudeY = Input.acceleration.y - myAccelerometer2;
+			var accelerationMagnitudeZ = Input.acceleration.z - myAccelerometer3;
 		
 			var magnitude = Mathf.Sqrt(accelerationMagnitudeX * accelerationMagnitudeX + accelerationMagnitudeY * accelerationMagnitudeY + accelerationMagnitudeZ * accelerationMagnitudeZ);
 			
@@ -774,6 +774,7 @@ public class M72Constructor : MonoBehaviour{
 				wheelTopTouched = false;
 				wheelBottomTouched = false;
 				userSliding = false;
+				slideOffsetCalc = false;
 				
 				// Runs the new-launcher swap that LaunchMissile deferred while the finger was
 				// still sliding.
@@ -1158,8 +1159,10 @@ public class M72Constructor : MonoBehaviour{
 				mainCamera.transform.localEulerAngles = myRotationVector2;
 				// The chase offsets for the other side differ from the normal side's 21.38, and
 				// the camera control gets its own value.
-				grenadeFollowOffset = 20.38f + 0.04f;
-				cameraControlScript.grenadeOffset = 19.76f + 0.04f;
+				if(cameraHasFollowed){
+					grenadeFollowOffset = 20.38f + 0.04f;
+					cameraControlScript.grenadeOffset = 19.76f + 0.04f;
+				}
 			}
 	
 			if(isTutorialOn){
@@ -1204,8 +1207,10 @@ public class M72Constructor : MonoBehaviour{
 			}
 			
 			else{
-				grenadeFollowOffset = 21.38f;
-				cameraControlScript.grenadeOffset = 20.6f;
+				if(cameraHasFollowed){
+					grenadeFollowOffset = 21.38f;
+					cameraControlScript.grenadeOffset = 20.6f;
+				}
 			
 				Vector3 myRotationVector2 = mainCamera.transform.localEulerAngles;
 				myRotationVector2.y = 48;
@@ -1665,7 +1670,7 @@ public class M72Constructor : MonoBehaviour{
 	public virtual void Calibrate(){
 		audio.PlayOneShot(menuSound1);
 		var inputVector = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		// Only the sideways tilt is calibrated. The aim point returns to its stored spot.
 		sightsCalibrationVector.x = -inputVector.x;
 	}
