@@ -529,12 +529,12 @@ public class M79Constructor : MonoBehaviour {
 			// Low-pass filter: each step keeps 90% of the old value and adds 10% of the new
 			// reading. The difference from the raw reading then isolates sudden jolts.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1*0.9f; 
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1*0.9f; 
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1*0.9f; 
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2*0.9f; 
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3*0.9f; 
 			
 			float deltaX = Input.acceleration.x - myAccelerometer1;
-			float deltaY = Input.acceleration.y - myAccelerometer1;
-			float deltaZ = Input.acceleration.z - myAccelerometer1;
+			float deltaY = Input.acceleration.y - myAccelerometer2;
+			float deltaZ = Input.acceleration.z - myAccelerometer3;
 			
 			// Magnitude of the jolt vector. For example, a jump of 1.5 on x and 1.6 on y gives
 			// about 2.19, just under the firing threshold.
@@ -725,6 +725,8 @@ public class M79Constructor : MonoBehaviour {
 		// The back and menu keys are ignored until firstTouch is set by the first release after
 		// the scene loads.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			
 			PlayerPrefs.SetString ("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
@@ -881,6 +883,7 @@ public class M79Constructor : MonoBehaviour {
 			// Fixed step is restored to the normal 0.033 because slow motion lowers it and the
 			// value is global across scenes.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1620,7 +1623,7 @@ public class M79Constructor : MonoBehaviour {
 		
 	    // Calibration recentres the aim point and stores the negated current x tilt. Added back in
 	    // FixedUpdate, that tilt then reads as zero. Only x is calibrated.
-	    cameraTargetTransform.position = cameraTargetReturnPosition;
+	    cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		
 		sightsCalibrationVector.x = -accelerationHeld.x;
 		
