@@ -97,9 +97,9 @@ public class M79FindBricksTrigger : MonoBehaviour {
 		
 		// If falls into wall explosion area, just improve the explosion FX
 		if ( brick.name == "BackWallCollider") {
-			// This path does not set the flag, so it can fire repeatedly and still run alongside
-			// the brick path.
+			// This path sets the same flag as the brick path, so the effects start only once.
 			if (! explosionAlreadyTriggered){
+				explosionAlreadyTriggered = true;
 				StartCoroutine(TriggerExplosion());
 			}
 		}
