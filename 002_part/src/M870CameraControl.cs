@@ -34,7 +34,7 @@ public class M870CameraControl : MonoBehaviour {
 		
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
       	
-      	thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+      	thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1f);
       	
 	}
 
@@ -62,7 +62,7 @@ public class M870CameraControl : MonoBehaviour {
 			moveVector *= Time.deltaTime;
       	
 			// The saved thumbstickDirection multiplies the motion; when the key is missing
-			// GetFloat returns 0, so the camera will not move.
+			// GetFloat returns 1, so the camera moves in the stick's direction.
 			transform.position += moveVector * thumbstickDirection;
 		
 			// X is kept within -0.268468 to 0.231532 and Y within 0.40 to 0.45 in world space, so
