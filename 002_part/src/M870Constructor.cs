@@ -318,12 +318,12 @@ public class M870Constructor : MonoBehaviour
     	// This is a low-pass filter with a 0.1 new-sample weight, so myAccelerometer1 tracks the
     	// slow gravity component of the x axis. Subtracting it below leaves only the sudden shake.
     	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-    	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-    	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+    	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+    	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
     	
     	float deltaX = Input.acceleration.x - myAccelerometer1;
-    	float deltaY = Input.acceleration.y - myAccelerometer1;
-    	float deltaZ = Input.acceleration.z - myAccelerometer1;
+    	float deltaY = Input.acceleration.y - myAccelerometer2;
+    	float deltaZ = Input.acceleration.z - myAccelerometer3;
     	
     	// The magnitude of the high-passed acceleration is in g. Only a jolt of at least 2.2 g, at
     	// most once every 0.5 s (Time.time, so it is scaled by slow motion), counts as a shake.
@@ -1801,16 +1801,16 @@ public class M870Constructor : MonoBehaviour
 		if(hit.collider.name == "BlueShellLoadControl1" && viewNormal == false){
 			if(blueShellCalculated == false){
 			float tempHit = hit.point.x;
-				if(tempHit <= -0.015f && object.Equals(blueShellStatusArray[0], 1)){
+				if(tempHit >= -0.015f && object.Equals(blueShellStatusArray[0], 1)){
 					currentBlueShell = 0;
 				} 
-				if(tempHit >= -0.016f && tempHit <= -0.038f && object.Equals(blueShellStatusArray[1], 1)){
+				if(tempHit <= -0.016f && tempHit >= -0.038f && object.Equals(blueShellStatusArray[1], 1)){
 					currentBlueShell = 1;
 				} 
-				if(tempHit >= -0.039f && tempHit <= -0.056f && object.Equals(blueShellStatusArray[2], 1)){
+				if(tempHit <= -0.039f && tempHit >= -0.056f && object.Equals(blueShellStatusArray[2], 1)){
 					currentBlueShell = 2;
 				} 
-				if(tempHit >= -0.057f && object.Equals(blueShellStatusArray[3], 1)){
+				if(tempHit <= -0.057f && object.Equals(blueShellStatusArray[3], 1)){
 					currentBlueShell = 3;
 				}
 			// blueShellOffset and currentBlueShell are latched once per drag. blueShellCalculated
