@@ -410,13 +410,13 @@ public class M870TacticalConstructor : MonoBehaviour
 		// the new reading. From 0 with a steady 1.0 g, the value goes 0.1, 0.19, 0.271 and so on,
 		// so only sudden jolts leave a large difference.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		// Each delta is the raw reading minus the smoothed value, so slow tilting stays near zero
 		// and a sharp flick stands out.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// Length of the jolt vector. For example, deltas of (2, 1, 0) give sqrt(5), about 2.24,
 		// which passes the 2.2 threshold below.
 		float accelerationMagnitude = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
@@ -1235,7 +1235,7 @@ public class M870TacticalConstructor : MonoBehaviour
             gunBody.renderer.enabled = true;
             chamber.renderer.enabled = true;
             slideOtherSide.renderer.enabled = false;
-            slide.renderer.enabled = true;
+            slide.renderer.enabled = !topRailAttached;
             shellHolder.renderer.enabled = false;
             blueShellStored1.renderer.enabled = false;
             blueShellStored2.renderer.enabled = false;
