@@ -274,11 +274,11 @@ public class M9Constructor
 		// Low-pass filter: each physics step moves the stored value a tenth of the way to the
 		// current reading. From 0 with a steady reading of 1 it goes 0.1, then 0.19.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
-		myAccelerometer2 = Input.acceleration.y * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
-		myAccelerometer3 = Input.acceleration.z * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
+		myAccelerometer2 = Input.acceleration.y * 0.1f + (myAccelerometer2 * (1.0f-0.1f));
+		myAccelerometer3 = Input.acceleration.z * 0.1f + (myAccelerometer3 * (1.0f-0.1f));
 		float xx = Input.acceleration.x - myAccelerometer1;
-		float yy = Input.acceleration.y - myAccelerometer1;
-		float zz = Input.acceleration.z - myAccelerometer1;
+		float yy = Input.acceleration.y - myAccelerometer2;
+		float zz = Input.acceleration.z - myAccelerometer3;
 		float totalAccelerationVectorMagnitude  = Mathf.Sqrt( ( xx * xx ) + ( yy * yy ) + ( zz * zz ) );
 		
 		if( totalAccelerationVectorMagnitude >= 2.2f )
@@ -1022,9 +1022,8 @@ public class M9Constructor
 		if( isBusy == false )
 			if( ( chambered == true ) && ( decockerUp == true ) )
 				{
-					// PrepFireGun runs synchronously up to its first yield. Whether FireGun sees
-					// ammo before or after the decrement below depends on whether the hammer was
-					// already cocked.
+					// PrepFireGun runs synchronously up to its first yield. FireGun always sees
+					// the ammo count from before the decrement below.
 					StartCoroutine( PrepFireGun() );
 					if( ammo == 0 )
 						chambered = false;
@@ -1146,7 +1145,7 @@ public class M9Constructor
 									// StartCoroutine runs PrepFireGun up to its first yield at
 									// once. With the hammer already cocked, FireGun sees ammo
 									// before the decrement below. With it down, FireGun runs a
-									// frame later and sees ammo after it.
+									// frame later but still sees the count from before it.
 									StartCoroutine( PrepFireGun() );
 									if( ammo == 0 )
 										chambered = false;
@@ -1193,6 +1192,7 @@ public class M9Constructor
 	{
 		// Double action: an uncocked hammer is drawn back for one frame before it falls, so a
 		// trigger pull fires either way.
+		int ammoAtPull = ammo;
 		if( isCocked == false )
 		{
 			gunBody.animation.Play( "HammerBack" );
@@ -1200,7 +1200,10 @@ public class M9Constructor
 		}
 		
 		gunBody.animation.Play( "HammerForward" );
+		int ammoAfterPull = ammo;
+		ammo = ammoAtPull;
 		FireGun();
+		ammo = ammoAfterPull;
 	}
 
 	public virtual void  FireGun (  )
@@ -1619,8 +1622,8 @@ public class M9Constructor
 					if( isBusy == false )
 						if( ( chambered == true ) && ( decockerUp == true ) )
 							{
-								// As with the button, FireGun sees ammo before this decrement only
-								// when the hammer was already cocked.
+								// As with the button, FireGun sees the ammo count from before this
+								// decrement.
 								StartCoroutine( PrepFireGun() );
 								if( ammo == 0 )
 									chambered = false;
