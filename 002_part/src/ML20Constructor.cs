@@ -1556,9 +1556,9 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckAutoFire()
     {
-        bool flag = triggerHeldDown && !isFiring;
+        bool flag = triggerHeldDown && !isFiring && !rearCoverOpen;
         if (flag) {
-            bool flag2 = chambered;
+            bool flag2 = chambered && !chamberedIsSpent;
             if (flag2) {
                 FireGun();
                 bool flag3 = ammo == 0;
@@ -1678,6 +1678,7 @@ public class ML20Constructor : MonoBehaviour
                 }
             }
         }
+        autoReloading = false;
         TutorialStep(1);
     }
     
