@@ -29,7 +29,8 @@ public class MP5Mark2CameraControl : MonoBehaviour
     {
         cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        if (thumbstickDirection == 0f)
+            thumbstickDirection = 1f;
         // HideGUI starts one frame later, not inside this Start call.
         yield return null;
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
