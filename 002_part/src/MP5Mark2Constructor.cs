@@ -375,15 +375,15 @@ public class MP5Mark2Constructor : MonoBehaviour
 			// Shake-to-fire. A low-pass filter with weight 0.1 keeps 90% of the old value each
 			// step. Example: a steady reading of 1 from rest gives 0.1, then 0.19, then 0.271.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 	
 	        // Subtracting the smoothed value from the raw reading leaves only the sudden part of
 	        // the motion, so holding the phone still or tilting it slowly never passes the
 	        // threshold.
 	        float tempAcceleration1 = Input.acceleration.x - myAccelerometer1;
-			float tempAcceleration2 = Input.acceleration.y - myAccelerometer1;
-			float tempAcceleration3 = Input.acceleration.z - myAccelerometer1;
+			float tempAcceleration2 = Input.acceleration.y - myAccelerometer2;
+			float tempAcceleration3 = Input.acceleration.z - myAccelerometer3;
 	
 			float tempAcceleration = Mathf.Sqrt(tempAcceleration1 * tempAcceleration1 + tempAcceleration2 * tempAcceleration2 + tempAcceleration3 * tempAcceleration3);
 			
@@ -1484,10 +1484,10 @@ public class MP5Mark2Constructor : MonoBehaviour
 	
 	public IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
 			isBusy = true;
+			ammo = 0;
 			if (!newAmmoOnScreen)
 			{
 				// Normal speed is slowed to 0.75 for the reload animation. Slow motion keeps its
