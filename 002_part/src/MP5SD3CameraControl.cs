@@ -37,9 +37,10 @@ public class MP5SD3CameraControl : MonoBehaviour {
                 var hideGUI = this.moveTouchPad.HideGUI();
                 this.moveTouchPad.StartCoroutine_Auto(hideGUI);
                 this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-                // This overwrites the stored preference just read, so the direction multiplier is
-                // always 1 after Start.
-                this.thumbstickDirection = 1;
+                // Without a stored preference the direction multiplier defaults to 1.
+                if (!PlayerPrefs.HasKey("thumbstickDirection")) {
+                        this.thumbstickDirection = 1;
+                }
         }
 
         public void Update () {
