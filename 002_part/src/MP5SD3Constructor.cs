@@ -69,11 +69,11 @@ public class MP5SD3Constructor : MonoBehaviour
 		// Low-pass filter with weight 0.1 per fixed step. Shake is measured as the raw reading
 		// minus this filtered value.
 		myAccelerometer1 = 0.1f * Input.acceleration.x + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = 0.1f * Input.acceleration.y + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = 0.1f * Input.acceleration.z + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = 0.1f * Input.acceleration.y + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = 0.1f * Input.acceleration.z + myAccelerometer3 * (1.0f - 0.1f);
 		float x = Input.acceleration.x - myAccelerometer1;
-		float y = Input.acceleration.y - myAccelerometer1;
-		float z = Input.acceleration.z - myAccelerometer1;
+		float y = Input.acceleration.y - myAccelerometer2;
+		float z = Input.acceleration.z - myAccelerometer3;
 		float accelerationAmt = Mathf.Sqrt(x * x + y * y + z * z);
 		// A shake counts at a magnitude of 2.2 or more, and at most once per 0.5 s. lastTime is
 		// updated even when the shake neither fires nor bumps.
