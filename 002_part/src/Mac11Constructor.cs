@@ -463,12 +463,12 @@ public class Mac11Constructor : MonoBehaviour {
 		// Each step the filtered value moves 10% of the way toward the new reading. Starting from
 		// 0 with a steady reading of 1.0, it goes 0.1, then 0.19, then 0.271.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-     	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-     	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+     	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+     	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 
 		float a = Input.acceleration.x - myAccelerometer1;
-		float b = Input.acceleration.y - myAccelerometer1;
-		float c = Input.acceleration.z - myAccelerometer1;
+		float b = Input.acceleration.y - myAccelerometer2;
+		float c = Input.acceleration.z - myAccelerometer3;
 
 		float acceleration = Mathf.Sqrt( (a*a) + (b*b) + (c*c) );
 				
@@ -1722,8 +1722,10 @@ public class Mac11Constructor : MonoBehaviour {
 	/// magazine is bumped by a tap, a shake or this button.
 	/// </summary>
 	IEnumerator Reload() {
-		// The magazine is emptied first, so an interrupted reload never leaves stale rounds.
-		ammo = 0;
+		// The magazine is emptied as soon as a reload begins, so an interrupted reload never
+		// leaves stale rounds.
+		if(newAmmoOnScreen && ammoNeedsGuiding)
+			ammo = 0;
 
 		if(newAmmoOnScreen && ammoNeedsGuiding) {
 			
@@ -1755,6 +1757,7 @@ public class Mac11Constructor : MonoBehaviour {
 			// isBusy covers the 0.95 s animation and blocks settings, firing and a second reload.
 			if(!isBusy && !isFiring) {
 				isBusy = true;
+				ammo = 0;
 				gunBody.animation.Rewind("Reload");
 				gunBody.animation.Play("Reload");
 				audio.PlayOneShot(reload1);
