@@ -30,8 +30,8 @@ public class MakarovCameraControl : MonoBehaviour
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", thumbstickDirection);
 	}
 
 	void Update()
