@@ -290,12 +290,12 @@ public class MakarovConstructor : MonoBehaviour {
 		// Low-pass filter: each sample moves the smoothed value 10% of the way toward the raw
 		// reading. The difference between raw and smoothed values is treated as the jolt.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
        	float deltaX = Input.acceleration.x - myAccelerometer1;
-       	float deltaY = Input.acceleration.y - myAccelerometer1;
-       	float deltaZ = Input.acceleration.z - myAccelerometer1;
+       	float deltaY = Input.acceleration.y - myAccelerometer2;
+       	float deltaZ = Input.acceleration.z - myAccelerometer3;
 
        	float shakeVariable = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 
