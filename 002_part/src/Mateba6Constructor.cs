@@ -297,11 +297,11 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate() {
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
+		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		if ( num4 >= 2.2f && Time.time > lastTime + 0.5f ) {
 			if ( chamberOut ) {
@@ -1432,6 +1432,7 @@ public class Mateba6Constructor : MonoBehaviour
 					spentShellsInChamber++;
 					UpdateClip();
 				}
+				isCocked = false;
 				StartCoroutine_Auto(TriggerHold());
 				gunBody.animation.Play("HammerForward");
 				gunBody.animation.Rewind("Fire");
