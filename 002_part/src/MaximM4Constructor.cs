@@ -571,7 +571,7 @@ public class MaximM4Constructor : MonoBehaviour {
 						// Euler z comes back as 0..360. Angles above 250 are really negative
 						// tilts, so they ease toward 360 instead of swinging back through 180.
 						if (gunBodyTransform.localEulerAngles.z != 0) {
-							if (Mathf.Abs(gunAngle) > 0.05f) {
+							if (Mathf.Abs(Mathf.DeltaAngle(gunAngle, 0)) > 0.05f) {
 								if (gunAngle > 250) {
 									// Time.deltaTime shrinks with timeScale, so dividing by
 									// slowMoFactor (0.25) keeps the return speed the same in slow

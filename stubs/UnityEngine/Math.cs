@@ -289,16 +289,19 @@ namespace UnityEngine
 
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-		// Lerps by the short way round, so 350 to 10 passes through 0.
-		public static float LerpAngle(float a, float b, float t)
+		// The short way round from current to target, in -180..180: 350 to 10 is 20.
+		public static float DeltaAngle(float current, float target)
 		{
-			float delta = (b - a) % 360;
+			float delta = (target - current) % 360;
 			if (delta < 0)
 				delta += 360;
 			if (delta > 180)
 				delta -= 360;
-			return a + delta * Clamp01(t);
+			return delta;
 		}
+
+		// Lerps by the short way round, so 350 to 10 passes through 0.
+		public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
 
 		internal static float Degrees360(double radians)
 		{
