@@ -18,7 +18,7 @@ public class MissileTargetDestroy : MonoBehaviour
 	public virtual  void OnTriggerEnter( Collider other )
 	{
 		GameObject brick = other.gameObject;
-		string brickParentName  =  brick.transform.parent.name;
+		string brickParentName  =  brick.transform.parent != null ? brick.transform.parent.name : null;
 		if( brick.name == "Ground")
 			Destroy( missileTarget );
 	}
