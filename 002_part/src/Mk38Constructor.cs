@@ -1275,7 +1275,7 @@ public class Mk38Constructor : MonoBehaviour
 		audio.PlayOneShot(menuSound1);
 
 		Vector3 temp = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 
 		// Storing -x makes the current sideways tilt sum to zero in FixedUpdate, so the sight
 		// holds still at the pose the player has now.
