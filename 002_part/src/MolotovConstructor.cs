@@ -215,6 +215,7 @@ public class MolotovConstructor : MonoBehaviour
 		{
 			downX = ( ( int )Input.mousePosition.x );
 			downY = ( ( int )Input.mousePosition.y );
+			fingerPos = Input.mousePosition;
 			CheckBackToGunSelection();
 		}
 		// The very first release only sets firstTouch, so the tap that entered the scene does not
@@ -245,8 +246,7 @@ public class MolotovConstructor : MonoBehaviour
 				firstTouch = true;
 			}
 		}
-		// This must run after CheckBackToGunSelection above, so that hit test uses the previous
-		// press position.
+		// Records the current press position.
 		if( ( Input.GetMouseButtonDown( 0 ) && firstTouch ) )
 		{
 			fingerPos = Input.mousePosition;
