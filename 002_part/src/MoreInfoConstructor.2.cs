@@ -144,9 +144,9 @@ public partial class MoreInfoConstructor : MonoBehaviour
     public virtual void ChangeLineLengthTo(int newLength)
     {
         lineLength = newLength;
-        // Reflows whatever FormatString, FormatString2 or FormatString3 last left in result, which
-        // may already contain line breaks.
-        FormatString(result);
+        // Reflows the first paragraph's current text, with its line breaks turned back into
+        // spaces.
+        FormatString(((Component)this).guiText.text.Replace(" \n", " ").Replace("\n", " "));
     }
 
     public virtual void Main()
