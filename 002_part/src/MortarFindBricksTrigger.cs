@@ -89,6 +89,7 @@ public class MortarFindBricksTrigger : MonoBehaviour
 			hitWall = true;
 			if (!explosionAlreadyTriggered)
 			{
+				explosionAlreadyTriggered = true;
 				StartCoroutine(TriggerExplosion());
 			}
 		}
@@ -97,6 +98,7 @@ public class MortarFindBricksTrigger : MonoBehaviour
 			hitWall = true;
 			if (!explosionAlreadyTriggered)
 			{
+				explosionAlreadyTriggered = true;
 				StartCoroutine(TriggerExplosion());
 			}
 		}
