@@ -389,11 +389,11 @@ public class MosinNagantConstructor : MonoBehaviour {
 		// toward the raw reading, so a constant tilt settles out and only sudden jolts remain in
 		// aX, aY and aZ.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 		float aX = Input.acceleration.x - myAccelerometer1;
-		float aY = Input.acceleration.y - myAccelerometer1;
-		float aZ = Input.acceleration.z - myAccelerometer1;
+		float aY = Input.acceleration.y - myAccelerometer2;
+		float aZ = Input.acceleration.z - myAccelerometer3;
 
 		// This is the magnitude of the jolt left after the smoothed value is removed. Only a shake
 		// of at least 2.2 g, at least 0.5 s after the last one, counts as a gesture.
