@@ -532,11 +532,11 @@ public class NavyFlintlockConstructor : UnityEngine.MonoBehaviour {
 		// These are exponential smoothing steps: 10% of the new sample and 90% of the running
 		// value. The gap between a raw sample and the smoothed value is read as a sudden jolt.
 		myAccelerometer1 = UnityEngine.Input.acceleration.x*0.1f+myAccelerometer1*0.9f;
-		myAccelerometer2 = UnityEngine.Input.acceleration.y*0.1f+myAccelerometer1*0.9f;
-		myAccelerometer3 = UnityEngine.Input.acceleration.z*0.1f+myAccelerometer1*0.9f;
+		myAccelerometer2 = UnityEngine.Input.acceleration.y*0.1f+myAccelerometer2*0.9f;
+		myAccelerometer3 = UnityEngine.Input.acceleration.z*0.1f+myAccelerometer3*0.9f;
 		float deltaX = UnityEngine.Input.acceleration.x - myAccelerometer1;
-		float deltaY = UnityEngine.Input.acceleration.y - myAccelerometer1;
-		float deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer1;
+		float deltaY = UnityEngine.Input.acceleration.y - myAccelerometer2;
+		float deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer3;
 		float shake = UnityEngine.Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
 		// The shake magnitude must reach 2.2 g. The 0.5 s gap to lastTime stops one shake from
 		// firing several times.
