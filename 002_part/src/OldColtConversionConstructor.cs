@@ -256,11 +256,11 @@ public class OldColtConversionConstructor : MonoBehaviour {
 		//	FIRE OR SEAT THE MAGAZINE
 		//	WHEN THE USER SHAKES THE PHONE
 	    myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-	    myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-	    myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+	    myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+	    myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 	    float x = Input.acceleration.x - myAccelerometer1;
-	    float y = Input.acceleration.y - myAccelerometer1;
-	    float z = Input.acceleration.z - myAccelerometer1;
+	    float y = Input.acceleration.y - myAccelerometer2;
+	    float z = Input.acceleration.z - myAccelerometer3;
 	    float accelerationMagnitude = Mathf.Sqrt(x * x + y * y + z * z);
 		
 		// A shake of magnitude 2.2 or more acts at most once per 0.5 s: it fires if the magazine
@@ -846,9 +846,9 @@ public class OldColtConversionConstructor : MonoBehaviour {
 	}
 	
 	public virtual System.Collections.IEnumerator Reload () {
-		// Ammo is cleared even when the reload is blocked by isBusy or isFiring.
-		ammo = 0;
+		// Ammo is cleared only when the reload is not blocked by isBusy or isFiring.
 		if(isBusy == false && isFiring == false){
+			ammo = 0;
 			isBusy = true;
 			if(topLock == false){
 				gunBody.animation.Rewind("Reload");
