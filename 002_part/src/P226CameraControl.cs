@@ -26,7 +26,7 @@ public class P226CameraControl : MonoBehaviour
         cameraTransform = GetComponent(typeof(Transform)) as Transform;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        if (thumbstickDirection == 0f) thumbstickDirection = 1f;
     }
 
     // Update is called once per frame
