@@ -254,11 +254,11 @@ public class P38Constructor : MonoBehaviour
 		// takes 10% of the new reading. A sudden jolt therefore shows up as a large gap between
 		// the raw reading and this smoothed value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only when the jolt is at least 2.2 and more than 0.5 s has passed since
 		// the last accepted shake. lastTime is set only after a shake passes, so one hard shake
@@ -987,9 +987,9 @@ public class P38Constructor : MonoBehaviour
 	{
 		// Reload empties the count at once. The magazine is refilled only by Bump, after needsBump
 		// is set.
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			if (!topLock)
 			{
