@@ -30,7 +30,7 @@ public class P90CameraControl : MonoBehaviour
         // The joystick graphic starts hidden and appears only once SetZoom zooms in.
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        if (thumbstickDirection == 0f) thumbstickDirection = 1f;
     }
 
     public virtual void Update()
