@@ -387,13 +387,13 @@ public class P90Constructor : MonoBehaviour
  // Example: old 0, reading 1 gives 0.1, then 0.19, then 0.271. Subtracting this from the raw
  // reading leaves only sudden movement.
  myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);  
- myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f); 
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);  
+ myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f); 
 		// The jolt is the length of (raw minus filtered) over all three axes. A device held still
 		// gives a value near 0.
 		float x = (Input.acceleration.x - myAccelerometer1); 
-        float y = (Input.acceleration.y - myAccelerometer1); 
-        float z = (Input.acceleration.z - myAccelerometer1); 
+        float y = (Input.acceleration.y - myAccelerometer2); 
+        float z = (Input.acceleration.z - myAccelerometer3); 
         float accelerationRate = Mathf.Sqrt(x * x + y * y + z * z); 
         // A shake counts as a fire input only when the jolt beats 2.2 and at least 0.5 s has
         // passed since the last one, so one shake fires once.
@@ -1474,12 +1474,12 @@ public class P90Constructor : MonoBehaviour
 	}
 	public virtual IEnumerator Reload()
 	{
+		if(isBusy == false && isFiring == false)
+		{
 		//turns off clip indicator during reload
 		clipIndicator.gameObject.layer = 0;
 		// Ammo is zeroed at once and refilled to 50 after about 2.6 s.
 		ammo = 0;
-		if(isBusy == false && isFiring == false)
-		{
 		isBusy = true;
 		magazineParent.animation.Rewind("Reload1");
 		magazineParent.animation.Play("Reload1");
