@@ -611,11 +611,11 @@ public class PIATConstructor : MonoBehaviour
         // Low-pass filter: each step blends 10% of the new reading with 90% of the previous value.
         // From 0, a steady reading of 1 gives 0.1, then 0.19, and so on.
         myAccelerometer1 = Input.acceleration.x * 0.1F + myAccelerometer1 * 0.9F;
-        myAccelerometer2 = Input.acceleration.y * 0.1F + myAccelerometer1 * 0.9F;
-        myAccelerometer3 = Input.acceleration.z * 0.1F + myAccelerometer1 * 0.9F;
+        myAccelerometer2 = Input.acceleration.y * 0.1F + myAccelerometer2 * 0.9F;
+        myAccelerometer3 = Input.acceleration.z * 0.1F + myAccelerometer3 * 0.9F;
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
         float deltaXYZ = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 
         // A shake counts when the deviation magnitude reaches 2.2 and at least 0.5 s have passed
