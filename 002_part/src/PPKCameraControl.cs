@@ -21,7 +21,7 @@ public class PPKCameraControl : MonoBehaviour
 			cameraTransform = GetComponent( typeof( Transform ) ) as Transform;
 			moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 			thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		    thumbstickDirection = 1;
+		    if (thumbstickDirection == 0) thumbstickDirection = 1;
 		}
 	
 		public virtual void Update () 
