@@ -169,6 +169,7 @@ public float myAccelerometer3;
 public float lastTime;
 public float topLockOffset;
 public float animationFrameTime = 0.016f;
+private bool fireFromEmptyMagazine;
 public Vector3 originalCameraPosition;
 public bool decockerTouched;
 public float decockerTouchPosition;
@@ -306,11 +307,11 @@ public virtual void FixedUpdate()
 // Low-pass filter keeping 10% of the new reading and 90% of the old. Example: with the filter at 0
 // and a steady reading of 1, it becomes 0.1, then 0.19.
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 float xDiff = Input.acceleration.x - myAccelerometer1;
-float yDiff = Input.acceleration.y - myAccelerometer1;
-float zDiff = Input.acceleration.z - myAccelerometer1;
+float yDiff = Input.acceleration.y - myAccelerometer2;
+float zDiff = Input.acceleration.z - myAccelerometer3;
 // Distance of the raw reading from the filtered value. At 2.2 or more, with at least 0.5 s since
 // the last shake, it counts as a shake.
 float shakeThreshold = Mathf.Sqrt(xDiff * xDiff + yDiff * yDiff + zDiff * zDiff);
@@ -1315,6 +1316,7 @@ StartCoroutine(Reload());
 /// </summary>
 public virtual IEnumerator PrepFireGun()
 {
+fireFromEmptyMagazine = ammo == 0;
 bool notCocked = isCocked == false;
 if (notCocked)
 {
@@ -1335,7 +1337,7 @@ StartCoroutine(TriggerFade());
 }
 // Reached with the magazine empty, so this is the last chambered round: the slide stays locked
 // back, and topLockOffset 0.31 makes the next drag start from the locked position.
-bool lastRound = ammo == 0;
+bool lastRound = fireFromEmptyMagazine;
 if (lastRound)
 {
 gunBody.animation.Rewind("FireLock");
