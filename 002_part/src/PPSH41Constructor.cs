@@ -334,11 +334,11 @@ public class PPSH41Constructor : MonoBehaviour
 				// Low-pass filter: each FixedUpdate moves the running value 10% of the way toward
 				// the new reading.
 				myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-				myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-				myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+				myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+				myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 				float deltaX = Input.acceleration.x - myAccelerometer1;
-				float deltaY = Input.acceleration.y - myAccelerometer1;
-				float deltaZ = Input.acceleration.z - myAccelerometer1; 
+				float deltaY = Input.acceleration.y - myAccelerometer2;
+				float deltaZ = Input.acceleration.z - myAccelerometer3; 
 				float shake = Mathf.Sqrt (deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ); 
 				// A jolt of 2.2 or more, in Input.acceleration units, counts as a shake. Shakes
 				// less than 0.5 s apart are ignored. A shake either fires, or bumps the magazine
