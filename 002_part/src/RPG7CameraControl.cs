@@ -31,7 +31,7 @@ public class RPG7CameraControl : MonoBehaviour
         cameraTransform = (Transform)GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1;
+        if (!PlayerPrefs.HasKey("thumbstickDirection")) thumbstickDirection = 1;
     }
     public virtual void Update()
     {
