@@ -338,11 +338,11 @@ public class RPG7Constructor : MonoBehaviour
     // Exponential low-pass filter: each step keeps 90% of the old value and adds 10% of the new
     // reading. A steady reading of 1.0, starting from 0, gives 0.1, 0.19, 0.271 after three steps.
     this.myAccelerometer1 = Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
-    this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer1 * 0.9f;
-    this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer1 * 0.9f;
+    this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
+    this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
     float deltaX = Input.acceleration.x - this.myAccelerometer1;
-    float deltaY = Input.acceleration.y - this.myAccelerometer1;
-    float deltaZ = Input.acceleration.z - this.myAccelerometer1;
+    float deltaY = Input.acceleration.y - this.myAccelerometer2;
+    float deltaZ = Input.acceleration.z - this.myAccelerometer3;
     // Shake strength is the length of the delta vector. Deltas of 2, 1 and 0 give √5 ≈ 2.24, just
     // over the 2.2 threshold.
     float shake = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
@@ -384,6 +384,8 @@ public class RPG7Constructor : MonoBehaviour
     // The scene to load next is passed through PlayerPrefs "LoadLevel" to the "Loading" scene.
     if (Input.GetKeyUp(KeyCode.Escape) && this.firstTouch)
     {
+      Time.timeScale = 1f;
+      Time.fixedDeltaTime = 0.033f;
       PlayerPrefs.SetString("LoadLevel", "GunSelection3");
       this.audio.PlayOneShot(this.menuSound1);
       Application.LoadLevel("Loading");
