@@ -75,12 +75,13 @@ public class RPG7FindBricksTrigger : MonoBehaviour
 				StartCoroutine(TriggerExplosion());
 			}
 		}
-		// The back wall check runs even when the collider was a brick, and it leaves
-		// explosionAlreadyTriggered unset.
+		// The back wall check runs even when the collider was a brick, and it sets
+		// explosionAlreadyTriggered before starting the explosion.
 		if(brick.name == "BackWallCollider")
 		{
 			if(!explosionAlreadyTriggered)
 			{
+				explosionAlreadyTriggered = true;
 				StartCoroutine(TriggerExplosion());
 			}
 		}
