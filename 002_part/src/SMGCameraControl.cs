@@ -30,8 +30,9 @@ public class SMGCameraControl : MonoBehaviour
         cameraTransform = (Transform)GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
         this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Always ends at 1, so the stored preference read above never changes the pan direction.
-        this.thumbstickDirection = 1f;
+        // Falls back to 1 when no preference is stored, since 0 would stop panning entirely.
+        if (this.thumbstickDirection == 0f)
+            this.thumbstickDirection = 1f;
     }
 
     public virtual void Update()
