@@ -364,12 +364,12 @@ public IEnumerator cacheReturnPosition() {
 public void FixedUpdate() {
 
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
 float difference1 = Input.acceleration.x - myAccelerometer1;
-float difference2 = Input.acceleration.y - myAccelerometer1;
-float difference3 = Input.acceleration.z - myAccelerometer1;
+float difference2 = Input.acceleration.y - myAccelerometer2;
+float difference3 = Input.acceleration.z - myAccelerometer3;
 
 float finalAccel = Mathf.Sqrt( difference1 * difference1 + difference2 * difference2 + difference3 * difference3 );
 
@@ -1004,6 +1004,7 @@ public IEnumerator ToggleSettings() {
 			accessoriesMenuGUI.guiTexture.enabled = false;
 			silencerAttachedGUI.guiTexture.enabled = false;
 			bipodPositionGUI.gameObject.guiTexture.enabled = false;
+			scopePositionGUI.gameObject.guiTexture.enabled = false;
 			isSettingsMenu = false;
 			GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
 			settingsMenuGUI.guiTexture.enabled = false;
@@ -1027,6 +1028,7 @@ public IEnumerator ToggleSettings() {
 			thumbstickControlGUI.guiTexture.enabled = true;
 			otherSideGUI.guiTexture.enabled = false;
 			topMenuGUI.guiTexture.enabled = true;
+			scopePositionGUI.gameObject.guiTexture.enabled = false;
 			backToSettings = false;
 			if (isTutorialOn == true) ToggleTutorialObjects();
 		} else { //From regular settings back to gun
