@@ -32,8 +32,9 @@ public class SVT40CameraControl : MonoBehaviour
 		cameraTransform = (Transform) GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The stored preference is overwritten here, so panning always uses direction 1.
-		thumbstickDirection = 1.0f;
+		// Without a stored preference, panning defaults to direction 1.
+		if (!PlayerPrefs.HasKey("thumbstickDirection"))
+			thumbstickDirection = 1.0f;
 	}
 	
 	public virtual void Update()
