@@ -868,8 +868,8 @@ public class SW357Constructor : MonoBehaviour
 						audio.PlayOneShot(letGo, volumeCalc);
 						topLock  = false;
 						topLockOffset  = 0;
-						// A round is only chambered, and ammo only spent, if the cocking sound
-						// played during this drag.
+						// A round is only chambered if the cocking sound played during this drag;
+						// ammo is spent when the shot fires.
 						if ( hammerSoundHasTriggered == true )
 						{
 							if ( ammo == 0 )
@@ -879,7 +879,6 @@ public class SW357Constructor : MonoBehaviour
 							if ( ammo > 0 ) //Chambers a shell if player has one ready
 							{
 								chambered  = true;
-								ammo --;
 								UpdateClip (  );
 							}
 						}
@@ -1014,6 +1013,7 @@ public class SW357Constructor : MonoBehaviour
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
 				}
 				mainCamera.fieldOfView  = 27.75f;
+				reloadControlCollider.transform.position  = reloadColliderPosition;
 				zooming  = false;
 			}
 			else
