@@ -557,12 +557,12 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 		// Low-pass filter that keeps 90% of the old value and takes 10% of the new reading.
 		// dX/dY/dZ below then measure a sudden change against this smoothed baseline.
 		myAccelerometer1=Input.acceleration.x*0.1f+myAccelerometer1*0.9f;
-		myAccelerometer2=Input.acceleration.y*0.1f+myAccelerometer1*0.9f;
-		myAccelerometer3=Input.acceleration.z*0.1f+myAccelerometer1*0.9f;
+		myAccelerometer2=Input.acceleration.y*0.1f+myAccelerometer2*0.9f;
+		myAccelerometer3=Input.acceleration.z*0.1f+myAccelerometer3*0.9f;
 
 		float dX=Input.acceleration.x-myAccelerometer1;
-		float dY=Input.acceleration.y-myAccelerometer1;
-		float dZ=Input.acceleration.z-myAccelerometer1;
+		float dY=Input.acceleration.y-myAccelerometer2;
+		float dZ=Input.acceleration.z-myAccelerometer3;
 		float magnitude=Mathf.Sqrt(dX*dX+dY*dY+dZ*dZ);
 		// A jolt of magnitude 2.2 or more counts as a shake. The 0.5 second cooldown stops one
 		// shake from firing or reloading several times in a row.
@@ -668,8 +668,8 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 								audio.PlayOneShot(letGo,calc);
 									topLock=false;
 									topLockOffset=0;
-								// A round is only consumed when this drag actually cocked the
-								// hammer. With no rounds left, the gun is marked unchambered
+								// The chamber state is only set when this drag actually cocked
+								// the hammer. With no rounds left, the gun is marked unchambered
 								// instead.
 								if(hammerSoundHasTriggered==true){
 									if(ammo==0){
@@ -677,8 +677,6 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 									}
 									if(ammo>0){
 										chambered=true;
-										ammo-=1;
-										UpdateClip();
 									}
 								}
 								hammerSoundHasTriggered=false;
