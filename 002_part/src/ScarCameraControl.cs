@@ -29,9 +29,9 @@ public class ScarCameraControl : MonoBehaviour
         cameraTransform = (Transform)this.GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // This assignment overwrites the stored preference, so thumbstickDirection is always 1
-        // after Start, whatever is saved.
-        thumbstickDirection = 1.0f;
+        // With no stored preference, thumbstickDirection defaults to 1 after Start.
+        if (!PlayerPrefs.HasKey("thumbstickDirection"))
+            thumbstickDirection = 1.0f;
     }
 
     public virtual void Update()
