@@ -25,7 +25,7 @@ public class ShotgunCameraControl : MonoBehaviour {
 		cameraTransform = GetComponent( typeof( Transform ) ) as Transform;
 		moveTouchPad.StartCoroutine(  moveTouchPad.HideGUI() );
 
-		thumbstickDirection = PlayerPrefs.GetFloat( "thumbstickDirection" );
+		thumbstickDirection = PlayerPrefs.GetFloat( "thumbstickDirection", thumbstickDirection );
 	}
 
 	// ----------------------------------------------------------------------
