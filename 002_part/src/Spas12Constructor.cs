@@ -415,14 +415,14 @@ public class Spas12Constructor : MonoBehaviour
 		// Low-pass filter with a weight of 0.1. Example: a smoothed 0 and a raw 1 give 0.1, then
 		// 0.19 on the next step.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f -0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f -0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 			
 		// Subtracting the smoothed value from the raw reading leaves the sudden part of the
 		// motion; its length must reach 2.2 (in g) to count as a shake.
 		float x = Input.acceleration.x - myAccelerometer1;
-		float y = Input.acceleration.y - myAccelerometer1;
-		float z = Input.acceleration.z - myAccelerometer1;
+		float y = Input.acceleration.y - myAccelerometer2;
+		float z = Input.acceleration.z - myAccelerometer3;
 	
 		float delta = Mathf.Sqrt(x*x + y*y + z*z);
 		float shakeFactor = 2.2f;
