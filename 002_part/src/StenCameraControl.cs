@@ -24,8 +24,9 @@ public class StenCameraControl : MonoBehaviour {
 		cameraTransform = GetComponent(typeof (Transform)) as Transform;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-	// Overrides the stored preference, so the stick always moves the camera forward (value 1).
-	thumbstickDirection = 1;
+	// Defaults to moving the camera forward (value 1) when no preference is stored.
+	if (!PlayerPrefs.HasKey("thumbstickDirection"))
+		thumbstickDirection = 1;
 	}
 
 	public virtual void Update ()
