@@ -1922,16 +1922,8 @@ public class SuperVConstructor : MonoBehaviour {
 					if (!isBusy) {
 						if (chambered) {
 							PrepFireGun ();
-							if (ammo == 0)
+							if (unlimitedAmmo && needsBump) {
 								chambered = false;
-							
-							if (ammo > 0) {
-								ammo --;
-								UpdateClip();
-								
-								if (unlimitedAmmo && needsBump) {
-									chambered = false;
-								}
 							}
 						}else {		//empty
 							// Pulling the trigger with nothing chambered only clicks.
