@@ -316,11 +316,11 @@ public class Tar21Constructor : MonoBehaviour
     /// </summary>
     public virtual void  FixedUpdate() {
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float xAccel = Input.acceleration.x - myAccelerometer1;
-        float yAccel = Input.acceleration.y - myAccelerometer1;
-        float zAccel = Input.acceleration.z - myAccelerometer1;
+        float yAccel = Input.acceleration.y - myAccelerometer2;
+        float zAccel = Input.acceleration.z - myAccelerometer3;
         // Length of that sudden-motion vector in g. For example, a residual of (1.5, 1.5, 0.5)
         // gives about 2.18, just under the 2.2 threshold.
         float spacialAcceleration = (float)Mathf.Sqrt(xAccel * xAccel + yAccel * yAccel + zAccel * zAccel);
@@ -505,10 +505,10 @@ public class Tar21Constructor : MonoBehaviour
                 if (isSettingsMenu == false) {
                     if (userSliding == true) {
                         float spreadIntensity;
-                        // The release volume grows with how far the slide was pulled. slideCalc
-                        // -0.04 gives 0.04 / 0.08 = 0.5 volume; anything past -0.08 plays at full
+                        // The release volume grows with how far the slide was pulled. A pull of
+                        // 0.04 gives 0.04 / 0.08 = 0.5 volume; anything past 0.08 plays at full
                         // volume.
-                        spreadIntensity = -slideCalc;
+                        spreadIntensity = slideReturnPosition - slideCalc;
                         spreadIntensity = Mathf.Clamp(spreadIntensity, 0, 0.08f);
                         spreadIntensity /= 0.08f;
                         userSliding = false;
