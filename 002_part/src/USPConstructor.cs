@@ -1776,8 +1776,15 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	{
 		if (!this.isCocked)
 		{
+			int ammoAtPull = this.ammo;
 			this.gunBody.animation.Play("HammerBack");
 			yield return null;
+			int ammoNow = this.ammo;
+			this.ammo = ammoAtPull;
+			this.gunBody.animation.Play("HammerForward");
+			this.FireGun();
+			this.ammo = ammoNow;
+			yield break;
 		}
 		this.gunBody.animation.Play("HammerForward");
 		this.FireGun();
@@ -1791,8 +1798,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			this.firstBulletFired = true;
 			this.StartCoroutine_Auto(this.TriggerFade());
 		}
-		// Checked after the caller has already decremented, so ammo 0 here means this was the last
-		// round and the slide locks back.
+		// Checked against the count from before the caller's decrement, so ammo 0 here means this
+		// was the last round and the slide locks back.
 		if (this.ammo == 0)
 		{
 			this.gunBody.animation.Rewind("FireTopLock");
