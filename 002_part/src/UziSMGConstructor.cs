@@ -464,12 +464,12 @@ public class UziSMGConstructor : MonoBehaviour {
     		// A low-pass filter weights the new reading 0.1 and the old value 0.9. The deltas
     		// below are the sudden part of the motion.
     		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
    		
 	float deltaX = Input.acceleration.x - myAccelerometer1;
-	float deltaY = Input.acceleration.y - myAccelerometer1;
-	float deltaZ = Input.acceleration.z - myAccelerometer1;
+	float deltaY = Input.acceleration.y - myAccelerometer2;
+	float deltaZ = Input.acceleration.z - myAccelerometer3;
 	float acceleration = Mathf.Sqrt(deltaX*deltaX+deltaY*deltaY + deltaZ * deltaZ) ;
 	// A shake of magnitude 2.2 or more counts as a fire gesture, or as a bump when needsBump is
 	// set. lastTime allows at most one every 0.5 s.
@@ -1868,12 +1868,12 @@ firstTouch = true;
 	public IEnumerator Reload()
 	{
 	gettingAmmo = true;
-	ammo = 0;
 	
 	
 	if (isBusy == false && isFiring == false)
 	{
 	isBusy=true;
+	ammo = 0;
 	
 	if (newAmmoOnScreen == false)
 	{
