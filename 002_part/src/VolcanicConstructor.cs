@@ -560,11 +560,11 @@ public class VolcanicConstructor : MonoBehaviour
 		// differences below are measured from that smoothed value, so a slow tilt barely registers
 		// while a sharp jerk does.
 		myAccelerometer1 = Input.acceleration.x * (float)0.1 + myAccelerometer1 * (float)0.9;
-		myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer1 * (float)0.9;
-		myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer1 * (float)0.9;
+		myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer2 * (float)0.9;
+		myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer3 * (float)0.9;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		// A shake counts only when the deviation magnitude reaches 2.2 (in g, the unit
 		// Input.acceleration uses). After that, a 0.2 s gap (lastTime) is needed, so one shake
 		// cannot fire or flick several times in a row.
