@@ -709,11 +709,11 @@ public class ZIS3Constructor : MonoBehaviour
         // value. Subtracting the stored value leaves only the sudden part of the motion, which is
         // measured as a shake.
         this.myAccelerometer1 = ((Input.acceleration.x * 0.1f) + (this.myAccelerometer1 * 0.9f));
-        this.myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (this.myAccelerometer1 * 0.9f));
-        this.myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (this.myAccelerometer1 * 0.9f));
+        this.myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (this.myAccelerometer2 * 0.9f));
+        this.myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (this.myAccelerometer3 * 0.9f));
         float newAcceX = (Input.acceleration.x - this.myAccelerometer1);
-        float newAcceY = (Input.acceleration.y - this.myAccelerometer1);
-        float newAcceZ = (Input.acceleration.z - this.myAccelerometer1);
+        float newAcceY = (Input.acceleration.y - this.myAccelerometer2);
+        float newAcceZ = (Input.acceleration.z - this.myAccelerometer3);
         float filteredShake = Mathf.Sqrt((newAcceX * newAcceX) + (newAcceY * newAcceY) + (newAcceZ * newAcceZ));
         // A jolt must reach 2.2 in magnitude, and it is accepted at most once every 0.5 s. Without
         // that spacing, one hard shake would fire on several consecutive physics steps.
@@ -1776,7 +1776,7 @@ public class ZIS3Constructor : MonoBehaviour
     {
         if (this.triggerHeldDown && !this.isFiring)
         {
-            if (this.chambered)
+            if (this.chambered && !this.chamberedIsSpent)
             {
                 FireGun();
                 if (this.ammo == 0)
