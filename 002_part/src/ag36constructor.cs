@@ -545,12 +545,12 @@ public class ag36constructor: MonoBehaviour {
 	    // Low-pass filter with weight .1 on the new sample. Example: a filtered value of 0 and a
 	    // raw x of 1 give .1 on this step.
 	    myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 	    
 		float inputX = Input.acceleration.x - myAccelerometer1;
-		float inputY = Input.acceleration.y - myAccelerometer1;
-		float inputZ = Input.acceleration.z - myAccelerometer1;
+		float inputY = Input.acceleration.y - myAccelerometer2;
+		float inputZ = Input.acceleration.z - myAccelerometer3;
 			
 		//Calculate the magnitude of the deviation from the blended average.
 		float inputAcceleration = Mathf.Sqrt(inputX * inputX + inputY * inputY + inputZ * inputZ);
@@ -1809,9 +1809,9 @@ public class ag36constructor: MonoBehaviour {
 	/// </summary>
 	public IEnumerator Reload(){
 		gettingAmmo = true;
-		ammo = 0;
 		if (!isBusy && !isFiring){
 			isBusy = true;
+			ammo = 0;
 			if (!newAmmoOnScreen){
 				magazineParent.animation.Rewind("ClipOut");
 				magazineParent.animation.Play("ClipOut");
