@@ -573,7 +573,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[10].guiTexture.texture = Resources.Load("PackBackgrounds/GC2HeavyBG2") as Texture;
 					}
-					if (owner.GUIScreens[11].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[11].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[11].guiTexture.texture = owner.emptyTex;
 					}
@@ -644,7 +644,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[11].guiTexture.texture = Resources.Load("PackBackgrounds/GC2SwatBG") as Texture;
 					}
-					if (owner.GUIScreens[12].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[12].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[12].guiTexture.texture = owner.emptyTex;
 					}
@@ -702,7 +702,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[12].guiTexture.texture = Resources.Load("PackBackgrounds/GC2ModernBG1") as Texture;
 					}
-					if (owner.GUIScreens[13].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[13].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[13].guiTexture.texture = owner.emptyTex;
 					}
@@ -778,7 +778,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[13].guiTexture.texture = Resources.Load("PackBackgrounds/GC2ModernBG2") as Texture;
 					}
-					if (owner.GUIScreens[14].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[14].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[14].guiTexture.texture = owner.emptyTex;
 					}
@@ -820,7 +820,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 13)
 				{
-					if (owner.GUIScreens[11].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[11].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[11].guiTexture.texture = owner.emptyTex;
 					}
@@ -836,7 +836,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[14].guiTexture.texture = Resources.Load("PackBackgrounds/GC2SpecialBG") as Texture;
 					}
-					if (owner.GUIScreens[15].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[15].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[15].guiTexture.texture = owner.emptyTex;
 					}
@@ -878,7 +878,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 14)
 				{
-					if (owner.GUIScreens[12].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[12].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[12].guiTexture.texture = owner.emptyTex;
 					}
@@ -894,7 +894,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[15].guiTexture.texture = Resources.Load("PackBackgrounds/GC2MafiaBG") as Texture;
 					}
-					if (owner.GUIScreens[16].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[16].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[16].guiTexture.texture = owner.emptyTex;
 					}
@@ -948,7 +948,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 15)
 				{
-					if (owner.GUIScreens[13].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[13].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[13].guiTexture.texture = owner.emptyTex;
 					}
@@ -964,7 +964,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[16].guiTexture.texture = Resources.Load("PackBackgrounds/GC2PistolBG") as Texture;
 					}
-					if (owner.GUIScreens[17].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[17].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[17].guiTexture.texture = owner.emptyTex;
 					}
@@ -1012,7 +1012,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 16)
 				{
-					if (owner.GUIScreens[14].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[14].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[14].guiTexture.texture = owner.emptyTex;
 					}
@@ -1028,7 +1028,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[17].guiTexture.texture = Resources.Load("PackBackgrounds/GC2WesternBG1") as Texture;
 					}
-					if (owner.GUIScreens[18].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[18].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[18].guiTexture.texture = owner.emptyTex;
 					}
@@ -1082,7 +1082,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 17)
 				{
-					if (owner.GUIScreens[15].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[15].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[15].guiTexture.texture = owner.emptyTex;
 					}
@@ -1098,7 +1098,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[18].guiTexture.texture = Resources.Load("PackBackgrounds/GC2WesternBG2") as Texture;
 					}
-					if (owner.GUIScreens[19].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[19].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[19].guiTexture.texture = owner.emptyTex;
 					}
@@ -1140,7 +1140,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 18)
 				{
-					if (owner.GUIScreens[16].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[16].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[16].guiTexture.texture = owner.emptyTex;
 					}
@@ -1156,7 +1156,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[19].guiTexture.texture = Resources.Load("PackBackgrounds/GC2MercenaryBG1") as Texture;
 					}
-					if (owner.GUIScreens[20].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[20].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[20].guiTexture.texture = owner.emptyTex;
 					}
@@ -1204,7 +1204,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 19)
 				{
-					if (owner.GUIScreens[17].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[17].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[17].guiTexture.texture = owner.emptyTex;
 					}
@@ -1220,7 +1220,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[20].guiTexture.texture = Resources.Load("PackBackgrounds/GC2MercenaryBG2") as Texture;
 					}
-					if (owner.GUIScreens[21].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[21].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[21].guiTexture.texture = owner.emptyTex;
 					}
@@ -1268,7 +1268,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 20)
 				{
-					if (owner.GUIScreens[18].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[18].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[18].guiTexture.texture = owner.emptyTex;
 					}
@@ -1284,7 +1284,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[21].guiTexture.texture = Resources.Load("PackBackgrounds/GC2OverwatchBG1") as Texture;
 					}
-					if (owner.GUIScreens[22].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[22].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[22].guiTexture.texture = owner.emptyTex;
 					}
@@ -1332,7 +1332,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 21)
 				{
-					if (owner.GUIScreens[19].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[19].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[19].guiTexture.texture = owner.emptyTex;
 					}
@@ -1348,7 +1348,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[22].guiTexture.texture = Resources.Load("PackBackgrounds/GC2OverwatchBG2") as Texture;
 					}
-					if (owner.GUIScreens[23].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[23].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[23].guiTexture.texture = owner.emptyTex;
 					}
@@ -1396,7 +1396,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 22)
 				{
-					if (owner.GUIScreens[20].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[20].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[20].guiTexture.texture = owner.emptyTex;
 					}
@@ -1412,7 +1412,7 @@ public partial class gunrack4constructor : MonoBehaviour
 					{
 						owner.GUIScreens[23].guiTexture.texture = Resources.Load("PackBackgrounds/GC2CoastGuardBG1") as Texture;
 					}
-					if (owner.GUIScreens[24].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[24].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[24].guiTexture.texture = owner.emptyTex;
 					}
@@ -1466,7 +1466,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 23)
 				{
-					if (owner.GUIScreens[21].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[21].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[21].guiTexture.texture = owner.emptyTex;
 					}
@@ -1534,7 +1534,7 @@ public partial class gunrack4constructor : MonoBehaviour
 				}
 				if (page == 24)
 				{
-					if (owner.GUIScreens[22].guiTexture.texture == owner.emptyTex)
+					if (owner.GUIScreens[22].guiTexture.texture != owner.emptyTex)
 					{
 						owner.GUIScreens[22].guiTexture.texture = owner.emptyTex;
 					}
