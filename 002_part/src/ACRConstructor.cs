@@ -406,12 +406,12 @@ public class ACRConstructor : MonoBehaviour {
     	// This is a low-pass filter that keeps 10% of the new reading and 90% of the previous
     	// filtered value. The difference from it is the sudden part of the motion.
     	myAccelerometer1= Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-    	myAccelerometer2= Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-    	myAccelerometer3= Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+    	myAccelerometer2= Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+    	myAccelerometer3= Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
     	var deltaX = Input.acceleration.x - myAccelerometer1;
-    	var deltaY = Input.acceleration.y - myAccelerometer1;
-    	var deltaZ = Input.acceleration.z - myAccelerometer1;
+    	var deltaY = Input.acceleration.y - myAccelerometer2;
+    	var deltaZ = Input.acceleration.z - myAccelerometer3;
     	
     	var acceleration = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
     	// A shake counts only when the sudden change reaches 2.2. Shakes are then ignored for 0.5

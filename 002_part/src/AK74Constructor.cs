@@ -407,14 +407,14 @@ public class AK74Constructor : MonoBehaviour {
 		// takes 10% of the new reading, so a steady 1.0 input converges on 1.0 over roughly 20 to
 		// 30 fixed steps.
 		myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * .9f;
-		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * .9f;
-		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * .9f;
+		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * .9f;
+		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * .9f;
 		
 		// The difference between the raw reading and the filtered value isolates sudden movement;
 		// only a jolt of magnitude 2.2 or more counts as a shake.
 		float moveX = Input.acceleration.x - myAccelerometer1;
-		float moveY = Input.acceleration.y - myAccelerometer1;
-		float moveZ = Input.acceleration.z - myAccelerometer1;
+		float moveY = Input.acceleration.y - myAccelerometer2;
+		float moveZ = Input.acceleration.z - myAccelerometer3;
 		
 		float moveCalc = Mathf.Sqrt (moveX*moveX + moveY*moveY + moveZ*moveZ);
 		

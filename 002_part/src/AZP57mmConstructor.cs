@@ -416,13 +416,13 @@ public class AZP57mmConstructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the previous value and takes 10% of the new
 		// reading, so this value tracks gravity and slow tilting rather than sudden jolts.
 		myAccelerometer1  =  (Input.acceleration.x*0.1F) + (myAccelerometer1*0.9F);
-		myAccelerometer2  =  (Input.acceleration.y*0.1F) + (myAccelerometer1*0.9F);
-		myAccelerometer3  =  (Input.acceleration.z*0.1F) + (myAccelerometer1*0.9F);
+		myAccelerometer2  =  (Input.acceleration.y*0.1F) + (myAccelerometer2*0.9F);
+		myAccelerometer3  =  (Input.acceleration.z*0.1F) + (myAccelerometer3*0.9F);
 		// Subtracting the filtered value leaves only the quick part of the motion. A shake shows
 		// up as a large spike here.
 		float x  =  Input.acceleration.x - myAccelerometer1;
-		float y  =  Input.acceleration.y - myAccelerometer1;
-		float z  =  Input.acceleration.z - myAccelerometer1;
+		float y  =  Input.acceleration.y - myAccelerometer2;
+		float z  =  Input.acceleration.z - myAccelerometer3;
 		float length  =  Mathf.Sqrt(x*x + y*y + z*z);
 		// A shake counts only when the spike reaches 2.2 and at least 0.5 s have passed since the
 		// last one, so a single shake cannot trigger several actions in a row.

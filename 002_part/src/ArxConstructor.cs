@@ -348,13 +348,13 @@ public class ArxConstructor : MonoBehaviour
 	{
 		// Low-pass filter: the new reading weighs 10% and the running value 90%.
 		myAccelerometer1 = ( Input.acceleration.x * 0.1f ) + ( myAccelerometer1 * 0.9f );
-		myAccelerometer2 = ( Input.acceleration.y * 0.1f ) + ( myAccelerometer1 * 0.9f );
-		myAccelerometer3 = ( Input.acceleration.z * 0.1f ) + ( myAccelerometer1 * 0.9f );
-		// Deltas are taken between the raw reading and the filtered value in myAccelerometer1.
+		myAccelerometer2 = ( Input.acceleration.y * 0.1f ) + ( myAccelerometer2 * 0.9f );
+		myAccelerometer3 = ( Input.acceleration.z * 0.1f ) + ( myAccelerometer3 * 0.9f );
+		// Deltas are taken between the raw reading and each axis's filtered value.
 		// totalAcceleration is their length.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float totalAcceleration = Mathf.Sqrt ( ( deltaX * deltaX ) + ( deltaY * deltaY ) + ( deltaZ * deltaZ ) );
 		// A shake counts only when the jolt is at least 2.2 and at least 0.5 s has passed since
 		// the last counted shake. This stops one shake from being counted many times.

@@ -319,18 +319,13 @@ public class BazookaConstructor : MonoBehaviour
 
             //Shake detection fires the gun
             myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-            // The y and z filters smooth toward myAccelerometer1, not toward their own previous
-            // values, so only the x filter is a true low-pass; the y and z filter values are not
-            // read in this method.
-            myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-            myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
+            myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f));
+            myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f));
 
-            // Each axis is measured against the x-axis filter value, so a phone held still but
-            // tilted still shows a nonzero offset on y and z; the 2.2 threshold has to stay above
-            // that resting offset.
+            // Each axis is measured against its own filter value.
             float inp1 = Input.acceleration.x - myAccelerometer1;
-            float inp2 = Input.acceleration.y - myAccelerometer1;
-            float inp3 = Input.acceleration.z - myAccelerometer1;
+            float inp2 = Input.acceleration.y - myAccelerometer2;
+            float inp3 = Input.acceleration.z - myAccelerometer3;
             float inp = Mathf.Sqrt(inp1 * inp1 + inp2 * inp2 + inp3 * inp3);
            
             // Fires when the deviation length reaches 2.2 g. The 0.5 s window below limits shake

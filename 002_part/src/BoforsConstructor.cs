@@ -556,15 +556,13 @@ public class BoforsConstructor : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		// Low-pass filter with 10% new input and 90% history. All three filtered values and all
-		// three deltas are built from myAccelerometer1 only, so the shake magnitude depends on
-		// that one channel's history.
+		// Low-pass filter with 10% new input and 90% history.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake fires only when the magnitude reaches 2.2 and at least 0.5 s has passed since
 		// the last counted shake. lastTime is updated even when no shot is taken, so a blocked

@@ -160,11 +160,11 @@ public class BombConstructor : MonoBehaviour
 		// Exponential smoothing with a 0.1 weight, so each sample moves the average a tenth of the
 		// way toward the raw reading.
 		myAccelerometer1 = (Input.acceleration.x * .1f) + (myAccelerometer1 * (1 - .1f));
-		myAccelerometer2 = (Input.acceleration.y * .1f) + (myAccelerometer1 * (1 - .1f));
-		myAccelerometer3 = (Input.acceleration.z * .1f) + (myAccelerometer1 * (1 - .1f));
+		myAccelerometer2 = (Input.acceleration.y * .1f) + (myAccelerometer2 * (1 - .1f));
+		myAccelerometer3 = (Input.acceleration.z * .1f) + (myAccelerometer3 * (1 - .1f));
 		float difference1 = (Input.acceleration.x - myAccelerometer1);
-		float difference2 = (Input.acceleration.y - myAccelerometer1);
-		float difference3 = (Input.acceleration.z - myAccelerometer1);		
+		float difference2 = (Input.acceleration.y - myAccelerometer2);
+		float difference3 = (Input.acceleration.z - myAccelerometer3);		
 		float length = Mathf.Sqrt(difference1*difference1 + difference2*difference2 + difference3*difference3);
 		// A shake counts only when the deviation reaches 2.2 and at least 0.25 s have passed since
 		// the last one, so one jolt can't add several counts on consecutive physics steps.

@@ -349,15 +349,14 @@ public class BrowningHPConstructor : MonoBehaviour {
 	
 	public virtual void FixedUpdate() 
 	{
-		// Low-pass filter with factor 0.1 over the accelerometer. The y and z lines blend with the
-		// x average as written.
+		// Low-pass filter with factor 0.1 over the accelerometer.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 		
 		float dX = Input.acceleration.x - myAccelerometer1;
-		float dY = Input.acceleration.y - myAccelerometer1;
-		float dZ = Input.acceleration.z - myAccelerometer1;
+		float dY = Input.acceleration.y - myAccelerometer2;
+		float dZ = Input.acceleration.z - myAccelerometer3;
 		
 		// Magnitude of the deviation from the filtered value; a jolt of 2.2 g or more counts as a
 		// shake.

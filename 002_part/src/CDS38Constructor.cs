@@ -480,16 +480,14 @@ public class CDS38Constructor : MonoBehaviour {
 
 
     public void FixedUpdate () {
-        // This is a low-pass filter on the x axis: 10% new reading plus 90% history. With a steady
+        // This is a low-pass filter on each axis: 10% new reading plus 90% history. With a steady
         // x of 1.0, the filtered value climbs toward 1.0 as about 1 - 0.9^n after n steps.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        // The y and z filters blend in myAccelerometer1, the x history, not their own. The deltas
-        // below are all measured against the x filter value.
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
         // This is the size of the jerk, meaning how far the raw reading is from the filtered
         // value. A value of 2.2 or more counts as a shake. Separate shakes must be more than 0.5 s
         // apart, measured against lastTime.

@@ -476,17 +476,16 @@ public class CannonConstructor : MonoBehaviour {
 			//Fire mechanic.
 			//We obtain the accelerometer forces from the device, reverse them, and then use them to "shake" the device to fire it.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1 - 0.1f);
-			// Each filter keeps 10% of the new axis reading and 90% of myAccelerometer1, so all
-			// three smoothed values follow the smoothed x axis.
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1 - 0.1f);
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1 - 0.1f);
+			// Each filter keeps 10% of the new axis reading and 90% of its own smoothed value.
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1 - 0.1f);
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1 - 0.1f);
 
-			// The shake strength is the distance between the raw reading and the smoothed x value.
+			// The shake strength is the distance between the raw reading and the smoothed values.
 			// A sudden jolt gives a large value; a steady tilt fades toward zero as the filter
 			// catches up.
 			var a = Input.acceleration.x - myAccelerometer1;
-			var b = Input.acceleration.y - myAccelerometer1;
-			var c = Input.acceleration.z - myAccelerometer1;
+			var b = Input.acceleration.y - myAccelerometer2;
+			var c = Input.acceleration.z - myAccelerometer3;
 
 			// Example: a raw jolt leaving a, b and c at 1.5, 1.5 and 0.5 gives rr = sqrt(2.25 +
 			// 2.25 + 0.25), about 2.18. That is still under the 2.2 threshold below, so the shake

@@ -98,14 +98,14 @@ public class ChainsawConstructor : MonoBehaviour
 		// Subtracting that average below leaves roughly the sudden part of the motion, so a steady
 		// tilt or gravity does not count as a shake.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float myInput = 0f;
 		myInput = Input.acceleration.x - myAccelerometer1;
 		float myInput2 = 0f;
-		myInput2 = Input.acceleration.y - myAccelerometer1;
+		myInput2 = Input.acceleration.y - myAccelerometer2;
 		float myInput3 = 0f;
-		myInput3 = Input.acceleration.z - myAccelerometer1;
+		myInput3 = Input.acceleration.z - myAccelerometer3;
 		float mag = Mathf.Sqrt(myInput * myInput + myInput2 * myInput2 + myInput3 * myInput3);
 		// A shake must reach a magnitude of 2.2 to count at all. A second shake within 0.3 s of
 		// the last accepted one is ignored, so one jerk is not read as several pulls.

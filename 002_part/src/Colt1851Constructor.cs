@@ -586,13 +586,13 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         // 10% of the new sample. Starting from 0 with a steady reading of 1, the value goes 0.1,
         // then 0.19, then 0.271, and slowly approaches 1.
         myAccelerometer1 = ((UnityEngine.Input.acceleration.x * 1E-1f) + (myAccelerometer1 * 9E-1f));
-        myAccelerometer2 = ((UnityEngine.Input.acceleration.y * 1E-1f) + (myAccelerometer1 * 9E-1f));
-        myAccelerometer3 = ((UnityEngine.Input.acceleration.z * 1E-1f) + (myAccelerometer1 * 9E-1f));
+        myAccelerometer2 = ((UnityEngine.Input.acceleration.y * 1E-1f) + (myAccelerometer2 * 9E-1f));
+        myAccelerometer3 = ((UnityEngine.Input.acceleration.z * 1E-1f) + (myAccelerometer3 * 9E-1f));
         // Subtracting the smoothed value leaves only the sudden part of the motion, so holding the
         // device tilted does not count as a shake.
         float a = UnityEngine.Input.acceleration.x - myAccelerometer1;
-        float i = UnityEngine.Input.acceleration.y - myAccelerometer1;
-        float w = UnityEngine.Input.acceleration.z - myAccelerometer1;
+        float i = UnityEngine.Input.acceleration.y - myAccelerometer2;
+        float w = UnityEngine.Input.acceleration.z - myAccelerometer3;
         // Length of that sudden-motion vector. It uses the same units as Input.acceleration, so
         // 2.2 means a jolt of about 2.2 g beyond the slow trend.
         float x = UnityEngine.Mathf.Sqrt((((a * a) + (i * i)) + (w * w)));

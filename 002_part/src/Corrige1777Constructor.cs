@@ -563,19 +563,17 @@ public class Corrige1777Constructor : MonoBehaviour {
 	public virtual void FixedUpdate () {
 		
 		// Low-pass filter: each step keeps 90% of the old value and adds 10% of the new sample, so
-		// a held device tilt is followed and a sudden shake is not. The y and z filters below
-		// blend in myAccelerometer1, the x history, rather than their own.
+		// a held device tilt is followed and a sudden shake is not.
 		myAccelerometer1 = Input.acceleration.x*0.1f + myAccelerometer1*0.9f;
-		myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer1*0.9f;
-		myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer1*0.9f;
+		myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer2*0.9f;
+		myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer3*0.9f;
 		
 		
 		// calc to return difference from acceleration
 		float accelX = Input.acceleration.x - myAccelerometer1;
-		// All three axes subtract the filtered x value, so the magnitude below measures each raw
-		// axis against one shared baseline.
-		float accelY = Input.acceleration.y - myAccelerometer1;
-		float accelZ = Input.acceleration.z - myAccelerometer1;
+		// Each axis subtracts its own filtered value.
+		float accelY = Input.acceleration.y - myAccelerometer2;
+		float accelZ = Input.acceleration.z - myAccelerometer3;
 		float inputAcceleration = Mathf.Sqrt(accelX*accelX + accelY*accelY + accelZ*accelZ);
 		// A shake fires only when the deviation exceeds 2.2 and at least 0.5 seconds have passed
 		// since the last shake-fire. Example: a jolt of 2.5 at Time.time 10.0 fires; another at

@@ -427,15 +427,15 @@ public class DP28Constructor : MonoBehaviour
 		// the new reading, so a steady tilt builds into the baseline over a few dozen steps while
 		// a sudden jerk does not.
 		myAccelerometer1=Input.acceleration.x*.1f+myAccelerometer1*0.9f;
-		myAccelerometer2=Input.acceleration.y*.1f+myAccelerometer1*0.9f;
-		myAccelerometer3=Input.acceleration.z*.1f+myAccelerometer1*0.9f;
+		myAccelerometer2=Input.acceleration.y*.1f+myAccelerometer2*0.9f;
+		myAccelerometer3=Input.acceleration.z*.1f+myAccelerometer3*0.9f;
 			
 		// The difference from the filtered baseline isolates the jerk from the steady tilt. A
 		// reading of (0, -1, 0) against a baseline of 0 gives a magnitude of 1, which is below the
 		// 2.2 threshold used for firing.
 		float valueX=Input.acceleration.x-myAccelerometer1;
-		float valueY=Input.acceleration.y-myAccelerometer1;
-		float valueZ=Input.acceleration.z-myAccelerometer1;
+		float valueY=Input.acceleration.y-myAccelerometer2;
+		float valueZ=Input.acceleration.z-myAccelerometer3;
 		float totalAcceleration=Mathf.Sqrt((valueX*valueX)+(valueY*valueY)+(valueZ*valueZ));
 					
   			

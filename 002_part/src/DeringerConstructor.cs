@@ -307,11 +307,11 @@ public class DeringerConstructor : MonoBehaviour
 		// reading, so a steady tilt settles into the filtered value over roughly a couple of dozen
 		// physics ticks.
 		myAccelerometer1 = ((Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f));
-		myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f));
-		myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f));
+		myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f));
+		myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f));
 		float FilteredAccelerationX = (Input.acceleration.x - myAccelerometer1);
-		float FilteredAccelerationY = (Input.acceleration.y - myAccelerometer1);
-		float FilteredAccelerationZ = (Input.acceleration.z - myAccelerometer1);
+		float FilteredAccelerationY = (Input.acceleration.y - myAccelerometer2);
+		float FilteredAccelerationZ = (Input.acceleration.z - myAccelerometer3);
 		// Magnitude of the reading minus its filtered value. A sudden jolt gives a large value,
 		// and holding the phone still at any angle gives a value near zero.
 		float RawShakeValue = Mathf.Sqrt((((FilteredAccelerationX * FilteredAccelerationX) + (FilteredAccelerationY * FilteredAccelerationY)) + (FilteredAccelerationZ * FilteredAccelerationZ)));

@@ -384,11 +384,11 @@ public class DoubleBarrelConstructor : MonoBehaviour
 	// Low-pass filter: each sample moves the smoothed value 10% of the way toward the raw reading.
 	// The deltas below are therefore the sudden part of the motion.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 	float deltaX = Input.acceleration.x - myAccelerometer1;
-	float deltaY = Input.acceleration.y - myAccelerometer1;
-	float deltaZ = Input.acceleration.z - myAccelerometer1;
+	float deltaY = Input.acceleration.y - myAccelerometer2;
+	float deltaZ = Input.acceleration.z - myAccelerometer3;
 	float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 	
 	// A jolt of at least 2.2 counts as a shake, at most once every 0.5 s. lastTime is updated even

@@ -379,12 +379,12 @@ public class DragunovConstructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the previous value and takes 10% of the new
 		// sample. The deltas below measure the sudden change against it.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
  
 		var deltaAcceleration1 = Input.acceleration.x - myAccelerometer1;
-		var deltaAcceleration2 = Input.acceleration.y - myAccelerometer1;
-		var deltaAcceleration3 = Input.acceleration.z - myAccelerometer1;
+		var deltaAcceleration2 = Input.acceleration.y - myAccelerometer2;
+		var deltaAcceleration3 = Input.acceleration.z - myAccelerometer3;
 		
 		float shake = Mathf.Sqrt(deltaAcceleration1 * deltaAcceleration1 + deltaAcceleration2 * deltaAcceleration2 + deltaAcceleration3 * deltaAcceleration3);
 		

@@ -746,16 +746,16 @@ public class F2000Constructor : MonoBehaviour
 
 	/// <summary>
 	/// Shake to fire. Each axis is smoothed with weight 0.1 on the new sample, and num4 compares
-	/// the current reading against myAccelerometer1.
+	/// the current reading against the smoothed values.
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// Reacts when num4 reaches 2.2 and at least 0.5 s have passed. lastTime is updated even
 		// when nothing fires, so a blocked jolt still starts a new 0.5 s wait.

@@ -469,13 +469,13 @@ public class GalilConstructor : MonoBehaviour {
         // An exponential low-pass filter with weight 0.1. For example, a reading of 1.0 against a
         // stored 0.5 gives 0.1*1.0 + 0.9*0.5 = 0.55.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
         // Subtracts the filtered value so that sudden jolts stand out from the slowly changing
         // baseline.
         float x = Input.acceleration.x - myAccelerometer1;
-        float y = Input.acceleration.y - myAccelerometer1;
-        float z = Input.acceleration.z - myAccelerometer1;
+        float y = Input.acceleration.y - myAccelerometer2;
+        float z = Input.acceleration.z - myAccelerometer3;
         
         
         float accelValue = Mathf.Sqrt(x * x + y * y + z * z);

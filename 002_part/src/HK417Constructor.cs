@@ -566,13 +566,13 @@ public void FixedUpdate ()
 	// Low-pass filter that keeps 10% of the new reading and 90% of the running value. The deltas
 	// below measure how far the current reading jumps away from that average.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-    myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-    myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+    myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+    myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
     // Shake detection.
 
     float deltaX = Input.acceleration.x - myAccelerometer1;
-    float deltaY = Input.acceleration.y - myAccelerometer1;
-    float deltaZ = Input.acceleration.z - myAccelerometer1;
+    float deltaY = Input.acceleration.y - myAccelerometer2;
+    float deltaZ = Input.acceleration.z - myAccelerometer3;
 
     // Result is being stored in a float value
     float shake = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);

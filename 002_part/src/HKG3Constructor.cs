@@ -934,16 +934,12 @@ public class HKG3Constructor : MonoBehaviour
 		// 10% of the new sample, so a steady tilt settles into the filtered value and only a
 		// sudden jerk stands out.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		// The Y and Z filters blend in myAccelerometer1 (the X filter) rather than their own
-		// previous values, so myAccelerometer2 and myAccelerometer3 follow X and are not read
-		// anywhere in this class.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-		// All three deltas subtract the filtered X value, so shakeStrength measures the raw
-		// acceleration against one shared X baseline, not against a per-axis baseline.
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+		// Each delta subtracts its own axis's filtered value.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake fires only when the jerk reaches 2.2 and at least 0.5 seconds have passed since
 		// the last accepted shake; lastTime is set even when nothing fires, so one long shake

@@ -516,14 +516,13 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		// Low-pass filter of acceleration, 10% new sample and 90% old. The y and z filters and all
-		// three differences use the x filter value as written.
+		// Low-pass filter of acceleration, 10% new sample and 90% old.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// A jolt whose size is at least 2.2, at least 0.5 s after the last one, acts as a shake.
 		// It either fires or, when a magazine is waiting, seats it with Bump.

@@ -349,16 +349,13 @@ public class M14Constructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the old estimate and takes 10% of the new
 		// reading, e.g. old 0, reading 1.0 gives 0.1.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		// The y and z filters blend against myAccelerometer1, the x estimate, not their own
-		// previous values.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 
-		// All three deltas subtract the x estimate, so the magnitude below measures each axis
-		// against that one value.
+		// Each delta subtracts its own axis's estimate.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 
 		float myAccelerometer = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 

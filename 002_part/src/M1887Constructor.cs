@@ -251,16 +251,14 @@ public class M1887Constructor : MonoBehaviour
 		// This is a low-pass filter with factor 0.1: each step keeps 90% of the old value and adds
 		// 10% of the new reading. Example: old 0, reading 1.0 gives 0.1.
 		myAccelerometer1 = ((Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f)));
-		// The y and z filters are blended with myAccelerometer1, not with their own previous
-		// value.
-		myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f)));
-		myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f)));
+		myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f)));
+		myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f)));
 		
-        // All three deltas subtract the x filter, myAccelerometer1. forceY is the length of this
+        // Each delta subtracts its own axis's filter. forceY is the length of this
         // difference vector.
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
 		
         float forceY = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
         // A shake counts when the delta length is at least 2.2 and at least 0.5 seconds have

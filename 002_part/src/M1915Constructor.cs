@@ -464,11 +464,11 @@ public class M1915Constructor : MonoBehaviour
 		// This is a low-pass filter: 10% new sample plus 90% old. The filtered value tracks the
 		// device's steady orientation, so subtracting it leaves only sudden movement.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float accelX = Input.acceleration.x - myAccelerometer1;
-		var accelY = Input.acceleration.y - myAccelerometer1;
-		var accelZ = Input.acceleration.z - myAccelerometer1;
+		var accelY = Input.acceleration.y - myAccelerometer2;
+		var accelZ = Input.acceleration.z - myAccelerometer3;
 		
 		// Despite its name, this is the true magnitude (a square root is taken). A jolt must
 		// exceed 2.2 g of change before it counts as a bump or shot.

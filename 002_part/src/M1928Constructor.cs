@@ -616,11 +616,11 @@ public class M1928Constructor : MonoBehaviour
 		// is absorbed over a few dozen physics steps and only sudden jolts leave a large
 		// difference.
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
+		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = ((float)Math.Sqrt(num * num + num2 * num2 + num3 * num3) );
 		// A shake counts when the deviation magnitude reaches 2.2 and at least 0.5 s have passed
 		// since the last one. lastTime is refreshed even when the shake neither fires nor bumps.

@@ -265,12 +265,12 @@ public IEnumerator cacheReturnPosition() {
 public void FixedUpdate() {
 	// These are low-pass filtered accelerometer values, weighted 90% history and 10% new sample.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 	var pAx = Input.acceleration.x - myAccelerometer1;
-	var pAy = Input.acceleration.y - myAccelerometer1;
-	var pAz = Input.acceleration.z - myAccelerometer1;
+	var pAy = Input.acceleration.y - myAccelerometer2;
+	var pAz = Input.acceleration.z - myAccelerometer3;
 	
 	var pAmag = Mathf.Sqrt(pAx*pAx + pAy*pAy + pAz*pAz);
 	// Shake-to-fire needs a filtered deviation magnitude of at least 2.2 and is rate limited to

@@ -287,13 +287,13 @@ public class M24Constructor : MonoBehaviour
     public virtual void FixedUpdate()
     {
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         var num = Input.acceleration.x - myAccelerometer1;
-        var num2 = Input.acceleration.y - myAccelerometer1;
-        var num3 = Input.acceleration.z - myAccelerometer1;
+        var num2 = Input.acceleration.y - myAccelerometer2;
+        var num3 = Input.acceleration.z - myAccelerometer3;
         var num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-        // A shake counts only if the acceleration deviates from the smoothed x reading by at least
+        // A shake counts only if the acceleration deviates from the smoothed reading by at least
         // 2.2 and at least 0.25 s have passed since the last one. The cooldown stops one hard
         // shake from registering several times.
         if (!(num4 < 2.2f) && !(Time.time <= lastTime + 0.25f))

@@ -374,19 +374,17 @@ public class M2Constructor : MonoBehaviour
 	
 	public virtual void FixedUpdate()
 	{
-		// Low-pass filter on the accelerometer: each step keeps 90% of the previous filtered x
-		// value and adds 10% of the new x reading. A steady reading of 1.0 starting from 0 gives
+		// Low-pass filter on the accelerometer: each step keeps 90% of the previous filtered
+		// value and adds 10% of the new reading. A steady reading of 1.0 starting from 0 gives
 		// 0.1, then 0.19, then 0.271.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		// The y and z filters also blend against myAccelerometer1, the filtered x value, not
-		// against their own previous values.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-		// The shake magnitude is taken from each raw axis minus the filtered x value. A slow tilt
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+		// The shake magnitude is taken from each raw axis minus its filtered value. A slow tilt
 		// moves the filter along with it and stays small; a sudden jerk leaves a large gap.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only when the magnitude is at least 2.2 and more than 0.5 s has passed
 		// since the last accepted shake. Without the time check, one hard shake would fire or bump

@@ -458,18 +458,18 @@ public class M4A1Constructor : MonoBehaviour
 
     /// <summary>
     /// Shake to fire. Each axis is smoothed as 10 % of the new reading plus 90 % of the stored
-    /// value. The shake size is the length of the three current readings minus myAccelerometer1. At
+    /// value. The shake size is the length of the three current readings minus those values. At
     /// 2.2 or more, a shot fires unless a shot, a bump, a busy action or a held trigger is in
     /// progress.
     /// </summary>
     public virtual new void FixedUpdate()
     {
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float deltaMyAccelerometer1 = Input.acceleration.x - myAccelerometer1;
-        float deltaMyAccelerometer2 = Input.acceleration.y - myAccelerometer1;
-        float deltaMyAccelerometer3 = Input.acceleration.z - myAccelerometer1;
+        float deltaMyAccelerometer2 = Input.acceleration.y - myAccelerometer2;
+        float deltaMyAccelerometer3 = Input.acceleration.z - myAccelerometer3;
         float velocity = Mathf.Sqrt((deltaMyAccelerometer1 * deltaMyAccelerometer1) +
                                     (deltaMyAccelerometer2 * deltaMyAccelerometer2) +
                                     (deltaMyAccelerometer3 * deltaMyAccelerometer3));

@@ -533,15 +533,13 @@ public class M590TacticalConstructor : MonoBehaviour
 	public new virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		// The y and z filters blend in the filtered x value, not their own previous value, and the
-		// differences below are all taken against the filtered x.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
-		// Example: a raw reading of (3, 0, 0) with a filtered x of 0.5 gives differences of (2.5,
-		// -0.5, -0.5) and a length of about 2.6, which passes the 2.2 threshold.
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
+		// Example: a raw reading of (3, 0, 0) with filtered values of (0.5, 0, 0) gives differences
+		// of (2.5, 0, 0) and a length of 2.5, which passes the 2.2 threshold.
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		if (num4 < 2.2f || !(Time.time > lastTime + 0.5f))
 		{

@@ -349,12 +349,12 @@ public GameObject gunFront;
       // This is a low-pass filter with weight 0.1, so myAccelerometer1 tracks the slow gravity
       // component. Subtracting it below leaves the sudden change that counts as a shake.
       myAccelerometer1 = Input.acceleration.x*0.1f + myAccelerometer1*(0.9f);
-      myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer1*(0.9f);
-      myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer1*(0.9f);
+      myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer2*(0.9f);
+      myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer3*(0.9f);
 
      float xDiff = Input.acceleration.x - myAccelerometer1;
-     float yDiff = Input.acceleration.y - myAccelerometer1;
-     float zDiff = Input.acceleration.z - myAccelerometer1;
+     float yDiff = Input.acceleration.y - myAccelerometer2;
+     float zDiff = Input.acceleration.z - myAccelerometer3;
 
      // Shake is the magnitude of the filtered-out change. Firing needs at least 2.2 g of jolt and
      // 0.5 s since the last one, so one bump fires once.

@@ -546,12 +546,12 @@ public class MGL140Constructor : MonoBehaviour {
         // Low-pass filter with 10% new sample and 90% previous. A sudden jerk stands out from the
         // filtered value while steady tilt does not.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
 
         float shakeScale = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 

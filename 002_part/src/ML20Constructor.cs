@@ -664,13 +664,13 @@ public class ML20Constructor : MonoBehaviour
         // takes 10% of the new reading. This smooths out jitter so only sudden jolts stand apart
         // from the running value.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         // These are the differences between the raw reading and the filtered value. A steady tilt
         // leaves them small; a sharp shake makes them large.
         float num = Input.acceleration.x - myAccelerometer1;
-        float num2 = Input.acceleration.y - myAccelerometer1;
-        float num3 = Input.acceleration.z - myAccelerometer1;
+        float num2 = Input.acceleration.y - myAccelerometer2;
+        float num3 = Input.acceleration.z - myAccelerometer3;
         // This is the magnitude of the shake vector. At or above 2.2 the jolt counts as a shake
         // gesture. For example, differences of (2, 1, 0) give sqrt(5) ≈ 2.24, which triggers.
         float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);

@@ -61,16 +61,14 @@ public class MP44Constructor : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        // Low-pass filter with weight 0.1 on the new sample. The y and z filters both feed back
-        // the x filter, so only myAccelerometer1 tracks its own axis.
+        // Low-pass filter with weight 0.1 on the new sample.
         myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-        myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-        myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
-        // Shake test: each axis is compared with the smoothed x value, so a device at rest still
-        // gives a non-zero magnitude whenever gravity lies along y or z.
+        myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+        myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
+        // Shake test: each axis is compared with its own smoothed value.
         float xAccel = Input.acceleration.x - myAccelerometer1;
-        float yAccel = Input.acceleration.y - myAccelerometer1;
-        float zAccel = Input.acceleration.z - myAccelerometer1;
+        float yAccel = Input.acceleration.y - myAccelerometer2;
+        float zAccel = Input.acceleration.z - myAccelerometer3;
         float amountAccel = Mathf.Sqrt((xAccel * xAccel) + (yAccel * yAccel) + (zAccel * zAccel));
         // A shake fires only when the magnitude is at least 2.2, and then at most once per 0.5 s
         // of scaled time, because Time.time follows the slow-motion time scale.

@@ -307,16 +307,14 @@ public class MP5KConstructor : MonoBehaviour {
 
     public virtual void FixedUpdate()
     {   
-        // Exponential smoothing with weight 0.1 on the new sample; the y and z filters are fed
-        // from the x filter's previous value, so all three deltas below are measured against the
-        // smoothed x reading.
+        // Exponential smoothing with weight 0.1 on the new sample.
         myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * .9f;
-        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * .9f;
-        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * .9f;
+        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * .9f;
+        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * .9f;
 
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
 
         // Magnitude of the difference between the raw acceleration and the smoothed value; a shake
         // of at least 2.2 counts as a trigger pull.

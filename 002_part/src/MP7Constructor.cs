@@ -379,13 +379,13 @@ public class MP7Constructor : MonoBehaviour{
         // Exponential smoothing keeps 90% of the previous value and takes 10% of the new reading.
         // A steady reading of 1 from 0 gives 0.1, then 0.19, then 0.271.
         myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * .9f;
-        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * .9f;
-        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * .9f;
+        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * .9f;
+        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * .9f;
         
         // Taking away the smoothed value removes the slow tilt and leaves only the sudden jolt.
         float x = Input.acceleration.x - myAccelerometer1;
-        float y = Input.acceleration.y - myAccelerometer1;
-        float z = Input.acceleration.z - myAccelerometer1;
+        float y = Input.acceleration.y - myAccelerometer2;
+        float z = Input.acceleration.z - myAccelerometer3;
         
         float inputAcceleration = Mathf.Sqrt(x * x + y * y + z  * z);
 		

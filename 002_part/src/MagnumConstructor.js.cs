@@ -407,11 +407,11 @@ public class MagnumConstructor : MonoBehaviour {
         // Exponential low-pass filter: new = 0.1 * raw + 0.9 * old. For example, with old 0 and
         // raw 1.0 the filtered value becomes 0.1, so only sustained tilt moves it far.
         myAccelerometer1 = ((Input.acceleration.x * 0.1F) + (myAccelerometer1 * 0.9F));
-        myAccelerometer2 = ((Input.acceleration.y * 0.1F) + (myAccelerometer1 * 0.9F));
-        myAccelerometer3 = ((Input.acceleration.z * 0.1F) + (myAccelerometer1 * 0.9F));
+        myAccelerometer2 = ((Input.acceleration.y * 0.1F) + (myAccelerometer2 * 0.9F));
+        myAccelerometer3 = ((Input.acceleration.z * 0.1F) + (myAccelerometer3 * 0.9F));
         var a = (Input.acceleration.x - myAccelerometer1);
-        var i = (Input.acceleration.y - myAccelerometer1);
-        var w = (Input.acceleration.z - myAccelerometer1);
+        var i = (Input.acceleration.y - myAccelerometer2);
+        var w = (Input.acceleration.z - myAccelerometer3);
         // Magnitude of the raw reading minus the filtered value, so only a sudden jolt registers,
         // not a steady tilt.
         var x = Mathf.Sqrt(((a * a) + ((i * i) + (w * w))));

@@ -481,12 +481,12 @@ public class MaximM4Constructor : MonoBehaviour {
 		if (sightsViewActive == false) {
 			// Input AccelDirs
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 			// Calculate the speed
 			float xAccel = Input.acceleration.x - myAccelerometer1;
-			float yAccel = Input.acceleration.y - myAccelerometer1;
-			float zAccel = Input.acceleration.z - myAccelerometer1;
+			float yAccel = Input.acceleration.y - myAccelerometer2;
+			float zAccel = Input.acceleration.z - myAccelerometer3;
 			
 			float myAcceleration = Mathf.Sqrt((xAccel * xAccel) + (yAccel * yAccel) + (zAccel * zAccel));	
 							

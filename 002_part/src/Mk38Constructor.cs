@@ -433,14 +433,14 @@ public class Mk38Constructor : MonoBehaviour
 			// steady reading of 1.0 starting from 0 reaches about 0.65 after ten fixed steps (1 -
 			// 0.9^10).
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
 			// Subtracting the smoothed value leaves only sudden changes, so slow tilting does not
 			// count as a shake.
 			float accelerometerInput = Input.acceleration.x - myAccelerometer1;
-			float accelerometerInput2 = Input.acceleration.y - myAccelerometer1;
-			float accelerometerInput3 = Input.acceleration.z - myAccelerometer1;
+			float accelerometerInput2 = Input.acceleration.y - myAccelerometer2;
+			float accelerometerInput3 = Input.acceleration.z - myAccelerometer3;
 
 			float accMagnitude = Mathf.Sqrt((accelerometerInput * accelerometerInput) + (accelerometerInput2 * accelerometerInput2) + (accelerometerInput3 * accelerometerInput3));
 

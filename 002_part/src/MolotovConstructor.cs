@@ -161,13 +161,13 @@ public class MolotovConstructor : MonoBehaviour
 		// Low-pass filter, with 10% new sample and 90% previous value, so myAccelerometer1 tracks
 		// the slow gravity component.
 		myAccelerometer1 = ( ( Input.acceleration.x * 0.1f ) + ( myAccelerometer1 * 0.9f ) );
-		myAccelerometer2 = ( ( Input.acceleration.y * 0.1f ) + ( myAccelerometer1 * 0.9f ) );
-		myAccelerometer3 = ( ( Input.acceleration.z * 0.1f ) + ( myAccelerometer1 * 0.9f ) );
+		myAccelerometer2 = ( ( Input.acceleration.y * 0.1f ) + ( myAccelerometer2 * 0.9f ) );
+		myAccelerometer3 = ( ( Input.acceleration.z * 0.1f ) + ( myAccelerometer3 * 0.9f ) );
 		// The difference from the filtered value isolates sudden movement. For example, x = 1.5
 		// against a filtered 0.2 gives dx = 1.3.
 		var dx = ( Input.acceleration.x - myAccelerometer1 );
-		var dy = ( Input.acceleration.y - myAccelerometer1 );
-		var dz = ( Input.acceleration.z - myAccelerometer1 );
+		var dy = ( Input.acceleration.y - myAccelerometer2 );
+		var dz = ( Input.acceleration.z - myAccelerometer3 );
 		var acceleration = Mathf.Sqrt( ( ( ( dx * dx ) + ( dy * dy ) ) + ( dz * dz ) ) );
 		// A shake counts only when the magnitude is at least 2.2 and more than 0.25 s has passed
 		// since the last one, so one jolt is not counted many times.

@@ -383,23 +383,21 @@ public class MortarConstructor : MonoBehaviour
     public virtual void FixedUpdate()
     {
         // Low-pass filter on the accelerometer: each physics step keeps 90% of the running value
-        // and mixes in 10% of the new x reading, so a steady tilt settles into the filter while a
+        // and mixes in 10% of the new reading, so a steady tilt settles into the filter while a
         // sudden jerk does not.
         myAccelerometer1 = Input.acceleration.x * (float)0.1 + myAccelerometer1 * (float)0.9;
-        // The y and z filters blend with myAccelerometer1 (the x history), not with their own
-        // previous values, so these two fields do not track their own axes.
-        myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer1 * (float)0.9;
-        myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer1 * (float)0.9;
+        myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer2 * (float)0.9;
+        myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer3 * (float)0.9;
         float x;
         float y;
         float z;
         float magnitude;
-        // The shake vector subtracts the filtered x value from all three axes. For example, with a
-        // settled x of 0.0 and a reading of (0.5, -2.0, 1.0), the magnitude is sqrt(0.25 + 4 + 1)
+        // The shake vector subtracts each axis's filtered value. For example, with settled
+        // values of 0.0 and a reading of (0.5, -2.0, 1.0), the magnitude is sqrt(0.25 + 4 + 1)
         // ≈ 2.29, which is enough to fire.
         x = Input.acceleration.x - myAccelerometer1;
-        y = Input.acceleration.y - myAccelerometer1;
-        z = Input.acceleration.z - myAccelerometer1;
+        y = Input.acceleration.y - myAccelerometer2;
+        z = Input.acceleration.z - myAccelerometer3;
         magnitude = Mathf.Sqrt(x * x + y * y + z * z);
         // A shake fires only when the magnitude reaches 2.2 and at least 0.5 s of game time has
         // passed since the last shake. lastTime is updated even when firing is blocked, so a

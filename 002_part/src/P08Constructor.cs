@@ -338,11 +338,11 @@ public class P08Constructor : MonoBehaviour
         // A low-pass filter that blends 10% of the new reading into the running value, so the
         // filtered value follows only slow tilt.
         myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * .9f;
-        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * .9f;
-        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * .9f;
+        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * .9f;
+        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * .9f;
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
         // Shake strength is the distance between the raw and filtered readings. Holding the phone
         // still keeps it near 0.
         float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);

@@ -342,16 +342,16 @@ public class PocketFlintlockConstructor : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		// Exponential low-pass of the x tilt: 10% of the new sample and 90% of the previous
+		// Exponential low-pass of the tilt: 10% of the new sample and 90% of the previous
 		// filtered value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-		// Each axis is measured against the filtered x value; shake is the length of that
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+		// Each axis is measured against its filtered value; shake is the length of that
 		// difference vector.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shake = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// Shake fires only above 2.2 and at most once per 0.5 s of scaled time. lastTime is
 		// updated even when the gun is busy, so a shake while busy also restarts the window.

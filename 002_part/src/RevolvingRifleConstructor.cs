@@ -616,14 +616,13 @@ public class RevolvingRifleConstructor : MonoBehaviour
         // This is a simple low-pass filter: 10% new sample and 90% old value. For example, with a
         // steady x of 1.0 the filtered value moves 0 -> 0.1 -> 0.19 and so on toward 1.0.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        // The y and z filters mix with the x history (myAccelerometer1) rather than their own.
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         // The high-pass part, raw value minus filtered value, takes out the slow gravity
         // component, so only sudden jolts remain.
         float x = Input.acceleration.x - myAccelerometer1;
-        float y = Input.acceleration.y - myAccelerometer1;
-        float z = Input.acceleration.z - myAccelerometer1;
+        float y = Input.acceleration.y - myAccelerometer2;
+        float z = Input.acceleration.z - myAccelerometer3;
         // length is the size of the jolt vector, in units of g.
         float length = Mathf.Sqrt((x * x) + (y * y) + (z * z));
         // A shake of 2.2 g or more counts as a gesture. It reloads when the chamber is out and

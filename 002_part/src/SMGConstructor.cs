@@ -304,12 +304,12 @@ public class SMGConstructor : MonoBehaviour
 		// Low-pass filter that blends 10% of the new reading into 90% of the previous value. A
 		// sudden jerk therefore stands out against the smoothed value.
 		myAccelerometer1 = Input.acceleration.x*0.1f + myAccelerometer1*0.9f;
-		myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer1*0.9f;
-		myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer1*0.9f;
+		myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer2*0.9f;
+		myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer3*0.9f;
 		
 		var deltaX = (Input.acceleration.x - myAccelerometer1);
-		var deltaY = (Input.acceleration.y - myAccelerometer1);
-		var deltaZ = (Input.acceleration.z - myAccelerometer1);
+		var deltaY = (Input.acceleration.y - myAccelerometer2);
+		var deltaZ = (Input.acceleration.z - myAccelerometer3);
 
 		var deltaAccel = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
 		// A jolt of 2.2 or more counts as a shake, which fires the gun or reseats the magazine.

@@ -230,15 +230,13 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
         // sudden shake shows up as a large gap between raw and filtered values while slow tilting
         // does not.
         myAccelerometer1 = UnityEngine.Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        // The y and z filters blend with myAccelerometer1 (the x filter), not with their own
-        // previous value.
-        myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-        // Each delta is measured against the x-axis filter value; movement is the length of the
+        myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+        // Each delta is measured against its axis's filter value; movement is the length of the
         // (deltaX, deltaY, deltaZ) vector.
         float deltaX = UnityEngine.Input.acceleration.x - myAccelerometer1;
-        float deltaY = UnityEngine.Input.acceleration.y - myAccelerometer1;
-        float deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer1;
+        float deltaY = UnityEngine.Input.acceleration.y - myAccelerometer2;
+        float deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer3;
         float movement = UnityEngine.Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
         // A shake counts when movement reaches 2.2 and at least 0.5 s of scaled time have passed
         // since the last one, so a single shake cannot fire twice.

@@ -700,15 +700,14 @@ public class SW357Constructor : MonoBehaviour
 
 	public virtual void FixedUpdate(  ) //Override
 	{
-		// Low-pass filter on the x axis: 10% new sample, 90% history. The y and z lines reuse the
-		// x history, so every delta below is measured against the smoothed x value.
+		// Low-pass filter on each axis: 10% new sample, 90% history.
 		myAccelerometer1  = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2  = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3  = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2  = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3  = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX  = Input.acceleration.x - myAccelerometer1;
-		float deltaY  = Input.acceleration.y - myAccelerometer1;
-		float deltaZ  = Input.acceleration.z - myAccelerometer1;
-		// Shake is the distance of the raw reading from the smoothed x. At 2.2 or more it counts
+		float deltaY  = Input.acceleration.y - myAccelerometer2;
+		float deltaZ  = Input.acceleration.z - myAccelerometer3;
+		// Shake is the distance of the raw reading from the smoothed one. At 2.2 or more it counts
 		// as a flick.
 		float shake  = Mathf.Sqrt( deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ );
 		if ( shake >= 2.2f )

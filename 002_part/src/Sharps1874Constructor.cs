@@ -567,17 +567,15 @@ public class Sharps1874Constructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the previous smoothed value and blends in 10% of
 		// the raw reading, so brief jolts barely move the average.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		// The y and z filters blend their raw reading with the smoothed x value, not with their
-		// own previous value, so only myAccelerometer1 carries real history.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-		// Each axis is measured against the smoothed x value; the resulting magnitude is how far
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+		// Each axis is measured against its smoothed value; the resulting magnitude is how far
 		// the current reading departs from that baseline.
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-		// A departure of 2.2 or more counts as a shake. For example, a raw x of 3 against a
+		// A departure of 2.2 or more counts as a shake. For example, a raw x of 3 against an x
 		// baseline of 0.5 alone gives 2.5 and triggers.
 		int num5 = ((!(num4 < 2.2f)) ? 1 : 0);
 		// Shakes closer than 0.5 seconds apart are ignored, so one physical shake cannot fire and

@@ -342,12 +342,12 @@ public virtual void FixedUpdate()
 {
 //INSTANTIATE ACCELEROMETER
 myAccelerometer1 = ((Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f)));
-myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f)));
-myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f)));
+myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f)));
+myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f)));
 //-----------------------
 float deltaX = Input.acceleration.x - myAccelerometer1;
-float deltaY = Input.acceleration.y - myAccelerometer1;
-float deltaZ = Input.acceleration.z - myAccelerometer1;
+float deltaY = Input.acceleration.y - myAccelerometer2;
+float deltaZ = Input.acceleration.z - myAccelerometer3;
 float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 // A shake counts when the reading departs from the filtered value by 2.2 or more, at most once per
 // 0.5 s. lastTime only moves when the threshold is passed.

@@ -272,11 +272,11 @@ public class StenConstructor : MonoBehaviour {
 		// This is a low-pass filter: 10% of the new reading plus 90% of the old. The difference
 		// from it is the sudden change used to detect a shake.
 		myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * (.9f);
-		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * (.9f);
-		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * (.9f);
+		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * (.9f);
+		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * (.9f);
 		float x = Input.acceleration.x - myAccelerometer1;
-		float y = Input.acceleration.y - myAccelerometer1;
-		float z = Input.acceleration.z - myAccelerometer1;
+		float y = Input.acceleration.y - myAccelerometer2;
+		float z = Input.acceleration.z - myAccelerometer3;
 		float _AccelDiff = Mathf.Sqrt(x * x + y * y + z * z);
 		// A shake counts when the change magnitude reaches 2.2. Triggers are spaced at least .5 s
 		// apart. A pending magazine bump takes the shake instead of firing.

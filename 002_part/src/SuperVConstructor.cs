@@ -458,15 +458,15 @@ public class SuperVConstructor : MonoBehaviour {
 		// Low Pass Filter removes gravity from accelerometer data
 		//
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
+		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f));
+		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f));
 		
 		float dX = Input.acceleration.x - myAccelerometer1;
-	    float dY = Input.acceleration.y - myAccelerometer1;
-	    float dZ = Input.acceleration.z - myAccelerometer1;
+	    float dY = Input.acceleration.y - myAccelerometer2;
+	    float dZ = Input.acceleration.z - myAccelerometer3;
 	    float acceleration = Mathf.Sqrt(dX * dX + dY * dY + dZ * dZ);
 		
-	    // A shake counts when the reading differs from myAccelerometer1 by a length of at least
+	    // A shake counts when the reading differs from the filtered values by a length of at least
 	    // 2.2 (Input.acceleration is in g). At most one shake is handled every 0.5 s of scaled
 	    // time.
 	    if( acceleration >= 2.2f && ( Time.time > lastTime + 0.5f ) ){

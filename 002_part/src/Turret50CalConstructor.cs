@@ -327,15 +327,13 @@ public class Turret50CalConstructor : MonoBehaviour
         // takes 10% of the new reading, so a steady tilt settles in while a sudden jerk stands out
         // against it.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        // The y and z filters blend with myAccelerometer1, not with their own previous values, so
-        // myAccelerometer2 and myAccelerometer3 are not used in the shake magnitude below.
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-        // Each axis is measured against the filtered x value; the differences form a vector whose
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+        // Each axis is measured against its filtered value; the differences form a vector whose
         // length says how hard the device was shaken.
         float num = Input.acceleration.x - myAccelerometer1;
-        float num2 = Input.acceleration.y - myAccelerometer1;
-        float num3 = Input.acceleration.z - myAccelerometer1;
+        float num2 = Input.acceleration.y - myAccelerometer2;
+        float num3 = Input.acceleration.z - myAccelerometer3;
         // Example: a raw reading of (2, 1, 0) against a filtered 0 gives sqrt(4 + 1 + 0) ≈ 2.24,
         // just over the 2.2 shake threshold.
         float num4 = Mathf.Sqrt((num * num + num2 * num2) + num3 * num3);

@@ -456,11 +456,11 @@ public class UMP45Constructor : MonoBehaviour {
 		// steady 1.0 after 0 gives 0.1, 0.19, 0.271 and so on, so shake is a sudden change, not a
 		// constant tilt.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		var deltaX = Input.acceleration.x - myAccelerometer1;
-		var deltaY = Input.acceleration.y - myAccelerometer1;
-		var deltaZ = Input.acceleration.z - myAccelerometer1;
+		var deltaY = Input.acceleration.y - myAccelerometer2;
+		var deltaZ = Input.acceleration.z - myAccelerometer3;
 		var shake = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		
 		// Time.time is scaled, so the 0.5 s cooldown lasts 2 real seconds in slow motion at

@@ -503,14 +503,11 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		// Low-pass filter with weight 0.1 on the new sample, so a steady tilt settles in about ten
 		// fixed steps while a sudden jerk stands out against the running average.
 		this.myAccelerometer1 = UnityEngine.Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
-		// The y and z averages blend against myAccelerometer1 (the x average), not their own
-		// previous values, and the differences below also subtract the x average, so the shake
-		// magnitude is measured from one shared baseline.
-		this.myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + this.myAccelerometer1 * 0.9f;
+		this.myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
+		this.myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
 		float num = UnityEngine.Input.acceleration.x - this.myAccelerometer1;
-		float num2 = UnityEngine.Input.acceleration.y - this.myAccelerometer1;
-		float num3 = UnityEngine.Input.acceleration.z - this.myAccelerometer1;
+		float num2 = UnityEngine.Input.acceleration.y - this.myAccelerometer2;
+		float num3 = UnityEngine.Input.acceleration.z - this.myAccelerometer3;
 		// Shake magnitude; at or above 2.2 it counts as a shake. Example: a raw sample of (2, 1,
 		// 0) with baseline 0 gives sqrt(4 + 1 + 0) ≈ 2.24, which fires.
 		float num4 = UnityEngine.Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);

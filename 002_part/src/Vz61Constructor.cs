@@ -479,13 +479,13 @@ public class Vz61Constructor : MonoBehaviour {
         //Update the gravity vector, while filtering the acceleration values to account for 
         //transverse acceleration of the player.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
  
         // Compute the magnitude of movement by the current event.
         float accX = Input.acceleration.x - myAccelerometer1;
-        float accY = Input.acceleration.y - myAccelerometer1;
-        float accZ = Input.acceleration.z - myAccelerometer1;
+        float accY = Input.acceleration.y - myAccelerometer2;
+        float accZ = Input.acceleration.z - myAccelerometer3;
  
         //If the movement speed reached, we execute the code contains... 
         //  and Time.time is to prevent it from being executed for the following 0.5 second.

@@ -332,11 +332,11 @@ public class glock18constructor : MonoBehaviour
         // after one step and about 0.65 after ten, so slow tilts are absorbed and sudden jerks are
         // not.
         this.myAccelerometer1 = (Input.acceleration.x * 0.1f) + (this.myAccelerometer1 * 0.9f);
-        this.myAccelerometer2 = (Input.acceleration.y * 0.1f) + (this.myAccelerometer1 * 0.9f);
-        this.myAccelerometer3 = (Input.acceleration.z * 0.1f) + (this.myAccelerometer1 * 0.9f);
+        this.myAccelerometer2 = (Input.acceleration.y * 0.1f) + (this.myAccelerometer2 * 0.9f);
+        this.myAccelerometer3 = (Input.acceleration.z * 0.1f) + (this.myAccelerometer3 * 0.9f);
         var deltaX = Input.acceleration.x - this.myAccelerometer1;
-        var deltaY = Input.acceleration.y - this.myAccelerometer1;
-        var deltaZ = Input.acceleration.z - this.myAccelerometer1;
+        var deltaY = Input.acceleration.y - this.myAccelerometer2;
+        var deltaZ = Input.acceleration.z - this.myAccelerometer3;
         // Length of the gap between the raw reading and the smoothed value. Input.acceleration is
         // in units of g, so a shake must stand 2.2 g or more away from the smoothed value to
         // count.
