@@ -132,6 +132,8 @@ public static class OBBPackageInfo
 		
 	public static Texture2D LoadTexture (int type, string textureName) {
 		if (PlayerPrefs.GetInt ("IsGoogleProject") == 1) {
+		// A bundle that failed to load at startup gives no texture.
+		if (bundles[type] == null) return null;
 		// Reads .asset straight after LoadAsync without waiting on the request.
 		return bundles[type].LoadAsync(textureName, typeof(Texture2D)).asset as Texture2D;
 		} else {

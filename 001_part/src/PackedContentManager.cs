@@ -191,7 +191,7 @@ public class PackedContentManager : MonoBehaviour
 
 			if (localBundleRequest.error != null) {
 				Debug.LogWarning (localBundleRequest.error);
-				// On failure the slot stays null, and later loads from this bundle throw.
+				// On failure the slot stays null, and later texture loads from this bundle give none.
 				yield return null;
 			} else {
 				 OBBPackageInfo.bundles [type] = localBundleRequest.assetBundle;
