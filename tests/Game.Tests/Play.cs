@@ -24,7 +24,7 @@ public static class Play
 			if (!Commands.Run(line)) break;
 	}
 
-	static string Capture(Action run)
+	public static string Capture(Action run)
 	{
 		lock (gate)
 		{

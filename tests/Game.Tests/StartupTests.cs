@@ -74,4 +74,16 @@ public class StartupTests
 		Assert.Equal(new[] { "Kar98Body", "kept" }, gun.renderer.materials.Select(m => m.mainTexture.name));
 		Assert.Equal(single ? null : "Kar98Bolt", child.renderer.material.mainTexture?.name);
 	}
+
+	[Fact]
+	public void AGroupWhoseBundleFailedToLoadLeavesItsTexturesBlank()
+	{
+		Play.Run("frames 330", google: true);
+		Assert.Null(OBBPackageInfo.bundles[(int)OBBPackageInfo.bundleGroups.TextureAxisGuns]);
+		GameObject gun = new GameObject("Kar98") { active = false };
+		gun.AddComponent<Renderer>().sharedMaterial = new Material { name = "Kar98Body" };
+		gun.AddComponent<PackedTextureManager>().assetBundleWithTextures = PackedTextureManager.bundleGroups.TextureAxisGuns;
+		Assert.DoesNotContain("[exception]", Play.Capture(() => gun.active = true));
+		Assert.Null(gun.renderer.material.mainTexture);
+	}
 }
