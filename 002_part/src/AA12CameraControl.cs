@@ -34,10 +34,7 @@ public class AA12CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// This overwrites the saved preference just read, so movement is never inverted by the
-		// stored setting.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waiting one frame lets the joystick initialise before it is hidden.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -39,8 +39,7 @@ public class ACRCameraControl : MonoBehaviour
 		cameraTransform = GetComponent<Transform>();
 		// The joystick starts hidden and only appears once zoom is turned on.
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()

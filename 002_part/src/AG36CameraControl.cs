@@ -34,8 +34,7 @@ public class AG36CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		// The hide runs one frame after start, so the pad stays hidden until SetZoom(true) flashes
 		// it.

@@ -8,9 +8,7 @@ public class AK47CameraControl : MonoBehaviour
 	public IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// This overwrites the stored preference, so the direction is always 1.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame so the thumbstick is initialised before its GUI is hidden.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

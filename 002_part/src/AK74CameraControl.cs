@@ -20,10 +20,7 @@ public class AK74CameraControl : MonoBehaviour
 	public virtual void Start() {
 		cameraTransform = ((Transform)(GetComponent(typeof(Transform))));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference just read, so thumbstickDirection is always 1 and stick
-		// movement is never inverted.
-		thumbstickDirection=1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	public virtual void Update() {

@@ -35,10 +35,7 @@ public class AT4CameraControl : MonoBehaviour
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        // The stored preference is read but then overwritten, so panning direction is always 1
-        // after Start; assigning -1 would invert panning.
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

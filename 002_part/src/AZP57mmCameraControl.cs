@@ -36,9 +36,7 @@ public class AZP57mmCameraControl : MonoBehaviour
     public IEnumerator Start()
     {
         cameraTransform = (Transform)(this).GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The stored preference is read, then overwritten, so direction is always 1 here.
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waiting one frame lets other Start methods run before the overlay is hidden.
         yield return null;
 

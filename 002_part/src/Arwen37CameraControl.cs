@@ -24,9 +24,7 @@ public class Arwen37CameraControl : MonoBehaviour
 
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // This overwrites the saved preference, so the pan direction is always 1.
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

@@ -14,10 +14,7 @@ public class ArxCameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The stored preference read just above is always overwritten here, so movement direction
-        // is always 1 and never inverted.
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waiting one frame before hiding the thumbstick lets the thumbstick run its own start-up
         // first.
         yield return null;

@@ -36,10 +36,7 @@ public class AutoMag180CameraControl : MonoBehaviour
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The stored preference is read and then always overridden with 1, so the pan direction is
-		// never inverted.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()

@@ -19,8 +19,7 @@ public class B30CameraControl : MonoBehaviour {
 	public IEnumerator Start () {
 		cameraTransform = GetComponent<Transform>();
 
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 
 		yield return null;
 

@@ -27,8 +27,7 @@ public class BazookaCameraControl : MonoBehaviour
 	{
 		cameraTransform = (Transform)gameObject.GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	public virtual void Update()

@@ -33,8 +33,7 @@ public class BlunderbussCameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // The thumbstick is hidden one frame after start.
         yield return null;
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

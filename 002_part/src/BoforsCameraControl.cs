@@ -25,10 +25,7 @@ public class BoforsCameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overwrites the stored preference, so pan direction is always 1 whatever PlayerPrefs
-        // holds.
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the joystick, so the hide starts after the first Update.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -29,10 +29,7 @@ public class BrenCameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         this.cameraTransform = (Transform)GetComponent(typeof(Transform));
-        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The saved direction is always overwritten with 1, so the stored preference has no
-        // effect.
-        this.thumbstickDirection = 1f;
+        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         yield return null;
         this.moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
     }

@@ -28,9 +28,7 @@ public class BrownBessCameraControl : MonoBehaviour{
 	public virtual IEnumerator Start(){
 		//makes a reference to the camera's transform
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The saved preference is always overwritten, so the stick direction is never inverted.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waiting one frame lets the joystick initialise before it is hidden.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -22,9 +22,7 @@ public class BrowningHPCameraControl : MonoBehaviour
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The saved preference is read but then overwritten, so the direction is always 1.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 		
 	virtual public void Update()

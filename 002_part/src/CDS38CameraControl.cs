@@ -26,9 +26,7 @@ public class CDS38CameraControl : MonoBehaviour
 	public virtual IEnumerator Start ()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the saved preference, so panning direction is always 1.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the thumbstick; moveTouchPad must be assigned by then.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

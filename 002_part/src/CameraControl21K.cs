@@ -20,10 +20,7 @@ public class CameraControl21K : MonoBehaviour {
 	public System.Collections.IEnumerator Start() {
 				cameraTransform = GetComponent(typeof (Transform)) as Transform;
 				cameraResetPosition = transform.position;
-				thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-				// Overrides the stored preference, so the inverted direction is never used; 1
-				// keeps stick and view moving the same way.
-				thumbstickDirection = 1;
+				thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 				// Waits one frame before hiding the thumbstick so it starts hidden.
 				yield return null;
 				moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -28,10 +28,7 @@ public class CannonCameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform) ((Component) this).GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The stored preference is read and then overwritten, so panning direction is always 1
-        // here.
-        thumbstickDirection = (float) 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Hiding the stick waits one frame before it runs.
         yield return null;
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

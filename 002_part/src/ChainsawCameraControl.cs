@@ -17,8 +17,7 @@ public class ChainsawCameraControl : MonoBehaviour {
 
 	public virtual IEnumerator Start(){
 		cameraTransform = (Transform) GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1.0f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 	}

@@ -30,9 +30,7 @@ public class Colt1851CameraControl : MonoBehaviour{
 	public virtual IEnumerator Start () {
 		cameraTransform = (Transform) GetComponent (typeof(Transform));
 		
-		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
-		// Overrides the saved preference, so the value is always 1.
-		thumbstickDirection = 1.0f;
+		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
 		// Waits one frame before hiding the joystick.
 		yield return null;
 		var tempf = moveTouchPad.HideGUI();

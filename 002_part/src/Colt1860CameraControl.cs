@@ -17,8 +17,7 @@ public class Colt1860CameraControl : UnityEngine.MonoBehaviour {
 	}
 	public virtual System.Collections.IEnumerator Start() {
 		cameraTransform = (UnityEngine.Transform)GetComponent(typeof(UnityEngine.Transform));
-		thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the stick.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

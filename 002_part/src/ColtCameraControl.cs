@@ -24,9 +24,7 @@ public class ColtCameraControl : MonoBehaviour {
 	public void Start(){
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
-		// The stored preference is overwritten here, so the pan direction is always 1.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
 	}
 
 	public void Update() {	

@@ -18,9 +18,7 @@ public class Corrige1777CameraControl : MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         cameraTransform = (transform as Transform);
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overrides the stored preference, so the saved value never takes effect.
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the stick graphic.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI() as System.Collections.IEnumerator);

@@ -20,9 +20,7 @@ public class CrossbowCameraControl : MonoBehaviour {
 	{
 		cameraTransform = (Transform)(GetComponent(typeof(Transform)));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// This always overrides the saved value, so the stored preference has no effect.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	public virtual void Update()

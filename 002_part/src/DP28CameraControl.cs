@@ -18,10 +18,7 @@ public class DP28CameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform)(GetComponent(typeof(Transform)));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The saved direction is always overwritten with 1, so the stored preference has no
-        // effect.
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waiting a frame lets the joystick start up before it is hidden.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

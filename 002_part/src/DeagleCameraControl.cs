@@ -23,8 +23,7 @@ public class DeagleCameraControl : MonoBehaviour
 	{
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;
 		
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1.0f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Hiding the thumbstick is deferred one frame after Start begins.
 		yield return null;
 		this.moveTouchPad.StartCoroutine(this.moveTouchPad.HideGUI());

@@ -35,9 +35,7 @@ public class DoubleBarrelCameraControl : MonoBehaviour
     public virtual void Start()
     {
         cameraTransform = (Transform) GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The stored preference is always overwritten, so panning is never inverted.
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
     }
 

@@ -52,10 +52,7 @@ public class DoubleBarrelFlintlockCameraControl : MonoBehaviour
     public IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        // This stored value is always overwritten by the next line.
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        ///force camera thumbstick direction to default
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         
         // Waiting one frame before hiding the thumbstick gives the joystick a frame to run its own
         // Start first.

@@ -40,8 +40,7 @@ public class DragunovCameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         this.cameraTransform = (Transform) this.GetComponent(typeof(Transform));
-        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        this.thumbstickDirection = 1f;
+        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // The thumbstick is hidden one frame after Start begins.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

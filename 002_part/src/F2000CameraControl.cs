@@ -23,8 +23,7 @@ public class F2000CameraControl : MonoBehaviour
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	public virtual void Update (){

@@ -43,10 +43,7 @@ public class FGM148CameraControl : MonoBehaviour
 	{
 		cameraTransform = ((Transform)(this.GetComponent(typeof(Transform))));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference read just above, so the saved direction never takes
-		// effect and stick input is applied unmirrored.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()

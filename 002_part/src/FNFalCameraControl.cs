@@ -29,8 +29,7 @@ public class FNFalCameraControl : UnityEngine.MonoBehaviour
             this.cameraTransform = ((UnityEngine.Transform)(UnityEngine.Component)this.GetComponent(typeof(UnityEngine.Transform)));
             // The stick controls start hidden and appear only through SetZoom(true).
             this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
-            this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-            this.thumbstickDirection = 1F;
+            this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1);
         }
         
         public virtual void Update()

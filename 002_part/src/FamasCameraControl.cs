@@ -32,10 +32,7 @@ public class FamasCameraControl : MonoBehaviour {
 	public virtual void Start () {
 		cameraTransform = GetComponent( typeof( Transform) ) as Transform;
 		moveTouchPad.StartCoroutine( moveTouchPad.HideGUI() );
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The stored preference read above is overwritten here, so panning always follows the
-		// stick's direction.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	//---------------------------------------------

@@ -10,10 +10,8 @@ public class FlamerCameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform) GetComponent(typeof (Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
-		// Overrides the stored preference, so panning always uses direction 1.
-		thumbstickDirection = 1;
 		yield return moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
 	}
 

@@ -24,8 +24,7 @@ public class Flintlock50CalCameraControl : MonoBehaviour
     public virtual IEnumerator  Start ()
     {
         cameraTransform = (Transform) GetComponent (typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
-        thumbstickDirection = 1.0f;
+        thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
         // Waits one frame before hiding the stick graphics, so the hide runs after the first
         // frame.
         yield return null;

@@ -29,8 +29,7 @@ public class G36CCameraControl : MonoBehaviour
 	public virtual IEnumerator Start ()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the pad's display.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

@@ -35,8 +35,7 @@ public class GAU12CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the stick's GUI.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

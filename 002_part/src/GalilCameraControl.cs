@@ -27,10 +27,7 @@ public class GalilCameraControl : MonoBehaviour
     {
         cameraTransform = ((Transform)(GetComponent(typeof(Transform))));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overrides the saved preference read just above, so the pan direction is always 1 (not
-        // inverted) whatever PlayerPrefs holds.
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public void Update()

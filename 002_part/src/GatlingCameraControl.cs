@@ -37,8 +37,7 @@ public class GatlingCameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// The GUI is hidden one frame after start, so the touch pad begins hidden until
 		// SetZoom(true).
 		yield return null;

@@ -19,9 +19,7 @@ public class Glock18CameraControl : MonoBehaviour
     IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // This overrides the stored preference, so the direction is always 1.
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waiting one frame lets the joystick finish its own start-up before its graphics are
         // hidden.
         yield return null;

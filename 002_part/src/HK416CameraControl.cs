@@ -42,10 +42,7 @@ public class HK416CameraControl : MonoBehaviour
         cameraTransform = (UnityEngine.Transform)GetComponent(typeof(UnityEngine.Transform));
         // The thumbstick starts hidden and is only shown again once SetZoom turns zoom on.
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-        thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-        // The stored preference read above is always overwritten here, so thumbstick movement is
-        // never inverted.
-        thumbstickDirection = 1f;
+        thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

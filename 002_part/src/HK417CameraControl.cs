@@ -25,11 +25,8 @@ public class HK417CameraControl : MonoBehaviour {
         // The stick starts hidden and only appears through SetZoom.
         moveTouchPad.StartCoroutine (moveTouchPad.HideGUI ());
         
-        thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
+        thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
         
-        // This overrides the stored preference, so the stick direction is always 1 and never
-        // inverted.
-        thumbstickDirection = 1.0f;
     }
     
     // Update is called once per frame

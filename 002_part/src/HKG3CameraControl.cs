@@ -28,10 +28,7 @@ public class HKG3CameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         this.cameraTransform = base.GetComponent<Transform>();
-        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // This overwrites the stored preference, so the pan direction is always 1 whatever
-        // "thumbstickDirection" holds.
-        this.thumbstickDirection = 1f;
+        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the joystick; the joystick stays hidden until
         // SetZoom(true) shows it.
         yield return null;

@@ -34,8 +34,7 @@ public class HKGMGCameraControl : MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         cameraTransform= (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection= PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection= 1.0f;
+        thumbstickDirection= PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the thumbstick GUI.
         yield return null;
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

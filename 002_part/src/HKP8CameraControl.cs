@@ -15,8 +15,7 @@ public class HKP8CameraControl : MonoBehaviour
 		cameraTransform = (Transform)base.GetComponent(typeof(Transform));
 		// The thumbstick starts hidden and is shown only by SetZoom(true).
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()

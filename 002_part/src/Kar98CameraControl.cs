@@ -42,9 +42,7 @@ public class Kar98CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference, so the pan direction is always 1 whatever was saved.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the thumbstick, so it starts hidden until the first zoom
 		// in.
 		yield return null;

@@ -25,9 +25,7 @@ public class L85A2CameraControl : MonoBehaviour
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// This replaces the value read from PlayerPrefs, so movement always uses a direction of 1.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	public virtual void Update()
 	{

@@ -20,8 +20,7 @@ public class M102CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent( typeof(Transform) );
-		thumbstickDirection = PlayerPrefs.GetFloat( "thumbstickDirection" );
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame, so the stick is hidden only after every Start of the first frame has
 		// run.
 		yield return null;

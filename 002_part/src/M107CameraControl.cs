@@ -23,10 +23,7 @@ public class M107CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The saved preference is read but always overwritten, so panning direction is never
-		// inverted.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the stick, so it starts hidden.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

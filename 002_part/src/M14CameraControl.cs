@@ -24,10 +24,7 @@ public class M14CameraControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Start () {
 		cameraTransform=(Transform)GetComponent(typeof(Transform));
-		thumbstickDirection=PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference, so movement is never inverted; a value of -1 here would
-		// reverse the stick.
-		thumbstickDirection=1;
+		thumbstickDirection=PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 	}

@@ -23,10 +23,7 @@ public class M14EBRCameraControl : MonoBehaviour{
 	 /// </summary>
 	 IEnumerator Start(){
 		 cameraTransform = (Transform)GetComponent(typeof(Transform));
-		 thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		 // Overwrites the stored preference, so the saved direction has no effect and movement is
-		 // never inverted.
-		 thumbstickDirection = 1;
+		 thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		 yield return null;
 		 	 moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 	 }

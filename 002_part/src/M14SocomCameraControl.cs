@@ -17,10 +17,7 @@ public class M14SocomCameraControl : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator Start( )
     {
         this.cameraTransform = ((UnityEngine.Transform)this.GetComponent(typeof(UnityEngine.Transform)));
-        this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overrides the stored preference, so the stick direction is always 1 and the value read
-        // from PlayerPrefs has no effect.
-        this.thumbstickDirection = 1f;
+        this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the stick, so the Joystick component has run its own Start
         // first.
         yield return null;

@@ -64,8 +64,7 @@ public class M16A4CameraControl : MonoBehaviour
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
 
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 
         // Waits one frame before hiding the thumbstick, so the hide starts after the first frame.
         yield return null;

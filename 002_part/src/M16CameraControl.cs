@@ -21,10 +21,7 @@ public class M16CameraControl : MonoBehaviour
     public IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // The stored preference read just above is always overwritten here, so the stick direction
-        // is never inverted.
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the stick's controls.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -32,8 +32,7 @@ public class M1903CameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the joystick graphic.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

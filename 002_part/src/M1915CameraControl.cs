@@ -25,10 +25,7 @@ public class M1915CameraControl : MonoBehaviour
 		// Only this object's Transform is moved; stick input is mapped through it, so movement
 		// follows the camera's own axes.
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The stored preference is overwritten, so movement is never inverted whatever PlayerPrefs
-		// holds.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		
 		// Waiting one frame lets the joystick finish its own Start before it is told to hide.

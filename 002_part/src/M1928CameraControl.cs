@@ -30,10 +30,7 @@ public class M1928CameraControl : MonoBehaviour {
 		cameraTransform = (Transform) GetComponent(typeof(Transform));
 
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference, so the camera always moves with the thumbstick's sign
-		// as read.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		
 	}
 

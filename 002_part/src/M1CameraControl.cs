@@ -21,10 +21,7 @@ public class M1CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the saved "thumbstickDirection" read just above, so the pan direction is
-		// always 1 and the stored preference has no effect.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the stick, so the Joystick has run its own Start before
 		// HideGUI is called.
 		yield return null;

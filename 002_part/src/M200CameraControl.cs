@@ -37,8 +37,7 @@ public class M200CameraControl : MonoBehaviour
         // Stick axes are turned into world space through this object's own transform.
         cameraTransform = (Transform)GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

@@ -46,8 +46,7 @@ public class M202A1CameraControl : MonoBehaviour {
 		cameraTransform = gameObject.GetComponent(typeof(Transform)) as Transform;
 		// Start needs moveTouchPad assigned, since the pad runs its own GUI coroutines.
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1.0f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 
 	}
 

@@ -31,8 +31,7 @@ public class M249CameraControl : MonoBehaviour
 	public System.Collections.IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Wait one frame so the pad is hidden only after every script's Start has run.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

@@ -23,10 +23,7 @@ public class M2CameraControl : UnityEngine.MonoBehaviour {
 
  public virtual System.Collections.IEnumerator Start () {
   this.cameraTransform = (UnityEngine.Transform)this.GetComponent(typeof(UnityEngine.Transform));
-  this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-  // The stored preference is read and then always overwritten with 1, so panning direction is
-  // never inverted here.
-  this.thumbstickDirection = 1;
+  this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1);
 
   // Waiting one frame lets the touch pad finish its own Start before HideGUI runs.
   yield return null;

@@ -23,11 +23,8 @@ public class M3CameraControl : MonoBehaviour {
 	
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		
-		// Overwrites the stored preference, so movement direction is always 1 (not inverted)
-		// whatever PlayerPrefs holds.
-		thumbstickDirection = 1.0f;
 		
 		// Waits one frame before hiding the thumbstick display, so it starts hidden while not
 		// zoomed.

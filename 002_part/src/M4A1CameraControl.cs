@@ -29,10 +29,7 @@ public class M4A1CameraControl : MonoBehaviour
         this.cameraTransform = (Transform)this.GetComponent(typeof(Transform));
 		this.moveTouchPad.StartCoroutine(moveTouchPad.HideGUI ());
 
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-            // The saved preference read above is always overwritten here, so movement is never
-            // inverted by it.
-            thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

@@ -28,8 +28,7 @@ public class M60CameraControl : MonoBehaviour
         cameraTransform = GetComponent(typeof(Transform)) as Transform;
         // The stick starts hidden to match the unzoomed state until SetZoom is called.
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

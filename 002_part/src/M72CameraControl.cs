@@ -40,8 +40,7 @@ public class M72CameraControl : MonoBehaviour
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

@@ -44,8 +44,7 @@ public class M79CameraControl : MonoBehaviour
         cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
         // The stick starts hidden, matching the initial zoomed-out state.
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

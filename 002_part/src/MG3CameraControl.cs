@@ -35,10 +35,7 @@ public class MG3CameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform) GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overrides the value just read from PlayerPrefs, so the saved setting never takes effect
-        // and movement is never inverted.
-        thumbstickDirection = 1.0F;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the thumbstick, so the joystick has a frame to run its own
         // setup before HideGUI.
         yield return null;

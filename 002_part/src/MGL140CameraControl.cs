@@ -21,8 +21,7 @@ public class MGL140CameraControl
         {
                 cameraTransform = ((Transform)(GetComponent(typeof(Transform))));
                 moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-                thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-                thumbstickDirection = 1f;
+                thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         }
 
                 public virtual void Main () {}

@@ -26,8 +26,7 @@ public class MP44CameraControl : MonoBehaviour {
 	public virtual void Start() {
 		cameraTransform = (Transform)GetComponent (typeof(Transform));
 		moveTouchPad.StartCoroutine (moveTouchPad.HideGUI ());
-		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
 	}
 
 	public virtual void Update() {

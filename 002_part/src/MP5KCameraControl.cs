@@ -21,8 +21,7 @@ public class MP5KCameraControl : MonoBehaviour
         cameraTransform = GetComponent(typeof(Transform)) as Transform;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());  // hide thumbstick GUI at beginning
 
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public void Update()

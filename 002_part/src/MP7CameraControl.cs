@@ -30,8 +30,7 @@ public class MP7CameraControl : MonoBehaviour
 	public IEnumerator Start ()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waiting one frame lets every Start run before the joystick is hidden.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

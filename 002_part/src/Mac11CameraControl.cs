@@ -26,8 +26,7 @@ public class Mac11CameraControl : MonoBehaviour
 		// camera's orientation.
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine( moveTouchPad.HideGUI() );
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	void Update() 

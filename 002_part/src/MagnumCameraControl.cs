@@ -35,9 +35,7 @@ public class MagnumCameraControl : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference, so the multiplier is always 1.
-		thumbstickDirection = (float)1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the joystick GUI.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

@@ -38,8 +38,7 @@ public class Mateba6CameraControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         cameraTransform = (Transform)(GetComponent(typeof(Transform)));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the joystick.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -21,9 +21,8 @@ public class MaximM4CameraControl : MonoBehaviour
     public virtual IEnumerator Start() {
         cameraTransform = gameObject.GetComponent(typeof(Transform)) as Transform;
 
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 
-        thumbstickDirection = 1;
         // Waits one frame before hiding the pad.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -29,9 +29,7 @@ using System.Collections;
         public virtual IEnumerator Start()
         {
             cameraTransform = (Transform)this.GetComponent(typeof(Transform));
-            thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-            // Overrides the stored preference, so the stick direction is always 1 here.
-            thumbstickDirection = 1f;
+            thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
             // Waits a frame before hiding the stick.
             yield return null;
             moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

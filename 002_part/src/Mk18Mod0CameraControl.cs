@@ -33,10 +33,7 @@ public class Mk18Mod0CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference just read, so panning direction is always 1 (not
-		// inverted) regardless of the saved value.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the thumbstick, giving the joystick a frame to initialize
 		// first.
 		yield return null;

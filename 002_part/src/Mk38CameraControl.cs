@@ -40,9 +40,7 @@ public class Mk38CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		this.cameraTransform = (Transform) ((Component) this).GetComponent(typeof(Transform));
-		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference, so the direction is always 1.
-		this.thumbstickDirection = 1f;
+		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// The joystick is hidden only after one frame has passed.
 		yield return null;
 		this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());

@@ -20,8 +20,7 @@ public class Mk43Mod0CameraControl : MonoBehaviour
 	IEnumerator Start()
 	{
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the joystick.
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

@@ -26,9 +26,7 @@ public class MortarCameraControl : MonoBehaviour{
 		cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
 		// The joystick stays hidden until SetZoom(true) shows it.
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The saved preference is overwritten here, so the inversion factor is always 1.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	// Update is called once per frame

@@ -23,9 +23,7 @@ public class MosinNagantCameraControl : MonoBehaviour
     public IEnumerator Start()
     {
         cameraTransform = (Transform) GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overrides the stored preference, so the saved value never takes effect.
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the joystick, so the hide starts after the first frame.
         yield return null;
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());

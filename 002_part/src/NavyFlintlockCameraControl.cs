@@ -32,9 +32,7 @@ public class NavyFlintlockCameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = ((Transform)GetComponent(typeof(Transform)));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the saved preference, so direction is always 1.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the thumbstick.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

@@ -20,9 +20,7 @@ public class P08CameraControl : MonoBehaviour {
 	public virtual void Start (){
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// This overwrites the stored preference, so thumbstickDirection is always 1 after Start.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	public virtual void Update (){
 		if (zoomedIn) {

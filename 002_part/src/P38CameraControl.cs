@@ -26,8 +26,7 @@ public class P38CameraControl : MonoBehaviour
 	{
 		this.cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
 		this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
-		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		this.thumbstickDirection = 1f;
+		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()

@@ -18,10 +18,7 @@ public class P99CameraControl : MonoBehaviour {
 	public void Start () {
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The stored preference read above is overwritten here, so the direction multiplier is
-		// always 1 after Start.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public void Update() {

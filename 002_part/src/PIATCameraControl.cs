@@ -26,8 +26,7 @@ public class PIATCameraControl : MonoBehaviour {
     public virtual void Start(){
         cameraTransform = (Transform) GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update (){

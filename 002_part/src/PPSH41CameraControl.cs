@@ -26,10 +26,7 @@ public class PPSH41CameraControl : MonoBehaviour
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
         moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overrides the stored preference read above, so the saved thumbstick direction never
-        // takes effect and movement is always unflipped.
-        thumbstickDirection = 1f;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

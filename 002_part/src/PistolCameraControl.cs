@@ -63,9 +63,7 @@ public class PistolCameraControl : MonoBehaviour
         this.cameraTransform = ((Transform) this.GetComponent(typeof(Transform)));
         // The joystick starts hidden and appears only when SetZoom(true) is called.
         this.moveTouchPad.StartCoroutine(this.moveTouchPad.HideGUI());
-        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        // This overrides the stored preference, so the stick direction is always 1 (not inverted).
-        this.thumbstickDirection = 1;
+        this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
     }
 
     public virtual void Update()

@@ -14,8 +14,7 @@ public class PocketFlintlockCameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		this.cameraTransform = (Transform)(object)this.GetComponent(typeof(Transform));
-		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		this.thumbstickDirection = 1f;
+		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		// Waiting one frame before hiding lets the thumbstick finish its own startup, so the
 		// controls start hidden.

@@ -20,10 +20,7 @@ public class RevolvingRifleCameraControl : MonoBehaviour
 	public IEnumerator Start () 
 	{
 		cameraTransform = (Transform)GetComponent ( typeof (Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
-		// The stored preference is overwritten here, so panning direction is always 1 regardless
-		// of the saved value.
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
 		// Waiting one frame before hiding lets other Start methods run first.
 		yield return null;
 		moveTouchPad.StartCoroutine (moveTouchPad.HideGUI());

@@ -36,8 +36,7 @@ public class SKSCameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", (float)0);
-		thumbstickDirection = (float)1;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", (float)1);
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
 	}

@@ -20,10 +20,7 @@ public class SR25CameraControl : MonoBehaviour
 	{
 		cameraTransform = ((Transform)GetComponent(typeof(Transform)));
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overwrites the stored preference, so direction is always 1 and the saved value has no
-		// effect.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	/// <summary>

@@ -18,8 +18,7 @@ public class SW357CameraControl : MonoBehaviour {
 	public Joystick moveTouchPad;
 	public IEnumerator Start() {
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// The guide is hidden one frame later, after the first frame's Start calls have run.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

@@ -23,9 +23,7 @@ public class SWModel3CameraControl : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overwrites the stored preference, so the direction is always 1.
-		thumbstickDirection = 1F;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the thumbstick.
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

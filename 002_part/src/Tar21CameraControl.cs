@@ -27,10 +27,7 @@ public class Tar21CameraControl : MonoBehaviour
 	{
 		this.cameraTransform = (Transform)this.GetComponent<Transform>();
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// This overrides the saved preference, so the direction multiplier is always 1 whatever
-		// was stored.
-		this.thumbstickDirection = 1;
+		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 	
 	public virtual void Update ()

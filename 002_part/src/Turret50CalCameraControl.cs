@@ -8,9 +8,7 @@ public class Turret50CalCameraControl : MonoBehaviour
 	public IEnumerator Start ()
 	{
 		cameraTransform = (Transform) GetComponent(typeof(Transform));	
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overwrite the stored value for now.
-		thumbstickDirection = 1.0F;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 
 		// Waits one frame before hiding the stick overlay, so the Joystick has had a chance to run
 		// its own Start first.

@@ -35,9 +35,7 @@ public class UMP45CameraControl : MonoBehaviour
 		Component component = GetComponent(typeof(Transform));
 		cameraTransform = (Transform)component;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the value just read from PlayerPrefs.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()

@@ -7,9 +7,7 @@ public virtual void Start()
 {
 cameraTransform = GetComponent(typeof(Transform)) as Transform;
 moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-// Overrides the stored preference, so panning always uses direction 1.
-thumbstickDirection = 1;
+thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 }
 public virtual void Update()
 {

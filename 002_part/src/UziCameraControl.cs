@@ -19,9 +19,7 @@ public class UziCameraControl : MonoBehaviour {
 	public virtual void Start () {
 		cameraTransform = GetComponent(typeof(Transform)) as Transform;	
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// The saved preference is overwritten here, so panning always uses a direction of 1.
-		thumbstickDirection = 1.0f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}	
 
 	public virtual void Update () {

@@ -4,9 +4,7 @@ public class UziSMGCameraControl : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         cameraTransform = (UnityEngine.Transform) GetComponent(typeof(UnityEngine.Transform));
-        thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-        // Overwrites the stored preference, so the value read from PlayerPrefs has no effect.
-        thumbstickDirection = 1.0F;
+        thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Waits one frame before hiding the joystick, so the joystick's own Start has run first.
         yield return null;
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());

@@ -39,8 +39,7 @@ public class ZIS3CameraControl : MonoBehaviour
 	{
 		cameraTransform = (Transform) GetComponent (typeof(Transform));
 		cameraResetPosition = transform.position;
-		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection");
-		thumbstickDirection = 1;
+		thumbstickDirection = PlayerPrefs.GetFloat ("thumbstickDirection", 1);
 		// Waits one frame before hiding the thumbstick controls.
 		yield return null;
 		moveTouchPad.StartCoroutine (moveTouchPad.HideGUI ());
