@@ -129,6 +129,26 @@ public class GunsAtoLTests
 		Assert.Equal(17, Levels.Field("ammo"));
 	}
 
+	/// <summary>The trigger held past half a second fires once more where a round is live, a round a shot; a spent round only clicks.</summary>
+	[Theory]
+	[InlineData("AZP57mm", 2, "10")]
+	[InlineData("21K", 1, "0")]
+	public void HoldingTheTriggerFiresOnlyLiveRoundsOneEach(string level, int shots, string ammo)
+	{
+		Play.Run(Arm, level: level);
+		string output = Play.Continue("drag TriggerControl 0 0 60\nframes 30");
+		Assert.Equal(shots, System.Text.RegularExpressions.Regex.Matches(output, @"\[audio\] soundMaker\d\n").Count);
+		Assert.Equal(ammo, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>A reload tapped while a shot is still firing is refused: the magazine keeps its rounds.</summary>
+	[Fact]
+	public void AReloadDuringAShotKeepsTheRounds()
+	{
+		Play.Run("tap GUIControlFire\nframes 30\n" + Rack + "tap GUIControlFire\ntap GUIControlReload\nframes 300", level: "AK47");
+		Assert.Equal(28, Levels.Field("ammo"));
+	}
+
 	/// <summary>Before the action is worked, the fire control only clicks: no round leaves the magazine.</summary>
 	[Theory]
 	[InlineData("AK47", "tap GUIControlFire", "30")]
