@@ -177,6 +177,29 @@ public class GunsAtoLTests
 		Assert.Equal(full, Levels.Describe(Levels.Field("ammo")));
 	}
 
+	/// <summary>The reload control tapped while the shot's trigger hold still bars a reload: no reload, and the magazine keeps its rounds.</summary>
+	[Theory]
+	[InlineData("FG42", "19")]
+	[InlineData("HK416", "28")]
+	public void AReloadBarredRightAfterAShotKeepsTheRounds(string level, string left)
+	{
+		Play.Run(Arm + Rack + "tap GUIFireButton\ntap GUIControlReload\nframes 100", level: level);
+		Assert.Equal(left, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>The double-barrelled flintlock's reload loads both barrels each time: after the second shot too, one charge rammed leaves the gun tilted for the other barrel's.</summary>
+	[Fact]
+	public void TheDoubleBarrelFlintlockReloadsBothBarrelsEachTime()
+	{
+		const string Shot = Hammer + Hammer + Fire + "\nframes 70\ntap clipIndicator\nframes 60\n";
+		const string Charge = "drag FlaskControl -370 -140\nframes 200\ndrag SlideControl 0 120\nframes 300\n";
+		Play.Run(Arm + Shot + Charge + Charge, level: "DoubleBarrelFlintlock");
+		Assert.False((bool)Levels.Field("isTilted"));
+		Play.Continue(Shot + Charge);
+		Assert.True((bool)Levels.Field("isTilted"));
+		Assert.True((bool)Levels.Field("isChambered"));
+	}
+
 	/// <summary>The settings panel: slow motion on and off, the thumbstick direction kept in PlayerPrefs where the gun keeps it, unlimited ammo.</summary>
 	[Theory]
 	[InlineData("AK47", "tap GUIControlFire", 0f)]
