@@ -292,4 +292,39 @@ public class GunsAtoLTests
 		Play.Continue("tap otherSideGUI\nframes 90");
 		Assert.Equal(true, Levels.Field("viewNormal"));
 	}
+
+	/// <summary>LR308's fire button held in its automatic mode keeps firing until the magazine runs dry.</summary>
+	[Fact]
+	public void LR308HeldOnAutomaticKeepsFiring()
+	{
+		Play.Run(Arm + Rack, level: "LR308");
+		Play.Continue("drag GUIFireButton 0 0 60\nframes 30");
+		Assert.Equal(0, (int)Levels.Field("ammo"));
+	}
+
+	/// <summary>HKP8 fired double action (hammer decocked from the other side) with one round left in the magazine: the slide stays forward on the round
+	/// chambered, and locks back only on the shot that empties the gun.</summary>
+	[Fact]
+	public void HKP8DoubleActionLocksTheSlideOnlyOnTheLastRound()
+	{
+		Play.Run(Arm + Rack + string.Concat(Enumerable.Repeat(Fire + "\n", 13)) + "tap otherSideGUI\nframes 120\n"
+			+ "tap DecockerControl\nframes 30\ntap DecockerControl\nframes 30\ntap DecockerControl\nframes 30", level: "HKP8");
+		Assert.Equal(false, Levels.Field("isCocked"));
+		Play.Continue(Fire);
+		Assert.Equal(false, Levels.Field("topLock"));
+		Assert.Equal(true, Levels.Field("chambered"));
+		Play.Continue(Fire);
+		Assert.Equal(true, Levels.Field("topLock"));
+	}
+
+	/// <summary>Kar98's grenade, fired and followed, the camera brought back by hand: the grenade loader is offered again and loads the next grenade.</summary>
+	[Fact]
+	public void Kar98LoadsAnotherGrenadeAfterTheCameraIsBroughtBackByHand()
+	{
+		Play.Run(Arm + "tap GUIControlReload\nframes 300\ntap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 20\ntap grenadeGUI\nframes 10\n"
+			+ "tap background\nframes 60\ntap GUIControlGrenade\nframes 150", level: "Kar98");
+		Assert.Equal(true, Levels.Field("grenadeLoaded"));
+		Play.Continue(Fire + "\nframes 30\ntap ReturnCameraControl\nframes 120\ntap GUIControlGrenade\nframes 150");
+		Assert.Equal(true, Levels.Field("grenadeLoaded"));
+	}
 }
