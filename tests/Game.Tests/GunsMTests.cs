@@ -137,6 +137,25 @@ public class GunsMTests
 		Assert.Equal(full, (int)Show("ammo"));
 	}
 
+	/// <summary>The reload control tapped while the shot's trigger hold still runs starts no reload, and the magazine keeps its rounds.</summary>
+	[Theory]
+	[InlineData("Mac11", 29)]
+	[InlineData("MP5Mark2", 28)]
+	public void AReloadTappedWhileFiringKeepsTheRounds(string level, int rounds)
+	{
+		Play.Run(Arm + "drag SlideControl -150 0\nframes 30\ntap GUIFireButton\ntap GUIControlReload\nframes 120", level: level);
+		Assert.Equal(rounds, (int)Show("ammo"));
+	}
+
+	/// <summary>A single-shot launcher: the trigger held past the auto-fire wait fires its one round once, then clicks on the spent chamber.</summary>
+	[Fact]
+	public void TheML20sHeldTriggerFiresItsRoundOnce()
+	{
+		string output = Play.Run(Arm + "drag TriggerControl 0 0 60\nframes 30", level: "ML20");
+		Assert.Single(output.Split('\n'), l => l.StartsWith("[audio] soundMaker"));
+		Assert.Contains("[audio] emptyClick\n", output);
+	}
+
 	/// <summary>The settings panel: slow motion and back, unlimited ammo, the thumbstick direction kept; on guns whose controls are objects or GUI textures.</summary>
 	[Theory]
 	[InlineData("M4A1")]
