@@ -154,6 +154,26 @@ public class EffectsTests
 		Assert.All(bricks, b => Assert.NotEqual(Vector3.zero, b.rigidbody.velocity));
 	}
 
+	/// <summary>A grenade that meets the back wall's collider before the bricks explodes once.</summary>
+	[Theory]
+	[InlineData(typeof(M79FindBricksTrigger), "M79")]
+	public void AGrenadeMeetingTheBackWallThenTheBricksExplodesOnce(Type script, string level)
+	{
+		Play.Run("", level: level);
+		Thing("BackWallCollider", new Vector3(0, 0, 2), typeof(BoxCollider)).transform.parent = Thing("BackWall", Vector3.zero).transform;
+		Bricks(0, 5);
+		GameObject grenade = (GameObject)Object.Instantiate(Levels.Placeholder("FireGrenadePrefab"), new Vector3(0, 0, 1), Quaternion.identity);
+		MonoBehaviour trigger = (MonoBehaviour)grenade.GetComponent(script);
+		script.GetField("grenade").SetValue(trigger, grenade);
+		script.GetField("grenadeNormal").SetValue(trigger, true);
+		grenade.collider.isTrigger = true;
+		grenade.rigidbody.useGravity = false;
+		grenade.rigidbody.velocity = new Vector3(0, 0, 20);
+
+		string output = Play.Continue("frames 200");
+		Assert.Equal(1, output.Split('\n').Count(l => l == "[audio] explosionSound"));
+	}
+
 	[Theory]
 	[InlineData(typeof(TriggerExplosionRemotelyRPG), "RPG7", "Missile3D")]
 	[InlineData(typeof(TriggerExplosionRemotelyM202A1), "M202A1", "LowerRocket")]
