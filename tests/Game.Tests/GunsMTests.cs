@@ -156,6 +156,18 @@ public class GunsMTests
 		Assert.Contains("[audio] emptyClick\n", output);
 	}
 
+	/// <summary>The M2 zoomed in fires by a drag of its trigger: each shot takes a round from the belt.</summary>
+	[Fact]
+	public void TheM2sZoomedTriggerTakesARoundEachShot()
+	{
+		Play.Run(Arm + "drag SlideControl -600 0\ntap GUIZoomButton\nframes 60", level: "M2");
+		int before = (int)Show("ammo");
+		string output = Play.Continue("drag TriggerControl 0 -300\nframes 30");
+		int shots = output.Split('\n').Count(l => l.StartsWith("[audio] soundMaker"));
+		Assert.True(shots > 0);
+		Assert.Equal(before - shots, (int)Show("ammo"));
+	}
+
 	/// <summary>The settings panel: slow motion and back, unlimited ammo, the thumbstick direction kept; on guns whose controls are objects or GUI textures.</summary>
 	[Theory]
 	[InlineData("M4A1")]
