@@ -95,6 +95,30 @@ public class GunsNtoZTests
 		Assert.Equal(full, Levels.Field("ammo"));
 	}
 
+	/// <summary>A reload tapped while the shot still holds the gun (isFiring) is refused: the magazine keeps its rounds.</summary>
+	[Theory]
+	[InlineData("OldColtConversion", "drag SlideControl -200 0")]
+	[InlineData("P38", "drag DecockerControl 0 20\ndrag SlideControl -500 0")]
+	[InlineData("P90", "drag SlideControl -200 0")]
+	public void AReloadTappedDuringTheShotIsRefusedAndKeepsTheRounds(string level, string work)
+	{
+		Run(level, work);
+		int rounds = (int)Levels.Field("ammo");
+		Play.Continue("tap GUIFireButton\ntap GUIControlReload\nframes 200");
+		Assert.Equal(rounds - 1, Levels.Field("ammo"));
+	}
+
+	/// <summary>PPK: one round left in the magazine and the hammer let down by the decocker, the double-action pull fires and feeds that round; the slide does not lock back on it.</summary>
+	[Fact]
+	public void ADoubleActionShotWithOneRoundLeftFeedsItAndLeavesTheSlideForward()
+	{
+		Run("PPK", "drag SlideControl -400 0\nframes 30\n" + string.Concat(Enumerable.Repeat("tap GUIFireButton\nframes 60\n", 4)) + "tap DecockerControl\nframes 30\ntap DecockerControl");
+		Assert.Equal((1, false), ((int)Levels.Field("ammo"), (bool)Levels.Field("isCocked")));
+		Play.Continue("tap GUIFireButton\nframes 60");
+		Assert.Equal((0, true), ((int)Levels.Field("ammo"), (bool)Levels.Field("chambered")));
+		Assert.False((bool)Levels.Field("topLock"));
+	}
+
 	/// <summary>The settings, whether the gun holds its GUI textures in fields (P90) or finds them by path (P08, Vz61).</summary>
 	[Theory]
 	[InlineData("P90")]
