@@ -272,4 +272,32 @@ public class GunsNtoZTests
 		string output = Play.Continue("tap background\nframes 10\ndrag SlideControl -100 0\nframes 20\ndrag SlideControl 100 0\nframes 30\ntap GUIFireButton\nframes 30");
 		Assert.Contains("[audio] gunShot", output);
 	}
+
+	/// <summary>SuperV: the trigger pulled in the zoomed view spends one round, as the fire button does.</summary>
+	[Fact]
+	public void TheSuperVTriggerPulledZoomedInSpendsOneRound()
+	{
+		string output = Run("SuperV", "drag SlideControl -200 0\nframes 30\ntap GUIZoomButton\nframes 60\ndrag TriggerControl -700 0\nframes 60");
+		Assert.Single(output.Split('\n'), l => l.StartsWith("[audio] soundMaker"));
+		Assert.Equal(28, Levels.Field("ammo"));
+	}
+
+	/// <summary>A reload tapped while the shot still holds the trigger is refused and leaves the magazine as it was.</summary>
+	[Theory]
+	[InlineData("UziSMG", 31)]
+	[InlineData("AG36", 28)]
+	public void AReloadTappedWhileFiringLeavesTheRounds(string level, int rounds)
+	{
+		Run(level, "drag SlideControl -400 0\nframes 30\ntap GUIFireButton\ntap GUIControlReload\nframes 120");
+		Assert.Equal(rounds, Levels.Field("ammo"));
+	}
+
+	/// <summary>ZIS3: the trigger held past the auto-fire wait does not fire the spent round again; it clicks.</summary>
+	[Fact]
+	public void TheZIS3TriggerHeldDoesNotFireTheSpentRoundAgain()
+	{
+		string output = Run("ZIS3", "drag TriggerControl 0 0 60\nframes 60");
+		Assert.Single(output.Split('\n'), l => l.StartsWith("[audio] soundMaker"));
+		Assert.Contains("[audio] emptyClick", output);
+	}
 }
