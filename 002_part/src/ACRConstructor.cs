@@ -513,6 +513,7 @@ public class ACRConstructor : MonoBehaviour {
 		
 		if(Input.GetKeyUp(KeyCode.Escape)) {
 			if(firstTouch == true) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -733,6 +734,7 @@ public class ACRConstructor : MonoBehaviour {
 
 	public void CheckBackToGunSelection() {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos) == true) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

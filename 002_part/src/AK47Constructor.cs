@@ -432,6 +432,7 @@ public class AK47Constructor : MonoBehaviour
 			if (Input.GetKeyUp(KeyCode.Escape))
 				{if (firstTouch==true)
 					{
+					Time.timeScale=1;
 					// The Loading scene reads the LoadLevel key to decide which scene comes next.
 					PlayerPrefs.SetString("LoadLevel","GunSelection4");
 					audio.PlayOneShot(menuSound1);
@@ -720,6 +721,7 @@ public class AK47Constructor : MonoBehaviour
 			{
 			if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 				{
+			    		   	 Time.timeScale=1;
 			    		   	 PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			    		   	 audio.PlayOneShot(menuSound1);
 			    		   	 Application.LoadLevel("Loading");

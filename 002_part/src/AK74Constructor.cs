@@ -506,6 +506,7 @@ public class AK74Constructor : MonoBehaviour {
 		// drags are all ignored until one touch has been completed.
 		if (Input.GetKeyUp("escape") && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			AudioSource audioScript2 = audio; 
 			audioScript2.PlayOneShot(menuSound1);
@@ -737,6 +738,7 @@ public class AK74Constructor : MonoBehaviour {
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			AudioSource audioScript3 = audio; 
 			audioScript3.PlayOneShot(menuSound1);

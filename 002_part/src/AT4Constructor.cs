@@ -739,6 +739,8 @@ cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCamera
 // this scene.
 if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 {
+Time.timeScale = (float) 1;
+Time.fixedDeltaTime = (float) 0.033;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -841,6 +843,7 @@ if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 // Restores the normal physics step before leaving, because slow motion shortens it to 0.016 and
 // that value would persist into the next scene.
 Time.fixedDeltaTime = (float) 0.033;
+Time.timeScale = (float) 1;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");

@@ -734,6 +734,7 @@ public class AUGConstructor : MonoBehaviour
 		// scene from also working a control.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -955,6 +956,7 @@ public class AUGConstructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

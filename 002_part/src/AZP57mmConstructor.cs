@@ -489,6 +489,8 @@ public class AZP57mmConstructor : MonoBehaviour
 		// firstTouch guards every input branch. The first release after the scene loads only sets
 		// firstTouch, so a touch carried over from the previous scene is ignored.
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch )		{
+			Time.timeScale  =  1;
+			Time.fixedDeltaTime  =  0.033F;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -637,6 +639,7 @@ public class AZP57mmConstructor : MonoBehaviour
 			// Restores the physics step that slow motion may have changed before the next scene
 			// loads.
 			Time.fixedDeltaTime  =  0.033F;
+			Time.timeScale  =  1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

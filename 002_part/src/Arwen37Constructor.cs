@@ -733,6 +733,7 @@ public class Arwen37Constructor : MonoBehaviour
 			// The physics step goes back to the normal 0.033 s before leaving the scene, in case
 			// slow motion had changed it.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			// The Loading scene reads this key to know which scene to open next.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);

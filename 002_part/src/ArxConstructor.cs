@@ -402,6 +402,7 @@ public class ArxConstructor : MonoBehaviour
 		}
 		if ( Input.GetKeyUp ( KeyCode.Escape ) && firstTouch )
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ( "LoadLevel", "GunSelection4" );
 			audio.PlayOneShot ( menuSound1 );
 			Application.LoadLevel ( "Loading" );
@@ -667,6 +668,7 @@ public class ArxConstructor : MonoBehaviour
 	{
 		if ( GUIControlSelectGun.guiTexture.HitTest ( fingerPos ) )
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot ( menuSound1 );
 			Application.LoadLevel ( "Loading" );

@@ -360,6 +360,7 @@ public class AutoMag180Constructor : MonoBehaviour
         // Stores the target scene under LoadLevel before loading the Loading scene.
         if ((Input.GetKeyUp(KeyCode.Escape)) && (firstTouch))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -563,6 +564,7 @@ public class AutoMag180Constructor : MonoBehaviour
     public virtual void  CheckBackToGunSelection (){
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

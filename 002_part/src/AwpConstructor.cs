@@ -368,6 +368,7 @@ public class AwpConstructor : MonoBehaviour{
 		
 		//Go back to lobby
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch){
+			Time.timeScale = 1f;
 			// The target level name is stored under LoadLevel before the Loading scene is opened.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
@@ -619,6 +620,7 @@ public class AwpConstructor : MonoBehaviour{
 	public virtual void CheckBackToGunSelection(){
 		
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+				Time.timeScale = 1f;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");

@@ -423,6 +423,8 @@ public virtual void Update () {
 
 	// Back and menu keys are ignored until the first touch has been released.
 	if((Input.GetKeyUp(KeyCode.Escape))&&(firstTouch == true)) {
+		Time.timeScale = 1 ;
+		Time.fixedDeltaTime = 0.033f;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");
@@ -621,6 +623,7 @@ public virtual void CheckBackToGunSelection() {
 			// The normal physics step is restored before leaving, in case slow motion had
 			// shortened it.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1 ;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

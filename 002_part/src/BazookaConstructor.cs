@@ -450,6 +450,8 @@ public class BazookaConstructor : MonoBehaviour
 
         //Quit button handlers 
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
+            Time.timeScale=1;
+            Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel","GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -573,6 +575,7 @@ public class BazookaConstructor : MonoBehaviour
             // Puts back the normal physics step, since leaving while in slow motion would
             // otherwise carry the 0.016 step into the next scene.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale=1;
             PlayerPrefs.SetString("LoadLevel","GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -829,6 +829,7 @@ public class BlunderbussConstructor  : MonoBehaviour
 	public void CheckBackToGunSelection() 
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1); 
 			Application.LoadLevel("Loading");

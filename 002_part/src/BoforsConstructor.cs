@@ -649,6 +649,8 @@ public class BoforsConstructor : MonoBehaviour
 		// mouse-up, so the release of the touch that opened the scene is swallowed.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			((Component)this).audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -774,6 +776,7 @@ public class BoforsConstructor : MonoBehaviour
 		if (((GUIElement)GUIControlSelectGun.guiTexture).HitTest(fingerPos))
 		{
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			((Component)this).audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -483,6 +483,8 @@ public class BrenConstructor : MonoBehaviour {
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)//back key or android "back" key
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel ("Loading");
@@ -695,6 +697,7 @@ public class BrenConstructor : MonoBehaviour {
 			// fixedDeltaTime outlives the scene, so it is put back to the normal 0.033 before
 			// leaving in case slow motion is on.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			
 			audio.PlayOneShot(menuSound1);

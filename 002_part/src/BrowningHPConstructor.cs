@@ -402,6 +402,7 @@ public class BrowningHPConstructor : MonoBehaviour {
 		
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch ) //back to menu
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot ( menuSound1 );
 			Application.LoadLevel("Loading");
@@ -572,6 +573,7 @@ public class BrowningHPConstructor : MonoBehaviour {
 	{
 		if ( GUIControlSelectGun.guiTexture.HitTest(fingerPos) ) 
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot (menuSound1 );
 			Application.LoadLevel("Loading");

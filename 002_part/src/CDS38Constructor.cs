@@ -549,6 +549,7 @@ public class CDS38Constructor : MonoBehaviour {
             }
         }
         if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -695,6 +696,7 @@ public class CDS38Constructor : MonoBehaviour {
 
     public virtual void CheckBackToGunSelection() {
         if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

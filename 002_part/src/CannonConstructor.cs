@@ -614,6 +614,8 @@ public class CannonConstructor : MonoBehaviour {
 		// On Android, KeyCode.Escape is the back key. The loading scene reads "LoadLevel" to know
 		// which scene to open next.
 		if (Input.GetKeyUp (KeyCode.Escape) && firstTouch) {
+			Time.timeScale = 1.0f;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -743,6 +745,7 @@ public class CannonConstructor : MonoBehaviour {
 			// This fixed timestep is set before leaving, since Time settings carry over into the
 			// next scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1.0f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

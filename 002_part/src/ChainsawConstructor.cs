@@ -171,6 +171,7 @@ public class ChainsawConstructor : MonoBehaviour
 		// only sets the flag, so the touch that opened the scene is not taken as input.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -301,6 +302,7 @@ public class ChainsawConstructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -642,6 +642,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape) && firstTouch)
         {
+            UnityEngine.Time.timeScale = 1;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -825,6 +826,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            UnityEngine.Time.timeScale = 1;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");

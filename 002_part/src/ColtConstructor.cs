@@ -336,6 +336,7 @@ public class ColtConstructor : MonoBehaviour
         // finger release, so no input is handled before one tap has been fully released.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection4");
             this.audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -505,6 +506,7 @@ public class ColtConstructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             this.audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

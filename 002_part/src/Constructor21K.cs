@@ -587,6 +587,8 @@ public class Constructor21K : MonoBehaviour
 
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
         {
+            Time.timeScale = 1;
+            Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -837,6 +839,7 @@ public class Constructor21K : MonoBehaviour
         {
             // Resets the physics step before loading the next scene.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -598,6 +598,7 @@ public class Corrige1777Constructor : MonoBehaviour {
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch){
 		// handle the back key on android
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -787,6 +788,7 @@ public class Corrige1777Constructor : MonoBehaviour {
 	public virtual void CheckBackToGunSelection()
 	{
             if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");

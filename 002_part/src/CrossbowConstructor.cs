@@ -745,6 +745,7 @@ public class CrossbowConstructor : MonoBehaviour {
 			// Loading another scene restores the normal fixed step. Otherwise slow motion's 0.016
 			// would carry over, because Time.fixedDeltaTime is global.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

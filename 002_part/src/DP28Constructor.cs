@@ -508,6 +508,8 @@ public class DP28Constructor : MonoBehaviour
 		// carried over from the previous scene does nothing.
 		if(Input.GetKeyUp(KeyCode.Escape)&&firstTouch)
 		{
+			Time.timeScale=1;
+			Time.fixedDeltaTime=.033f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -772,6 +774,7 @@ public class DP28Constructor : MonoBehaviour
 			// The physics step is restored before leaving the scene, because slow motion may have
 			// changed it and Time settings carry across scene loads.
 			Time.fixedDeltaTime=.033f;
+			Time.timeScale=1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -370,6 +370,7 @@ public class DeagleConstructor : MonoBehaviour {
 		
 		// On Android, Unity reports the back key as Escape.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -557,6 +558,7 @@ public class DeagleConstructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -394,6 +394,7 @@ public class DeringerConstructor : MonoBehaviour
 			// ignores the touch that carried over from the previous scene.
 			if(Input.GetKeyUp(KeyCode.Escape)&&firstTouch)
 			{
+				Time.timeScale = 1;
 				// The loading scene reads this key to decide which scene to open next, so it must
 				// be set before LoadLevel.
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
@@ -509,6 +510,7 @@ public class DeringerConstructor : MonoBehaviour
 	}
 	public virtual void  CheckBackToGunSelection (){
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -439,6 +439,7 @@ public class DoubleBarrelConstructor : MonoBehaviour
 	
 	if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) // Exit
 	{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);	
 			Application.LoadLevel("Loading");
@@ -530,6 +531,7 @@ public class DoubleBarrelConstructor : MonoBehaviour
     {
 	if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);	
 			Application.LoadLevel("Loading");

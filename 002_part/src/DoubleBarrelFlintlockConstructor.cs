@@ -620,6 +620,7 @@ public class DoubleBarrelFlintlockConstructor : MonoBehaviour {
 		//outside touch stuff
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -810,6 +811,7 @@ public class DoubleBarrelFlintlockConstructor : MonoBehaviour {
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

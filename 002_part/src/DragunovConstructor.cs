@@ -437,6 +437,7 @@ public class DragunovConstructor : MonoBehaviour
 		
 		if(Input.GetKeyUp (KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -655,6 +656,7 @@ public class DragunovConstructor : MonoBehaviour
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");	

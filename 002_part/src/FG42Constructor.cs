@@ -451,6 +451,7 @@ public class FG42Constructor : MonoBehaviour {
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
 			
 			// Return to gun selection
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ("LoadLevel","GunSelection3");
 			gameObject.audio.PlayOneShot(menuSound1);
         	Application.LoadLevel("Loading");
@@ -640,6 +641,7 @@ public class FG42Constructor : MonoBehaviour {
 	public void CheckBackToGunSelection() {
 		
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ("LoadLevel","GunSelection3");
 			gameObject.audio.PlayOneShot(menuSound1);
         	Application.LoadLevel("Loading");

@@ -565,6 +565,8 @@ public class FGM148Constructor : MonoBehaviour {
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033F;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -719,6 +721,7 @@ public class FGM148Constructor : MonoBehaviour {
 			// The physics step is reset before leaving the scene, so slow motion's 0.016 s does
 			// not carry over to the next level.
 			Time.fixedDeltaTime = 0.033F;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -389,6 +389,7 @@ public class FlamerConstructor : MonoBehaviour {
         
       if(Input.GetKeyUp(KeyCode.Escape) && firstTouch)
       {
+         Time.timeScale = 1.0f;
          PlayerPrefs.SetString("LoadLevel", "GunSelection4");
          audio.PlayOneShot(menuSound1);
          Application.LoadLevel("Loading");
@@ -480,6 +481,7 @@ public class FlamerConstructor : MonoBehaviour {
    {
       if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
       {
+         Time.timeScale = 1.0f;
          PlayerPrefs.SetString("LoadLevel", "GunSelection4");
          audio.PlayOneShot(menuSound1);
          Application.LoadLevel("Loading");

@@ -640,6 +640,7 @@ public class Flintlock50CalConstructor : MonoBehaviour
 		// scene from acting here.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
     		audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -799,6 +800,7 @@ public class Flintlock50CalConstructor : MonoBehaviour
     {
     	if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
     		audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");		

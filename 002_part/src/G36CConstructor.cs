@@ -712,6 +712,7 @@ public class G36CConstructor : MonoBehaviour {
 		}
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			
 			audio.PlayOneShot(menuSound1);
@@ -967,6 +968,7 @@ public class G36CConstructor : MonoBehaviour {
 	
 	public void CheckBackToGunSelection () {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -353,6 +353,7 @@ public class GAU4Constructor : MonoBehaviour
         // touch that was still active when the scene loaded cannot trigger anything.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -458,6 +459,7 @@ public class GAU4Constructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -587,6 +587,7 @@ public class GalilConstructor : MonoBehaviour {
         // Escape and Menu are ignored until the first touch release has set firstTouch.
         if (Input.GetKeyUp(KeyCode.Escape) == true && firstTouch == true)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -833,6 +834,7 @@ public class GalilConstructor : MonoBehaviour {
     {
         if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

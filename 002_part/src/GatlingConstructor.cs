@@ -495,6 +495,8 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
         // finishes any earlier tap is swallowed.
         if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape) && firstTouch)
         {
+            UnityEngine.Time.timeScale = 1;
+            UnityEngine.Time.fixedDeltaTime = 0.033f;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -671,6 +673,7 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
             UnityEngine.Time.fixedDeltaTime = 0.033f;
+            UnityEngine.Time.timeScale = 1;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");

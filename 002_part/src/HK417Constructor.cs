@@ -647,6 +647,7 @@ public void Update ()
 		// still held over from the scene that loaded this one.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			// The loading scene reads this key to decide which scene to open next.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
@@ -999,6 +1000,7 @@ if(userSliding == true)
 		
 		if(ray == true) 
 		{				
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

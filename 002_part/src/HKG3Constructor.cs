@@ -1011,6 +1011,7 @@ public class HKG3Constructor : MonoBehaviour
 		// trigger menus, back navigation or firing.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1302,6 +1303,7 @@ public class HKG3Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -719,6 +719,8 @@ public class HKGMGConstructor : MonoBehaviour
 		// Escape Button Control - Back to Gun Selection
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1008,6 +1010,7 @@ public class HKGMGConstructor : MonoBehaviour
 		{
 			// Restores a 0.033 s physics step before leaving, since Start set 0.02 for this scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);

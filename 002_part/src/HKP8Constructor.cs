@@ -570,6 +570,7 @@ public class HKP8Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -768,6 +769,7 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		if (((GUIElement)GUIControlSelectGun.guiTexture).HitTest(fingerPos))
 		{
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -465,6 +465,7 @@ public class Kar98Constructor : UnityEngine.MonoBehaviour { //<-----------------
 	
 		//Back button logic
 		if(UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape) && firstTouch){
+			UnityEngine.Time.timeScale = 1;
 			UnityEngine.PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			UnityEngine.Application.LoadLevel("Loading");
@@ -645,6 +646,7 @@ public class Kar98Constructor : UnityEngine.MonoBehaviour { //<-----------------
 	#region Gun Selection
 	public void CheckBackToGunSelection(){
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			UnityEngine.Time.timeScale = 1;
 			UnityEngine.PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			UnityEngine.Application.LoadLevel("Loading");

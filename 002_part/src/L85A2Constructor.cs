@@ -908,6 +908,7 @@ public class L85A2Constructor : MonoBehaviour
 		{
 			if (firstTouch)
 			{
+				Time.timeScale = 1f;
 				// The Loading scene reads LoadLevel to know which scene to open next.
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
@@ -1231,6 +1232,7 @@ public class L85A2Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -595,6 +595,7 @@ public class ag36constructor: MonoBehaviour {
 		
 		// ESCAPE
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true){
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -797,6 +798,7 @@ public class ag36constructor: MonoBehaviour {
   
    public void CheckBackToGunSelection(){
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -417,6 +417,7 @@ public class glock18constructor : MonoBehaviour
         if(Input.GetKeyUp(KeyCode.Escape))
             if(this.firstTouch == true)
             {
+                Time.timeScale = 1f;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 this.audio.PlayOneShot(this.menuSound1);
                 Application.LoadLevel("Loading");
@@ -597,6 +598,7 @@ public class glock18constructor : MonoBehaviour
     {
         if(this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
         {
+            Time.timeScale = 1f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             this.audio.PlayOneShot(this.menuSound1);
             Application.LoadLevel("Loading");
