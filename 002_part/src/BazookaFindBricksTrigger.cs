@@ -35,8 +35,8 @@ public class BazookaFindBricksTrigger : MonoBehaviour
     {
         GameObject brick = other.gameObject;
         // Only children of "RigiBricks" or "RigiBricks3" count as bricks; a collider with no
-        // parent would throw here.
-        if (((brick.transform.parent)).name == "RigiBricks" || ((brick.transform.parent)).name == "RigiBricks3")
+        // parent is skipped here.
+        if (brick.transform.parent != null && (((brick.transform.parent)).name == "RigiBricks" || ((brick.transform.parent)).name == "RigiBricks3"))
         {
             if (!(this.boltNormal))
             {

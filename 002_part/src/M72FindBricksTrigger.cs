@@ -37,8 +37,8 @@ public class M72FindBricksTrigger : MonoBehaviour{
 	public virtual  System.Collections.IEnumerator OnTriggerEnter( Collider  other ) {
 		GameObject brick = ((Component)other).gameObject;
 		// Only colliders whose parent is named "RigiBricks" or "RigiBricks3" count as bricks. A
-		// collider with no parent throws here before the BackWallCollider check below is reached.
-		if((((Transform)brick.transform.parent).name == "RigiBricks") || (((Transform)brick.transform.parent).name == "RigiBricks3"))
+		// collider with no parent is skipped here, so the BackWallCollider check below is reached.
+		if(brick.transform.parent != null && ((((Transform)brick.transform.parent).name == "RigiBricks") || (((Transform)brick.transform.parent).name == "RigiBricks3")))
 		{
 			if(!( boltNormal ))
 			{

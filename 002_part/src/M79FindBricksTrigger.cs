@@ -43,7 +43,7 @@ public class M79FindBricksTrigger : MonoBehaviour {
 		 GameObject brick = other.gameObject;
 		 
 		// We only want to destroy Bricks
-		if (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3") {
+		if (brick.transform.parent != null && (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3")) {
 			
 			if (!boltNormal) {
 			

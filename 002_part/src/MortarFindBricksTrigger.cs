@@ -42,8 +42,8 @@ public class MortarFindBricksTrigger : MonoBehaviour
 	{
 		GameObject brick = other.gameObject;
 		// Only children of RigiBricks or RigiBricks3 count as bricks; a collider with no parent
-		// throws here.
-		if (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3")
+		// is skipped here.
+		if (brick.transform.parent != null && (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3"))
 		{
 			if (!boltNormal)
 			{

@@ -36,9 +36,9 @@ public class RPG7FindBricksTrigger : MonoBehaviour
 	public virtual IEnumerator OnTriggerEnter(Collider other)
 	{
 		GameObject brick = other.gameObject;
-		// Throws if the touched collider has no parent transform, since parent.name is read before
-		// any other check.
-		if(brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3")
+		// A touched collider with no parent transform is skipped here, so the back wall check
+		// below is still reached.
+		if(brick.transform.parent != null && (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3"))
 		{
 			// A normal bolt never moves bricks and starts TriggerExplosion on every brick it
 			// touches, with no once-only guard.
