@@ -77,10 +77,12 @@ public class AT4FindBricksTrigger : MonoBehaviour {
 		}
 		if (brick.name == "BackWallCollider")
 		{
-			// This checks the flag but does not set it, so each hit on the back wall before any
-			// brick is hit starts another explosion.
+			// This sets the same flag as the brick path, so the explosion starts only once.
 			if (explosionAlreadyTriggered == false)
-			StartCoroutine(TriggerExplosion());
+			{
+				explosionAlreadyTriggered = true;
+				StartCoroutine(TriggerExplosion());
+			}
 		}
 	}
 		

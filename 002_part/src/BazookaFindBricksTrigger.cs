@@ -82,6 +82,7 @@ public class BazookaFindBricksTrigger : MonoBehaviour
         // Hitting the back wall sets off the explosion even if no brick was hit, but only once.
         if (((brick)).name == "BackWallCollider" && (this.explosionAlreadyTriggered == false))
         {
+            this.explosionAlreadyTriggered = true;
             StartCoroutine(TriggerExplosion());
         }
     }

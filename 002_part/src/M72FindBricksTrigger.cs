@@ -91,6 +91,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 		// The back wall only starts an explosion when no brick has already done so.
 		if((((UnityEngine.Object)brick).name == "BackWallCollider") && !( explosionAlreadyTriggered ))
 		{
+			explosionAlreadyTriggered = true;
 			StartCoroutine_Auto(TriggerExplosion());
 		}
 	}
