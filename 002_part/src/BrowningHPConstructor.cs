@@ -1245,6 +1245,7 @@ public class BrowningHPConstructor : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator PrepFireGun() 
 	{
+		int ammoAtPull = ammo;
 		if ( isCocked == false ) 
 		{
 			gunBody.animation.Play("HammerBack");
@@ -1252,7 +1253,10 @@ public class BrowningHPConstructor : MonoBehaviour {
 		}
 		
 		gunBody.animation.Play("HammerForward");
+		int ammoNow = ammo;
+		ammo = ammoAtPull;
 		FireGun();
+		ammo = ammoNow;
 	}
 	
 	
@@ -1263,8 +1267,8 @@ public class BrowningHPConstructor : MonoBehaviour {
 			firstBulletFired = true;
 			StartCoroutine(TriggerFade());
 		}
-		// ammo is already decremented by the caller, so 0 here means the shot emptied the
-		// magazine: the slide locks back (topLock) and the slide start is offset by 0.31.
+		// ammo is the count from before the caller's decrement, so 0 here means the magazine was
+		// empty: the slide locks back (topLock) and the slide start is offset by 0.31.
 		if ( ammo == 0 ) 
 		{
 			gunBody.animation.Rewind("FireLock");

@@ -1052,12 +1052,16 @@ if(Input.GetMouseButton(0) && firstTouch){
 	/// If the hammer is down it is cocked for one frame first, which gives double-action firing.
 	/// </summary>
 	public virtual IEnumerator PrepFireGun () {
+		int ammoAtPull = ammo;
 		if(!isCocked){
 			gunBody.animation.Play("HammerBack");
 			yield return null;
 			}
 		gunBody.animation.Play("HammerForward");
+		int ammoNow = ammo;
+		ammo = ammoAtPull;
 		StartCoroutine(FireGun());
+		ammo = ammoNow;
 	}
 	
 	public virtual IEnumerator FireGun () {

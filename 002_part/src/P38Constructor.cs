@@ -932,9 +932,9 @@ public class P38Constructor : MonoBehaviour
 			if (chambered && decockerUp)
 			{
 				// If the hammer is already cocked, PrepFireGun reaches FireGun before the
-				// decrement below runs. If it is not cocked, it waits one frame first, so FireGun
-				// then sees the lowered count. FireGun checks ammo == 0 to choose the slide-lock
-				// animation.
+				// decrement below runs. If it is not cocked, it waits one frame first, but FireGun
+				// still sees the count from before it. FireGun checks ammo == 0 to choose the
+				// slide-lock animation.
 				StartCoroutine_Auto(PrepFireGun());
 				// The zero check comes before the decrement. With ammo already at 0, the chambered
 				// round still fires and then the chamber is empty. With ammo at 1 the count drops
@@ -1110,13 +1110,17 @@ public class P38Constructor : MonoBehaviour
 	
 	public virtual IEnumerator PrepFireGun()
 	{
+		int ammoAtPull = ammo;
 		if (!isCocked)
 		{
 			gunBody.animation.Play("HammerBack");
 			yield return null;
 		}
 		gunBody.animation.Play("HammerForward");
+		int ammoNow = ammo;
+		ammo = ammoAtPull;
 		FireGun();
+		ammo = ammoNow;
 	}
 	
 	public virtual void FireGun()
