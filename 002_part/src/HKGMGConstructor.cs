@@ -1778,7 +1778,7 @@ public class HKGMGConstructor : MonoBehaviour
 		
 		// Only x is recalibrated here; y keeps the offset taken when sights view was entered.
 		Vector3 calibrationVector = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		sightsCalibrationVector.x = -calibrationVector.x;
 	}
 	

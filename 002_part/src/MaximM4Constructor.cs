@@ -1240,7 +1240,7 @@ public class MaximM4Constructor : MonoBehaviour {
 		audio.PlayOneShot (menuSound1);
 		
 		Vector3 dir = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 
 		sightsCalibrationVector.x = 0 - dir.x;
 	}
