@@ -1880,8 +1880,9 @@ public class HKGMGConstructor : MonoBehaviour
 			cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 			cameraControlScript.sightsViewActive = true;
 			sightsCalibrationVector = Input.acceleration;
-			// y is stored negated, so the current forward tilt cancels out when it is added in
+			// x and y are stored negated, so the current tilt cancels out when it is added in
 			// FixedUpdate.
+			sightsCalibrationVector.x = -Input.acceleration.x;
 			sightsCalibrationVector.y = -Input.acceleration.y;
 			
 			StartCoroutine(MoveCameraToSightsView ());

@@ -1325,8 +1325,9 @@ public class MaximM4Constructor : MonoBehaviour {
 			calibrateGUI.guiTexture.enabled = true;
 			cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 			cameraControlScript.sightsViewActive = true;
-			// The y axis is stored negated because sights movement uses -dir.x and +dir.y.
+			// x and y are stored negated, so adding them in FixedUpdate cancels the current tilt.
 			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector.x = - Input.acceleration.x;
 			sightsCalibrationVector.y = - Input.acceleration.y;
 			StartCoroutine(MoveCameraToSightsView());
 			

@@ -1330,9 +1330,10 @@ public class Mk38Constructor : MonoBehaviour
 
 			cameraControlScript.sightsViewActive = true;
 
-			// y is stored negated, so when FixedUpdate adds the live reading, the forward tilt
-			// held at entry gives zero on y.
+			// x and y are stored negated, so when FixedUpdate adds the live reading, the tilt
+			// held at entry gives zero.
 			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector.x = -Input.acceleration.x;
 			sightsCalibrationVector.y = -Input.acceleration.y;
 
 			StartCoroutine(MoveCameraToSightsView());
