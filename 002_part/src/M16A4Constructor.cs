@@ -1022,7 +1022,7 @@ using UnityEngine;
 				
 				// reposition grenades
 				
-				if (!silencerAttached && grenadeAttached) {
+				if (!silenced && grenadeAttached) {
 					if (viewNormal) 
 						grenade.renderer.enabled = true;
 					else

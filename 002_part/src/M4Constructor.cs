@@ -874,7 +874,7 @@ public class M4Constructor : MonoBehaviour
 		{
 			zooming = true;
 			zoomedIn = false;
-			if (!silencerAttached)
+			if (!silenced)
 			{
 				if (grenadeAttached)
 				{
