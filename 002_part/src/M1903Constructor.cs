@@ -1416,6 +1416,7 @@ public class M1903Constructor : global::UnityEngine.MonoBehaviour
                     grenadeFollowOffset = 0;
                     smoothing = 25;
                     yield return new WaitForSeconds(.5f);
+                    GUIGrenade.enabled = true;
                     grenadeOnScreen = true;
                     firingGrenade = false;
                     yield return new WaitForSeconds(.25f);

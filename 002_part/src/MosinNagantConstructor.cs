@@ -1573,6 +1573,7 @@ public class MosinNagantConstructor : MonoBehaviour {
 					smoothing = 25;
 
 					yield return new WaitForSeconds(0.5f);
+					GUIGrenade.guiTexture.enabled = true;
 					grenadeOnScreen = true;
 					firingGrenade = false;
 					yield return new WaitForSeconds(0.25f);
