@@ -1117,6 +1117,7 @@ public IEnumerator AnimateArrow() {
 
 public void CheckFireButton() {
 	if (GUIFireButton.guiTexture.HitTest (fingerPos)) {
+		triggerHeldDown = true;
 		// Outside the re-tap window, records the current release count; ConstantFireTimer compares
 		// against it to tell whether the finger is still down.
 		if (autoFireHold == false) currentTapReference = triggerTapReference;
@@ -1255,6 +1256,7 @@ if (isFiring == false) {
   RaycastHit hit;
   if (Physics.Raycast (ray, out hit, 5)) {
   	if (hit.collider.name == "TriggerControl") {
+  		triggerHeldDown = true;
   		if (autoFireHold == false) currentTapReference = triggerTapReference;
   		cameraControlScript.SetNavigate(false);
   		if (isBusy == false)
