@@ -45,6 +45,7 @@ public class M14CameraControl : MonoBehaviour {
 				var x=Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				cam=transform.position;
 				cam.x=x;
+				cam.y=0.39999960f;
 				transform.position=cam;
 			}
 			else{

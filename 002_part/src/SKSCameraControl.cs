@@ -64,10 +64,10 @@ public class SKSCameraControl : MonoBehaviour
 				Vector3 position = ((Component)this).transform.position;
 				float num;
 				position.x = (num = x);
+				position.y = 0.3999996f;
 				Vector3 vector3;
 				((Component)this).transform.position = (vector3 = position);
-				// Returning here leaves the height as moved by the stick in this mode; only the
-				// other zoomed mode pins y.
+				// Height is pinned here too, as in the other zoomed mode.
 				return;
 			}
 			float x2 = Mathf.Clamp(((Component)this).transform.position.x, -0.25f, 0.21f);

@@ -54,6 +54,7 @@ public class SVT40CameraControl : MonoBehaviour
 				float clamp = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 cam = transform.position;
 				cam.x =  clamp;
+				cam.y = 0.3999996f;
 				transform.position = cam;
 			}
 			else
