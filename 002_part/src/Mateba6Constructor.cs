@@ -2042,7 +2042,7 @@ public class Mateba6Constructor : MonoBehaviour
 	}
 	/// <summary>
 	/// Spin played in the open-chamber (OS) frames: six passes over the frames, then a random
-	/// chamber 1..6. It is skipped during the view turn, and chamberSpinning then stays set.
+	/// chamber 1..6. It is skipped during the view turn, and chamberSpinning is cleared either way.
 	/// </summary>
 	public virtual IEnumerator SpinChamber() {
 		if ( !movingToOtherSide ) {
@@ -2063,6 +2063,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			chamberSpinning = false;
 		}
+		chamberSpinning = false;
 	}
 	/// <summary>
 	/// Keeps slidingBullets set for a while after release, so the tilt unload cannot fire in the
