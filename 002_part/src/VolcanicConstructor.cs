@@ -1237,6 +1237,7 @@ public class VolcanicConstructor : MonoBehaviour
 			TutorialArrow.transform.position = position;
 			TutorialTrigger.guiTexture.enabled = false;
 			TutorialSafety.guiTexture.enabled = false;
+			TutorialArrowVertical.guiTexture.enabled = false;
 		}
 	}
 
