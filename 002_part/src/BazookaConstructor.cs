@@ -835,9 +835,11 @@ public class BazookaConstructor : MonoBehaviour
                 cameraAngles.y = 120;
                 mainCamera.transform.localEulerAngles = cameraAngles;
                 // While following or in sight view, the camera swings to the follow angle instead
-                // of simply turning round, and the follow offsets are set for this side.
-                grenadeFollowOffset = 20.42f;
-                cameraControlScript.grenadeOffset = 19.8f;
+                // of simply turning round; a follow also gets this side's follow offsets.
+                if (cameraHasFollowed){
+                    grenadeFollowOffset = 20.42f;
+                    cameraControlScript.grenadeOffset = 19.8f;
+                }
             }
             viewDifferentOffset = 1.62f;
             viewHeightJumpOffset = 0.175f;
@@ -861,8 +863,10 @@ public class BazookaConstructor : MonoBehaviour
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
             else{
-                grenadeFollowOffset = 21.38f;
-                cameraControlScript.grenadeOffset = 20.6f;
+                if (cameraHasFollowed){
+                    grenadeFollowOffset = 21.38f;
+                    cameraControlScript.grenadeOffset = 20.6f;
+                }
                 Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
                 cameraAngles.y = 48;
                 mainCamera.transform.localEulerAngles = cameraAngles;

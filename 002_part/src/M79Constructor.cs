@@ -1187,8 +1187,10 @@ public class M79Constructor : MonoBehaviour {
 				Vector3 sideAngles = mainCamera.transform.localEulerAngles;
 				sideAngles.y = 120;
 				mainCamera.transform.localEulerAngles = sideAngles;
-				grenadeFollowOffset = 20.420f;
-				cameraControlScript.grenadeOffset = 19.8f;
+				if(cameraHasFollowed){
+					grenadeFollowOffset = 20.420f;
+					cameraControlScript.grenadeOffset = 19.8f;
+				}
 			}
 			
 			if(isTutorialOn) TutorialStep(tutorialStep);
@@ -1218,8 +1220,10 @@ public class M79Constructor : MonoBehaviour {
 				sideAngles.y = 0;
 				mainCamera.transform.localEulerAngles = sideAngles;
 			} else {
-				grenadeFollowOffset = 21.38f;
-				cameraControlScript.grenadeOffset = 20.6f;
+				if(cameraHasFollowed){
+					grenadeFollowOffset = 21.38f;
+					cameraControlScript.grenadeOffset = 20.6f;
+				}
 				
 				Vector3 sideAngles = mainCamera.transform.localEulerAngles;
 				sideAngles.y = 48;
