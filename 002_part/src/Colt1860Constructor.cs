@@ -1118,11 +1118,9 @@ public virtual void Awake (){
 				}
 				yield return new WaitForSeconds(0.6f);
 				gunBody.animation.Play("RevertTilt");
+				isBusy = false;
+				reloading = false;
 			}
-			// These two flags are cleared even when ammo was not 0 and nothing ran. A tap on
-			// Reload All with rounds left therefore also ends a busy state.
-			isBusy = false;
-			reloading = false;
 		}
 }
 
