@@ -18,7 +18,7 @@ public class M870TacticalCameraControl : MonoBehaviour
 		this.cameraTransform = ((Transform)this.GetComponent(typeof(Transform)));
 		// The thumbstick starts hidden until SetZoom(true) shows it.
 		this.moveTouchPad.StartCoroutine(this.moveTouchPad.HideGUI());
-		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}
 
 	public virtual void Update()
@@ -31,8 +31,8 @@ public class M870TacticalCameraControl : MonoBehaviour
 			// speed * 0.8, not the vector length.
 			a *= this.speed * ((v.x > v.y) ? v.x : v.y);
 			a *= Time.deltaTime;
-			// thumbstickDirection comes from PlayerPrefs and defaults to 0 when unset, which stops
-			// all panning; a negative value inverts the stick.
+			// thumbstickDirection comes from PlayerPrefs and defaults to 1 when unset; a negative
+			// value inverts the stick.
 			this.transform.position += a * this.thumbstickDirection;
 			// X and Y are clamped after the move, so the view can never leave this box however
 			// large a frame's step is.

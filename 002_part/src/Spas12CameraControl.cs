@@ -33,7 +33,7 @@ public class Spas12CameraControl : MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         cameraTransform = (Transform)GetComponent(typeof(Transform));
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         yield return null;
         System.Collections.IEnumerator iterator = moveTouchPad.HideGUI();
         moveTouchPad.StartCoroutine(iterator);
