@@ -1497,16 +1497,12 @@ public class AA12Constructor : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Emptying the count first means a reload that finds the gun busy still leaves the magazine
-	/// count at zero.
-	/// </summary>
 	public virtual System.Collections.IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// The eject animation and its 0.8 s wait are skipped when a replacement magazine is
 			// already shown.

@@ -1343,10 +1343,10 @@ public class ACRConstructor : MonoBehaviour {
 	}
 
 	public IEnumerator Reload() {
-		ammo = 0;
 		if(isBusy == false) {
 			if(isFiring == false) {
 				isBusy = true;
+				ammo = 0;
 				// The ClipOut animation is skipped when a replacement magazine is already showing.
 				// Each reload keeps the gun busy for 0.45 s, or 1.25 s when ClipOut plays.
 				if(newAmmoOnScreen == false) {

@@ -1460,11 +1460,9 @@ public class AK74Constructor : MonoBehaviour {
 	
 	public virtual IEnumerator Reload()
 	{
-		// Ammo is zeroed before the busy check, so a reload tap that is refused while busy or
-		// firing still empties the count.
-		ammo = 0;	
 		if (isBusy == false && isFiring == false)
 		{
+			ammo = 0;	
 			isBusy = true;
 			
 			// When a replacement magazine is already on screen, the clip-out animation and its

@@ -1784,11 +1784,9 @@ public class ArxConstructor : MonoBehaviour
 
 	public virtual IEnumerator Reload ()
 	{
-		// Ammo is cleared at once, even if the reload is refused because the gun is busy or
-		// firing.
-		ammo = 0;
 		if ( ! isBusy && ! isFiring )
 		{
+			ammo = 0;
 			isBusy = true;
 			// With a new magazine waiting on screen, reload inserts it directly and resets the
 			// magazine drag state.

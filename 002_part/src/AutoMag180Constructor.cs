@@ -1133,16 +1133,11 @@ public class AutoMag180Constructor : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The magazine count is zeroed even if the reload is refused because the gun is busy or
-    /// firing.
-    /// </summary>
     public virtual IEnumerator Reload ()
     {
-        ammo = 0;
-       
         if (!isBusy && !isFiring)
         {
+            ammo = 0;
             isBusy = true;
             bulletLoad.active = false;
             if (!topLock)

@@ -1120,10 +1120,8 @@ public class AwpConstructor : MonoBehaviour{
 	
 	public virtual System.Collections.IEnumerator Reload(){
 		
-		// The count is cleared even when busy or firing stops the reload from running.
-		ammo = 0;
-		
 		if (!isBusy && !isFiring){
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");

@@ -1352,18 +1352,17 @@ public virtual IEnumerator Reload () {
 
 audio.PlayOneShot(reload3);
 
-// The old belt is emptied before the new crate is attached.
-ammo = 0;
-
 // The lid must be open before the crate locks in. The 0.5 s wait lets the open animation play.
 if(lidOpen == false) {
 	StartCoroutine(OpenLid());	
 	yield return new WaitForSeconds (0.5f);
 	}
 	
-// The reload is skipped if the gun is firing or busy, and in that case ammo stays at 0.
+// The reload is skipped if the gun is firing or busy, and in that case ammo is kept.
 if((isBusy == false)&&(isFiring == false)) {
 isBusy = true;
+// The old belt is emptied before the new crate is attached.
+ammo = 0;
 
 gunBody.animation.Rewind ("AmmoLock");
 gunBody.animation.Play ("AmmoLock");

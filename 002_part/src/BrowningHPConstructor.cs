@@ -1114,16 +1114,12 @@ public class BrowningHPConstructor : MonoBehaviour {
 	}
 	
 	
-	/// <summary>
-	/// The magazine is emptied before the busy check, so a reload during a shot still zeroes ammo
-	/// without playing the reload.
-	/// </summary>
 	public virtual IEnumerator Reload() 
 	{
 		if ( ammo > 0 ) magazineBullet.renderer.enabled = true; else magazineBullet.renderer.enabled = false;
-		ammo = 0;
 		if ( !isBusy && !isFiring ) 
 		{
+			ammo = 0;
 			isBusy = true;
 			if ( !topLock ) 
 			{

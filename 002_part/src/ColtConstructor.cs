@@ -1201,9 +1201,9 @@ public class ColtConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        ammo = 0;
         if (isBusy == false && isFiring == false)
         {
+            ammo = 0;
             isBusy = true;
             if (topLock == false)
             {

@@ -1467,15 +1467,11 @@ public class DP28Constructor : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// ammo is cleared before the busy check, so a reload request that is refused still empties the
-	/// count.
-	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo=0;
 		if(!isBusy&&!isFiring)
 		{
+			ammo=0;
 			isBusy=true;
 			// With no loose drum on screen, the reload plays the drum-swap frames. Otherwise the
 			// drum already on screen is snapped in through InsertClip.

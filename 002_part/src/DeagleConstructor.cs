@@ -1046,10 +1046,9 @@ public class DeagleConstructor : MonoBehaviour {
 			magazineBullet.renderer.enabled = true;
 			clipFull.renderer.enabled = true;
 		}
-		// Dropping the magazine always discards any remaining rounds, even when busy. The bump
-		// state below is only reached if not busy or firing.
-		ammo = 0;
 		if (!isBusy && !isFiring) {
+			// Dropping the magazine discards any remaining rounds.
+			ammo = 0;
 			isBusy = true;
 			if (!topLock) {
 				if (isCocked) {

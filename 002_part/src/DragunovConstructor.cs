@@ -1231,9 +1231,9 @@ public class DragunovConstructor : MonoBehaviour
 	{
 		gettingAmmo = true;
 		
-		ammo = 0;
 		if(!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			
 			if(ammoAttached)

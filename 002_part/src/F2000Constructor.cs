@@ -2319,9 +2319,9 @@ public class F2000Constructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// With a fresh magazine already on screen, the ClipOut step is skipped. The sequence
 			// takes 0.8 s plus 0.34 s of game time and ends at 30 rounds; chambering still needs a

@@ -1531,11 +1531,9 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator Reload()
 	{
-		// The magazine is emptied even when the reload itself is refused because the gun is busy
-		// or firing.
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// If a new magazine is already on screen, the clip-out step is skipped and only the
 			// clip-in plays.

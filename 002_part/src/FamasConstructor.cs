@@ -1446,15 +1446,11 @@ public class FamasConstructor : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Ammo is zeroed at once, even if the reload is then refused because the gun is busy or
-	/// firing.
-	/// </summary>
 	public IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// If a new magazine is already on screen, the clip-out animation is skipped and only
 			// the insert plays.

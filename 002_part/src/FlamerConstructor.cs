@@ -962,14 +962,14 @@ public class FlamerConstructor : MonoBehaviour {
    
    public virtual IEnumerator Reload()
    {
-        // The tank is emptied straight away, before the busy check.
-        ammo = 0;
-        UpdateClip();
       if(!isBusy)
       {
         if(!isFiring)
         {
          isBusy = true;
+         // The tank is emptied straight away.
+         ammo = 0;
+         UpdateClip();
          gunBody.animation.Rewind("Reload");
          gunBody.animation.Play("Reload");
          audio.PlayOneShot(reload1);

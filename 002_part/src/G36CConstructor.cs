@@ -2114,11 +2114,10 @@ public class G36CConstructor : MonoBehaviour {
 	
 	public IEnumerator Reload() {	
 		gettingAmmo = true;
-		// Ammo is zeroed at once, even when a busy or firing state then skips the reload. Only a
-		// completed reload sets it back to 30.
-		ammo = 0;
 		if(!isBusy && !isFiring)
 		{
+			// Ammo is zeroed at once. Only a completed reload sets it back to 30.
+			ammo = 0;
 			isBusy = true;
 			
 				//reload animations and sounds here

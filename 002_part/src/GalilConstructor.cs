@@ -1636,11 +1636,8 @@ public class GalilConstructor : MonoBehaviour {
 
     public IEnumerator Reload ()
     {
-        // The count is cleared at once, even if the reload is then refused because the gun is busy
-        // or firing.
-        ammo = 0;
-
         if (isBusy == false && isFiring == false) {
+            ammo = 0;
             isBusy = true;
 
             // When a new magazine is already on screen, the eject animation and its 0.8 s wait are

@@ -2953,14 +2953,13 @@ break;
 	public IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		dirtLeft = 20;
 		
-		// The reload animation is skipped while firing or busy. ammo has already been set to 0
-		// above.
+		// The reload animation is skipped while firing or busy.
 		if(isBusy == false && isFiring == false)
 		{
 			isBusy = true;
+			ammo = 0;
 			
 			// With no new magazine on screen, the full out-and-in animation runs: 0.82 s and then
 			// 0.4 s. If a new magazine is already showing, it is inserted directly.

@@ -2985,15 +2985,14 @@ public class HKG3Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The count is zeroed at the start; if a shot or another action is in progress the coroutine
-	/// exits, leaving ammo at 0 and gettingAmmo set.
+	/// If a shot or another action is in progress the coroutine exits, leaving gettingAmmo set.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// A magazine already on screen only needs the insert animation; otherwise the old one
 			// comes out first, 0.85 s before the new one goes in.

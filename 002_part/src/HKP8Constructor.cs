@@ -1320,11 +1320,9 @@ public class HKP8Constructor : MonoBehaviour
 		{
 			((Renderer)magazineBulletOS.renderer).enabled = false;
 		}
-		// The count is cleared before the busy check, so pressing reload while busy or firing
-		// still empties the magazine count without playing the animation.
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			if (!topLock)
 			{

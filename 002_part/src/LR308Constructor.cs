@@ -1271,15 +1271,11 @@ public class LR308Constructor : MonoBehaviour
 	}
 
 
-	/// <summary>
-	/// Ammo is zeroed before the busy check, so a reload request while busy or firing still empties
-	/// the magazine.
-	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// When a replacement magazine is already on screen, the eject animation and its 0.8 s
 			// wait are skipped.

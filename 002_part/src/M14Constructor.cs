@@ -1352,14 +1352,11 @@ public class M14Constructor : MonoBehaviour
 			yield return new WaitForSeconds(0.8f);
 		}
 		
-		// The count is zeroed before the busy check, so a reload refused because the gun is busy
-		// still empties the magazine.
-		ammo = 0;
-		UpdateClip();
-		
 		if(isBusy == false && isFiring == false)
 		{
 			isBusy = true;
+			ammo = 0;
+			UpdateClip();
 			if(newAmmoOnScreen == true)
 			{
 				

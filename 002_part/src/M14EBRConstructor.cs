@@ -1497,8 +1497,8 @@ public class M14EBRConstructor : MonoBehaviour
 	/// <summary>
 	/// Reload from the button. It opens the bolt if closed (0.8 s), empties the count, drops the
 	/// old magazine unless a new one is already on screen (0.8 s), inserts (0.55 s), then closes
-	/// the bolt. isReloading blocks a second start. The middle part runs only when not busy or
-	/// firing. Otherwise it just leaves the magazine empty.
+	/// the bolt. isReloading blocks a second start. Everything after the bolt opening runs only
+	/// when not busy or firing.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
@@ -1512,14 +1512,14 @@ public class M14EBRConstructor : MonoBehaviour
 			this.slideCover.renderer.enabled = false;
 			yield return new WaitForSeconds(0.8f);
 		}
-		// The count goes to zero before the swap, so the indicator shows empty while the magazine
-		// is out.
-		this.ammo = 0;
-		this.UpdateClip();
 		bool flag2 = !this.isBusy && !this.isFiring;
 		if (flag2)
 		{
 			this.isBusy = true;
+			// The count goes to zero before the swap, so the indicator shows empty while the magazine
+			// is out.
+			this.ammo = 0;
+			this.UpdateClip();
 			bool flag3 = this.newAmmoOnScreen;
 			if (!flag3)
 			{

@@ -2571,13 +2571,12 @@ using UnityEngine;
 		{
 			// to prevent needing a bump, while grabbing ammo
 			gettingAmmo = true;
-			// Empties the count before the busy check.
-			ammo = 0;
 			
 			if ( !isBusy && !isFiring )
 			{
 				
 				isBusy = true;
+				ammo = 0;
 				// When a new magazine is already showing, the removal animation and its 0.85 s
 				// wait are skipped.
 				if ( newAmmoOnScreen ) {

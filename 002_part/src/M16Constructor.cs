@@ -1417,12 +1417,10 @@ public class M16Constructor : MonoBehaviour
 	
 	public virtual IEnumerator Reload ()
 	{
-		// The magazine is emptied even when the reload animation cannot start.
-		ammo = 0;
-		
 		if(isBusy == false && isFiring == false)
 		{
 			isBusy = true;
+			ammo = 0;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");
 			
