@@ -100,6 +100,8 @@ public class GunsNtoZTests
 	[InlineData("OldColtConversion", "drag SlideControl -200 0")]
 	[InlineData("P38", "drag DecockerControl 0 20\ndrag SlideControl -500 0")]
 	[InlineData("P90", "drag SlideControl -200 0")]
+	[InlineData("UziSMG", "drag SlideControl -400 0\nframes 30")]
+	[InlineData("AG36", "drag SlideControl -400 0\nframes 30")]
 	public void AReloadTappedDuringTheShotIsRefusedAndKeepsTheRounds(string level, string work)
 	{
 		Run(level, work);
@@ -280,16 +282,6 @@ public class GunsNtoZTests
 		string output = Run("SuperV", "drag SlideControl -200 0\nframes 30\ntap GUIZoomButton\nframes 60\ndrag TriggerControl -700 0\nframes 60");
 		Assert.Single(output.Split('\n'), l => l.StartsWith("[audio] soundMaker"));
 		Assert.Equal(28, Levels.Field("ammo"));
-	}
-
-	/// <summary>A reload tapped while the shot still holds the trigger is refused and leaves the magazine as it was.</summary>
-	[Theory]
-	[InlineData("UziSMG", 31)]
-	[InlineData("AG36", 28)]
-	public void AReloadTappedWhileFiringLeavesTheRounds(string level, int rounds)
-	{
-		Run(level, "drag SlideControl -400 0\nframes 30\ntap GUIFireButton\ntap GUIControlReload\nframes 120");
-		Assert.Equal(rounds, Levels.Field("ammo"));
 	}
 
 	/// <summary>ZIS3: the trigger held past the auto-fire wait does not fire the spent round again; it clicks.</summary>
