@@ -591,6 +591,7 @@ public class M1014Constructor : MonoBehaviour
 		// Escape is the Android back key.
 		if (Input.GetKeyUp(KeyCode.Escape) && this.firstTouch)
 		{
+			UnityEngine.Time.timeScale = 1;
 			UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			this.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");
@@ -736,6 +737,7 @@ public class M1014Constructor : MonoBehaviour
 	{
 		if (this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
 		{
+			UnityEngine.Time.timeScale = 1;
 			UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			this.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");

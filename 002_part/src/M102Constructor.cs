@@ -618,6 +618,8 @@ public class M102Constructor : MonoBehaviour
 		// cannot trigger any control.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -757,6 +759,7 @@ public class M102Constructor : MonoBehaviour
 			// Restores the normal physics step before leaving, since slow motion may have changed
 			// it and Time settings carry over to the next scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

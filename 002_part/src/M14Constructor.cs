@@ -454,6 +454,7 @@ public class M14Constructor : MonoBehaviour
 		// from the previous scene is ignored.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -702,6 +703,7 @@ public class M14Constructor : MonoBehaviour
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{	
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -203,6 +203,7 @@ public class M14EBRConstructor : MonoBehaviour
 		bool flag6 = Input.GetKeyUp(KeyCode.Escape) && this.firstTouch;
 		if (flag6)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			base.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");
@@ -542,6 +543,7 @@ public class M14EBRConstructor : MonoBehaviour
 		bool flag = this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos);
 		if (flag)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			base.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");

@@ -691,6 +691,7 @@ using UnityEngine;
 			
 			
 			if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 				audio.PlayOneShot (menuSound1);
 				
@@ -1005,6 +1006,7 @@ using UnityEngine;
 		public void CheckBackToGunSelection()
 		{
 			if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");

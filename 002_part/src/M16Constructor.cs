@@ -445,6 +445,7 @@ public class M16Constructor : MonoBehaviour
 		// Back and Menu keys are ignored until the first release has armed input.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -684,6 +685,7 @@ public class M16Constructor : MonoBehaviour
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

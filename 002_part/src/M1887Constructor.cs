@@ -395,6 +395,7 @@ public class M1887Constructor : MonoBehaviour
 		// Check for escape menu input
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			
 			audio.PlayOneShot(menuSound1);
@@ -541,6 +542,7 @@ public class M1887Constructor : MonoBehaviour
 	
 	public virtual void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			 
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			

@@ -420,6 +420,7 @@ public class M1903Constructor : global::UnityEngine.MonoBehaviour
         //back to menu button
 	    if(Input.GetKeyUp(KeyCode.Escape)&&firstTouch)
 	    {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel","GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -601,6 +602,7 @@ public class M1903Constructor : global::UnityEngine.MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel","GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

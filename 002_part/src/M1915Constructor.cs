@@ -564,6 +564,8 @@ public class M1915Constructor : MonoBehaviour
      	
 		if(Input.GetKeyUp(KeyCode.Escape) ){
 			if(firstTouch){				
+				Time.timeScale = 1;
+				Time.fixedDeltaTime = 0.033f;
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -717,6 +719,7 @@ public class M1915Constructor : MonoBehaviour
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
 			// The physics step is restored before leaving the scene.
 			Time.fixedDeltaTime = 0.033f; //return to normal physics time - just to make sure nothing gets stuck in bad physics behavoir
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -302,6 +302,7 @@ public void CheckZoom() {
 
 public void CheckBackToGunSelection() {
 	if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+	Time.timeScale = 1;
 	PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");
@@ -1018,6 +1019,7 @@ public void Update() {
 	
 	// Exit Game
 	if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");

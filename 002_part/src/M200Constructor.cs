@@ -380,6 +380,7 @@ public virtual void Update()
 	// scene is not handled as a tap here.
 	if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 	{
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");
@@ -622,6 +623,7 @@ public virtual void CheckBackToGunSelection()
 {
 	if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 	{
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");

@@ -484,6 +484,8 @@ public class M202A1Constructor : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.Escape))
             if (firstTouch)
             {
+                Time.timeScale = 1;
+                Time.fixedDeltaTime = 0.033f;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -616,6 +618,7 @@ public class M202A1Constructor : MonoBehaviour
             // Restores the normal fixed step, in case slow motion set 0.016, before the scene
             // changes.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

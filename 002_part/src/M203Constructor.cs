@@ -414,6 +414,8 @@ public class M203Constructor : MonoBehaviour {
 
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -565,6 +567,7 @@ public class M203Constructor : MonoBehaviour {
 			// Time settings outlive a scene load, so the normal fixed step is restored before
 			// leaving.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

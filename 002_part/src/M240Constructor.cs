@@ -587,6 +587,7 @@ public class M240Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			((Component)this).audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -828,6 +829,7 @@ public class M240Constructor : MonoBehaviour
 	{
 		if (((GUIElement)((Component)GUIControlSelectGun).guiTexture).HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			((Component)this).audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -524,6 +524,7 @@ public virtual void Update () {
 	
 	///////////Keyboard Shortcuts///////////
 	if (Input.GetKeyUp(KeyCode.Escape) && firstTouch){
+	Time.timeScale = 1.0f;
 	PlayerPrefs.SetString("LoadLevel",  "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");
@@ -797,6 +798,7 @@ public virtual void Update () {
 	
 	public virtual void CheckBackToGunSelection(){
 		if (GUIControlSelectGun.GetComponent<GUITexture>().HitTest(fingerPos)){
+			Time.timeScale = 1.0f;
 			//toggle level
 					PlayerPrefs.SetString("LoadLevel",  "GunSelection3");
 			audio.PlayOneShot(menuSound1);

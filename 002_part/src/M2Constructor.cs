@@ -492,6 +492,8 @@ public class M2Constructor : MonoBehaviour
 		// carried over from the previous scene.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -725,6 +727,7 @@ public class M2Constructor : MonoBehaviour
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -406,6 +406,7 @@ public class M3Constructor : MonoBehaviour {
 		// Back key returns to gun selection through the loading scene, only after the first touch.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) // emergency back to Gun Selection
 			{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading"); 
@@ -582,6 +583,7 @@ public class M3Constructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection() {
 		if (GUIControlSelectGun.HitTest(fingerPos)) { //back to gun selection
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading"); 

@@ -556,6 +556,7 @@ public class M4A1Constructor : MonoBehaviour
         // key.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
+            Time.timeScale = ((float) 1);
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -849,6 +850,7 @@ public class M4A1Constructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = ((float) 1);
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");

@@ -522,6 +522,7 @@ public class M4Constructor : MonoBehaviour
 			// therefore cannot press anything.
 			if (firstTouch)
 			{
+				Time.timeScale = (float)1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -862,6 +863,7 @@ public class M4Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -674,6 +674,7 @@ public class M590TacticalConstructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			// The Loading scene reads this key to know which scene to open next, so the key must
 			// be written before the level load.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");

@@ -381,6 +381,7 @@ public class M60Constructor : MonoBehaviour {
 		}
 		// Quit App
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+			Time.timeScale = 1.0f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -631,6 +632,7 @@ public class M60Constructor : MonoBehaviour {
 	
 	public void CheckBackToGunSelection(){
 		if (GUIControlSelectGun.HitTest(fingerPos)) {
+			Time.timeScale = 1.0f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -678,6 +678,8 @@ public class M72Constructor : MonoBehaviour{
 		//MARK: Key codes
 			
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch){
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			// The target scene name is stored in PlayerPrefs before switching to the Loading
 			// scene.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -825,6 +827,7 @@ public class M72Constructor : MonoBehaviour{
 			// Restores the normal physics step before leaving the scene, so a slow-motion step is
 			// not carried over.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -385,6 +385,7 @@ public class M870Constructor : MonoBehaviour
 		}	
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch){
+   			Time.timeScale = 1.0f;
    			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
    			Application.LoadLevel("Loading");
@@ -450,6 +451,7 @@ public class M870Constructor : MonoBehaviour
 	
 	public void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest (fingerPos)) {
+			Time.timeScale = 1.0f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
    			Application.LoadLevel("Loading");

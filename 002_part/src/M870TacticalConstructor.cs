@@ -483,6 +483,7 @@ public class M870TacticalConstructor : MonoBehaviour
         // Did the player hit the Back button on Android?
         if (Input.GetKeyUp(KeyCode.Escape) && (firstTouch == true))
         {
+            Time.timeScale = 1;
             // Go back to the main menu.
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
@@ -673,6 +674,7 @@ public class M870TacticalConstructor : MonoBehaviour
 	{
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             // Go back to the main menu.
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);

@@ -349,6 +349,7 @@ public class M9Constructor
 		if( Input.GetKeyUp( KeyCode.Escape ) )
 			if( firstTouch == true )
 			{
+				Time.timeScale = 1;
 				PlayerPrefs.SetString( "LoadLevel", "GunSelection3" );
 				audio.PlayOneShot( menuSound1 );
 				Application.LoadLevel( "Loading" );
@@ -544,6 +545,7 @@ public class M9Constructor
 	{
 		if( GUIControlSelectGun.guiTexture.HitTest( fingerPos ) )
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot( menuSound1 );
 			Application.LoadLevel( "Loading" );

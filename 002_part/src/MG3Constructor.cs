@@ -421,6 +421,7 @@ public GameObject gunFront;
    }
    
    if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {       
+       Time.timeScale = 1;
        PlayerPrefs.SetString("LoadLevel","GunSelection3");
        audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");       
@@ -683,6 +684,7 @@ Application.LoadLevel("Loading");
    }
 public virtual void CheckBackToGunSelection() {
    if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+       Time.timeScale = 1;
        PlayerPrefs.SetString("LoadLevel","GunSelection3");
        audio.PlayOneShot(menuSound1);
        Application.LoadLevel("Loading");

@@ -605,6 +605,8 @@ public class MGL140Constructor : MonoBehaviour {
         // Back and Menu are ignored until the first release has set firstTouch.
         if (Input.GetKeyUp(KeyCode.Escape)) {
             if (firstTouch) {
+                Time.timeScale = 1;
+                Time.fixedDeltaTime = 0.033f;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -774,6 +776,7 @@ public class MGL140Constructor : MonoBehaviour {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
             // The physics step is restored to its normal value before leaving the scene.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

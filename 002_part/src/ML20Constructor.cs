@@ -749,6 +749,8 @@ public class ML20Constructor : MonoBehaviour
         // from acting immediately.
         bool flag7 = Input.GetKeyUp(KeyCode.Escape) && firstTouch;
         if (flag7) {
+            Time.timeScale = (float) 1;
+            Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -923,6 +925,7 @@ public class ML20Constructor : MonoBehaviour
         bool flag = GUIControlSelectGun.guiTexture.HitTest(fingerPos);
         if (flag) {
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = (float) 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

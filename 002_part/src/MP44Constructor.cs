@@ -122,6 +122,7 @@ public class MP44Constructor : MonoBehaviour
 
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -275,6 +276,7 @@ public class MP44Constructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -423,6 +423,7 @@ public class MP5KConstructor : MonoBehaviour {
         // Back key returns to gun selection through the loading scene.
         if (Input.GetKeyUp (KeyCode.Escape) && firstTouch == true)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -631,6 +632,7 @@ public class MP5KConstructor : MonoBehaviour {
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -461,6 +461,7 @@ public class MP5Mark2Constructor : MonoBehaviour
 		
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			// The target scene name is stored under LoadLevel before switching to the Loading
 			// scene.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -666,6 +667,7 @@ public class MP5Mark2Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) 
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -448,6 +448,7 @@ public class MP7Constructor : MonoBehaviour{
 		}
 			
 		if( Input.GetKeyUp(KeyCode.Escape) && firstTouch){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -626,6 +627,7 @@ public class MP7Constructor : MonoBehaviour{
 	
 	public virtual void CheckBackToGunSelection() {
 		if(GUIControlSelectGun.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

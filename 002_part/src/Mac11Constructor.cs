@@ -540,6 +540,7 @@ public class Mac11Constructor : MonoBehaviour {
 //----------EXIT GAME-----------------
 
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+			Time.timeScale = 1;
 			// The destination scene name is stored under LoadLevel before Loading is entered; the
 			// key name must match whatever reads it.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -825,6 +826,7 @@ public class Mac11Constructor : MonoBehaviour {
 
 	void CheckBackToGunSelection() {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -447,6 +447,7 @@ public class MagnumConstructor : MonoBehaviour {
         }
         // Back and menu keys are ignored until firstTouch is set.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -590,6 +591,7 @@ public class MagnumConstructor : MonoBehaviour {
     }
     public virtual void CheckBackToGunSelection() {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

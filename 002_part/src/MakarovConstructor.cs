@@ -335,6 +335,7 @@ public class MakarovConstructor : MonoBehaviour {
 		
 		if(Input.GetKeyUp (KeyCode.Escape))	{
 			if(firstTouch){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			
@@ -508,6 +509,7 @@ if(Input.GetMouseButton(0) && firstTouch){
 	
 	public virtual void CheckBackToGunSelection(){
 			if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);

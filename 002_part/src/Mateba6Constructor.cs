@@ -350,6 +350,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 		}
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -525,6 +526,7 @@ public class Mateba6Constructor : MonoBehaviour
 	}
 	public virtual void CheckBackToGunSelection() {
 		if ( GUIControlSelectGun.guiTexture.HitTest(fingerPos) ) {
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -618,6 +618,8 @@ public class MaximM4Constructor : MonoBehaviour {
 		// firstTouch stays false until the first release. That keeps the touch which opened the
 		// scene from also triggering buttons.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true) { // Back button pressed
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			
@@ -798,6 +800,7 @@ public class MaximM4Constructor : MonoBehaviour {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
 			
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot (menuSound1);
 			Application.LoadLevel ("Loading");

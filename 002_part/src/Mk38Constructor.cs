@@ -597,6 +597,8 @@ public class Mk38Constructor : MonoBehaviour
 		// then every key and touch is ignored.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -730,6 +732,7 @@ public class Mk38Constructor : MonoBehaviour
 			// Restores a different physics step before leaving, since the value set in Start would
 			// otherwise carry into the next scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -476,6 +476,8 @@ public class MortarConstructor : MonoBehaviour
             // it, so the touch that opened the scene cannot trigger anything.
             if (firstTouch)
             {
+                Time.timeScale = (float)1;
+                Time.fixedDeltaTime = (float)0.033;
                 // The Loading scene reads this key to decide which scene to open next, so it must
                 // be written before LoadLevel is called.
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -658,6 +660,7 @@ public class MortarConstructor : MonoBehaviour
             // Restores the normal physics step, since slow motion halves it, before leaving the
             // scene.
             Time.fixedDeltaTime = (float)0.033;
+            Time.timeScale = (float)1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -475,6 +475,7 @@ public class MosinNagantConstructor : MonoBehaviour {
 		// Input is ignored until firstTouch is set by the first release. This stops the touch that
 		// opened the scene from pressing controls.
 		if (Input.GetKeyUp (KeyCode.Escape) && firstTouch == true) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -656,6 +657,7 @@ public class MosinNagantConstructor : MonoBehaviour {
 	public void CheckBackToGunSelection () {
 
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);

@@ -565,6 +565,7 @@ public class NavyFlintlockConstructor : UnityEngine.MonoBehaviour {
 		// Escape, which is Android Back, and Menu are ignored until firstTouch. That flag is set
 		// by the first button-up, so the touch that opened the scene does nothing.
 		if ( UnityEngine.Input.GetKeyUp ( KeyCode.Escape ) && firstTouch ) {
+			UnityEngine.Time.timeScale = 1;
 			UnityEngine.PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot ( menuSound1 );
 			UnityEngine.Application.LoadLevel ( "Loading" );
@@ -721,6 +722,7 @@ public class NavyFlintlockConstructor : UnityEngine.MonoBehaviour {
 
 	public virtual void  CheckBackToGunSelection () {
 		if ( GUIControlSelectGun.guiTexture.HitTest ( fingerPos ) ) {
+			UnityEngine.Time.timeScale = 1;
 			UnityEngine.PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot ( menuSound1 );
 			UnityEngine.Application.LoadLevel ( "Loading" );

@@ -307,6 +307,7 @@ public class OldColtConversionConstructor : MonoBehaviour {
 		//	Escape						back to menu
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -438,6 +439,7 @@ public class OldColtConversionConstructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -365,6 +365,7 @@ public class P226Constructor : MonoBehaviour
 		
 		//BACK BUTTON
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -510,6 +511,7 @@ public class P226Constructor : MonoBehaviour
 	public virtual void CheckBackToGunSelection()
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

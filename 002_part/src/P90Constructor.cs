@@ -454,6 +454,7 @@ public class P90Constructor : MonoBehaviour
 	
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel","GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");	
@@ -626,6 +627,7 @@ public class P90Constructor : MonoBehaviour
 	{
 	if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel","GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");	

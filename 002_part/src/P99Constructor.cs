@@ -345,6 +345,7 @@ public class P99Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp (KeyCode.Escape)) {
 			if (firstTouch) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString ("LoadLevel", "GunSelection3");
 				audio.PlayOneShot (menuSound1);
 				Application.LoadLevel ("Loading");
@@ -513,6 +514,7 @@ public class P99Constructor : MonoBehaviour
 	public virtual void CheckBackToGunSelection ()
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest (fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ("LoadLevel", "GunSelection3");
 			audio.PlayOneShot (menuSound1);
 			Application.LoadLevel ("Loading");

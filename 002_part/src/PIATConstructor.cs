@@ -660,6 +660,8 @@ public class PIATConstructor : MonoBehaviour
 
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
+            Time.timeScale = 1.0F;
+            Time.fixedDeltaTime = 0.033F;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -807,6 +809,7 @@ public class PIATConstructor : MonoBehaviour
             // fixedDeltaTime is global and survives the scene load, so normal speed is restored
             // before leaving.
             Time.fixedDeltaTime = 0.033F;
+            Time.timeScale = 1.0F;
             PlayerPrefs.SetString("LoadLevel", "GunSelection4");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

@@ -369,6 +369,7 @@ cameraTransform.position = vec;
 bool backPressed = Input.GetKeyUp(KeyCode.Escape) && firstTouch == true;
 if (backPressed)
 {
+Time.timeScale = 1;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -589,6 +590,7 @@ public virtual void CheckBackToGunSelection()
 bool touched = GUIControlSelectGun.guiTexture.HitTest(fingerPos) == true;
 if (touched)
 {
+Time.timeScale = 1;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");

@@ -401,6 +401,7 @@ public class PPSH41Constructor : MonoBehaviour
 				}
 
 				if (Input.GetKeyUp (KeyCode.Escape) && firstTouch) {
+						Time.timeScale = 1;
 						
 						PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 						audio.PlayOneShot(menuSound1);
@@ -590,6 +591,7 @@ public class PPSH41Constructor : MonoBehaviour
 		{
 				if (GUIControlSelectGun.guiTexture.HitTest (fingerPos))
 				{
+						Time.timeScale = 1;
 						PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 						audio.PlayOneShot(menuSound1);
 						Application.LoadLevel("Loading");

@@ -479,6 +479,7 @@ public class RPG7Constructor : MonoBehaviour
     if (!this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
       return;
     Time.fixedDeltaTime = 0.033f;
+    Time.timeScale = 1f;
     PlayerPrefs.SetString("LoadLevel", "GunSelection4");
     this.audio.PlayOneShot(this.menuSound1);
     Application.LoadLevel("Loading");

@@ -687,6 +687,7 @@ public class RevolvingRifleConstructor : MonoBehaviour
         // reads the target scene from the LoadLevel preference.
         if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             this.audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -855,6 +856,7 @@ public class RevolvingRifleConstructor : MonoBehaviour
     {
         if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             this.audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

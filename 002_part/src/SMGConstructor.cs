@@ -359,6 +359,7 @@ public class SMGConstructor : MonoBehaviour
 		
 		if(Input.GetKeyUp(KeyCode.Escape)){
 			if(firstTouch){
+				Time.timeScale = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -536,6 +537,7 @@ public class SMGConstructor : MonoBehaviour
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

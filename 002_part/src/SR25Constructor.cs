@@ -446,6 +446,7 @@ if (zoomedIn == false) {
 }
 
 if (Input.GetKeyUp(KeyCode.Escape) == true && firstTouch == true) { //back to gun selection
+	Time.timeScale=1;
 	PlayerPrefs.SetString("LoadLevel", "GunSelection3"); 
 	audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");
@@ -632,6 +633,7 @@ if(Input.GetMouseButton(0) && firstTouch) {
 
 public void CheckBackToGunSelection () {
 if (GUIControlSelectGun.guiTexture.HitTest (fingerPos)) {
+	Time.timeScale=1;
 	PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");

@@ -269,6 +269,7 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
             }
         }
         if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape) && firstTouch) {
+            UnityEngine.Time.timeScale = 1;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection4");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -419,6 +420,7 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
     }
     public virtual void CheckBackToGunSelection() {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+            UnityEngine.Time.timeScale = 1;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection4");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");

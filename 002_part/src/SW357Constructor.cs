@@ -765,6 +765,7 @@ public class SW357Constructor : MonoBehaviour
 		{
 			if  ( firstTouch == true )
 			{
+				Time.timeScale  = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");		
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -953,6 +954,7 @@ public class SW357Constructor : MonoBehaviour
 	{
 		if ( GUIControlSelectGun.guiTexture.HitTest( fingerPos ) )
 		{
+			Time.timeScale  = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");	
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -583,6 +583,7 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 	public virtual void Update (){
 		if(Input.GetKeyUp(KeyCode.Escape)){
 			if(firstTouch==true){
+				Time.timeScale=1;
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -739,6 +740,7 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 	
 	public virtual void CheckBackToGunSelection (){
 			if(((GUIElement)GUIControlSelectGun.guiTexture).HitTest(fingerPos)){
+				Time.timeScale=1;
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");

@@ -399,6 +399,7 @@ cameraTransform.position = Vector3.Lerp(cameraTransform.position, (originalCamer
 }
 //IF BACK BUTTON IS PRESSED----------
 if((Input.GetKeyUp( KeyCode.Escape ) && firstTouch)) {
+Time.timeScale = 1.0f;
 PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -576,6 +577,7 @@ SlideTouch();
 public virtual void CheckBackToGunSelection()
 {
 if((( GUIControlSelectGun.guiTexture.HitTest( fingerPos ) ))) {
+Time.timeScale = 1.0f;
 PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");

@@ -505,6 +505,8 @@ public class Spas12Constructor : MonoBehaviour
 		
 		// KEYBOARD :: Exit to Gun Selection
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -612,6 +614,7 @@ public class Spas12Constructor : MonoBehaviour
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
 			// Sets the fixed step for the next scene; Start in this scene puts it back to 0.02.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

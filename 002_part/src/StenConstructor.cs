@@ -319,6 +319,7 @@ public class StenConstructor : MonoBehaviour {
 		// firstTouch becomes true only on the first mouse-up (see the else branch below). The
 		// first touch in the scene, and any keys pressed before it, are ignored.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -476,6 +477,7 @@ public class StenConstructor : MonoBehaviour {
 
 	public virtual void CheckBackToGunSelection() {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -527,6 +527,7 @@ public class SuperVConstructor : MonoBehaviour {
 		}
 		//
 		if (Input.GetKeyUp (KeyCode.Escape) && firstTouch){
+			Time.timeScale = 1;
 			// The scene to open next is left in PlayerPrefs under LoadLevel, then the Loading
 			// scene is opened.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -630,6 +631,7 @@ public class SuperVConstructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");							

@@ -400,6 +400,7 @@ public class Tar21Constructor : MonoBehaviour
         // Every input path also requires firstTouch. The first mouse-up of the scene only sets
         // that flag, so the tap that opened the screen is never acted on.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -569,6 +570,7 @@ public class Tar21Constructor : MonoBehaviour
         // Goes through the loading scene with the gun-selection level stored in PlayerPrefs under
         // "LoadLevel".
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

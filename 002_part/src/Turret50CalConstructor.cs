@@ -422,6 +422,8 @@ public class Turret50CalConstructor : MonoBehaviour
         // held over from the previous scene cannot trigger them.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
         {
+            Time.timeScale = 1.0f;
+            Time.fixedDeltaTime = 0.033f;
             // The Loading scene reads the LoadLevel preference to know which scene to open next.
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
@@ -613,6 +615,7 @@ public class Turret50CalConstructor : MonoBehaviour
             // fixedDeltaTime is put back to its normal value before leaving, because slow motion
             // halves it and that setting would carry over into the next scene.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1.0f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");

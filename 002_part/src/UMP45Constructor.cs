@@ -529,6 +529,7 @@ public class UMP45Constructor : MonoBehaviour {
 
 		// Exit
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true){
+	   		Time.timeScale = 1;
 	   		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	   		audio.PlayOneShot(menuSound1);
 	   		Application.LoadLevel("Loading");
@@ -787,6 +788,7 @@ public class UMP45Constructor : MonoBehaviour {
 	public void CheckBackToGunSelection()
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+	   		Time.timeScale = 1;
 	   		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	   		audio.PlayOneShot(menuSound1);
 	   		Application.LoadLevel("Loading");

@@ -760,6 +760,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	{
 		if (this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
 		{
+			UnityEngine.Time.timeScale = 1f;
 			UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			this.audio.PlayOneShot(this.menuSound1);
 			UnityEngine.Application.LoadLevel("Loading");

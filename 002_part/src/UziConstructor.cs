@@ -647,6 +647,7 @@ public class UziConstructor : MonoBehaviour
             }
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
             {
+                Time.timeScale = (float)1;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection4");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -861,6 +862,7 @@ public class UziConstructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
             {
+                Time.timeScale = (float)1;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");

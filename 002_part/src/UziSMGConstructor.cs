@@ -539,6 +539,7 @@ public class UziSMGConstructor : MonoBehaviour {
 		
 	if (Input.GetKeyUp(KeyCode.Escape) && firstTouch )
 	{
+	Time.timeScale= 1;
 	PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	        audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");
@@ -855,6 +856,7 @@ firstTouch = true;
 
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale= 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	        audio.PlayOneShot(menuSound1);
 	        Application.LoadLevel("Loading");

@@ -545,6 +545,7 @@ public class Vz61Constructor : MonoBehaviour {
 		// On Android, the back key arrives as Escape. firstTouch ignores keys and taps until the
 		// first finger has been lifted.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -731,6 +732,7 @@ public class Vz61Constructor : MonoBehaviour {
 	}
 	public virtual void CheckBackToGunSelection () {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

@@ -782,6 +782,8 @@ public class ZIS3Constructor : MonoBehaviour
             // press carried over from the previous scene from acting here.
             if (this.firstTouch)
             {
+                Time.timeScale = 1;
+                Time.fixedDeltaTime = 0.033f;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 this.audio.PlayOneShot(this.menuSound1);
                 Application.LoadLevel("Loading");
@@ -974,6 +976,7 @@ public class ZIS3Constructor : MonoBehaviour
         if (this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
         {
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             this.audio.PlayOneShot(this.menuSound1);
             Application.LoadLevel("Loading");
