@@ -955,6 +955,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         i3 += 1;
                     }
                     mainCamera.fieldOfView = 27.75f;
+                    reloadControlCollider.transform.position = reloadColliderPosition;
                     zooming = false;
                     GUIZoomButton.guiTexture.texture = this.zoomButtonInactiveGUI;
                 }

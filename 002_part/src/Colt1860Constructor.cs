@@ -647,6 +647,7 @@ public virtual void Awake (){
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
 				}
 				mainCamera.fieldOfView = 27.75f;
+				reloadControlCollider.transform.position = reloadColliderPosition;
 				zooming = false;
 			}else{
 				zooming = true;

@@ -579,6 +579,7 @@ public class Mateba6Constructor : MonoBehaviour
 						yield return new WaitForSeconds(0.016f * slowMoFactor);
 					}
 					mainCamera.fieldOfView = 27.75f;
+					reloadControlCollider.transform.position = reloadColliderPosition;
 					zooming = false;
 				}
 				else {

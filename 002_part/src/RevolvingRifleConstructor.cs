@@ -921,6 +921,7 @@ public class RevolvingRifleConstructor : MonoBehaviour
                     yield return new WaitForSeconds(0.016f * slowMoFactor);
                 }
                 mainCamera.fieldOfView = 27.75f;
+                reloadControlCollider.transform.position = reloadColliderPosition;
                 zooming = false;
             }
             else

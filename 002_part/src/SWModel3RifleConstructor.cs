@@ -788,6 +788,7 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 							yield return new WaitForSeconds(0.016f*slowMoFactor);
 					}
 					mainCamera.fieldOfView=27.75f;
+					reloadControlCollider.transform.position=reloadColliderPosition;
 					zooming=false;
 			}
 			else{
