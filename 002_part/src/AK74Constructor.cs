@@ -654,9 +654,9 @@ public class AK74Constructor : MonoBehaviour {
 					if (userSliding == true)
 					{		
 						// Release volume scales with how far the slide was dragged, clamped to
-						// 0..0.08 and mapped to 0..1. For example, slideCalc = -0.04 gives 0.04 /
+						// 0..0.08 and mapped to 0..1. For example, a pull of 0.04 gives 0.04 /
 						// 0.08 = 0.5 volume.
-						float slideReturnCalc = -slideCalc;
+						float slideReturnCalc = slideReturnPosition - slideCalc;
 						slideReturnCalc = Mathf.Clamp(slideReturnCalc, 0, 0.08f);
 						slideReturnCalc = slideReturnCalc/0.08f;
 						userSliding = false;

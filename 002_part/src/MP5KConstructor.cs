@@ -558,7 +558,7 @@ public class MP5KConstructor : MonoBehaviour {
                     if(userSliding == true)
                     {
                         //set volume based on how far the distance travelled was. i.e. if you just barely ticked it, the sound should be much softer
-                        float soundCalc = -slideCalc;
+                        float soundCalc = slideReturnPosition - slideCalc;
                         soundCalc = Mathf.Clamp(soundCalc,0,.08f);
                         soundCalc /= .08f;
                         userSliding = false;

@@ -246,10 +246,9 @@ public class MP5SD3Constructor : MonoBehaviour
 				{
 					if (userSliding == aidl)
 					{
-						// Release volume is -slideCalc clamped to 0..0.08 and scaled to 0..1. For
-						// example, slideCalc -0.04 gives 0.5, and any non-negative slideCalc gives
-						// 0.
-						float hammerSoundVolume = -slideCalc;
+						// Release volume is the pull clamped to 0..0.08 and scaled to 0..1. For
+						// example, a pull of 0.04 gives 0.5, and no pull gives 0.
+						float hammerSoundVolume = slideReturnPosition - slideCalc;
 						hammerSoundVolume = Mathf.Clamp(hammerSoundVolume, 0, 0.08f);
 						hammerSoundVolume /= 0.08f;
 						userSliding = false;

@@ -671,10 +671,10 @@ public class UMP45Constructor : MonoBehaviour {
 
 		   if(isSettingsMenu == false){
 		   		if(userSliding == true){
-			   		// The release volume is the drag past -0.13, clamped to 0..0.08 and scaled to
-			   		// 0..1. For example, slideCalc -0.17 gives 0.04, or a volume of 0.5. Only
+			   		// The release volume is the slide's pull, clamped to 0..0.08 and scaled to
+			   		// 0..1. For example, a pull of 0.04 gives a volume of 0.5. Only
 			   		// pulls above 0.25 play this louder extra click.
-			   		touch2 = -slideCalc - 0.13f;
+			   		touch2 = slideReturnPosition - slideCalc;
 			    	touch2 = Mathf.Clamp(touch2, 0, 0.08f);
 			    	touch2 /= 0.08f;
 			    	userSliding = false;
