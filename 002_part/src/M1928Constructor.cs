@@ -1579,9 +1579,9 @@ public class M1928Constructor : MonoBehaviour
 
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// A magazine already floating on screen goes in with a short 0.11 s animation.
 			// Otherwise the full swap takes 0.8 + 0.45 = 1.25 s.

@@ -1281,11 +1281,11 @@ isBusy = false;
  public virtual IEnumerator Reload()
 {
 	gettingAmmo = true;
-	// Reload empties the count first and sets it to 7 only when the sequence completes. If the gun
-	// is busy, the count stays 0.
-	ammo = 0;
 	if (isBusy == false && isFiring == false)
 	{
+		// Reload empties the count once the busy check passes and sets it to 7 only when the
+		// sequence completes.
+		ammo = 0;
 		isBusy = true;
 		// If a fetched clip is already on screen, the clip-out step is skipped and the clip is
 		// simply seated.

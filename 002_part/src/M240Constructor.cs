@@ -1453,13 +1453,11 @@ public class M240Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reloading empties the gun first. If the lid is closed, it is opened and the reload waits 0.6
-	/// s. The box is shown again only if nothing is firing, and the chain is then left needing
-	/// feeding.
+	/// If the lid is closed, it is opened and the reload waits 0.6 s. The gun is emptied and the box
+	/// shown again only if nothing is firing, and the chain is then left needing feeding.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		dirtLeft = 30;
 		if (!lidOpen)
 		{
@@ -1471,6 +1469,7 @@ public class M240Constructor : MonoBehaviour
 		// If a shot is in progress, the reload ends with the lid open and no new box.
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Play("Reload");
 			if (viewNormal)

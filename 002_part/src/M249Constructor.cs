@@ -1347,11 +1347,10 @@ public virtual void Update () {
 	}
 	
 	/// <summary>
-	/// Ammo is zeroed first. If the lid is closed, it is opened and input is blocked for 0.6 s
-	/// before the new box appears.
+	/// If the lid is closed, it is opened and input is blocked for 0.6 s before ammo is zeroed and
+	/// the new box appears.
 	/// </summary>
 	public virtual IEnumerator Reload(){
-		ammo = 0;
 		
 		if (!lidOpen){
 			isBusy = true;
@@ -1364,6 +1363,7 @@ public virtual void Update () {
 		// The new box attaches only when nothing else is running. After 1.2 s the belt is left
 		// detached, waiting to be fed by hand.
 		if (!isBusy && !isFiring){
+		ammo = 0;
 		gunBody.animation.Play("Reload");
 		
 		if (viewNormal)

@@ -1087,12 +1087,12 @@ public class M3Constructor : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// ammo is zeroed before the busy check. The 0.95 s wait lines the second sound and indicator
+	/// ammo is zeroed once the busy check passes. The 0.95 s wait lines the second sound and indicator
 	/// change up with the reload animation.
 	/// </summary>
 	public virtual IEnumerator Reload() {
-		ammo = 0;
 		if (!isBusy && !isFiring) {
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");

@@ -2146,7 +2146,6 @@ public class M4A1Constructor : MonoBehaviour
     public virtual new IEnumerator Reload()
     {
         gettingAmmo = true;
-        ammo = 0;
         if (!isBusy)
         {
             if (!isFiring)
@@ -2154,6 +2153,7 @@ public class M4A1Constructor : MonoBehaviour
                 // isBusy blocks firing, shake firing and the settings button until the swap
                 // finishes.
                 isBusy = true;
+                ammo = 0;
                 if (!newAmmoOnScreen)
                 {
                     gunBody.animation.Rewind("ClipOut");

@@ -2619,14 +2619,14 @@ public class M4Constructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		// The count is zeroed before the busy check. A reload is only carried out when neither
-		// busy nor firing.
-		ammo = 0;
+		// A reload is only carried out when neither busy nor firing, and only then is the count
+		// zeroed.
 		if (!isBusy)
 		{
 			if (!isFiring)
 			{
 				isBusy = true;
+				ammo = 0;
 				// When a new magazine is already on screen, the clip-out step is skipped and only
 				// the clip-in animation plays.
 				if (!newAmmoOnScreen)

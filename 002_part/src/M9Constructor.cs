@@ -1071,13 +1071,13 @@ public class M9Constructor
 			magazineBullet.renderer.enabled = true;
 		else
 			magazineBullet.renderer.enabled = false;
-		// Reloading discards whatever was left. The count drops to 0 and returns to 15 only once
-		// Bump seats the new magazine.
-		ammo = 0;
 		if( isBusy == false )
 			if( isFiring == false )
 			{
 				isBusy = true;
+				// Reloading discards whatever was left. The count drops to 0 and returns to 15 only once
+				// Bump seats the new magazine.
+				ammo = 0;
 				if( topLock == false )
 				{
 					gunBody.animation.Rewind( "Reload" );

@@ -1178,11 +1178,10 @@ public virtual void CheckThumbstick() {
    }
    
    /// <summary>
-   /// ammo is cleared at the start. If the lid was shut, the reload waits 0.6 s for it to open. The
-   /// new box then animates for 1.2 s before the chain is marked as needing feeding.
+   /// If the lid was shut, the reload waits 0.6 s for it to open. ammo is then cleared and the new
+   /// box animates for 1.2 s before the chain is marked as needing feeding.
    /// </summary>
    public virtual IEnumerator Reload() {
-      ammo = 0;
       if(!lidOpen) {
       isBusy = true;
       StartCoroutine(OpenLid());
@@ -1191,6 +1190,7 @@ public virtual void CheckThumbstick() {
       isBusy = false;
       }
       if(!isBusy && !isFiring) {
+      ammo = 0;
       gunBody.animation.Play("Reload");
       if(viewNormal)
       ammoBox.renderer.enabled = true;

@@ -1197,14 +1197,14 @@ public class MP40Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The ammo count is cleared at once, even when the reload is refused because the gun is busy.
+	/// The ammo count is cleared at once, unless the reload is refused because the gun is busy.
 	/// needsBump then waits for a tap or a shake to call Bump and refill to 32.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");

@@ -733,14 +733,14 @@ public class MP44Constructor : MonoBehaviour
     }
 
     /// <summary>
-    /// The clip empties at once, even when the reload is refused because the gun is busy or firing.
+    /// The clip empties at once, unless the reload is refused because the gun is busy or firing.
     /// The refill to 30 comes only after the 0.95 s animation.
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        ammo = 0;
         if (!isBusy && !isFiring)
         {
+            ammo = 0;
             isBusy = true;
             gunBody.animation.Rewind("Reload");
             gunBody.animation.Play("Reload");

@@ -1157,13 +1157,13 @@ public class MP5KConstructor : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Drains the count first, even when the reload is refused because the gun is busy or firing.
+	/// Drains the count first, unless the reload is refused because the gun is busy or firing.
 	/// </summary>
 	public virtual IEnumerator Reload()
     {
-        	ammo = 0;
         if (isBusy == false && isFiring == false)
         {
+            ammo = 0;
             isBusy = true;
             // When a new magazine is already on screen, the clip-out animation and its wait are
             // skipped.

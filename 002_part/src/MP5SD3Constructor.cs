@@ -907,14 +907,12 @@ public class MP5SD3Constructor : MonoBehaviour
 	
 	public virtual IEnumerator Reload()
 	{
-		// The count is cleared before the busy checks, so it is 0 even if this reload call does
-		// nothing.
-		ammo = 0;
 		if (!isBusy)
 		{
 			if (!isFiring)
 			{
 				isBusy = true;
+				ammo = 0;
 				// When a new magazine is already on screen, only the short insert animation plays.
 				// Otherwise the old magazine comes out, and the new one goes in 0.8 s later.
 				if (newAmmoOnScreen)

@@ -1404,9 +1404,9 @@ public class MP7Constructor : MonoBehaviour{
 	/// </summary>
 	public virtual IEnumerator Reload () {
 		gettingAmmo = true;
-		ammo = 0;
 			 if (!isBusy && !isFiring) {
 				 isBusy = true;
+				ammo = 0;
 				if (!newAmmoOnScreen){
 					ClipReleaseUp.renderer.enabled = true;
 					ClipReleaseDown.renderer.enabled = false;

@@ -939,16 +939,16 @@ if(Input.GetMouseButton(0) && firstTouch){
 	}
 
 	/// <summary>
-	/// Reload empties the magazine count before checking isBusy, so a blocked reload still drops
-	/// the ammo to 0.
+	/// Reload empties the magazine count after checking isBusy, so a blocked reload keeps the
+	/// ammo.
 	/// </summary>
 	public virtual IEnumerator Reload () {
 		if(ammo > 0) magazineBullet.renderer.enabled = true;
 			else magazineBullet.renderer.enabled = false;
-			// A round that is already chambered is kept. Only the magazine is emptied.
-			ammo = 0;
 			if(!isBusy && !isFiring){
 			isBusy = true;
+			// A round that is already chambered is kept. Only the magazine is emptied.
+			ammo = 0;
 				if(!topLock){
 				gunBody.animation.Rewind("Reload");
 				gunBody.animation.Play("Reload");

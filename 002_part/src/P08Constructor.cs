@@ -1191,12 +1191,12 @@ public class P08Constructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        ammo = 0;
         if (!isBusy)
         {
             if (!isFiring)
             {
                 isBusy = true;
+                ammo = 0;
                 if (!topLock)
                 {
                     gunBody.animation.Rewind("ClipOut");

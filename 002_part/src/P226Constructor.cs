@@ -1079,14 +1079,14 @@ public class P226Constructor : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The magazine is emptied even when busy or firing. In that case no animation runs, and
+	/// The magazine is emptied only when not busy or firing. Otherwise no animation runs, and
 	/// needsBump stays false.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
 		yield return new WaitForSeconds(0.05f);
-		ammo = 0;
 		if(isBusy == false && isFiring == false){
+			ammo = 0;
 			isBusy = true;
 			if(topLock == false){
 			gunBody.animation.Rewind("Reload");

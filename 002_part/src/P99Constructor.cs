@@ -999,10 +999,10 @@ public class P99Constructor : MonoBehaviour
 				magazineBulletOS.renderer.enabled = false;
 			}
 		}
-		// Dropping the magazine always empties it, even when busy. The rest, reloading and setting
-		// needsBump, runs only when not busy or firing.
-		ammo = 0;
+		// Emptying the magazine, reloading and setting needsBump run only when not busy or
+		// firing.
 		if (!isBusy && !isFiring) {
+			ammo = 0;
 			isBusy = true;
 			if (!topLock) {
 				gunBody.animation.Rewind ("Reload");

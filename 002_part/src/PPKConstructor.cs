@@ -1157,13 +1157,13 @@ magazineBulletOS.renderer.enabled = true;
 else
 magazineBulletOS.renderer.enabled = false;
 }
-// The magazine counts as out from here on. ammo returns to 6 only in Bump, and needsBump makes the
-// next reload tap or shake call Bump.
-ammo = 0;
 bool ready = isBusy == false && isFiring == false;
 if (ready)
 {
 isBusy = true;
+// The magazine counts as out from here on. ammo returns to 6 only in Bump, and needsBump makes the
+// next reload tap or shake call Bump.
+ammo = 0;
 bool notLocked = topLock == false;
 if (notLocked)
 {

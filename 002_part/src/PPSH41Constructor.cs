@@ -1058,14 +1058,14 @@ public class PPSH41Constructor : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// The count is zeroed as soon as a reload is asked for. It is refilled to 72 after 0.95 s
-		/// of scaled time, and only if the gun was neither busy nor firing.
+		/// The count is zeroed as soon as a reload starts and refilled to 72 after 0.95 s of scaled
+		/// time. Neither happens if the gun is busy or firing.
 		/// </summary>
 		public virtual IEnumerator Reload ()
 		{
-				ammo = 0;
 				if (!isBusy && !isFiring)
 				{
+						ammo = 0;
 						isBusy = true;
 						gunBody.animation.Rewind ("Reload");
 						gunBody.animation.Play ("Reload");

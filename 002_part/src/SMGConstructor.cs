@@ -951,12 +951,10 @@ public class SMGConstructor : MonoBehaviour
 	
 	public IEnumerator Reload()
 	{
-		// The magazine empties as soon as a reload is tapped, even when the reload itself is
-		// refused because the gun is busy or firing.
-		ammo = 0;
 		if(!isBusy && !isFiring)
 		{
 			isBusy = true;
+			ammo = 0;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");
 			audio.PlayOneShot(reload1);

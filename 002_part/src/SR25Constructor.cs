@@ -1185,11 +1185,9 @@ public void CheckReloadButton() {
 }
 
 public IEnumerator Reload() {
-	// Ammo drops to 0 at once, even when the reload is then refused because the gun is busy or
-	// firing.
-	ammo = 0;
 	if (isBusy == false && isFiring == false) {
 	isBusy = true;
+	ammo = 0;
 	// If a new clip is already showing, the removal animation and its wait are skipped.
 	if (newAmmoOnScreen == false) {
 		audio.PlayOneShot(reload1);

@@ -875,9 +875,9 @@ public class StenConstructor : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator Reload() {
-		ammo = 0;
 		if (!isBusy && !isFiring) {
 			isBusy = true;
+			ammo = 0;
 			// The texture offset switches both magazine meshes to the empty look. Bump resets them
 			// to 0,0.
 			magazineOtherSide.renderer.material.SetTextureOffset("_MainTex", new Vector2(.125f, 0));

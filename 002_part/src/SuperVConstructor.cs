@@ -1384,11 +1384,11 @@ public class SuperVConstructor : MonoBehaviour {
 	}
 	
 	public	virtual IEnumerator Reload () {
-		// The count is zeroed at once, even when the reload is refused because the gun is busy or
+		// The count is zeroed at once, unless the reload is refused because the gun is busy or
 		// firing. chambered is left alone, so a chambered round survives the reload.
-		ammo = 0;
 		if (!isBusy && !isFiring){
 			isBusy = true;
+			ammo = 0;
 			gunBody.animation.Rewind("ClipOut");
 			gunBody.animation.Play("ClipOut");
 			audio.PlayOneShot(reload1);

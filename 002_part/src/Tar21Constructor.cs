@@ -1033,13 +1033,13 @@ public class Tar21Constructor : MonoBehaviour
         }
     }
     /// <summary>
-    /// The magazine is emptied at once, even if the reload is then refused because the gun is busy
-    /// or firing.
+    /// The magazine is emptied at once, unless the reload is refused because the gun is busy or
+    /// firing.
     /// </summary>
     public virtual IEnumerator  Reload() {
-        ammo = 0;
         if (isBusy == false && isFiring == false) {
             isBusy = true;
+            ammo = 0;
             // If a new magazine is already on screen, the clip-out animation is skipped.
             if (!newAmmoOnScreen) {
                 audio.PlayOneShot(reload1);

@@ -1222,7 +1222,6 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator Reload()
     {
         audio.PlayOneShot(reload3);
-        ammo = 0;
         if (lidOpen == false && viewNormal == true)
         {
         // The lid is opened without waiting for it to finish; the 0.5 s wait covers its frame
@@ -1250,6 +1249,7 @@ public class Turret50CalConstructor : MonoBehaviour
                 if (isBusy == false && isFiring == false)
                 {
                     isBusy = true;
+                    ammo = 0;
                     ammoChainLoad.renderer.enabled = false;
                     gunBody.animation.Rewind("UnloadAuto");
                     gunBody.animation.Play("UnloadAuto");

@@ -1812,13 +1812,13 @@ public class UMP45Constructor : MonoBehaviour {
 	{
 		gettingAmmo = true;
 		dirtLeft = 25;			
-		ammo = 0;
 		
 		
-		// The animation path is skipped if the gun is busy or firing. ammo and gettingAmmo are set
+		// The animation path is skipped if the gun is busy or firing. gettingAmmo is set
 		// before this check either way.
 		if(isBusy == false && isFiring == false){
 			isBusy = true;
+			ammo = 0;
 			// A new magazine already on screen is inserted straight away, skipping the clip-out
 			// and clip-in sequence.
 			if(newAmmoOnScreen == false){

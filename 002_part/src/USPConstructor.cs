@@ -1553,14 +1553,14 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// The ammo count is cleared before the busy check, so a reload tapped during a busy or firing
-	/// moment still empties the count without playing the reload.
+	/// The ammo count is cleared after the busy check, so a reload tapped during a busy or firing
+	/// moment keeps the count and plays no reload.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		this.ammo = 0;
 		if (!this.isBusy && !this.isFiring)
 		{
+			this.ammo = 0;
 			this.isBusy = true;
 			if (!this.topLock)
 			{

@@ -1363,10 +1363,11 @@ public class UziConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        // The count is emptied first. The refill comes from seating or from Bump.
-        ammo = 0;
+        // The count is emptied when seating starts or the reload passes the busy check. The refill
+        // comes from seating or from Bump.
         if (newAmmoOnScreen && ammoNeedsGuiding)
             {
+                ammo = 0;
                 audio.PlayOneShot(reload2);
                 if (isOpen)
                     gunBody.animation.Play("InsertClip");
@@ -1398,6 +1399,7 @@ public class UziConstructor : MonoBehaviour
                 if (!isBusy && !isFiring)
                     {
                         isBusy = true;
+                        ammo = 0;
                         gunBody.animation.Rewind("Reload");
                         gunBody.animation.Play("Reload");
                         audio.PlayOneShot(reload1);

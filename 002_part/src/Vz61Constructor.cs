@@ -1649,9 +1649,9 @@ public class Vz61Constructor : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator Reload () {
 		gettingAmmo = true;
-		ammo = 0;
 		if(isBusy == false && isFiring == false) {
 			isBusy = true;
+			ammo = 0;
 			if(newAmmoOnScreen == false) {
 				gunBody.animation.Rewind("ClipOut");
 				gunBody.animation.Play("ClipOut");

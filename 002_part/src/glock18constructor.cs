@@ -1338,11 +1338,11 @@ public class glock18constructor : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator Reload()
     {
-        this.ammo = 0;
         if(this.isBusy == false)
             if(this.isFiring == false)
             {
                 this.isBusy = true;
+                this.ammo = 0;
                 if(this.topLock == false)
                 {
                     this.gunBody.animation.Rewind("Reload");
