@@ -247,6 +247,15 @@ public class GunsAtoLTests
 		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
 	}
 
+	/// <summary>Leaving in slow motion puts time back to normal: Loading runs at full speed and brings the rack up.</summary>
+	[Fact]
+	public void LeavingInSlowMotionPutsTheTimeScaleBack()
+	{
+		string output = Play.Run("tap GUIControlFire\nframes 30\ntap GUISettingsButton\nframes 60\ntap slowMoGUI\nframes 2\ntap background\nframes 60\nkey Escape\nframes 60", level: "AK47");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Contains("[level] GunSelection4\n", output);
+	}
+
 	/// <summary>The skin button in the accessories tab puts on the next skin, its texture loaded from the gun's bundle group.</summary>
 	[Theory]
 	[InlineData("AA12", "upperAccessoriesGUI", "jungleMaterial", "AA12Sheet-Jungle")]
