@@ -648,11 +648,11 @@ public class AA12Constructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the old value and takes 10% of the new reading.
 		// The deltas below are the part of the reading this filter has not yet followed.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake fires only when the deviation from the smoothed reading is at least 2.2 g and
 		// more than 0.5 s has passed since the last shake above that threshold.
@@ -799,6 +799,7 @@ public class AA12Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -930,6 +931,7 @@ public class AA12Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1495,16 +1497,12 @@ public class AA12Constructor : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Emptying the count first means a reload that finds the gun busy still leaves the magazine
-	/// count at zero.
-	/// </summary>
 	public virtual System.Collections.IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// The eject animation and its 0.8 s wait are skipped when a replacement magazine is
 			// already shown.

@@ -406,12 +406,12 @@ public class ACRConstructor : MonoBehaviour {
     	// This is a low-pass filter that keeps 10% of the new reading and 90% of the previous
     	// filtered value. The difference from it is the sudden part of the motion.
     	myAccelerometer1= Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-    	myAccelerometer2= Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-    	myAccelerometer3= Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+    	myAccelerometer2= Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+    	myAccelerometer3= Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
     	var deltaX = Input.acceleration.x - myAccelerometer1;
-    	var deltaY = Input.acceleration.y - myAccelerometer1;
-    	var deltaZ = Input.acceleration.z - myAccelerometer1;
+    	var deltaY = Input.acceleration.y - myAccelerometer2;
+    	var deltaZ = Input.acceleration.z - myAccelerometer3;
     	
     	var acceleration = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
     	// A shake counts only when the sudden change reaches 2.2. Shakes are then ignored for 0.5
@@ -513,6 +513,7 @@ public class ACRConstructor : MonoBehaviour {
 		
 		if(Input.GetKeyUp(KeyCode.Escape)) {
 			if(firstTouch == true) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -733,6 +734,7 @@ public class ACRConstructor : MonoBehaviour {
 
 	public void CheckBackToGunSelection() {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos) == true) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1341,10 +1343,10 @@ public class ACRConstructor : MonoBehaviour {
 	}
 
 	public IEnumerator Reload() {
-		ammo = 0;
 		if(isBusy == false) {
 			if(isFiring == false) {
 				isBusy = true;
+				ammo = 0;
 				// The ClipOut animation is skipped when a replacement magazine is already showing.
 				// Each reload keeps the gun busy for 0.45 s, or 1.25 s when ClipOut plays.
 				if(newAmmoOnScreen == false) {

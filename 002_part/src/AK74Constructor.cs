@@ -407,14 +407,14 @@ public class AK74Constructor : MonoBehaviour {
 		// takes 10% of the new reading, so a steady 1.0 input converges on 1.0 over roughly 20 to
 		// 30 fixed steps.
 		myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * .9f;
-		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * .9f;
-		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * .9f;
+		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * .9f;
+		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * .9f;
 		
 		// The difference between the raw reading and the filtered value isolates sudden movement;
 		// only a jolt of magnitude 2.2 or more counts as a shake.
 		float moveX = Input.acceleration.x - myAccelerometer1;
-		float moveY = Input.acceleration.y - myAccelerometer1;
-		float moveZ = Input.acceleration.z - myAccelerometer1;
+		float moveY = Input.acceleration.y - myAccelerometer2;
+		float moveZ = Input.acceleration.z - myAccelerometer3;
 		
 		float moveCalc = Mathf.Sqrt (moveX*moveX + moveY*moveY + moveZ*moveZ);
 		
@@ -506,6 +506,7 @@ public class AK74Constructor : MonoBehaviour {
 		// drags are all ignored until one touch has been completed.
 		if (Input.GetKeyUp("escape") && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			AudioSource audioScript2 = audio; 
 			audioScript2.PlayOneShot(menuSound1);
@@ -653,9 +654,9 @@ public class AK74Constructor : MonoBehaviour {
 					if (userSliding == true)
 					{		
 						// Release volume scales with how far the slide was dragged, clamped to
-						// 0..0.08 and mapped to 0..1. For example, slideCalc = -0.04 gives 0.04 /
+						// 0..0.08 and mapped to 0..1. For example, a pull of 0.04 gives 0.04 /
 						// 0.08 = 0.5 volume.
-						float slideReturnCalc = -slideCalc;
+						float slideReturnCalc = slideReturnPosition - slideCalc;
 						slideReturnCalc = Mathf.Clamp(slideReturnCalc, 0, 0.08f);
 						slideReturnCalc = slideReturnCalc/0.08f;
 						userSliding = false;
@@ -737,6 +738,7 @@ public class AK74Constructor : MonoBehaviour {
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			AudioSource audioScript3 = audio; 
 			audioScript3.PlayOneShot(menuSound1);
@@ -1458,11 +1460,9 @@ public class AK74Constructor : MonoBehaviour {
 	
 	public virtual IEnumerator Reload()
 	{
-		// Ammo is zeroed before the busy check, so a reload tap that is refused while busy or
-		// firing still empties the count.
-		ammo = 0;	
 		if (isBusy == false && isFiring == false)
 		{
+			ammo = 0;	
 			isBusy = true;
 			
 			// When a replacement magazine is already on screen, the clip-out animation and its

@@ -340,13 +340,13 @@ public virtual void FixedUpdate ()
 {
 	// Shake: fire, or restock ammo when a bump is pending
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
     // Subtracting the filtered value leaves only the sudden part of the motion, which is the
     // shake.
     float xMag = Input.acceleration.x - myAccelerometer1;
-    float yMag = Input.acceleration.y - myAccelerometer1;
-    float zMag = Input.acceleration.z - myAccelerometer1;
+    float yMag = Input.acceleration.y - myAccelerometer2;
+    float zMag = Input.acceleration.z - myAccelerometer3;
 
     // Shake size is the length of the difference vector. A jolt of 2.2 or more counts as a shake;
     // normal handling stays below that.
@@ -423,6 +423,8 @@ public virtual void Update () {
 
 	// Back and menu keys are ignored until the first touch has been released.
 	if((Input.GetKeyUp(KeyCode.Escape))&&(firstTouch == true)) {
+		Time.timeScale = 1 ;
+		Time.fixedDeltaTime = 0.033f;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");
@@ -621,6 +623,7 @@ public virtual void CheckBackToGunSelection() {
 			// The normal physics step is restored before leaving, in case slow motion had
 			// shortened it.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1 ;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1349,18 +1352,17 @@ public virtual IEnumerator Reload () {
 
 audio.PlayOneShot(reload3);
 
-// The old belt is emptied before the new crate is attached.
-ammo = 0;
-
 // The lid must be open before the crate locks in. The 0.5 s wait lets the open animation play.
 if(lidOpen == false) {
 	StartCoroutine(OpenLid());	
 	yield return new WaitForSeconds (0.5f);
 	}
 	
-// The reload is skipped if the gun is firing or busy, and in that case ammo stays at 0.
+// The reload is skipped if the gun is firing or busy, and in that case ammo is kept.
 if((isBusy == false)&&(isFiring == false)) {
 isBusy = true;
+// The old belt is emptied before the new crate is attached.
+ammo = 0;
 
 gunBody.animation.Rewind ("AmmoLock");
 gunBody.animation.Play ("AmmoLock");

@@ -319,18 +319,13 @@ public class BazookaConstructor : MonoBehaviour
 
             //Shake detection fires the gun
             myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-            // The y and z filters smooth toward myAccelerometer1, not toward their own previous
-            // values, so only the x filter is a true low-pass; the y and z filter values are not
-            // read in this method.
-            myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-            myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
+            myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f));
+            myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f));
 
-            // Each axis is measured against the x-axis filter value, so a phone held still but
-            // tilted still shows a nonzero offset on y and z; the 2.2 threshold has to stay above
-            // that resting offset.
+            // Each axis is measured against its own filter value.
             float inp1 = Input.acceleration.x - myAccelerometer1;
-            float inp2 = Input.acceleration.y - myAccelerometer1;
-            float inp3 = Input.acceleration.z - myAccelerometer1;
+            float inp2 = Input.acceleration.y - myAccelerometer2;
+            float inp3 = Input.acceleration.z - myAccelerometer3;
             float inp = Mathf.Sqrt(inp1 * inp1 + inp2 * inp2 + inp3 * inp3);
            
             // Fires when the deviation length reaches 2.2 g. The 0.5 s window below limits shake
@@ -455,6 +450,8 @@ public class BazookaConstructor : MonoBehaviour
 
         //Quit button handlers 
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
+            Time.timeScale=1;
+            Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel","GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -578,6 +575,7 @@ public class BazookaConstructor : MonoBehaviour
             // Puts back the normal physics step, since leaving while in slow motion would
             // otherwise carry the 0.016 step into the next scene.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale=1;
             PlayerPrefs.SetString("LoadLevel","GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -837,9 +835,11 @@ public class BazookaConstructor : MonoBehaviour
                 cameraAngles.y = 120;
                 mainCamera.transform.localEulerAngles = cameraAngles;
                 // While following or in sight view, the camera swings to the follow angle instead
-                // of simply turning round, and the follow offsets are set for this side.
-                grenadeFollowOffset = 20.42f;
-                cameraControlScript.grenadeOffset = 19.8f;
+                // of simply turning round; a follow also gets this side's follow offsets.
+                if (cameraHasFollowed){
+                    grenadeFollowOffset = 20.42f;
+                    cameraControlScript.grenadeOffset = 19.8f;
+                }
             }
             viewDifferentOffset = 1.62f;
             viewHeightJumpOffset = 0.175f;
@@ -863,8 +863,10 @@ public class BazookaConstructor : MonoBehaviour
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
             else{
-                grenadeFollowOffset = 21.38f;
-                cameraControlScript.grenadeOffset = 20.6f;
+                if (cameraHasFollowed){
+                    grenadeFollowOffset = 21.38f;
+                    cameraControlScript.grenadeOffset = 20.6f;
+                }
                 Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
                 cameraAngles.y = 48;
                 mainCamera.transform.localEulerAngles = cameraAngles;

@@ -431,12 +431,12 @@ public class BrenConstructor : MonoBehaviour {
 		// Exponential smoothing with weight 0.1 on each new sample. Subtracting the smoothed value
 		// below leaves only the sudden change, so a steady tilt never fires.
 		myAccelerometer1 = Input.acceleration.x*0.1F + myAccelerometer1*0.9f;
-		myAccelerometer2 = Input.acceleration.y*0.1F + myAccelerometer1*0.9f;
-		myAccelerometer3 = Input.acceleration.z*0.1F + myAccelerometer1*0.9f;
+		myAccelerometer2 = Input.acceleration.y*0.1F + myAccelerometer2*0.9f;
+		myAccelerometer3 = Input.acceleration.z*0.1F + myAccelerometer3*0.9f;
 		
 		float x = Input.acceleration.x - myAccelerometer1; 
-		float y = Input.acceleration.y - myAccelerometer1;  
-		float z = Input.acceleration.z - myAccelerometer1; 
+		float y = Input.acceleration.y - myAccelerometer2;  
+		float z = Input.acceleration.z - myAccelerometer3; 
 		
 		float deltaAcceleration = Mathf.Sqrt(x * x + y * y + z * z);
 		
@@ -483,6 +483,8 @@ public class BrenConstructor : MonoBehaviour {
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)//back key or android "back" key
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel ("Loading");
@@ -695,6 +697,7 @@ public class BrenConstructor : MonoBehaviour {
 			// fixedDeltaTime outlives the scene, so it is put back to the normal 0.033 before
 			// leaving in case slow motion is on.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			
 			audio.PlayOneShot(menuSound1);
@@ -1214,8 +1217,8 @@ public class BrenConstructor : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Reload(){
 		reloading = true;
-		ammo = 0;
 		if(!isBusy && !isFiring){
+			ammo = 0;
 			isBusy = true;
 			if(ammoAttached){
 				gunBody.animation.Rewind("ClipOut");

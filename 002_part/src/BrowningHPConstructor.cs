@@ -349,15 +349,14 @@ public class BrowningHPConstructor : MonoBehaviour {
 	
 	public virtual void FixedUpdate() 
 	{
-		// Low-pass filter with factor 0.1 over the accelerometer. The y and z lines blend with the
-		// x average as written.
+		// Low-pass filter with factor 0.1 over the accelerometer.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 		
 		float dX = Input.acceleration.x - myAccelerometer1;
-		float dY = Input.acceleration.y - myAccelerometer1;
-		float dZ = Input.acceleration.z - myAccelerometer1;
+		float dY = Input.acceleration.y - myAccelerometer2;
+		float dZ = Input.acceleration.z - myAccelerometer3;
 		
 		// Magnitude of the deviation from the filtered value; a jolt of 2.2 g or more counts as a
 		// shake.
@@ -403,6 +402,7 @@ public class BrowningHPConstructor : MonoBehaviour {
 		
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch ) //back to menu
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot ( menuSound1 );
 			Application.LoadLevel("Loading");
@@ -573,6 +573,7 @@ public class BrowningHPConstructor : MonoBehaviour {
 	{
 		if ( GUIControlSelectGun.guiTexture.HitTest(fingerPos) ) 
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString( "LoadLevel", "GunSelection3" );
 			audio.PlayOneShot (menuSound1 );
 			Application.LoadLevel("Loading");
@@ -914,8 +915,8 @@ public class BrowningHPConstructor : MonoBehaviour {
 			clipFull.renderer.enabled = true;
 			magazineOtherSide.renderer.enabled = false;
 			
-			innerBarrel.renderer.enabled = false;
-			innerBarrelOtherSide.renderer.enabled = true;
+			innerBarrel.renderer.enabled = true;
+			innerBarrelOtherSide.renderer.enabled = false;
 			
 			if ( isTutorialOn ) TutorialStep(tutorialStep);
 			clipIndicator.transform.localScale = new Vector3( 0.11f, clipIndicator.transform.localScale.y, clipIndicator.transform.localScale.z  );
@@ -1113,16 +1114,12 @@ public class BrowningHPConstructor : MonoBehaviour {
 	}
 	
 	
-	/// <summary>
-	/// The magazine is emptied before the busy check, so a reload during a shot still zeroes ammo
-	/// without playing the reload.
-	/// </summary>
 	public virtual IEnumerator Reload() 
 	{
 		if ( ammo > 0 ) magazineBullet.renderer.enabled = true; else magazineBullet.renderer.enabled = false;
-		ammo = 0;
 		if ( !isBusy && !isFiring ) 
 		{
+			ammo = 0;
 			isBusy = true;
 			if ( !topLock ) 
 			{
@@ -1244,6 +1241,7 @@ public class BrowningHPConstructor : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator PrepFireGun() 
 	{
+		int ammoAtPull = ammo;
 		if ( isCocked == false ) 
 		{
 			gunBody.animation.Play("HammerBack");
@@ -1251,7 +1249,10 @@ public class BrowningHPConstructor : MonoBehaviour {
 		}
 		
 		gunBody.animation.Play("HammerForward");
+		int ammoNow = ammo;
+		ammo = ammoAtPull;
 		FireGun();
+		ammo = ammoNow;
 	}
 	
 	
@@ -1262,8 +1263,8 @@ public class BrowningHPConstructor : MonoBehaviour {
 			firstBulletFired = true;
 			StartCoroutine(TriggerFade());
 		}
-		// ammo is already decremented by the caller, so 0 here means the shot emptied the
-		// magazine: the slide locks back (topLock) and the slide start is offset by 0.31.
+		// ammo is the count from before the caller's decrement, so 0 here means the magazine was
+		// empty: the slide locks back (topLock) and the slide start is offset by 0.31.
 		if ( ammo == 0 ) 
 		{
 			gunBody.animation.Rewind("FireLock");

@@ -98,14 +98,14 @@ public class ChainsawConstructor : MonoBehaviour
 		// Subtracting that average below leaves roughly the sudden part of the motion, so a steady
 		// tilt or gravity does not count as a shake.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float myInput = 0f;
 		myInput = Input.acceleration.x - myAccelerometer1;
 		float myInput2 = 0f;
-		myInput2 = Input.acceleration.y - myAccelerometer1;
+		myInput2 = Input.acceleration.y - myAccelerometer2;
 		float myInput3 = 0f;
-		myInput3 = Input.acceleration.z - myAccelerometer1;
+		myInput3 = Input.acceleration.z - myAccelerometer3;
 		float mag = Mathf.Sqrt(myInput * myInput + myInput2 * myInput2 + myInput3 * myInput3);
 		// A shake must reach a magnitude of 2.2 to count at all. A second shake within 0.3 s of
 		// the last accepted one is ignored, so one jerk is not read as several pulls.
@@ -171,6 +171,7 @@ public class ChainsawConstructor : MonoBehaviour
 		// only sets the flag, so the touch that opened the scene is not taken as input.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -285,7 +286,7 @@ public class ChainsawConstructor : MonoBehaviour
 	{
 		// Checks again after one loop length plus miniOffset. If the trigger is still held, the
 		// loop continues. If not, the rev-down clip plays and the blade stops.
-		yield return new WaitForSeconds(loopSound.length + miniOffset);
+		yield return new WaitForSeconds((loopSound.length + miniOffset) * slowMoFactor);
 		if (triggerHeldDown)
 			PlayLoopSound();
 		else
@@ -301,6 +302,7 @@ public class ChainsawConstructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");

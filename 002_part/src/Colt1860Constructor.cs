@@ -316,13 +316,13 @@ public virtual void Awake (){
 	/////////////////////////
 	// we are using the last accelerometer input as a low-pass filter to separate movement from gravity
     myAccelerometer1 = Input.acceleration.x * 0.1F + myAccelerometer1 * (1.0F - 0.1F);
-    myAccelerometer2 = Input.acceleration.y * 0.1F + myAccelerometer1 * (1.0F - 0.1F);
-    myAccelerometer3 = Input.acceleration.z * 0.1F + myAccelerometer1 * (1.0F - 0.1F);
+    myAccelerometer2 = Input.acceleration.y * 0.1F + myAccelerometer2 * (1.0F - 0.1F);
+    myAccelerometer3 = Input.acceleration.z * 0.1F + myAccelerometer3 * (1.0F - 0.1F);
     
     // we get the movement by substracting from the accelerometer value its last filter output
     float myMovementX = Input.acceleration.x - myAccelerometer1;
-    float myMovementY = Input.acceleration.y - myAccelerometer1;
-    float myMovementZ = Input.acceleration.z - myAccelerometer1;
+    float myMovementY = Input.acceleration.y - myAccelerometer2;
+    float myMovementZ = Input.acceleration.z - myAccelerometer3;
     
     // calculate total movement
     float myMovement = Mathf.Sqrt(myMovementX * myMovementX + myMovementY * myMovementY + myMovementZ * myMovementZ);
@@ -369,6 +369,7 @@ public virtual void Awake (){
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -554,6 +555,7 @@ public virtual void Awake (){
 		public virtual void CheckBackToGunSelection (){
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -645,6 +647,7 @@ public virtual void Awake (){
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
 				}
 				mainCamera.fieldOfView = 27.75f;
+				reloadControlCollider.transform.position = reloadColliderPosition;
 				zooming = false;
 			}else{
 				zooming = true;
@@ -1116,11 +1119,9 @@ public virtual void Awake (){
 				}
 				yield return new WaitForSeconds(0.6f);
 				gunBody.animation.Play("RevertTilt");
+				isBusy = false;
+				reloading = false;
 			}
-			// These two flags are cleared even when ammo was not 0 and nothing ran. A tap on
-			// Reload All with rounds left therefore also ends a busy state.
-			isBusy = false;
-			reloading = false;
 		}
 }
 

@@ -427,15 +427,15 @@ public class DP28Constructor : MonoBehaviour
 		// the new reading, so a steady tilt builds into the baseline over a few dozen steps while
 		// a sudden jerk does not.
 		myAccelerometer1=Input.acceleration.x*.1f+myAccelerometer1*0.9f;
-		myAccelerometer2=Input.acceleration.y*.1f+myAccelerometer1*0.9f;
-		myAccelerometer3=Input.acceleration.z*.1f+myAccelerometer1*0.9f;
+		myAccelerometer2=Input.acceleration.y*.1f+myAccelerometer2*0.9f;
+		myAccelerometer3=Input.acceleration.z*.1f+myAccelerometer3*0.9f;
 			
 		// The difference from the filtered baseline isolates the jerk from the steady tilt. A
 		// reading of (0, -1, 0) against a baseline of 0 gives a magnitude of 1, which is below the
 		// 2.2 threshold used for firing.
 		float valueX=Input.acceleration.x-myAccelerometer1;
-		float valueY=Input.acceleration.y-myAccelerometer1;
-		float valueZ=Input.acceleration.z-myAccelerometer1;
+		float valueY=Input.acceleration.y-myAccelerometer2;
+		float valueZ=Input.acceleration.z-myAccelerometer3;
 		float totalAcceleration=Mathf.Sqrt((valueX*valueX)+(valueY*valueY)+(valueZ*valueZ));
 					
   			
@@ -508,6 +508,8 @@ public class DP28Constructor : MonoBehaviour
 		// carried over from the previous scene does nothing.
 		if(Input.GetKeyUp(KeyCode.Escape)&&firstTouch)
 		{
+			Time.timeScale=1;
+			Time.fixedDeltaTime=.033f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -772,6 +774,7 @@ public class DP28Constructor : MonoBehaviour
 			// The physics step is restored before leaving the scene, because slow motion may have
 			// changed it and Time settings carry across scene loads.
 			Time.fixedDeltaTime=.033f;
+			Time.timeScale=1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1464,15 +1467,11 @@ public class DP28Constructor : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// ammo is cleared before the busy check, so a reload request that is refused still empties the
-	/// count.
-	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo=0;
 		if(!isBusy&&!isFiring)
 		{
+			ammo=0;
 			isBusy=true;
 			// With no loose drum on screen, the reload plays the drum-swap frames. Otherwise the
 			// drum already on screen is snapped in through InsertClip.

@@ -318,14 +318,14 @@ public class DeagleConstructor : MonoBehaviour {
 		// Low-pass filter with 10% new sample and 90% history. A reading that stops changing loses
 		// 0.9^10 ≈ 35% of its old weight after ten fixed steps.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 		// Subtracting the filtered value keeps only the fast change, so a steady tilt or gravity
 		// does not count as a shake.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// This is the magnitude of the change in g, not its square. A jolt of about 2.2 g counts
 		// as a shake.
 		float accelerationSqr = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
@@ -370,6 +370,7 @@ public class DeagleConstructor : MonoBehaviour {
 		
 		// On Android, Unity reports the back key as Escape.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -557,6 +558,7 @@ public class DeagleConstructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1044,10 +1046,9 @@ public class DeagleConstructor : MonoBehaviour {
 			magazineBullet.renderer.enabled = true;
 			clipFull.renderer.enabled = true;
 		}
-		// Dropping the magazine always discards any remaining rounds, even when busy. The bump
-		// state below is only reached if not busy or firing.
-		ammo = 0;
 		if (!isBusy && !isFiring) {
+			// Dropping the magazine discards any remaining rounds.
+			ammo = 0;
 			isBusy = true;
 			if (!topLock) {
 				if (isCocked) {

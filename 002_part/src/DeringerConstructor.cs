@@ -307,11 +307,11 @@ public class DeringerConstructor : MonoBehaviour
 		// reading, so a steady tilt settles into the filtered value over roughly a couple of dozen
 		// physics ticks.
 		myAccelerometer1 = ((Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f));
-		myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f));
-		myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f));
+		myAccelerometer2 = ((Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f));
+		myAccelerometer3 = ((Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f));
 		float FilteredAccelerationX = (Input.acceleration.x - myAccelerometer1);
-		float FilteredAccelerationY = (Input.acceleration.y - myAccelerometer1);
-		float FilteredAccelerationZ = (Input.acceleration.z - myAccelerometer1);
+		float FilteredAccelerationY = (Input.acceleration.y - myAccelerometer2);
+		float FilteredAccelerationZ = (Input.acceleration.z - myAccelerometer3);
 		// Magnitude of the reading minus its filtered value. A sudden jolt gives a large value,
 		// and holding the phone still at any angle gives a value near zero.
 		float RawShakeValue = Mathf.Sqrt((((FilteredAccelerationX * FilteredAccelerationX) + (FilteredAccelerationY * FilteredAccelerationY)) + (FilteredAccelerationZ * FilteredAccelerationZ)));
@@ -394,6 +394,7 @@ public class DeringerConstructor : MonoBehaviour
 			// ignores the touch that carried over from the previous scene.
 			if(Input.GetKeyUp(KeyCode.Escape)&&firstTouch)
 			{
+				Time.timeScale = 1;
 				// The loading scene reads this key to decide which scene to open next, so it must
 				// be set before LoadLevel.
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
@@ -509,6 +510,7 @@ public class DeringerConstructor : MonoBehaviour
 	}
 	public virtual void  CheckBackToGunSelection (){
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -887,6 +889,8 @@ public class DeringerConstructor : MonoBehaviour
 			TutorialArrow.transform.position = arrowPos;
 			TutorialTrigger.guiTexture.enabled = false;
 			TutorialSafety.guiTexture.enabled = false;
+			TutorialHammer.guiTexture.enabled = false;
+			TutorialArrowVertical.guiTexture.enabled = false;
 		}
 	}
 	/// <summary>
@@ -1289,16 +1293,16 @@ public class DeringerConstructor : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The shell object is picked from ejectShellReference. Only values 1 and 2 have objects.
+	/// The shell object is picked from ejectShellReference. Odd values use the first shell object and even values the second.
 	/// </summary>
 	public virtual IEnumerator  EjectShell (){
 		ejectionBullet1.renderer.enabled = false;
 		GameObject ejectedShell = null;
 		int shellSoundReference = Random.Range(0,3);
 		switch(ejectShellReference){
-		case 1: ejectedShell = ejectShell1;
+		case 1: case 3: case 5: ejectedShell = ejectShell1;
 			break;
-		case 2: ejectedShell = ejectShell2;
+		case 2: case 4: case 6: ejectedShell = ejectShell2;
 			break;
 		}
 		ejectedShell.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (0.125f,0));
@@ -1476,9 +1480,9 @@ public class DeringerConstructor : MonoBehaviour
 	public virtual IEnumerator  EjectBullet () {
 	GameObject ejectedBullet = null;
 	switch (ejectBulletReference) {
-		case 1: ejectedBullet = ejectBullet1;
+		case 1: case 3: case 5: ejectedBullet = ejectBullet1;
 			break;
-		case 2: ejectedBullet = ejectBullet2;
+		case 2: case 4: case 6: ejectedBullet = ejectBullet2;
 			break;
 		}
 		ejectionBullet1.renderer.enabled = false;
@@ -1487,7 +1491,7 @@ public class DeringerConstructor : MonoBehaviour
 		ejectedBullet.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (0, 0.5f));
 		ejectedBullet.active = true;
 		ejectedBullet.animation.Play("Eject");
-		// Same 1..6 cycle as ejectShellReference. Only 1 and 2 map to objects.
+		// Same 1..6 cycle as ejectShellReference. Odd values map to the first object and even values to the second.
 		ejectBulletReference %= 6;
 		ejectBulletReference++;
 		// random origin spin

@@ -384,11 +384,11 @@ public class DoubleBarrelConstructor : MonoBehaviour
 	// Low-pass filter: each sample moves the smoothed value 10% of the way toward the raw reading.
 	// The deltas below are therefore the sudden part of the motion.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+	myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+	myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 	float deltaX = Input.acceleration.x - myAccelerometer1;
-	float deltaY = Input.acceleration.y - myAccelerometer1;
-	float deltaZ = Input.acceleration.z - myAccelerometer1;
+	float deltaY = Input.acceleration.y - myAccelerometer2;
+	float deltaZ = Input.acceleration.z - myAccelerometer3;
 	float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 	
 	// A jolt of at least 2.2 counts as a shake, at most once every 0.5 s. lastTime is updated even
@@ -439,6 +439,7 @@ public class DoubleBarrelConstructor : MonoBehaviour
 	
 	if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) // Exit
 	{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);	
 			Application.LoadLevel("Loading");
@@ -530,6 +531,7 @@ public class DoubleBarrelConstructor : MonoBehaviour
     {
 	if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);	
 			Application.LoadLevel("Loading");
@@ -1270,11 +1272,13 @@ public virtual IEnumerator CheckColliders ()
 	
 	
 	// firstShot picks the barrel and flips on every call: front, back, front.
+	bool shellSpent = false;
 	if (firstShot)
 	{
 		if (frontShellChambered && !frontShellIsSpent)
 		{
 			frontShellIsSpent = true;
+			shellSpent = true;
 		}
 		firstShot = false;
 	}
@@ -1283,6 +1287,7 @@ public virtual IEnumerator CheckColliders ()
 		if (backShellChambered && !backShellIsSpent)
 		{
 			backShellIsSpent = true;
+			shellSpent = true;
 		}
 		firstShot = true;
 	}
@@ -1293,7 +1298,7 @@ public virtual IEnumerator CheckColliders ()
 		// With unlimited ammo, both barrels are refilled live after every shot, so ammo stays at
 		// 2.
 		if (!unlimitedAmmo)
-		ammo--;
+		ammo -= shellSpent ? 1 : 0;
 		else
 		{
 			ammo = 2;
@@ -1867,7 +1872,7 @@ public virtual IEnumerator CheckColliders ()
 					angleShellBack.animation.Play("Extract");
 					if (backShellIsSpent && angleView)
 						StartCoroutine(ChamberPuff("Back"));
-					if (backShellChambered && !frontShellIsSpent)
+					if (backShellChambered && !backShellIsSpent)
 						ammo--;
 					backShellChambered = false;
 					UpdateClip();

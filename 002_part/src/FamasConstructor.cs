@@ -457,11 +457,11 @@ public class FamasConstructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90 % of the previous value and adds 10 % of the new
 		// reading.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake of at least 2.2 fires the gun or performs a pending bump, at most once every 0.5
 		// s.
@@ -510,6 +510,7 @@ public class FamasConstructor : MonoBehaviour
 		
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -711,6 +712,7 @@ public class FamasConstructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1444,15 +1446,11 @@ public class FamasConstructor : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Ammo is zeroed at once, even if the reload is then refused because the gun is busy or
-	/// firing.
-	/// </summary>
 	public IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// If a new magazine is already on screen, the clip-out animation is skipped and only
 			// the insert plays.

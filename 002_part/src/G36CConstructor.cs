@@ -638,12 +638,12 @@ public class G36CConstructor : MonoBehaviour {
 	//accelerometer inputs for proper time reference
 	public void FixedUpdate () {
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1 - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1 - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1 - 0.1f);
 		
 		float deltaX = Input.acceleration.x - myAccelerometer1; 
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		
 		float shakeMagnitude = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ));
 		
@@ -712,6 +712,7 @@ public class G36CConstructor : MonoBehaviour {
 		}
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			
 			audio.PlayOneShot(menuSound1);
@@ -967,6 +968,7 @@ public class G36CConstructor : MonoBehaviour {
 	
 	public void CheckBackToGunSelection () {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -2112,11 +2114,10 @@ public class G36CConstructor : MonoBehaviour {
 	
 	public IEnumerator Reload() {	
 		gettingAmmo = true;
-		// Ammo is zeroed at once, even when a busy or firing state then skips the reload. Only a
-		// completed reload sets it back to 30.
-		ammo = 0;
 		if(!isBusy && !isFiring)
 		{
+			// Ammo is zeroed at once. Only a completed reload sets it back to 30.
+			ammo = 0;
 			isBusy = true;
 			
 				//reload animations and sounds here

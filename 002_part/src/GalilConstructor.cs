@@ -469,13 +469,13 @@ public class GalilConstructor : MonoBehaviour {
         // An exponential low-pass filter with weight 0.1. For example, a reading of 1.0 against a
         // stored 0.5 gives 0.1*1.0 + 0.9*0.5 = 0.55.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
         // Subtracts the filtered value so that sudden jolts stand out from the slowly changing
         // baseline.
         float x = Input.acceleration.x - myAccelerometer1;
-        float y = Input.acceleration.y - myAccelerometer1;
-        float z = Input.acceleration.z - myAccelerometer1;
+        float y = Input.acceleration.y - myAccelerometer2;
+        float z = Input.acceleration.z - myAccelerometer3;
         
         
         float accelValue = Mathf.Sqrt(x * x + y * y + z * z);
@@ -587,6 +587,7 @@ public class GalilConstructor : MonoBehaviour {
         // Escape and Menu are ignored until the first touch release has set firstTouch.
         if (Input.GetKeyUp(KeyCode.Escape) == true && firstTouch == true)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -833,6 +834,7 @@ public class GalilConstructor : MonoBehaviour {
     {
         if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -1634,11 +1636,8 @@ public class GalilConstructor : MonoBehaviour {
 
     public IEnumerator Reload ()
     {
-        // The count is cleared at once, even if the reload is then refused because the gun is busy
-        // or firing.
-        ammo = 0;
-
         if (isBusy == false && isFiring == false) {
+            ammo = 0;
             isBusy = true;
 
             // When a new magazine is already on screen, the eject animation and its 0.8 s wait are

@@ -495,6 +495,8 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
         // finishes any earlier tap is swallowed.
         if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape) && firstTouch)
         {
+            UnityEngine.Time.timeScale = 1;
+            UnityEngine.Time.fixedDeltaTime = 0.033f;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -545,7 +547,7 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
 
                     if (!(ammoTransform.localPosition.y >= -7))
                     {
-                        ammoOnscreen = false;
+                        newAmmoOnscreen = false;
                         StartCoroutine(GetNewAmmo());
                         ammoAcceleration = 0;
                     }
@@ -671,6 +673,7 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
             UnityEngine.Time.fixedDeltaTime = 0.033f;
+            UnityEngine.Time.timeScale = 1;
             UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -1369,8 +1372,7 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Ammo is decremented here after FireGun has already decremented it, so each chained shot uses
-    /// two rounds while the count is above 0.
+    /// Ammo is decremented by FireGun, so each chained shot uses one round.
     /// </summary>
     public virtual void CheckAutoFire()
     {
@@ -1382,9 +1384,6 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
 
                 if (ammo == 0)
                     chambered = false;
-
-                if (ammo > 0)
-                    ammo--;
 
                 if (unlimitedAmmo && needsBump)
                     chambered = false;
@@ -1506,9 +1505,6 @@ public class GatlingConstructor : UnityEngine.MonoBehaviour
 
                             if (ammo == 0)
                                 chambered = false;
-
-                            if (ammo > 0)
-                                ammo--;
 
                             if (unlimitedAmmo && needsBump)
                                 chambered = false;

@@ -905,8 +905,7 @@ public class HK416Constructor : MonoBehaviour
 		slideReturnPosition = slide.transform.position.x;
 		ejectionPortResetPosition = ejectionPort.transform.localPosition.x;
 		GrenadeSlideReturnPosition = grenadeSlide.transform.position.x;
-		// Stored boxed in an object field. ToggleBarrel later unboxes it as a float, so it must be
-		// assigned here before the barrel is switched back to assault.
+		// Stored boxed in an object field.
 		mainCameraResetPosition = mainCamera.transform.position.x;
 		ammoTransform = magazine.transform;
 		// The magazine collider is parented to the magazine so it moves with it during drags and
@@ -921,11 +920,11 @@ public class HK416Constructor : MonoBehaviour
 		// Low-pass filter with weights 0.1 and 0.9; a shake is the distance of the raw reading
 		// from this average.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// A shake of magnitude 2.2 or more, at most once per 0.5 s, acts as a shot. When needsBump
 		// is set, the same shake performs a Bump refill instead.
@@ -986,6 +985,7 @@ public class HK416Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1273,6 +1273,7 @@ public class HK416Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1974,9 +1975,8 @@ public class HK416Constructor : MonoBehaviour
 			Vector3 localPosition = newMuzzleFlash.transform.localPosition;
 			localPosition.x = -0.16f;
 			newMuzzleFlash.transform.localPosition = localPosition;
-			// Restores the camera x cached by cacheReturnPosition as the follow offset for the
-			// short barrel.
-			grenadeFollowOffset = RuntimeServices.UnboxSingle(mainCameraResetPosition);
+			// The short barrel uses no sideways camera offset.
+			grenadeFollowOffset = 0;
 		}
 	}
 
@@ -2287,7 +2287,7 @@ public class HK416Constructor : MonoBehaviour
 				grenade.renderer.enabled = false;
 				grenadeReverse.renderer.enabled = false;
 			}
-			else
+			else if (grenadeAttached)
 			{
 				grenade.renderer.enabled = true;
 				grenadeReverse.renderer.enabled = false;
@@ -2932,13 +2932,13 @@ public class HK416Constructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		// The count reads 0 while the clip-out and clip-in animations play (0.82 s + 0.4 s). The
-		// magazine is full again only at the end.
-		ammo = 0;
 		dirtLeft = 30;
 		if (!isBusy && !isFiring)
 		{
 			isBusy = true;
+			// The count reads 0 while the clip-out and clip-in animations play (0.82 s + 0.4 s). The
+			// magazine is full again only at the end.
+			ammo = 0;
 			// A new magazine already on screen skips the clip-out sequence and just floats into
 			// place.
 			if (!newAmmoOnScreen)

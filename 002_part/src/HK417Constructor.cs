@@ -566,13 +566,13 @@ public void FixedUpdate ()
 	// Low-pass filter that keeps 10% of the new reading and 90% of the running value. The deltas
 	// below measure how far the current reading jumps away from that average.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-    myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-    myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+    myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+    myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
     // Shake detection.
 
     float deltaX = Input.acceleration.x - myAccelerometer1;
-    float deltaY = Input.acceleration.y - myAccelerometer1;
-    float deltaZ = Input.acceleration.z - myAccelerometer1;
+    float deltaY = Input.acceleration.y - myAccelerometer2;
+    float deltaZ = Input.acceleration.z - myAccelerometer3;
 
     // Result is being stored in a float value
     float shake = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
@@ -647,6 +647,7 @@ public void Update ()
 		// still held over from the scene that loaded this one.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			// The loading scene reads this key to decide which scene to open next.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
@@ -999,6 +1000,7 @@ if(userSliding == true)
 		
 		if(ray == true) 
 		{				
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -2951,14 +2953,13 @@ break;
 	public IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		dirtLeft = 20;
 		
-		// The reload animation is skipped while firing or busy. ammo has already been set to 0
-		// above.
+		// The reload animation is skipped while firing or busy.
 		if(isBusy == false && isFiring == false)
 		{
 			isBusy = true;
+			ammo = 0;
 			
 			// With no new magazine on screen, the full out-and-in animation runs: 0.82 s and then
 			// 0.4 s. If a new magazine is already showing, it is inserted directly.

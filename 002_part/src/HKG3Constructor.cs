@@ -934,16 +934,12 @@ public class HKG3Constructor : MonoBehaviour
 		// 10% of the new sample, so a steady tilt settles into the filtered value and only a
 		// sudden jerk stands out.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		// The Y and Z filters blend in myAccelerometer1 (the X filter) rather than their own
-		// previous values, so myAccelerometer2 and myAccelerometer3 follow X and are not read
-		// anywhere in this class.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-		// All three deltas subtract the filtered X value, so shakeStrength measures the raw
-		// acceleration against one shared X baseline, not against a per-axis baseline.
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+		// Each delta subtracts its own axis's filtered value.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake fires only when the jerk reaches 2.2 and at least 0.5 seconds have passed since
 		// the last accepted shake; lastTime is set even when nothing fires, so one long shake
@@ -1015,6 +1011,7 @@ public class HKG3Constructor : MonoBehaviour
 		// trigger menus, back navigation or firing.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1306,6 +1303,7 @@ public class HKG3Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1325,7 +1323,7 @@ public class HKG3Constructor : MonoBehaviour
 			GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 			// Leaving zoom shows the grenade launcher model again only when no silencer is fitted;
 			// while zoomed or silenced the grenade is handled through grenadeButtonGUI instead.
-			if (!silencerAttached && grenadeAttached)
+			if (!silenced && grenadeAttached)
 			{
 				grenadeButtonGUI.guiTexture.enabled = false;
 				if (viewNormal)
@@ -2987,15 +2985,14 @@ public class HKG3Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The count is zeroed at the start; if a shot or another action is in progress the coroutine
-	/// exits, leaving ammo at 0 and gettingAmmo set.
+	/// If a shot or another action is in progress the coroutine exits, leaving gettingAmmo set.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// A magazine already on screen only needs the insert animation; otherwise the old one
 			// comes out first, 0.85 s before the new one goes in.

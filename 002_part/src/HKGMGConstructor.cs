@@ -548,12 +548,12 @@ public class HKGMGConstructor : MonoBehaviour
 			// Low-pass filter that keeps 10% of the new sample and 90% of the old one. Subtracting
 			// it leaves only sudden movement for shake detection.
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1*0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1*0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1*0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2*0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3*0.9f;
 			
 			float a1 = Input.acceleration.x - myAccelerometer1;
-			float a2 = Input.acceleration.y - myAccelerometer1;
-			float a3 = Input.acceleration.z - myAccelerometer1;
+			float a2 = Input.acceleration.y - myAccelerometer2;
+			float a3 = Input.acceleration.z - myAccelerometer3;
 			
 			// A shake counts when the high-pass magnitude reaches 2.2 g. The 0.5 s check below
 			// stops one shake from firing or bumping more than once.
@@ -719,6 +719,8 @@ public class HKGMGConstructor : MonoBehaviour
 		// Escape Button Control - Back to Gun Selection
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1008,6 +1010,7 @@ public class HKGMGConstructor : MonoBehaviour
 		{
 			// Restores a 0.033 s physics step before leaving, since Start set 0.02 for this scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
@@ -1775,7 +1778,7 @@ public class HKGMGConstructor : MonoBehaviour
 		
 		// Only x is recalibrated here; y keeps the offset taken when sights view was entered.
 		Vector3 calibrationVector = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 		sightsCalibrationVector.x = -calibrationVector.x;
 	}
 	
@@ -1877,8 +1880,9 @@ public class HKGMGConstructor : MonoBehaviour
 			cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 			cameraControlScript.sightsViewActive = true;
 			sightsCalibrationVector = Input.acceleration;
-			// y is stored negated, so the current forward tilt cancels out when it is added in
+			// x and y are stored negated, so the current tilt cancels out when it is added in
 			// FixedUpdate.
+			sightsCalibrationVector.x = -Input.acceleration.x;
 			sightsCalibrationVector.y = -Input.acceleration.y;
 			
 			StartCoroutine(MoveCameraToSightsView ());

@@ -516,14 +516,13 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		// Low-pass filter of acceleration, 10% new sample and 90% old. The y and z filters and all
-		// three differences use the x filter value as written.
+		// Low-pass filter of acceleration, 10% new sample and 90% old.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// A jolt whose size is at least 2.2, at least 0.5 s after the last one, acts as a shake.
 		// It either fires or, when a magazine is waiting, seats it with Bump.
@@ -571,6 +570,7 @@ public class HKP8Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -769,6 +769,7 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		if (((GUIElement)GUIControlSelectGun.guiTexture).HitTest(fingerPos))
 		{
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1319,11 +1320,9 @@ public class HKP8Constructor : MonoBehaviour
 		{
 			((Renderer)magazineBulletOS.renderer).enabled = false;
 		}
-		// The count is cleared before the busy check, so pressing reload while busy or firing
-		// still empties the magazine count without playing the animation.
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			if (!topLock)
 			{
@@ -1507,13 +1506,17 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		// An uncocked hammer plays the back animation first and waits one frame, giving double
 		// action. A cocked hammer falls at once.
+		int shotAmmo = ammo;
 		if (!isCocked)
 		{
 			gunBody.animation.Play("HammerBack");
 			yield return null;
 		}
 		gunBody.animation.Play("HammerForward");
+		int currentAmmo = ammo;
+		ammo = shotAmmo;
 		FireGun();
+		ammo = currentAmmo;
 	}
 
 	public virtual void FireGun()

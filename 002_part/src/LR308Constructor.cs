@@ -358,11 +358,11 @@ public class LR308Constructor : MonoBehaviour
 		// Low-pass filter: each FixedUpdate moves the smoothed value 10% toward the raw reading,
 		// so a steady tilt is absorbed and only sudden jolts leave a large difference.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		var deltaX = Input.acceleration.x - myAccelerometer1;
-		var deltaY = Input.acceleration.y - myAccelerometer1;
-		var deltaZ = Input.acceleration.z - myAccelerometer1;
+		var deltaY = Input.acceleration.y - myAccelerometer2;
+		var deltaZ = Input.acceleration.z - myAccelerometer3;
 		// Magnitude of the jolt relative to the smoothed value; it must reach 2.2 and at least 0.5
 		// s must have passed since the last accepted shake, so one shake cannot fire repeatedly.
 		var shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
@@ -442,6 +442,7 @@ public class LR308Constructor : MonoBehaviour
 		// firstTouch ignores input until the first finger lift, which sets it instead of acting.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -621,6 +622,7 @@ public class LR308Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1176,6 +1178,7 @@ public class LR308Constructor : MonoBehaviour
 	{
 		if (GUIFireButton.guiTexture.HitTest(fingerPos))
 		{
+			triggerHeldDown = true;
 			if (!autoFireHold)
 				currentTapReference = triggerTapReference;
 			if (!isBusy && !isFiring)
@@ -1268,15 +1271,11 @@ public class LR308Constructor : MonoBehaviour
 	}
 
 
-	/// <summary>
-	/// Ammo is zeroed before the busy check, so a reload request while busy or firing still empties
-	/// the magazine.
-	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			// When a replacement magazine is already on screen, the eject animation and its 0.8 s
 			// wait are skipped.
@@ -1350,6 +1349,7 @@ public class LR308Constructor : MonoBehaviour
 			{
 				if (hit.collider.name == "TriggerControl")
 				{
+					triggerHeldDown = true;
 					if (!autoFireHold)
 						currentTapReference = triggerTapReference;
 					cameraControlScript.SetNavigate(false);

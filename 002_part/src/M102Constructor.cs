@@ -551,11 +551,11 @@ public class M102Constructor : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1 - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1 - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1 - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1 - 0.1f);
 		float deltaAccelerometerX = Input.acceleration.x - myAccelerometer1;
-		float deltaAccelerometerY = Input.acceleration.y - myAccelerometer1;
-		float deltaAccelerometerZ = Input.acceleration.z - myAccelerometer1;
+		float deltaAccelerometerY = Input.acceleration.y - myAccelerometer2;
+		float deltaAccelerometerZ = Input.acceleration.z - myAccelerometer3;
 		float accelerometerVelocity = Mathf.Sqrt(deltaAccelerometerX * deltaAccelerometerX + deltaAccelerometerY * deltaAccelerometerY + deltaAccelerometerZ * deltaAccelerometerZ);
 		// A jolt below 2.2 g, or one within 0.5 s of the last accepted jolt, is ignored, so one
 		// shake cannot fire twice.
@@ -618,6 +618,8 @@ public class M102Constructor : MonoBehaviour
 		// cannot trigger any control.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -757,6 +759,7 @@ public class M102Constructor : MonoBehaviour
 			// Restores the normal physics step before leaving, since slow motion may have changed
 			// it and Time settings carry over to the next scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1444,9 +1447,9 @@ public class M102Constructor : MonoBehaviour
 
 	public virtual void CheckAutoFire()
 	{
-		if (triggerHeldDown && !isFiring)
+		if (triggerHeldDown && !isFiring && !rearCoverOpen)
 		{
-			if (chambered)
+			if (chambered && !chamberedIsSpent)
 			{
 				FireGun();
 				if (ammo == 0)

@@ -24,10 +24,7 @@ public class M14CameraControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Start () {
 		cameraTransform=(Transform)GetComponent(typeof(Transform));
-		thumbstickDirection=PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the stored preference, so movement is never inverted; a value of -1 here would
-		// reverse the stick.
-		thumbstickDirection=1;
+		thumbstickDirection=PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		moveTouchPad.StartCoroutine(moveTouchPad.HideGUI());
 	}
@@ -48,6 +45,7 @@ public class M14CameraControl : MonoBehaviour {
 				var x=Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				cam=transform.position;
 				cam.x=x;
+				cam.y=0.39999960f;
 				transform.position=cam;
 			}
 			else{

@@ -349,16 +349,13 @@ public class M14Constructor : MonoBehaviour
 		// Low-pass filter: each step keeps 90% of the old estimate and takes 10% of the new
 		// reading, e.g. old 0, reading 1.0 gives 0.1.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		// The y and z filters blend against myAccelerometer1, the x estimate, not their own
-		// previous values.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
 
-		// All three deltas subtract the x estimate, so the magnitude below measures each axis
-		// against that one value.
+		// Each delta subtracts its own axis's estimate.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 
 		float myAccelerometer = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 
@@ -457,6 +454,7 @@ public class M14Constructor : MonoBehaviour
 		// from the previous scene is ignored.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -705,6 +703,7 @@ public class M14Constructor : MonoBehaviour
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{	
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1355,14 +1354,11 @@ public class M14Constructor : MonoBehaviour
 			yield return new WaitForSeconds(0.8f);
 		}
 		
-		// The count is zeroed before the busy check, so a reload refused because the gun is busy
-		// still empties the magazine.
-		ammo = 0;
-		UpdateClip();
-		
 		if(isBusy == false && isFiring == false)
 		{
 			isBusy = true;
+			ammo = 0;
+			UpdateClip();
 			if(newAmmoOnScreen == true)
 			{
 				

@@ -127,11 +127,11 @@ public class M14EBRConstructor : MonoBehaviour
 		// is the jolt. Example: filter at 0 and a sudden 2.5 g on x gives a jolt of about 2.5,
 		// which passes the 2.2 threshold.
 		this.myAccelerometer1 = Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer1 * 0.9f;
+		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
+		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
 		float num = Mathf.Abs(Input.acceleration.x - this.myAccelerometer1);
-		float num2 = Mathf.Abs(Input.acceleration.y - this.myAccelerometer1);
-		float num3 = Mathf.Abs(Input.acceleration.z - this.myAccelerometer1);
+		float num2 = Mathf.Abs(Input.acceleration.y - this.myAccelerometer2);
+		float num3 = Mathf.Abs(Input.acceleration.z - this.myAccelerometer3);
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// A shake counts only at 2.2 or more, and at most once per 0.5 s, so one jolt does not
 		// fire several rounds.
@@ -203,6 +203,7 @@ public class M14EBRConstructor : MonoBehaviour
 		bool flag6 = Input.GetKeyUp(KeyCode.Escape) && this.firstTouch;
 		if (flag6)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			base.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");
@@ -542,6 +543,7 @@ public class M14EBRConstructor : MonoBehaviour
 		bool flag = this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos);
 		if (flag)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			base.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");
@@ -1497,8 +1499,8 @@ public class M14EBRConstructor : MonoBehaviour
 	/// <summary>
 	/// Reload from the button. It opens the bolt if closed (0.8 s), empties the count, drops the
 	/// old magazine unless a new one is already on screen (0.8 s), inserts (0.55 s), then closes
-	/// the bolt. isReloading blocks a second start. The middle part runs only when not busy or
-	/// firing. Otherwise it just leaves the magazine empty.
+	/// the bolt. isReloading blocks a second start. Everything after the bolt opening runs only
+	/// when not busy or firing.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
@@ -1512,14 +1514,14 @@ public class M14EBRConstructor : MonoBehaviour
 			this.slideCover.renderer.enabled = false;
 			yield return new WaitForSeconds(0.8f);
 		}
-		// The count goes to zero before the swap, so the indicator shows empty while the magazine
-		// is out.
-		this.ammo = 0;
-		this.UpdateClip();
 		bool flag2 = !this.isBusy && !this.isFiring;
 		if (flag2)
 		{
 			this.isBusy = true;
+			// The count goes to zero before the swap, so the indicator shows empty while the magazine
+			// is out.
+			this.ammo = 0;
+			this.UpdateClip();
 			bool flag3 = this.newAmmoOnScreen;
 			if (!flag3)
 			{

@@ -691,6 +691,7 @@ using UnityEngine;
 			
 			
 			if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 				audio.PlayOneShot (menuSound1);
 				
@@ -1005,6 +1006,7 @@ using UnityEngine;
 		public void CheckBackToGunSelection()
 		{
 			if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString ( "LoadLevel", "GunSelection3" );
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -1022,7 +1024,7 @@ using UnityEngine;
 				
 				// reposition grenades
 				
-				if (!silencerAttached && grenadeAttached) {
+				if (!silenced && grenadeAttached) {
 					if (viewNormal) 
 						grenade.renderer.enabled = true;
 					else
@@ -2571,13 +2573,12 @@ using UnityEngine;
 		{
 			// to prevent needing a bump, while grabbing ammo
 			gettingAmmo = true;
-			// Empties the count before the busy check.
-			ammo = 0;
 			
 			if ( !isBusy && !isFiring )
 			{
 				
 				isBusy = true;
+				ammo = 0;
 				// When a new magazine is already showing, the removal animation and its 0.85 s
 				// wait are skipped.
 				if ( newAmmoOnScreen ) {

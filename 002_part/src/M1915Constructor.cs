@@ -464,11 +464,11 @@ public class M1915Constructor : MonoBehaviour
 		// This is a low-pass filter: 10% new sample plus 90% old. The filtered value tracks the
 		// device's steady orientation, so subtracting it leaves only sudden movement.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float accelX = Input.acceleration.x - myAccelerometer1;
-		var accelY = Input.acceleration.y - myAccelerometer1;
-		var accelZ = Input.acceleration.z - myAccelerometer1;
+		var accelY = Input.acceleration.y - myAccelerometer2;
+		var accelZ = Input.acceleration.z - myAccelerometer3;
 		
 		// Despite its name, this is the true magnitude (a square root is taken). A jolt must
 		// exceed 2.2 g of change before it counts as a bump or shot.
@@ -564,6 +564,8 @@ public class M1915Constructor : MonoBehaviour
      	
 		if(Input.GetKeyUp(KeyCode.Escape) ){
 			if(firstTouch){				
+				Time.timeScale = 1;
+				Time.fixedDeltaTime = 0.033f;
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -717,6 +719,7 @@ public class M1915Constructor : MonoBehaviour
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
 			// The physics step is restored before leaving the scene.
 			Time.fixedDeltaTime = 0.033f; //return to normal physics time - just to make sure nothing gets stuck in bad physics behavoir
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1234,7 +1237,7 @@ public class M1915Constructor : MonoBehaviour
 	
 	public virtual void CheckAutoFire(){
 		if (triggerHeldDown && !isFiring){
-			if (chambered){
+			if (chambered && !chamberedIsSpent){
 				FireGun();
 				if (ammo == 0){
 					chambered = false;
@@ -1414,6 +1417,7 @@ public class M1915Constructor : MonoBehaviour
 				autoReloading = false;
 				handleCollider.active = true;
 			}
+			autoReloading = false;
 		}
 		TutorialStep(1);
 		
@@ -1609,7 +1613,7 @@ public class M1915Constructor : MonoBehaviour
 				yield return new WaitForSeconds(0.016f*slowMoFactor);
 				handleFrameRef++;
 			}
-			hatchClosed.renderer.enabled = true;
+			hatchOpen.renderer.enabled = true;
 		}else{
 			foreach (GameObject item in handleFramesOtherSide) {
 				if (handleFrameRef < handleFramesOtherSide.Length-1){
@@ -1621,7 +1625,7 @@ public class M1915Constructor : MonoBehaviour
 				yield return new WaitForSeconds(0.016f*slowMoFactor);
 				handleFrameRef++;
 			}
-			hatchClosedOtherSide.renderer.enabled = true;
+			hatchOpenOtherSide.renderer.enabled = true;
 		}
 		
 	}

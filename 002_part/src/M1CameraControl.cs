@@ -21,10 +21,7 @@ public class M1CameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-		// Overrides the saved "thumbstickDirection" read just above, so the pan direction is
-		// always 1 and the stored preference has no effect.
-		thumbstickDirection = 1f;
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// Waits one frame before hiding the stick, so the Joystick has run its own Start before
 		// HideGUI is called.
 		yield return null;
@@ -45,10 +42,11 @@ public class M1CameraControl : MonoBehaviour
 			if (silenced || knifeActive)
 			{
 				// Silenced or knife while zoomed allows the widest range, -0.268468 to 0.35;
-				// height is not locked on this path.
+				// height is locked as on the other paths.
 				float cam = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 _vec = transform.position;
 				_vec.x = cam;
+				_vec.y = 0.3999996f;
 				transform.position = _vec;
 			}
 			else

@@ -335,11 +335,11 @@ public virtual void FixedUpdate ()
 	// Low-pass filter of the accelerometer: 10% of the new reading plus 90% of the previous
 	// filtered value. The difference from the raw value then shows only sudden jolts.
 	myAccelerometer1 = Input.acceleration.x * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
-	myAccelerometer2 = Input.acceleration.y * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
-	myAccelerometer3 = Input.acceleration.z * 0.1f + (myAccelerometer1 * (1.0f-0.1f));
+	myAccelerometer2 = Input.acceleration.y * 0.1f + (myAccelerometer2 * (1.0f-0.1f));
+	myAccelerometer3 = Input.acceleration.z * 0.1f + (myAccelerometer3 * (1.0f-0.1f));
     float deltaX = Input.acceleration.x - myAccelerometer1;
-    float deltaY = Input.acceleration.y - myAccelerometer1;
-    float deltaZ = Input.acceleration.z - myAccelerometer1;
+    float deltaY = Input.acceleration.y - myAccelerometer2;
+    float deltaZ = Input.acceleration.z - myAccelerometer3;
     float acceleration = Mathf.Sqrt( deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ );
 	// A jolt of at least 2.2 g counts as a shake. The check runs in FixedUpdate, and lastTime
 	// limits shakes to one every 0.5 s.
@@ -380,6 +380,7 @@ public virtual void Update()
 	// scene is not handled as a tap here.
 	if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 	{
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");
@@ -622,6 +623,7 @@ public virtual void CheckBackToGunSelection()
 {
 	if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 	{
+		Time.timeScale = 1;
 		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 		audio.PlayOneShot(menuSound1);
 		Application.LoadLevel("Loading");
@@ -1279,11 +1281,11 @@ isBusy = false;
  public virtual IEnumerator Reload()
 {
 	gettingAmmo = true;
-	// Reload empties the count first and sets it to 7 only when the sequence completes. If the gun
-	// is busy, the count stays 0.
-	ammo = 0;
 	if (isBusy == false && isFiring == false)
 	{
+		// Reload empties the count once the busy check passes and sets it to 7 only when the
+		// sequence completes.
+		ammo = 0;
 		isBusy = true;
 		// If a fetched clip is already on screen, the clip-out step is skipped and the clip is
 		// simply seated.

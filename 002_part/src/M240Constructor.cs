@@ -528,11 +528,11 @@ public class M240Constructor : MonoBehaviour
 		// value. The next three differences measure how far the current reading is from that
 		// smoothed value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		// This is the magnitude of the shake vector. A value of 2.2 or more, at least 0.5 s after
 		// the last shake, counts as one shake, which stops a single jolt from firing on many
 		// physics steps.
@@ -587,6 +587,7 @@ public class M240Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			((Component)this).audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -828,6 +829,7 @@ public class M240Constructor : MonoBehaviour
 	{
 		if (((GUIElement)((Component)GUIControlSelectGun).guiTexture).HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			((Component)this).audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1451,13 +1453,11 @@ public class M240Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reloading empties the gun first. If the lid is closed, it is opened and the reload waits 0.6
-	/// s. The box is shown again only if nothing is firing, and the chain is then left needing
-	/// feeding.
+	/// If the lid is closed, it is opened and the reload waits 0.6 s. The gun is emptied and the box
+	/// shown again only if nothing is firing, and the chain is then left needing feeding.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		dirtLeft = 30;
 		if (!lidOpen)
 		{
@@ -1469,6 +1469,7 @@ public class M240Constructor : MonoBehaviour
 		// If a shot is in progress, the reload ends with the lid open and no new box.
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Play("Reload");
 			if (viewNormal)

@@ -374,19 +374,17 @@ public class M2Constructor : MonoBehaviour
 	
 	public virtual void FixedUpdate()
 	{
-		// Low-pass filter on the accelerometer: each step keeps 90% of the previous filtered x
-		// value and adds 10% of the new x reading. A steady reading of 1.0 starting from 0 gives
+		// Low-pass filter on the accelerometer: each step keeps 90% of the previous filtered
+		// value and adds 10% of the new reading. A steady reading of 1.0 starting from 0 gives
 		// 0.1, then 0.19, then 0.271.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		// The y and z filters also blend against myAccelerometer1, the filtered x value, not
-		// against their own previous values.
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-		// The shake magnitude is taken from each raw axis minus the filtered x value. A slow tilt
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+		// The shake magnitude is taken from each raw axis minus its filtered value. A slow tilt
 		// moves the filter along with it and stays small; a sudden jerk leaves a large gap.
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only when the magnitude is at least 2.2 and more than 0.5 s has passed
 		// since the last accepted shake. Without the time check, one hard shake would fire or bump
@@ -494,6 +492,8 @@ public class M2Constructor : MonoBehaviour
 		// carried over from the previous scene.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -727,6 +727,7 @@ public class M2Constructor : MonoBehaviour
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1076,8 +1077,8 @@ public class M2Constructor : MonoBehaviour
 			ammoCrate.renderer.enabled = true;
 			ammoCrateOtherSide.renderer.enabled = false;
 			ammoChainHider.renderer.enabled = true;
-			sightsBack.renderer.enabled = false;
-			sightsBackOtherSide.renderer.enabled = true;
+			sightsBack.renderer.enabled = true;
+			sightsBackOtherSide.renderer.enabled = false;
 			foreach (GameObject ammoframe in ammoLoopFramesOtherSide)
 			{
 				ammoframe.renderer.enabled = false;
@@ -1455,6 +1456,7 @@ public class M2Constructor : MonoBehaviour
 				ammo = 100;
 				newAmmoOnscreen = false;
 				AttachAmmoChain();
+				reloadCalled = false;
 			}
 		}
 		else
@@ -1878,14 +1880,30 @@ public class M2Constructor : MonoBehaviour
 					triggerPulledBack = true;
 					triggerHeldDown = true;
 					currentTapReference = triggerTapReference;
-					if (chambered)
+					if (!isBusy && !lidOpen && !lidAnimating)
 					{
-						FireGun();
-						StartCoroutine(ConstantFireTimer());
-					}
-					else
-					{
-						GetComponent<AudioSource>().PlayOneShot(emptyClick);
+						if (chambered)
+						{
+							FireGun();
+							StartCoroutine(ConstantFireTimer());
+							if (ammo == 0)
+							{
+								chambered = false;
+							}
+							if (ammo > 0 && !unlimitedAmmo)
+							{
+								ammo--;
+							}
+							if (unlimitedAmmo && needsBump)
+							{
+								chambered = false;
+							}
+							StartCoroutine(triggerHold());
+						}
+						else
+						{
+							GetComponent<AudioSource>().PlayOneShot(emptyClick);
+						}
 					}
 				}
 				if (!(triggerOffset <= -20) && triggerPulledBack)

@@ -350,14 +350,14 @@ public class M3Constructor : MonoBehaviour {
 		// Low-pass filter with weight 0.1 on the new sample; the shake magnitude below is the
 		// distance of the raw reading from the smoothed value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
 		
 
 		var deltaX = Input.acceleration.x - myAccelerometer1;
-		var deltaY = Input.acceleration.y - myAccelerometer1;
-		var deltaZ = Input.acceleration.z - myAccelerometer1;
+		var deltaY = Input.acceleration.y - myAccelerometer2;
+		var deltaZ = Input.acceleration.z - myAccelerometer3;
 
 		float acceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 
@@ -406,6 +406,7 @@ public class M3Constructor : MonoBehaviour {
 		// Back key returns to gun selection through the loading scene, only after the first touch.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) // emergency back to Gun Selection
 			{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading"); 
@@ -582,6 +583,7 @@ public class M3Constructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection() {
 		if (GUIControlSelectGun.HitTest(fingerPos)) { //back to gun selection
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel","GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading"); 
@@ -1085,12 +1087,12 @@ public class M3Constructor : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// ammo is zeroed before the busy check. The 0.95 s wait lines the second sound and indicator
+	/// ammo is zeroed once the busy check passes. The 0.95 s wait lines the second sound and indicator
 	/// change up with the reload animation.
 	/// </summary>
 	public virtual IEnumerator Reload() {
-		ammo = 0;
 		if (!isBusy && !isFiring) {
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");

@@ -427,11 +427,11 @@ public class M4Constructor : MonoBehaviour
 		// Low-pass filter on the accelerometer: each frame the reading moves 10% toward the raw
 		// value. A sudden jolt shows up as a large difference between the raw and filtered values.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A difference of 2.2 or more counts as a shake. It fires the gun, or bumps in a fresh
 		// magazine when one is needed.
@@ -522,6 +522,7 @@ public class M4Constructor : MonoBehaviour
 			// therefore cannot press anything.
 			if (firstTouch)
 			{
+				Time.timeScale = (float)1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -862,6 +863,7 @@ public class M4Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -874,7 +876,7 @@ public class M4Constructor : MonoBehaviour
 		{
 			zooming = true;
 			zoomedIn = false;
-			if (!silencerAttached)
+			if (!silenced)
 			{
 				if (grenadeAttached)
 				{
@@ -1457,7 +1459,7 @@ public class M4Constructor : MonoBehaviour
 			}
 			else
 			{
-				grenadeReverse.renderer.enabled = false;
+				grenadeReverse.renderer.enabled = true;
 				grenadeReverse.animation.Play("Appear");
 			}
 			audio.PlayOneShot(menuSound2);
@@ -2617,14 +2619,14 @@ public class M4Constructor : MonoBehaviour
 	public virtual IEnumerator Reload()
 	{
 		gettingAmmo = true;
-		// The count is zeroed before the busy check. A reload is only carried out when neither
-		// busy nor firing.
-		ammo = 0;
+		// A reload is only carried out when neither busy nor firing, and only then is the count
+		// zeroed.
 		if (!isBusy)
 		{
 			if (!isFiring)
 			{
 				isBusy = true;
+				ammo = 0;
 				// When a new magazine is already on screen, the clip-out step is skipped and only
 				// the clip-in animation plays.
 				if (!newAmmoOnScreen)

@@ -43,7 +43,7 @@ public class M79FindBricksTrigger : MonoBehaviour {
 		 GameObject brick = other.gameObject;
 		 
 		// We only want to destroy Bricks
-		if (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3") {
+		if (brick.transform.parent != null && (brick.transform.parent.name == "RigiBricks" || brick.transform.parent.name == "RigiBricks3")) {
 			
 			if (!boltNormal) {
 			
@@ -97,9 +97,9 @@ public class M79FindBricksTrigger : MonoBehaviour {
 		
 		// If falls into wall explosion area, just improve the explosion FX
 		if ( brick.name == "BackWallCollider") {
-			// This path does not set the flag, so it can fire repeatedly and still run alongside
-			// the brick path.
+			// This path sets the same flag as the brick path, so the effects start only once.
 			if (! explosionAlreadyTriggered){
+				explosionAlreadyTriggered = true;
 				StartCoroutine(TriggerExplosion());
 			}
 		}

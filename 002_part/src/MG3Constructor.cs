@@ -349,12 +349,12 @@ public GameObject gunFront;
       // This is a low-pass filter with weight 0.1, so myAccelerometer1 tracks the slow gravity
       // component. Subtracting it below leaves the sudden change that counts as a shake.
       myAccelerometer1 = Input.acceleration.x*0.1f + myAccelerometer1*(0.9f);
-      myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer1*(0.9f);
-      myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer1*(0.9f);
+      myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer2*(0.9f);
+      myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer3*(0.9f);
 
      float xDiff = Input.acceleration.x - myAccelerometer1;
-     float yDiff = Input.acceleration.y - myAccelerometer1;
-     float zDiff = Input.acceleration.z - myAccelerometer1;
+     float yDiff = Input.acceleration.y - myAccelerometer2;
+     float zDiff = Input.acceleration.z - myAccelerometer3;
 
      // Shake is the magnitude of the filtered-out change. Firing needs at least 2.2 g of jolt and
      // 0.5 s since the last one, so one bump fires once.
@@ -421,6 +421,7 @@ public GameObject gunFront;
    }
    
    if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {       
+       Time.timeScale = 1;
        PlayerPrefs.SetString("LoadLevel","GunSelection3");
        audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");       
@@ -683,6 +684,7 @@ Application.LoadLevel("Loading");
    }
 public virtual void CheckBackToGunSelection() {
    if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+       Time.timeScale = 1;
        PlayerPrefs.SetString("LoadLevel","GunSelection3");
        audio.PlayOneShot(menuSound1);
        Application.LoadLevel("Loading");
@@ -1176,11 +1178,10 @@ public virtual void CheckThumbstick() {
    }
    
    /// <summary>
-   /// ammo is cleared at the start. If the lid was shut, the reload waits 0.6 s for it to open. The
-   /// new box then animates for 1.2 s before the chain is marked as needing feeding.
+   /// If the lid was shut, the reload waits 0.6 s for it to open. ammo is then cleared and the new
+   /// box animates for 1.2 s before the chain is marked as needing feeding.
    /// </summary>
    public virtual IEnumerator Reload() {
-      ammo = 0;
       if(!lidOpen) {
       isBusy = true;
       StartCoroutine(OpenLid());
@@ -1189,6 +1190,7 @@ public virtual void CheckThumbstick() {
       isBusy = false;
       }
       if(!isBusy && !isFiring) {
+      ammo = 0;
       gunBody.animation.Play("Reload");
       if(viewNormal)
       ammoBox.renderer.enabled = true;

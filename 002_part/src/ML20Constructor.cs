@@ -664,13 +664,13 @@ public class ML20Constructor : MonoBehaviour
         // takes 10% of the new reading. This smooths out jitter so only sudden jolts stand apart
         // from the running value.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         // These are the differences between the raw reading and the filtered value. A steady tilt
         // leaves them small; a sharp shake makes them large.
         float num = Input.acceleration.x - myAccelerometer1;
-        float num2 = Input.acceleration.y - myAccelerometer1;
-        float num3 = Input.acceleration.z - myAccelerometer1;
+        float num2 = Input.acceleration.y - myAccelerometer2;
+        float num3 = Input.acceleration.z - myAccelerometer3;
         // This is the magnitude of the shake vector. At or above 2.2 the jolt counts as a shake
         // gesture. For example, differences of (2, 1, 0) give sqrt(5) ≈ 2.24, which triggers.
         float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
@@ -749,6 +749,8 @@ public class ML20Constructor : MonoBehaviour
         // from acting immediately.
         bool flag7 = Input.GetKeyUp(KeyCode.Escape) && firstTouch;
         if (flag7) {
+            Time.timeScale = (float) 1;
+            Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -923,6 +925,7 @@ public class ML20Constructor : MonoBehaviour
         bool flag = GUIControlSelectGun.guiTexture.HitTest(fingerPos);
         if (flag) {
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = (float) 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -1556,9 +1559,9 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckAutoFire()
     {
-        bool flag = triggerHeldDown && !isFiring;
+        bool flag = triggerHeldDown && !isFiring && !rearCoverOpen;
         if (flag) {
-            bool flag2 = chambered;
+            bool flag2 = chambered && !chamberedIsSpent;
             if (flag2) {
                 FireGun();
                 bool flag3 = ammo == 0;
@@ -1678,6 +1681,7 @@ public class ML20Constructor : MonoBehaviour
                 }
             }
         }
+        autoReloading = false;
         TutorialStep(1);
     }
     

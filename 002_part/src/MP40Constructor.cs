@@ -462,11 +462,11 @@ public class MP40Constructor : MonoBehaviour
 		// Each axis is a low-pass filter with weight 0.1 on the new sample. The shake magnitude is
 		// the distance of the raw reading from the filtered value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake of at least 2.2 fires, or seats a magazine that is waiting for a bump. Shakes
 		// are spaced at least 0.5 seconds apart by lastTime.
@@ -524,6 +524,7 @@ public class MP40Constructor : MonoBehaviour
 		// the touch that opened the scene from acting.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -701,6 +702,7 @@ public class MP40Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1195,14 +1197,14 @@ public class MP40Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The ammo count is cleared at once, even when the reload is refused because the gun is busy.
+	/// The ammo count is cleared at once, unless the reload is refused because the gun is busy.
 	/// needsBump then waits for a tap or a shake to call Bump and refill to 32.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");

@@ -61,16 +61,14 @@ public class MP44Constructor : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        // Low-pass filter with weight 0.1 on the new sample. The y and z filters both feed back
-        // the x filter, so only myAccelerometer1 tracks its own axis.
+        // Low-pass filter with weight 0.1 on the new sample.
         myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-        myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-        myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
-        // Shake test: each axis is compared with the smoothed x value, so a device at rest still
-        // gives a non-zero magnitude whenever gravity lies along y or z.
+        myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+        myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
+        // Shake test: each axis is compared with its own smoothed value.
         float xAccel = Input.acceleration.x - myAccelerometer1;
-        float yAccel = Input.acceleration.y - myAccelerometer1;
-        float zAccel = Input.acceleration.z - myAccelerometer1;
+        float yAccel = Input.acceleration.y - myAccelerometer2;
+        float zAccel = Input.acceleration.z - myAccelerometer3;
         float amountAccel = Mathf.Sqrt((xAccel * xAccel) + (yAccel * yAccel) + (zAccel * zAccel));
         // A shake fires only when the magnitude is at least 2.2, and then at most once per 0.5 s
         // of scaled time, because Time.time follows the slow-motion time scale.
@@ -124,6 +122,7 @@ public class MP44Constructor : MonoBehaviour
 
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -277,6 +276,7 @@ public class MP44Constructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -733,14 +733,14 @@ public class MP44Constructor : MonoBehaviour
     }
 
     /// <summary>
-    /// The clip empties at once, even when the reload is refused because the gun is busy or firing.
+    /// The clip empties at once, unless the reload is refused because the gun is busy or firing.
     /// The refill to 30 comes only after the 0.95 s animation.
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        ammo = 0;
         if (!isBusy && !isFiring)
         {
+            ammo = 0;
             isBusy = true;
             gunBody.animation.Rewind("Reload");
             gunBody.animation.Play("Reload");

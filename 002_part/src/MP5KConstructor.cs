@@ -307,16 +307,14 @@ public class MP5KConstructor : MonoBehaviour {
 
     public virtual void FixedUpdate()
     {   
-        // Exponential smoothing with weight 0.1 on the new sample; the y and z filters are fed
-        // from the x filter's previous value, so all three deltas below are measured against the
-        // smoothed x reading.
+        // Exponential smoothing with weight 0.1 on the new sample.
         myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * .9f;
-        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer1 * .9f;
-        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer1 * .9f;
+        myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * .9f;
+        myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * .9f;
 
         float deltaX = Input.acceleration.x - myAccelerometer1;
-        float deltaY = Input.acceleration.y - myAccelerometer1;
-        float deltaZ = Input.acceleration.z - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
 
         // Magnitude of the difference between the raw acceleration and the smoothed value; a shake
         // of at least 2.2 counts as a trigger pull.
@@ -425,6 +423,7 @@ public class MP5KConstructor : MonoBehaviour {
         // Back key returns to gun selection through the loading scene.
         if (Input.GetKeyUp (KeyCode.Escape) && firstTouch == true)
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -559,7 +558,7 @@ public class MP5KConstructor : MonoBehaviour {
                     if(userSliding == true)
                     {
                         //set volume based on how far the distance travelled was. i.e. if you just barely ticked it, the sound should be much softer
-                        float soundCalc = -slideCalc;
+                        float soundCalc = slideReturnPosition - slideCalc;
                         soundCalc = Mathf.Clamp(soundCalc,0,.08f);
                         soundCalc /= .08f;
                         userSliding = false;
@@ -633,6 +632,7 @@ public class MP5KConstructor : MonoBehaviour {
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -1157,13 +1157,13 @@ public class MP5KConstructor : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Drains the count first, even when the reload is refused because the gun is busy or firing.
+	/// Drains the count first, unless the reload is refused because the gun is busy or firing.
 	/// </summary>
 	public virtual IEnumerator Reload()
     {
-        	ammo = 0;
         if (isBusy == false && isFiring == false)
         {
+            ammo = 0;
             isBusy = true;
             // When a new magazine is already on screen, the clip-out animation and its wait are
             // skipped.

@@ -69,11 +69,11 @@ public class MP5SD3Constructor : MonoBehaviour
 		// Low-pass filter with weight 0.1 per fixed step. Shake is measured as the raw reading
 		// minus this filtered value.
 		myAccelerometer1 = 0.1f * Input.acceleration.x + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer2 = 0.1f * Input.acceleration.y + myAccelerometer1 * (1.0f - 0.1f);
-		myAccelerometer3 = 0.1f * Input.acceleration.z + myAccelerometer1 * (1.0f - 0.1f);
+		myAccelerometer2 = 0.1f * Input.acceleration.y + myAccelerometer2 * (1.0f - 0.1f);
+		myAccelerometer3 = 0.1f * Input.acceleration.z + myAccelerometer3 * (1.0f - 0.1f);
 		float x = Input.acceleration.x - myAccelerometer1;
-		float y = Input.acceleration.y - myAccelerometer1;
-		float z = Input.acceleration.z - myAccelerometer1;
+		float y = Input.acceleration.y - myAccelerometer2;
+		float z = Input.acceleration.z - myAccelerometer3;
 		float accelerationAmt = Mathf.Sqrt(x * x + y * y + z * z);
 		// A shake counts at a magnitude of 2.2 or more, and at most once per 0.5 s. lastTime is
 		// updated even when the shake neither fires nor bumps.
@@ -246,10 +246,9 @@ public class MP5SD3Constructor : MonoBehaviour
 				{
 					if (userSliding == aidl)
 					{
-						// Release volume is -slideCalc clamped to 0..0.08 and scaled to 0..1. For
-						// example, slideCalc -0.04 gives 0.5, and any non-negative slideCalc gives
-						// 0.
-						float hammerSoundVolume = -slideCalc;
+						// Release volume is the pull clamped to 0..0.08 and scaled to 0..1. For
+						// example, a pull of 0.04 gives 0.5, and no pull gives 0.
+						float hammerSoundVolume = slideReturnPosition - slideCalc;
 						hammerSoundVolume = Mathf.Clamp(hammerSoundVolume, 0, 0.08f);
 						hammerSoundVolume /= 0.08f;
 						userSliding = false;
@@ -317,6 +316,7 @@ public class MP5SD3Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			// Tells the loading scene which level to open next.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
@@ -907,14 +907,12 @@ public class MP5SD3Constructor : MonoBehaviour
 	
 	public virtual IEnumerator Reload()
 	{
-		// The count is cleared before the busy checks, so it is 0 even if this reload call does
-		// nothing.
-		ammo = 0;
 		if (!isBusy)
 		{
 			if (!isFiring)
 			{
 				isBusy = true;
+				ammo = 0;
 				// When a new magazine is already on screen, only the short insert animation plays.
 				// Otherwise the old magazine comes out, and the new one goes in 0.8 s later.
 				if (newAmmoOnScreen)

@@ -290,12 +290,12 @@ public class MakarovConstructor : MonoBehaviour {
 		// Low-pass filter: each sample moves the smoothed value 10% of the way toward the raw
 		// reading. The difference between raw and smoothed values is treated as the jolt.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		
        	float deltaX = Input.acceleration.x - myAccelerometer1;
-       	float deltaY = Input.acceleration.y - myAccelerometer1;
-       	float deltaZ = Input.acceleration.z - myAccelerometer1;
+       	float deltaY = Input.acceleration.y - myAccelerometer2;
+       	float deltaZ = Input.acceleration.z - myAccelerometer3;
 
        	float shakeVariable = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 
@@ -335,6 +335,7 @@ public class MakarovConstructor : MonoBehaviour {
 		
 		if(Input.GetKeyUp (KeyCode.Escape))	{
 			if(firstTouch){
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			
@@ -508,6 +509,7 @@ if(Input.GetMouseButton(0) && firstTouch){
 	
 	public virtual void CheckBackToGunSelection(){
 			if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+			Time.timeScale = 1;
 			
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
@@ -937,16 +939,16 @@ if(Input.GetMouseButton(0) && firstTouch){
 	}
 
 	/// <summary>
-	/// Reload empties the magazine count before checking isBusy, so a blocked reload still drops
-	/// the ammo to 0.
+	/// Reload empties the magazine count after checking isBusy, so a blocked reload keeps the
+	/// ammo.
 	/// </summary>
 	public virtual IEnumerator Reload () {
 		if(ammo > 0) magazineBullet.renderer.enabled = true;
 			else magazineBullet.renderer.enabled = false;
-			// A round that is already chambered is kept. Only the magazine is emptied.
-			ammo = 0;
 			if(!isBusy && !isFiring){
 			isBusy = true;
+			// A round that is already chambered is kept. Only the magazine is emptied.
+			ammo = 0;
 				if(!topLock){
 				gunBody.animation.Rewind("Reload");
 				gunBody.animation.Play("Reload");
@@ -1052,12 +1054,16 @@ if(Input.GetMouseButton(0) && firstTouch){
 	/// If the hammer is down it is cocked for one frame first, which gives double-action firing.
 	/// </summary>
 	public virtual IEnumerator PrepFireGun () {
+		int ammoAtPull = ammo;
 		if(!isCocked){
 			gunBody.animation.Play("HammerBack");
 			yield return null;
 			}
 		gunBody.animation.Play("HammerForward");
+		int ammoNow = ammo;
+		ammo = ammoAtPull;
 		StartCoroutine(FireGun());
+		ammo = ammoNow;
 	}
 	
 	public virtual IEnumerator FireGun () {

@@ -297,11 +297,11 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate() {
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * 0.9f);
-		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * 0.9f);
+		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
+		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
 		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer1;
-		float num3 = Input.acceleration.z - myAccelerometer1;
+		float num2 = Input.acceleration.y - myAccelerometer2;
+		float num3 = Input.acceleration.z - myAccelerometer3;
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		if ( num4 >= 2.2f && Time.time > lastTime + 0.5f ) {
 			if ( chamberOut ) {
@@ -350,6 +350,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 		}
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -525,6 +526,7 @@ public class Mateba6Constructor : MonoBehaviour
 	}
 	public virtual void CheckBackToGunSelection() {
 		if ( GUIControlSelectGun.guiTexture.HitTest(fingerPos) ) {
+			Time.timeScale = (float)1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -577,6 +579,7 @@ public class Mateba6Constructor : MonoBehaviour
 						yield return new WaitForSeconds(0.016f * slowMoFactor);
 					}
 					mainCamera.fieldOfView = 27.75f;
+					reloadControlCollider.transform.position = reloadColliderPosition;
 					zooming = false;
 				}
 				else {
@@ -1432,6 +1435,7 @@ public class Mateba6Constructor : MonoBehaviour
 					spentShellsInChamber++;
 					UpdateClip();
 				}
+				isCocked = false;
 				StartCoroutine_Auto(TriggerHold());
 				gunBody.animation.Play("HammerForward");
 				gunBody.animation.Rewind("Fire");
@@ -2041,7 +2045,7 @@ public class Mateba6Constructor : MonoBehaviour
 	}
 	/// <summary>
 	/// Spin played in the open-chamber (OS) frames: six passes over the frames, then a random
-	/// chamber 1..6. It is skipped during the view turn, and chamberSpinning then stays set.
+	/// chamber 1..6. It is skipped during the view turn, and chamberSpinning is cleared either way.
 	/// </summary>
 	public virtual IEnumerator SpinChamber() {
 		if ( !movingToOtherSide ) {
@@ -2062,6 +2066,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			chamberSpinning = false;
 		}
+		chamberSpinning = false;
 	}
 	/// <summary>
 	/// Keeps slidingBullets set for a while after release, so the tilt unload cannot fire in the

@@ -481,12 +481,12 @@ public class MaximM4Constructor : MonoBehaviour {
 		if (sightsViewActive == false) {
 			// Input AccelDirs
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 			// Calculate the speed
 			float xAccel = Input.acceleration.x - myAccelerometer1;
-			float yAccel = Input.acceleration.y - myAccelerometer1;
-			float zAccel = Input.acceleration.z - myAccelerometer1;
+			float yAccel = Input.acceleration.y - myAccelerometer2;
+			float zAccel = Input.acceleration.z - myAccelerometer3;
 			
 			float myAcceleration = Mathf.Sqrt((xAccel * xAccel) + (yAccel * yAccel) + (zAccel * zAccel));	
 							
@@ -571,7 +571,7 @@ public class MaximM4Constructor : MonoBehaviour {
 						// Euler z comes back as 0..360. Angles above 250 are really negative
 						// tilts, so they ease toward 360 instead of swinging back through 180.
 						if (gunBodyTransform.localEulerAngles.z != 0) {
-							if (Mathf.Abs(gunAngle) > 0.05f) {
+							if (Mathf.Abs(Mathf.DeltaAngle(gunAngle, 0)) > 0.05f) {
 								if (gunAngle > 250) {
 									// Time.deltaTime shrinks with timeScale, so dividing by
 									// slowMoFactor (0.25) keeps the return speed the same in slow
@@ -618,6 +618,8 @@ public class MaximM4Constructor : MonoBehaviour {
 		// firstTouch stays false until the first release. That keeps the touch which opened the
 		// scene from also triggering buttons.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true) { // Back button pressed
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			
@@ -798,6 +800,7 @@ public class MaximM4Constructor : MonoBehaviour {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
 			
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot (menuSound1);
 			Application.LoadLevel ("Loading");
@@ -1240,7 +1243,7 @@ public class MaximM4Constructor : MonoBehaviour {
 		audio.PlayOneShot (menuSound1);
 		
 		Vector3 dir = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 
 		sightsCalibrationVector.x = 0 - dir.x;
 	}
@@ -1325,8 +1328,9 @@ public class MaximM4Constructor : MonoBehaviour {
 			calibrateGUI.guiTexture.enabled = true;
 			cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 			cameraControlScript.sightsViewActive = true;
-			// The y axis is stored negated because sights movement uses -dir.x and +dir.y.
+			// x and y are stored negated, so adding them in FixedUpdate cancels the current tilt.
 			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector.x = - Input.acceleration.x;
 			sightsCalibrationVector.y = - Input.acceleration.y;
 			StartCoroutine(MoveCameraToSightsView());
 			

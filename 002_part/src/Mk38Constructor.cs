@@ -433,14 +433,14 @@ public class Mk38Constructor : MonoBehaviour
 			// steady reading of 1.0 starting from 0 reaches about 0.65 after ten fixed steps (1 -
 			// 0.9^10).
 			myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+			myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+			myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
 			// Subtracting the smoothed value leaves only sudden changes, so slow tilting does not
 			// count as a shake.
 			float accelerometerInput = Input.acceleration.x - myAccelerometer1;
-			float accelerometerInput2 = Input.acceleration.y - myAccelerometer1;
-			float accelerometerInput3 = Input.acceleration.z - myAccelerometer1;
+			float accelerometerInput2 = Input.acceleration.y - myAccelerometer2;
+			float accelerometerInput3 = Input.acceleration.z - myAccelerometer3;
 
 			float accMagnitude = Mathf.Sqrt((accelerometerInput * accelerometerInput) + (accelerometerInput2 * accelerometerInput2) + (accelerometerInput3 * accelerometerInput3));
 
@@ -597,6 +597,8 @@ public class Mk38Constructor : MonoBehaviour
 		// then every key and touch is ignored.
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
 		{
+			Time.timeScale = 1;
+			Time.fixedDeltaTime = 0.02f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -730,6 +732,7 @@ public class Mk38Constructor : MonoBehaviour
 			// Restores a different physics step before leaving, since the value set in Start would
 			// otherwise carry into the next scene.
 			Time.fixedDeltaTime = 0.033f;
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1275,7 +1278,7 @@ public class Mk38Constructor : MonoBehaviour
 		audio.PlayOneShot(menuSound1);
 
 		Vector3 temp = Input.acceleration;
-		cameraTargetTransform.position = cameraTargetReturnPosition;
+		cameraTargetTransform.localPosition = cameraTargetReturnPosition;
 
 		// Storing -x makes the current sideways tilt sum to zero in FixedUpdate, so the sight
 		// holds still at the pose the player has now.
@@ -1330,9 +1333,10 @@ public class Mk38Constructor : MonoBehaviour
 
 			cameraControlScript.sightsViewActive = true;
 
-			// y is stored negated, so when FixedUpdate adds the live reading, the forward tilt
-			// held at entry gives zero on y.
+			// x and y are stored negated, so when FixedUpdate adds the live reading, the tilt
+			// held at entry gives zero.
 			sightsCalibrationVector = Input.acceleration;
+			sightsCalibrationVector.x = -Input.acceleration.x;
 			sightsCalibrationVector.y = -Input.acceleration.y;
 
 			StartCoroutine(MoveCameraToSightsView());

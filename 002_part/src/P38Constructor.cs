@@ -254,11 +254,11 @@ public class P38Constructor : MonoBehaviour
 		// takes 10% of the new reading. A sudden jolt therefore shows up as a large gap between
 		// the raw reading and this smoothed value.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only when the jolt is at least 2.2 and more than 0.5 s has passed since
 		// the last accepted shake. lastTime is set only after a shake passes, so one hard shake
@@ -309,6 +309,7 @@ public class P38Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -474,6 +475,7 @@ public class P38Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -932,9 +934,9 @@ public class P38Constructor : MonoBehaviour
 			if (chambered && decockerUp)
 			{
 				// If the hammer is already cocked, PrepFireGun reaches FireGun before the
-				// decrement below runs. If it is not cocked, it waits one frame first, so FireGun
-				// then sees the lowered count. FireGun checks ammo == 0 to choose the slide-lock
-				// animation.
+				// decrement below runs. If it is not cocked, it waits one frame first, but FireGun
+				// still sees the count from before it. FireGun checks ammo == 0 to choose the
+				// slide-lock animation.
 				StartCoroutine_Auto(PrepFireGun());
 				// The zero check comes before the decrement. With ammo already at 0, the chambered
 				// round still fires and then the chamber is empty. With ammo at 1 the count drops
@@ -987,9 +989,9 @@ public class P38Constructor : MonoBehaviour
 	{
 		// Reload empties the count at once. The magazine is refilled only by Bump, after needsBump
 		// is set.
-		ammo = 0;
 		if (!isBusy && !isFiring)
 		{
+			ammo = 0;
 			isBusy = true;
 			if (!topLock)
 			{
@@ -1110,13 +1112,17 @@ public class P38Constructor : MonoBehaviour
 	
 	public virtual IEnumerator PrepFireGun()
 	{
+		int ammoAtPull = ammo;
 		if (!isCocked)
 		{
 			gunBody.animation.Play("HammerBack");
 			yield return null;
 		}
 		gunBody.animation.Play("HammerForward");
+		int ammoNow = ammo;
+		ammo = ammoAtPull;
 		FireGun();
+		ammo = ammoNow;
 	}
 	
 	public virtual void FireGun()

@@ -298,11 +298,11 @@ public class P99Constructor : MonoBehaviour
 	public virtual void FixedUpdate ()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = Input.acceleration.y - myAccelerometer1;
-		float deltaZ = Input.acceleration.z - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shake = Mathf.Sqrt (deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// This is a shake gesture. The filtered-acceleration delta must reach 2.2, and lastTime
 		// limits it to one action per half second. lastTime resets on every qualifying shake, even
@@ -345,6 +345,7 @@ public class P99Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp (KeyCode.Escape)) {
 			if (firstTouch) {
+				Time.timeScale = 1;
 				PlayerPrefs.SetString ("LoadLevel", "GunSelection3");
 				audio.PlayOneShot (menuSound1);
 				Application.LoadLevel ("Loading");
@@ -513,6 +514,7 @@ public class P99Constructor : MonoBehaviour
 	public virtual void CheckBackToGunSelection ()
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest (fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString ("LoadLevel", "GunSelection3");
 			audio.PlayOneShot (menuSound1);
 			Application.LoadLevel ("Loading");
@@ -997,10 +999,10 @@ public class P99Constructor : MonoBehaviour
 				magazineBulletOS.renderer.enabled = false;
 			}
 		}
-		// Dropping the magazine always empties it, even when busy. The rest, reloading and setting
-		// needsBump, runs only when not busy or firing.
-		ammo = 0;
+		// Emptying the magazine, reloading and setting needsBump run only when not busy or
+		// firing.
 		if (!isBusy && !isFiring) {
+			ammo = 0;
 			isBusy = true;
 			if (!topLock) {
 				gunBody.animation.Rewind ("Reload");

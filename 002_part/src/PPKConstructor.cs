@@ -169,6 +169,7 @@ public float myAccelerometer3;
 public float lastTime;
 public float topLockOffset;
 public float animationFrameTime = 0.016f;
+private bool fireFromEmptyMagazine;
 public Vector3 originalCameraPosition;
 public bool decockerTouched;
 public float decockerTouchPosition;
@@ -306,11 +307,11 @@ public virtual void FixedUpdate()
 // Low-pass filter keeping 10% of the new reading and 90% of the old. Example: with the filter at 0
 // and a steady reading of 1, it becomes 0.1, then 0.19.
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 float xDiff = Input.acceleration.x - myAccelerometer1;
-float yDiff = Input.acceleration.y - myAccelerometer1;
-float zDiff = Input.acceleration.z - myAccelerometer1;
+float yDiff = Input.acceleration.y - myAccelerometer2;
+float zDiff = Input.acceleration.z - myAccelerometer3;
 // Distance of the raw reading from the filtered value. At 2.2 or more, with at least 0.5 s since
 // the last shake, it counts as a shake.
 float shakeThreshold = Mathf.Sqrt(xDiff * xDiff + yDiff * yDiff + zDiff * zDiff);
@@ -368,6 +369,7 @@ cameraTransform.position = vec;
 bool backPressed = Input.GetKeyUp(KeyCode.Escape) && firstTouch == true;
 if (backPressed)
 {
+Time.timeScale = 1;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -588,6 +590,7 @@ public virtual void CheckBackToGunSelection()
 bool touched = GUIControlSelectGun.guiTexture.HitTest(fingerPos) == true;
 if (touched)
 {
+Time.timeScale = 1;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -1154,13 +1157,13 @@ magazineBulletOS.renderer.enabled = true;
 else
 magazineBulletOS.renderer.enabled = false;
 }
-// The magazine counts as out from here on. ammo returns to 6 only in Bump, and needsBump makes the
-// next reload tap or shake call Bump.
-ammo = 0;
 bool ready = isBusy == false && isFiring == false;
 if (ready)
 {
 isBusy = true;
+// The magazine counts as out from here on. ammo returns to 6 only in Bump, and needsBump makes the
+// next reload tap or shake call Bump.
+ammo = 0;
 bool notLocked = topLock == false;
 if (notLocked)
 {
@@ -1315,6 +1318,7 @@ StartCoroutine(Reload());
 /// </summary>
 public virtual IEnumerator PrepFireGun()
 {
+fireFromEmptyMagazine = ammo == 0;
 bool notCocked = isCocked == false;
 if (notCocked)
 {
@@ -1335,7 +1339,7 @@ StartCoroutine(TriggerFade());
 }
 // Reached with the magazine empty, so this is the last chambered round: the slide stays locked
 // back, and topLockOffset 0.31 makes the next drag start from the locked position.
-bool lastRound = ammo == 0;
+bool lastRound = fireFromEmptyMagazine;
 if (lastRound)
 {
 gunBody.animation.Rewind("FireLock");

@@ -334,11 +334,11 @@ public class PPSH41Constructor : MonoBehaviour
 				// Low-pass filter: each FixedUpdate moves the running value 10% of the way toward
 				// the new reading.
 				myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-				myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-				myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+				myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+				myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 				float deltaX = Input.acceleration.x - myAccelerometer1;
-				float deltaY = Input.acceleration.y - myAccelerometer1;
-				float deltaZ = Input.acceleration.z - myAccelerometer1; 
+				float deltaY = Input.acceleration.y - myAccelerometer2;
+				float deltaZ = Input.acceleration.z - myAccelerometer3; 
 				float shake = Mathf.Sqrt (deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ); 
 				// A jolt of 2.2 or more, in Input.acceleration units, counts as a shake. Shakes
 				// less than 0.5 s apart are ignored. A shake either fires, or bumps the magazine
@@ -401,6 +401,7 @@ public class PPSH41Constructor : MonoBehaviour
 				}
 
 				if (Input.GetKeyUp (KeyCode.Escape) && firstTouch) {
+						Time.timeScale = 1;
 						
 						PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 						audio.PlayOneShot(menuSound1);
@@ -590,6 +591,7 @@ public class PPSH41Constructor : MonoBehaviour
 		{
 				if (GUIControlSelectGun.guiTexture.HitTest (fingerPos))
 				{
+						Time.timeScale = 1;
 						PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 						audio.PlayOneShot(menuSound1);
 						Application.LoadLevel("Loading");
@@ -1056,14 +1058,14 @@ public class PPSH41Constructor : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// The count is zeroed as soon as a reload is asked for. It is refilled to 72 after 0.95 s
-		/// of scaled time, and only if the gun was neither busy nor firing.
+		/// The count is zeroed as soon as a reload starts and refilled to 72 after 0.95 s of scaled
+		/// time. Neither happens if the gun is busy or firing.
 		/// </summary>
 		public virtual IEnumerator Reload ()
 		{
-				ammo = 0;
 				if (!isBusy && !isFiring)
 				{
+						ammo = 0;
 						isBusy = true;
 						gunBody.animation.Rewind ("Reload");
 						gunBody.animation.Play ("Reload");

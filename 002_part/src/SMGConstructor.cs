@@ -304,12 +304,12 @@ public class SMGConstructor : MonoBehaviour
 		// Low-pass filter that blends 10% of the new reading into 90% of the previous value. A
 		// sudden jerk therefore stands out against the smoothed value.
 		myAccelerometer1 = Input.acceleration.x*0.1f + myAccelerometer1*0.9f;
-		myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer1*0.9f;
-		myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer1*0.9f;
+		myAccelerometer2 = Input.acceleration.y*0.1f + myAccelerometer2*0.9f;
+		myAccelerometer3 = Input.acceleration.z*0.1f + myAccelerometer3*0.9f;
 		
 		var deltaX = (Input.acceleration.x - myAccelerometer1);
-		var deltaY = (Input.acceleration.y - myAccelerometer1);
-		var deltaZ = (Input.acceleration.z - myAccelerometer1);
+		var deltaY = (Input.acceleration.y - myAccelerometer2);
+		var deltaZ = (Input.acceleration.z - myAccelerometer3);
 
 		var deltaAccel = Mathf.Sqrt(deltaX*deltaX + deltaY*deltaY + deltaZ*deltaZ);
 		// A jolt of 2.2 or more counts as a shake, which fires the gun or reseats the magazine.
@@ -359,6 +359,7 @@ public class SMGConstructor : MonoBehaviour
 		
 		if(Input.GetKeyUp(KeyCode.Escape)){
 			if(firstTouch){
+				Time.timeScale = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -536,6 +537,7 @@ public class SMGConstructor : MonoBehaviour
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection4");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -949,12 +951,10 @@ public class SMGConstructor : MonoBehaviour
 	
 	public IEnumerator Reload()
 	{
-		// The magazine empties as soon as a reload is tapped, even when the reload itself is
-		// refused because the gun is busy or firing.
-		ammo = 0;
 		if(!isBusy && !isFiring)
 		{
 			isBusy = true;
+			ammo = 0;
 			gunBody.animation.Rewind("Reload");
 			gunBody.animation.Play("Reload");
 			audio.PlayOneShot(reload1);

@@ -364,12 +364,12 @@ public IEnumerator cacheReturnPosition() {
 public void FixedUpdate() {
 
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 
 float difference1 = Input.acceleration.x - myAccelerometer1;
-float difference2 = Input.acceleration.y - myAccelerometer1;
-float difference3 = Input.acceleration.z - myAccelerometer1;
+float difference2 = Input.acceleration.y - myAccelerometer2;
+float difference3 = Input.acceleration.z - myAccelerometer3;
 
 float finalAccel = Mathf.Sqrt( difference1 * difference1 + difference2 * difference2 + difference3 * difference3 );
 
@@ -446,6 +446,7 @@ if (zoomedIn == false) {
 }
 
 if (Input.GetKeyUp(KeyCode.Escape) == true && firstTouch == true) { //back to gun selection
+	Time.timeScale=1;
 	PlayerPrefs.SetString("LoadLevel", "GunSelection3"); 
 	audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");
@@ -632,6 +633,7 @@ if(Input.GetMouseButton(0) && firstTouch) {
 
 public void CheckBackToGunSelection () {
 if (GUIControlSelectGun.guiTexture.HitTest (fingerPos)) {
+	Time.timeScale=1;
 	PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	audio.PlayOneShot(menuSound1);
 	Application.LoadLevel("Loading");
@@ -1004,6 +1006,7 @@ public IEnumerator ToggleSettings() {
 			accessoriesMenuGUI.guiTexture.enabled = false;
 			silencerAttachedGUI.guiTexture.enabled = false;
 			bipodPositionGUI.gameObject.guiTexture.enabled = false;
+			scopePositionGUI.gameObject.guiTexture.enabled = false;
 			isSettingsMenu = false;
 			GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
 			settingsMenuGUI.guiTexture.enabled = false;
@@ -1027,6 +1030,7 @@ public IEnumerator ToggleSettings() {
 			thumbstickControlGUI.guiTexture.enabled = true;
 			otherSideGUI.guiTexture.enabled = false;
 			topMenuGUI.guiTexture.enabled = true;
+			scopePositionGUI.gameObject.guiTexture.enabled = false;
 			backToSettings = false;
 			if (isTutorialOn == true) ToggleTutorialObjects();
 		} else { //From regular settings back to gun
@@ -1115,6 +1119,7 @@ public IEnumerator AnimateArrow() {
 
 public void CheckFireButton() {
 	if (GUIFireButton.guiTexture.HitTest (fingerPos)) {
+		triggerHeldDown = true;
 		// Outside the re-tap window, records the current release count; ConstantFireTimer compares
 		// against it to tell whether the finger is still down.
 		if (autoFireHold == false) currentTapReference = triggerTapReference;
@@ -1180,11 +1185,9 @@ public void CheckReloadButton() {
 }
 
 public IEnumerator Reload() {
-	// Ammo drops to 0 at once, even when the reload is then refused because the gun is busy or
-	// firing.
-	ammo = 0;
 	if (isBusy == false && isFiring == false) {
 	isBusy = true;
+	ammo = 0;
 	// If a new clip is already showing, the removal animation and its wait are skipped.
 	if (newAmmoOnScreen == false) {
 		audio.PlayOneShot(reload1);
@@ -1253,6 +1256,7 @@ if (isFiring == false) {
   RaycastHit hit;
   if (Physics.Raycast (ray, out hit, 5)) {
   	if (hit.collider.name == "TriggerControl") {
+  		triggerHeldDown = true;
   		if (autoFireHold == false) currentTapReference = triggerTapReference;
   		cameraControlScript.SetNavigate(false);
   		if (isBusy == false)

@@ -700,15 +700,14 @@ public class SW357Constructor : MonoBehaviour
 
 	public virtual void FixedUpdate(  ) //Override
 	{
-		// Low-pass filter on the x axis: 10% new sample, 90% history. The y and z lines reuse the
-		// x history, so every delta below is measured against the smoothed x value.
+		// Low-pass filter on each axis: 10% new sample, 90% history.
 		myAccelerometer1  = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2  = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3  = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2  = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3  = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX  = Input.acceleration.x - myAccelerometer1;
-		float deltaY  = Input.acceleration.y - myAccelerometer1;
-		float deltaZ  = Input.acceleration.z - myAccelerometer1;
-		// Shake is the distance of the raw reading from the smoothed x. At 2.2 or more it counts
+		float deltaY  = Input.acceleration.y - myAccelerometer2;
+		float deltaZ  = Input.acceleration.z - myAccelerometer3;
+		// Shake is the distance of the raw reading from the smoothed one. At 2.2 or more it counts
 		// as a flick.
 		float shake  = Mathf.Sqrt( deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ );
 		if ( shake >= 2.2f )
@@ -766,6 +765,7 @@ public class SW357Constructor : MonoBehaviour
 		{
 			if  ( firstTouch == true )
 			{
+				Time.timeScale  = 1;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");		
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -868,8 +868,8 @@ public class SW357Constructor : MonoBehaviour
 						audio.PlayOneShot(letGo, volumeCalc);
 						topLock  = false;
 						topLockOffset  = 0;
-						// A round is only chambered, and ammo only spent, if the cocking sound
-						// played during this drag.
+						// A round is only chambered if the cocking sound played during this drag;
+						// ammo is spent when the shot fires.
 						if ( hammerSoundHasTriggered == true )
 						{
 							if ( ammo == 0 )
@@ -879,7 +879,6 @@ public class SW357Constructor : MonoBehaviour
 							if ( ammo > 0 ) //Chambers a shell if player has one ready
 							{
 								chambered  = true;
-								ammo --;
 								UpdateClip (  );
 							}
 						}
@@ -955,6 +954,7 @@ public class SW357Constructor : MonoBehaviour
 	{
 		if ( GUIControlSelectGun.guiTexture.HitTest( fingerPos ) )
 		{
+			Time.timeScale  = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");	
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1014,6 +1014,7 @@ public class SW357Constructor : MonoBehaviour
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
 				}
 				mainCamera.fieldOfView  = 27.75f;
+				reloadControlCollider.transform.position  = reloadColliderPosition;
 				zooming  = false;
 			}
 			else

@@ -557,12 +557,12 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 		// Low-pass filter that keeps 90% of the old value and takes 10% of the new reading.
 		// dX/dY/dZ below then measure a sudden change against this smoothed baseline.
 		myAccelerometer1=Input.acceleration.x*0.1f+myAccelerometer1*0.9f;
-		myAccelerometer2=Input.acceleration.y*0.1f+myAccelerometer1*0.9f;
-		myAccelerometer3=Input.acceleration.z*0.1f+myAccelerometer1*0.9f;
+		myAccelerometer2=Input.acceleration.y*0.1f+myAccelerometer2*0.9f;
+		myAccelerometer3=Input.acceleration.z*0.1f+myAccelerometer3*0.9f;
 
 		float dX=Input.acceleration.x-myAccelerometer1;
-		float dY=Input.acceleration.y-myAccelerometer1;
-		float dZ=Input.acceleration.z-myAccelerometer1;
+		float dY=Input.acceleration.y-myAccelerometer2;
+		float dZ=Input.acceleration.z-myAccelerometer3;
 		float magnitude=Mathf.Sqrt(dX*dX+dY*dY+dZ*dZ);
 		// A jolt of magnitude 2.2 or more counts as a shake. The 0.5 second cooldown stops one
 		// shake from firing or reloading several times in a row.
@@ -583,6 +583,7 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 	public virtual void Update (){
 		if(Input.GetKeyUp(KeyCode.Escape)){
 			if(firstTouch==true){
+				Time.timeScale=1;
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -668,8 +669,8 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 								audio.PlayOneShot(letGo,calc);
 									topLock=false;
 									topLockOffset=0;
-								// A round is only consumed when this drag actually cocked the
-								// hammer. With no rounds left, the gun is marked unchambered
+								// The chamber state is only set when this drag actually cocked
+								// the hammer. With no rounds left, the gun is marked unchambered
 								// instead.
 								if(hammerSoundHasTriggered==true){
 									if(ammo==0){
@@ -677,8 +678,6 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 									}
 									if(ammo>0){
 										chambered=true;
-										ammo-=1;
-										UpdateClip();
 									}
 								}
 								hammerSoundHasTriggered=false;
@@ -741,6 +740,7 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 	
 	public virtual void CheckBackToGunSelection (){
 			if(((GUIElement)GUIControlSelectGun.guiTexture).HitTest(fingerPos)){
+				Time.timeScale=1;
 				PlayerPrefs.SetString("LoadLevel","GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -788,6 +788,7 @@ public class SWModel3RifleConstructor:MonoBehaviour{
 							yield return new WaitForSeconds(0.016f*slowMoFactor);
 					}
 					mainCamera.fieldOfView=27.75f;
+					reloadControlCollider.transform.position=reloadColliderPosition;
 					zooming=false;
 			}
 			else{

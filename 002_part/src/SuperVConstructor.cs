@@ -458,15 +458,15 @@ public class SuperVConstructor : MonoBehaviour {
 		// Low Pass Filter removes gravity from accelerometer data
 		//
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
-		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer1 * (1.0f - 0.1f));
+		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * (1.0f - 0.1f));
+		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * (1.0f - 0.1f));
 		
 		float dX = Input.acceleration.x - myAccelerometer1;
-	    float dY = Input.acceleration.y - myAccelerometer1;
-	    float dZ = Input.acceleration.z - myAccelerometer1;
+	    float dY = Input.acceleration.y - myAccelerometer2;
+	    float dZ = Input.acceleration.z - myAccelerometer3;
 	    float acceleration = Mathf.Sqrt(dX * dX + dY * dY + dZ * dZ);
 		
-	    // A shake counts when the reading differs from myAccelerometer1 by a length of at least
+	    // A shake counts when the reading differs from the filtered values by a length of at least
 	    // 2.2 (Input.acceleration is in g). At most one shake is handled every 0.5 s of scaled
 	    // time.
 	    if( acceleration >= 2.2f && ( Time.time > lastTime + 0.5f ) ){
@@ -527,6 +527,7 @@ public class SuperVConstructor : MonoBehaviour {
 		}
 		//
 		if (Input.GetKeyUp (KeyCode.Escape) && firstTouch){
+			Time.timeScale = 1;
 			// The scene to open next is left in PlayerPrefs under LoadLevel, then the Loading
 			// scene is opened.
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -630,6 +631,7 @@ public class SuperVConstructor : MonoBehaviour {
 	
 	public virtual void CheckBackToGunSelection () {
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");							
@@ -1382,11 +1384,11 @@ public class SuperVConstructor : MonoBehaviour {
 	}
 	
 	public	virtual IEnumerator Reload () {
-		// The count is zeroed at once, even when the reload is refused because the gun is busy or
+		// The count is zeroed at once, unless the reload is refused because the gun is busy or
 		// firing. chambered is left alone, so a chambered round survives the reload.
-		ammo = 0;
 		if (!isBusy && !isFiring){
 			isBusy = true;
+			ammo = 0;
 			gunBody.animation.Rewind("ClipOut");
 			gunBody.animation.Play("ClipOut");
 			audio.PlayOneShot(reload1);
@@ -1922,16 +1924,8 @@ public class SuperVConstructor : MonoBehaviour {
 					if (!isBusy) {
 						if (chambered) {
 							PrepFireGun ();
-							if (ammo == 0)
+							if (unlimitedAmmo && needsBump) {
 								chambered = false;
-							
-							if (ammo > 0) {
-								ammo --;
-								UpdateClip();
-								
-								if (unlimitedAmmo && needsBump) {
-									chambered = false;
-								}
 							}
 						}else {		//empty
 							// Pulling the trigger with nothing chambered only clicks.

@@ -316,11 +316,11 @@ public class Tar21Constructor : MonoBehaviour
     /// </summary>
     public virtual void  FixedUpdate() {
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float xAccel = Input.acceleration.x - myAccelerometer1;
-        float yAccel = Input.acceleration.y - myAccelerometer1;
-        float zAccel = Input.acceleration.z - myAccelerometer1;
+        float yAccel = Input.acceleration.y - myAccelerometer2;
+        float zAccel = Input.acceleration.z - myAccelerometer3;
         // Length of that sudden-motion vector in g. For example, a residual of (1.5, 1.5, 0.5)
         // gives about 2.18, just under the 2.2 threshold.
         float spacialAcceleration = (float)Mathf.Sqrt(xAccel * xAccel + yAccel * yAccel + zAccel * zAccel);
@@ -400,6 +400,7 @@ public class Tar21Constructor : MonoBehaviour
         // Every input path also requires firstTouch. The first mouse-up of the scene only sets
         // that flag, so the tap that opened the screen is never acted on.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -505,10 +506,10 @@ public class Tar21Constructor : MonoBehaviour
                 if (isSettingsMenu == false) {
                     if (userSliding == true) {
                         float spreadIntensity;
-                        // The release volume grows with how far the slide was pulled. slideCalc
-                        // -0.04 gives 0.04 / 0.08 = 0.5 volume; anything past -0.08 plays at full
+                        // The release volume grows with how far the slide was pulled. A pull of
+                        // 0.04 gives 0.04 / 0.08 = 0.5 volume; anything past 0.08 plays at full
                         // volume.
-                        spreadIntensity = -slideCalc;
+                        spreadIntensity = slideReturnPosition - slideCalc;
                         spreadIntensity = Mathf.Clamp(spreadIntensity, 0, 0.08f);
                         spreadIntensity /= 0.08f;
                         userSliding = false;
@@ -569,6 +570,7 @@ public class Tar21Constructor : MonoBehaviour
         // Goes through the loading scene with the gun-selection level stored in PlayerPrefs under
         // "LoadLevel".
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+            Time.timeScale = 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -1031,13 +1033,13 @@ public class Tar21Constructor : MonoBehaviour
         }
     }
     /// <summary>
-    /// The magazine is emptied at once, even if the reload is then refused because the gun is busy
-    /// or firing.
+    /// The magazine is emptied at once, unless the reload is refused because the gun is busy or
+    /// firing.
     /// </summary>
     public virtual IEnumerator  Reload() {
-        ammo = 0;
         if (isBusy == false && isFiring == false) {
             isBusy = true;
+            ammo = 0;
             // If a new magazine is already on screen, the clip-out animation is skipped.
             if (!newAmmoOnScreen) {
                 audio.PlayOneShot(reload1);

@@ -327,15 +327,13 @@ public class Turret50CalConstructor : MonoBehaviour
         // takes 10% of the new reading, so a steady tilt settles in while a sudden jerk stands out
         // against it.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-        // The y and z filters blend with myAccelerometer1, not with their own previous values, so
-        // myAccelerometer2 and myAccelerometer3 are not used in the shake magnitude below.
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
-        // Each axis is measured against the filtered x value; the differences form a vector whose
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
+        // Each axis is measured against its filtered value; the differences form a vector whose
         // length says how hard the device was shaken.
         float num = Input.acceleration.x - myAccelerometer1;
-        float num2 = Input.acceleration.y - myAccelerometer1;
-        float num3 = Input.acceleration.z - myAccelerometer1;
+        float num2 = Input.acceleration.y - myAccelerometer2;
+        float num3 = Input.acceleration.z - myAccelerometer3;
         // Example: a raw reading of (2, 1, 0) against a filtered 0 gives sqrt(4 + 1 + 0) ≈ 2.24,
         // just over the 2.2 shake threshold.
         float num4 = Mathf.Sqrt((num * num + num2 * num2) + num3 * num3);
@@ -424,6 +422,8 @@ public class Turret50CalConstructor : MonoBehaviour
         // held over from the previous scene cannot trigger them.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch == true)
         {
+            Time.timeScale = 1.0f;
+            Time.fixedDeltaTime = 0.033f;
             // The Loading scene reads the LoadLevel preference to know which scene to open next.
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
@@ -615,6 +615,7 @@ public class Turret50CalConstructor : MonoBehaviour
             // fixedDeltaTime is put back to its normal value before leaving, because slow motion
             // halves it and that setting would carry over into the next scene.
             Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1.0f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -1221,7 +1222,6 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator Reload()
     {
         audio.PlayOneShot(reload3);
-        ammo = 0;
         if (lidOpen == false && viewNormal == true)
         {
         // The lid is opened without waiting for it to finish; the 0.5 s wait covers its frame
@@ -1249,6 +1249,7 @@ public class Turret50CalConstructor : MonoBehaviour
                 if (isBusy == false && isFiring == false)
                 {
                     isBusy = true;
+                    ammo = 0;
                     ammoChainLoad.renderer.enabled = false;
                     gunBody.animation.Rewind("UnloadAuto");
                     gunBody.animation.Play("UnloadAuto");

@@ -456,11 +456,11 @@ public class UMP45Constructor : MonoBehaviour {
 		// steady 1.0 after 0 gives 0.1, 0.19, 0.271 and so on, so shake is a sudden change, not a
 		// constant tilt.
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * 0.9f;
-		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		var deltaX = Input.acceleration.x - myAccelerometer1;
-		var deltaY = Input.acceleration.y - myAccelerometer1;
-		var deltaZ = Input.acceleration.z - myAccelerometer1;
+		var deltaY = Input.acceleration.y - myAccelerometer2;
+		var deltaZ = Input.acceleration.z - myAccelerometer3;
 		var shake = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		
 		// Time.time is scaled, so the 0.5 s cooldown lasts 2 real seconds in slow motion at
@@ -529,6 +529,7 @@ public class UMP45Constructor : MonoBehaviour {
 
 		// Exit
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true){
+	   		Time.timeScale = 1;
 	   		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	   		audio.PlayOneShot(menuSound1);
 	   		Application.LoadLevel("Loading");
@@ -670,10 +671,10 @@ public class UMP45Constructor : MonoBehaviour {
 
 		   if(isSettingsMenu == false){
 		   		if(userSliding == true){
-			   		// The release volume is the drag past -0.13, clamped to 0..0.08 and scaled to
-			   		// 0..1. For example, slideCalc -0.17 gives 0.04, or a volume of 0.5. Only
+			   		// The release volume is the slide's pull, clamped to 0..0.08 and scaled to
+			   		// 0..1. For example, a pull of 0.04 gives a volume of 0.5. Only
 			   		// pulls above 0.25 play this louder extra click.
-			   		touch2 = -slideCalc - 0.13f;
+			   		touch2 = slideReturnPosition - slideCalc;
 			    	touch2 = Mathf.Clamp(touch2, 0, 0.08f);
 			    	touch2 /= 0.08f;
 			    	userSliding = false;
@@ -787,6 +788,7 @@ public class UMP45Constructor : MonoBehaviour {
 	public void CheckBackToGunSelection()
 	{
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)){
+	   		Time.timeScale = 1;
 	   		PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 	   		audio.PlayOneShot(menuSound1);
 	   		Application.LoadLevel("Loading");
@@ -1810,13 +1812,13 @@ public class UMP45Constructor : MonoBehaviour {
 	{
 		gettingAmmo = true;
 		dirtLeft = 25;			
-		ammo = 0;
 		
 		
-		// The animation path is skipped if the gun is busy or firing. ammo and gettingAmmo are set
+		// The animation path is skipped if the gun is busy or firing. gettingAmmo is set
 		// before this check either way.
 		if(isBusy == false && isFiring == false){
 			isBusy = true;
+			ammo = 0;
 			// A new magazine already on screen is inserted straight away, skipping the clip-out
 			// and clip-in sequence.
 			if(newAmmoOnScreen == false){

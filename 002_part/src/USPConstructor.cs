@@ -503,14 +503,11 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		// Low-pass filter with weight 0.1 on the new sample, so a steady tilt settles in about ten
 		// fixed steps while a sudden jerk stands out against the running average.
 		this.myAccelerometer1 = UnityEngine.Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
-		// The y and z averages blend against myAccelerometer1 (the x average), not their own
-		// previous values, and the differences below also subtract the x average, so the shake
-		// magnitude is measured from one shared baseline.
-		this.myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + this.myAccelerometer1 * 0.9f;
-		this.myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + this.myAccelerometer1 * 0.9f;
+		this.myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
+		this.myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
 		float num = UnityEngine.Input.acceleration.x - this.myAccelerometer1;
-		float num2 = UnityEngine.Input.acceleration.y - this.myAccelerometer1;
-		float num3 = UnityEngine.Input.acceleration.z - this.myAccelerometer1;
+		float num2 = UnityEngine.Input.acceleration.y - this.myAccelerometer2;
+		float num3 = UnityEngine.Input.acceleration.z - this.myAccelerometer3;
 		// Shake magnitude; at or above 2.2 it counts as a shake. Example: a raw sample of (2, 1,
 		// 0) with baseline 0 gives sqrt(4 + 1 + 0) ≈ 2.24, which fires.
 		float num4 = UnityEngine.Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
@@ -763,6 +760,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	{
 		if (this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
 		{
+			UnityEngine.Time.timeScale = 1f;
 			UnityEngine.PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			this.audio.PlayOneShot(this.menuSound1);
 			UnityEngine.Application.LoadLevel("Loading");
@@ -1555,14 +1553,14 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// The ammo count is cleared before the busy check, so a reload tapped during a busy or firing
-	/// moment still empties the count without playing the reload.
+	/// The ammo count is cleared after the busy check, so a reload tapped during a busy or firing
+	/// moment keeps the count and plays no reload.
 	/// </summary>
 	public virtual IEnumerator Reload()
 	{
-		this.ammo = 0;
 		if (!this.isBusy && !this.isFiring)
 		{
+			this.ammo = 0;
 			this.isBusy = true;
 			if (!this.topLock)
 			{
@@ -1776,8 +1774,15 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	{
 		if (!this.isCocked)
 		{
+			int ammoAtPull = this.ammo;
 			this.gunBody.animation.Play("HammerBack");
 			yield return null;
+			int ammoNow = this.ammo;
+			this.ammo = ammoAtPull;
+			this.gunBody.animation.Play("HammerForward");
+			this.FireGun();
+			this.ammo = ammoNow;
+			yield break;
 		}
 		this.gunBody.animation.Play("HammerForward");
 		this.FireGun();
@@ -1791,8 +1796,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			this.firstBulletFired = true;
 			this.StartCoroutine_Auto(this.TriggerFade());
 		}
-		// Checked after the caller has already decremented, so ammo 0 here means this was the last
-		// round and the slide locks back.
+		// Checked against the count from before the caller's decrement, so ammo 0 here means this
+		// was the last round and the slide locks back.
 		if (this.ammo == 0)
 		{
 			this.gunBody.animation.Rewind("FireTopLock");

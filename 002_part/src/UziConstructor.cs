@@ -647,6 +647,7 @@ public class UziConstructor : MonoBehaviour
             }
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
             {
+                Time.timeScale = (float)1;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection4");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -861,6 +862,7 @@ public class UziConstructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
             {
+                Time.timeScale = (float)1;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -1361,10 +1363,11 @@ public class UziConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        // The count is emptied first. The refill comes from seating or from Bump.
-        ammo = 0;
+        // The count is emptied when seating starts or the reload passes the busy check. The refill
+        // comes from seating or from Bump.
         if (newAmmoOnScreen && ammoNeedsGuiding)
             {
+                ammo = 0;
                 audio.PlayOneShot(reload2);
                 if (isOpen)
                     gunBody.animation.Play("InsertClip");
@@ -1396,6 +1399,7 @@ public class UziConstructor : MonoBehaviour
                 if (!isBusy && !isFiring)
                     {
                         isBusy = true;
+                        ammo = 0;
                         gunBody.animation.Rewind("Reload");
                         gunBody.animation.Play("Reload");
                         audio.PlayOneShot(reload1);

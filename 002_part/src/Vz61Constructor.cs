@@ -479,13 +479,13 @@ public class Vz61Constructor : MonoBehaviour {
         //Update the gravity vector, while filtering the acceleration values to account for 
         //transverse acceleration of the player.
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
-        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer1 * (1.0f - 0.1f);
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * (1.0f - 0.1f);
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * (1.0f - 0.1f);
  
         // Compute the magnitude of movement by the current event.
         float accX = Input.acceleration.x - myAccelerometer1;
-        float accY = Input.acceleration.y - myAccelerometer1;
-        float accZ = Input.acceleration.z - myAccelerometer1;
+        float accY = Input.acceleration.y - myAccelerometer2;
+        float accZ = Input.acceleration.z - myAccelerometer3;
  
         //If the movement speed reached, we execute the code contains... 
         //  and Time.time is to prevent it from being executed for the following 0.5 second.
@@ -545,6 +545,7 @@ public class Vz61Constructor : MonoBehaviour {
 		// On Android, the back key arrives as Escape. firstTouch ignores keys and taps until the
 		// first finger has been lifted.
 		if(Input.GetKeyUp(KeyCode.Escape) && firstTouch == true) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -731,6 +732,7 @@ public class Vz61Constructor : MonoBehaviour {
 	}
 	public virtual void CheckBackToGunSelection () {
 		if(GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
+			Time.timeScale = 1;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			GetComponent<AudioSource>().PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -1647,9 +1649,9 @@ public class Vz61Constructor : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator Reload () {
 		gettingAmmo = true;
-		ammo = 0;
 		if(isBusy == false && isFiring == false) {
 			isBusy = true;
+			ammo = 0;
 			if(newAmmoOnScreen == false) {
 				gunBody.animation.Rewind("ClipOut");
 				gunBody.animation.Play("ClipOut");

@@ -129,6 +129,26 @@ public class GunsAtoLTests
 		Assert.Equal(17, Levels.Field("ammo"));
 	}
 
+	/// <summary>The trigger held past half a second fires once more where a round is live, a round a shot; a spent round only clicks.</summary>
+	[Theory]
+	[InlineData("AZP57mm", 2, "10")]
+	[InlineData("21K", 1, "0")]
+	public void HoldingTheTriggerFiresOnlyLiveRoundsOneEach(string level, int shots, string ammo)
+	{
+		Play.Run(Arm, level: level);
+		string output = Play.Continue("drag TriggerControl 0 0 60\nframes 30");
+		Assert.Equal(shots, System.Text.RegularExpressions.Regex.Matches(output, @"\[audio\] soundMaker\d\n").Count);
+		Assert.Equal(ammo, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>A reload tapped while a shot is still firing is refused: the magazine keeps its rounds.</summary>
+	[Fact]
+	public void AReloadDuringAShotKeepsTheRounds()
+	{
+		Play.Run("tap GUIControlFire\nframes 30\n" + Rack + "tap GUIControlFire\ntap GUIControlReload\nframes 300", level: "AK47");
+		Assert.Equal(28, Levels.Field("ammo"));
+	}
+
 	/// <summary>Before the action is worked, the fire control only clicks: no round leaves the magazine.</summary>
 	[Theory]
 	[InlineData("AK47", "tap GUIControlFire", "30")]
@@ -155,6 +175,29 @@ public class GunsAtoLTests
 		Assert.NotEqual(full, Levels.Describe(Levels.Field("ammo")));
 		Play.Continue(reload);
 		Assert.Equal(full, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>The reload control tapped while the shot's trigger hold still bars a reload: no reload, and the magazine keeps its rounds.</summary>
+	[Theory]
+	[InlineData("FG42", "19")]
+	[InlineData("HK416", "28")]
+	public void AReloadBarredRightAfterAShotKeepsTheRounds(string level, string left)
+	{
+		Play.Run(Arm + Rack + "tap GUIFireButton\ntap GUIControlReload\nframes 100", level: level);
+		Assert.Equal(left, Levels.Describe(Levels.Field("ammo")));
+	}
+
+	/// <summary>The double-barrelled flintlock's reload loads both barrels each time: after the second shot too, one charge rammed leaves the gun tilted for the other barrel's.</summary>
+	[Fact]
+	public void TheDoubleBarrelFlintlockReloadsBothBarrelsEachTime()
+	{
+		const string Shot = Hammer + Hammer + Fire + "\nframes 70\ntap clipIndicator\nframes 60\n";
+		const string Charge = "drag FlaskControl -370 -140\nframes 200\ndrag SlideControl 0 120\nframes 300\n";
+		Play.Run(Arm + Shot + Charge + Charge, level: "DoubleBarrelFlintlock");
+		Assert.False((bool)Levels.Field("isTilted"));
+		Play.Continue(Shot + Charge);
+		Assert.True((bool)Levels.Field("isTilted"));
+		Assert.True((bool)Levels.Field("isChambered"));
 	}
 
 	/// <summary>The settings panel: slow motion on and off, the thumbstick direction kept in PlayerPrefs where the gun keeps it, unlimited ammo.</summary>
@@ -204,6 +247,15 @@ public class GunsAtoLTests
 		Assert.Matches(@"\[level\] Loading|level Loading is not in this build", output);
 	}
 
+	/// <summary>Leaving in slow motion puts time back to normal: Loading runs at full speed and brings the rack up.</summary>
+	[Fact]
+	public void LeavingInSlowMotionPutsTheTimeScaleBack()
+	{
+		string output = Play.Run("tap GUIControlFire\nframes 30\ntap GUISettingsButton\nframes 60\ntap slowMoGUI\nframes 2\ntap background\nframes 60\nkey Escape\nframes 60", level: "AK47");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Contains("[level] GunSelection4\n", output);
+	}
+
 	/// <summary>The skin button in the accessories tab puts on the next skin, its texture loaded from the gun's bundle group.</summary>
 	[Theory]
 	[InlineData("AA12", "upperAccessoriesGUI", "jungleMaterial", "AA12Sheet-Jungle")]
@@ -248,5 +300,40 @@ public class GunsAtoLTests
 		Assert.Equal(false, Levels.Field("viewNormal"));
 		Play.Continue("tap otherSideGUI\nframes 90");
 		Assert.Equal(true, Levels.Field("viewNormal"));
+	}
+
+	/// <summary>LR308's fire button held in its automatic mode keeps firing until the magazine runs dry.</summary>
+	[Fact]
+	public void LR308HeldOnAutomaticKeepsFiring()
+	{
+		Play.Run(Arm + Rack, level: "LR308");
+		Play.Continue("drag GUIFireButton 0 0 60\nframes 30");
+		Assert.Equal(0, (int)Levels.Field("ammo"));
+	}
+
+	/// <summary>HKP8 fired double action (hammer decocked from the other side) with one round left in the magazine: the slide stays forward on the round
+	/// chambered, and locks back only on the shot that empties the gun.</summary>
+	[Fact]
+	public void HKP8DoubleActionLocksTheSlideOnlyOnTheLastRound()
+	{
+		Play.Run(Arm + Rack + string.Concat(Enumerable.Repeat(Fire + "\n", 13)) + "tap otherSideGUI\nframes 120\n"
+			+ "tap DecockerControl\nframes 30\ntap DecockerControl\nframes 30\ntap DecockerControl\nframes 30", level: "HKP8");
+		Assert.Equal(false, Levels.Field("isCocked"));
+		Play.Continue(Fire);
+		Assert.Equal(false, Levels.Field("topLock"));
+		Assert.Equal(true, Levels.Field("chambered"));
+		Play.Continue(Fire);
+		Assert.Equal(true, Levels.Field("topLock"));
+	}
+
+	/// <summary>Kar98's grenade, fired and followed, the camera brought back by hand: the grenade loader is offered again and loads the next grenade.</summary>
+	[Fact]
+	public void Kar98LoadsAnotherGrenadeAfterTheCameraIsBroughtBackByHand()
+	{
+		Play.Run(Arm + "tap GUIControlReload\nframes 300\ntap GUISettingsButton\nframes 60\ntap GUIControlAccessoriesTab\nframes 20\ntap grenadeGUI\nframes 10\n"
+			+ "tap background\nframes 60\ntap GUIControlGrenade\nframes 150", level: "Kar98");
+		Assert.Equal(true, Levels.Field("grenadeLoaded"));
+		Play.Continue(Fire + "\nframes 30\ntap ReturnCameraControl\nframes 120\ntap GUIControlGrenade\nframes 150");
+		Assert.Equal(true, Levels.Field("grenadeLoaded"));
 	}
 }
