@@ -1,6 +1,6 @@
 using System.Collections;
 
-// What MoreInfoConstructor.2.cs's decompiled MoreInfo coroutine lacks, written from its callers:
+// What MoreInfoConstructor.Paragraphs.cs's decompiled MoreInfo coroutine lacks, written from its callers:
 // Start starts MoreInfo() to fill in the first page, which lays the three paragraphs out (cleanUp:
 // each broken into lines at lineLength, then placed).
 public partial class MoreInfoConstructor
