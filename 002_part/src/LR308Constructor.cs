@@ -281,8 +281,7 @@ public class LR308Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void OnApplicationPause(bool paused)
 	{
-		var flag = true;
-		if (paused == flag)
+		if (paused)
 		{
 			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
@@ -386,7 +385,6 @@ public class LR308Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var aidw = true;
 		float letGoVolume;
 		if (!zoomedIn)
 		{
@@ -491,7 +489,7 @@ public class LR308Constructor : MonoBehaviour
 		}
 		// Once the drag passes -0.2365 the slide snaps to full travel at -0.236 and the rack sound
 		// plays; hammerSoundHasTriggered keeps this to once per drag until the finger lifts.
-		if (userSliding == aidw && !(slideCalc >= -0.2365f) && !hammerSoundHasTriggered)
+		if (userSliding && !(slideCalc >= -0.2365f) && !hammerSoundHasTriggered)
 		{
 			Vector3 slidePosition = slide.transform.position;
 			slidePosition.x = -0.236f;
@@ -555,7 +553,7 @@ public class LR308Constructor : MonoBehaviour
 				GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == aidw)
+					if (userSliding)
 					{
 						// Release volume scales with how far the slide was pulled: a 0.04 pull
 						// gives 0.04 / 0.08 = 0.5, and anything past 0.08 plays at full volume 1.
@@ -1343,8 +1341,7 @@ public class LR308Constructor : MonoBehaviour
 		if (!isFiring)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hit;
-			hit = default(RaycastHit);
+			RaycastHit hit = default(RaycastHit);
 			if (Physics.Raycast(ray, out hit, 5))
 			{
 				if (hit.collider.name == "TriggerControl")
@@ -1603,8 +1600,7 @@ public class LR308Constructor : MonoBehaviour
 	public virtual IEnumerator SlideTouch()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit;
-		hit = default(RaycastHit);
+		RaycastHit hit = default(RaycastHit);
 		if (Physics.Raycast(ray, out hit, 5))
 		{
 			if (hit.collider.name == "SlideControl")

@@ -1085,8 +1085,7 @@ public class M1014Constructor : MonoBehaviour
 	public virtual System.Collections.IEnumerator AnimateArrow()
 	{
 		this.TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = this.TutorialArrow.transform;
+		Transform arrowTransform = this.TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			this.arrowAnimating = true;
@@ -1162,9 +1161,8 @@ public class M1014Constructor : MonoBehaviour
 		float position;
 		for (position = this.shellGuard.transform.localPosition.y; position < 0.18f; position += 0.01f)
 		{
-			float tempFloat = position;
 			Vector3 m1014Constructor = this.shellGuard.transform.localPosition;
-			m1014Constructor.y = tempFloat;
+			m1014Constructor.y = position;
 			this.shellGuard.transform.localPosition = m1014Constructor;
 			yield return new WaitForSeconds(0.016f);
 		}
@@ -1176,16 +1174,14 @@ public class M1014Constructor : MonoBehaviour
 		float position2;
 		for (position2 = this.shellGuard.transform.localPosition.y; position2 > 0.12f; position2 -= 0.03f)
 		{
-			float tempFloat2 = position2;
 			Vector3 m1014Constructor2 = this.shellGuard.transform.localPosition;
-			m1014Constructor2.y = tempFloat2;
+			m1014Constructor2.y = position2;
 			this.shellGuard.transform.localPosition = m1014Constructor2;
 			yield return new WaitForSeconds(0.016f);
 		}
 		this.shellGuardMovingDown = false;
-		float tempFloat3 = 0.122409f;
 		Vector3 m1014Constructor3 = this.shellGuard.transform.localPosition;
-		m1014Constructor3.y = tempFloat3;
+		m1014Constructor3.y = 0.122409f;
 		this.shellGuard.transform.localPosition = m1014Constructor3;
 	}
 
@@ -1214,8 +1210,7 @@ public class M1014Constructor : MonoBehaviour
 		if (this.ammo < 8 && this.projectedAmmo < 8 && !this.loadingDelay)
 		{
 			this.projectedAmmo++;
-			int i;
-			i = this.reloadReference;
+			int i = this.reloadReference;
 			if (i == 1)
 			{
 				// reloadReference cycles 1, 2, 3, 4, 5, 1 as (r % 5) + 1. Up to five loads can
@@ -1376,8 +1371,7 @@ public class M1014Constructor : MonoBehaviour
 	public virtual void CheckLightSwitch()
 	{
 		Ray guiRay = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
-		RaycastHit touch;
-		touch = default(RaycastHit);
+		RaycastHit touch = default(RaycastHit);
 		if (UnityEngine.Physics.Raycast(guiRay, out touch, 5))
 		{
 			string colliderName = touch.collider.name;
@@ -1432,8 +1426,7 @@ public class M1014Constructor : MonoBehaviour
 		if (!this.isFiring)
 		{
 			Ray guiRay = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
-			RaycastHit touch;
-			touch = default(RaycastHit);
+			RaycastHit touch = default(RaycastHit);
 			// Only colliders within 5 units of the camera respond.
 			if (UnityEngine.Physics.Raycast(guiRay, out touch, 5))
 			{
@@ -1527,8 +1520,7 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual void UpdateClip()
 	{
-		int i;
-		i = this.ammo;
+		int i = this.ammo;
 		if (i == 0)
 		{
 			this.clipIndicator.texture = this.ammo0;
@@ -1605,8 +1597,7 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator EjectSpent()
 	{
-		int i;
-		i = this.ammoReference;
+		int i = this.ammoReference;
 		if (i == 1)
 		{
 			this.spent1.active = true;
@@ -1715,8 +1706,7 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator EjectBullet()
 	{
-		int i;
-		i = this.ammoReference;
+		int i = this.ammoReference;
 		if (i == 1)
 		{
 			this.bullet1.active = true;
@@ -1916,8 +1906,7 @@ public class M1014Constructor : MonoBehaviour
 	public virtual void SlideTouch()
 	{
 		Ray guiRay = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
-		RaycastHit touch;
-		touch = default(RaycastHit);
+		RaycastHit touch = default(RaycastHit);
 		if (UnityEngine.Physics.Raycast(guiRay, out touch, 5))
 		{
 			string colliderName = touch.collider.name;
@@ -1939,10 +1928,8 @@ public class M1014Constructor : MonoBehaviour
 					// values past either end.
 					if (!(this.slideCalc <= -0.11f) && !(this.slideCalc >= this.slideReturnPosition))
 					{
-						float tempFloat;
-						tempFloat = this.slideCalc;
 						Vector3 tempVectorSlideUpdate = this.slide.transform.position;
-						tempVectorSlideUpdate.x = tempFloat;
+						tempVectorSlideUpdate.x = this.slideCalc;
 						this.slide.transform.position = tempVectorSlideUpdate;
 					}
 					this.userSliding = true;
@@ -1978,8 +1965,7 @@ public class M1014Constructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int i;
-		i = tutorialStep;
+		int i = tutorialStep;
 		if (i == 1)
 		{
 			this.tutorialText.texture = this.tutorialStep1;
@@ -1989,20 +1975,16 @@ public class M1014Constructor : MonoBehaviour
 				// side the arrow is mirrored by a negative x scale and travels toward the opposite
 				// edge.
 				this.TutorialArrow.transform.position = new Vector3(0.5027f, 0.6364f, 0);
-				float arrowScaleX;
-				arrowScaleX = 0.0652f;
 				Vector3 tempVector44 = this.TutorialArrow.transform.localScale;
-				tempVector44.x = arrowScaleX;
+				tempVector44.x = 0.0652f;
 				this.TutorialArrow.transform.localScale = tempVector44;
 				this.arrowDestination = 0.3311f;
 			}
 			else
 			{
 				this.TutorialArrow.transform.position = new Vector3(0.5027f, 0.6364f, 0);
-				float arrowScaleXOtherSide;
-				arrowScaleXOtherSide = -0.0652f;
 				Vector3 tempVector45 = this.TutorialArrow.transform.localScale;
-				tempVector45.x = arrowScaleXOtherSide;
+				tempVector45.x = -0.0652f;
 				this.TutorialArrow.transform.localScale = tempVector45;
 				this.arrowDestination = 0.6673f;
 			}
@@ -2087,26 +2069,21 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		float startAlpha;
-		startAlpha = 0;
 		Color tempColorStep = fadeIn.color;
-		tempColorStep.a = startAlpha;
+		tempColorStep.a = 0;
 		fadeIn.color = tempColorStep;
 		fadeIn.enabled = true;
 		float i;
 		// Twenty steps of 0.025, one per frame, take alpha from 0 to 0.5, where it ends.
 		for (i = 0; i < 0.5f; i += 0.025f)
 		{
-			float tempFloatFadeIn = i;
 			Color tempColorFadeIn = fadeIn.color;
-			tempColorFadeIn.a = tempFloatFadeIn;
+			tempColorFadeIn.a = i;
 			fadeIn.color = tempColorFadeIn;
 			yield return null;
 		}
-		float endAlpha;
-		endAlpha = 0.5f;
 		Color tempColorEndFade = fadeIn.color;
-		tempColorEndFade.a = endAlpha;
+		tempColorEndFade.a = 0.5f;
 		fadeIn.color = tempColorEndFade;
 	}
 
@@ -2117,17 +2094,14 @@ public class M1014Constructor : MonoBehaviour
 		// texture enabled directly shows at normal strength.
 		for (j = 0.5f; j > 0; j -= 0.025f)
 		{
-			float tempFloatFadeOut = j;
 			Color tempFloatFadeOut2 = fadeOut.color;
-			tempFloatFadeOut2.a = tempFloatFadeOut;
+			tempFloatFadeOut2.a = j;
 			fadeOut.color = tempFloatFadeOut2;
 			yield return null;
 		}
 		fadeOut.enabled = false;
-		float resetAlpha;
-		resetAlpha = 0.5f;
 		Color tempColorEndFadeOut = fadeOut.color;
-		tempColorEndFadeOut.a = resetAlpha;
+		tempColorEndFadeOut.a = 0.5f;
 		fadeOut.color = tempColorEndFadeOut;
 	}
 

@@ -582,8 +582,6 @@ public class M102Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Compared against userSliding on release; it is always true.
-		bool min = true;
 		if (zoomedIn == false)
 		{
 			if (zoomedOut == false)
@@ -682,7 +680,7 @@ public class M102Constructor : MonoBehaviour
 				GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
 				if (isSettingsMenu == false)
 				{
-					if (userSliding == min)
+					if (userSliding)
 					{
 						// Release volume grows with how far the slide was pulled: slideCalc of
 						// -0.04 gives 0.04 / 0.08 = 0.5, and any pull of 0.08 or more plays at
@@ -964,10 +962,9 @@ public class M102Constructor : MonoBehaviour
 			{
 				Component[] allRigidBodies = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
 				int i = 0;
-				Component[] components = allRigidBodies;
-				for (int length = components.Length; i < length; i++)
+				for (int length = allRigidBodies.Length; i < length; i++)
 				{
-					Component component = components[i];
+					Component component = allRigidBodies[i];
 					UnityEngine.Object.Destroy((Rigidbody)component);
 				}
 
@@ -980,16 +977,14 @@ public class M102Constructor : MonoBehaviour
 			{
 				// Camera yaw is 0 on the normal side and 180 on the other side; 58 and 120 are the
 				// follow-mode angles.
-				float mathInt = 0;
 				Vector3 temporaryRotation1 = mainCamera.transform.localEulerAngles;
-				temporaryRotation1.y = mathInt;
+				temporaryRotation1.y = 0;
 				mainCamera.transform.localEulerAngles = temporaryRotation1;
 			}
 			else
 			{
-				float mathInt1 = 180;
 				Vector3 temporaryRotation2 = mainCamera.transform.localEulerAngles;
-				temporaryRotation2.y = mathInt1;
+				temporaryRotation2.y = 180;
 				mainCamera.transform.localEulerAngles = temporaryRotation2;
 			}
 
@@ -1026,17 +1021,15 @@ public class M102Constructor : MonoBehaviour
 				if (viewNormal == true)
 				{
 					grenadeFollowOffset = 1.188f;
-					float mathInt2 = 58;
 					Vector3 temporaryRotation4 = mainCamera.transform.localEulerAngles;
-					temporaryRotation4.y = mathInt2;
+					temporaryRotation4.y = 58;
 					mainCamera.transform.localEulerAngles = temporaryRotation4;
 				}
 				else
 				{
 					grenadeFollowOffset = 1.188f;
-					float mathInt3 = 120;
 					Vector3 temporaryRotation5 = mainCamera.transform.localEulerAngles;
-					temporaryRotation5.y = mathInt3;
+					temporaryRotation5.y = 120;
 					mainCamera.transform.localEulerAngles = temporaryRotation5;
 				}
 			}
@@ -1098,16 +1091,14 @@ public class M102Constructor : MonoBehaviour
 
 			if (cameraHasFollowed == false)
 			{
-				float mathInt = 180;
 				Vector3 temporaryRotation = mainCamera.transform.localEulerAngles;
-				temporaryRotation.y = mathInt;
+				temporaryRotation.y = 180;
 				mainCamera.transform.localEulerAngles = temporaryRotation;
 			}
 			else
 			{
-				float mathInt1 = 120;
 				Vector3 temporaryRotation1 = mainCamera.transform.localEulerAngles;
-				temporaryRotation1.y = mathInt1;
+				temporaryRotation1.y = 120;
 				mainCamera.transform.localEulerAngles = temporaryRotation1;
 				grenadeFollowOffset = 1.188f;
 			}
@@ -1134,16 +1125,14 @@ public class M102Constructor : MonoBehaviour
 
 			if (cameraHasFollowed == false)
 			{
-				float mathInt2 = 0;
 				Vector3 temporaryRotation2 = mainCamera.transform.localEulerAngles;
-				temporaryRotation2.y = mathInt2;
+				temporaryRotation2.y = 0;
 				mainCamera.transform.localEulerAngles = temporaryRotation2;
 			}
 			else
 			{
-				float mathInt3 = 58;
 				Vector3 temporaryRotation3 = mainCamera.transform.localEulerAngles;
-				temporaryRotation3.y = mathInt3;
+				temporaryRotation3.y = 58;
 				mainCamera.transform.localEulerAngles = temporaryRotation3;
 				grenadeFollowOffset = 1.188f;
 			}
@@ -1269,15 +1258,13 @@ public class M102Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;
 			while (tutorialStep == 1 && isTutorialOn == true)
 			{
-				float x5 = arrowTransform.position.x;
-				float step = Mathf.Lerp(x5, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				float step = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
 				Vector3 tempPos8 = arrowTransform.position;
 				tempPos8.x = step;
 				arrowTransform.position = tempPos8;
@@ -1302,8 +1289,7 @@ public class M102Constructor : MonoBehaviour
 					break;
 				}
 
-				float x = arrowTransform.position.x;
-				float num = Mathf.Lerp(x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
 				Vector3 vector = arrowTransform.position;
 				vector.x = num;
 				arrowTransform.position = vector;
@@ -1320,15 +1306,13 @@ public class M102Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrowVertical()
 	{
 		TutorialArrowVertical.guiTexture.enabled = true;
-		Transform arrowTransformVertical = null;
-		arrowTransformVertical = TutorialArrowVertical.transform;
+		Transform arrowTransformVertical = TutorialArrowVertical.transform;
 		if (tutorialStep == 4)
 		{
 			arrowAnimatingVertical = true;
 			while (tutorialStep == 4 && isTutorialOn == true)
 			{
-				float y9 = arrowTransformVertical.position.y;
-				float step = Mathf.Lerp(y9, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+				float step = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
 				Vector3 tempPos10 = arrowTransformVertical.position;
 				tempPos10.y = step;
 				arrowTransformVertical.position = tempPos10;
@@ -1353,8 +1337,7 @@ public class M102Constructor : MonoBehaviour
 					break;
 				}
 
-				float y = arrowTransformVertical.position.y;
-				float num = Mathf.Lerp(y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+				float num = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
 				Vector3 vector = arrowTransformVertical.position;
 				vector.y = num;
 				arrowTransformVertical.position = vector;
@@ -2062,9 +2045,8 @@ public class M102Constructor : MonoBehaviour
 		fadeOut.guiTexture.enabled = false;
 		// Alpha is reset to 0.5 after hiding, so a later plain enable shows the texture at its
 		// usual opacity.
-		float temporaryColor = 0.5f;
 		Color fadeOutCalc = fadeOut.color;
-		fadeOutCalc.a = temporaryColor;
+		fadeOutCalc.a = 0.5f;
 		fadeOut.color = fadeOutCalc;
 	}
 

@@ -11,8 +11,7 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = paused;
-		if (flag)
+		if (paused)
 		{
 			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
@@ -87,8 +86,7 @@ public class M14EBRConstructor : MonoBehaviour
 		// A missing key reads as 0, which falls to the regular (1) direction. Only a stored -1
 		// inverts.
 		float @float = PlayerPrefs.GetFloat("thumbstickDirection");
-		bool flag = @float == -1f;
-		if (flag)
+		if (@float == -1f)
 		{
 			this.cameraControlScript.thumbstickDirection = -1f;
 			this.thumbstickControlGUI.guiTexture.texture = this.invertedControlTexture;
@@ -135,18 +133,15 @@ public class M14EBRConstructor : MonoBehaviour
 		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
 		// A shake counts only at 2.2 or more, and at most once per 0.5 s, so one jolt does not
 		// fire several rounds.
-		bool flag = num4 >= 2.2f && Time.time > this.lastTime + 0.5f;
-		if (flag)
+		if (num4 >= 2.2f && Time.time > this.lastTime + 0.5f)
 		{
 			// A shake fires a round only when no bump is pending and nothing else is running. If a
 			// bump is pending, the shake performs the bump instead.
-			bool flag2 = !this.needsBump && !this.isFiring && !this.isBusy;
-			if (flag2)
+			if (!this.needsBump && !this.isFiring && !this.isBusy)
 			{
 				base.StartCoroutine("FireFromButton");
 			}
-			bool flag3 = this.needsBump;
-			if (flag3)
+			if (this.needsBump)
 			{
 				this.needsBump = false;
 				base.StartCoroutine("Bump");
@@ -157,16 +152,13 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = !this.zoomedIn;
-		if (flag)
+		if (!this.zoomedIn)
 		{
-			bool flag2 = !this.zoomedOut;
-			if (flag2)
+			if (!this.zoomedOut)
 			{
 				// Eases the camera back to its resting offset for the current side and stock
 				// state. The position is skipped while the silencer or knife drives the camera.
-				bool flag3 = this.mainCamera.transform.position != this.originalCameraPosition + new Vector3(0f, 0f, this.viewDifferentOffset) && !this.silenced && !this.knifeActive;
-				if (flag3)
+				if (this.mainCamera.transform.position != this.originalCameraPosition + new Vector3(0f, 0f, this.viewDifferentOffset) && !this.silenced && !this.knifeActive)
 				{
 					// The lerp rate is divided by slowMoFactor because deltaTime is scaled. At
 					// 0.25 timeScale, deltaTime * 25 / 0.25 gives the same real-time catch-up as
@@ -178,8 +170,7 @@ public class M14EBRConstructor : MonoBehaviour
 			{
 				// The zoomedOut resting spot is shifted 0.23 to the right of the original
 				// position.
-				bool flag4 = this.mainCamera.transform.position != this.originalCameraPosition + new Vector3(0.23f, 0f, this.viewDifferentOffset);
-				if (flag4)
+				if (this.mainCamera.transform.position != this.originalCameraPosition + new Vector3(0.23f, 0f, this.viewDifferentOffset))
 				{
 					this.cameraTransform.position = Vector3.Lerp(this.cameraTransform.position, this.originalCameraPosition + new Vector3(0.23f, this.viewHeightJumpOffset, this.viewDifferentOffset), Time.deltaTime * 25f / this.slowMoFactor);
 				}
@@ -189,8 +180,7 @@ public class M14EBRConstructor : MonoBehaviour
 		{
 			// While zoomed in, only the depth offset is eased. The x offset is set by the Zoom
 			// coroutine.
-			bool flag5 = this.mainCamera.transform.position.z != this.originalCameraPosition.z + this.viewDifferentOffset;
-			if (flag5)
+			if (this.mainCamera.transform.position.z != this.originalCameraPosition.z + this.viewDifferentOffset)
 			{
 				float z = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, Time.deltaTime * 25f / this.slowMoFactor);
 				Vector3 position = this.cameraTransform.position;
@@ -200,36 +190,30 @@ public class M14EBRConstructor : MonoBehaviour
 		}
 		// firstTouch is false until the first finger release. That release only arms input, so the
 		// touch that opened the scene does not press a button.
-		bool flag6 = Input.GetKeyUp(KeyCode.Escape) && this.firstTouch;
-		if (flag6)
+		if (Input.GetKeyUp(KeyCode.Escape) && this.firstTouch)
 		{
 			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			base.audio.PlayOneShot(this.menuSound1);
 			Application.LoadLevel("Loading");
 		}
-		bool flag7 = Input.GetKeyUp(KeyCode.Menu) && this.firstTouch;
-		if (flag7)
+		if (Input.GetKeyUp(KeyCode.Menu) && this.firstTouch)
 		{
 			base.audio.PlayOneShot(this.menuSound1);
 			base.StartCoroutine(this.ToggleSettings());
 		}
 		// A detached magazine the finger is not holding falls under growing speed: per frame 0.05,
 		// 0.065, 0.08, and so on. Past y = -7 it is off screen and a new one is requested.
-		bool flag8 = !this.ammoAttached && this.ammoOnscreen;
-		if (flag8)
+		if (!this.ammoAttached && this.ammoOnscreen)
 		{
-			bool flag9 = !this.ammoControlTouched;
-			if (flag9)
+			if (!this.ammoControlTouched)
 			{
-				float num2 = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
 				Vector3 localPosition = this.ammoTransform.localPosition;
-				localPosition.y = num2;
+				localPosition.y = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
 				this.ammoTransform.localPosition = localPosition;
 				this.ammoAcceleration += 0.015f;
 			}
-			bool flag10 = !(this.ammoTransform.localPosition.y >= -7f);
-			if (flag10)
+			if (!(this.ammoTransform.localPosition.y >= -7f))
 			{
 				this.ammoOnscreen = false;
 				base.StartCoroutine("GetNewAmmo");
@@ -238,20 +222,16 @@ public class M14EBRConstructor : MonoBehaviour
 		}
 		// A replacement magazine that was touched once and then let go falls the same way. It gets
 		// a lower cut-off of -10 before another is fetched.
-		bool flag11 = this.newAmmoOnScreen && !this.ammoAttached;
-		if (flag11)
+		if (this.newAmmoOnScreen && !this.ammoAttached)
 		{
-			bool flag12 = !this.ammoControlTouched && this.newAmmoTouchedOnce;
-			if (flag12)
+			if (!this.ammoControlTouched && this.newAmmoTouchedOnce)
 			{
-				float num3 = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
 				Vector3 localPosition2 = this.ammoTransform.localPosition;
-				localPosition2.y = num3;
+				localPosition2.y = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
 				this.ammoTransform.localPosition = localPosition2;
 				this.ammoAcceleration += 0.015f;
 			}
-			bool flag13 = !(this.ammoTransform.localPosition.y >= -10f);
-			if (flag13)
+			if (!(this.ammoTransform.localPosition.y >= -10f))
 			{
 				this.newAmmoOnScreen = false;
 				base.StartCoroutine("GetNewAmmo");
@@ -259,25 +239,21 @@ public class M14EBRConstructor : MonoBehaviour
 				this.newAmmoTouchedOnce = false;
 			}
 		}
-		bool flag14 = this.userSliding;
-		if (flag14)
+		if (this.userSliding)
 		{
 			// Pulled past -0.093, the slide snaps to fully back at -0.095. The pull-back sound
 			// plays once (hammerSoundHasTriggered), and any chambered round is ejected. With an
 			// empty magazine, the magazine is also dropped.
-			bool flag15 = !(this.slideCalc >= -0.093f) && !this.hammerSoundHasTriggered;
-			if (flag15)
+			if (!(this.slideCalc >= -0.093f) && !this.hammerSoundHasTriggered)
 			{
-				float num4 = -0.095f;
 				Vector3 position2 = this.slide.transform.position;
-				position2.x = num4;
+				position2.x = -0.095f;
 				this.slide.transform.position = position2;
 				base.audio.PlayOneShot(this.pullBack);
 				this.hammerSoundHasTriggered = true;
 				this.letGoSoundHasTriggered = false;
 				this.manualCloseBolt = false;
-				bool flag16 = this.ammo > 0;
-				if (flag16)
+				if (this.ammo > 0)
 				{
 					this.TutorialStep(3);
 				}
@@ -286,12 +262,10 @@ public class M14EBRConstructor : MonoBehaviour
 					this.TutorialStep(4);
 				}
 				this.slideCover.renderer.enabled = false;
-				bool flag17 = this.chambered && !this.isFiring;
-				if (flag17)
+				if (this.chambered && !this.isFiring)
 				{
 					base.StartCoroutine("EjectBullet");
-					bool flag18 = this.ammo == 0 && this.hasClip;
-					if (flag18)
+					if (this.ammo == 0 && this.hasClip)
 					{
 						this.gunBody.animation.Play("ClipOut");
 						this.hasClip = false;
@@ -302,11 +276,9 @@ public class M14EBRConstructor : MonoBehaviour
 			// Pushed forward again past -0.02 after a full pull, the bolt closes by hand and
 			// chambers a round if any remain. manualCloseBolt then stops the release code from
 			// playing the let-go sound twice.
-			bool flag19 = !(this.slideCalc <= -0.02f) && this.hammerSoundHasTriggered && !this.letGoSoundHasTriggered;
-			if (flag19)
+			if (!(this.slideCalc <= -0.02f) && this.hammerSoundHasTriggered && !this.letGoSoundHasTriggered)
 			{
-				bool flag20 = this.ammo == 0 && !this.chambered;
-				if (flag20)
+				if (this.ammo == 0 && !this.chambered)
 				{
 					this.TutorialStep(4);
 				}
@@ -317,14 +289,12 @@ public class M14EBRConstructor : MonoBehaviour
 				this.isOpen = false;
 				this.hammerSoundHasTriggered = false;
 				this.letGoSoundHasTriggered = true;
-				float num5 = this.slideReturnPosition;
 				Vector3 position3 = this.slide.transform.position;
-				position3.x = num5;
+				position3.x = this.slideReturnPosition;
 				this.slide.transform.position = position3;
 				base.audio.PlayOneShot(this.letGo);
 				this.manualCloseBolt = true;
-				bool flag21 = this.ammo > 0;
-				if (flag21)
+				if (this.ammo > 0)
 				{
 					this.chambered = true;
 					this.slideCover.renderer.enabled = true;
@@ -333,25 +303,21 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 			}
 			// Moving the slide a little while on tutorial step 1 advances to step 2.
-			bool flag22 = !(this.slideCalc >= -0.021f) && this.tutorialStep == 1;
-			if (flag22)
+			if (!(this.slideCalc >= -0.021f) && this.tutorialStep == 1)
 			{
 				this.TutorialStep(2);
 			}
 		}
 		// Press handling depends on the menu state. With no menu, the gun controls are checked. In
 		// accessories, the scope, tabs and exits. In settings, the option toggles, tabs and exits.
-		bool mouseButtonDown = Input.GetMouseButtonDown(0);
-		if (mouseButtonDown)
+		if (Input.GetMouseButtonDown(0))
 		{
-			bool flag23 = this.firstTouch;
-			if (flag23)
+			if (this.firstTouch)
 			{
 				this.downX = (int)Input.mousePosition.x;
 				this.downY = (int)Input.mousePosition.y;
 				this.fingerPos = Input.mousePosition;
-				bool flag24 = !this.isSettingsMenu;
-				if (flag24)
+				if (!this.isSettingsMenu)
 				{
 					this.CheckTutorial();
 					this.CheckZoom();
@@ -365,8 +331,7 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 				else
 				{
-					bool flag25 = this.isAccessoriesMenu;
-					if (flag25)
+					if (this.isAccessoriesMenu)
 					{
 						this.CheckScope();
 						this.CheckSettings();
@@ -386,11 +351,9 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 			}
 		}
-		bool mouseButtonUp = Input.GetMouseButtonUp(0);
-		if (mouseButtonUp)
+		if (Input.GetMouseButtonUp(0))
 		{
-			bool flag26 = this.firstTouch;
-			if (flag26)
+			if (this.firstTouch)
 			{
 				// Any release bumps the tap counter. This cancels every pending ConstantFireTimer
 				// started by the previous press.
@@ -403,11 +366,9 @@ public class M14EBRConstructor : MonoBehaviour
 				this.GUIFireButton.guiTexture.texture = this.fireButtonInactiveGUI;
 				this.stockTouched = false;
 				this.bipodTouched = false;
-				bool flag27 = !this.isSettingsMenu;
-				if (flag27)
+				if (!this.isSettingsMenu)
 				{
-					bool flag28 = this.userSliding;
-					if (flag28)
+					if (this.userSliding)
 					{
 						// Release sound volume scales with how far the slide was held back.
 						// Example: slideCalc -0.04 gives 0.04 / 0.08 = 0.5. It is clamped to 0..1.
@@ -417,17 +378,14 @@ public class M14EBRConstructor : MonoBehaviour
 						this.userSliding = false;
 						this.topLock = false;
 						this.topLockOffset = 0f;
-						bool flag29 = this.hammerSoundHasTriggered;
-						if (flag29)
+						if (this.hammerSoundHasTriggered)
 						{
 							// Released after a full pull: the first release only locks the bolt
 							// open (else branch). A later release that is still open slams it shut
 							// and chambers a round.
-							bool flag30 = this.isOpen && !this.letGoSoundHasTriggered && !this.manualCloseBolt;
-							if (flag30)
+							if (this.isOpen && !this.letGoSoundHasTriggered && !this.manualCloseBolt)
 							{
-								bool flag31 = this.ammo == 0 && !this.chambered;
-								if (flag31)
+								if (this.ammo == 0 && !this.chambered)
 								{
 									this.TutorialStep(4);
 								}
@@ -439,13 +397,11 @@ public class M14EBRConstructor : MonoBehaviour
 								this.isOpen = false;
 								this.hammerSoundHasTriggered = false;
 								this.slideOffsetCalc = false;
-								float num7 = this.slideReturnPosition;
 								Vector3 position4 = this.slide.transform.position;
-								position4.x = num7;
+								position4.x = this.slideReturnPosition;
 								this.slide.transform.position = position4;
 								base.audio.PlayOneShot(this.letGo, num6);
-								bool flag32 = this.ammo > 0;
-								if (flag32)
+								if (this.ammo > 0)
 								{
 									this.chambered = true;
 									this.ammo--;
@@ -463,8 +419,7 @@ public class M14EBRConstructor : MonoBehaviour
 							// Released without reaching the full pull: the slide returns, with a
 							// sound unless the bolt was already closed by hand.
 							this.hammerSoundHasTriggered = false;
-							bool flag33 = !this.manualCloseBolt;
-							if (flag33)
+							if (!this.manualCloseBolt)
 							{
 								base.audio.PlayOneShot(this.letGo, num6);
 							}
@@ -473,9 +428,8 @@ public class M14EBRConstructor : MonoBehaviour
 								this.manualCloseBolt = false;
 							}
 							this.slideOffsetCalc = false;
-							float num8 = this.slideReturnPosition;
 							Vector3 position5 = this.slide.transform.position;
-							position5.x = num8;
+							position5.x = this.slideReturnPosition;
 							this.slide.transform.position = position5;
 							this.isOpen = false;
 							this.letGoSoundHasTriggered = true;
@@ -486,17 +440,14 @@ public class M14EBRConstructor : MonoBehaviour
 					// Restores the controls that a magazine drag switched off.
 					this.otherColliders.SetActiveRecursively(true);
 					this.magazineCollider.active = true;
-					bool flag34 = this.ammoControlTouched;
-					if (flag34)
+					if (this.ammoControlTouched)
 					{
-						bool flag35 = this.ammoAttached;
-						if (flag35)
+						if (this.ammoAttached)
 						{
 							// An attached magazine that was dragged but not detached snaps back to
 							// its seat.
-							float num9 = this.ammoCrateReturnPosition;
 							Vector3 localPosition3 = this.ammoTransform.localPosition;
-							localPosition3.y = num9;
+							localPosition3.y = this.ammoCrateReturnPosition;
 							this.ammoTransform.localPosition = localPosition3;
 						}
 						// Shrinks the magazine collider back from its enlarged drag size.
@@ -510,16 +461,13 @@ public class M14EBRConstructor : MonoBehaviour
 				this.firstTouch = true;
 			}
 		}
-		bool mouseButton = Input.GetMouseButton(0);
-		if (mouseButton)
+		if (Input.GetMouseButton(0))
 		{
-			bool flag36 = this.firstTouch;
-			if (flag36)
+			if (this.firstTouch)
 			{
 				this.mouseX = (int)Input.mousePosition.x;
 				this.mouseY = (int)Input.mousePosition.y;
-				bool flag37 = !this.isSettingsMenu;
-				if (flag37)
+				if (!this.isSettingsMenu)
 				{
 					// Drags are handled every frame while held, not only on press.
 					base.StartCoroutine("SlideTouch");
@@ -530,8 +478,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckZoom()
 	{
-		bool flag = this.GUIZoomButton.guiTexture.HitTest(this.fingerPos) && !this.zooming;
-		if (flag)
+		if (this.GUIZoomButton.guiTexture.HitTest(this.fingerPos) && !this.zooming)
 		{
 			base.StartCoroutine("Zoom");
 			this.cameraControlScript.SetNavigate(false);
@@ -540,8 +487,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckBackToGunSelection()
 	{
-		bool flag = this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos))
 		{
 			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -557,14 +503,12 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Zoom()
 	{
-		bool zoomedIn = this.zoomedIn;
-		if (zoomedIn)
+		if (this.zoomedIn)
 		{
 			this.zooming = true;
 			this.zoomedIn = false;
 			this.cameraControlScript.zoomedIn = false;
-			bool flag = !this.silenced && !this.knifeActive;
-			if (flag)
+			if (!this.silenced && !this.knifeActive)
 			{
 				this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.HideGUI());
 			}
@@ -587,8 +531,7 @@ public class M14EBRConstructor : MonoBehaviour
 		{
 			// Zooming in turns the tutorial off first, because its overlays are placed for the
 			// unzoomed view.
-			bool flag2 = this.isTutorialOn;
-			if (flag2)
+			if (this.isTutorialOn)
 			{
 				this.ToggleTutorialObjects();
 			}
@@ -615,8 +558,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckSlowMo()
 	{
-		bool flag = this.slowMoGUI.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.slowMoGUI.guiTexture.HitTest(this.fingerPos))
 		{
 			this.SlowMo();
 			this.cameraControlScript.SetNavigate(false);
@@ -625,8 +567,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void SlowMo()
 	{
-		bool flag = this.isSlowMo;
-		if (flag)
+		if (this.isSlowMo)
 		{
 			base.audio.PlayOneShot(this.menuSound1);
 			this.isSlowMo = false;
@@ -661,8 +602,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckLimitedAmmo()
 	{
-		bool flag = this.unlimitedAmmoGUI.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.unlimitedAmmoGUI.guiTexture.HitTest(this.fingerPos))
 		{
 			this.LimitAmmo();
 			this.cameraControlScript.SetNavigate(false);
@@ -671,8 +611,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void LimitAmmo()
 	{
-		bool flag = this.unlimitedAmmo;
-		if (flag)
+		if (this.unlimitedAmmo)
 		{
 			base.audio.PlayOneShot(this.menuSound1);
 			this.unlimitedAmmo = false;
@@ -692,8 +631,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckThumbstick()
 	{
-		bool flag = this.thumbstickControlGUI.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.thumbstickControlGUI.guiTexture.HitTest(this.fingerPos))
 		{
 			this.SetThumbstick();
 			this.cameraControlScript.SetNavigate(false);
@@ -705,8 +643,7 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void SetThumbstick()
 	{
-		bool flag = this.regularThumbstick;
-		if (flag)
+		if (this.regularThumbstick)
 		{
 			base.audio.PlayOneShot(this.menuSound1);
 			this.regularThumbstick = false;
@@ -726,8 +663,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckAccessories()
 	{
-		bool flag = this.GUIControlAccessoriesTab.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.GUIControlAccessoriesTab.guiTexture.HitTest(this.fingerPos))
 		{
 			this.ChooseAccessories();
 			this.cameraControlScript.SetNavigate(false);
@@ -744,8 +680,7 @@ public class M14EBRConstructor : MonoBehaviour
 		this.thumbstickControlGUI.guiTexture.enabled = false;
 		this.accessoriesMenuGUI.guiTexture.enabled = true;
 		// The knife control may be absent, so it is checked before each use.
-		bool flag = this.knifeAttachedGUI;
-		if (flag)
+		if (this.knifeAttachedGUI)
 		{
 			this.knifeAttachedGUI.guiTexture.enabled = true;
 		}
@@ -761,16 +696,14 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void ToggleSilencer()
 	{
-		bool flag = this.silenced;
-		if (flag)
+		if (this.silenced)
 		{
 			this.silenced = false;
 			this.cameraControlScript.silenced = false;
 			base.audio.PlayOneShot(this.menuSound1);
 			this.silencerAttachedGUI.guiTexture.texture = this.silencerDetachedTexture;
 			this.knife.active = false;
-			bool flag2 = !this.zoomedIn && !this.zoomedOut;
-			if (flag2)
+			if (!this.zoomedIn && !this.zoomedOut)
 			{
 				this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.HideGUI());
 				base.StartCoroutine("ReturnCamera");
@@ -783,8 +716,7 @@ public class M14EBRConstructor : MonoBehaviour
 			base.audio.PlayOneShot(this.menuSound2);
 			this.silencerAttachedGUI.guiTexture.texture = this.silencerAttachedTexture;
 			this.knife.active = true;
-			bool flag3 = !this.zoomedIn && !this.zoomedOut;
-			if (flag3)
+			if (!this.zoomedIn && !this.zoomedOut)
 			{
 				this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.FlashGUI());
 			}
@@ -793,8 +725,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckScope()
 	{
-		bool flag = this.scopeAttachedGUI.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.scopeAttachedGUI.guiTexture.HitTest(this.fingerPos))
 		{
 			this.ToggleScope();
 		}
@@ -806,12 +737,10 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void ToggleScope()
 	{
-		bool flag = !this.scopeActive;
-		if (flag)
+		if (!this.scopeActive)
 		{
 			this.scopeActive = true;
-			bool flag2 = this.viewNormal;
-			if (flag2)
+			if (this.viewNormal)
 			{
 				this.scope.renderer.enabled = true;
 			}
@@ -825,8 +754,7 @@ public class M14EBRConstructor : MonoBehaviour
 		else
 		{
 			this.scopeActive = false;
-			bool flag3 = this.viewNormal;
-			if (flag3)
+			if (this.viewNormal)
 			{
 				this.scope.renderer.enabled = false;
 			}
@@ -843,8 +771,7 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		// Cycles fire modes 1 (auto), 2 (semi), 3 (safe) and back to 1. switchVar is cleared by
 		// the first matching step, so one tap advances only once even though all three checks run.
-		bool flag = this.fireMode == 1f && this.switchVar == 1f;
-		if (flag)
+		if (this.fireMode == 1f && this.switchVar == 1f)
 		{
 			this.switchVar = 0f;
 			this.fireMode = 2f;
@@ -853,8 +780,7 @@ public class M14EBRConstructor : MonoBehaviour
 			this.semiAutoFire = true;
 			base.audio.PlayOneShot(this.menuSound1);
 		}
-		bool flag2 = this.fireMode == 2f && this.switchVar == 1f;
-		if (flag2)
+		if (this.fireMode == 2f && this.switchVar == 1f)
 		{
 			this.switchVar = 0f;
 			this.fireMode = 3f;
@@ -862,8 +788,7 @@ public class M14EBRConstructor : MonoBehaviour
 			this.fireModeSafe.renderer.enabled = true;
 			base.audio.PlayOneShot(this.menuSound1);
 		}
-		bool flag3 = this.fireMode == 3f && this.switchVar == 1f;
-		if (flag3)
+		if (this.fireMode == 3f && this.switchVar == 1f)
 		{
 			this.switchVar = 0f;
 			this.fireMode = 1f;
@@ -883,20 +808,17 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void ToggleKnife()
 	{
-		bool flag = this.knifeActive;
-		if (flag)
+		if (this.knifeActive)
 		{
 			this.knifeActive = false;
 			this.cameraControlScript.knifeActive = false;
 			base.audio.PlayOneShot(this.menuSound1);
-			bool flag2 = this.knifeAttachedGUI;
-			if (flag2)
+			if (this.knifeAttachedGUI)
 			{
 				this.knifeAttachedGUI.guiTexture.texture = this.silencerDetachedTexture;
 			}
 			this.knife.active = false;
-			bool flag3 = !this.zoomedIn && !this.zoomedOut;
-			if (flag3)
+			if (!this.zoomedIn && !this.zoomedOut)
 			{
 				this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.HideGUI());
 				base.StartCoroutine("ReturnCamera");
@@ -907,14 +829,12 @@ public class M14EBRConstructor : MonoBehaviour
 			this.knifeActive = true;
 			this.cameraControlScript.knifeActive = true;
 			base.audio.PlayOneShot(this.menuSound2);
-			bool flag4 = this.knifeAttachedGUI;
-			if (flag4)
+			if (this.knifeAttachedGUI)
 			{
 				this.knifeAttachedGUI.guiTexture.texture = this.silencerAttachedTexture;
 			}
 			this.knife.active = true;
-			bool flag5 = !this.zoomedIn && !this.zoomedOut;
-			if (flag5)
+			if (!this.zoomedIn && !this.zoomedOut)
 			{
 				this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.FlashGUI());
 			}
@@ -939,8 +859,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckOtherSide()
 	{
-		bool flag = this.otherSideGUI.guiTexture.HitTest(this.fingerPos) && !this.movingToOtherSide;
-		if (flag)
+		if (this.otherSideGUI.guiTexture.HitTest(this.fingerPos) && !this.movingToOtherSide)
 		{
 			base.StartCoroutine("ToggleOtherSide");
 		}
@@ -955,8 +874,7 @@ public class M14EBRConstructor : MonoBehaviour
 	public virtual IEnumerator ToggleOtherSide()
 	{
 		this.movingToOtherSide = true;
-		bool flag = this.viewNormal;
-		if (flag)
+		if (this.viewNormal)
 		{
 			this.viewNormal = false;
 			this.viewDifferentOffset = 1.72f;
@@ -966,12 +884,10 @@ public class M14EBRConstructor : MonoBehaviour
 			this.gunBack.renderer.enabled = true;
 			this.slide.renderer.enabled = false;
 			this.TutorialTrigger.transform.position = new Vector3(0.5809f, 0.4071f, -1f);
-			int i = 180;
 			Vector3 localEulerAngles = this.mainCamera.transform.localEulerAngles;
-			localEulerAngles.y = (float)i;
+			localEulerAngles.y = 180f;
 			this.mainCamera.transform.localEulerAngles = localEulerAngles;
-			bool flag2 = this.ammo > 0;
-			if (flag2)
+			if (this.ammo > 0)
 			{
 				this.bulletOS.renderer.enabled = true;
 			}
@@ -980,23 +896,20 @@ public class M14EBRConstructor : MonoBehaviour
 			this.pistolGrip.renderer.enabled = false;
 			this.pistolGripOS.renderer.enabled = true;
 			this.bullet.renderer.enabled = false;
-			bool flag3 = this.isTutorialOn;
-			if (flag3)
+			if (this.isTutorialOn)
 			{
 				// The tutorial step is replayed so the trigger hint and arrow move to this side's
 				// positions.
 				this.TutorialStep(this.tutorialStep);
 			}
-			bool flag4 = this.scopeActive;
-			if (flag4)
+			if (this.scopeActive)
 			{
 				this.scope.renderer.enabled = false;
 				this.scopeOS.renderer.enabled = true;
 			}
 			// A negative x scale mirrors the ammo counter for the reversed view.
 			this.clipIndicator.transform.localScale = new Vector3(-0.0825f, 0.2083333f, 1f);
-			bool flag5 = this.stockWithdrawn;
-			if (flag5)
+			if (this.stockWithdrawn)
 			{
 				this.viewXOffset = 0f;
 				this.viewDifferentOffset = 3.4f;
@@ -1019,12 +932,10 @@ public class M14EBRConstructor : MonoBehaviour
 			this.gunBack.renderer.enabled = false;
 			this.slide.renderer.enabled = true;
 			this.TutorialTrigger.transform.position = new Vector3(0.2383f, 0.4013f, -1f);
-			int i2 = 0;
 			Vector3 localEulerAngles2 = this.mainCamera.transform.localEulerAngles;
-			localEulerAngles2.y = (float)i2;
+			localEulerAngles2.y = 0f;
 			this.mainCamera.transform.localEulerAngles = localEulerAngles2;
-			bool flag6 = this.ammo > 0;
-			if (flag6)
+			if (this.ammo > 0)
 			{
 				this.bullet.renderer.enabled = true;
 			}
@@ -1032,21 +943,18 @@ public class M14EBRConstructor : MonoBehaviour
 			this.cheekRestOS.renderer.enabled = false;
 			this.pistolGrip.renderer.enabled = true;
 			this.pistolGripOS.renderer.enabled = false;
-			bool flag7 = this.scopeActive;
-			if (flag7)
+			if (this.scopeActive)
 			{
 				this.scope.renderer.enabled = true;
 				this.scopeOS.renderer.enabled = false;
 			}
 			this.bulletOS.renderer.enabled = false;
 			this.clipIndicator.transform.localScale = new Vector3(0.0825f, 0.2083333f, 1f);
-			bool flag8 = this.isTutorialOn;
-			if (flag8)
+			if (this.isTutorialOn)
 			{
 				this.TutorialStep(this.tutorialStep);
 			}
-			bool flag9 = this.stockWithdrawn;
-			if (flag9)
+			if (this.stockWithdrawn)
 			{
 				this.viewXOffset = 0f;
 				this.viewDifferentOffset = 0f;
@@ -1069,19 +977,16 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void CheckSettings()
 	{
-		bool flag = !this.isAccessoriesMenu;
-		if (flag)
+		if (!this.isAccessoriesMenu)
 		{
-			bool flag2 = this.GUISettingsButton.guiTexture.HitTest(this.fingerPos) && !this.isSettingsMenu && !this.isBusy;
-			if (flag2)
+			if (this.GUISettingsButton.guiTexture.HitTest(this.fingerPos) && !this.isSettingsMenu && !this.isBusy)
 			{
 				base.StartCoroutine("ToggleSettings");
 			}
 		}
 		else
 		{
-			bool flag3 = this.GUIControlSettingsTab.guiTexture.HitTest(this.fingerPos);
-			if (flag3)
+			if (this.GUIControlSettingsTab.guiTexture.HitTest(this.fingerPos))
 			{
 				this.backToSettings = true;
 				base.StartCoroutine("ToggleSettings");
@@ -1097,20 +1002,17 @@ public class M14EBRConstructor : MonoBehaviour
 	public virtual IEnumerator ToggleSettings()
 	{
 		this.isBusy = true;
-		bool flag = this.isSettingsMenu;
-		if (flag)
+		if (this.isSettingsMenu)
 		{
 			// Closing from the accessories tab: everything is hidden and the side-switch button
 			// comes back.
-			bool flag2 = this.isAccessoriesMenu && !this.backToSettings;
-			if (flag2)
+			if (this.isAccessoriesMenu && !this.backToSettings)
 			{
 				base.audio.PlayOneShot(this.menuSound1);
 				this.isSettingsMenu = false;
 				this.isAccessoriesMenu = false;
 				this.accessoriesMenuGUI.guiTexture.enabled = false;
-				bool flag3 = this.knifeAttachedGUI;
-				if (flag3)
+				if (this.knifeAttachedGUI)
 				{
 					this.knifeAttachedGUI.guiTexture.enabled = false;
 				}
@@ -1127,14 +1029,12 @@ public class M14EBRConstructor : MonoBehaviour
 			{
 				// Returning from accessories to settings. backToSettings is cleared once it has
 				// been used.
-				bool flag4 = this.isAccessoriesMenu && this.backToSettings;
-				if (flag4)
+				if (this.isAccessoriesMenu && this.backToSettings)
 				{
 					base.audio.PlayOneShot(this.menuSound2);
 					this.isSettingsMenu = true;
 					this.isAccessoriesMenu = false;
-					bool flag5 = this.knifeAttachedGUI;
-					if (flag5)
+					if (this.knifeAttachedGUI)
 					{
 						this.knifeAttachedGUI.guiTexture.enabled = false;
 					}
@@ -1147,8 +1047,7 @@ public class M14EBRConstructor : MonoBehaviour
 					this.otherSideGUI.guiTexture.enabled = false;
 					this.topMenuGUI.guiTexture.enabled = true;
 					this.backToSettings = false;
-					bool flag6 = this.isTutorialOn;
-					if (flag6)
+					if (this.isTutorialOn)
 					{
 						this.ToggleTutorialObjects();
 					}
@@ -1172,8 +1071,7 @@ public class M14EBRConstructor : MonoBehaviour
 			base.audio.PlayOneShot(this.menuSound2);
 			this.isSettingsMenu = true;
 			this.isAccessoriesMenu = false;
-			bool flag7 = this.knifeAttachedGUI;
-			if (flag7)
+			if (this.knifeAttachedGUI)
 			{
 				this.knifeAttachedGUI.guiTexture.enabled = false;
 			}
@@ -1187,8 +1085,7 @@ public class M14EBRConstructor : MonoBehaviour
 			this.topMenuGUI.guiTexture.enabled = true;
 			// Opening the menu turns the tutorial off so its overlays do not sit on top of the
 			// panel.
-			bool flag8 = this.isTutorialOn;
-			if (flag8)
+			if (this.isTutorialOn)
 			{
 				this.ToggleTutorialObjects();
 			}
@@ -1202,8 +1099,7 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		// Closes the menu on a tap outside the panel, unless the tap is on the select-gun control,
 		// or on the close control.
-		bool flag = (!this.settingsMenuGUI.guiTexture.HitTest(this.fingerPos) && this.isSettingsMenu && !this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos)) || this.GUIControlCloseMenu.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if ((!this.settingsMenuGUI.guiTexture.HitTest(this.fingerPos) && this.isSettingsMenu && !this.GUIControlSelectGun.guiTexture.HitTest(this.fingerPos)) || this.GUIControlCloseMenu.guiTexture.HitTest(this.fingerPos))
 		{
 			base.StartCoroutine("ToggleSettings");
 		}
@@ -1211,8 +1107,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckTutorial()
 	{
-		bool flag = this.GUITutorialButton.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.GUITutorialButton.guiTexture.HitTest(this.fingerPos))
 		{
 			this.ToggleTutorialObjects();
 		}
@@ -1225,37 +1120,31 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void ToggleTutorialObjects()
 	{
-		bool flag = !this.isTutorialOn;
-		if (flag)
+		if (!this.isTutorialOn)
 		{
-			bool flag2 = this.isSlowMo;
-			if (flag2)
+			if (this.isSlowMo)
 			{
 				this.SlowMo();
 			}
 			this.GUITutorialButton.guiTexture.texture = this.tutorialButtonActiveGUI;
 			this.isTutorialOn = true;
 			this.tutorialText.guiTexture.enabled = true;
-			bool flag3 = !this.silenced;
-			if (flag3)
+			if (!this.silenced)
 			{
-				bool flag4 = this.zoomedIn;
-				if (flag4)
+				if (this.zoomedIn)
 				{
 					base.StartCoroutine("Zoom");
 				}
 			}
 			else
 			{
-				bool flag5 = this.zoomedOut;
-				if (flag5)
+				if (this.zoomedOut)
 				{
 					this.ToggleSilencer();
 				}
 				else
 				{
-					bool flag6 = this.zoomedIn;
-					if (flag6)
+					if (this.zoomedIn)
 					{
 						base.StartCoroutine("Zoom");
 					}
@@ -1269,8 +1158,7 @@ public class M14EBRConstructor : MonoBehaviour
 			this.tutorialText.guiTexture.enabled = false;
 			this.TutorialArrow.guiTexture.enabled = false;
 			this.GUITutorialButton.guiTexture.texture = this.tutorialButtonInactiveGUI;
-			bool enabled = this.TutorialTrigger.guiTexture.enabled;
-			if (enabled)
+			if (this.TutorialTrigger.guiTexture.enabled)
 			{
 				base.StartCoroutine(this.FadeOut(this.TutorialTrigger));
 			}
@@ -1284,35 +1172,26 @@ public class M14EBRConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		this.TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = this.TutorialArrow.transform;
-		bool flag = this.tutorialStep == 2;
-		if (flag)
+		Transform arrowTransform = this.TutorialArrow.transform;
+		if (this.tutorialStep == 2)
 		{
 			while (this.tutorialStep == 2 && this.isTutorialOn)
 			{
-				float x;
-				float x2 = x = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4f / this.slowMoFactor);
-				Vector3 position;
-				Vector3 position2 = position = arrowTransform.position;
-				float num = position.x = x;
-				position2 = position;
-				arrowTransform.position = position2;
+				float arrowX = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4f / this.slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 		}
-		bool flag2 = this.tutorialStep == 3;
-		if (flag2)
+		if (this.tutorialStep == 3)
 		{
 			while (this.tutorialStep == 3 && this.isTutorialOn)
 			{
-				float y;
-				float x = y = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4f / this.slowMoFactor);
-				Vector3 position;
-				Vector3 position3 = position = arrowTransform.position;
-				float num = position.x = y;
-				position3 = position;
-				arrowTransform.position = position3;
+				float arrowX = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4f / this.slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 		}
@@ -1321,19 +1200,16 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void CheckFireButton()
 	{
-		bool flag = this.GUIFireButton.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.GUIFireButton.guiTexture.HitTest(this.fingerPos))
 		{
 			// Outside the post-release window, the current tap count is recorded as this burst's
 			// identity. ConstantFireTimer compares against it.
-			bool flag2 = !this.autoFireHold;
-			if (flag2)
+			if (!this.autoFireHold)
 			{
 				this.currentTapReference = this.triggerTapReference;
 			}
 			this.triggerHeldDown = true;
-			bool flag3 = !this.isBusy && !this.isFiring;
-			if (flag3)
+			if (!this.isBusy && !this.isFiring)
 			{
 				base.StartCoroutine("FireFromButton");
 			}
@@ -1362,42 +1238,35 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FireFromButton()
 	{
-		bool flag = !this.isBusy && !this.isOpen;
-		if (flag)
+		if (!this.isBusy && !this.isOpen)
 		{
-			bool flag2 = this.chambered && (float)this.fireMode != 3f;
-			if (flag2)
+			if (this.chambered && (float)this.fireMode != 3f)
 			{
 				this.FireGun();
-				bool flag3 = !this.semiAutoFire;
-				if (flag3)
+				if (!this.semiAutoFire)
 				{
 					base.StartCoroutine("ConstantFireTimer");
 				}
 				// At zero the last round is already chambered, so FireGun plays the lock-open
 				// animation. Unchambering here stops the 0.08 s auto timer from firing again. The
 				// 0.175 s wait only delays the steps below.
-				bool flag4 = this.ammo == 0;
-				if (flag4)
+				if (this.ammo == 0)
 				{
 					this.chambered = false;
 					yield return new WaitForSeconds(0.175f);
 				}
-				bool flag5 = this.ammo > 0;
-				if (flag5)
+				if (this.ammo > 0)
 				{
 					this.ammo--;
 					this.UpdateClip();
 				}
 				// With unlimited ammo, a pending bump also leaves the gun unchambered, so firing
 				// stops until Bump runs.
-				bool flag6 = this.unlimitedAmmo && this.needsBump;
-				if (flag6)
+				if (this.unlimitedAmmo && this.needsBump)
 				{
 					this.chambered = false;
 				}
-				bool flag7 = !this.semiAutoFire;
-				if (flag7)
+				if (!this.semiAutoFire)
 				{
 					base.StartCoroutine("triggerHold");
 				}
@@ -1423,8 +1292,7 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.08f);
 		// Equal references mean the finger that started this burst has not lifted yet.
-		bool flag = this.triggerTapReference == this.currentTapReference;
-		if (flag)
+		if (this.triggerTapReference == this.currentTapReference)
 		{
 			this.CheckAutoFire();
 		}
@@ -1437,27 +1305,22 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void CheckAutoFire()
 	{
-		bool flag = this.triggerHeldDown;
-		if (flag)
+		if (this.triggerHeldDown)
 		{
-			bool flag2 = this.chambered;
-			if (flag2)
+			if (this.chambered)
 			{
 				this.FireGun();
 				base.StartCoroutine("ConstantFireTimer");
-				bool flag3 = this.ammo == 0;
-				if (flag3)
+				if (this.ammo == 0)
 				{
 					this.chambered = false;
 				}
-				bool flag4 = this.ammo > 0;
-				if (flag4)
+				if (this.ammo > 0)
 				{
 					this.ammo--;
 					this.UpdateClip();
 				}
-				bool flag5 = this.unlimitedAmmo && this.needsBump;
-				if (flag5)
+				if (this.unlimitedAmmo && this.needsBump)
 				{
 					this.chambered = false;
 				}
@@ -1475,15 +1338,12 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void CheckReloadButton()
 	{
-		bool flag = this.GUIControlReload.guiTexture.HitTest(this.fingerPos);
-		if (flag)
+		if (this.GUIControlReload.guiTexture.HitTest(this.fingerPos))
 		{
-			bool flag2 = !this.needsBump;
-			if (flag2)
+			if (!this.needsBump)
 			{
 				this.cameraControlScript.SetNavigate(false);
-				bool flag3 = !this.isReloading;
-				if (flag3)
+				if (!this.isReloading)
 				{
 					base.StartCoroutine("Reload");
 				}
@@ -1506,32 +1366,28 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		this.gettingAmmo = true;
 		this.isReloading = true;
-		bool flag = !this.isOpen;
-		if (flag)
+		if (!this.isOpen)
 		{
 			this.gunBody.animation.Play("Open");
 			base.audio.PlayOneShot(this.pullBack);
 			this.slideCover.renderer.enabled = false;
 			yield return new WaitForSeconds(0.8f);
 		}
-		bool flag2 = !this.isBusy && !this.isFiring;
-		if (flag2)
+		if (!this.isBusy && !this.isFiring)
 		{
 			this.isBusy = true;
 			// The count goes to zero before the swap, so the indicator shows empty while the magazine
 			// is out.
 			this.ammo = 0;
 			this.UpdateClip();
-			bool flag3 = this.newAmmoOnScreen;
-			if (!flag3)
+			if (!this.newAmmoOnScreen)
 			{
 				this.gunBody.animation.Rewind("ClipOut");
 				this.gunBody.animation.Play("ClipOut");
 				base.audio.PlayOneShot(this.reload1);
 				yield return new WaitForSeconds(0.8f);
 			}
-			bool flag4 = this.viewNormal;
-			if (flag4)
+			if (this.viewNormal)
 			{
 				this.bullet.renderer.enabled = true;
 			}
@@ -1600,8 +1456,7 @@ public class M14EBRConstructor : MonoBehaviour
 		this.ammo = 20;
 		this.UpdateClip();
 		base.audio.PlayOneShot(this.reload3);
-		bool flag = !this.topLock;
-		if (flag)
+		if (!this.topLock)
 		{
 			this.gunBody.animation.Rewind("Bump");
 			this.gunBody.animation.Play("Bump");
@@ -1619,62 +1474,50 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		// Trigger and fire-selector taps are ignored while the firing flag is set. Otherwise this
 		// path matches FireFromButton.
-		bool flag = !this.isFiring;
-		if (flag)
+		if (!this.isFiring)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit raycastHit = default(RaycastHit);
-			bool flag2 = Physics.Raycast(ray, out raycastHit, 5f);
-			if (flag2)
+			if (Physics.Raycast(ray, out raycastHit, 5f))
 			{
 				Transform transform = raycastHit.transform as Transform;
-				bool flag3 = raycastHit.collider.name == "FireSelectorControl";
-				if (flag3)
+				if (raycastHit.collider.name == "FireSelectorControl")
 				{
 					this.switchVar = 1f;
 					this.ToggleFireMode();
 				}
-				bool flag4 = raycastHit.collider.name == "TriggerControl";
-				if (flag4)
+				if (raycastHit.collider.name == "TriggerControl")
 				{
 					this.triggerHeldDown = true;
 					this.cameraControlScript.SetNavigate(false);
-					bool flag5 = !this.autoFireHold;
-					if (flag5)
+					if (!this.autoFireHold)
 					{
 						this.currentTapReference = this.triggerTapReference;
 					}
-					bool flag6 = !this.isBusy && !this.isOpen;
-					if (flag6)
+					if (!this.isBusy && !this.isOpen)
 					{
-						bool flag7 = this.chambered && (float)this.fireMode != 3f;
-						if (flag7)
+						if (this.chambered && (float)this.fireMode != 3f)
 						{
 							this.FireGun();
-							bool flag8 = !this.semiAutoFire;
-							if (flag8)
+							if (!this.semiAutoFire)
 							{
 								base.StartCoroutine("ConstantFireTimer");
 							}
-							bool flag9 = this.ammo == 0;
-							if (flag9)
+							if (this.ammo == 0)
 							{
 								this.chambered = false;
 								yield return new WaitForSeconds(0.175f);
 							}
-							bool flag10 = this.ammo > 0;
-							if (flag10)
+							if (this.ammo > 0)
 							{
 								this.ammo--;
 								this.UpdateClip();
 							}
-							bool flag11 = this.unlimitedAmmo && this.needsBump;
-							if (flag11)
+							if (this.unlimitedAmmo && this.needsBump)
 							{
 								this.chambered = false;
 							}
-							bool flag12 = !this.semiAutoFire;
-							if (flag12)
+							if (!this.semiAutoFire)
 							{
 								base.StartCoroutine("triggerHold");
 							}
@@ -1708,8 +1551,7 @@ public class M14EBRConstructor : MonoBehaviour
 		
 		// The last round locks the bolt open. The chamber indicator round is hidden on both sides,
 		// and the tutorial moves to the reload step.
-		bool flag = this.ammo == 0;
-		if (flag)
+		if (this.ammo == 0)
 		{
 			this.bullet.renderer.enabled = false;
 			this.bulletOS.renderer.enabled = false;
@@ -1735,57 +1577,49 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		GameObject gameObject = null;
 		int num = this.ejectShellReference;
-		bool flag = num == 1;
-		if (flag)
+		if (num == 1)
 		{
 			gameObject = this.shell1;
 		}
 		else
 		{
-			bool flag2 = num == 2;
-			if (flag2)
+			if (num == 2)
 			{
 				gameObject = this.shell2;
 			}
 			else
 			{
-				bool flag3 = num == 3;
-				if (flag3)
+				if (num == 3)
 				{
 					gameObject = this.shell3;
 				}
 				else
 				{
-					bool flag4 = num == 4;
-					if (flag4)
+					if (num == 4)
 					{
 						gameObject = this.shell4;
 					}
 					else
 					{
-						bool flag5 = num == 5;
-						if (flag5)
+						if (num == 5)
 						{
 							gameObject = this.shell5;
 						}
 						else
 						{
-							bool flag6 = num == 6;
-							if (flag6)
+							if (num == 6)
 							{
 								gameObject = this.shell6;
 							}
 							else
 							{
-								bool flag7 = num == 7;
-								if (flag7)
+								if (num == 7)
 								{
 									gameObject = this.shell7;
 								}
 								else
 								{
-									bool flag8 = num == 8;
-									if (flag8)
+									if (num == 8)
 									{
 										gameObject = this.shell8;
 									}
@@ -1800,8 +1634,7 @@ public class M14EBRConstructor : MonoBehaviour
 		gameObject.animation.Rewind("Eject");
 		gameObject.animation.Play("Eject");
 		int num2 = UnityEngine.Random.Range(0, 2);
-		bool flag9 = num2 == 0;
-		if (flag9)
+		if (num2 == 0)
 		{
 			base.StartCoroutine(this.ShellSpinSlow(gameObject));
 		}
@@ -1904,156 +1737,134 @@ public class M14EBRConstructor : MonoBehaviour
 	public virtual void UpdateClip()
 	{
 		int num = this.ammo;
-		bool flag = num == 0;
-		if (flag)
+		if (num == 0)
 		{
 			this.clipIndicator.guiTexture.texture = this.ammo0;
 		}
 		else
 		{
-			bool flag2 = num == 1;
-			if (flag2)
+			if (num == 1)
 			{
 				this.clipIndicator.guiTexture.texture = this.ammo1;
 				// With unlimited ammo, reaching 1 refills to 21. The next decrement then gives 20,
 				// so the count never reaches 0, and the indicator keeps the 1 texture until the
 				// next update.
-				bool flag3 = this.unlimitedAmmo;
-				if (flag3)
+				if (this.unlimitedAmmo)
 				{
 					this.ammo = 21;
 				}
 			}
 			else
 			{
-				bool flag4 = num == 2;
-				if (flag4)
+				if (num == 2)
 				{
 					this.clipIndicator.guiTexture.texture = this.ammo2;
 				}
 				else
 				{
-					bool flag5 = num == 3;
-					if (flag5)
+					if (num == 3)
 					{
 						this.clipIndicator.guiTexture.texture = this.ammo3;
 					}
 					else
 					{
-						bool flag6 = num == 4;
-						if (flag6)
+						if (num == 4)
 						{
 							this.clipIndicator.guiTexture.texture = this.ammo4;
 						}
 						else
 						{
-							bool flag7 = num == 5;
-							if (flag7)
+							if (num == 5)
 							{
 								this.clipIndicator.guiTexture.texture = this.ammo5;
 							}
 							else
 							{
-								bool flag8 = num == 6;
-								if (flag8)
+								if (num == 6)
 								{
 									this.clipIndicator.guiTexture.texture = this.ammo6;
 								}
 								else
 								{
-									bool flag9 = num == 7;
-									if (flag9)
+									if (num == 7)
 									{
 										this.clipIndicator.guiTexture.texture = this.ammo7;
 									}
 									else
 									{
-										bool flag10 = num == 8;
-										if (flag10)
+										if (num == 8)
 										{
 											this.clipIndicator.guiTexture.texture = this.ammo8;
 										}
 										else
 										{
-											bool flag11 = num == 9;
-											if (flag11)
+											if (num == 9)
 											{
 												this.clipIndicator.guiTexture.texture = this.ammo9;
 											}
 											else
 											{
-												bool flag12 = num == 10;
-												if (flag12)
+												if (num == 10)
 												{
 													this.clipIndicator.guiTexture.texture = this.ammo10;
 												}
 												else
 												{
-													bool flag13 = num == 11;
-													if (flag13)
+													if (num == 11)
 													{
 														this.clipIndicator.guiTexture.texture = this.ammo11;
 													}
 													else
 													{
-														bool flag14 = num == 12;
-														if (flag14)
+														if (num == 12)
 														{
 															this.clipIndicator.guiTexture.texture = this.ammo12;
 														}
 														else
 														{
-															bool flag15 = num == 13;
-															if (flag15)
+															if (num == 13)
 															{
 																this.clipIndicator.guiTexture.texture = this.ammo13;
 															}
 															else
 															{
-																bool flag16 = num == 14;
-																if (flag16)
+																if (num == 14)
 																{
 																	this.clipIndicator.guiTexture.texture = this.ammo14;
 																}
 																else
 																{
-																	bool flag17 = num == 15;
-																	if (flag17)
+																	if (num == 15)
 																	{
 																		this.clipIndicator.guiTexture.texture = this.ammo15;
 																	}
 																	else
 																	{
-																		bool flag18 = num == 16;
-																		if (flag18)
+																		if (num == 16)
 																		{
 																			this.clipIndicator.guiTexture.texture = this.ammo16;
 																		}
 																		else
 																		{
-																			bool flag19 = num == 17;
-																			if (flag19)
+																			if (num == 17)
 																			{
 																				this.clipIndicator.guiTexture.texture = this.ammo17;
 																			}
 																			else
 																			{
-																				bool flag20 = num == 18;
-																				if (flag20)
+																				if (num == 18)
 																				{
 																					this.clipIndicator.guiTexture.texture = this.ammo18;
 																				}
 																				else
 																				{
-																					bool flag21 = num == 19;
-																					if (flag21)
+																					if (num == 19)
 																					{
 																						this.clipIndicator.guiTexture.texture = this.ammo19;
 																					}
 																					else
 																					{
-																						bool flag22 = num == 20;
-																						if (flag22)
+																						if (num == 20)
 																						{
 																							this.clipIndicator.guiTexture.texture = this.ammo20;
 																						}
@@ -2081,8 +1892,7 @@ public class M14EBRConstructor : MonoBehaviour
 
 	public virtual void Flash()
 	{
-		bool flag = this.silenced;
-		if (flag)
+		if (this.silenced)
 		{
 			this.audio.PlayOneShot(this.silencedGunShot);
 		}
@@ -2111,57 +1921,49 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		GameObject gameObject = null;
 		int num = this.ejectShellReference;
-		bool flag = num == 1;
-		if (flag)
+		if (num == 1)
 		{
 			gameObject = this.bullet1;
 		}
 		else
 		{
-			bool flag2 = num == 2;
-			if (flag2)
+			if (num == 2)
 			{
 				gameObject = this.bullet2;
 			}
 			else
 			{
-				bool flag3 = num == 3;
-				if (flag3)
+				if (num == 3)
 				{
 					gameObject = this.bullet3;
 				}
 				else
 				{
-					bool flag4 = num == 4;
-					if (flag4)
+					if (num == 4)
 					{
 						gameObject = this.bullet4;
 					}
 					else
 					{
-						bool flag5 = num == 5;
-						if (flag5)
+						if (num == 5)
 						{
 							gameObject = this.bullet5;
 						}
 						else
 						{
-							bool flag6 = num == 6;
-							if (flag6)
+							if (num == 6)
 							{
 								gameObject = this.bullet6;
 							}
 							else
 							{
-								bool flag7 = num == 7;
-								if (flag7)
+								if (num == 7)
 								{
 									gameObject = this.bullet7;
 								}
 								else
 								{
-									bool flag8 = num == 8;
-									if (flag8)
+									if (num == 8)
 									{
 										gameObject = this.bullet8;
 									}
@@ -2176,8 +1978,7 @@ public class M14EBRConstructor : MonoBehaviour
 		gameObject.animation.Rewind("Eject");
 		gameObject.animation.Play("Eject");
 		int num2 = UnityEngine.Random.Range(0, 2);
-		bool flag9 = num2 == 0;
-		if (flag9)
+		if (num2 == 0)
 		{
 			base.StartCoroutine(this.ShellSpinSlow(gameObject));
 		}
@@ -2221,22 +2022,18 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit raycastHit = default(RaycastHit);
-		bool flag = Physics.Raycast(ray, out raycastHit, 5f);
-		if (flag)
+		if (Physics.Raycast(ray, out raycastHit, 5f))
 		{
-			bool flag2 = raycastHit.collider.name == "SlideControl" && !this.movingToOtherSide;
-			if (flag2)
+			if (raycastHit.collider.name == "SlideControl" && !this.movingToOtherSide)
 			{
 				this.cameraControlScript.SetNavigate(false);
 				// The grab point is recorded once per drag. If the bolt is already open, the
 				// offset is moved by 0.095 so the slide continues from its locked-back spot
 				// instead of jumping.
-				bool flag3 = !this.slideOffsetCalc;
-				if (flag3)
+				if (!this.slideOffsetCalc)
 				{
 					this.slideOffset = raycastHit.point.x;
-					bool flag4 = this.isOpen;
-					if (flag4)
+					if (this.isOpen)
 					{
 						this.slideOffset += 0.095f;
 					}
@@ -2245,12 +2042,10 @@ public class M14EBRConstructor : MonoBehaviour
 				// The slide follows the finger as the return position plus the distance dragged.
 				// It moves only while strictly between -0.095 and its return position.
 				this.slideCalc = this.slideReturnPosition + raycastHit.point.x - this.slideOffset;
-				bool flag5 = !(this.slideCalc <= -0.095f) && !(this.slideCalc >= this.slideReturnPosition);
-				if (flag5)
+				if (!(this.slideCalc <= -0.095f) && !(this.slideCalc >= this.slideReturnPosition))
 				{
-					float x = this.slideCalc;
 					Vector3 position = this.slide.transform.position;
-					float num = position.x = x;
+					position.x = this.slideCalc;
 					this.slide.transform.position = position;
 				}
 				this.userSliding = true;
@@ -2258,26 +2053,22 @@ public class M14EBRConstructor : MonoBehaviour
 			// Stock drag. A movement of under 0.05 from the grab point extends a withdrawn stock,
 			// and over 0.05 folds an extended one. slidingStock plus the 0.1 s wait stop it
 			// toggling back and forth on one drag.
-			bool flag6 = raycastHit.collider.name == "StockControl" && !this.movingToOtherSide;
-			if (flag6)
+			if (raycastHit.collider.name == "StockControl" && !this.movingToOtherSide)
 			{
-				bool flag7 = !this.stockTouched;
-				if (flag7)
+				if (!this.stockTouched)
 				{
 					this.stockTouched = true;
 					this.stockOffset = raycastHit.point.x;
 				}
 				this.stockCalc = raycastHit.point.x - this.stockOffset;
-				bool flag8 = !(this.stockCalc >= 0.05f) && this.stockWithdrawn && !this.slidingStock;
-				if (flag8)
+				if (!(this.stockCalc >= 0.05f) && this.stockWithdrawn && !this.slidingStock)
 				{
 					this.slidingStock = true;
 					this.stockWithdrawn = false;
 					this.stockExtended = true;
 					this.gunBody.animation.Play("StockOpen");
 					base.audio.PlayOneShot(this.stockClickOut);
-					bool flag9 = this.viewNormal;
-					if (flag9)
+					if (this.viewNormal)
 					{
 						// Camera offsets for the extended stock. They must match the values in
 						// ToggleOtherSide for each side.
@@ -2289,24 +2080,21 @@ public class M14EBRConstructor : MonoBehaviour
 						this.viewXOffset = -0.052f;
 						this.viewDifferentOffset = 3.650076f;
 					}
-					bool flag10 = this.isTutorialOn;
-					if (flag10)
+					if (this.isTutorialOn)
 					{
 						this.ToggleTutorialObjects();
 					}
 					yield return new WaitForSeconds(0.1f);
 					this.slidingStock = false;
 				}
-				bool flag11 = !(this.stockCalc <= 0.05f) && this.stockExtended && !this.slidingStock;
-				if (flag11)
+				if (!(this.stockCalc <= 0.05f) && this.stockExtended && !this.slidingStock)
 				{
 					this.slidingStock = true;
 					this.stockWithdrawn = true;
 					this.stockExtended = false;
 					this.gunBody.animation.Play("StockClose");
 					base.audio.PlayOneShot(this.stockClickIn);
-					bool flag12 = this.viewNormal;
-					if (flag12)
+					if (this.viewNormal)
 					{
 						// Camera offsets for the folded stock. They must match ToggleOtherSide.
 						this.viewXOffset = 0f;
@@ -2323,11 +2111,9 @@ public class M14EBRConstructor : MonoBehaviour
 			}
 			// Bipod drag over 0.05 lowers it, under 0.05 raises it. Seven pre-posed meshes are
 			// shown in turn, 0.02 s apart, and slidingBipod blocks overlapping runs.
-			bool flag13 = raycastHit.collider.name == "BipodControl" && !this.movingToOtherSide;
-			if (flag13)
+			if (raycastHit.collider.name == "BipodControl" && !this.movingToOtherSide)
 			{
-				bool flag14 = !this.bipodTouched;
-				if (flag14)
+				if (!this.bipodTouched)
 				{
 					this.bipodTouched = true;
 					this.bipodOffset = raycastHit.point.x;
@@ -2335,8 +2121,7 @@ public class M14EBRConstructor : MonoBehaviour
 				this.bipodCalc = raycastHit.point.x - this.bipodOffset;
 				// Lowering is allowed only when bipodDown is false. Raising is allowed only when
 				// bipodUp is false.
-				bool flag15 = !(this.bipodCalc <= 0.05f) && !this.bipodDown && !this.slidingBipod;
-				if (flag15)
+				if (!(this.bipodCalc <= 0.05f) && !this.bipodDown && !this.slidingBipod)
 				{
 					base.audio.PlayOneShot(this.menuSound1);
 					this.slidingBipod = true;
@@ -2361,8 +2146,7 @@ public class M14EBRConstructor : MonoBehaviour
 					this.bipod0.renderer.enabled = true;
 					this.slidingBipod = false;
 				}
-				bool flag16 = !(this.bipodCalc >= 0.05f) && !this.bipodUp && !this.slidingBipod;
-				if (flag16)
+				if (!(this.bipodCalc >= 0.05f) && !this.bipodUp && !this.slidingBipod)
 				{
 					base.audio.PlayOneShot(this.menuSound2);
 					this.slidingBipod = true;
@@ -2391,11 +2175,9 @@ public class M14EBRConstructor : MonoBehaviour
 			// Once a magazine drag starts, it continues even when the ray no longer hits
 			// MagazineControl. The collider is also enlarged to 0.3 x 0.3 so the finger keeps
 			// hitting it.
-			bool flag17 = raycastHit.collider.name == "MagazineControl" || this.ammoControlTouched;
-			if (flag17)
+			if (raycastHit.collider.name == "MagazineControl" || this.ammoControlTouched)
 			{
-				bool flag18 = !this.ammoControlTouched;
-				if (flag18)
+				if (!this.ammoControlTouched)
 				{
 					this.ammoControlTouched = true;
 					this.ammoControlOriginalPosition = raycastHit.point.y;
@@ -2403,8 +2185,7 @@ public class M14EBRConstructor : MonoBehaviour
 					// Other controls are switched off for the drag so the slide, stock or bipod do
 					// not react to the same finger. They are turned back on at release.
 					this.otherColliders.SetActiveRecursively(false);
-					bool flag19 = this.newAmmoOnScreen;
-					if (flag19)
+					if (this.newAmmoOnScreen)
 					{
 						this.newAmmoTouchedOnce = true;
 					}
@@ -2416,22 +2197,18 @@ public class M14EBRConstructor : MonoBehaviour
 				// down 0.03 gives -0.3.
 				this.ammoControlOffset = (this.ammoControlCurrentPosition - this.ammoControlOriginalPosition) * 10f;
 				this.ammoControlOffsetX = (this.ammoControlCurrentPositionX - this.ammoControlOriginalPositionX) * -10f;
-				bool flag20 = this.ammoAttached;
-				if (flag20)
+				if (this.ammoAttached)
 				{
 					// An attached magazine can only be pulled down, not above its seat.
-					bool flag21 = !((double)this.ammoControlOffset > 0.0);
-					if (flag21)
+					if (!((double)this.ammoControlOffset > 0.0))
 					{
-						float x = this.ammoCrateReturnPosition + this.ammoControlOffset;
 						Vector3 localPosition = this.ammoTransform.localPosition;
-						float num = localPosition.y = x;
+						localPosition.y = this.ammoCrateReturnPosition + this.ammoControlOffset;
 						this.ammoTransform.localPosition = localPosition;
 					}
 					// Past -0.25 (a drag of 0.025 down), the magazine detaches and the count drops
 					// to 0 without updating the indicator.
-					bool flag22 = !(this.ammoControlOffset >= -0.25f) && this.ammoAttached;
-					if (flag22)
+					if (!(this.ammoControlOffset >= -0.25f) && this.ammoAttached)
 					{
 						this.ammoAttached = false;
 						this.ammo = 0;
@@ -2440,33 +2217,28 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 				else
 				{
-					bool flag23 = this.ammoOnscreen;
-					if (flag23)
+					if (this.ammoOnscreen)
 					{
-						float x = this.ammoCrateReturnPosition + this.ammoControlOffset;
 						Vector3 localPosition2 = this.ammoTransform.localPosition;
-						float num = localPosition2.y = x;
+						localPosition2.y = this.ammoCrateReturnPosition + this.ammoControlOffset;
 						this.ammoTransform.localPosition = localPosition2;
 					}
-					bool flag24 = this.newAmmoOnScreen;
-					if (flag24)
+					if (this.newAmmoOnScreen)
 					{
 						this.ammoTransform.localPosition = this.newAmmoReturnPosition + new Vector3(this.ammoControlOffsetX, this.ammoControlOffset, 0f);
 						// Tilts the new magazine by its x position. At the start, x = -2.672 gives
 						// (−2.672 + 1.8) × 10 ≈ −8.7 degrees. Moving right straightens it.
 						float num2 = (this.ammoTransform.localPosition.x + 1.8f) * 10f;
 						Vector3 localEulerAngles = this.ammoTransform.localEulerAngles;
-						float num = localEulerAngles.z = num2;
+						localEulerAngles.z = num2;
 						this.ammoTransform.localEulerAngles = localEulerAngles;
 						Vector3 localPosition3 = this.ammoTransform.localPosition;
 						// The magazine seats only inside this box in local space. Seating picks
 						// the open-bolt or closed-bolt insert animation.
-						bool flag25 = localPosition3.x > -1.934f && localPosition3.x < -0.346f && localPosition3.y < -0.629f && localPosition3.y > -1.022f && !this.ammoAttached;
-						if (flag25)
+						if (localPosition3.x > -1.934f && localPosition3.x < -0.346f && localPosition3.y < -0.629f && localPosition3.y > -1.022f && !this.ammoAttached)
 						{
 							base.audio.PlayOneShot(this.reload2);
-							bool flag26 = this.isOpen;
-							if (flag26)
+							if (this.isOpen)
 							{
 								this.gunBody.animation.Play("InsertClip");
 							}
@@ -2485,8 +2257,7 @@ public class M14EBRConstructor : MonoBehaviour
 							// The tutorial advances 0.5 s after seating, when the insert animation
 							// has had time to play.
 							yield return new WaitForSeconds(0.5f);
-							bool flag27 = this.isOpen;
-							if (flag27)
+							if (this.isOpen)
 							{
 								this.TutorialStep(3);
 							}
@@ -2516,9 +2287,8 @@ public class M14EBRConstructor : MonoBehaviour
 		{
 			this.tutorialText.guiTexture.texture = this.tutorialStep1;
 			
-			bool viewNormal = this.viewNormal;
 			
-			if (viewNormal)
+			if (this.viewNormal)
 			{
 				this.TutorialTrigger.transform.position = new Vector3(0.2923152f, 0.5044748f, -1f);
 			}
@@ -2527,9 +2297,8 @@ public class M14EBRConstructor : MonoBehaviour
 				this.TutorialTrigger.transform.position = new Vector3(0.6557f, 0.5044748f, -1f);
 			}
 			
-			bool flag2 = !this.TutorialTrigger.guiTexture.enabled && this.isTutorialOn;
 			
-			if (flag2)
+			if (!this.TutorialTrigger.guiTexture.enabled && this.isTutorialOn)
 			{
 				this.StartCoroutine(this.FadeIn(this.TutorialTrigger));
 			}
@@ -2540,8 +2309,7 @@ public class M14EBRConstructor : MonoBehaviour
 		else if (num == 2)
 		{
 			this.tutorialText.guiTexture.texture = this.tutorialStep2;
-			bool viewNormal2 = this.viewNormal;
-			if (viewNormal2)
+			if (this.viewNormal)
 			{
 				this.TutorialArrow.transform.position = new Vector3(0.3705f, this.TutorialArrow.transform.position.y, this.TutorialArrow.transform.position.z);
 				// An x scale of 0 or -0.2 flips the arrow to point along the slide for this side.
@@ -2554,12 +2322,10 @@ public class M14EBRConstructor : MonoBehaviour
 				this.TutorialArrow.transform.localScale = new Vector3(-0.2f, this.TutorialArrow.transform.localScale.y, this.TutorialArrow.transform.localScale.z);
 				this.arrowDestination = 0.68f;
 			}
-			bool flag5 = this.isTutorialOn;
-			if (flag5)
+			if (this.isTutorialOn)
 			{
 				base.StartCoroutine("AnimateArrow");
-				bool enabled = this.TutorialTrigger.guiTexture.enabled;
-				if (enabled)
+				if (this.TutorialTrigger.guiTexture.enabled)
 				{
 					base.StartCoroutine(this.FadeOut(this.TutorialTrigger));
 				}
@@ -2568,8 +2334,7 @@ public class M14EBRConstructor : MonoBehaviour
 		else if (num == 3)
 		{
 			this.tutorialText.guiTexture.texture = this.tutorialStep3;
-			bool viewNormal3 = this.viewNormal;
-			if (viewNormal3)
+			if (this.viewNormal)
 			{
 				this.TutorialArrow.transform.position = new Vector3(0.2f, this.TutorialArrow.transform.position.y, this.TutorialArrow.transform.position.z);
 				this.TutorialArrow.transform.localScale = new Vector3(-0.2f, this.TutorialArrow.transform.localScale.y, this.TutorialArrow.transform.localScale.z);
@@ -2581,12 +2346,10 @@ public class M14EBRConstructor : MonoBehaviour
 				this.TutorialArrow.transform.localScale = new Vector3(0f, this.TutorialArrow.transform.localScale.y, this.TutorialArrow.transform.localScale.z);
 				this.arrowDestination = 0.5f;
 			}
-			bool flag6 = this.isTutorialOn;
-			if (flag6)
+			if (this.isTutorialOn)
 			{
 				base.StartCoroutine("AnimateArrow");
-				bool enabled2 = this.TutorialTrigger.guiTexture.enabled;
-				if (enabled2)
+				if (this.TutorialTrigger.guiTexture.enabled)
 				{
 					base.StartCoroutine(this.FadeOut(this.TutorialTrigger));
 				}
@@ -2594,17 +2357,14 @@ public class M14EBRConstructor : MonoBehaviour
 		}
 		else
 		{
-			bool flag7 = num == 4;
-			if (flag7)
+			if (num == 4)
 			{
 				this.tutorialText.guiTexture.texture = this.tutorialStep4;
-				bool enabled3 = this.TutorialArrow.guiTexture.enabled;
-				if (enabled3)
+				if (this.TutorialArrow.guiTexture.enabled)
 				{
 					base.StartCoroutine(this.FadeOut(this.TutorialArrow));
 				}
-				bool flag8 = this.isTutorialOn && this.TutorialTrigger.guiTexture.enabled;
-				if (flag8)
+				if (this.isTutorialOn && this.TutorialTrigger.guiTexture.enabled)
 				{
 					base.StartCoroutine(this.FadeOut(this.TutorialTrigger));
 				}
