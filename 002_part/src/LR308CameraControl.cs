@@ -28,21 +28,21 @@ using UnityEngine;
 
         public virtual void Update()
         {
-            Vector3 vector;
-            Vector2 vector2;
+            Vector3 move;
+            Vector2 stickMagnitude;
             Vector3 position;
             if (this.zoomedIn)
             {
                 // Thumbstick input is mapped from camera-local into world space, so panning
                 // follows the camera's facing rather than the world axes.
-                vector = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float) 0));
-                vector2 = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+                move = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float) 0));
+                stickMagnitude = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
                 // Speed scales by the larger stick axis, e.g. stick (0.3, -0.8) moves at speed *
                 // 0.8, so a diagonal push is not slowed by its smaller component.
-                vector *= this.speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
-                vector *= Time.deltaTime;
+                move *= this.speed * ((stickMagnitude.x <= stickMagnitude.y) ? stickMagnitude.y : stickMagnitude.x);
+                move *= Time.deltaTime;
                 // A thumbstickDirection of -1 would invert panning, and 0 would stop it.
-                this.transform.position += (vector * this.thumbstickDirection);
+                this.transform.position += (move * this.thumbstickDirection);
                 // Silenced or knife mode pins height at a fixed value and allows wider horizontal
                 // travel than the normal zoomed range.
                 if (this.silenced || this.knifeActive)
@@ -68,11 +68,11 @@ using UnityEngine;
             }
             else if (this.silenced || this.knifeActive)
             {
-                vector = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float) 0));
-                vector2 = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
-                vector *= this.speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
-                vector *= Time.deltaTime;
-                this.transform.position += (vector * this.thumbstickDirection);
+                move = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float) 0));
+                stickMagnitude = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+                move *= this.speed * ((stickMagnitude.x <= stickMagnitude.y) ? stickMagnitude.y : stickMagnitude.x);
+                move *= Time.deltaTime;
+                this.transform.position += (move * this.thumbstickDirection);
                 position = this.transform.position;
                 position.x = Mathf.Clamp(this.transform.position.x, 0.065f, 0.095f);
                 this.transform.position = position;

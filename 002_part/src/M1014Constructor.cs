@@ -573,10 +573,10 @@ public class M1014Constructor : MonoBehaviour
 				// Time.deltaTime shrinks with timeScale, and dividing by slowMoFactor restores
 				// real-time speed. Example: in slow motion 0.004 × 25 / 0.25 = 0.4 per frame, the
 				// same as 0.016 × 25 at full speed.
-				float moveViewBackDifferentValue = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, Time.deltaTime * 25 / this.slowMoFactor);
-				Vector3 tempVectorMoveViewBackDifferent = this.cameraTransform.position;
-				tempVectorMoveViewBackDifferent.z = moveViewBackDifferentValue;
-				this.cameraTransform.position = tempVectorMoveViewBackDifferent;
+				float cameraZ = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, Time.deltaTime * 25 / this.slowMoFactor);
+				Vector3 cameraPosition = this.cameraTransform.position;
+				cameraPosition.z = cameraZ;
+				this.cameraTransform.position = cameraPosition;
 			}
 		}
 		else
@@ -607,11 +607,11 @@ public class M1014Constructor : MonoBehaviour
 		if (this.userSliding && !(this.slideCalc >= -0.109f) && !this.hammerSoundHasTriggered)
 		{
 			this.hammerSoundHasTriggered = true;
-			Vector3 tempVector3 = this.slide.transform.position;
+			Vector3 slidePosition = this.slide.transform.position;
 			// Snaps the slide to the rear stop, just beyond the -0.11 limit that SlideTouch draws
 			// to.
-			tempVector3.x = -0.111f;
-			this.slide.transform.position = tempVector3;
+			slidePosition.x = -0.111f;
+			this.slide.transform.position = slidePosition;
 			this.audio.PlayOneShot(this.pullBack);
 			if (this.ammo > 0)
 			{
@@ -685,9 +685,9 @@ public class M1014Constructor : MonoBehaviour
 						this.topLock = false;
 						this.topLockOffset = 0;
 						this.slideOffsetCalc = false;
-						Vector3 tempVectorSlidePosition = this.slide.transform.position;
-						tempVectorSlidePosition.x = this.slideReturnPosition;
-						this.slide.transform.position = tempVectorSlidePosition;
+						Vector3 slidePosition = this.slide.transform.position;
+						slidePosition.x = this.slideReturnPosition;
+						this.slide.transform.position = slidePosition;
 						// Only a full pull chambers a round. A partial pull returns the slide and
 						// changes nothing else.
 						if (this.hammerSoundHasTriggered)
@@ -767,12 +767,12 @@ public class M1014Constructor : MonoBehaviour
 			this.zooming = true;
 			this.zoomedIn = false;
 			this.GUIZoomButton.texture = this.zoomButtonInactiveGUI;
-			float z;
+			float zoomOutFov;
 			// Zooming out steps fieldOfView from 9 to 17, then settles on 18.25. zooming blocks
 			// another tap until it finishes.
-			for (z = 9; z < 18; z += 1)
+			for (zoomOutFov = 9; zoomOutFov < 18; zoomOutFov += 1)
 			{
-				this.mainCamera.fieldOfView = z;
+				this.mainCamera.fieldOfView = zoomOutFov;
 				// WaitForSeconds counts scaled time, so multiplying by slowMoFactor keeps each
 				// step about 0.016 s of real time. Example: in slow motion 0.004 scaled seconds
 				// equals 0.016 real.
@@ -792,12 +792,12 @@ public class M1014Constructor : MonoBehaviour
 				this.ToggleTutorialObjects();
 			}
 			this.GUIZoomButton.texture = this.zoomButtonActiveGUI;
-			float y;
+			float zoomInFov;
 			// Zooming in steps fieldOfView from 18.2 down to 11.2 in eight steps, then settles on
 			// 9.175.
-			for (y = 18.2f; y > 10; y -= 1)
+			for (zoomInFov = 18.2f; zoomInFov > 10; zoomInFov -= 1)
 			{
-				this.mainCamera.fieldOfView = y;
+				this.mainCamera.fieldOfView = zoomInFov;
 				yield return new WaitForSeconds(0.016f * this.slowMoFactor);
 			}
 			this.mainCamera.fieldOfView = 9.175f;
@@ -1006,9 +1006,9 @@ public class M1014Constructor : MonoBehaviour
 			{
 				this.TutorialStep(this.tutorialStep);
 			}
-			Vector3 tempVector = this.mainCamera.transform.localEulerAngles;
-			tempVector.y = 180;
-			this.mainCamera.transform.localEulerAngles = tempVector;
+			Vector3 cameraAngles = this.mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 180;
+			this.mainCamera.transform.localEulerAngles = cameraAngles;
 			this.viewDifferentOffset = 3.5f;
 			this.viewHeightJumpOffset = 0;
 			yield return new WaitForSeconds(0.2f);
@@ -1032,9 +1032,9 @@ public class M1014Constructor : MonoBehaviour
 			{
 				this.TutorialStep(this.tutorialStep);
 			}
-			Vector3 tempVector2 = this.mainCamera.transform.localEulerAngles;
-			tempVector2.y = 0;
-			this.mainCamera.transform.localEulerAngles = tempVector2;
+			Vector3 cameraAngles = this.mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 0;
+			this.mainCamera.transform.localEulerAngles = cameraAngles;
 			this.viewDifferentOffset = 0;
 			this.viewHeightJumpOffset = 0;
 			yield return new WaitForSeconds(0.2f);
@@ -1091,12 +1091,12 @@ public class M1014Constructor : MonoBehaviour
 			this.arrowAnimating = true;
 			while (tutorialStep == 1 && this.isTutorialOn)
 			{
-				Vector3 tempVector = arrowTransform.position;
+				Vector3 arrowPosition = arrowTransform.position;
 				// Eases the arrow x toward arrowDestination. Dividing by slowMoFactor keeps the
 				// pace the same in slow motion.
-				float arrowMovementValue = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4 / this.slowMoFactor);
-				tempVector.x = arrowMovementValue;
-				arrowTransform.position = tempVector;
+				float arrowX = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4 / this.slowMoFactor);
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			this.arrowAnimating = false;
@@ -1108,10 +1108,10 @@ public class M1014Constructor : MonoBehaviour
 				this.arrow2Animating = true;
 				while (tutorialStep == 2 && this.isTutorialOn)
 				{
-					Vector3 tempVector2 = arrowTransform.position;
-					float arrowMovementValue2 = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4 / this.slowMoFactor);
-					tempVector2.x = arrowMovementValue2;
-					arrowTransform.position = tempVector2;
+					Vector3 arrowPosition = arrowTransform.position;
+					float arrowX = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, Time.deltaTime * 4 / this.slowMoFactor);
+					arrowPosition.x = arrowX;
+					arrowTransform.position = arrowPosition;
 					yield return new WaitForSeconds(0.016f);
 				}
 				this.arrow2Animating = false;
@@ -1158,12 +1158,12 @@ public class M1014Constructor : MonoBehaviour
 	public virtual System.Collections.IEnumerator BumpShellGuard()
 	{
 		this.shellGuardMovingUp = true;
-		float position;
-		for (position = this.shellGuard.transform.localPosition.y; position < 0.18f; position += 0.01f)
+		float raisingY;
+		for (raisingY = this.shellGuard.transform.localPosition.y; raisingY < 0.18f; raisingY += 0.01f)
 		{
-			Vector3 m1014Constructor = this.shellGuard.transform.localPosition;
-			m1014Constructor.y = position;
-			this.shellGuard.transform.localPosition = m1014Constructor;
+			Vector3 guardPosition = this.shellGuard.transform.localPosition;
+			guardPosition.y = raisingY;
+			this.shellGuard.transform.localPosition = guardPosition;
 			yield return new WaitForSeconds(0.016f);
 		}
 		this.shellGuardMovingUp = false;
@@ -1171,18 +1171,18 @@ public class M1014Constructor : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		this.shellGuardUp = false;
 		this.shellGuardMovingDown = true;
-		float position2;
-		for (position2 = this.shellGuard.transform.localPosition.y; position2 > 0.12f; position2 -= 0.03f)
+		float loweringY;
+		for (loweringY = this.shellGuard.transform.localPosition.y; loweringY > 0.12f; loweringY -= 0.03f)
 		{
-			Vector3 m1014Constructor2 = this.shellGuard.transform.localPosition;
-			m1014Constructor2.y = position2;
-			this.shellGuard.transform.localPosition = m1014Constructor2;
+			Vector3 guardPosition = this.shellGuard.transform.localPosition;
+			guardPosition.y = loweringY;
+			this.shellGuard.transform.localPosition = guardPosition;
 			yield return new WaitForSeconds(0.016f);
 		}
 		this.shellGuardMovingDown = false;
-		Vector3 m1014Constructor3 = this.shellGuard.transform.localPosition;
-		m1014Constructor3.y = 0.122409f;
-		this.shellGuard.transform.localPosition = m1014Constructor3;
+		Vector3 restingGuardPosition = this.shellGuard.transform.localPosition;
+		restingGuardPosition.y = 0.122409f;
+		this.shellGuard.transform.localPosition = restingGuardPosition;
 	}
 
 	public virtual void CheckReloadButton()
@@ -1210,8 +1210,8 @@ public class M1014Constructor : MonoBehaviour
 		if (this.ammo < 8 && this.projectedAmmo < 8 && !this.loadingDelay)
 		{
 			this.projectedAmmo++;
-			int i = this.reloadReference;
-			if (i == 1)
+			int loadIndex = this.reloadReference;
+			if (loadIndex == 1)
 			{
 				// reloadReference cycles 1, 2, 3, 4, 5, 1 as (r % 5) + 1. Up to five loads can
 				// therefore animate at once, each on its own shellLoad object.
@@ -1237,7 +1237,7 @@ public class M1014Constructor : MonoBehaviour
 			}
 			else
 			{
-				if (i == 2)
+				if (loadIndex == 2)
 				{
 					this.reloadReference = this.reloadReference % 5;
 					this.reloadReference = this.reloadReference + 1;
@@ -1259,7 +1259,7 @@ public class M1014Constructor : MonoBehaviour
 				}
 				else
 				{
-					if (i == 3)
+					if (loadIndex == 3)
 					{
 						this.reloadReference = this.reloadReference % 5;
 						this.reloadReference = this.reloadReference + 1;
@@ -1281,7 +1281,7 @@ public class M1014Constructor : MonoBehaviour
 					}
 					else
 					{
-						if (i == 4)
+						if (loadIndex == 4)
 						{
 							this.reloadReference = this.reloadReference % 5;
 							this.reloadReference = this.reloadReference + 1;
@@ -1303,7 +1303,7 @@ public class M1014Constructor : MonoBehaviour
 						}
 						else
 						{
-							if (i == 5)
+							if (loadIndex == 5)
 							{
 								this.reloadReference = this.reloadReference % 5;
 								this.reloadReference = this.reloadReference + 1;
@@ -1520,14 +1520,14 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual void UpdateClip()
 	{
-		int i = this.ammo;
-		if (i == 0)
+		int ammoCount = this.ammo;
+		if (ammoCount == 0)
 		{
 			this.clipIndicator.texture = this.ammo0;
 		}
 		else
 		{
-			if (i == 1)
+			if (ammoCount == 1)
 			{
 				this.clipIndicator.texture = this.ammo1;
 				if (this.unlimitedAmmo)
@@ -1538,43 +1538,43 @@ public class M1014Constructor : MonoBehaviour
 					this.ammo = 9;
 				}
 			}
-			else if (i == 2)
+			else if (ammoCount == 2)
 			{
 				this.clipIndicator.texture = this.ammo2;
 			}
 			else
 			{
-				if (i == 3)
+				if (ammoCount == 3)
 				{
 					this.clipIndicator.texture = this.ammo3;
 				}
 				else
 				{
-					if (i == 4)
+					if (ammoCount == 4)
 					{
 						this.clipIndicator.texture = this.ammo4;
 					}
 					else
 					{
-						if (i == 5)
+						if (ammoCount == 5)
 						{
 							this.clipIndicator.texture = this.ammo5;
 						}
 						else
 						{
-							if (i == 6)
+							if (ammoCount == 6)
 							{
 								this.clipIndicator.texture = this.ammo6;
 							}
 							else
 							{
-								if (i == 7)
+								if (ammoCount == 7)
 								{
 									this.clipIndicator.texture = this.ammo7;
 								}
 								else
 								{
-									if (i == 8)
+									if (ammoCount == 8)
 									{
 										this.clipIndicator.texture = this.ammo8;
 									}
@@ -1597,26 +1597,26 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator EjectSpent()
 	{
-		int i = this.ammoReference;
-		if (i == 1)
+		int spentIndex = this.ammoReference;
+		if (spentIndex == 1)
 		{
 			this.spent1.active = true;
 			this.spentParent1.animation.Play("Eject");
 			StartCoroutine_Auto(SpentSpin1());
 		}
-		else if (i == 2)
+		else if (spentIndex == 2)
 		{
 			this.spent2.active = true;
 			this.spentParent2.animation.Play("Eject");
 			StartCoroutine_Auto(SpentSpin2());
 		}
-		else if (i == 3)
+		else if (spentIndex == 3)
 		{
 			this.spent3.active = true;
 			this.spentParent3.animation.Play("Eject");
 			StartCoroutine_Auto(SpentSpin3());
 		}
-		else if (i == 4)
+		else if (spentIndex == 4)
 		{
 			this.spent4.active = true;
 			this.spentParent4.animation.Play("Eject");
@@ -1706,26 +1706,26 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator EjectBullet()
 	{
-		int i = this.ammoReference;
-		if (i == 1)
+		int bulletIndex = this.ammoReference;
+		if (bulletIndex == 1)
 		{
 			this.bullet1.active = true;
 			this.shellParent1.animation.Play("Eject");
 			StartCoroutine_Auto(EjectSpin1());
 		}
-		else if (i == 2)
+		else if (bulletIndex == 2)
 		{
 			this.bullet2.active = true;
 			this.shellParent2.animation.Play("Eject");
 			StartCoroutine_Auto(EjectSpin2());
 		}
-		else if (i == 3)
+		else if (bulletIndex == 3)
 		{
 			this.bullet3.active = true;
 			this.shellParent3.animation.Play("Eject");
 			StartCoroutine_Auto(EjectSpin3());
 		}
-		else if (i == 4)
+		else if (bulletIndex == 4)
 		{
 			this.bullet4.active = true;
 			this.shellParent4.animation.Play("Eject");
@@ -1928,9 +1928,9 @@ public class M1014Constructor : MonoBehaviour
 					// values past either end.
 					if (!(this.slideCalc <= -0.11f) && !(this.slideCalc >= this.slideReturnPosition))
 					{
-						Vector3 tempVectorSlideUpdate = this.slide.transform.position;
-						tempVectorSlideUpdate.x = this.slideCalc;
-						this.slide.transform.position = tempVectorSlideUpdate;
+						Vector3 slidePosition = this.slide.transform.position;
+						slidePosition.x = this.slideCalc;
+						this.slide.transform.position = slidePosition;
 					}
 					this.userSliding = true;
 				}
@@ -1965,8 +1965,8 @@ public class M1014Constructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int i = tutorialStep;
-		if (i == 1)
+		int currentStep = tutorialStep;
+		if (currentStep == 1)
 		{
 			this.tutorialText.texture = this.tutorialStep1;
 			if (this.viewNormal)
@@ -1975,17 +1975,17 @@ public class M1014Constructor : MonoBehaviour
 				// side the arrow is mirrored by a negative x scale and travels toward the opposite
 				// edge.
 				this.TutorialArrow.transform.position = new Vector3(0.5027f, 0.6364f, 0);
-				Vector3 tempVector44 = this.TutorialArrow.transform.localScale;
-				tempVector44.x = 0.0652f;
-				this.TutorialArrow.transform.localScale = tempVector44;
+				Vector3 arrowScale = this.TutorialArrow.transform.localScale;
+				arrowScale.x = 0.0652f;
+				this.TutorialArrow.transform.localScale = arrowScale;
 				this.arrowDestination = 0.3311f;
 			}
 			else
 			{
 				this.TutorialArrow.transform.position = new Vector3(0.5027f, 0.6364f, 0);
-				Vector3 tempVector45 = this.TutorialArrow.transform.localScale;
-				tempVector45.x = -0.0652f;
-				this.TutorialArrow.transform.localScale = tempVector45;
+				Vector3 arrowScale = this.TutorialArrow.transform.localScale;
+				arrowScale.x = -0.0652f;
+				this.TutorialArrow.transform.localScale = arrowScale;
 				this.arrowDestination = 0.6673f;
 			}
 			if (this.isTutorialOn)
@@ -2008,7 +2008,7 @@ public class M1014Constructor : MonoBehaviour
 		}
 		else
 		{
-			if (i == 2)
+			if (currentStep == 2)
 			{
 				this.tutorialText.texture = this.tutorialStep2;
 				if (this.isTutorialOn)
@@ -2021,7 +2021,7 @@ public class M1014Constructor : MonoBehaviour
 			}
 			else
 			{
-				if (i == 3)
+				if (currentStep == 3)
 				{
 					this.tutorialText.texture = this.tutorialStep3;
 					if (this.viewNormal)
@@ -2047,7 +2047,7 @@ public class M1014Constructor : MonoBehaviour
 				}
 				else
 				{
-					if (i == 4)
+					if (currentStep == 4)
 					{
 						this.tutorialText.texture = this.tutorialStep4;
 						if (this.isTutorialOn)
@@ -2069,22 +2069,22 @@ public class M1014Constructor : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color tempColorStep = fadeIn.color;
-		tempColorStep.a = 0;
-		fadeIn.color = tempColorStep;
+		Color startColor = fadeIn.color;
+		startColor.a = 0;
+		fadeIn.color = startColor;
 		fadeIn.enabled = true;
 		float i;
 		// Twenty steps of 0.025, one per frame, take alpha from 0 to 0.5, where it ends.
 		for (i = 0; i < 0.5f; i += 0.025f)
 		{
-			Color tempColorFadeIn = fadeIn.color;
-			tempColorFadeIn.a = i;
-			fadeIn.color = tempColorFadeIn;
+			Color fadeColor = fadeIn.color;
+			fadeColor.a = i;
+			fadeIn.color = fadeColor;
 			yield return null;
 		}
-		Color tempColorEndFade = fadeIn.color;
-		tempColorEndFade.a = 0.5f;
-		fadeIn.color = tempColorEndFade;
+		Color finalColor = fadeIn.color;
+		finalColor.a = 0.5f;
+		fadeIn.color = finalColor;
 	}
 
 	public virtual System.Collections.IEnumerator FadeOut(GUITexture fadeOut)
@@ -2094,15 +2094,15 @@ public class M1014Constructor : MonoBehaviour
 		// texture enabled directly shows at normal strength.
 		for (j = 0.5f; j > 0; j -= 0.025f)
 		{
-			Color tempFloatFadeOut2 = fadeOut.color;
-			tempFloatFadeOut2.a = j;
-			fadeOut.color = tempFloatFadeOut2;
+			Color fadeColor = fadeOut.color;
+			fadeColor.a = j;
+			fadeOut.color = fadeColor;
 			yield return null;
 		}
 		fadeOut.enabled = false;
-		Color tempColorEndFadeOut = fadeOut.color;
-		tempColorEndFadeOut.a = 0.5f;
-		fadeOut.color = tempColorEndFadeOut;
+		Color finalColor = fadeOut.color;
+		finalColor.a = 0.5f;
+		fadeOut.color = finalColor;
 	}
 
 	public virtual System.Collections.IEnumerator CollapseStock()

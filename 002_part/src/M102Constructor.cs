@@ -605,10 +605,10 @@ public class M102Constructor : MonoBehaviour
 			// undoing the zoom framing.
 			if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 			{
-				float step = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, (Time.deltaTime * 25) / slowMoFactor);
-				Vector3 tempVector = cameraTransform.position;
-				tempVector.z = step;
-				cameraTransform.position = tempVector;
+				float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, (Time.deltaTime * 25) / slowMoFactor);
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = cameraZ;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 
@@ -685,11 +685,11 @@ public class M102Constructor : MonoBehaviour
 						// Release volume grows with how far the slide was pulled: slideCalc of
 						// -0.04 gives 0.04 / 0.08 = 0.5, and any pull of 0.08 or more plays at
 						// full volume.
-						float volumeMath = - slideCalc;
-						volumeMath = Mathf.Clamp(volumeMath, 0f, 0.08f);
-						volumeMath = volumeMath / 0.08f;
+						float letGoVolume = - slideCalc;
+						letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
+						letGoVolume = letGoVolume / 0.08f;
 						userSliding = false;
-						audio.PlayOneShot(letGo, volumeMath);
+						audio.PlayOneShot(letGo, letGoVolume);
 						topLock = false;
 						topLockOffset = 0;
 						// A round is chambered only if the pull went far enough to trigger the
@@ -777,14 +777,14 @@ public class M102Constructor : MonoBehaviour
 			cameraControlScript.zoomedIn = true;
 			cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
 			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
-			float i = 18.2f;
-			while (i > 10)
+			float zoomInFov = 18.2f;
+			while (zoomInFov > 10)
 			{
-				mainCamera.fieldOfView = i;
+				mainCamera.fieldOfView = zoomInFov;
 				// WaitForSeconds counts scaled time, so multiplying by slowMoFactor keeps each
 				// tick about 16 ms of real time in slow motion.
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				i -= 1;
+				zoomInFov -= 1;
 			}
 
 			mainCamera.fieldOfView = 9.175f;
@@ -807,12 +807,12 @@ public class M102Constructor : MonoBehaviour
 			}
 
 			GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-			float i2 = 9;
-			while (i2 < 18)
+			float zoomOutFov = 9;
+			while (zoomOutFov < 18)
 			{
-				mainCamera.fieldOfView = i2;
+				mainCamera.fieldOfView = zoomOutFov;
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				i2 += 1;
+				zoomOutFov += 1;
 			}
 
 			mainCamera.fieldOfView = 18.25f;
@@ -964,8 +964,8 @@ public class M102Constructor : MonoBehaviour
 				int i = 0;
 				for (int length = allRigidBodies.Length; i < length; i++)
 				{
-					Component component = allRigidBodies[i];
-					UnityEngine.Object.Destroy((Rigidbody)component);
+					Component brickBody = allRigidBodies[i];
+					UnityEngine.Object.Destroy((Rigidbody)brickBody);
 				}
 
 				rigidBricks.animation.Play("Rebuild");
@@ -977,24 +977,24 @@ public class M102Constructor : MonoBehaviour
 			{
 				// Camera yaw is 0 on the normal side and 180 on the other side; 58 and 120 are the
 				// follow-mode angles.
-				Vector3 temporaryRotation1 = mainCamera.transform.localEulerAngles;
-				temporaryRotation1.y = 0;
-				mainCamera.transform.localEulerAngles = temporaryRotation1;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = 0;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 temporaryRotation2 = mainCamera.transform.localEulerAngles;
-				temporaryRotation2.y = 180;
-				mainCamera.transform.localEulerAngles = temporaryRotation2;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = 180;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 
 			audio.PlayOneShot(menuSound1);
 			// Removes one grenade clone per frame. childCount is read again each pass, so the loop
 			// ends once the index reaches however many children remain.
-			int i1 = 0;
+			int childIndex = 0;
 			while (true)
 			{
-				if (i1 >= fireGrenadeParent.transform.childCount)
+				if (childIndex >= fireGrenadeParent.transform.childCount)
 				{
 					break;
 				}
@@ -1006,7 +1006,7 @@ public class M102Constructor : MonoBehaviour
 				}
 
 				yield return null;
-				i1++;
+				childIndex++;
 			}
 		}
 		else
@@ -1021,16 +1021,16 @@ public class M102Constructor : MonoBehaviour
 				if (viewNormal == true)
 				{
 					grenadeFollowOffset = 1.188f;
-					Vector3 temporaryRotation4 = mainCamera.transform.localEulerAngles;
-					temporaryRotation4.y = 58;
-					mainCamera.transform.localEulerAngles = temporaryRotation4;
+					Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = 58;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				}
 				else
 				{
 					grenadeFollowOffset = 1.188f;
-					Vector3 temporaryRotation5 = mainCamera.transform.localEulerAngles;
-					temporaryRotation5.y = 120;
-					mainCamera.transform.localEulerAngles = temporaryRotation5;
+					Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = 120;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				}
 			}
 
@@ -1091,15 +1091,15 @@ public class M102Constructor : MonoBehaviour
 
 			if (cameraHasFollowed == false)
 			{
-				Vector3 temporaryRotation = mainCamera.transform.localEulerAngles;
-				temporaryRotation.y = 180;
-				mainCamera.transform.localEulerAngles = temporaryRotation;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = 180;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 temporaryRotation1 = mainCamera.transform.localEulerAngles;
-				temporaryRotation1.y = 120;
-				mainCamera.transform.localEulerAngles = temporaryRotation1;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = 120;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 				grenadeFollowOffset = 1.188f;
 			}
 
@@ -1125,15 +1125,15 @@ public class M102Constructor : MonoBehaviour
 
 			if (cameraHasFollowed == false)
 			{
-				Vector3 temporaryRotation2 = mainCamera.transform.localEulerAngles;
-				temporaryRotation2.y = 0;
-				mainCamera.transform.localEulerAngles = temporaryRotation2;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = 0;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 temporaryRotation3 = mainCamera.transform.localEulerAngles;
-				temporaryRotation3.y = 58;
-				mainCamera.transform.localEulerAngles = temporaryRotation3;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = 58;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 				grenadeFollowOffset = 1.188f;
 			}
 
@@ -1264,10 +1264,10 @@ public class M102Constructor : MonoBehaviour
 			arrowAnimating = true;
 			while (tutorialStep == 1 && isTutorialOn == true)
 			{
-				float step = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-				Vector3 tempPos8 = arrowTransform.position;
-				tempPos8.x = step;
-				arrowTransform.position = tempPos8;
+				float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 
@@ -1289,10 +1289,10 @@ public class M102Constructor : MonoBehaviour
 					break;
 				}
 
-				float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-				Vector3 vector = arrowTransform.position;
-				vector.x = num;
-				arrowTransform.position = vector;
+				float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 
@@ -1312,10 +1312,10 @@ public class M102Constructor : MonoBehaviour
 			arrowAnimatingVertical = true;
 			while (tutorialStep == 4 && isTutorialOn == true)
 			{
-				float step = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-				Vector3 tempPos10 = arrowTransformVertical.position;
-				tempPos10.y = step;
-				arrowTransformVertical.position = tempPos10;
+				float arrowY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+				Vector3 arrowPosition = arrowTransformVertical.position;
+				arrowPosition.y = arrowY;
+				arrowTransformVertical.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 
@@ -1337,10 +1337,10 @@ public class M102Constructor : MonoBehaviour
 					break;
 				}
 
-				float num = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-				Vector3 vector = arrowTransformVertical.position;
-				vector.y = num;
-				arrowTransformVertical.position = vector;
+				float arrowY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+				Vector3 arrowPosition = arrowTransformVertical.position;
+				arrowPosition.y = arrowY;
+				arrowTransformVertical.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 
@@ -1603,8 +1603,8 @@ public class M102Constructor : MonoBehaviour
 	{
 		int g = 0;
 		int d = 0;
-		GameObject[] array = handleFrames;
-		int length = array.Length;
+		GameObject[] frames = handleFrames;
+		int length = frames.Length;
 		while (true)
 		{
 			if (d >= length)
@@ -1614,7 +1614,7 @@ public class M102Constructor : MonoBehaviour
 
 			if (g < handleFrames.Length - 1)
 			{
-				array[d].renderer.enabled = false;
+				frames[d].renderer.enabled = false;
 			}
 
 			if (g < handleFrames.Length - 1)
@@ -1936,17 +1936,17 @@ public class M102Constructor : MonoBehaviour
 				// left unchanged.
 				ammoControlOffset = ammoControlCurrentPosition - ammoControlOriginalPosition + ammoCrateReturnPosition;
 				ammoTransform.position = new Vector3(ammoControlOffset.x, ammoControlOffset.y, ammoTransform.position.z);
-				Vector3 ammoTransformCalc = ammoTransform.position;
+				Vector3 ammoPosition = ammoTransform.position;
 				// Tilt follows height: y 0.4 or above gives 0°, 0.35 gives -15°, and 0.3 or below
 				// is clamped at -30°.
-				float volumeMath = Mathf.Clamp((ammoTransformCalc.y - 0.4f) * -300, -30, 0);
-				Vector3 temporaryRotation = ammoTransform.localEulerAngles;
-				temporaryRotation.x = volumeMath;
-				ammoTransform.localEulerAngles = temporaryRotation;
+				float ammoTilt = Mathf.Clamp((ammoPosition.y - 0.4f) * -300, -30, 0);
+				Vector3 ammoAngles = ammoTransform.localEulerAngles;
+				ammoAngles.x = ammoTilt;
+				ammoTransform.localEulerAngles = ammoAngles;
 				// Dropping the ammo inside the loading window, x between -0.43 and -0.25 and y
 				// between 0.38 and 0.42, with the cover open loads it.
-				if (!(ammoTransformCalc.x <= -0.43f) && !(ammoTransformCalc.x >= -0.25f) && !(ammoTransformCalc.y <= 0.38f) &&
-				    !(ammoTransformCalc.y >= 0.42f) && ammoIsLoading == false && rearCoverOpen == true)
+				if (!(ammoPosition.x <= -0.43f) && !(ammoPosition.x >= -0.25f) && !(ammoPosition.y <= 0.38f) &&
+				    !(ammoPosition.y >= 0.42f) && ammoIsLoading == false && rearCoverOpen == true)
 				{
 					StartCoroutine(LoadAmmoShort());
 				}
@@ -2011,23 +2011,23 @@ public class M102Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color color = fadeIn.color;
-		color.a = 0f;
-		fadeIn.color = color;
+		Color startColor = fadeIn.color;
+		startColor.a = 0f;
+		fadeIn.color = startColor;
 		fadeIn.guiTexture.enabled = true;
 		float i = 0;
 		while (i < 0.5f)
 		{
-			Color color5 = fadeIn.color;
-			color5.a = i;
-			fadeIn.color = color5;
+			Color fadeColor = fadeIn.color;
+			fadeColor.a = i;
+			fadeIn.color = fadeColor;
 			yield return null;
 			i += 0.025f;
 		}
 
-		Color color8 = fadeIn.color;
-		color8.a = 0.5f;
-		fadeIn.color = color8;
+		Color finalColor = fadeIn.color;
+		finalColor.a = 0.5f;
+		fadeIn.color = finalColor;
 	}
 
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
@@ -2035,9 +2035,9 @@ public class M102Constructor : MonoBehaviour
 		float i = 0.5f;
 		while (i > 0)
 		{
-			Color color = fadeOut.color;
-			color.a = i;
-			fadeOut.color = color;
+			Color fadeColor = fadeOut.color;
+			fadeColor.a = i;
+			fadeOut.color = fadeColor;
 			yield return null;
 			i -= 0.025f;
 		}
@@ -2045,9 +2045,9 @@ public class M102Constructor : MonoBehaviour
 		fadeOut.guiTexture.enabled = false;
 		// Alpha is reset to 0.5 after hiding, so a later plain enable shows the texture at its
 		// usual opacity.
-		Color fadeOutCalc = fadeOut.color;
-		fadeOutCalc.a = 0.5f;
-		fadeOut.color = fadeOutCalc;
+		Color finalColor = fadeOut.color;
+		finalColor.a = 0.5f;
+		fadeOut.color = finalColor;
 	}
 
 	public virtual void Main()

@@ -85,8 +85,8 @@ public class M14EBRConstructor : MonoBehaviour
 		this.thumbstickControlGUI.guiTexture.enabled = false;
 		// A missing key reads as 0, which falls to the regular (1) direction. Only a stored -1
 		// inverts.
-		float @float = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (@float == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			this.cameraControlScript.thumbstickDirection = -1f;
 			this.thumbstickControlGUI.guiTexture.texture = this.invertedControlTexture;
@@ -127,13 +127,13 @@ public class M14EBRConstructor : MonoBehaviour
 		this.myAccelerometer1 = Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
 		this.myAccelerometer2 = Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
 		this.myAccelerometer3 = Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
-		float num = Mathf.Abs(Input.acceleration.x - this.myAccelerometer1);
-		float num2 = Mathf.Abs(Input.acceleration.y - this.myAccelerometer2);
-		float num3 = Mathf.Abs(Input.acceleration.z - this.myAccelerometer3);
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+		float deltaX = Mathf.Abs(Input.acceleration.x - this.myAccelerometer1);
+		float deltaY = Mathf.Abs(Input.acceleration.y - this.myAccelerometer2);
+		float deltaZ = Mathf.Abs(Input.acceleration.z - this.myAccelerometer3);
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only at 2.2 or more, and at most once per 0.5 s, so one jolt does not
 		// fire several rounds.
-		if (num4 >= 2.2f && Time.time > this.lastTime + 0.5f)
+		if (shakeMagnitude >= 2.2f && Time.time > this.lastTime + 0.5f)
 		{
 			// A shake fires a round only when no bump is pending and nothing else is running. If a
 			// bump is pending, the shake performs the bump instead.
@@ -182,10 +182,10 @@ public class M14EBRConstructor : MonoBehaviour
 			// coroutine.
 			if (this.mainCamera.transform.position.z != this.originalCameraPosition.z + this.viewDifferentOffset)
 			{
-				float z = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, Time.deltaTime * 25f / this.slowMoFactor);
-				Vector3 position = this.cameraTransform.position;
-				position.z = z;
-				this.cameraTransform.position = position;
+				float cameraZ = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, Time.deltaTime * 25f / this.slowMoFactor);
+				Vector3 cameraPosition = this.cameraTransform.position;
+				cameraPosition.z = cameraZ;
+				this.cameraTransform.position = cameraPosition;
 			}
 		}
 		// firstTouch is false until the first finger release. That release only arms input, so the
@@ -208,9 +208,9 @@ public class M14EBRConstructor : MonoBehaviour
 		{
 			if (!this.ammoControlTouched)
 			{
-				Vector3 localPosition = this.ammoTransform.localPosition;
-				localPosition.y = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
-				this.ammoTransform.localPosition = localPosition;
+				Vector3 magazinePosition = this.ammoTransform.localPosition;
+				magazinePosition.y = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
+				this.ammoTransform.localPosition = magazinePosition;
 				this.ammoAcceleration += 0.015f;
 			}
 			if (!(this.ammoTransform.localPosition.y >= -7f))
@@ -226,9 +226,9 @@ public class M14EBRConstructor : MonoBehaviour
 		{
 			if (!this.ammoControlTouched && this.newAmmoTouchedOnce)
 			{
-				Vector3 localPosition2 = this.ammoTransform.localPosition;
-				localPosition2.y = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
-				this.ammoTransform.localPosition = localPosition2;
+				Vector3 magazinePosition = this.ammoTransform.localPosition;
+				magazinePosition.y = this.ammoTransform.localPosition.y - (0.05f + this.ammoAcceleration);
+				this.ammoTransform.localPosition = magazinePosition;
 				this.ammoAcceleration += 0.015f;
 			}
 			if (!(this.ammoTransform.localPosition.y >= -10f))
@@ -246,9 +246,9 @@ public class M14EBRConstructor : MonoBehaviour
 			// empty magazine, the magazine is also dropped.
 			if (!(this.slideCalc >= -0.093f) && !this.hammerSoundHasTriggered)
 			{
-				Vector3 position2 = this.slide.transform.position;
-				position2.x = -0.095f;
-				this.slide.transform.position = position2;
+				Vector3 slidePosition = this.slide.transform.position;
+				slidePosition.x = -0.095f;
+				this.slide.transform.position = slidePosition;
 				base.audio.PlayOneShot(this.pullBack);
 				this.hammerSoundHasTriggered = true;
 				this.letGoSoundHasTriggered = false;
@@ -289,9 +289,9 @@ public class M14EBRConstructor : MonoBehaviour
 				this.isOpen = false;
 				this.hammerSoundHasTriggered = false;
 				this.letGoSoundHasTriggered = true;
-				Vector3 position3 = this.slide.transform.position;
-				position3.x = this.slideReturnPosition;
-				this.slide.transform.position = position3;
+				Vector3 slidePosition = this.slide.transform.position;
+				slidePosition.x = this.slideReturnPosition;
+				this.slide.transform.position = slidePosition;
 				base.audio.PlayOneShot(this.letGo);
 				this.manualCloseBolt = true;
 				if (this.ammo > 0)
@@ -372,9 +372,9 @@ public class M14EBRConstructor : MonoBehaviour
 					{
 						// Release sound volume scales with how far the slide was held back.
 						// Example: slideCalc -0.04 gives 0.04 / 0.08 = 0.5. It is clamped to 0..1.
-						float num6 = -this.slideCalc;
-						num6 = Mathf.Clamp(num6, 0f, 0.08f);
-						num6 /= 0.08f;
+						float letGoVolume = -this.slideCalc;
+						letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
+						letGoVolume /= 0.08f;
 						this.userSliding = false;
 						this.topLock = false;
 						this.topLockOffset = 0f;
@@ -397,10 +397,10 @@ public class M14EBRConstructor : MonoBehaviour
 								this.isOpen = false;
 								this.hammerSoundHasTriggered = false;
 								this.slideOffsetCalc = false;
-								Vector3 position4 = this.slide.transform.position;
-								position4.x = this.slideReturnPosition;
-								this.slide.transform.position = position4;
-								base.audio.PlayOneShot(this.letGo, num6);
+								Vector3 slidePosition = this.slide.transform.position;
+								slidePosition.x = this.slideReturnPosition;
+								this.slide.transform.position = slidePosition;
+								base.audio.PlayOneShot(this.letGo, letGoVolume);
 								if (this.ammo > 0)
 								{
 									this.chambered = true;
@@ -421,16 +421,16 @@ public class M14EBRConstructor : MonoBehaviour
 							this.hammerSoundHasTriggered = false;
 							if (!this.manualCloseBolt)
 							{
-								base.audio.PlayOneShot(this.letGo, num6);
+								base.audio.PlayOneShot(this.letGo, letGoVolume);
 							}
 							else
 							{
 								this.manualCloseBolt = false;
 							}
 							this.slideOffsetCalc = false;
-							Vector3 position5 = this.slide.transform.position;
-							position5.x = this.slideReturnPosition;
-							this.slide.transform.position = position5;
+							Vector3 slidePosition = this.slide.transform.position;
+							slidePosition.x = this.slideReturnPosition;
+							this.slide.transform.position = slidePosition;
 							this.isOpen = false;
 							this.letGoSoundHasTriggered = true;
 						}
@@ -446,9 +446,9 @@ public class M14EBRConstructor : MonoBehaviour
 						{
 							// An attached magazine that was dragged but not detached snaps back to
 							// its seat.
-							Vector3 localPosition3 = this.ammoTransform.localPosition;
-							localPosition3.y = this.ammoCrateReturnPosition;
-							this.ammoTransform.localPosition = localPosition3;
+							Vector3 magazinePosition = this.ammoTransform.localPosition;
+							magazinePosition.y = this.ammoCrateReturnPosition;
+							this.ammoTransform.localPosition = magazinePosition;
 						}
 						// Shrinks the magazine collider back from its enlarged drag size.
 						this.magazineBoxCollider.size = new Vector3(0.09f, 0.12f, 0.05f);
@@ -517,12 +517,12 @@ public class M14EBRConstructor : MonoBehaviour
 				this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.FlashGUI());
 			}
 			this.GUIZoomButton.guiTexture.texture = this.zoomButtonInactiveGUI;
-			float i = 9.175f;
-			while (i < 18f)
+			float zoomOutFov = 9.175f;
+			while (zoomOutFov < 18f)
 			{
-				this.mainCamera.fieldOfView = i;
+				this.mainCamera.fieldOfView = zoomOutFov;
 				yield return new WaitForSeconds(0.016f * this.slowMoFactor);
-				i += 1f;
+				zoomOutFov += 1f;
 			}
 			this.mainCamera.fieldOfView = 18.25f;
 			this.zooming = false;
@@ -542,13 +542,13 @@ public class M14EBRConstructor : MonoBehaviour
 			this.GUIZoomButton.guiTexture.texture = this.zoomButtonActiveGUI;
 			// Set before the loop overwrites it. The final value after the ramp is what counts.
 			this.mainCamera.fieldOfView = 9.175f;
-			float i = 18.2f;
-			while (i > 10f)
+			float zoomInFov = 18.2f;
+			while (zoomInFov > 10f)
 			{
-				this.mainCamera.fieldOfView = i;
+				this.mainCamera.fieldOfView = zoomInFov;
 				this.cameraTransform.position = Vector3.Lerp(this.cameraTransform.position, this.originalCameraPosition + new Vector3(-0.047945f, 0f, this.viewDifferentOffset), Time.deltaTime * 25f / this.slowMoFactor);
 				yield return new WaitForSeconds(0.016f * this.slowMoFactor);
-				i -= 1f;
+				zoomInFov -= 1f;
 			}
 			this.mainCamera.fieldOfView = 9.175f;
 			this.zooming = false;
@@ -884,9 +884,9 @@ public class M14EBRConstructor : MonoBehaviour
 			this.gunBack.renderer.enabled = true;
 			this.slide.renderer.enabled = false;
 			this.TutorialTrigger.transform.position = new Vector3(0.5809f, 0.4071f, -1f);
-			Vector3 localEulerAngles = this.mainCamera.transform.localEulerAngles;
-			localEulerAngles.y = 180f;
-			this.mainCamera.transform.localEulerAngles = localEulerAngles;
+			Vector3 cameraAngles = this.mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 180f;
+			this.mainCamera.transform.localEulerAngles = cameraAngles;
 			if (this.ammo > 0)
 			{
 				this.bulletOS.renderer.enabled = true;
@@ -932,9 +932,9 @@ public class M14EBRConstructor : MonoBehaviour
 			this.gunBack.renderer.enabled = false;
 			this.slide.renderer.enabled = true;
 			this.TutorialTrigger.transform.position = new Vector3(0.2383f, 0.4013f, -1f);
-			Vector3 localEulerAngles2 = this.mainCamera.transform.localEulerAngles;
-			localEulerAngles2.y = 0f;
-			this.mainCamera.transform.localEulerAngles = localEulerAngles2;
+			Vector3 cameraAngles = this.mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 0f;
+			this.mainCamera.transform.localEulerAngles = cameraAngles;
 			if (this.ammo > 0)
 			{
 				this.bullet.renderer.enabled = true;
@@ -1477,16 +1477,16 @@ public class M14EBRConstructor : MonoBehaviour
 		if (!this.isFiring)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit raycastHit = default(RaycastHit);
-			if (Physics.Raycast(ray, out raycastHit, 5f))
+			RaycastHit hit = default(RaycastHit);
+			if (Physics.Raycast(ray, out hit, 5f))
 			{
-				Transform transform = raycastHit.transform as Transform;
-				if (raycastHit.collider.name == "FireSelectorControl")
+				Transform transform = hit.transform as Transform;
+				if (hit.collider.name == "FireSelectorControl")
 				{
 					this.switchVar = 1f;
 					this.ToggleFireMode();
 				}
-				if (raycastHit.collider.name == "TriggerControl")
+				if (hit.collider.name == "TriggerControl")
 				{
 					this.triggerHeldDown = true;
 					this.cameraControlScript.SetNavigate(false);
@@ -1571,57 +1571,57 @@ public class M14EBRConstructor : MonoBehaviour
 	/// <summary>
 	/// Picks one of eight pooled shell objects. ejectShellReference cycles 1..8: 8 % 8 = 0, then ++
 	/// gives 1. EjectBullet advances the same counter, so shells and ejected rounds share one
-	/// rotation. A value outside 1..8 leaves gameObject null.
+	/// rotation. A value outside 1..8 leaves ejectedShell null.
 	/// </summary>
 	public virtual IEnumerator EjectShell()
 	{
-		GameObject gameObject = null;
-		int num = this.ejectShellReference;
-		if (num == 1)
+		GameObject ejectedShell = null;
+		int shellIndex = this.ejectShellReference;
+		if (shellIndex == 1)
 		{
-			gameObject = this.shell1;
+			ejectedShell = this.shell1;
 		}
 		else
 		{
-			if (num == 2)
+			if (shellIndex == 2)
 			{
-				gameObject = this.shell2;
+				ejectedShell = this.shell2;
 			}
 			else
 			{
-				if (num == 3)
+				if (shellIndex == 3)
 				{
-					gameObject = this.shell3;
+					ejectedShell = this.shell3;
 				}
 				else
 				{
-					if (num == 4)
+					if (shellIndex == 4)
 					{
-						gameObject = this.shell4;
+						ejectedShell = this.shell4;
 					}
 					else
 					{
-						if (num == 5)
+						if (shellIndex == 5)
 						{
-							gameObject = this.shell5;
+							ejectedShell = this.shell5;
 						}
 						else
 						{
-							if (num == 6)
+							if (shellIndex == 6)
 							{
-								gameObject = this.shell6;
+								ejectedShell = this.shell6;
 							}
 							else
 							{
-								if (num == 7)
+								if (shellIndex == 7)
 								{
-									gameObject = this.shell7;
+									ejectedShell = this.shell7;
 								}
 								else
 								{
-									if (num == 8)
+									if (shellIndex == 8)
 									{
-										gameObject = this.shell8;
+										ejectedShell = this.shell8;
 									}
 								}
 							}
@@ -1630,24 +1630,24 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 			}
 		}
-		gameObject.active = true;
-		gameObject.animation.Rewind("Eject");
-		gameObject.animation.Play("Eject");
-		int num2 = UnityEngine.Random.Range(0, 2);
-		if (num2 == 0)
+		ejectedShell.active = true;
+		ejectedShell.animation.Rewind("Eject");
+		ejectedShell.animation.Play("Eject");
+		int randomShellSpeed = UnityEngine.Random.Range(0, 2);
+		if (randomShellSpeed == 0)
 		{
-			base.StartCoroutine(this.ShellSpinSlow(gameObject));
+			base.StartCoroutine(this.ShellSpinSlow(ejectedShell));
 		}
 		else
 		{
-			base.StartCoroutine(this.ShellSpinFast(gameObject));
+			base.StartCoroutine(this.ShellSpinFast(ejectedShell));
 		}
 		// ejectShellReference / 10 is integer division. For references 1..8 it is 0, so the delay
 		// before the landing sound is always 0.6 s.
-		float num3 = 0.6f + (float)(this.ejectShellReference / 10);
+		float waitTime = 0.6f + (float)(this.ejectShellReference / 10);
 		this.ejectShellReference %= 8;
 		this.ejectShellReference++;
-		yield return new WaitForSeconds(num3);
+		yield return new WaitForSeconds(waitTime);
 		// Round-robin over the shell AudioSources. Restarting the next source in turn lets up to
 		// shellSoundMaker.Length landing sounds overlap. The next sound cuts off only the oldest
 		// one.
@@ -1736,14 +1736,14 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateClip()
 	{
-		int num = this.ammo;
-		if (num == 0)
+		int ammoCount = this.ammo;
+		if (ammoCount == 0)
 		{
 			this.clipIndicator.guiTexture.texture = this.ammo0;
 		}
 		else
 		{
-			if (num == 1)
+			if (ammoCount == 1)
 			{
 				this.clipIndicator.guiTexture.texture = this.ammo1;
 				// With unlimited ammo, reaching 1 refills to 21. The next decrement then gives 20,
@@ -1756,115 +1756,115 @@ public class M14EBRConstructor : MonoBehaviour
 			}
 			else
 			{
-				if (num == 2)
+				if (ammoCount == 2)
 				{
 					this.clipIndicator.guiTexture.texture = this.ammo2;
 				}
 				else
 				{
-					if (num == 3)
+					if (ammoCount == 3)
 					{
 						this.clipIndicator.guiTexture.texture = this.ammo3;
 					}
 					else
 					{
-						if (num == 4)
+						if (ammoCount == 4)
 						{
 							this.clipIndicator.guiTexture.texture = this.ammo4;
 						}
 						else
 						{
-							if (num == 5)
+							if (ammoCount == 5)
 							{
 								this.clipIndicator.guiTexture.texture = this.ammo5;
 							}
 							else
 							{
-								if (num == 6)
+								if (ammoCount == 6)
 								{
 									this.clipIndicator.guiTexture.texture = this.ammo6;
 								}
 								else
 								{
-									if (num == 7)
+									if (ammoCount == 7)
 									{
 										this.clipIndicator.guiTexture.texture = this.ammo7;
 									}
 									else
 									{
-										if (num == 8)
+										if (ammoCount == 8)
 										{
 											this.clipIndicator.guiTexture.texture = this.ammo8;
 										}
 										else
 										{
-											if (num == 9)
+											if (ammoCount == 9)
 											{
 												this.clipIndicator.guiTexture.texture = this.ammo9;
 											}
 											else
 											{
-												if (num == 10)
+												if (ammoCount == 10)
 												{
 													this.clipIndicator.guiTexture.texture = this.ammo10;
 												}
 												else
 												{
-													if (num == 11)
+													if (ammoCount == 11)
 													{
 														this.clipIndicator.guiTexture.texture = this.ammo11;
 													}
 													else
 													{
-														if (num == 12)
+														if (ammoCount == 12)
 														{
 															this.clipIndicator.guiTexture.texture = this.ammo12;
 														}
 														else
 														{
-															if (num == 13)
+															if (ammoCount == 13)
 															{
 																this.clipIndicator.guiTexture.texture = this.ammo13;
 															}
 															else
 															{
-																if (num == 14)
+																if (ammoCount == 14)
 																{
 																	this.clipIndicator.guiTexture.texture = this.ammo14;
 																}
 																else
 																{
-																	if (num == 15)
+																	if (ammoCount == 15)
 																	{
 																		this.clipIndicator.guiTexture.texture = this.ammo15;
 																	}
 																	else
 																	{
-																		if (num == 16)
+																		if (ammoCount == 16)
 																		{
 																			this.clipIndicator.guiTexture.texture = this.ammo16;
 																		}
 																		else
 																		{
-																			if (num == 17)
+																			if (ammoCount == 17)
 																			{
 																				this.clipIndicator.guiTexture.texture = this.ammo17;
 																			}
 																			else
 																			{
-																				if (num == 18)
+																				if (ammoCount == 18)
 																				{
 																					this.clipIndicator.guiTexture.texture = this.ammo18;
 																				}
 																				else
 																				{
-																					if (num == 19)
+																					if (ammoCount == 19)
 																					{
 																						this.clipIndicator.guiTexture.texture = this.ammo19;
 																					}
 																					else
 																					{
-																						if (num == 20)
+																						if (ammoCount == 20)
 																						{
 																							this.clipIndicator.guiTexture.texture = this.ammo20;
 																						}
@@ -1919,53 +1919,53 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator EjectBullet()
 	{
-		GameObject gameObject = null;
-		int num = this.ejectShellReference;
-		if (num == 1)
+		GameObject ejectedShell = null;
+		int bulletIndex = this.ejectShellReference;
+		if (bulletIndex == 1)
 		{
-			gameObject = this.bullet1;
+			ejectedShell = this.bullet1;
 		}
 		else
 		{
-			if (num == 2)
+			if (bulletIndex == 2)
 			{
-				gameObject = this.bullet2;
+				ejectedShell = this.bullet2;
 			}
 			else
 			{
-				if (num == 3)
+				if (bulletIndex == 3)
 				{
-					gameObject = this.bullet3;
+					ejectedShell = this.bullet3;
 				}
 				else
 				{
-					if (num == 4)
+					if (bulletIndex == 4)
 					{
-						gameObject = this.bullet4;
+						ejectedShell = this.bullet4;
 					}
 					else
 					{
-						if (num == 5)
+						if (bulletIndex == 5)
 						{
-							gameObject = this.bullet5;
+							ejectedShell = this.bullet5;
 						}
 						else
 						{
-							if (num == 6)
+							if (bulletIndex == 6)
 							{
-								gameObject = this.bullet6;
+								ejectedShell = this.bullet6;
 							}
 							else
 							{
-								if (num == 7)
+								if (bulletIndex == 7)
 								{
-									gameObject = this.bullet7;
+									ejectedShell = this.bullet7;
 								}
 								else
 								{
-									if (num == 8)
+									if (bulletIndex == 8)
 									{
-										gameObject = this.bullet8;
+										ejectedShell = this.bullet8;
 									}
 								}
 							}
@@ -1974,22 +1974,22 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 			}
 		}
-		gameObject.active = true;
-		gameObject.animation.Rewind("Eject");
-		gameObject.animation.Play("Eject");
-		int num2 = UnityEngine.Random.Range(0, 2);
-		if (num2 == 0)
+		ejectedShell.active = true;
+		ejectedShell.animation.Rewind("Eject");
+		ejectedShell.animation.Play("Eject");
+		int randomShellSpeed = UnityEngine.Random.Range(0, 2);
+		if (randomShellSpeed == 0)
 		{
-			base.StartCoroutine(this.ShellSpinSlow(gameObject));
+			base.StartCoroutine(this.ShellSpinSlow(ejectedShell));
 		}
 		else
 		{
-			base.StartCoroutine(this.ShellSpinFast(gameObject));
+			base.StartCoroutine(this.ShellSpinFast(ejectedShell));
 		}
-		float num3 = 0.6f + (float)(this.ejectShellReference / 10);
+		float waitTime = 0.6f + (float)(this.ejectShellReference / 10);
 		this.ejectShellReference %= 8;
 		this.ejectShellReference++;
-		yield return new WaitForSeconds(num3);
+		yield return new WaitForSeconds(waitTime);
 		base.audio.PlayOneShot(this.shellFull);
 		yield break;
 	}
@@ -2021,10 +2021,10 @@ public class M14EBRConstructor : MonoBehaviour
 	public virtual IEnumerator SlideTouch()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit raycastHit = default(RaycastHit);
-		if (Physics.Raycast(ray, out raycastHit, 5f))
+		RaycastHit hit = default(RaycastHit);
+		if (Physics.Raycast(ray, out hit, 5f))
 		{
-			if (raycastHit.collider.name == "SlideControl" && !this.movingToOtherSide)
+			if (hit.collider.name == "SlideControl" && !this.movingToOtherSide)
 			{
 				this.cameraControlScript.SetNavigate(false);
 				// The grab point is recorded once per drag. If the bolt is already open, the
@@ -2032,7 +2032,7 @@ public class M14EBRConstructor : MonoBehaviour
 				// instead of jumping.
 				if (!this.slideOffsetCalc)
 				{
-					this.slideOffset = raycastHit.point.x;
+					this.slideOffset = hit.point.x;
 					if (this.isOpen)
 					{
 						this.slideOffset += 0.095f;
@@ -2041,26 +2041,26 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 				// The slide follows the finger as the return position plus the distance dragged.
 				// It moves only while strictly between -0.095 and its return position.
-				this.slideCalc = this.slideReturnPosition + raycastHit.point.x - this.slideOffset;
+				this.slideCalc = this.slideReturnPosition + hit.point.x - this.slideOffset;
 				if (!(this.slideCalc <= -0.095f) && !(this.slideCalc >= this.slideReturnPosition))
 				{
-					Vector3 position = this.slide.transform.position;
-					position.x = this.slideCalc;
-					this.slide.transform.position = position;
+					Vector3 slidePosition = this.slide.transform.position;
+					slidePosition.x = this.slideCalc;
+					this.slide.transform.position = slidePosition;
 				}
 				this.userSliding = true;
 			}
 			// Stock drag. A movement of under 0.05 from the grab point extends a withdrawn stock,
 			// and over 0.05 folds an extended one. slidingStock plus the 0.1 s wait stop it
 			// toggling back and forth on one drag.
-			if (raycastHit.collider.name == "StockControl" && !this.movingToOtherSide)
+			if (hit.collider.name == "StockControl" && !this.movingToOtherSide)
 			{
 				if (!this.stockTouched)
 				{
 					this.stockTouched = true;
-					this.stockOffset = raycastHit.point.x;
+					this.stockOffset = hit.point.x;
 				}
-				this.stockCalc = raycastHit.point.x - this.stockOffset;
+				this.stockCalc = hit.point.x - this.stockOffset;
 				if (!(this.stockCalc >= 0.05f) && this.stockWithdrawn && !this.slidingStock)
 				{
 					this.slidingStock = true;
@@ -2111,14 +2111,14 @@ public class M14EBRConstructor : MonoBehaviour
 			}
 			// Bipod drag over 0.05 lowers it, under 0.05 raises it. Seven pre-posed meshes are
 			// shown in turn, 0.02 s apart, and slidingBipod blocks overlapping runs.
-			if (raycastHit.collider.name == "BipodControl" && !this.movingToOtherSide)
+			if (hit.collider.name == "BipodControl" && !this.movingToOtherSide)
 			{
 				if (!this.bipodTouched)
 				{
 					this.bipodTouched = true;
-					this.bipodOffset = raycastHit.point.x;
+					this.bipodOffset = hit.point.x;
 				}
-				this.bipodCalc = raycastHit.point.x - this.bipodOffset;
+				this.bipodCalc = hit.point.x - this.bipodOffset;
 				// Lowering is allowed only when bipodDown is false. Raising is allowed only when
 				// bipodUp is false.
 				if (!(this.bipodCalc <= 0.05f) && !this.bipodDown && !this.slidingBipod)
@@ -2175,13 +2175,13 @@ public class M14EBRConstructor : MonoBehaviour
 			// Once a magazine drag starts, it continues even when the ray no longer hits
 			// MagazineControl. The collider is also enlarged to 0.3 x 0.3 so the finger keeps
 			// hitting it.
-			if (raycastHit.collider.name == "MagazineControl" || this.ammoControlTouched)
+			if (hit.collider.name == "MagazineControl" || this.ammoControlTouched)
 			{
 				if (!this.ammoControlTouched)
 				{
 					this.ammoControlTouched = true;
-					this.ammoControlOriginalPosition = raycastHit.point.y;
-					this.ammoControlOriginalPositionX = raycastHit.point.x;
+					this.ammoControlOriginalPosition = hit.point.y;
+					this.ammoControlOriginalPositionX = hit.point.x;
 					// Other controls are switched off for the drag so the slide, stock or bipod do
 					// not react to the same finger. They are turned back on at release.
 					this.otherColliders.SetActiveRecursively(false);
@@ -2191,8 +2191,8 @@ public class M14EBRConstructor : MonoBehaviour
 					}
 					this.magazineBoxCollider.size = new Vector3(0.3f, 0.3f, 0.05f);
 				}
-				this.ammoControlCurrentPosition = raycastHit.point.y;
-				this.ammoControlCurrentPositionX = raycastHit.point.x;
+				this.ammoControlCurrentPosition = hit.point.y;
+				this.ammoControlCurrentPositionX = hit.point.x;
 				// Drag distance in hit-point units, times 10. X is inverted. Example: dragging
 				// down 0.03 gives -0.3.
 				this.ammoControlOffset = (this.ammoControlCurrentPosition - this.ammoControlOriginalPosition) * 10f;
@@ -2202,9 +2202,9 @@ public class M14EBRConstructor : MonoBehaviour
 					// An attached magazine can only be pulled down, not above its seat.
 					if (!((double)this.ammoControlOffset > 0.0))
 					{
-						Vector3 localPosition = this.ammoTransform.localPosition;
-						localPosition.y = this.ammoCrateReturnPosition + this.ammoControlOffset;
-						this.ammoTransform.localPosition = localPosition;
+						Vector3 magazinePosition = this.ammoTransform.localPosition;
+						magazinePosition.y = this.ammoCrateReturnPosition + this.ammoControlOffset;
+						this.ammoTransform.localPosition = magazinePosition;
 					}
 					// Past -0.25 (a drag of 0.025 down), the magazine detaches and the count drops
 					// to 0 without updating the indicator.
@@ -2219,23 +2219,23 @@ public class M14EBRConstructor : MonoBehaviour
 				{
 					if (this.ammoOnscreen)
 					{
-						Vector3 localPosition2 = this.ammoTransform.localPosition;
-						localPosition2.y = this.ammoCrateReturnPosition + this.ammoControlOffset;
-						this.ammoTransform.localPosition = localPosition2;
+						Vector3 magazinePosition = this.ammoTransform.localPosition;
+						magazinePosition.y = this.ammoCrateReturnPosition + this.ammoControlOffset;
+						this.ammoTransform.localPosition = magazinePosition;
 					}
 					if (this.newAmmoOnScreen)
 					{
 						this.ammoTransform.localPosition = this.newAmmoReturnPosition + new Vector3(this.ammoControlOffsetX, this.ammoControlOffset, 0f);
 						// Tilts the new magazine by its x position. At the start, x = -2.672 gives
 						// (−2.672 + 1.8) × 10 ≈ −8.7 degrees. Moving right straightens it.
-						float num2 = (this.ammoTransform.localPosition.x + 1.8f) * 10f;
-						Vector3 localEulerAngles = this.ammoTransform.localEulerAngles;
-						localEulerAngles.z = num2;
-						this.ammoTransform.localEulerAngles = localEulerAngles;
-						Vector3 localPosition3 = this.ammoTransform.localPosition;
+						float magazineTilt = (this.ammoTransform.localPosition.x + 1.8f) * 10f;
+						Vector3 magazineAngles = this.ammoTransform.localEulerAngles;
+						magazineAngles.z = magazineTilt;
+						this.ammoTransform.localEulerAngles = magazineAngles;
+						Vector3 ammoPosition = this.ammoTransform.localPosition;
 						// The magazine seats only inside this box in local space. Seating picks
 						// the open-bolt or closed-bolt insert animation.
-						if (localPosition3.x > -1.934f && localPosition3.x < -0.346f && localPosition3.y < -0.629f && localPosition3.y > -1.022f && !this.ammoAttached)
+						if (ammoPosition.x > -1.934f && ammoPosition.x < -0.346f && ammoPosition.y < -0.629f && ammoPosition.y > -1.022f && !this.ammoAttached)
 						{
 							base.audio.PlayOneShot(this.reload2);
 							if (this.isOpen)
@@ -2281,9 +2281,9 @@ public class M14EBRConstructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		this.tutorialStep = newStep;
-		int num = this.tutorialStep;
+		int currentStep = this.tutorialStep;
 
-		if (num == 1)
+		if (currentStep == 1)
 		{
 			this.tutorialText.guiTexture.texture = this.tutorialStep1;
 			
@@ -2306,7 +2306,7 @@ public class M14EBRConstructor : MonoBehaviour
 			this.TutorialArrow.guiTexture.enabled = false;
 			firstBulletFired = false;
 		}
-		else if (num == 2)
+		else if (currentStep == 2)
 		{
 			this.tutorialText.guiTexture.texture = this.tutorialStep2;
 			if (this.viewNormal)
@@ -2331,7 +2331,7 @@ public class M14EBRConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (num == 3)
+		else if (currentStep == 3)
 		{
 			this.tutorialText.guiTexture.texture = this.tutorialStep3;
 			if (this.viewNormal)
@@ -2357,7 +2357,7 @@ public class M14EBRConstructor : MonoBehaviour
 		}
 		else
 		{
-			if (num == 4)
+			if (currentStep == 4)
 			{
 				this.tutorialText.guiTexture.texture = this.tutorialStep4;
 				if (this.TutorialArrow.guiTexture.enabled)
@@ -2377,9 +2377,9 @@ public class M14EBRConstructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color color = fadeIn.color;
-		color.a = 0f;
-		fadeIn.color = color;
+		Color startColor = fadeIn.color;
+		startColor.a = 0f;
+		fadeIn.color = startColor;
 		fadeIn.guiTexture.enabled = true;
 		float counter = 0f;
 		while (counter < 0.5f)
