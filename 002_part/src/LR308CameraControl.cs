@@ -35,7 +35,7 @@ using UnityEngine;
             {
                 // Thumbstick input is mapped from camera-local into world space, so panning
                 // follows the camera's facing rather than the world axes.
-                move = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float) 0));
+                move = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
                 stickMagnitude = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
                 // Speed scales by the larger stick axis, e.g. stick (0.3, -0.8) moves at speed *
                 // 0.8, so a diagonal push is not slowed by its smaller component.
@@ -68,7 +68,7 @@ using UnityEngine;
             }
             else if (this.silenced || this.knifeActive)
             {
-                move = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float) 0));
+                move = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
                 stickMagnitude = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
                 move *= this.speed * ((stickMagnitude.x <= stickMagnitude.y) ? stickMagnitude.y : stickMagnitude.x);
                 move *= Time.deltaTime;

@@ -822,12 +822,12 @@ public class M1014Constructor : MonoBehaviour
 			this.audio.PlayOneShot(this.menuSound1);
 			this.isSlowMo = false;
 			this.newMuzzleAnimationScript.isSlowMo = false;
-			this.cameraControlScript.moveTouchPad.slowMoFactor = (float)1;
+			this.cameraControlScript.moveTouchPad.slowMoFactor = 1f;
 			this.slowMoGUI.texture = this.fastMo2DTexture;
-			this.audio.pitch = (float)1;
-			UnityEngine.Time.timeScale = (float)1;
-			this.slowMoFactor = (float)1;
-			this.cameraControlScript.speed = (float)1;
+			this.audio.pitch = 1f;
+			UnityEngine.Time.timeScale = 1f;
+			this.slowMoFactor = 1f;
+			this.cameraControlScript.speed = 1f;
 			animationFrameTime = 0.016f;
 		}
 		else

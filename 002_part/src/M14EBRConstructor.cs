@@ -1240,7 +1240,7 @@ public class M14EBRConstructor : MonoBehaviour
 	{
 		if (!this.isBusy && !this.isOpen)
 		{
-			if (this.chambered && (float)this.fireMode != 3f)
+			if (this.chambered && this.fireMode != 3f)
 			{
 				this.FireGun();
 				if (!this.semiAutoFire)
@@ -1496,7 +1496,7 @@ public class M14EBRConstructor : MonoBehaviour
 					}
 					if (!this.isBusy && !this.isOpen)
 					{
-						if (this.chambered && (float)this.fireMode != 3f)
+						if (this.chambered && this.fireMode != 3f)
 						{
 							this.FireGun();
 							if (!this.semiAutoFire)
