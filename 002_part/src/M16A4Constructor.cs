@@ -485,8 +485,7 @@ using UnityEngine;
 		
 		public void OnApplicationPause ( bool paused  )
 		{
-			bool val = true;
-			if ( paused == val ) 
+			if ( paused == true ) 
 			{
 				// The session continues for 120000 ms (two minutes) after pausing. A resume within
 				// that window keeps the same analytics session.
@@ -2065,8 +2064,7 @@ using UnityEngine;
 		public IEnumerator AnimateArrow ()
 		{
 			TutorialArrow.guiTexture.enabled = true;
-			Transform arrowTransform = null;
-			arrowTransform = TutorialArrow.transform;
+			Transform arrowTransform = TutorialArrow.transform;
 			
 			if (tutorialStep == 1) {
 				arrowAnimating = true;

@@ -55,17 +55,13 @@ public class M1887CameraControl : MonoBehaviour
             a *= Time.deltaTime;
             transform.position += a * thumbstickDirection;
             var x = transform.position;
-            Vector3 vector2;
-            float num;
             // X is clamped after moving, so a frame can overshoot but never ends outside the
             // range.
-            x.x = num = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
-            transform.position = vector2 = x;
+            x.x = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+            transform.position = x;
             var y = transform.position;
-            Vector3 vector3;
-            float num2;
-            y.y = num2 = Mathf.Clamp(transform.position.y, 0.4f, 0.45f);
-            transform.position = vector3 = y;
+            y.y = Mathf.Clamp(transform.position.y, 0.4f, 0.45f);
+            transform.position = y;
         }
     }
 

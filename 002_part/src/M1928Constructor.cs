@@ -537,8 +537,7 @@ public class M1928Constructor : MonoBehaviour
 
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		if (paused == true)
 		{
 			// 120000 ms is two minutes for the session to continue if the app resumes.
 			FlurryAndroid.setContinueSessionMillis((long)120000);
@@ -662,10 +661,8 @@ public class M1928Constructor : MonoBehaviour
 				{
 					float num = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
 					Vector3 vector = cameraTransform.position;
-					float num2;
-					vector.z = num2 = num;
-					Vector3 vector2;
-					cameraTransform.position = vector2 = vector;
+					vector.z = num;
+					cameraTransform.position = vector;
 					tutorialCameraOffset = cameraTransform.position.x - originalCameraPosition.x;
 					if (isTutorialOn)
 					{
@@ -675,32 +672,24 @@ public class M1928Constructor : MonoBehaviour
 							// its x offset, with the sign mirrored when the view is flipped.
 							float num3 = 0.25870000f - tutorialCameraOffset * 1.22f;
 							Vector3 vector3 = TutorialTrigger.transform.position;
-							float num4;
-							vector3.x = num4 = num3;
-							Vector3 vector4;
-							TutorialTrigger.transform.position = vector4 = vector3;
+							vector3.x = num3;
+							TutorialTrigger.transform.position = vector3;
 							float num5 = 0.21420001f - tutorialCameraOffset * 1.22f;
 							Vector3 vector5 = TutorialSlide.transform.position;
-							float num6;
-							vector5.x = num6 = num5;
-							Vector3 vector6;
-							TutorialSlide.transform.position = vector6 = vector5;
+							vector5.x = num5;
+							TutorialSlide.transform.position = vector5;
 							arrowDestination = 0.14480001f - tutorialCameraOffset * 1.22f;
 						}
 						else
 						{
 							float num7 = 0.56830001f + tutorialCameraOffset * 1.22f;
 							Vector3 vector7 = TutorialTrigger.transform.position;
-							float num8;
-							vector7.x = num8 = num7;
-							Vector3 vector8;
-							TutorialTrigger.transform.position = vector8 = vector7;
+							vector7.x = num7;
+							TutorialTrigger.transform.position = vector7;
 							float num9 = .66800000f + tutorialCameraOffset * 1.22f;
 							Vector3 vector9 = TutorialSlide.transform.position;
-							float num10;
-							vector9.x = num10 = num9;
-							Vector3 vector10;
-							TutorialSlide.transform.position = vector10 = vector9;
+							vector9.x = num9;
+							TutorialSlide.transform.position = vector9;
 							arrowDestination = .73820000f + tutorialCameraOffset * 1.22f;
 						}
 					}
@@ -715,10 +704,8 @@ public class M1928Constructor : MonoBehaviour
 		{
 			float num11 = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
 			Vector3 vector11 = cameraTransform.position;
-			float num12;
-			vector11.z = num12 = num11;
-			Vector3 vector12;
-			cameraTransform.position = vector12 = vector11;
+			vector11.z = num11;
+			cameraTransform.position = vector11;
 		}
 		if (!ammoAttached && ammoOnscreen)
 		{
@@ -728,10 +715,8 @@ public class M1928Constructor : MonoBehaviour
 				// the next, adding 0.015 each time until it passes -7 and a new one is fetched.
 				float num13 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 				Vector3 vector13 = ammoTransform.localPosition;
-				float num14;
-				vector13.y = num14 = num13;
-				Vector3 vector14;
-				ammoTransform.localPosition = vector14 = vector13;
+				vector13.y = num13;
+				ammoTransform.localPosition = vector13;
 				ammoAcceleration = ammoAcceleration + 0.015f;
 			}
 			if (ammoTransform.localPosition.y < -7)
@@ -749,10 +734,8 @@ public class M1928Constructor : MonoBehaviour
 			{
 				float num15 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 				Vector3 vector15 = ammoTransform.localPosition;
-				float num16;
-				vector15.y = num16 = num15;
-				Vector3 vector16;
-				ammoTransform.localPosition = vector16 = vector15;
+				vector15.y = num15;
+				ammoTransform.localPosition = vector15;
 				ammoAcceleration = ammoAcceleration + 0.015f;
 			}
 			if (ammoTransform.localPosition.y < -10)
@@ -786,10 +769,8 @@ public class M1928Constructor : MonoBehaviour
 				hammerSoundHasTriggered = true;
 				float num17 = 0.06880f;
 				Vector3 vector17 = slide.transform.localPosition;
-				float num18;
-				vector17.x = num18 = num17;
-				Vector3 vector18;
-				slide.transform.localPosition = vector18 = vector17;
+				vector17.x = num17;
+				slide.transform.localPosition = vector17;
 				// A live round already chambered is thrown out when the slide is racked again,
 				// unless a shot is in progress.
 				if (chambered && !isFiring)
@@ -813,10 +794,8 @@ public class M1928Constructor : MonoBehaviour
 				hammerSoundHasTriggered = false;
 				float num19 = slideReturnPosition;
 				Vector3 vector19 = slide.transform.position;
-				float num20;
-				vector19.x = num20 = num19;
-				Vector3 vector20;
-				slide.transform.position = vector20 = vector19;
+				vector19.x = num19;
+				slide.transform.position = vector19;
 				if (ammo > 0)
 				{
 					chambered = true;
@@ -925,20 +904,16 @@ public class M1928Constructor : MonoBehaviour
 							slideOffsetCalc = false;
 							float num22 = slideReturnPosition;
 							Vector3 vector21 = slide.transform.position;
-							float num23;
-							vector21.x = num23 = num22;
-							Vector3 vector22;
-							slide.transform.position = vector22 = vector21;
+							vector21.x = num22;
+							slide.transform.position = vector21;
 						}
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
 					float num24 = triggerReturnPosition;
 					Vector3 vector23 = trigger.transform.localPosition;
-					float num25;
-					vector23.x = num25 = num24;
-					Vector3 vector24;
-					trigger.transform.localPosition = vector24 = vector23;
+					vector23.x = num24;
+					trigger.transform.localPosition = vector23;
 					sightsTouched = false;
 					// Restores the colliders that were switched off while a magazine was being
 					// dragged.
@@ -950,10 +925,8 @@ public class M1928Constructor : MonoBehaviour
 						{
 							float num26 = ammoCrateReturnPosition;
 							Vector3 vector25 = ammoTransform.localPosition;
-							float num27;
-							vector25.y = num27 = num26;
-							Vector3 vector26;
-							ammoTransform.localPosition = vector26 = vector25;
+							vector25.y = num26;
+							ammoTransform.localPosition = vector25;
 						}
 						// Shrinks the magazine collider back from its enlarged drag size.
 						magazineBoxCollider.size = new Vector3(0.090f, 0.120f, 0.050f);
@@ -1284,10 +1257,8 @@ public class M1928Constructor : MonoBehaviour
 			}
 			int c = 180;
 			Vector3 vector = mainCamera.transform.localEulerAngles;
-			float num;
-			vector.y = num = c;
-			Vector3 vector2;
-			mainCamera.transform.localEulerAngles = vector2 = vector;
+			vector.y = c;
+			mainCamera.transform.localEulerAngles = vector;
 			viewDifferentOffset = 3.36000f;
 			viewHeightJumpOffset = 0;
 			movingToOtherSide = false;
@@ -1314,10 +1285,8 @@ public class M1928Constructor : MonoBehaviour
 			}
 			int num2 = 0;
 			Vector3 vector3 = mainCamera.transform.localEulerAngles;
-			float num3;
-			vector3.y = num3 = num2;
-			Vector3 vector4;
-			mainCamera.transform.localEulerAngles = vector4 = vector3;
+			vector3.y = num2;
+			mainCamera.transform.localEulerAngles = vector3;
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
 			movingToOtherSide = false;
@@ -1437,21 +1406,16 @@ public class M1928Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow only animates during step 1, so changing step or turning the tutorial off ends
 		// the loop.
 		while (tutorialStep == 1 && isTutorialOn)
 		{
-			float num;
-			float num2 = num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-			Vector3 vector;
-			Vector3 vector2 = vector = arrowTransform.position;
-			float num3;
-			vector2.x = num3 = num;
-			Vector3 vector3;
-			arrowTransform.position = vector3 = vector2;
+			float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+			Vector3 vector2 = arrowTransform.position;
+			vector2.x = num;
+			arrowTransform.position = vector2;
 			yield return new WaitForSeconds(0.01600f);
 		}
 		arrowAnimating = false;
@@ -2230,10 +2194,8 @@ public class M1928Constructor : MonoBehaviour
 				{
 					float num = slideCalc;
 					Vector3 vector = slide.transform.position;
-					float num2;
-					vector.x = num2 = num;
-					Vector3 vector2;
-					slide.transform.position = vector2 = vector;
+					vector.x = num;
+					slide.transform.position = vector;
 				}
 				userSliding = true;
 			}
@@ -2247,13 +2209,10 @@ public class M1928Constructor : MonoBehaviour
 				// Turns the sight 1200 degrees per world unit of drag, clamped to 0 to 90, so a
 				// drag of 0.05 turns it 60°.
 				float num3 = sightsCurrent + (hit.point.x - sightsOriginal) * 1200;
-				float num4;
-				float num5 = num4 = Mathf.Clamp(num3, 0, 90);
+				float num5 = Mathf.Clamp(num3, 0, 90);
 				Vector3 vector3 = sight.transform.localEulerAngles;
-				float num6;
-				vector3.z = num6 = num5;
-				Vector3 vector4;
-				sight.transform.localEulerAngles = vector4 = vector3;
+				vector3.z = num5;
+				sight.transform.localEulerAngles = vector3;
 			}
 			// Once grabbed, the magazine keeps following even when the ray hits something else.
 			if (hit.collider.name == "MagazineControl" || ammoControlTouched)
@@ -2284,10 +2243,8 @@ public class M1928Constructor : MonoBehaviour
 					{
 						float num7 = ammoCrateReturnPosition + ammoControlOffset;
 						Vector3 vector5 = ammoTransform.localPosition;
-						float num8;
-						vector5.y = num8 = num7;
-						Vector3 vector6;
-						ammoTransform.localPosition = vector6 = vector5;
+						vector5.y = num7;
+						ammoTransform.localPosition = vector5;
 					}
 					// Pulling more than 0.25 below the seat, which is 0.025 of finger travel,
 					// detaches it and empties the count. Update then lets it fall.
@@ -2304,23 +2261,18 @@ public class M1928Constructor : MonoBehaviour
 					{
 						float num9 = ammoCrateReturnPosition + ammoControlOffset;
 						Vector3 vector7 = ammoTransform.localPosition;
-						float num10;
-						vector7.y = num10 = num9;
-						Vector3 vector8;
-						ammoTransform.localPosition = vector8 = vector7;
+						vector7.y = num9;
+						ammoTransform.localPosition = vector7;
 					}
 					if (newAmmoOnScreen)
 					{
 						ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0);
-						float num11;
 						// The new magazine tilts with height, 10° per unit above -0.7, so at y =
 						// -0.5 it is tilted 2°.
-						float num12 = num11 = (ammoTransform.localPosition.y + 0.70000f) * 10;
+						float num12 = (ammoTransform.localPosition.y + 0.70000f) * 10;
 						Vector3 vector9 = ammoTransform.localEulerAngles;
-						float num13;
-						vector9.z = num13 = num12;
-						Vector3 vector10;
-						ammoTransform.localEulerAngles = vector10 = vector9;
+						vector9.z = num12;
+						ammoTransform.localEulerAngles = vector9;
 						Vector3 ammoPosition = ammoTransform.localPosition;
 						// Releasing it inside x -0.9 to -0.2 and y -0.34 to 0.14 seats it and
 						// refills the drum to 50.
@@ -2357,10 +2309,8 @@ public class M1928Constructor : MonoBehaviour
 				TutorialArrow.transform.position = new Vector3(0.39200f, 0.65900f, 1);
 				float num2 = 0.06520f;
 				Vector3 vector = TutorialArrow.transform.localScale;
-				float num3;
-				vector.x = num3 = num2;
-				Vector3 vector2;
-				TutorialArrow.transform.localScale = vector2 = vector;
+				vector.x = num2;
+				TutorialArrow.transform.localScale = vector;
 				arrowDestination = 0.33500f;
 			}
 			else
@@ -2369,10 +2319,8 @@ public class M1928Constructor : MonoBehaviour
 				TutorialArrow.transform.position = new Vector3(0.52200f, 0.65900f, 1);
 				float num4 = -0.06520f;
 				Vector3 vector3 = TutorialArrow.transform.localScale;
-				float num5;
-				vector3.x = num5 = num4;
-				Vector3 vector4;
-				TutorialArrow.transform.localScale = vector4 = vector3;
+				vector3.x = num4;
+				TutorialArrow.transform.localScale = vector3;
 				arrowDestination = 0.56000f;
 			}
 			if (isTutorialOn)
@@ -2436,51 +2384,40 @@ public class M1928Constructor : MonoBehaviour
 	{
 		int num = 0;
 		Color color = fadeIn.color;
-		float num2;
-		color.a = num2 = num;
-		Color color2;
-		fadeIn.color = color2 = color;
+		color.a = num;
+		fadeIn.color = color;
 		fadeIn.enabled = true;
 		// Alpha rises 0.025 per frame up to 0.5, so a fade lasts 20 frames.
 		for (float i = 0; i < 0.50000f; i += 0.02500f)
 		{
-			float num3 = num2 = i;
-			Color color3 = color = fadeIn.color;
-			float num4;
-			color3.a = num4 = num3;
-			Color color4;
-			fadeIn.color = color4 = color3;
+			float num3 = i;
+			color = fadeIn.color;
+			color.a = num3;
+			fadeIn.color = color;
 			yield return null;
 		}
-		float num5 = num2 = 0.50000f;
-		Color color5 = color = fadeIn.color;
-		float num6;
-		color5.a = num6 = num5;
-		Color color6;
-		fadeIn.color = color6 = color5;
+		float num5 = 0.50000f;
+		color = fadeIn.color;
+		color.a = num5;
+		fadeIn.color = color;
 	}
 
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
 	{
 		for (float i = 0.50000f; i > 0; i -= 0.02500f)
 		{
-			float num2;
-			float num3 = num2 = i;
+			float num3 = i;
 			Color color = fadeOut.color;
-			float num4;
-			color.a = num4 = num3;
-			Color color2;
-			fadeOut.color = color2 = color;
+			color.a = num3;
+			fadeOut.color = color;
 			yield return null;
 		}
 		// Alpha goes back to 0.5 after hiding, so the next enable shows at full strength at once.
 		fadeOut.enabled = false;
 		float num5 = 0.50000f;
 		Color color3 = fadeOut.color;
-		float num6;
-		color3.a = num6 = num5;
-		Color color4;
-		fadeOut.color = color4 = color3;
+		color3.a = num5;
+		fadeOut.color = color3;
 	}
 
 	public virtual void Main()

@@ -58,25 +58,25 @@ public class M240CameraControl : MonoBehaviour
 			{
 				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = transform.position;
-				float num2 = (position.x = num);
-				Vector3 vector3 = (transform.position = position);
+				position.x = num;
+				transform.position = position;
 				float num3 = 0.3999996f;
 				Vector3 position2 = transform.position;
-				float num4 = (position2.y = num3);
-				Vector3 vector5 = (transform.position = position2);
+				position2.y = num3;
+				transform.position = position2;
 			}
 			else
 			{
 				float num5 = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
 				Vector3 position3 = transform.position;
-				float num6 = (position3.x = num5);
-				Vector3 vector7 = (transform.position = position3);
+				position3.x = num5;
+				transform.position = position3;
 				// Without a silencer or knife, the zoomed camera may also move vertically within a
 				// narrow band.
 				float num7 = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
 				Vector3 position4 = transform.position;
-				float num8 = (position4.y = num7);
-				Vector3 vector9 = (transform.position = position4);
+				position4.y = num7;
+				transform.position = position4;
 			}
 		}
 		else if (silenced || knifeActive)
@@ -88,12 +88,12 @@ public class M240CameraControl : MonoBehaviour
 			transform.position = transform.position + vector10 * thumbstickDirection;
 			float num9 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
 			Vector3 position5 = transform.position;
-			float num10 = (position5.x = num9);
-			Vector3 vector12 = (transform.position = position5);
+			position5.x = num9;
+			transform.position = position5;
 			float num11 = 0.3999996f;
 			Vector3 position6 = transform.position;
-			float num12 = (position6.y = num11);
-			Vector3 vector14 = (transform.position = position6);
+			position6.y = num11;
+			transform.position = position6;
 		}
 	}
 

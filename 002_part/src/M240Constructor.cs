@@ -458,8 +458,7 @@ public class M240Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		if (paused == true)
 		{
 			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
@@ -581,8 +580,7 @@ public class M240Constructor : MonoBehaviour
 		{
 			float num = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 			Vector3 position = cameraTransform.position;
-			float result;
-			position.z = (result = num);
+			position.z = num;
 			cameraTransform.position = position;
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
@@ -649,8 +647,7 @@ public class M240Constructor : MonoBehaviour
 			{
 				float x = -0.122f;
 				Vector3 position = slide.transform.position;
-				float x2;
-				position.x = (x2 = x);
+				position.x = x;
 				slide.transform.position = position;
 				((Component)this).audio.PlayOneShot(pullBack);
 				hammerSoundHasTriggered = true;
@@ -675,8 +672,7 @@ public class M240Constructor : MonoBehaviour
 				hammerSoundHasTriggered = false;
 				float num2 = slideReturnPosition;
 				Vector3 position2 = slide.transform.position;
-				float result3;
-				position2.x = (result3 = num2);
+				position2.x = num2;
 				slide.transform.position = position2;
 				if (ammo > 0)
 				{
@@ -774,8 +770,7 @@ public class M240Constructor : MonoBehaviour
 							slideOffsetCalc = false;
 							float num4 = slideReturnPosition;
 							Vector3 position3 = slide.transform.position;
-							float result4;
-							position3.x = (result4 = num4);
+							position3.x = num4;
 							slide.transform.position = position3;
 						}
 					}
@@ -790,8 +785,7 @@ public class M240Constructor : MonoBehaviour
 						{
 							float y4 = ammoCrateReturnPosition;
 							Vector3 localPosition2 = ammoTransform.localPosition;
-							float z2;
-							localPosition2.y = (z2 = y4);
+							localPosition2.y = y4;
 							ammoTransform.localPosition = localPosition2;
 							((Component)this).audio.PlayOneShot(reload3);
 						}
@@ -1123,8 +1117,7 @@ public class M240Constructor : MonoBehaviour
 			((Renderer)ammoBoxOtherSide.renderer).enabled = true;
 			float num2 = -0.23f;
 			Vector3 position = ((Component)dirtParticles).transform.position;
-			float z;
-			position.z = (z = num2);
+			position.z = num2;
 			((Component)dirtParticles).transform.position = position;
 			// The tutorial step is re-applied so its hints are repositioned for the new side.
 			if (isTutorialOn)
@@ -1133,8 +1126,7 @@ public class M240Constructor : MonoBehaviour
 			}
 			int num3 = 180;
 			Vector3 localEulerAngles = ((Component)mainCamera).transform.localEulerAngles;
-			float y;
-			localEulerAngles.y = (y = num3);
+			localEulerAngles.y = num3;
 			((Component)mainCamera).transform.localEulerAngles = localEulerAngles;
 			viewDifferentOffset = 3.35f;
 			viewHeightJumpOffset = 0f;
@@ -1158,8 +1150,7 @@ public class M240Constructor : MonoBehaviour
 			((Renderer)ammoBoxOtherSide.renderer).enabled = false;
 			float num = -0.349f;
 			Vector3 position2 = ((Component)dirtParticles).transform.position;
-			float z2;
-			position2.z = (z2 = num);
+			position2.z = num;
 			((Component)dirtParticles).transform.position = position2;
 			if (isTutorialOn)
 			{
@@ -1167,8 +1158,7 @@ public class M240Constructor : MonoBehaviour
 			}
 			int num6 = 0;
 			Vector3 localEulerAngles2 = ((Component)mainCamera).transform.localEulerAngles;
-			float y2;
-			localEulerAngles2.y = (y2 = num6);
+			localEulerAngles2.y = num6;
 			((Component)mainCamera).transform.localEulerAngles = localEulerAngles2;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
@@ -1293,8 +1283,7 @@ public class M240Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		((Behaviour)TutorialArrow).enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = ((Component)TutorialArrow).transform;
+		Transform arrowTransform = ((Component)TutorialArrow).transform;
 		arrowAnimating = true;
 		// The arrow animates only during step 1. The loop ends as soon as the step changes or the
 		// tutorial is turned off.
@@ -1997,8 +1986,7 @@ public class M240Constructor : MonoBehaviour
 			{
 				float x = slideCalc;
 				Vector3 position = slide.transform.position;
-				float x2;
-				position.x = (x2 = x);
+				position.x = x;
 				slide.transform.position = position;
 			}
 			userSliding = true;
@@ -2077,8 +2065,7 @@ public class M240Constructor : MonoBehaviour
 				{
 					float y = ammoCrateReturnPosition + ammoControlOffset;
 					Vector3 localPosition = ammoTransform.localPosition;
-					float z;
-					localPosition.y = (z = y);
+					localPosition.y = y;
 					ammoTransform.localPosition = localPosition;
 					if (ammo > 0)
 					{
@@ -2090,8 +2077,7 @@ public class M240Constructor : MonoBehaviour
 								// while it is above its in-box position.
 								float num = ammoChainFeedPosition - ammoControlOffset * 2f;
 								Vector3 localPosition2 = ammoChainTransform.localPosition;
-								float result;
-								localPosition2.y = (result = num);
+								localPosition2.y = num;
 								ammoChainTransform.localPosition = localPosition2;
 							}
 							if (ammoChainLoaded)
@@ -2138,8 +2124,7 @@ public class M240Constructor : MonoBehaviour
 					}
 					float y3 = ammoChainBoxPosition + ammoControlOffset;
 					Vector3 localPosition3 = ammoChainTransform.localPosition;
-					float y2;
-					localPosition3.y = (y2 = y3);
+					localPosition3.y = y3;
 					ammoChainTransform.localPosition = localPosition3;
 					// Crossing 0.38 marks the chain as lifted above the gun. Dropping below 0.37
 					// unmarks it. The gap between the two keeps the state from flickering right at
@@ -2161,8 +2146,7 @@ public class M240Constructor : MonoBehaviour
 		{
 			float y4 = ammoCrateReturnPosition + ammoControlOffset;
 			Vector3 localPosition4 = ammoTransform.localPosition;
-			float z2;
-			localPosition4.y = (z2 = y4);
+			localPosition4.y = y4;
 			ammoTransform.localPosition = localPosition4;
 		}
 	}
@@ -2332,8 +2316,7 @@ public class M240Constructor : MonoBehaviour
 				// On the reverse side the arrow is mirrored with a negative x scale.
 				float x = 0.0652f;
 				Vector3 localScale = ((Component)TutorialArrow).transform.localScale;
-				float y;
-				localScale.x = (y = x);
+				localScale.x = x;
 				((Component)TutorialArrow).transform.localScale = localScale;
 				arrowDestination = 0.13f;
 			}
@@ -2343,8 +2326,7 @@ public class M240Constructor : MonoBehaviour
 				((Component)TutorialArrow).transform.position = new Vector3(0.656f, 0.552f, 0f);
 				float x2 = -0.0652f;
 				Vector3 localScale2 = ((Component)TutorialArrow).transform.localScale;
-				float y2;
-				localScale2.x = (y2 = x2);
+				localScale2.x = x2;
 				((Component)TutorialArrow).transform.localScale = localScale2;
 				arrowDestination = 0.8f;
 			}
