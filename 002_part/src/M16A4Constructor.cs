@@ -666,9 +666,9 @@ using UnityEngine;
 							// Only z is eased here. Dividing by slowMoFactor cancels the 0.25 time
 							// scale: at 60 fps in slow motion, deltaTime 0.004 × 25 / 0.25 gives
 							// the same 0.4 blend per frame as normal speed.
-							var val1 = Mathf.Lerp (cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, (Time.deltaTime * 25) / slowMoFactor);
+							var cameraZ = Mathf.Lerp (cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, (Time.deltaTime * 25) / slowMoFactor);
 							var position = cameraTransform.position;
-							position.z = val1;
+							position.z = cameraZ;
 							cameraTransform.position = position;
 						}
 					}
@@ -681,9 +681,9 @@ using UnityEngine;
 			else	{
 				if (mainCamera.transform.position.z != (originalCameraPosition).z + viewDifferentOffset)
 					{
-						var val1 = Mathf.Lerp (cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, (Time.deltaTime * 25) / slowMoFactor);
+						var cameraZ = Mathf.Lerp (cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, (Time.deltaTime * 25) / slowMoFactor);
 						var position = cameraTransform.position;
-						position.z = val1;
+						position.z = cameraZ;
 						cameraTransform.position = position;
 					}
 			}
@@ -883,18 +883,18 @@ using UnityEngine;
 						
 						// Maps how far the slide was pulled to the release volume. Release volume
 						// runs from 0 at slideCalc -0.13 to 1 at -0.21. At the racking stop
-						// (-0.177), val = 0.047 / 0.08 ≈ 0.59.
-						var val = -slideCalc - 0.13f;
-						val = Mathf.Clamp(val, 0, 0.08f);
-						val = val / 0.08f;
+						// (-0.177), letGoVolume = 0.047 / 0.08 ≈ 0.59.
+						var letGoVolume = -slideCalc - 0.13f;
+						letGoVolume = Mathf.Clamp(letGoVolume, 0, 0.08f);
+						letGoVolume = letGoVolume / 0.08f;
 						
 						
 						userSliding = false;
 						
 						// The release sound plays only when the volume is above 0.25, which means
 						// a pull further back than about -0.15.
-						if (val > 0.25f)
-						audio.PlayOneShot(letGo, val);
+						if (letGoVolume > 0.25f)
+						audio.PlayOneShot(letGo, letGoVolume);
 						
 						
 						topLock = false;
@@ -2072,9 +2072,9 @@ using UnityEngine;
 				{	
 					// Eases 4 × deltaTime / slowMoFactor of the remaining distance each tick. At
 					// 60 fps that is about 6.7% per tick.
-					var val = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
+					var arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
 					var xPos = arrowTransform.position;
-					xPos.x = val;
+					xPos.x = arrowX;
 					arrowTransform.position = xPos;
 
 					yield return new WaitForSeconds(0.016f);
@@ -2086,9 +2086,9 @@ using UnityEngine;
 				arrow2Animating = true;
 				while (tutorialStep == 3 && isTutorialOn)
 				{	
-					var val = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
+					var arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
 					var xPos = arrowTransform.position;
-					xPos.x = val;
+					xPos.x = arrowX;
 					arrowTransform.position = xPos;
 
 					yield return new WaitForSeconds(0.016f);
@@ -2225,40 +2225,40 @@ using UnityEngine;
 		public void ToggleFireMode ()
 		{
 			audio.PlayOneShot(menuSound1);
-			int _1, _2, _3, _4;
+			int mode1Angle, mode2Angle, mode3Angle, mode0Angle;
 			switch ( fireMode )
 			{
 				
 				case 0:
 					fireMode = 1;
 					
-					_1 = 90;
+					mode1Angle = 90;
 					var position1 = fireModeSwitchOtherSide.transform.localEulerAngles;
-					position1.z = _1;
+					position1.z = mode1Angle;
 					fireModeSwitchOtherSide.transform.localEulerAngles = position1;
 					break;
 				case 1:
 					fireMode = 2;
 					
-					_2 = 0;
+					mode2Angle = 0;
 					var position2 = fireModeSwitchOtherSide.transform.localEulerAngles;
-					position2.z = _2;
+					position2.z = mode2Angle;
 					fireModeSwitchOtherSide.transform.localEulerAngles = position2;
 					break;
 				case 2:
 					fireMode = 3;
 					
-					_3 = 90;
+					mode3Angle = 90;
 					var position3 = fireModeSwitchOtherSide.transform.localEulerAngles;
-					position3.z = _3;
+					position3.z = mode3Angle;
 					fireModeSwitchOtherSide.transform.localEulerAngles = position3;
 					break;
 				case 3:
 					fireMode = 0;
 					
-					_4 = 180;
+					mode0Angle = 180;
 					var position = fireModeSwitchOtherSide.transform.localEulerAngles;
-					position.z = _4;
+					position.z = mode0Angle;
 					fireModeSwitchOtherSide.transform.localEulerAngles = position;
 					break;
 				
@@ -3101,11 +3101,11 @@ using UnityEngine;
 		
 		public IEnumerator ShellSpinFast (GameObject shell)
 		{
-			int q = 0;
+			int spinPass = 0;
 			
 			// Fast spin uses every other row and repeats the pass twice. That is 56 frames, but
 			// covering twice the turns.
-			while (q < 2) {
+			while (spinPass < 2) {
 				for (float i = 1; i < 8; i += 1) {
 					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i,0));
 					yield return new WaitForSeconds(animationFrameTime);
@@ -3118,7 +3118,7 @@ using UnityEngine;
 					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i,-0.375f));
 					yield return new WaitForSeconds(animationFrameTime);
 				}
-							q += 1;
+							spinPass += 1;
 			}
 
 
@@ -3135,8 +3135,8 @@ using UnityEngine;
 		public void UpdateClip ()
 		{
 			
-			var a = ammo;
-			switch ( a )
+			var ammoCount = ammo;
+			switch ( ammoCount )
 			{
 				case 0:
 					clipIndicator.guiTexture.texture = ammo0;
@@ -3544,9 +3544,9 @@ using UnityEngine;
     								
     								// Tilts the new magazine by ten degrees per unit of x away
     								// from 0.3 while it is carried.
-    								var val = (ammoTransform.localPosition.x - 0.3f) * 10;
+    								var tilt = (ammoTransform.localPosition.x - 0.3f) * 10;
     								var rotation = ammoTransform.localEulerAngles;
-									rotation.z = val;
+									rotation.z = tilt;
 									ammoTransform.localEulerAngles = rotation;
     								
     								var pos = ammoTransform.localPosition;

@@ -46,22 +46,22 @@ public class M1887CameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            var a = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x,
+            var direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x,
                 moveTouchPad.position.y, 0));
-            var vector = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            var absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Scales by the larger of the two stick axes, so a stick at (0.3, -0.8) moves at speed
             // * 0.8.
-            a *= speed * (vector.x <= vector.y ? vector.y : vector.x);
-            a *= Time.deltaTime;
-            transform.position += a * thumbstickDirection;
-            var x = transform.position;
+            direction *= speed * (absJoyPos.x <= absJoyPos.y ? absJoyPos.y : absJoyPos.x);
+            direction *= Time.deltaTime;
+            transform.position += direction * thumbstickDirection;
+            var position = transform.position;
             // X is clamped after moving, so a frame can overshoot but never ends outside the
             // range.
-            x.x = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
-            transform.position = x;
-            var y = transform.position;
-            y.y = Mathf.Clamp(transform.position.y, 0.4f, 0.45f);
-            transform.position = y;
+            position.x = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+            transform.position = position;
+            position = transform.position;
+            position.y = Mathf.Clamp(transform.position.y, 0.4f, 0.45f);
+            transform.position = position;
         }
     }
 
@@ -80,9 +80,9 @@ public class M1887CameraControl : MonoBehaviour
         {
             // Each step keeps 65% of X, so after 8 steps about 3% of the offset remains, e.g. 0.2
             // ends near 0.006.
-            var num = transform.position.x * 0.65f;
+            var scaledX = transform.position.x * 0.65f;
             var position = transform.position;
-            position.x = num;
+            position.x = scaledX;
             transform.position = position;
             yield return new WaitForSeconds(0.003f);
             zoomStep++;

@@ -42,59 +42,59 @@ public class M1903CameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            Vector3 val = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 val2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Speed scales with the larger axis magnitude, so a stick at (0.5, 0) with speed 4
             // moves 0.5 * 4 * 0.5 = 1 unit per second.
-            float num = val2.x <= val2.y ? val2.y : val2.x;
-            val *= speed * num;
-            val *= Time.deltaTime;
+            float largerAxis = absJoyPos.x <= absJoyPos.y ? absJoyPos.y : absJoyPos.x;
+            direction *= speed * largerAxis;
+            direction *= Time.deltaTime;
             // A negative thumbstickDirection inverts the pan.
-            transform.position = transform.position + val * thumbstickDirection;
+            transform.position = transform.position + direction * thumbstickDirection;
             if (silenced || knifeActive)
             {
                 // A silencer or knife allows a wider right limit, 0.35 instead of 0.231532.
-                float num2 = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+                float clampedX = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
                 Vector3 position = transform.position;
-                position.x = num2;
+                position.x = clampedX;
                 transform.position = position;
                 // Height is reset after the move, so stick input never changes y.
-                float num4 = 0.3999996f;
+                float pinnedY = 0.3999996f;
                 Vector3 position2 = transform.position;
-                position2.y = num4;
+                position2.y = pinnedY;
                 transform.position = position2;
             }
             else
             {
-                float num6 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+                float clampedX = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
                 Vector3 position3 = transform.position;
-                position3.x = num6;
+                position3.x = clampedX;
                 transform.position = position3;
-                float num7 = 0.3999996f;
+                float pinnedY = 0.3999996f;
                 Vector3 position4 = transform.position;
-                position4.y = num7;
+                position4.y = pinnedY;
                 transform.position = position4;
             }
         }
         else if (silenced || knifeActive)
         {
-            Vector3 val7 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 val8 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-            float num9 = val8.x <= val8.y ? val8.y : val8.x;
-            val7 *= speed * num9;
-            val7 *= Time.deltaTime;
-            transform.position = transform.position + val7 * thumbstickDirection;
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            float largerAxis = absJoyPos.x <= absJoyPos.y ? absJoyPos.y : absJoyPos.x;
+            direction *= speed * largerAxis;
+            direction *= Time.deltaTime;
+            transform.position = transform.position + direction * thumbstickDirection;
             // X is not clamped while following a grenade; y is still pinned below.
             if (!followingGrenade)
             {
-                float num10 = Mathf.Clamp(transform.position.x, -0.08f, 0.18f);
+                float clampedX = Mathf.Clamp(transform.position.x, -0.08f, 0.18f);
                 Vector3 position5 = transform.position;
-                position5.x = num10;
+                position5.x = clampedX;
                 transform.position = position5;
             }
-            float num12 = 0.3999996f;
+            float pinnedY = 0.3999996f;
             Vector3 position6 = transform.position;
-            position6.y = num12;
+            position6.y = pinnedY;
             transform.position = position6;
         }
     }

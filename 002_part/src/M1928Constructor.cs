@@ -573,8 +573,8 @@ public class M1928Constructor : MonoBehaviour
 		thumbstickControlGUI.enabled = false;
 		// A missing key reads as 0, which gives the regular direction. Only a stored -1 inverts
 		// it.
-		float num = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (num == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -617,13 +617,13 @@ public class M1928Constructor : MonoBehaviour
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
 		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
 		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = ((float)Math.Sqrt(num * num + num2 * num2 + num3 * num3) );
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeStrength = ((float)Math.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ) );
 		// A shake counts when the deviation magnitude reaches 2.2 and at least 0.5 s have passed
 		// since the last one. lastTime is refreshed even when the shake neither fires nor bumps.
-		if (!((double)num4 < 2.20d) && !(Time.time <= lastTime + 0.50f))
+		if (!((double)shakeStrength < 2.20d) && !(Time.time <= lastTime + 0.50f))
 		{
 			// needsBump is read here before it is cleared below, so one shake either fires or
 			// bumps, never both.
@@ -642,7 +642,7 @@ public class M1928Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool isTrue = true;
 		if (!zoomedIn)
 		{
 			if (!zoomedOut)
@@ -659,10 +659,10 @@ public class M1928Constructor : MonoBehaviour
 				}
 				else if (!RuntimeServices.EqualityOperator(mainCamera.transform.position.z, originalCameraPosition + new Vector3(0, 0, viewDifferentOffset)))
 				{
-					float num = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
-					Vector3 vector = cameraTransform.position;
-					vector.z = num;
-					cameraTransform.position = vector;
+					float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
+					Vector3 position = cameraTransform.position;
+					position.z = cameraZ;
+					cameraTransform.position = position;
 					tutorialCameraOffset = cameraTransform.position.x - originalCameraPosition.x;
 					if (isTutorialOn)
 					{
@@ -670,26 +670,26 @@ public class M1928Constructor : MonoBehaviour
 						{
 							// Tutorial markers follow the camera's sideways drift at 1.22 times
 							// its x offset, with the sign mirrored when the view is flipped.
-							float num3 = 0.25870000f - tutorialCameraOffset * 1.22f;
-							Vector3 vector3 = TutorialTrigger.transform.position;
-							vector3.x = num3;
-							TutorialTrigger.transform.position = vector3;
-							float num5 = 0.21420001f - tutorialCameraOffset * 1.22f;
-							Vector3 vector5 = TutorialSlide.transform.position;
-							vector5.x = num5;
-							TutorialSlide.transform.position = vector5;
+							float triggerHintX = 0.25870000f - tutorialCameraOffset * 1.22f;
+							Vector3 triggerHintPosition = TutorialTrigger.transform.position;
+							triggerHintPosition.x = triggerHintX;
+							TutorialTrigger.transform.position = triggerHintPosition;
+							float slideHintX = 0.21420001f - tutorialCameraOffset * 1.22f;
+							Vector3 slideHintPosition = TutorialSlide.transform.position;
+							slideHintPosition.x = slideHintX;
+							TutorialSlide.transform.position = slideHintPosition;
 							arrowDestination = 0.14480001f - tutorialCameraOffset * 1.22f;
 						}
 						else
 						{
-							float num7 = 0.56830001f + tutorialCameraOffset * 1.22f;
-							Vector3 vector7 = TutorialTrigger.transform.position;
-							vector7.x = num7;
-							TutorialTrigger.transform.position = vector7;
-							float num9 = .66800000f + tutorialCameraOffset * 1.22f;
-							Vector3 vector9 = TutorialSlide.transform.position;
-							vector9.x = num9;
-							TutorialSlide.transform.position = vector9;
+							float triggerHintX = 0.56830001f + tutorialCameraOffset * 1.22f;
+							Vector3 triggerHintPosition = TutorialTrigger.transform.position;
+							triggerHintPosition.x = triggerHintX;
+							TutorialTrigger.transform.position = triggerHintPosition;
+							float slideHintX = .66800000f + tutorialCameraOffset * 1.22f;
+							Vector3 slideHintPosition = TutorialSlide.transform.position;
+							slideHintPosition.x = slideHintX;
+							TutorialSlide.transform.position = slideHintPosition;
 							arrowDestination = .73820000f + tutorialCameraOffset * 1.22f;
 						}
 					}
@@ -702,10 +702,10 @@ public class M1928Constructor : MonoBehaviour
 		}
 		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
-			float num11 = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
-			Vector3 vector11 = cameraTransform.position;
-			vector11.z = num11;
-			cameraTransform.position = vector11;
+			float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
+			Vector3 position = cameraTransform.position;
+			position.z = cameraZ;
+			cameraTransform.position = position;
 		}
 		if (!ammoAttached && ammoOnscreen)
 		{
@@ -713,10 +713,10 @@ public class M1928Constructor : MonoBehaviour
 			{
 				// A dropped magazine falls faster each frame: 0.05 on the first frame, 0.065 on
 				// the next, adding 0.015 each time until it passes -7 and a new one is fetched.
-				float num13 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				Vector3 vector13 = ammoTransform.localPosition;
-				vector13.y = num13;
-				ammoTransform.localPosition = vector13;
+				float ammoY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = ammoY;
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration = ammoAcceleration + 0.015f;
 			}
 			if (ammoTransform.localPosition.y < -7)
@@ -732,10 +732,10 @@ public class M1928Constructor : MonoBehaviour
 			// letting go makes it fall, and past -10 it is replaced.
 			if (!ammoControlTouched && newAmmoTouchedOnce)
 			{
-				float num15 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				Vector3 vector15 = ammoTransform.localPosition;
-				vector15.y = num15;
-				ammoTransform.localPosition = vector15;
+				float ammoY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = ammoY;
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration = ammoAcceleration + 0.015f;
 			}
 			if (ammoTransform.localPosition.y < -10)
@@ -759,7 +759,7 @@ public class M1928Constructor : MonoBehaviour
 			audio.PlayOneShot(menuSound1);
 			StartCoroutine(ToggleSettings());
 		}
-		if (userSliding == flag)
+		if (userSliding == isTrue)
 		{
 			// Pulling the slide past -0.0114 cocks it once per pull. The latch keeps the sound and
 			// ejection from repeating while the finger stays back, and the slide is snapped fully
@@ -767,10 +767,10 @@ public class M1928Constructor : MonoBehaviour
 			if (!(slideCalc >= -0.01140f) && !hammerSoundHasTriggered)
 			{
 				hammerSoundHasTriggered = true;
-				float num17 = 0.06880f;
-				Vector3 vector17 = slide.transform.localPosition;
-				vector17.x = num17;
-				slide.transform.localPosition = vector17;
+				float slideX = 0.06880f;
+				Vector3 slidePosition = slide.transform.localPosition;
+				slidePosition.x = slideX;
+				slide.transform.localPosition = slidePosition;
 				// A live round already chambered is thrown out when the slide is racked again,
 				// unless a shot is in progress.
 				if (chambered && !isFiring)
@@ -792,10 +792,10 @@ public class M1928Constructor : MonoBehaviour
 			if (!(slideCalc <= slideReturnPosition - 0.01f) && hammerSoundHasTriggered)
 			{
 				hammerSoundHasTriggered = false;
-				float num19 = slideReturnPosition;
-				Vector3 vector19 = slide.transform.position;
-				vector19.x = num19;
-				slide.transform.position = vector19;
+				float slideX = slideReturnPosition;
+				Vector3 slidePosition = slide.transform.position;
+				slidePosition.x = slideX;
+				slide.transform.position = slidePosition;
 				if (ammo > 0)
 				{
 					chambered = true;
@@ -866,7 +866,7 @@ public class M1928Constructor : MonoBehaviour
 				upY = (int)Input.mousePosition.y;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == isTrue)
 					{
 						// Letting go with the slide cocked locks it back (topLock), which is the
 						// state firing needs. Otherwise the slide springs home.
@@ -879,11 +879,11 @@ public class M1928Constructor : MonoBehaviour
 							// Release volume scales with how far the slide was pulled: -slideCalc
 							// is clamped to 0..0.08 and divided by 0.08, so a pull to -0.04 plays
 							// at half volume.
-							float num21 = -slideCalc;
-							num21 = Mathf.Clamp(num21, 0, 0.080f);
-							num21 = num21 / 0.080f;
+							float letGoVolume = -slideCalc;
+							letGoVolume = Mathf.Clamp(letGoVolume, 0, 0.080f);
+							letGoVolume = letGoVolume / 0.080f;
 							userSliding = false;
-							audio.PlayOneShot(letGo, num21);
+							audio.PlayOneShot(letGo, letGoVolume);
 							topLock = false;
 							topLockOffset = 0;
 							if (hammerSoundHasTriggered)
@@ -902,18 +902,18 @@ public class M1928Constructor : MonoBehaviour
 							}
 							hammerSoundHasTriggered = false;
 							slideOffsetCalc = false;
-							float num22 = slideReturnPosition;
-							Vector3 vector21 = slide.transform.position;
-							vector21.x = num22;
-							slide.transform.position = vector21;
+							float slideX = slideReturnPosition;
+							Vector3 slidePosition = slide.transform.position;
+							slidePosition.x = slideX;
+							slide.transform.position = slidePosition;
 						}
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
-					float num24 = triggerReturnPosition;
-					Vector3 vector23 = trigger.transform.localPosition;
-					vector23.x = num24;
-					trigger.transform.localPosition = vector23;
+					float triggerX = triggerReturnPosition;
+					Vector3 triggerPosition = trigger.transform.localPosition;
+					triggerPosition.x = triggerX;
+					trigger.transform.localPosition = triggerPosition;
 					sightsTouched = false;
 					// Restores the colliders that were switched off while a magazine was being
 					// dragged.
@@ -923,10 +923,10 @@ public class M1928Constructor : MonoBehaviour
 					{
 						if (ammoAttached)
 						{
-							float num26 = ammoCrateReturnPosition;
-							Vector3 vector25 = ammoTransform.localPosition;
-							vector25.y = num26;
-							ammoTransform.localPosition = vector25;
+							float ammoY = ammoCrateReturnPosition;
+							Vector3 ammoPosition = ammoTransform.localPosition;
+							ammoPosition.y = ammoY;
+							ammoTransform.localPosition = ammoPosition;
 						}
 						// Shrinks the magazine collider back from its enlarged drag size.
 						magazineBoxCollider.size = new Vector3(0.090f, 0.120f, 0.050f);
@@ -1255,10 +1255,10 @@ public class M1928Constructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			int c = 180;
-			Vector3 vector = mainCamera.transform.localEulerAngles;
-			vector.y = c;
-			mainCamera.transform.localEulerAngles = vector;
+			int cameraAngleY = 180;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = cameraAngleY;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.36000f;
 			viewHeightJumpOffset = 0;
 			movingToOtherSide = false;
@@ -1283,10 +1283,10 @@ public class M1928Constructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			int num2 = 0;
-			Vector3 vector3 = mainCamera.transform.localEulerAngles;
-			vector3.y = num2;
-			mainCamera.transform.localEulerAngles = vector3;
+			int cameraAngleY = 0;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = cameraAngleY;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
 			movingToOtherSide = false;
@@ -1412,10 +1412,10 @@ public class M1928Constructor : MonoBehaviour
 		// the loop.
 		while (tutorialStep == 1 && isTutorialOn)
 		{
-			float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-			Vector3 vector2 = arrowTransform.position;
-			vector2.x = num;
-			arrowTransform.position = vector2;
+			float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+			Vector3 arrowPosition = arrowTransform.position;
+			arrowPosition.x = arrowX;
+			arrowTransform.position = arrowPosition;
 			yield return new WaitForSeconds(0.01600f);
 		}
 		arrowAnimating = false;
@@ -1720,68 +1720,68 @@ public class M1928Constructor : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.06500f);
 		GameObject ejectedShell = null;
-		int num = ejectShellReference;
-		if (num == 1)
+		int shellIndex = ejectShellReference;
+		if (shellIndex == 1)
 		{
 			ejectedShell = shell1;
 		}
-		else if (num == 2)
+		else if (shellIndex == 2)
 		{
 			ejectedShell = shell2;
 		}
-		else if (num == 3)
+		else if (shellIndex == 3)
 		{
 			ejectedShell = shell3;
 		}
-		else if (num == 4)
+		else if (shellIndex == 4)
 		{
 			ejectedShell = shell4;
 		}
-		else if (num == 5)
+		else if (shellIndex == 5)
 		{
 			ejectedShell = shell5;
 		}
-		else if (num == 6)
+		else if (shellIndex == 6)
 		{
 			ejectedShell = shell6;
 		}
-		else if (num == 7)
+		else if (shellIndex == 7)
 		{
 			ejectedShell = shell7;
 		}
-		else if (num == 8)
+		else if (shellIndex == 8)
 		{
 			ejectedShell = shell8;
 		}
-		else if (num == 9)
+		else if (shellIndex == 9)
 		{
 			ejectedShell = shell9;
 		}
-		else if (num == 10)
+		else if (shellIndex == 10)
 		{
 			ejectedShell = shell10;
 		}
-		else if (num == 11)
+		else if (shellIndex == 11)
 		{
 			ejectedShell = shell11;
 		}
-		else if (num == 12)
+		else if (shellIndex == 12)
 		{
 			ejectedShell = shell12;
 		}
-		else if (num == 13)
+		else if (shellIndex == 13)
 		{
 			ejectedShell = shell13;
 		}
-		else if (num == 14)
+		else if (shellIndex == 14)
 		{
 			ejectedShell = shell14;
 		}
-		else if (num == 15)
+		else if (shellIndex == 15)
 		{
 			ejectedShell = shell15;
 		}
-		else if (num == 16)
+		else if (shellIndex == 16)
 		{
 			ejectedShell = shell16;
 		}
@@ -1844,12 +1844,12 @@ public class M1928Constructor : MonoBehaviour
 	public virtual void UpdateClip()
 	{
 		// Only counts 0 to 50 have a texture. Any other value leaves the indicator unchanged.
-		int num = ammo;
-		if (num == 0)
+		int ammoCount = ammo;
+		if (ammoCount == 0)
 		{
 			clipIndicator.texture = ammo0;
 		}
-		else if (num == 1)
+		else if (ammoCount == 1)
 		{
 			clipIndicator.texture = ammo1;
 			// With unlimited ammo the count jumps back to 50 whenever it reaches 1, while the
@@ -1859,199 +1859,199 @@ public class M1928Constructor : MonoBehaviour
 				ammo = 50;
 			}
 		}
-		else if (num == 2)
+		else if (ammoCount == 2)
 		{
 			clipIndicator.texture = ammo2;
 		}
-		else if (num == 3)
+		else if (ammoCount == 3)
 		{
 			clipIndicator.texture = ammo3;
 		}
-		else if (num == 4)
+		else if (ammoCount == 4)
 		{
 			clipIndicator.texture = ammo4;
 		}
-		else if (num == 5)
+		else if (ammoCount == 5)
 		{
 			clipIndicator.texture = ammo5;
 		}
-		else if (num == 6)
+		else if (ammoCount == 6)
 		{
 			clipIndicator.texture = ammo6;
 		}
-		else if (num == 7)
+		else if (ammoCount == 7)
 		{
 			clipIndicator.texture = ammo7;
 		}
-		else if (num == 8)
+		else if (ammoCount == 8)
 		{
 			clipIndicator.texture = ammo8;
 		}
-		else if (num == 9)
+		else if (ammoCount == 9)
 		{
 			clipIndicator.texture = ammo9;
 		}
-		else if (num == 10)
+		else if (ammoCount == 10)
 		{
 			clipIndicator.texture = ammo10;
 		}
-		else if (num == 11)
+		else if (ammoCount == 11)
 		{
 			clipIndicator.texture = ammo11;
 		}
-		else if (num == 12)
+		else if (ammoCount == 12)
 		{
 			clipIndicator.texture = ammo12;
 		}
-		else if (num == 13)
+		else if (ammoCount == 13)
 		{
 			clipIndicator.texture = ammo13;
 		}
-		else if (num == 14)
+		else if (ammoCount == 14)
 		{
 			clipIndicator.texture = ammo14;
 		}
-		else if (num == 15)
+		else if (ammoCount == 15)
 		{
 			clipIndicator.texture = ammo15;
 		}
-		else if (num == 16)
+		else if (ammoCount == 16)
 		{
 			clipIndicator.texture = ammo16;
 		}
-		else if (num == 17)
+		else if (ammoCount == 17)
 		{
 			clipIndicator.texture = ammo17;
 		}
-		else if (num == 18)
+		else if (ammoCount == 18)
 		{
 			clipIndicator.texture = ammo18;
 		}
-		else if (num == 19)
+		else if (ammoCount == 19)
 		{
 			clipIndicator.texture = ammo19;
 		}
-		else if (num == 20)
+		else if (ammoCount == 20)
 		{
 			clipIndicator.texture = ammo20;
 		}
-		else if (num == 21)
+		else if (ammoCount == 21)
 		{
 			clipIndicator.texture = ammo21;
 		}
-		else if (num == 22)
+		else if (ammoCount == 22)
 		{
 			clipIndicator.texture = ammo22;
 		}
-		else if (num == 23)
+		else if (ammoCount == 23)
 		{
 			clipIndicator.texture = ammo23;
 		}
-		else if (num == 24)
+		else if (ammoCount == 24)
 		{
 			clipIndicator.texture = ammo24;
 		}
-		else if (num == 25)
+		else if (ammoCount == 25)
 		{
 			clipIndicator.texture = ammo25;
 		}
-		else if (num == 26)
+		else if (ammoCount == 26)
 		{
 			clipIndicator.texture = ammo26;
 		}
-		else if (num == 27)
+		else if (ammoCount == 27)
 		{
 			clipIndicator.texture = ammo27;
 		}
-		else if (num == 28)
+		else if (ammoCount == 28)
 		{
 			clipIndicator.texture = ammo28;
 		}
-		else if (num == 29)
+		else if (ammoCount == 29)
 		{
 			clipIndicator.texture = ammo29;
 		}
-		else if (num == 30)
+		else if (ammoCount == 30)
 		{
 			clipIndicator.texture = ammo30;
 		}
-		else if (num == 31)
+		else if (ammoCount == 31)
 		{
 			clipIndicator.texture = ammo31;
 		}
-		else if (num == 32)
+		else if (ammoCount == 32)
 		{
 			clipIndicator.texture = ammo32;
 		}
-		else if (num == 33)
+		else if (ammoCount == 33)
 		{
 			clipIndicator.texture = ammo33;
 		}
-		else if (num == 34)
+		else if (ammoCount == 34)
 		{
 			clipIndicator.texture = ammo34;
 		}
-		else if (num == 35)
+		else if (ammoCount == 35)
 		{
 			clipIndicator.texture = ammo35;
 		}
-		else if (num == 36)
+		else if (ammoCount == 36)
 		{
 			clipIndicator.texture = ammo36;
 		}
-		else if (num == 37)
+		else if (ammoCount == 37)
 		{
 			clipIndicator.texture = ammo37;
 		}
-		else if (num == 38)
+		else if (ammoCount == 38)
 		{
 			clipIndicator.texture = ammo38;
 		}
-		else if (num == 39)
+		else if (ammoCount == 39)
 		{
 			clipIndicator.texture = ammo39;
 		}
-		else if (num == 40)
+		else if (ammoCount == 40)
 		{
 			clipIndicator.texture = ammo40;
 		}
-		else if (num == 41)
+		else if (ammoCount == 41)
 		{
 			clipIndicator.texture = ammo41;
 		}
-		else if (num == 42)
+		else if (ammoCount == 42)
 		{
 			clipIndicator.texture = ammo42;
 		}
-		else if (num == 43)
+		else if (ammoCount == 43)
 		{
 			clipIndicator.texture = ammo43;
 		}
-		else if (num == 44)
+		else if (ammoCount == 44)
 		{
 			clipIndicator.texture = ammo44;
 		}
-		else if (num == 45)
+		else if (ammoCount == 45)
 		{
 			clipIndicator.texture = ammo45;
 		}
-		else if (num == 46)
+		else if (ammoCount == 46)
 		{
 			clipIndicator.texture = ammo46;
 		}
-		else if (num == 47)
+		else if (ammoCount == 47)
 		{
 			clipIndicator.texture = ammo47;
 		}
-		else if (num == 48)
+		else if (ammoCount == 48)
 		{
 			clipIndicator.texture = ammo48;
 		}
-		else if (num == 49)
+		else if (ammoCount == 49)
 		{
 			clipIndicator.texture = ammo49;
 		}
-		else if (num == 50)
+		else if (ammoCount == 50)
 		{
 			clipIndicator.texture = ammo50;
 		}
@@ -2082,36 +2082,36 @@ public class M1928Constructor : MonoBehaviour
 	public virtual IEnumerator EjectBullet()
 	{
 		GameObject ejectedBullet = null;
-		int num = ejectBulletReference;
-		if (num == 1)
+		int bulletIndex = ejectBulletReference;
+		if (bulletIndex == 1)
 		{
 			ejectedBullet = bullet1;
 		}
-		else if (num == 2)
+		else if (bulletIndex == 2)
 		{
 			ejectedBullet = bullet2;
 		}
-		else if (num == 3)
+		else if (bulletIndex == 3)
 		{
 			ejectedBullet = bullet3;
 		}
-		else if (num == 4)
+		else if (bulletIndex == 4)
 		{
 			ejectedBullet = bullet4;
 		}
-		else if (num == 5)
+		else if (bulletIndex == 5)
 		{
 			ejectedBullet = bullet5;
 		}
-		else if (num == 6)
+		else if (bulletIndex == 6)
 		{
 			ejectedBullet = bullet6;
 		}
-		else if (num == 7)
+		else if (bulletIndex == 7)
 		{
 			ejectedBullet = bullet7;
 		}
-		else if (num == 8)
+		else if (bulletIndex == 8)
 		{
 			ejectedBullet = bullet8;
 		}
@@ -2192,10 +2192,10 @@ public class M1928Constructor : MonoBehaviour
 				// it holds its last place.
 				if (!(slideCalc <= -0.01200f) && !(slideCalc >= slideReturnPosition))
 				{
-					float num = slideCalc;
-					Vector3 vector = slide.transform.position;
-					vector.x = num;
-					slide.transform.position = vector;
+					float slideX = slideCalc;
+					Vector3 slidePosition = slide.transform.position;
+					slidePosition.x = slideX;
+					slide.transform.position = slidePosition;
 				}
 				userSliding = true;
 			}
@@ -2208,11 +2208,11 @@ public class M1928Constructor : MonoBehaviour
 				}
 				// Turns the sight 1200 degrees per world unit of drag, clamped to 0 to 90, so a
 				// drag of 0.05 turns it 60°.
-				float num3 = sightsCurrent + (hit.point.x - sightsOriginal) * 1200;
-				float num5 = Mathf.Clamp(num3, 0, 90);
-				Vector3 vector3 = sight.transform.localEulerAngles;
-				vector3.z = num5;
-				sight.transform.localEulerAngles = vector3;
+				float sightAngle = sightsCurrent + (hit.point.x - sightsOriginal) * 1200;
+				float clampedSightAngle = Mathf.Clamp(sightAngle, 0, 90);
+				Vector3 sightAngles = sight.transform.localEulerAngles;
+				sightAngles.z = clampedSightAngle;
+				sight.transform.localEulerAngles = sightAngles;
 			}
 			// Once grabbed, the magazine keeps following even when the ray hits something else.
 			if (hit.collider.name == "MagazineControl" || ammoControlTouched)
@@ -2241,10 +2241,10 @@ public class M1928Constructor : MonoBehaviour
 					// An attached magazine can only be pulled down, never above its seat.
 					if (!(ammoControlOffset > 0))
 					{
-						float num7 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 vector5 = ammoTransform.localPosition;
-						vector5.y = num7;
-						ammoTransform.localPosition = vector5;
+						float ammoY = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = ammoY;
+						ammoTransform.localPosition = ammoPosition;
 					}
 					// Pulling more than 0.25 below the seat, which is 0.025 of finger travel,
 					// detaches it and empties the count. Update then lets it fall.
@@ -2259,20 +2259,20 @@ public class M1928Constructor : MonoBehaviour
 				{
 					if (ammoOnscreen)
 					{
-						float num9 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 vector7 = ammoTransform.localPosition;
-						vector7.y = num9;
-						ammoTransform.localPosition = vector7;
+						float ammoY = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = ammoY;
+						ammoTransform.localPosition = ammoPosition;
 					}
 					if (newAmmoOnScreen)
 					{
 						ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0);
 						// The new magazine tilts with height, 10° per unit above -0.7, so at y =
 						// -0.5 it is tilted 2°.
-						float num12 = (ammoTransform.localPosition.y + 0.70000f) * 10;
-						Vector3 vector9 = ammoTransform.localEulerAngles;
-						vector9.z = num12;
-						ammoTransform.localEulerAngles = vector9;
+						float tilt = (ammoTransform.localPosition.y + 0.70000f) * 10;
+						Vector3 rotation = ammoTransform.localEulerAngles;
+						rotation.z = tilt;
+						ammoTransform.localEulerAngles = rotation;
 						Vector3 ammoPosition = ammoTransform.localPosition;
 						// Releasing it inside x -0.9 to -0.2 and y -0.34 to 0.14 seats it and
 						// refills the drum to 50.
@@ -2299,28 +2299,28 @@ public class M1928Constructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int num = tutorialStep;
-		if (num == 1)
+		int step = tutorialStep;
+		if (step == 1)
 		{
 			tutorialText.texture = tutorialStep1;
 			if (viewNormal)
 			{
 				TutorialSlide.transform.position = new Vector3(0.51200f, 0.73900f, 1);
 				TutorialArrow.transform.position = new Vector3(0.39200f, 0.65900f, 1);
-				float num2 = 0.06520f;
-				Vector3 vector = TutorialArrow.transform.localScale;
-				vector.x = num2;
-				TutorialArrow.transform.localScale = vector;
+				float xScale = 0.06520f;
+				Vector3 scale = TutorialArrow.transform.localScale;
+				scale.x = xScale;
+				TutorialArrow.transform.localScale = scale;
 				arrowDestination = 0.33500f;
 			}
 			else
 			{
 				TutorialSlide.transform.position = new Vector3(0.48900f, 0.73900f, 1);
 				TutorialArrow.transform.position = new Vector3(0.52200f, 0.65900f, 1);
-				float num4 = -0.06520f;
-				Vector3 vector3 = TutorialArrow.transform.localScale;
-				vector3.x = num4;
-				TutorialArrow.transform.localScale = vector3;
+				float xScale = -0.06520f;
+				Vector3 scale = TutorialArrow.transform.localScale;
+				scale.x = xScale;
+				TutorialArrow.transform.localScale = scale;
 				arrowDestination = 0.56000f;
 			}
 			if (isTutorialOn)
@@ -2343,7 +2343,7 @@ public class M1928Constructor : MonoBehaviour
 				}
 			}
 		}
-		else if (num == 2)
+		else if (step == 2)
 		{
 			tutorialText.texture = tutorialStep3;
 			if (viewNormal)
@@ -2370,11 +2370,11 @@ public class M1928Constructor : MonoBehaviour
 				}
 			}
 		}
-		else if (num == 4)
+		else if (step == 4)
 		{
 			tutorialText.texture = tutorialStep4;
 		}
-		else if (num == 5)
+		else if (step == 5)
 		{
 			tutorialText.texture = tutorialStep5;
 		}
@@ -2382,23 +2382,23 @@ public class M1928Constructor : MonoBehaviour
 
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		int num = 0;
+		int startAlpha = 0;
 		Color color = fadeIn.color;
-		color.a = num;
+		color.a = startAlpha;
 		fadeIn.color = color;
 		fadeIn.enabled = true;
 		// Alpha rises 0.025 per frame up to 0.5, so a fade lasts 20 frames.
 		for (float i = 0; i < 0.50000f; i += 0.02500f)
 		{
-			float num3 = i;
+			float alpha = i;
 			color = fadeIn.color;
-			color.a = num3;
+			color.a = alpha;
 			fadeIn.color = color;
 			yield return null;
 		}
-		float num5 = 0.50000f;
+		float endAlpha = 0.50000f;
 		color = fadeIn.color;
-		color.a = num5;
+		color.a = endAlpha;
 		fadeIn.color = color;
 	}
 
@@ -2406,18 +2406,18 @@ public class M1928Constructor : MonoBehaviour
 	{
 		for (float i = 0.50000f; i > 0; i -= 0.02500f)
 		{
-			float num3 = i;
+			float alpha = i;
 			Color color = fadeOut.color;
-			color.a = num3;
+			color.a = alpha;
 			fadeOut.color = color;
 			yield return null;
 		}
 		// Alpha goes back to 0.5 after hiding, so the next enable shows at full strength at once.
 		fadeOut.enabled = false;
-		float num5 = 0.50000f;
-		Color color3 = fadeOut.color;
-		color3.a = num5;
-		fadeOut.color = color3;
+		float endAlpha = 0.50000f;
+		Color endColor = fadeOut.color;
+		endColor.a = endAlpha;
+		fadeOut.color = endColor;
 	}
 
 	public virtual void Main()

@@ -43,56 +43,56 @@ public class M240CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Step length scales with the larger of the stick's two axis magnitudes, so a diagonal
 			// push moves no faster than a full push along one axis; e.g. stick (0.6, -0.8) scales
 			// by 0.8.
-			vector *= speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
+			direction *= speed * ((absJoyPos.x <= absJoyPos.y) ? absJoyPos.y : absJoyPos.x);
+			direction *= Time.deltaTime;
 			// A thumbstickDirection of -1 would invert the stick; 1 keeps it as pushed.
-			transform.position = transform.position + vector * thumbstickDirection;
+			transform.position = transform.position + direction * thumbstickDirection;
 			// With a silencer or knife, height is pinned to one value and only horizontal movement
 			// survives.
 			if (silenced || knifeActive)
 			{
-				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+				float clampedX = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = transform.position;
-				position.x = num;
+				position.x = clampedX;
 				transform.position = position;
-				float num3 = 0.3999996f;
+				float pinnedY = 0.3999996f;
 				Vector3 position2 = transform.position;
-				position2.y = num3;
+				position2.y = pinnedY;
 				transform.position = position2;
 			}
 			else
 			{
-				float num5 = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
+				float clampedX = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
 				Vector3 position3 = transform.position;
-				position3.x = num5;
+				position3.x = clampedX;
 				transform.position = position3;
 				// Without a silencer or knife, the zoomed camera may also move vertically within a
 				// narrow band.
-				float num7 = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
+				float clampedY = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
 				Vector3 position4 = transform.position;
-				position4.y = num7;
+				position4.y = clampedY;
 				transform.position = position4;
 			}
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector10 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector11 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector10 *= speed * ((vector11.x <= vector11.y) ? vector11.y : vector11.x);
-			vector10 *= Time.deltaTime;
-			transform.position = transform.position + vector10 * thumbstickDirection;
-			float num9 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * ((absJoyPos.x <= absJoyPos.y) ? absJoyPos.y : absJoyPos.x);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
 			Vector3 position5 = transform.position;
-			position5.x = num9;
+			position5.x = clampedX;
 			transform.position = position5;
-			float num11 = 0.3999996f;
+			float pinnedY = 0.3999996f;
 			Vector3 position6 = transform.position;
-			position6.y = num11;
+			position6.y = pinnedY;
 			transform.position = position6;
 		}
 	}

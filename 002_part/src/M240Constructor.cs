@@ -489,8 +489,8 @@ public class M240Constructor : MonoBehaviour
 		((Behaviour)unlimitedAmmoGUI).enabled = false;
 		((Behaviour)thumbstickControlGUI).enabled = false;
 		// An unset key reads as 0, which falls into the regular direction.
-		float @float = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (@float == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -529,14 +529,14 @@ public class M240Constructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// This is the magnitude of the shake vector. A value of 2.2 or more, at least 0.5 s after
 		// the last shake, counts as one shake, which stops a single jolt from firing on many
 		// physics steps.
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-		if (!(num4 < 2.2f) && !(Time.time <= lastTime + 0.5f))
+		float shakeStrength = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+		if (!(shakeStrength < 2.2f) && !(Time.time <= lastTime + 0.5f))
 		{
 			// A shake fires only when the gun is idle. When needsBump is set, the same shake feeds
 			// the gun through Bump instead.
@@ -556,7 +556,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool isTrue = true;
 		// Each frame the camera eases toward its target for the current zoom and side. Dividing by
 		// slowMoFactor keeps the easing speed in real time under slow motion; for example, 0.25
 		// makes the step four times larger.
@@ -578,9 +578,9 @@ public class M240Constructor : MonoBehaviour
 		}
 		else if (((Component)mainCamera).transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
-			float num = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
+			float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 			Vector3 position = cameraTransform.position;
-			position.z = num;
+			position.z = cameraZ;
 			cameraTransform.position = position;
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
@@ -601,8 +601,8 @@ public class M240Constructor : MonoBehaviour
 		{
 			if (!ammoControlTouched)
 			{
-				float y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				ammoTransform.localPosition = new Vector3(ammoTransform.localPosition.x, y, ammoTransform.localPosition.z);
+				float ammoY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				ammoTransform.localPosition = new Vector3(ammoTransform.localPosition.x, ammoY, ammoTransform.localPosition.z);
 				ammoAcceleration += 0.015f;
 			}
 			if (!(ammoTransform.localPosition.y >= -7f))
@@ -617,15 +617,15 @@ public class M240Constructor : MonoBehaviour
 		// it was lifted above the gun, it loads once it drops below 0.39.
 		if (!ammoChainAttached && ammoChainNeedsFeeding && !ammoChainInBox && !ammoChainLoaded && !ammoControlTouched)
 		{
-			float y2 = ammoChainTransform.localPosition.y - 0.1f;
-			ammoChainTransform.localPosition = new Vector3(ammoChainTransform.localPosition.x, y2, ammoChainTransform.localPosition.z);
+			float chainY = ammoChainTransform.localPosition.y - 0.1f;
+			ammoChainTransform.localPosition = new Vector3(ammoChainTransform.localPosition.x, chainY, ammoChainTransform.localPosition.z);
 			if (!(ammoChainTransform.localPosition.y >= ammoChainBoxPosition) && !ammoChainLiftedAboveGun)
 			{
 				ammoChainInBox = true;
-				float y3 = ammoChainBoxPosition;
-				Vector3 localPosition = ammoChainTransform.localPosition;
-				localPosition.y = y3;
-				ammoChainTransform.localPosition = localPosition;
+				float chainBoxY = ammoChainBoxPosition;
+				Vector3 chainPosition = ammoChainTransform.localPosition;
+				chainPosition.y = chainBoxY;
+				ammoChainTransform.localPosition = chainPosition;
 			}
 			if (!(ammoChainTransform.localPosition.y >= 0.39f) && ammoChainLiftedAboveGun)
 			{
@@ -638,17 +638,17 @@ public class M240Constructor : MonoBehaviour
 				TutorialStep(7);
 			}
 		}
-		if (userSliding == flag)
+		if (userSliding == isTrue)
 		{
 			// Pulling past -0.118 counts as fully racked and snaps the slide to -0.122.
 			// hammerSoundHasTriggered stays set until the slide returns, so this runs once per
 			// pull.
 			if (!(slideCalc >= -0.118f) && !hammerSoundHasTriggered)
 			{
-				float x = -0.122f;
-				Vector3 position = slide.transform.position;
-				position.x = x;
-				slide.transform.position = position;
+				float slideX = -0.122f;
+				Vector3 slidePosition = slide.transform.position;
+				slidePosition.x = slideX;
+				slide.transform.position = slidePosition;
 				((Component)this).audio.PlayOneShot(pullBack);
 				hammerSoundHasTriggered = true;
 				if (ammo > 0)
@@ -670,10 +670,10 @@ public class M240Constructor : MonoBehaviour
 			if (!(slideCalc <= slideReturnPosition - 0.01f) && hammerSoundHasTriggered)
 			{
 				hammerSoundHasTriggered = false;
-				float num2 = slideReturnPosition;
-				Vector3 position2 = slide.transform.position;
-				position2.x = num2;
-				slide.transform.position = position2;
+				float slideX = slideReturnPosition;
+				Vector3 slidePosition = slide.transform.position;
+				slidePosition.x = slideX;
+				slide.transform.position = slidePosition;
 				if (ammo > 0)
 				{
 					chambered = true;
@@ -746,7 +746,7 @@ public class M240Constructor : MonoBehaviour
 				GUIFireButton.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == isTrue)
 					{
 						// If the slide was fully racked when the finger lifts, it stays held back
 						// (topLock) and is not snapped home.
@@ -759,19 +759,19 @@ public class M240Constructor : MonoBehaviour
 							// The release volume scales with how far the slide was pulled. For
 							// example, a pull of 0.04 gives 0.04 / 0.08 = 0.5 volume, and a pull
 							// of 0.08 or more gives full volume.
-							float num3 = 0f - slideCalc;
-							num3 = Mathf.Clamp(num3, 0f, 0.08f);
-							num3 /= 0.08f;
+							float letGoVolume = 0f - slideCalc;
+							letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
+							letGoVolume /= 0.08f;
 							userSliding = false;
-							((Component)this).audio.PlayOneShot(letGo, num3);
+							((Component)this).audio.PlayOneShot(letGo, letGoVolume);
 							topLock = false;
 							topLockOffset = 0f;
 							hammerSoundHasTriggered = false;
 							slideOffsetCalc = false;
-							float num4 = slideReturnPosition;
-							Vector3 position3 = slide.transform.position;
-							position3.x = num4;
-							slide.transform.position = position3;
+							float slideX = slideReturnPosition;
+							Vector3 slidePosition = slide.transform.position;
+							slidePosition.x = slideX;
+							slide.transform.position = slidePosition;
 						}
 					}
 					triggerOffsetCalc = false;
@@ -783,10 +783,10 @@ public class M240Constructor : MonoBehaviour
 					{
 						if (ammoAttached)
 						{
-							float y4 = ammoCrateReturnPosition;
-							Vector3 localPosition2 = ammoTransform.localPosition;
-							localPosition2.y = y4;
-							ammoTransform.localPosition = localPosition2;
+							float ammoY = ammoCrateReturnPosition;
+							Vector3 ammoPosition = ammoTransform.localPosition;
+							ammoPosition.y = ammoY;
+							ammoTransform.localPosition = ammoPosition;
 							((Component)this).audio.PlayOneShot(reload3);
 						}
 						ammoControlTouched = false;
@@ -1115,19 +1115,19 @@ public class M240Constructor : MonoBehaviour
 			((Renderer)coverOtherSide.renderer).enabled = true;
 			((Renderer)ammoBox.renderer).enabled = false;
 			((Renderer)ammoBoxOtherSide.renderer).enabled = true;
-			float num2 = -0.23f;
-			Vector3 position = ((Component)dirtParticles).transform.position;
-			position.z = num2;
-			((Component)dirtParticles).transform.position = position;
+			float dirtZ = -0.23f;
+			Vector3 dirtPosition = ((Component)dirtParticles).transform.position;
+			dirtPosition.z = dirtZ;
+			((Component)dirtParticles).transform.position = dirtPosition;
 			// The tutorial step is re-applied so its hints are repositioned for the new side.
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
 			}
-			int num3 = 180;
-			Vector3 localEulerAngles = ((Component)mainCamera).transform.localEulerAngles;
-			localEulerAngles.y = num3;
-			((Component)mainCamera).transform.localEulerAngles = localEulerAngles;
+			int cameraAngleY = 180;
+			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			cameraAngles.y = cameraAngleY;
+			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.35f;
 			viewHeightJumpOffset = 0f;
 		}
@@ -1148,18 +1148,18 @@ public class M240Constructor : MonoBehaviour
 			((Renderer)coverOtherSide.renderer).enabled = false;
 			((Renderer)ammoBox.renderer).enabled = true;
 			((Renderer)ammoBoxOtherSide.renderer).enabled = false;
-			float num = -0.349f;
-			Vector3 position2 = ((Component)dirtParticles).transform.position;
-			position2.z = num;
-			((Component)dirtParticles).transform.position = position2;
+			float dirtZ = -0.349f;
+			Vector3 dirtPosition = ((Component)dirtParticles).transform.position;
+			dirtPosition.z = dirtZ;
+			((Component)dirtParticles).transform.position = dirtPosition;
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
 			}
-			int num6 = 0;
-			Vector3 localEulerAngles2 = ((Component)mainCamera).transform.localEulerAngles;
-			localEulerAngles2.y = num6;
-			((Component)mainCamera).transform.localEulerAngles = localEulerAngles2;
+			int cameraAngleY = 0;
+			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			cameraAngles.y = cameraAngleY;
+			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
 		}
@@ -1289,8 +1289,8 @@ public class M240Constructor : MonoBehaviour
 		// tutorial is turned off.
 		while (tutorialStep == 1 && isTutorialOn)
 		{
-			float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-			arrowTransform.position = new Vector3(num, arrowTransform.position.y, arrowTransform.position.z);
+			float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+			arrowTransform.position = new Vector3(arrowX, arrowTransform.position.y, arrowTransform.position.z);
 			yield return new WaitForSeconds(0.016f);
 		}
 		arrowAnimating = false;
@@ -1687,8 +1687,8 @@ public class M240Constructor : MonoBehaviour
 		{
 			// At 9 rounds all eight low links appear. Each lower count then removes one, and at 1
 			// the belt is marked unloaded.
-			int num = ammo;
-			if (num == 9)
+			int ammoCount = ammo;
+			if (ammoCount == 9)
 			{
 				((Renderer)ammoChain.renderer).enabled = false;
 				((Renderer)ammoChainFrame1.renderer).enabled = false;
@@ -1703,7 +1703,7 @@ public class M240Constructor : MonoBehaviour
 				((Renderer)ammoChainLow1.renderer).enabled = true;
 				yield break;
 			}
-			if (num == 8)
+			if (ammoCount == 8)
 			{
 				((Renderer)ammoChain.renderer).enabled = false;
 				((Renderer)ammoChainFrame1.renderer).enabled = false;
@@ -1711,7 +1711,7 @@ public class M240Constructor : MonoBehaviour
 				((Renderer)ammoChainLow1.renderer).enabled = false;
 				yield break;
 			}
-			switch (num)
+			switch (ammoCount)
 			{
 			case 7:
 				((Renderer)ammoChainLow2.renderer).enabled = false;
@@ -1789,12 +1789,12 @@ public class M240Constructor : MonoBehaviour
 		StartCoroutine(ShellSpinSlow(ejectedShell));
 		// ejectShellReference / 10 is integer division, so for references 1 to 8 it adds nothing
 		// and the delay before the landing sound is always 0.6 seconds.
-		float num2 = 0.6f + ejectShellReference / 10;
+		float landingDelay = 0.6f + ejectShellReference / 10;
 		// This cycles the reference through 1..8. For example 8 % 8 = 0, then ++ gives 1, so the
 		// eight shell objects are reused in turn.
 		ejectShellReference %= 8;
 		ejectShellReference++;
-		yield return new WaitForSeconds(num2);
+		yield return new WaitForSeconds(landingDelay);
 		// Casing landing sounds rotate through their own pool of sources.
 		shellSoundMaker[shellSoundEmitter].Stop();
 		shellSoundMaker[shellSoundEmitter].Play();
@@ -1923,8 +1923,8 @@ public class M240Constructor : MonoBehaviour
 		ejectedShell.animation.Play("Eject");
 		// Random.Range with integer bounds excludes the upper bound, so this is a 50/50 choice
 		// between the slow and fast spin.
-		int num = UnityEngine.Random.Range(0, 2);
-		if (num == 0)
+		int spinChoice = UnityEngine.Random.Range(0, 2);
+		if (spinChoice == 0)
 		{
 			StartCoroutine(ShellSpinSlow(ejectedShell));
 		}
@@ -1935,10 +1935,10 @@ public class M240Constructor : MonoBehaviour
 		// As in EjectShell, the integer division leaves the delay at 0.6 seconds for references
 		// 1..8. This shares ejectShellReference with EjectShell, so shells and bullets draw from
 		// the same rotation.
-		float num2 = 0.6f + ejectShellReference / 10;
+		float landingDelay = 0.6f + ejectShellReference / 10;
 		ejectShellReference %= 8;
 		ejectShellReference++;
-		yield return new WaitForSeconds(num2);
+		yield return new WaitForSeconds(landingDelay);
 		((Component)this).audio.PlayOneShot(shellFull);
 	}
 
@@ -1984,10 +1984,10 @@ public class M240Constructor : MonoBehaviour
 			// the return position. Update snaps it to the ends.
 			if (!(slideCalc <= -0.122f) && !(slideCalc >= slideReturnPosition))
 			{
-				float x = slideCalc;
-				Vector3 position = slide.transform.position;
-				position.x = x;
-				slide.transform.position = position;
+				float slideX = slideCalc;
+				Vector3 slidePosition = slide.transform.position;
+				slidePosition.x = slideX;
+				slide.transform.position = slidePosition;
 			}
 			userSliding = true;
 			gunBody.animation.wrapMode = WrapMode.Once;
@@ -2063,10 +2063,10 @@ public class M240Constructor : MonoBehaviour
 			{
 				if (!(ammoControlOffset <= 0f))
 				{
-					float y = ammoCrateReturnPosition + ammoControlOffset;
-					Vector3 localPosition = ammoTransform.localPosition;
-					localPosition.y = y;
-					ammoTransform.localPosition = localPosition;
+					float ammoY = ammoCrateReturnPosition + ammoControlOffset;
+					Vector3 ammoPosition = ammoTransform.localPosition;
+					ammoPosition.y = ammoY;
+					ammoTransform.localPosition = ammoPosition;
 					if (ammo > 0)
 					{
 						if (ammo > 9)
@@ -2075,10 +2075,10 @@ public class M240Constructor : MonoBehaviour
 							{
 								// The belt moves down twice as fast as the box is raised, and only
 								// while it is above its in-box position.
-								float num = ammoChainFeedPosition - ammoControlOffset * 2f;
-								Vector3 localPosition2 = ammoChainTransform.localPosition;
-								localPosition2.y = num;
-								ammoChainTransform.localPosition = localPosition2;
+								float chainY = ammoChainFeedPosition - ammoControlOffset * 2f;
+								Vector3 chainPosition = ammoChainTransform.localPosition;
+								chainPosition.y = chainY;
+								ammoChainTransform.localPosition = chainPosition;
 							}
 							if (ammoChainLoaded)
 							{
@@ -2122,10 +2122,10 @@ public class M240Constructor : MonoBehaviour
 					{
 						ammoChainInBox = false;
 					}
-					float y3 = ammoChainBoxPosition + ammoControlOffset;
-					Vector3 localPosition3 = ammoChainTransform.localPosition;
-					localPosition3.y = y3;
-					ammoChainTransform.localPosition = localPosition3;
+					float chainY = ammoChainBoxPosition + ammoControlOffset;
+					Vector3 chainPosition = ammoChainTransform.localPosition;
+					chainPosition.y = chainY;
+					ammoChainTransform.localPosition = chainPosition;
 					// Crossing 0.38 marks the chain as lifted above the gun. Dropping below 0.37
 					// unmarks it. The gap between the two keeps the state from flickering right at
 					// the edge.
@@ -2144,10 +2144,10 @@ public class M240Constructor : MonoBehaviour
 		}
 		else if (ammoOnscreen)
 		{
-			float y4 = ammoCrateReturnPosition + ammoControlOffset;
-			Vector3 localPosition4 = ammoTransform.localPosition;
-			localPosition4.y = y4;
-			ammoTransform.localPosition = localPosition4;
+			float ammoY = ammoCrateReturnPosition + ammoControlOffset;
+			Vector3 ammoPosition = ammoTransform.localPosition;
+			ammoPosition.y = ammoY;
+			ammoTransform.localPosition = ammoPosition;
 		}
 	}
 
@@ -2186,10 +2186,10 @@ public class M240Constructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int num = tutorialStep;
-		if (num != 1)
+		int step = tutorialStep;
+		if (step != 1)
 		{
-			if (num == 2)
+			if (step == 2)
 			{
 				tutorialText.texture = tutorialStep2;
 				if (viewNormal)
@@ -2217,7 +2217,7 @@ public class M240Constructor : MonoBehaviour
 				}
 				return;
 			}
-			if (num == 3)
+			if (step == 3)
 			{
 				tutorialText.texture = tutorialStep3;
 				if (isTutorialOn)
@@ -2237,7 +2237,7 @@ public class M240Constructor : MonoBehaviour
 				}
 				return;
 			}
-			if (num == 4)
+			if (step == 4)
 			{
 				tutorialText.texture = tutorialStep4;
 				if (((Behaviour)TutorialArrow).enabled)
@@ -2254,7 +2254,7 @@ public class M240Constructor : MonoBehaviour
 				}
 				return;
 			}
-			if (num == 5)
+			if (step == 5)
 			{
 				tutorialText.texture = tutorialStep5;
 				if (((Behaviour)TutorialArrow).enabled)
@@ -2271,7 +2271,7 @@ public class M240Constructor : MonoBehaviour
 				}
 				return;
 			}
-			if (num == 6)
+			if (step == 6)
 			{
 				tutorialText.texture = tutorialStep6;
 				if (((Behaviour)TutorialArrow).enabled)
@@ -2288,7 +2288,7 @@ public class M240Constructor : MonoBehaviour
 				}
 				return;
 			}
-			if (num != 7)
+			if (step != 7)
 			{
 				return;
 			}
@@ -2314,20 +2314,20 @@ public class M240Constructor : MonoBehaviour
 				((Component)TutorialSlide).transform.position = new Vector3(0.403f, 0.566f, 0f);
 				((Component)TutorialArrow).transform.position = new Vector3(0.354f, 0.552f, 0f);
 				// On the reverse side the arrow is mirrored with a negative x scale.
-				float x = 0.0652f;
-				Vector3 localScale = ((Component)TutorialArrow).transform.localScale;
-				localScale.x = x;
-				((Component)TutorialArrow).transform.localScale = localScale;
+				float xScale = 0.0652f;
+				Vector3 scale = ((Component)TutorialArrow).transform.localScale;
+				scale.x = xScale;
+				((Component)TutorialArrow).transform.localScale = scale;
 				arrowDestination = 0.13f;
 			}
 			else
 			{
 				((Component)TutorialSlide).transform.position = new Vector3(0.639f, 0.566f, 0f);
 				((Component)TutorialArrow).transform.position = new Vector3(0.656f, 0.552f, 0f);
-				float x2 = -0.0652f;
-				Vector3 localScale2 = ((Component)TutorialArrow).transform.localScale;
-				localScale2.x = x2;
-				((Component)TutorialArrow).transform.localScale = localScale2;
+				float xScale = -0.0652f;
+				Vector3 scale = ((Component)TutorialArrow).transform.localScale;
+				scale.x = xScale;
+				((Component)TutorialArrow).transform.localScale = scale;
 				arrowDestination = 0.8f;
 			}
 			if (isTutorialOn)
