@@ -564,7 +564,7 @@ using UnityEngine;
 			
 			// GetFloat returns 0 when the key has never been saved. Only an explicit -1 selects
 			// inverted control; any other value falls back to regular.
-			float playerPrefSetting = (float)PlayerPrefs.GetFloat ( "thumbstickDirection" ); 
+			float playerPrefSetting = PlayerPrefs.GetFloat ( "thumbstickDirection" ); 
 			if (playerPrefSetting == -1 ) {
 				cameraControlScript.thumbstickDirection = -1;
 				thumbstickControlGUI.guiTexture.texture = invertedControlTexture;

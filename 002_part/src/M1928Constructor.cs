@@ -540,7 +540,7 @@ public class M1928Constructor : MonoBehaviour
 		if (paused == true)
 		{
 			// 120000 ms is two minutes for the session to continue if the app resumes.
-			FlurryAndroid.setContinueSessionMillis((long)120000);
+			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
 		}
 		else
@@ -623,7 +623,7 @@ public class M1928Constructor : MonoBehaviour
 		float shakeStrength = ((float)Math.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ) );
 		// A shake counts when the deviation magnitude reaches 2.2 and at least 0.5 s have passed
 		// since the last one. lastTime is refreshed even when the shake neither fires nor bumps.
-		if (!((double)shakeStrength < 2.20d) && !(Time.time <= lastTime + 0.50f))
+		if (!(shakeStrength < 2.20d) && !(Time.time <= lastTime + 0.50f))
 		{
 			// needsBump is read here before it is cleared below, so one shake either fires or
 			// bumps, never both.

@@ -474,7 +474,7 @@ public class M240Constructor : MonoBehaviour
 		FlurryAndroid.onPageView();
 		FlurryAndroid.logEvent("Launched Gun - M240", false);
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
-		originalCameraPosition = ((Component)mainCamera).transform.position;
+		originalCameraPosition = mainCamera.transform.position;
 		slowMoGUI.texture = fastMo2DTexture;
 		ammo = 100;
 		unlimitedAmmo = false;
@@ -482,12 +482,12 @@ public class M240Constructor : MonoBehaviour
 		triggerSliding = false;
 		triggerPulledBack = false;
 		StartCoroutine(cacheReturnPosition());
-		cameraTransform = ((Component)mainCamera).transform;
+		cameraTransform = mainCamera.transform;
 		isSettingsMenu = false;
-		((Behaviour)settingsMenuGUI).enabled = false;
-		((Behaviour)slowMoGUI).enabled = false;
-		((Behaviour)unlimitedAmmoGUI).enabled = false;
-		((Behaviour)thumbstickControlGUI).enabled = false;
+		settingsMenuGUI.enabled = false;
+		slowMoGUI.enabled = false;
+		unlimitedAmmoGUI.enabled = false;
+		thumbstickControlGUI.enabled = false;
 		// An unset key reads as 0, which falls into the regular direction.
 		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 		if (thumbstickDirection == -1f)
@@ -566,17 +566,17 @@ public class M240Constructor : MonoBehaviour
 			{
 				// With a silencer or knife active and no zoom, the camera is left where the user
 				// placed it.
-				if (((Component)mainCamera).transform.position != originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset) && !silenced && !knifeActive)
+				if (mainCamera.transform.position != originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset) && !silenced && !knifeActive)
 				{
 					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 				}
 			}
-			else if (((Component)mainCamera).transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset))
+			else if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset))
 			{
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 			}
 		}
-		else if (((Component)mainCamera).transform.position.z != originalCameraPosition.z + viewDifferentOffset)
+		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
 			float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 			Vector3 position = cameraTransform.position;
@@ -587,12 +587,12 @@ public class M240Constructor : MonoBehaviour
 		{
 			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
 		}
 		if (Input.GetKeyUp(KeyCode.Menu) && firstTouch)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			StartCoroutine(ToggleSettings());
 		}
 		// A detached box falls with growing speed: 0.05 per frame plus an acceleration that rises
@@ -634,7 +634,7 @@ public class M240Constructor : MonoBehaviour
 				// Loading the chain refills the ammo to 100.
 				ammo = 100;
 				ammoChainNeedsFeeding = false;
-				((Renderer)ammoChainBottom.renderer).enabled = false;
+				ammoChainBottom.renderer.enabled = false;
 				TutorialStep(7);
 			}
 		}
@@ -649,7 +649,7 @@ public class M240Constructor : MonoBehaviour
 				Vector3 slidePosition = slide.transform.position;
 				slidePosition.x = slideX;
 				slide.transform.position = slidePosition;
-				((Component)this).audio.PlayOneShot(pullBack);
+				audio.PlayOneShot(pullBack);
 				hammerSoundHasTriggered = true;
 				if (ammo > 0)
 				{
@@ -684,7 +684,7 @@ public class M240Constructor : MonoBehaviour
 				{
 					chambered = false;
 				}
-				((Component)this).audio.PlayOneShot(letGo);
+				audio.PlayOneShot(letGo);
 				if (ammo > 0)
 				{
 					TutorialStep(1);
@@ -763,7 +763,7 @@ public class M240Constructor : MonoBehaviour
 							letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
 							letGoVolume /= 0.08f;
 							userSliding = false;
-							((Component)this).audio.PlayOneShot(letGo, letGoVolume);
+							audio.PlayOneShot(letGo, letGoVolume);
 							topLock = false;
 							topLockOffset = 0f;
 							hammerSoundHasTriggered = false;
@@ -787,7 +787,7 @@ public class M240Constructor : MonoBehaviour
 							Vector3 ammoPosition = ammoTransform.localPosition;
 							ammoPosition.y = ammoY;
 							ammoTransform.localPosition = ammoPosition;
-							((Component)this).audio.PlayOneShot(reload3);
+							audio.PlayOneShot(reload3);
 						}
 						ammoControlTouched = false;
 					}
@@ -812,7 +812,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckZoom()
 	{
-		if (((GUIElement)((Component)GUIZoomButton).guiTexture).HitTest(fingerPos) && !zooming)
+		if (GUIZoomButton.guiTexture.HitTest(fingerPos) && !zooming)
 		{
 			StartCoroutine(Zoom());
 			cameraControlScript.SetNavigate(false);
@@ -821,11 +821,11 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckBackToGunSelection()
 	{
-		if (((GUIElement)((Component)GUIControlSelectGun).guiTexture).HitTest(fingerPos))
+		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
 			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
 		}
 	}
@@ -882,7 +882,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckSlowMo()
 	{
-		if (((GUIElement)((Component)slowMoGUI).guiTexture).HitTest(fingerPos))
+		if (slowMoGUI.guiTexture.HitTest(fingerPos))
 		{
 			SlowMo();
 			cameraControlScript.SetNavigate(false);
@@ -897,12 +897,12 @@ public class M240Constructor : MonoBehaviour
 	{
 		if (isSlowMo)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			isSlowMo = false;
 			newMuzzleAnimationScript.isSlowMo = false;
 			cameraControlScript.moveTouchPad.slowMoFactor = 1f;
 			slowMoGUI.texture = fastMo2DTexture;
-			((Component)this).audio.pitch = 1f;
+			audio.pitch = 1f;
 			Time.timeScale = 1f;
 			slowMoFactor = 1f;
 			cameraControlScript.speed = 1f;
@@ -910,14 +910,14 @@ public class M240Constructor : MonoBehaviour
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			isSlowMo = true;
 			newMuzzleAnimationScript.isSlowMo = true;
 			cameraControlScript.moveTouchPad.slowMoFactor = 0.25f;
 			slowMoGUI.texture = slowMo2DTexture;
 			Time.timeScale = 0.25f;
 			slowMoFactor = 0.25f;
-			((Component)this).audio.pitch = 0.75f;
+			audio.pitch = 0.75f;
 			cameraControlScript.speed = 2f;
 			animationFrameTime = 0.01f;
 		}
@@ -925,7 +925,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckLimitedAmmo()
 	{
-		if (((GUIElement)((Component)unlimitedAmmoGUI).guiTexture).HitTest(fingerPos))
+		if (unlimitedAmmoGUI.guiTexture.HitTest(fingerPos))
 		{
 			LimitAmmo();
 			cameraControlScript.SetNavigate(false);
@@ -939,13 +939,13 @@ public class M240Constructor : MonoBehaviour
 	{
 		if (unlimitedAmmo)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			unlimitedAmmo = false;
 			unlimitedAmmoGUI.texture = limitedAmmoTexture;
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			unlimitedAmmo = true;
 			unlimitedAmmoGUI.texture = unlimitedAmmoTexture;
 			ammo = 100;
@@ -955,7 +955,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckThumbstick()
 	{
-		if (((GUIElement)((Component)thumbstickControlGUI).guiTexture).HitTest(fingerPos))
+		if (thumbstickControlGUI.guiTexture.HitTest(fingerPos))
 		{
 			SetThumbstick();
 			cameraControlScript.SetNavigate(false);
@@ -970,7 +970,7 @@ public class M240Constructor : MonoBehaviour
 	{
 		if (regularThumbstick)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			regularThumbstick = false;
 			PlayerPrefs.SetFloat("thumbstickDirection", -1f);
 			cameraControlScript.thumbstickDirection = -1f;
@@ -978,7 +978,7 @@ public class M240Constructor : MonoBehaviour
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			regularThumbstick = true;
 			PlayerPrefs.SetFloat("thumbstickDirection", 1f);
 			cameraControlScript.thumbstickDirection = 1f;
@@ -993,13 +993,13 @@ public class M240Constructor : MonoBehaviour
 	public virtual void ChooseAccessories()
 	{
 		isAccessoriesMenu = true;
-		((Component)this).audio.PlayOneShot(menuSound2);
-		((Behaviour)settingsMenuGUI).enabled = false;
-		((Behaviour)slowMoGUI).enabled = false;
-		((Behaviour)unlimitedAmmoGUI).enabled = false;
-		((Behaviour)thumbstickControlGUI).enabled = false;
-		((Behaviour)accessoriesMenuGUI).enabled = true;
-		((Behaviour)knifeAttachedGUI).enabled = true;
+		audio.PlayOneShot(menuSound2);
+		settingsMenuGUI.enabled = false;
+		slowMoGUI.enabled = false;
+		unlimitedAmmoGUI.enabled = false;
+		thumbstickControlGUI.enabled = false;
+		accessoriesMenuGUI.enabled = true;
+		knifeAttachedGUI.enabled = true;
 	}
 
 	public virtual void CheckSilencer()
@@ -1016,7 +1016,7 @@ public class M240Constructor : MonoBehaviour
 		{
 			silenced = false;
 			cameraControlScript.silenced = false;
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			silencerAttachedGUI.texture = silencerDetachedTexture;
 			knife.active = false;
 			if (!zoomedIn && !zoomedOut)
@@ -1028,7 +1028,7 @@ public class M240Constructor : MonoBehaviour
 		}
 		silenced = true;
 		cameraControlScript.silenced = true;
-		((Component)this).audio.PlayOneShot(menuSound2);
+		audio.PlayOneShot(menuSound2);
 		silencerAttachedGUI.texture = silencerAttachedTexture;
 		knife.active = true;
 		if (!zoomedIn && !zoomedOut)
@@ -1047,7 +1047,7 @@ public class M240Constructor : MonoBehaviour
 		{
 			knifeActive = false;
 			cameraControlScript.knifeActive = false;
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			knifeAttachedGUI.texture = silencerDetachedTexture;
 			knife.active = false;
 			if (!zoomedIn && !zoomedOut)
@@ -1059,7 +1059,7 @@ public class M240Constructor : MonoBehaviour
 		}
 		knifeActive = true;
 		cameraControlScript.knifeActive = true;
-		((Component)this).audio.PlayOneShot(menuSound2);
+		audio.PlayOneShot(menuSound2);
 		knifeAttachedGUI.texture = silencerAttachedTexture;
 		knife.active = true;
 		if (!zoomedIn && !zoomedOut)
@@ -1081,7 +1081,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckOtherSide()
 	{
-		if (((GUIElement)((Component)otherSideGUI).guiTexture).HitTest(fingerPos))
+		if (otherSideGUI.guiTexture.HitTest(fingerPos))
 		{
 			if (!movingToOtherSide)
 			{
@@ -1104,30 +1104,30 @@ public class M240Constructor : MonoBehaviour
 			viewDifferentOffset = 1.72f;
 			viewHeightJumpOffset = 0.175f;
 			yield return new WaitForSeconds(0.25f * slowMoFactor);
-			((Renderer)gunFront.renderer).enabled = false;
-			((Renderer)gunBack.renderer).enabled = true;
-			((Renderer)slide.renderer).enabled = false;
-			((Renderer)leftLegOtherSide.renderer).enabled = true;
-			((Renderer)rightLegOtherSide.renderer).enabled = true;
-			((Renderer)leftLeg.renderer).enabled = false;
-			((Renderer)rightLeg.renderer).enabled = false;
-			((Renderer)cover.renderer).enabled = false;
-			((Renderer)coverOtherSide.renderer).enabled = true;
-			((Renderer)ammoBox.renderer).enabled = false;
-			((Renderer)ammoBoxOtherSide.renderer).enabled = true;
+			gunFront.renderer.enabled = false;
+			gunBack.renderer.enabled = true;
+			slide.renderer.enabled = false;
+			leftLegOtherSide.renderer.enabled = true;
+			rightLegOtherSide.renderer.enabled = true;
+			leftLeg.renderer.enabled = false;
+			rightLeg.renderer.enabled = false;
+			cover.renderer.enabled = false;
+			coverOtherSide.renderer.enabled = true;
+			ammoBox.renderer.enabled = false;
+			ammoBoxOtherSide.renderer.enabled = true;
 			float dirtZ = -0.23f;
-			Vector3 dirtPosition = ((Component)dirtParticles).transform.position;
+			Vector3 dirtPosition = dirtParticles.transform.position;
 			dirtPosition.z = dirtZ;
-			((Component)dirtParticles).transform.position = dirtPosition;
+			dirtParticles.transform.position = dirtPosition;
 			// The tutorial step is re-applied so its hints are repositioned for the new side.
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
 			}
 			int cameraAngleY = 180;
-			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = cameraAngleY;
-			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.35f;
 			viewHeightJumpOffset = 0f;
 		}
@@ -1137,29 +1137,29 @@ public class M240Constructor : MonoBehaviour
 			viewDifferentOffset = 1.72f;
 			viewHeightJumpOffset = 0.175f;
 			yield return new WaitForSeconds(0.25f * slowMoFactor);
-			((Renderer)gunFront.renderer).enabled = true;
-			((Renderer)gunBack.renderer).enabled = false;
-			((Renderer)slide.renderer).enabled = true;
-			((Renderer)leftLegOtherSide.renderer).enabled = false;
-			((Renderer)rightLegOtherSide.renderer).enabled = false;
-			((Renderer)leftLeg.renderer).enabled = true;
-			((Renderer)rightLeg.renderer).enabled = true;
-			((Renderer)cover.renderer).enabled = true;
-			((Renderer)coverOtherSide.renderer).enabled = false;
-			((Renderer)ammoBox.renderer).enabled = true;
-			((Renderer)ammoBoxOtherSide.renderer).enabled = false;
+			gunFront.renderer.enabled = true;
+			gunBack.renderer.enabled = false;
+			slide.renderer.enabled = true;
+			leftLegOtherSide.renderer.enabled = false;
+			rightLegOtherSide.renderer.enabled = false;
+			leftLeg.renderer.enabled = true;
+			rightLeg.renderer.enabled = true;
+			cover.renderer.enabled = true;
+			coverOtherSide.renderer.enabled = false;
+			ammoBox.renderer.enabled = true;
+			ammoBoxOtherSide.renderer.enabled = false;
 			float dirtZ = -0.349f;
-			Vector3 dirtPosition = ((Component)dirtParticles).transform.position;
+			Vector3 dirtPosition = dirtParticles.transform.position;
 			dirtPosition.z = dirtZ;
-			((Component)dirtParticles).transform.position = dirtPosition;
+			dirtParticles.transform.position = dirtPosition;
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
 			}
 			int cameraAngleY = 0;
-			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = cameraAngleY;
-			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
 		}
@@ -1168,7 +1168,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckSettings()
 	{
-		if (((GUIElement)((Component)GUISettingsButton).guiTexture).HitTest(fingerPos) && !isSettingsMenu && !isBusy)
+		if (GUISettingsButton.guiTexture.HitTest(fingerPos) && !isSettingsMenu && !isBusy)
 		{
 			StartCoroutine(ToggleSettings());
 		}
@@ -1183,27 +1183,27 @@ public class M240Constructor : MonoBehaviour
 		isBusy = true;
 		if (isSettingsMenu)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			isSettingsMenu = false;
 			GUISettingsButton.texture = settingsButtonInactiveGUI;
-			((Behaviour)settingsMenuGUI).enabled = false;
-			((Behaviour)slowMoGUI).enabled = false;
-			((Behaviour)unlimitedAmmoGUI).enabled = false;
-			((Behaviour)thumbstickControlGUI).enabled = false;
-			((Behaviour)otherSideGUI).enabled = true;
-			((Behaviour)topMenuGUI).enabled = false;
+			settingsMenuGUI.enabled = false;
+			slowMoGUI.enabled = false;
+			unlimitedAmmoGUI.enabled = false;
+			thumbstickControlGUI.enabled = false;
+			otherSideGUI.enabled = true;
+			topMenuGUI.enabled = false;
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			isSettingsMenu = true;
 			GUISettingsButton.texture = settingsButtonActiveGUI;
-			((Behaviour)settingsMenuGUI).enabled = true;
-			((Behaviour)slowMoGUI).enabled = true;
-			((Behaviour)unlimitedAmmoGUI).enabled = true;
-			((Behaviour)thumbstickControlGUI).enabled = true;
-			((Behaviour)otherSideGUI).enabled = false;
-			((Behaviour)topMenuGUI).enabled = true;
+			settingsMenuGUI.enabled = true;
+			slowMoGUI.enabled = true;
+			unlimitedAmmoGUI.enabled = true;
+			thumbstickControlGUI.enabled = true;
+			otherSideGUI.enabled = false;
+			topMenuGUI.enabled = true;
 			if (isTutorialOn)
 			{
 				ToggleTutorialObjects();
@@ -1217,7 +1217,7 @@ public class M240Constructor : MonoBehaviour
 	{
 		// A tap outside the menu closes it, unless the tap lands on the gun-select button. The
 		// close button always closes it.
-		if ((!((GUIElement)((Component)settingsMenuGUI).guiTexture).HitTest(fingerPos) && isSettingsMenu && !((GUIElement)((Component)GUIControlSelectGun).guiTexture).HitTest(fingerPos)) || ((GUIElement)((Component)GUIControlCloseMenu).guiTexture).HitTest(fingerPos))
+		if ((!settingsMenuGUI.guiTexture.HitTest(fingerPos) && isSettingsMenu && !GUIControlSelectGun.guiTexture.HitTest(fingerPos)) || GUIControlCloseMenu.guiTexture.HitTest(fingerPos))
 		{
 			StartCoroutine(ToggleSettings());
 		}
@@ -1225,7 +1225,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckTutorial()
 	{
-		if (((GUIElement)((Component)GUITutorialButton).guiTexture).HitTest(fingerPos))
+		if (GUITutorialButton.guiTexture.HitTest(fingerPos))
 		{
 			ToggleTutorialObjects();
 		}
@@ -1245,7 +1245,7 @@ public class M240Constructor : MonoBehaviour
 			}
 			GUITutorialButton.texture = tutorialButtonActiveGUI;
 			isTutorialOn = true;
-			((Behaviour)tutorialText).enabled = true;
+			tutorialText.enabled = true;
 			if (!silenced)
 			{
 				if (zoomedIn)
@@ -1266,14 +1266,14 @@ public class M240Constructor : MonoBehaviour
 		else
 		{
 			isTutorialOn = false;
-			((Behaviour)tutorialText).enabled = false;
-			((Behaviour)TutorialArrow).enabled = false;
+			tutorialText.enabled = false;
+			TutorialArrow.enabled = false;
 			GUITutorialButton.texture = tutorialButtonInactiveGUI;
-			if (((Behaviour)TutorialTrigger).enabled)
+			if (TutorialTrigger.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialTrigger));
 			}
-			if (((Behaviour)TutorialSlide).enabled)
+			if (TutorialSlide.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialSlide));
 			}
@@ -1282,8 +1282,8 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual IEnumerator AnimateArrow()
 	{
-		((Behaviour)TutorialArrow).enabled = true;
-		Transform arrowTransform = ((Component)TutorialArrow).transform;
+		TutorialArrow.enabled = true;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow animates only during step 1. The loop ends as soon as the step changes or the
 		// tutorial is turned off.
@@ -1298,7 +1298,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckFireButton()
 	{
-		if (((GUIElement)((Component)GUIFireButton).guiTexture).HitTest(fingerPos))
+		if (GUIFireButton.guiTexture.HitTest(fingerPos))
 		{
 			if (!autoFireHold)
 			{
@@ -1352,7 +1352,7 @@ public class M240Constructor : MonoBehaviour
 			}
 			else
 			{
-				((Component)this).audio.PlayOneShot(emptyClick);
+				audio.PlayOneShot(emptyClick);
 			}
 			if (unlimitedAmmo && needsBump)
 			{
@@ -1411,7 +1411,7 @@ public class M240Constructor : MonoBehaviour
 				return;
 			}
 			gunBody.animation.Play("FireEmpty");
-			((Component)this).audio.PlayOneShot(letGo);
+			audio.PlayOneShot(letGo);
 			slideCalc = 0f;
 			hammerSoundHasTriggered = false;
 		}
@@ -1419,7 +1419,7 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void CheckReloadButton()
 	{
-		if (((GUIElement)((Component)GUIControlReload).guiTexture).HitTest(fingerPos) && !ammoOnscreen)
+		if (GUIControlReload.guiTexture.HitTest(fingerPos) && !ammoOnscreen)
 		{
 			cameraControlScript.SetNavigate(false);
 			StartCoroutine(Reload());
@@ -1463,17 +1463,17 @@ public class M240Constructor : MonoBehaviour
 			gunBody.animation.Play("Reload");
 			if (viewNormal)
 			{
-				((Renderer)ammoBox.renderer).enabled = true;
+				ammoBox.renderer.enabled = true;
 			}
 			else
 			{
-				((Renderer)ammoBoxOtherSide.renderer).enabled = true;
+				ammoBoxOtherSide.renderer.enabled = true;
 			}
 			ammoOnscreen = true;
 			ammoAttached = true;
-			((Behaviour)clipIndicator).enabled = false;
+			clipIndicator.enabled = false;
 			yield return new WaitForSeconds(1.2f);
-			((Component)this).audio.PlayOneShot(ammoBoxAttach);
+			audio.PlayOneShot(ammoBoxAttach);
 			ammoChainNeedsFeeding = true;
 			ammoChainAttached = false;
 			TutorialStep(6);
@@ -1489,7 +1489,7 @@ public class M240Constructor : MonoBehaviour
 	{
 		ammo = 100;
 		UpdateClip();
-		((Component)this).audio.PlayOneShot(reload3);
+		audio.PlayOneShot(reload3);
 		if (!topLock)
 		{
 			gunBody.animation.Rewind("Bump");
@@ -1510,7 +1510,7 @@ public class M240Constructor : MonoBehaviour
 	public virtual IEnumerator OpenLid()
 	{
 		lidOpen = true;
-		((Component)this).audio.PlayOneShot(reload1);
+		audio.PlayOneShot(reload1);
 		if (!isSlowMo)
 		{
 			gunBody.animation.Rewind("Open");
@@ -1546,7 +1546,7 @@ public class M240Constructor : MonoBehaviour
 			gunBody.animation.Play("FastClose");
 			yield return new WaitForSeconds(0.1f);
 		}
-		((Component)this).audio.PlayOneShot(lidClose);
+		audio.PlayOneShot(lidClose);
 		if (hammerSoundHasTriggered)
 		{
 			TutorialStep(2);
@@ -1560,11 +1560,11 @@ public class M240Constructor : MonoBehaviour
 
 	public virtual void GetNewAmmo()
 	{
-		((Component)this).audio.PlayOneShot(ammoBoxDrop);
-		((Renderer)ammoBox.renderer).enabled = false;
-		((Renderer)ammoBoxOtherSide.renderer).enabled = false;
-		((Renderer)ammoChain.renderer).enabled = true;
-		((Behaviour)clipIndicator).enabled = true;
+		audio.PlayOneShot(ammoBoxDrop);
+		ammoBox.renderer.enabled = false;
+		ammoBoxOtherSide.renderer.enabled = false;
+		ammoChain.renderer.enabled = true;
+		clipIndicator.enabled = true;
 	}
 
 	/// <summary>
@@ -1594,7 +1594,7 @@ public class M240Constructor : MonoBehaviour
 					}
 					else
 					{
-						((Component)this).audio.PlayOneShot(emptyClick);
+						audio.PlayOneShot(emptyClick);
 					}
 					if (unlimitedAmmo && needsBump)
 					{
@@ -1617,7 +1617,7 @@ public class M240Constructor : MonoBehaviour
 		{
 			chambered = false;
 			gunBody.animation.Play("FireEmpty");
-			((Component)this).audio.PlayOneShot(letGo);
+			audio.PlayOneShot(letGo);
 			slideCalc = 0f;
 			hammerSoundHasTriggered = false;
 		}
@@ -1672,14 +1672,14 @@ public class M240Constructor : MonoBehaviour
 		if (ammo > 9)
 		{
 			yield return new WaitForSeconds(0.04f * slowMoFactor);
-			((Renderer)ammoChain.renderer).enabled = false;
-			((Renderer)ammoChainFrame1.renderer).enabled = true;
+			ammoChain.renderer.enabled = false;
+			ammoChainFrame1.renderer.enabled = true;
 			yield return new WaitForSeconds(0.033f * slowMoFactor);
-			((Renderer)ammoChainFrame1.renderer).enabled = false;
-			((Renderer)ammoChainFrame2.renderer).enabled = true;
+			ammoChainFrame1.renderer.enabled = false;
+			ammoChainFrame2.renderer.enabled = true;
 			yield return new WaitForSeconds(0.033f * slowMoFactor);
-			((Renderer)ammoChainFrame2.renderer).enabled = false;
-			((Renderer)ammoChain.renderer).enabled = true;
+			ammoChainFrame2.renderer.enabled = false;
+			ammoChain.renderer.enabled = true;
 			yield break;
 		}
 		// At zero ammo every belt piece is hidden and the belt is marked unloaded.
@@ -1690,64 +1690,64 @@ public class M240Constructor : MonoBehaviour
 			int ammoCount = ammo;
 			if (ammoCount == 9)
 			{
-				((Renderer)ammoChain.renderer).enabled = false;
-				((Renderer)ammoChainFrame1.renderer).enabled = false;
-				((Renderer)ammoChainFrame2.renderer).enabled = false;
-				((Renderer)ammoChainLow8.renderer).enabled = true;
-				((Renderer)ammoChainLow7.renderer).enabled = true;
-				((Renderer)ammoChainLow6.renderer).enabled = true;
-				((Renderer)ammoChainLow5.renderer).enabled = true;
-				((Renderer)ammoChainLow4.renderer).enabled = true;
-				((Renderer)ammoChainLow3.renderer).enabled = true;
-				((Renderer)ammoChainLow2.renderer).enabled = true;
-				((Renderer)ammoChainLow1.renderer).enabled = true;
+				ammoChain.renderer.enabled = false;
+				ammoChainFrame1.renderer.enabled = false;
+				ammoChainFrame2.renderer.enabled = false;
+				ammoChainLow8.renderer.enabled = true;
+				ammoChainLow7.renderer.enabled = true;
+				ammoChainLow6.renderer.enabled = true;
+				ammoChainLow5.renderer.enabled = true;
+				ammoChainLow4.renderer.enabled = true;
+				ammoChainLow3.renderer.enabled = true;
+				ammoChainLow2.renderer.enabled = true;
+				ammoChainLow1.renderer.enabled = true;
 				yield break;
 			}
 			if (ammoCount == 8)
 			{
-				((Renderer)ammoChain.renderer).enabled = false;
-				((Renderer)ammoChainFrame1.renderer).enabled = false;
-				((Renderer)ammoChainFrame2.renderer).enabled = false;
-				((Renderer)ammoChainLow1.renderer).enabled = false;
+				ammoChain.renderer.enabled = false;
+				ammoChainFrame1.renderer.enabled = false;
+				ammoChainFrame2.renderer.enabled = false;
+				ammoChainLow1.renderer.enabled = false;
 				yield break;
 			}
 			switch (ammoCount)
 			{
 			case 7:
-				((Renderer)ammoChainLow2.renderer).enabled = false;
+				ammoChainLow2.renderer.enabled = false;
 				break;
 			case 6:
-				((Renderer)ammoChainLow3.renderer).enabled = false;
+				ammoChainLow3.renderer.enabled = false;
 				break;
 			case 5:
-				((Renderer)ammoChainLow4.renderer).enabled = false;
+				ammoChainLow4.renderer.enabled = false;
 				break;
 			case 4:
-				((Renderer)ammoChainLow5.renderer).enabled = false;
+				ammoChainLow5.renderer.enabled = false;
 				break;
 			case 3:
-				((Renderer)ammoChainLow6.renderer).enabled = false;
+				ammoChainLow6.renderer.enabled = false;
 				break;
 			case 2:
-				((Renderer)ammoChainLow7.renderer).enabled = false;
+				ammoChainLow7.renderer.enabled = false;
 				break;
 			case 1:
-				((Renderer)ammoChainLow8.renderer).enabled = false;
+				ammoChainLow8.renderer.enabled = false;
 				ammoChainLoaded = false;
 				break;
 			}
 			yield break;
 		}
-		((Renderer)ammoChain.renderer).enabled = false;
-		((Renderer)ammoChainFrame1.renderer).enabled = false;
-		((Renderer)ammoChainFrame2.renderer).enabled = false;
-		((Renderer)ammoChainLow8.renderer).enabled = false;
-		((Renderer)ammoChainLow2.renderer).enabled = false;
-		((Renderer)ammoChainLow3.renderer).enabled = false;
-		((Renderer)ammoChainLow4.renderer).enabled = false;
-		((Renderer)ammoChainLow5.renderer).enabled = false;
-		((Renderer)ammoChainLow6.renderer).enabled = false;
-		((Renderer)ammoChainLow7.renderer).enabled = false;
+		ammoChain.renderer.enabled = false;
+		ammoChainFrame1.renderer.enabled = false;
+		ammoChainFrame2.renderer.enabled = false;
+		ammoChainLow8.renderer.enabled = false;
+		ammoChainLow2.renderer.enabled = false;
+		ammoChainLow3.renderer.enabled = false;
+		ammoChainLow4.renderer.enabled = false;
+		ammoChainLow5.renderer.enabled = false;
+		ammoChainLow6.renderer.enabled = false;
+		ammoChainLow7.renderer.enabled = false;
 		ammoChainLoaded = false;
 	}
 
@@ -1872,7 +1872,7 @@ public class M240Constructor : MonoBehaviour
 	{
 		if (silenced)
 		{
-			((Component)this).audio.PlayOneShot(silencedGunShot);
+			audio.PlayOneShot(silencedGunShot);
 			return;
 		}
 		newMuzzleFlash.active = true;
@@ -1939,7 +1939,7 @@ public class M240Constructor : MonoBehaviour
 		ejectShellReference %= 8;
 		ejectShellReference++;
 		yield return new WaitForSeconds(landingDelay);
-		((Component)this).audio.PlayOneShot(shellFull);
+		audio.PlayOneShot(shellFull);
 	}
 
 	/// <summary>
@@ -2087,14 +2087,14 @@ public class M240Constructor : MonoBehaviour
 						}
 						else
 						{
-							((Renderer)ammoChainLow8.renderer).enabled = false;
-							((Renderer)ammoChainLow7.renderer).enabled = false;
-							((Renderer)ammoChainLow6.renderer).enabled = false;
-							((Renderer)ammoChainLow5.renderer).enabled = false;
-							((Renderer)ammoChainLow4.renderer).enabled = false;
-							((Renderer)ammoChainLow3.renderer).enabled = false;
-							((Renderer)ammoChainLow2.renderer).enabled = false;
-							((Renderer)ammoChainLow1.renderer).enabled = false;
+							ammoChainLow8.renderer.enabled = false;
+							ammoChainLow7.renderer.enabled = false;
+							ammoChainLow6.renderer.enabled = false;
+							ammoChainLow5.renderer.enabled = false;
+							ammoChainLow4.renderer.enabled = false;
+							ammoChainLow3.renderer.enabled = false;
+							ammoChainLow2.renderer.enabled = false;
+							ammoChainLow1.renderer.enabled = false;
 							if (ammoChainLoaded)
 							{
 								ammoChainLoaded = false;
@@ -2108,7 +2108,7 @@ public class M240Constructor : MonoBehaviour
 						ammoAttached = false;
 						chambered = false;
 						ammo = 0;
-						((Component)this).audio.PlayOneShot(ammoBoxAttach);
+						audio.PlayOneShot(ammoBoxAttach);
 					}
 				}
 			}
@@ -2132,12 +2132,12 @@ public class M240Constructor : MonoBehaviour
 					if (!(ammoChainBoxPosition + ammoControlOffset <= 0.38f) && !ammoChainLiftedAboveGun)
 					{
 						ammoChainLiftedAboveGun = true;
-						((Renderer)ammoChainBottom.renderer).enabled = true;
+						ammoChainBottom.renderer.enabled = true;
 					}
 					if (!(ammoChainBoxPosition + ammoControlOffset >= 0.37f) && ammoChainLiftedAboveGun)
 					{
 						ammoChainLiftedAboveGun = false;
-						((Renderer)ammoChainBottom.renderer).enabled = false;
+						ammoChainBottom.renderer.enabled = false;
 					}
 				}
 			}
@@ -2163,12 +2163,12 @@ public class M240Constructor : MonoBehaviour
 			gunBody.animation.Play("LegsBackSM");
 			yield return new WaitForSeconds(0.03f);
 		}
-		((Component)this).audio.PlayOneShot(legs);
+		audio.PlayOneShot(legs);
 	}
 
 	public virtual void MoveLegsDown()
 	{
-		((Component)this).audio.PlayOneShot(legs);
+		audio.PlayOneShot(legs);
 		if (!isSlowMo)
 		{
 			gunBody.animation.Play("LegsForward");
@@ -2194,23 +2194,23 @@ public class M240Constructor : MonoBehaviour
 				tutorialText.texture = tutorialStep2;
 				if (viewNormal)
 				{
-					((Component)TutorialTrigger).transform.position = new Vector3(0.343f, 0.475f, 0f);
+					TutorialTrigger.transform.position = new Vector3(0.343f, 0.475f, 0f);
 				}
 				else
 				{
-					((Component)TutorialTrigger).transform.position = new Vector3(0.654f, 0.475f, 0f);
+					TutorialTrigger.transform.position = new Vector3(0.654f, 0.475f, 0f);
 				}
 				if (isTutorialOn)
 				{
-					if (!((Behaviour)TutorialTrigger).enabled)
+					if (!TutorialTrigger.enabled)
 					{
 						StartCoroutine(FadeIn(TutorialTrigger));
 					}
-					if (((Behaviour)TutorialArrow).enabled)
+					if (TutorialArrow.enabled)
 					{
 						StartCoroutine(FadeOut(TutorialArrow));
 					}
-					if (((Behaviour)TutorialSlide).enabled)
+					if (TutorialSlide.enabled)
 					{
 						StartCoroutine(FadeOut(TutorialSlide));
 					}
@@ -2222,15 +2222,15 @@ public class M240Constructor : MonoBehaviour
 				tutorialText.texture = tutorialStep3;
 				if (isTutorialOn)
 				{
-					if (((Behaviour)TutorialArrow).enabled)
+					if (TutorialArrow.enabled)
 					{
 						StartCoroutine(FadeOut(TutorialArrow));
 					}
-					if (((Behaviour)TutorialSlide).enabled)
+					if (TutorialSlide.enabled)
 					{
 						StartCoroutine(FadeOut(TutorialSlide));
 					}
-					if (((Behaviour)TutorialTrigger).enabled)
+					if (TutorialTrigger.enabled)
 					{
 						StartCoroutine(FadeOut(TutorialTrigger));
 					}
@@ -2240,15 +2240,15 @@ public class M240Constructor : MonoBehaviour
 			if (step == 4)
 			{
 				tutorialText.texture = tutorialStep4;
-				if (((Behaviour)TutorialArrow).enabled)
+				if (TutorialArrow.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialArrow));
 				}
-				if (((Behaviour)TutorialSlide).enabled)
+				if (TutorialSlide.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialSlide));
 				}
-				if (((Behaviour)TutorialTrigger).enabled)
+				if (TutorialTrigger.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialTrigger));
 				}
@@ -2257,15 +2257,15 @@ public class M240Constructor : MonoBehaviour
 			if (step == 5)
 			{
 				tutorialText.texture = tutorialStep5;
-				if (((Behaviour)TutorialArrow).enabled)
+				if (TutorialArrow.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialArrow));
 				}
-				if (((Behaviour)TutorialSlide).enabled)
+				if (TutorialSlide.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialSlide));
 				}
-				if (((Behaviour)TutorialTrigger).enabled)
+				if (TutorialTrigger.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialTrigger));
 				}
@@ -2274,15 +2274,15 @@ public class M240Constructor : MonoBehaviour
 			if (step == 6)
 			{
 				tutorialText.texture = tutorialStep6;
-				if (((Behaviour)TutorialArrow).enabled)
+				if (TutorialArrow.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialArrow));
 				}
-				if (((Behaviour)TutorialSlide).enabled)
+				if (TutorialSlide.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialSlide));
 				}
-				if (((Behaviour)TutorialTrigger).enabled)
+				if (TutorialTrigger.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialTrigger));
 				}
@@ -2293,15 +2293,15 @@ public class M240Constructor : MonoBehaviour
 				return;
 			}
 			tutorialText.texture = tutorialStep7;
-			if (((Behaviour)TutorialArrow).enabled)
+			if (TutorialArrow.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialArrow));
 			}
-			if (((Behaviour)TutorialSlide).enabled)
+			if (TutorialSlide.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialSlide));
 			}
-			if (((Behaviour)TutorialTrigger).enabled)
+			if (TutorialTrigger.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialTrigger));
 			}
@@ -2311,32 +2311,32 @@ public class M240Constructor : MonoBehaviour
 			tutorialText.texture = tutorialStep1;
 			if (viewNormal)
 			{
-				((Component)TutorialSlide).transform.position = new Vector3(0.403f, 0.566f, 0f);
-				((Component)TutorialArrow).transform.position = new Vector3(0.354f, 0.552f, 0f);
+				TutorialSlide.transform.position = new Vector3(0.403f, 0.566f, 0f);
+				TutorialArrow.transform.position = new Vector3(0.354f, 0.552f, 0f);
 				// On the reverse side the arrow is mirrored with a negative x scale.
 				float xScale = 0.0652f;
-				Vector3 scale = ((Component)TutorialArrow).transform.localScale;
+				Vector3 scale = TutorialArrow.transform.localScale;
 				scale.x = xScale;
-				((Component)TutorialArrow).transform.localScale = scale;
+				TutorialArrow.transform.localScale = scale;
 				arrowDestination = 0.13f;
 			}
 			else
 			{
-				((Component)TutorialSlide).transform.position = new Vector3(0.639f, 0.566f, 0f);
-				((Component)TutorialArrow).transform.position = new Vector3(0.656f, 0.552f, 0f);
+				TutorialSlide.transform.position = new Vector3(0.639f, 0.566f, 0f);
+				TutorialArrow.transform.position = new Vector3(0.656f, 0.552f, 0f);
 				float xScale = -0.0652f;
-				Vector3 scale = ((Component)TutorialArrow).transform.localScale;
+				Vector3 scale = TutorialArrow.transform.localScale;
 				scale.x = xScale;
-				((Component)TutorialArrow).transform.localScale = scale;
+				TutorialArrow.transform.localScale = scale;
 				arrowDestination = 0.8f;
 			}
 			if (isTutorialOn)
 			{
-				if (!((Behaviour)TutorialSlide).enabled)
+				if (!TutorialSlide.enabled)
 				{
 					StartCoroutine(FadeIn(TutorialSlide));
 				}
-				if (!((Behaviour)TutorialArrow).enabled)
+				if (!TutorialArrow.enabled)
 				{
 					StartCoroutine(FadeIn(TutorialArrow));
 				}
@@ -2344,7 +2344,7 @@ public class M240Constructor : MonoBehaviour
 				{
 					StartCoroutine(AnimateArrow());
 				}
-				if (((Behaviour)TutorialTrigger).enabled)
+				if (TutorialTrigger.enabled)
 				{
 					StartCoroutine(FadeOut(TutorialTrigger));
 				}
@@ -2360,7 +2360,7 @@ public class M240Constructor : MonoBehaviour
 		Color startColor = fadeIn.color;
 		startColor.a = 0f;
 		fadeIn.color = startColor;
-		((Behaviour)fadeIn).enabled = true;
+		fadeIn.enabled = true;
 		for (float i = 0f; i < 0.5f; i += 0.025f)
 		{
 			fadeIn.color = new Color(fadeIn.color.r, fadeIn.color.g, fadeIn.color.b, i);
@@ -2380,7 +2380,7 @@ public class M240Constructor : MonoBehaviour
 			fadeOut.color = new Color(fadeOut.color.r, fadeOut.color.g, fadeOut.color.b, i);
 			yield return null;
 		}
-		((Behaviour)fadeOut).enabled = false;
+		fadeOut.enabled = false;
 		fadeOut.color = new Color(fadeOut.color.r, fadeOut.color.g, fadeOut.color.b, 0.5f);
 	}
 
@@ -2390,7 +2390,7 @@ public class M240Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void Main()
 	{
-		cameraControlScript = ((Component)mainCamera).GetComponent(typeof(M240CameraControl)) as M240CameraControl;
+		cameraControlScript = mainCamera.GetComponent(typeof(M240CameraControl)) as M240CameraControl;
 		newMuzzleAnimationScript = newMuzzleFlash.GetComponent(typeof(AnimatedTextureUV)) as AnimatedTextureUV;
 		newMuzzleFlash.active = false;
 	}
