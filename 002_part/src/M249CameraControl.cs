@@ -59,24 +59,24 @@ public class M249CameraControl : MonoBehaviour
 				// Only x moves here. y is pinned to the top of the plain zoom range.
 				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position2 = transform.position;
-				float num2 = (position2.x = x);
-				Vector3 vector3 = (transform.position = position2);
+				position2.x = x;
+				transform.position = position2;
 				float y = 0.3999996f;
 				position = transform.position;
-				float num3 = (position.y = y);
-				Vector3 vector4 = (transform.position = position);
+				position.y = y;
+				transform.position = position;
 			}
 			else
 			{
 				float x2 = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
 				Vector3 position3 = transform.position;
-				float num4 = (position3.x = x2);
-				Vector3 vector5 = (transform.position = position3);
+				position3.x = x2;
+				transform.position = position3;
 				// Plain zoom lets y move between 0.345 and 0.3999996.
 				float y2 = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
 				position = transform.position;
-				float num5 = (position.y = y2);
-				Vector3 vector6 = (transform.position = position);
+				position.y = y2;
+				transform.position = position;
 			}
 		}
 		else if (silenced || knifeActive)
@@ -89,12 +89,12 @@ public class M249CameraControl : MonoBehaviour
 			// This unzoomed range is narrower than either zoomed range, and y stays pinned.
 			float x3 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
 			Vector3 position4 = transform.position;
-			float num6 = (position4.x = x3);
-			Vector3 vector9 = (transform.position = position4);
+			position4.x = x3;
+			transform.position = position4;
 			float y3 = 0.3999996f;
 			Vector3 position5 = transform.position;
-			float num7 = (position5.y = y3);
-			Vector3 vector10 = (transform.position = position5);
+			position5.y = y3;
+			transform.position = position5;
 		}
 	}
 

@@ -252,8 +252,7 @@ public class M24Constructor : MonoBehaviour
     /// </summary>
     public virtual void OnApplicationPause(bool paused)
     {
-        bool flag = true;
-        if (paused == flag)
+        if (paused == true)
         {
             FlurryAndroid.setContinueSessionMillis(120000L);
             FlurryAndroid.onEndSession();

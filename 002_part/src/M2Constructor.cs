@@ -1716,8 +1716,7 @@ public class M2Constructor : MonoBehaviour
 		GameObject shellPrefab = null;
 		// Random.Range with int bounds excludes the upper bound, so the result is 0, 1 or 2, one
 		// per shell prefab.
-		int i = UnityEngine.Random.Range(0, 3);
-		int RandomShell = i;
+		int RandomShell = UnityEngine.Random.Range(0, 3);
 		if (RandomShell == 0)
 		{
 			shellPrefab = Instantiate(physicsShellPrefab, shellEjectParent.transform.position, shellEjectParent.transform.rotation) as GameObject;

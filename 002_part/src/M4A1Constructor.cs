@@ -341,8 +341,7 @@ public class M4A1Constructor : MonoBehaviour
 
     public virtual new void OnApplicationPause(bool paused)
     {
-        bool isPaused = true;
-        if (paused == isPaused)
+        if (paused == true)
         {
             // Pausing ends the Flurry session. A resume within 120000 ms (2 minutes) continues
             // that session instead of starting a new one.
@@ -2290,8 +2289,7 @@ public class M4A1Constructor : MonoBehaviour
         if (!isFiring)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hit;
-            hit = default(RaycastHit);
+            RaycastHit hit = default(RaycastHit);
             if (Physics.Raycast(ray, out hit, 5))
             {
                 if (hit.collider.name == "SelectorSwitchControl")
@@ -2867,8 +2865,7 @@ public class M4A1Constructor : MonoBehaviour
     public virtual new IEnumerator SlideTouch()
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit hit;
-        hit = default(RaycastHit);
+        RaycastHit hit = default(RaycastHit);
         if (Physics.Raycast(ray, out hit, 5))
         {
             if (hit.collider.name == "SlideControl" && !movingToOtherSide)

@@ -61,17 +61,13 @@ public class M72CameraControl : MonoBehaviour
             // upper bound.
             var x = Mathf.Clamp(transform.position.x, -0.251f, 0.4f + grenadeOffset);
             Vector3 pos = transform.position;
-            float @float = x;
-            pos.x = @float;
-            var vector2 = pos;
-            transform.position = vector2;
+            pos.x = x;
+            transform.position = pos;
             // Zoomed in, y is clamped separately to 0.37 to 0.5, so vertical panning is allowed.
             var y = Mathf.Clamp(transform.position.y, 0.37f, 0.5f);
             Vector3 pos2 = transform.position;
-            float float2 = y;
-            pos2.y = float2;
-            var vector3 = pos2;
-            transform.position = vector3;
+            pos2.y = y;
+            transform.position = pos2;
         } else {
             var direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
             Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
@@ -82,17 +78,13 @@ public class M72CameraControl : MonoBehaviour
             transform.position += direction * thumbstickDirection;
             var x2 = Mathf.Clamp(transform.position.x, -0.04f, 0.25f + grenadeOffset);
             Vector3 pos3 = transform.position;
-            float float3 = x2;
-            pos3.x = float3;
-            var vector5 = pos3;
-            transform.position = vector5;
+            pos3.x = x2;
+            transform.position = pos3;
             // Zoomed out, y is pinned at 0.4, so only horizontal panning takes effect.
             var y2 = 0.4f;
             Vector3 pos4 = transform.position;
-            float float4 = y2;
-            pos4.y = float4;
-            var vector6 = pos4;
-            transform.position = vector6;
+            pos4.y = y2;
+            transform.position = pos4;
         }
     }
 

@@ -63,12 +63,12 @@ public class M79CameraControl : MonoBehaviour
             float cam = Mathf.Clamp(((Component)this).transform.position.x, -0.251f, 0.4f + grenadeOffset);
             Vector3 or = ((Component)this).transform.position;
             or.x = cam;
-            Vector3 add = ((Component)this).transform.position = or;
+            ((Component)this).transform.position = or;
             // The y position is clamped to 0.37–0.5 only while zoomed in.
             float cam2 = Mathf.Clamp(((Component)this).transform.position.y, 0.37f, 0.5f);
             Vector3 or2 = ((Component)this).transform.position;
             or2.y = cam2;
-            Vector3 for_ = ((Component)this).transform.position = or2;
+            ((Component)this).transform.position = or2;
         }
         else
         {
@@ -81,12 +81,12 @@ public class M79CameraControl : MonoBehaviour
             float get = Mathf.Clamp(((Component)this).transform.position.x, -0.04f, 0.25f + grenadeOffset);
             Vector3 gui = ((Component)this).transform.position;
             gui.x = get;
-            Vector3 let = ((Component)this).transform.position = gui;
+            ((Component)this).transform.position = gui;
             // When zoomed out, the height is pinned at 0.4 instead of clamped.
             float num = 0.4f;
             Vector3 or3 = ((Component)this).transform.position;
             or3.y = num;
-            Vector3 let2 = ((Component)this).transform.position = or3;
+            ((Component)this).transform.position = or3;
         }
     }
 

@@ -313,8 +313,7 @@ public class MGL140Constructor : MonoBehaviour {
 
 
 
-        bool value = true;
-        if (paused == value) {
+        if (paused == true) {
 
             FlurryAndroid.setContinueSessionMillis(120000);
             FlurryAndroid.onEndSession();

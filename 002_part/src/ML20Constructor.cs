@@ -536,8 +536,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void OnApplicationPause(bool paused)
     {
-        bool flag = paused == true;
-        if (flag) {
+        if (paused == true) {
             FlurryAndroid.setContinueSessionMillis(120000);
             FlurryAndroid.onEndSession();
         } else {
@@ -612,8 +611,7 @@ public class ML20Constructor : MonoBehaviour
         // A missing key reads as 0, which falls into the regular branch. Only a stored -1 selects
         // the inverted thumbstick.
         float num = PlayerPrefs.GetFloat("thumbstickDirection");
-        bool flag = num == -1f;
-        if (flag) {
+        if (num == -1f) {
             Debug.Log("Using Inverted Thumbstick");
             cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
@@ -674,21 +672,17 @@ public class ML20Constructor : MonoBehaviour
         // This is the magnitude of the shake vector. At or above 2.2 the jolt counts as a shake
         // gesture. For example, differences of (2, 1, 0) give sqrt(5) ≈ 2.24, which triggers.
         float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-        bool flag = !(num4 < 2.2f);
-        if (flag) {
+        if (!(num4 < 2.2f)) {
             // Debounce: a shake is acted on at most once per 0.5 s of game time. Otherwise one
             // physical shake would fire on several consecutive fixed steps.
-            bool flag2 = !(Time.time <= lastTime + 0.5f);
-            if (flag2) {
+            if (!(Time.time <= lastTime + 0.5f)) {
                 // A shake fires the gun only when no bump is pending and nothing is firing or
                 // busy. A pending bump takes the shake instead, and it is cleared before the Bump
                 // coroutine runs so it happens only once.
-                bool flag3 = !needsBump && !isFiring && !isBusy;
-                if (flag3) {
+                if (!needsBump && !isFiring && !isBusy) {
                     FireFromButton();
                 }
-                bool flag4 = needsBump;
-                if (flag4) {
+                if (needsBump) {
                     needsBump = false;
                     StartCoroutine_Auto(Bump());
                 }
@@ -710,33 +704,28 @@ public class ML20Constructor : MonoBehaviour
         // This is a constant true, used only as the comparison value for userSliding and as the
         // value that re-enables the tilt exclusion colliders.
         bool flag = true;
-        bool flag2 = !zoomedIn && !zoomedOut;
-        if (flag2) {
+        if (!zoomedIn && !zoomedOut) {
             // The != test uses a zero y offset while the lerp target includes
             // viewHeightJumpOffset. During a side switch the camera therefore keeps easing up
             // toward the raised target until the offset returns to 0.
-            bool flag3 = mainCamera.transform.position != 
+            if (mainCamera.transform.position != 
                 originalCameraPosition + new Vector3(grenadeFollowOffset, (float) 0, viewDifferentOffset) &&
-                !(silenced || knifeActive);
-            if (flag3) {
+                !(silenced || knifeActive)) {
                 cameraTransform.position = Vector3.Lerp(cameraTransform.position, 
                     originalCameraPosition + new Vector3(grenadeFollowOffset, viewHeightJumpOffset, viewDifferentOffset),
                     Time.deltaTime * 25 / slowMoFactor);
             }
         } else {
             // In the zoomed-out state the camera is pushed 0.23 along x from rest.
-            bool flag4 = !zoomedIn;
-            if (flag4) {
-                bool flag5 = mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, (float) 0, viewDifferentOffset);
-                if (flag5) {
+            if (!zoomedIn) {
+                if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, (float) 0, viewDifferentOffset)) {
                     cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), 
                         Time.deltaTime * 25 / slowMoFactor);
                 }
             } else {
                 // When zoomed in, only z (the side offset) is eased, leaving x and y where the
                 // zoom left them.
-                bool flag6 = mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset;
-                if (flag6) {
+                if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset) {
                     float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
                     Vector3 cameraPosition = cameraTransform.position;
                     cameraPosition.z = z;
@@ -747,29 +736,25 @@ public class ML20Constructor : MonoBehaviour
         // Back and Menu keys are ignored until the first touch has been released (firstTouch is
         // set on the first mouse-up). This keeps a key or tap carried over from the previous scene
         // from acting immediately.
-        bool flag7 = Input.GetKeyUp(KeyCode.Escape) && firstTouch;
-        if (flag7) {
+        if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
             Time.timeScale = (float) 1;
             Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
         }
-        bool flag8 = Input.GetKeyUp(KeyCode.Menu) && firstTouch;
-        if (flag8) {
+        if (Input.GetKeyUp(KeyCode.Menu) && firstTouch) {
             audio.PlayOneShot(menuSound1);
             StartCoroutine_Auto(ToggleSettings());
         }
         // All button checks run on a single touch-down in a fixed order, and several may act on
         // the same tap if their screen areas overlap. Which set runs depends on whether the
         // settings menu is open and whether the accessories submenu is showing.
-        bool flag9 = Input.GetMouseButtonDown(0) && firstTouch;
-        if (flag9) {
+        if (Input.GetMouseButtonDown(0) && firstTouch) {
             fingerPos = (Vector3) Input.mousePosition;
             downX = (int) Input.mousePosition.x;
             downY = (int) Input.mousePosition.y;
-            bool flag10 = !isSettingsMenu;
-            if (flag10) {
+            if (!isSettingsMenu) {
                 CheckTutorial();
                 CheckZoom();
                 CheckSettings();
@@ -779,8 +764,7 @@ public class ML20Constructor : MonoBehaviour
                 CheckColliders();
                 CheckOtherSide();
             } else {
-                bool flag11 = isAccessoriesMenu;
-                if (flag11) {
+                if (isAccessoriesMenu) {
                     CheckSettings();
                     CheckCloseSettings();
                     CheckBackToGunSelection();
@@ -797,10 +781,8 @@ public class ML20Constructor : MonoBehaviour
         // The first release after the scene loads only arms firstTouch and does nothing else.
         // Every later release bumps triggerTapReference, which cancels any pending auto-fire timer
         // started by an earlier press.
-        bool flag12 = Input.GetMouseButtonUp(0);
-        if (flag12) {
-            bool flag13 = firstTouch;
-            if (flag13) {
+        if (Input.GetMouseButtonUp(0)) {
+            if (firstTouch) {
                 triggerTapReference++;
                 triggerHeldDown = false;
                 // This opens a 0.11 s window during which a new press keeps the old tap reference.
@@ -809,10 +791,8 @@ public class ML20Constructor : MonoBehaviour
                 upX = (int) Input.mousePosition.x;
                 upY = (int) Input.mousePosition.y;
                 GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
-                bool flag14 = !isSettingsMenu;
-                if (flag14) {
-                    bool flag15 = userSliding == flag;
-                    if (flag15) {
+                if (!isSettingsMenu) {
+                    if (userSliding == flag) {
                         // The release sound's loudness follows how far the slide was pulled:
                         // slideCalc is negative when pulled. The value is clamped to 0..0.08 and
                         // scaled to 0..1. For example, slideCalc = -0.04 gives a volume of 0.5;
@@ -827,14 +807,11 @@ public class ML20Constructor : MonoBehaviour
                         // A round is chambered on release only if the pull went far enough to
                         // trigger the hammer sound, and one round is taken from ammo. With ammo at
                         // 0 the chamber is emptied instead.
-                        bool flag16 = hammerSoundHasTriggered;
-                        if (flag16) {
-                            bool flag17 = ammo == 0;
-                            if (flag17) {
+                        if (hammerSoundHasTriggered) {
+                            if (ammo == 0) {
                                 chambered = false;
                             }
-                            bool flag18 = ammo > 0;
-                            if (flag18) {
+                            if (ammo > 0) {
                                 chambered = true;
                                 ammo--;
                             }
@@ -846,15 +823,13 @@ public class ML20Constructor : MonoBehaviour
                     handleTouched = false;
                     handleBackTouched = false;
                     ammoControlTouched = false;
-                    bool flag19 = tiltControlTouched;
-                    if (flag19) {
+                    if (tiltControlTouched) {
                         tiltControlTouched = false;
                         // Unity reports local Euler angles in 0..360, so an upward tilt like -10
                         // arrives as 350. Anything above 9 is shifted down by 360 to get back the
                         // signed angle used by the clamp (-45..8) and by the grenade force.
                         currentTiltAngle = gunBodyTransform.localEulerAngles.z;
-                        bool flag20 = !(currentTiltAngle <= (float) 9);
-                        if (flag20) {
+                        if (!(currentTiltAngle <= (float) 9)) {
                             currentTiltAngle -= 360;
                         }
                         cameraControlScript.tiltAmount = currentTiltAngle;
@@ -879,12 +854,10 @@ public class ML20Constructor : MonoBehaviour
                 firstTouch = true;
             }
         }
-        bool flag21 = Input.GetMouseButton(0) && firstTouch;
-        if (flag21) {
+        if (Input.GetMouseButton(0) && firstTouch) {
             mouseX = (int) Input.mousePosition.x;
             mouseY = (int) Input.mousePosition.y;
-            bool flag22 = !isSettingsMenu;
-            if (flag22) {
+            if (!isSettingsMenu) {
                 SlideTouch();
             }
         }
@@ -896,8 +869,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void LateUpdate()
     {
-        bool flag = viewNormal;
-        if (flag) {
+        if (viewNormal) {
             pistonTransform.LookAt(pistonLookAtObject);
             pistonRodTransform.LookAt(pistonRodLookAtObject);
         } else {
@@ -908,10 +880,8 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckZoom()
     {
-        bool flag = GUIZoomButton.guiTexture.HitTest(fingerPos);
-        if (flag) {
-            bool flag2 = !zooming;
-            if (flag2) {
+        if (GUIZoomButton.guiTexture.HitTest(fingerPos)) {
+            if (!zooming) {
                 StartCoroutine_Auto(Zoom());
                 cameraControlScript.SetNavigate(false);
             } else {
@@ -922,8 +892,7 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckBackToGunSelection()
     {
-        bool flag = GUIControlSelectGun.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
             Time.fixedDeltaTime = 0.033f;
             Time.timeScale = (float) 1;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -939,14 +908,12 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Zoom()
     {
-        bool flag = zoomedIn;
-        if (flag) {
+        if (zoomedIn) {
             zooming = true;
             zoomedIn = false;
             cameraControlScript.zoomedIn = false;
             GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-            bool flag2 = !silenced && !knifeActive;
-            if (flag2) {
+            if (!silenced && !knifeActive) {
                 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
             } else {
                 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
@@ -974,8 +941,7 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckSlowMo()
     {
-        bool flag = slowMoGUI.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (slowMoGUI.guiTexture.HitTest(fingerPos)) {
             SlowMo();
             cameraControlScript.SetNavigate(false);
         }
@@ -988,8 +954,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void SlowMo()
     {
-        bool flag = isSlowMo;
-        if (flag) {
+        if (isSlowMo) {
             audio.PlayOneShot(menuSound1);
             isSlowMo = false;
             newMuzzleAnimationScript.isSlowMo = false;
@@ -1020,8 +985,7 @@ public class ML20Constructor : MonoBehaviour
 
     public virtual void CheckLimitedAmmo()
     {
-        bool flag = unlimitedAmmoGUI.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (unlimitedAmmoGUI.guiTexture.HitTest(fingerPos)) {
             LimitAmmo();
             cameraControlScript.SetNavigate(false);
         }
@@ -1033,8 +997,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void LimitAmmo()
     {
-        bool flag = unlimitedAmmo;
-        if (flag) {
+        if (unlimitedAmmo) {
             audio.PlayOneShot(menuSound1);
             unlimitedAmmo = false;
             unlimitedAmmoGUI.guiTexture.texture = limitedAmmoTexture;
@@ -1049,8 +1012,7 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckThumbstick()
     {
-        bool flag = thumbstickControlGUI.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (thumbstickControlGUI.guiTexture.HitTest(fingerPos)) {
             SetThumbstick();
             cameraControlScript.SetNavigate(false);
         }
@@ -1061,8 +1023,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void SetThumbstick()
     {
-        bool flag = regularThumbstick;
-        if (flag) {
+        if (regularThumbstick) {
             audio.PlayOneShot(menuSound1);
             regularThumbstick = false;
             PlayerPrefs.SetFloat("thumbstickDirection", -1f);
@@ -1090,8 +1051,7 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckFollowMode()
     {
-        bool flag = followIndicator.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (followIndicator.guiTexture.HitTest(fingerPos)) {
             StartCoroutine_Auto(ToggleFollowMode());
         }
     }
@@ -1104,12 +1064,10 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator ToggleFollowMode()
     {
-        bool flag = followingGrenade;
-        if (flag) {
+        if (followingGrenade) {
             followingGrenade = false;
             grenadeFollowOffset = (float) 0;
-            bool flag2 = cameraHasFollowed;
-            if (flag2) {
+            if (cameraHasFollowed) {
                 Component[] array = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
                 int num = 0;
                 Component[] array2 = array;
@@ -1121,8 +1079,7 @@ public class ML20Constructor : MonoBehaviour
             }
             cameraHasFollowed = false;
             followIndicator.guiTexture.texture = followNO;
-            bool flag3 = viewNormal;
-            if (flag3) {
+            if (viewNormal) {
                 Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
                 cameraAngles.y = 0;
                 mainCamera.transform.localEulerAngles = cameraAngles;
@@ -1137,8 +1094,7 @@ public class ML20Constructor : MonoBehaviour
             // it spreads the cleanup across frames.
             for (int num3 = 0; num3 < fireGrenadeParent.transform.childCount; num3++) {
                 Transform transform = fireGrenadeParent.transform.Find("BoltFree(Clone)");
-                bool flag4 = transform;
-                if (flag4) {
+                if (transform) {
                     UnityEngine.Object.Destroy(transform.gameObject);
                 }
                 yield return null;
@@ -1146,11 +1102,9 @@ public class ML20Constructor : MonoBehaviour
         } else {
             followingGrenade = true;
             followIndicator.guiTexture.texture = followYES;
-            bool flag5 = followingGrenade && !zoomedIn && grenadeLaunched;
-            if (flag5) {
+            if (followingGrenade && !zoomedIn && grenadeLaunched) {
                 cameraHasFollowed = true;
-                bool flag6 = viewNormal;
-                if (flag6) {
+                if (viewNormal) {
                     // Follow mode shifts the camera 1.188 along x and yaws it to 58 on the normal
                     // side or 120 on the other side, looking downrange.
                     grenadeFollowOffset = 1.188f;
@@ -1182,8 +1136,7 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckSettings()
     {
-        bool flag = GUISettingsButton.guiTexture.HitTest(fingerPos) && !isSettingsMenu && !isBusy;
-        if (flag) {
+        if (GUISettingsButton.guiTexture.HitTest(fingerPos) && !isSettingsMenu && !isBusy) {
             StartCoroutine_Auto(ToggleSettings());
         }
     }
@@ -1196,8 +1149,7 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator ToggleSettings()
     {
         isBusy = true;
-        bool flag = isSettingsMenu;
-        if (flag) {
+        if (isSettingsMenu) {
             audio.PlayOneShot(menuSound1);
             isSettingsMenu = false;
             GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
@@ -1219,8 +1171,7 @@ public class ML20Constructor : MonoBehaviour
             thumbstickControlGUI.guiTexture.enabled = true;
             otherSideGUI.guiTexture.enabled = false;
             topMenuGUI.guiTexture.enabled = true;
-            bool flag2 = isTutorialOn;
-            if (flag2) {
+            if (isTutorialOn) {
                 ToggleTutorialObjects();
             }
         }
@@ -1234,17 +1185,15 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void CheckCloseSettings()
     {
-        bool flag = (!settingsMenuGUI.guiTexture.HitTest(fingerPos) && isSettingsMenu && 
-            !GUIControlSelectGun.guiTexture.HitTest(fingerPos)) || GUIControlCloseMenu.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if ((!settingsMenuGUI.guiTexture.HitTest(fingerPos) && isSettingsMenu && 
+            !GUIControlSelectGun.guiTexture.HitTest(fingerPos)) || GUIControlCloseMenu.guiTexture.HitTest(fingerPos)) {
             StartCoroutine_Auto(ToggleSettings());
         }
     }
     
     public virtual void CheckOtherSide()
     {
-        bool flag = otherSideGUI.guiTexture.HitTest(fingerPos) && !movingToOtherSide;
-        if (flag) {
+        if (otherSideGUI.guiTexture.HitTest(fingerPos) && !movingToOtherSide) {
             StartCoroutine_Auto(ToggleOtherSide());
         }
     }
@@ -1259,8 +1208,7 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator ToggleOtherSide()
     {
         movingToOtherSide = true;
-        bool flag = viewNormal;
-        if (flag) {
+        if (viewNormal) {
             viewNormal = false;
             viewDifferentOffset = 1.72f;
             viewHeightJumpOffset = 0.175f;
@@ -1271,8 +1219,7 @@ public class ML20Constructor : MonoBehaviour
             barrelOtherSide.renderer.enabled = true;
             // Only the hatch matching the cover state is swapped, so an open cover stays open
             // after switching sides.
-            bool flag2 = rearCoverOpen;
-            if (flag2) {
+            if (rearCoverOpen) {
                 hatchOpen.renderer.enabled = false;
                 hatchOpenOtherSide.renderer.enabled = true;
             } else {
@@ -1296,12 +1243,10 @@ public class ML20Constructor : MonoBehaviour
             Vector3 ammoParentPosition = ammoLoadingParent.transform.localPosition;
             ammoParentPosition.z = ammoLoadParentZPositionOtherSide;
             ammoLoadingParent.transform.localPosition = ammoParentPosition;
-            bool isTutorialOnNow = isTutorialOn;
-            if (isTutorialOnNow) {
+            if (isTutorialOn) {
                 TutorialStep(tutorialStep);
             }
-            bool flag3 = !cameraHasFollowed;
-            if (flag3) {
+            if (!cameraHasFollowed) {
                 Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
                 cameraAngles.y = 180;
                 mainCamera.transform.localEulerAngles = cameraAngles;
@@ -1324,8 +1269,7 @@ public class ML20Constructor : MonoBehaviour
             gunBack.renderer.enabled = false;
             barrel.renderer.enabled = true;
             barrelOtherSide.renderer.enabled = false;
-            bool flag4 = rearCoverOpen;
-            if (flag4) {
+            if (rearCoverOpen) {
                 hatchOpen.renderer.enabled = true;
                 hatchOpenOtherSide.renderer.enabled = false;
             } else {
@@ -1348,12 +1292,10 @@ public class ML20Constructor : MonoBehaviour
             Vector3 ammoParentPosition = ammoLoadingParent.transform.localPosition;
             ammoParentPosition.z = ammoLoadParentZPosition;
             ammoLoadingParent.transform.localPosition = ammoParentPosition;
-            bool isTutorialOnNow = isTutorialOn;
-            if (isTutorialOnNow) {
+            if (isTutorialOn) {
                 TutorialStep(tutorialStep);
             }
-            bool flag5 = !cameraHasFollowed;
-            if (flag5) {
+            if (!cameraHasFollowed) {
                 Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
                 cameraAngles.y = 0;
                 mainCamera.transform.localEulerAngles = cameraAngles;
@@ -1372,8 +1314,7 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckTutorial()
     {
-        bool flag = GUITutorialButton.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (GUITutorialButton.guiTexture.HitTest(fingerPos)) {
             ToggleTutorialObjects();
             Debug.Log("Tutorial");
         }
@@ -1385,16 +1326,13 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void ToggleTutorialObjects()
     {
-        bool flag = !isTutorialOn;
-        if (flag) {
-            bool flag2 = isSlowMo;
-            if (flag2) {
+        if (!isTutorialOn) {
+            if (isSlowMo) {
                 SlowMo();
             }
             isTutorialOn = true;
             tutorialText.guiTexture.enabled = true;
-            bool flag3 = zoomedIn;
-            if (flag3) {
+            if (zoomedIn) {
                 StartCoroutine_Auto(Zoom());
             }
             TutorialStep(tutorialStep);
@@ -1403,12 +1341,10 @@ public class ML20Constructor : MonoBehaviour
             tutorialText.guiTexture.enabled = false;
             TutorialArrow.guiTexture.enabled = false;
             TutorialArrowVertical.guiTexture.enabled = false;
-            bool flag4 = TutorialTrigger.guiTexture.enabled;
-            if (flag4) {
+            if (TutorialTrigger.guiTexture.enabled) {
                 StartCoroutine_Auto(FadeOut(TutorialTrigger));
             }
-            bool flag5 = TutorialSlide.guiTexture.enabled;
-            if (flag5) {
+            if (TutorialSlide.guiTexture.enabled) {
                 StartCoroutine_Auto(FadeOut(TutorialSlide));
             }
         }
@@ -1423,8 +1359,7 @@ public class ML20Constructor : MonoBehaviour
         TutorialArrow.guiTexture.enabled = true;
         Transform transformComponent = null;
         transformComponent = TutorialArrow.transform;
-        bool flag = tutorialStep == 1;
-        if (flag) {
+        if (tutorialStep == 1) {
             arrowAnimating = true;
             while (tutorialStep == 1 && isTutorialOn) {
                 float arrowX = Mathf.Lerp(transformComponent.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
@@ -1435,8 +1370,7 @@ public class ML20Constructor : MonoBehaviour
             }
             arrowAnimating = false;
         }
-        bool flag2 = tutorialStep == 8;
-        if (flag2) {
+        if (tutorialStep == 8) {
             arrowAnimating = true;
             while (tutorialStep == 8 && isTutorialOn) {
                 float arrowX = Mathf.Lerp(transformComponent.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
@@ -1454,8 +1388,7 @@ public class ML20Constructor : MonoBehaviour
         TutorialArrowVertical.guiTexture.enabled = true;
         Transform transformComponentVertical = null;
         transformComponentVertical = TutorialArrowVertical.transform;
-        bool flag = tutorialStep == 4;
-        if (flag) {
+        if (tutorialStep == 4) {
             arrowAnimatingVertical = true;
             while (tutorialStep == 4 && isTutorialOn) {
                 float arrowY = Mathf.Lerp(transformComponentVertical.position.y, arrowDestinationVertical, 
@@ -1467,8 +1400,7 @@ public class ML20Constructor : MonoBehaviour
             }
             arrowAnimatingVertical = false;
         }
-        bool flag2 = tutorialStep == 5;
-        if (flag2) {
+        if (tutorialStep == 5) {
             arrowAnimatingVertical = true;
             while (tutorialStep == 5 && isTutorialOn) {
                 float arrowY = Mathf.Lerp(transformComponentVertical.position.y, 
@@ -1488,15 +1420,12 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void CheckFireButton()
     {
-        bool flag = GUIFireButton.guiTexture.HitTest(fingerPos);
-        if (flag) {
-            bool flag2 = !autoFireHold;
-            if (flag2) {
+        if (GUIFireButton.guiTexture.HitTest(fingerPos)) {
+            if (!autoFireHold) {
                 currentTapReference = triggerTapReference;
             }
             triggerHeldDown = true;
-            bool flag3 = !isBusy && !isFiring;
-            if (flag3) {
+            if (!isBusy && !isFiring) {
                 FireFromButton();
             }
         }
@@ -1517,21 +1446,16 @@ public class ML20Constructor : MonoBehaviour
     public virtual void FireFromButton()
     {
         Debug.Log("Player Touched the GuiFireButton");
-        bool flag = !isBusy && !isFiring && !rearCoverOpen;
-        if (flag) {
-            bool flag2 = unlimitedAmmo;
-            if (flag2) {
+        if (!isBusy && !isFiring && !rearCoverOpen) {
+            if (unlimitedAmmo) {
                 FireGun();
             } else {
-                bool flag3 = chambered && !chamberedIsSpent;
-                if (flag3) {
+                if (chambered && !chamberedIsSpent) {
                     FireGun();
-                    bool flag4 = ammo == 0;
-                    if (flag4) {
+                    if (ammo == 0) {
                         chambered = false;
                     }
-                    bool flag5 = ammo > 0;
-                    if (flag5) {
+                    if (ammo > 0) {
                         ammo--;
                     }
                     StartCoroutine_Auto(triggerHold());
@@ -1551,25 +1475,20 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator ConstantFireTimer()
     {
         yield return new WaitForSeconds(0.5f);
-        bool flag = triggerTapReference == currentTapReference;
-        if (flag) {
+        if (triggerTapReference == currentTapReference) {
             CheckAutoFire();
         }
     }
     
     public virtual void CheckAutoFire()
     {
-        bool flag = triggerHeldDown && !isFiring && !rearCoverOpen;
-        if (flag) {
-            bool flag2 = chambered && !chamberedIsSpent;
-            if (flag2) {
+        if (triggerHeldDown && !isFiring && !rearCoverOpen) {
+            if (chambered && !chamberedIsSpent) {
                 FireGun();
-                bool flag3 = ammo == 0;
-                if (flag3) {
+                if (ammo == 0) {
                     chambered = false;
                 }
-                bool flag4 = ammo > 0;
-                if (flag4) {
+                if (ammo > 0) {
                     ammo--;
                 }
             } else {
@@ -1581,12 +1500,10 @@ public class ML20Constructor : MonoBehaviour
     
     public virtual void CheckReloadButton()
     {
-        bool flag = GUIControlReload.guiTexture.HitTest(fingerPos);
-        if (flag) {
+        if (GUIControlReload.guiTexture.HitTest(fingerPos)) {
             Debug.Log("Touched Reload");
             cameraControlScript.SetNavigate(false);
-            bool flag2 = !isBusy;
-            if (flag2) {
+            if (!isBusy) {
                 StartCoroutine_Auto(Reload());
             }
         }
@@ -1602,13 +1519,10 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator Reload()
     {
         autoReloading = true;
-        bool flag = !rearCoverOpen;
-        if (flag) {
+        if (!rearCoverOpen) {
             StartCoroutine_Auto(OpenCover());
-            bool flag2 = chambered;
-            if (flag2) {
-                bool flag3 = chamberedIsSpent;
-                if (flag3) {
+            if (chambered) {
+                if (chamberedIsSpent) {
                     StartCoroutine_Auto(EjectShell());
                     chambered = false;
                     chamberedIsSpent = false;
@@ -1623,20 +1537,17 @@ public class ML20Constructor : MonoBehaviour
             }
             // ammoIsLoading guards against two loads running at once. The drag collider is
             // disabled during the scripted load so the round cannot also be dragged in.
-            bool flag4 = !ammoIsLoading;
-            if (flag4) {
+            if (!ammoIsLoading) {
                 ammoIsLoading = true;
                 ammoControlCollider.active = false;
-                bool flag5 = !newAmmoOnscreen;
-                if (flag5) {
+                if (!newAmmoOnscreen) {
                     ammoLoading.renderer.enabled = true;
                     ammoLoadingWarhead.renderer.enabled = true;
                     ammoLoadingParent.animation.Play("Appear");
                     yield return new WaitForSeconds(0.5f);
                     newAmmoOnscreen = true;
                 }
-                bool flag6 = newAmmoOnscreen;
-                if (flag6) {
+                if (newAmmoOnscreen) {
                     ammoLoadingParent.animation.Play("Load");
                     yield return new WaitForSeconds(1f);
                     audio.PlayOneShot(reload3);
@@ -1649,19 +1560,16 @@ public class ML20Constructor : MonoBehaviour
                     ammoIsLoading = false;
                 }
             }
-            bool flag7 = rearCoverOpen;
-            if (flag7) {
+            if (rearCoverOpen) {
                 StartCoroutine_Auto(CloseCover());
             }
             yield return new WaitForSeconds(0.1f);
             autoReloading = false;
         } else {
-            bool flag8 = chambered && !chamberedIsSpent;
-            if (flag8) {
+            if (chambered && !chamberedIsSpent) {
                 StartCoroutine_Auto(CloseCover());
             } else {
-                bool flag9 = newAmmoOnscreen;
-                if (flag9) {
+                if (newAmmoOnscreen) {
                     ammoLoadingParent.animation.Play("Load");
                     yield return new WaitForSeconds(1f);
                     audio.PlayOneShot(reload3);
@@ -1672,8 +1580,7 @@ public class ML20Constructor : MonoBehaviour
                     ammo = 1;
                     chamberedIsSpent = false;
                     ammoIsLoading = false;
-                    bool flag10 = rearCoverOpen;
-                    if (flag10) {
+                    if (rearCoverOpen) {
                         StartCoroutine_Auto(CloseCover());
                     }
                     yield return new WaitForSeconds(0.1f);
@@ -1696,10 +1603,8 @@ public class ML20Constructor : MonoBehaviour
         StartCoroutine_Auto(PlayHandleFramesOpen());
         audio.PlayOneShot(coverOpenSound);
         yield return new WaitForSeconds(0.2f);
-        bool flag = !autoReloading && chambered;
-        if (flag) {
-            bool flag2 = chamberedIsSpent;
-            if (flag2) {
+        if (!autoReloading && chambered) {
+            if (chamberedIsSpent) {
                 StartCoroutine_Auto(EjectShell());
                 chambered = false;
                 chamberedIsSpent = false;
@@ -1717,8 +1622,7 @@ public class ML20Constructor : MonoBehaviour
                 shellSoundMaker[shellSoundEmitter].Stop();
                 shellSoundMaker[shellSoundEmitter].Play();
                 shellSoundEmitter++;
-                bool flag3 = shellSoundEmitter == shellSoundMaker.Length;
-                if (flag3) {
+                if (shellSoundEmitter == shellSoundMaker.Length) {
                     shellSoundEmitter = 0;
                 }
             }
@@ -1759,18 +1663,15 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator PlayHandleFramesOpen()
     {
         int frameIndex = 0;
-        bool flag = viewNormal;
-        if (flag) {
+        if (viewNormal) {
             hatchClosed.renderer.enabled = false;
             handleFrames[0].renderer.enabled = true;
             yield return null;
             foreach (GameObject frame in handleFrames) {
-                bool flag2 = frameIndex < handleFrames.Length - 1;
-                if (flag2) {
+                if (frameIndex < handleFrames.Length - 1) {
                     frame.renderer.enabled = false;
                 }
-                bool flag3 = frameIndex < handleFrames.Length - 1;
-                if (flag3) {
+                if (frameIndex < handleFrames.Length - 1) {
                     handleFrames[frameIndex + 1].renderer.enabled = true;
                 }
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
@@ -1782,12 +1683,10 @@ public class ML20Constructor : MonoBehaviour
             handleFramesOtherSide[0].renderer.enabled = true;
             yield return null;
             foreach (GameObject frame in handleFramesOtherSide) {
-                bool flag4 = frameIndex < handleFramesOtherSide.Length - 1;
-                if (flag4) {
+                if (frameIndex < handleFramesOtherSide.Length - 1) {
                     frame.renderer.enabled = false;
                 }
-                bool flag5 = frameIndex < handleFramesOtherSide.Length - 1;
-                if (flag5) {
+                if (frameIndex < handleFramesOtherSide.Length - 1) {
                     handleFramesOtherSide[frameIndex + 1].renderer.enabled = true;
                 }
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
@@ -1806,19 +1705,16 @@ public class ML20Constructor : MonoBehaviour
         int frameNumber = handleFrames.Length - 1;
         int index = 0;
         GameObject frame = null;
-        bool flag = viewNormal;
-        if (flag) {
+        if (viewNormal) {
             hatchOpen.renderer.enabled = false;
             handleFrames[handleFrames.Length - 1].renderer.enabled = true;
             yield return null;
             for (index = handleFrames.Length - 1; index >= 0; index--) {
                 frame = handleFrames[index];
-                bool flag2 = frameNumber > 0;
-                if (flag2) {
+                if (frameNumber > 0) {
                     frame.renderer.enabled = false;
                 }
-                bool flag3 = frameNumber > 0;
-                if (flag3) {
+                if (frameNumber > 0) {
                     handleFrames[frameNumber - 1].renderer.enabled = true;
                 }
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
@@ -1832,12 +1728,10 @@ public class ML20Constructor : MonoBehaviour
             yield return null;
             for (index = handleFramesOtherSide.Length - 1; index >= 0; index--) {
                 frame = handleFramesOtherSide[index];
-                bool flag4 = frameNumber > 0;
-                if (flag4) {
+                if (frameNumber > 0) {
                     frame.renderer.enabled = false;
                 }
-                bool flag5 = frameNumber > 0;
-                if (flag5) {
+                if (frameNumber > 0) {
                     handleFramesOtherSide[frameNumber - 1].renderer.enabled = true;
                 }
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
@@ -1857,8 +1751,7 @@ public class ML20Constructor : MonoBehaviour
         ammo = 1;
         audio.PlayOneShot(reload3);
         Debug.Log("Bumped");
-        bool flag = !topLock;
-        if (flag) {
+        if (!topLock) {
             gunBody.animation.Rewind("Bump");
             gunBody.animation.Play("Bump");
         } else {
@@ -1874,41 +1767,31 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void CheckColliders()
     {
-        bool flag = !isFiring;
-        if (flag) {
+        if (!isFiring) {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo = default(RaycastHit);
-            bool flag2 = Physics.Raycast(ray, out hitInfo, (float) 5);
-            if (flag2) {
-                bool flag3 = hitInfo.collider.name == "TriggerControl";
-                if (flag3) {
+            if (Physics.Raycast(ray, out hitInfo, (float) 5)) {
+                if (hitInfo.collider.name == "TriggerControl") {
                     triggerHeldDown = true;
                     Debug.Log("Player Touched the trigger");
                     cameraControlScript.SetNavigate(false);
-                    bool flag4 = !autoFireHold;
-                    if (flag4) {
+                    if (!autoFireHold) {
                         currentTapReference = triggerTapReference;
                     }
-                    bool flag5 = !isBusy && !isFiring && !rearCoverOpen;
-                    if (flag5) {
-                        bool flag6 = unlimitedAmmo;
-                        if (flag6) {
+                    if (!isBusy && !isFiring && !rearCoverOpen) {
+                        if (unlimitedAmmo) {
                             FireGun();
                         } else {
-                            bool flag7 = chambered && !chamberedIsSpent;
-                            if (flag7) {
+                            if (chambered && !chamberedIsSpent) {
                                 FireGun();
                                 StartCoroutine_Auto(ConstantFireTimer());
-                                bool flag8 = ammo == 0;
-                                if (flag8) {
+                                if (ammo == 0) {
                                     chambered = false;
                                 }
-                                bool flag9 = ammo > 0;
-                                if (flag9) {
+                                if (ammo > 0) {
                                     ammo--;
                                 }
-                                bool flag10 = unlimitedAmmo && needsBump;
-                                if (flag10) {
+                                if (unlimitedAmmo && needsBump) {
                                     chambered = false;
                                 }
                                 StartCoroutine_Auto(triggerHold());
@@ -1929,13 +1812,11 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void FireGun()
     {
-        bool flag = isTutorialOn && !firstBulletFired;
-        if (flag) {
+        if (isTutorialOn && !firstBulletFired) {
             firstBulletFired = false;
             StartCoroutine_Auto(FadeOut(TutorialTrigger));
         }
-        bool flag2 = !unlimitedAmmo;
-        if (flag2) {
+        if (!unlimitedAmmo) {
             TutorialStep(2);
         }
         gunBody.animation.Rewind("Fire");
@@ -1979,20 +1860,17 @@ public class ML20Constructor : MonoBehaviour
         float randomVelocityMultiplier = 0f;
         float randomSideMultiplier = 0f;
         grenade = (UnityEngine.Object.Instantiate(FireGrenadePrefab, fireGrenadeParent.position, fireGrenadeParent.rotation) as GameObject);
-        bool flag = !followingGrenade;
-        if (flag) {
+        if (!followingGrenade) {
             grenade.renderer.enabled = false;
         }
         grenade.transform.parent = staticGrenadeParent;
         FindBricksTrigger bricksScript = (grenade.GetComponent(typeof(FindBricksTrigger)) as FindBricksTrigger);
-        bool flag2 = !followingGrenade;
-        if (flag2) {
+        if (!followingGrenade) {
             bricksScript.disablePhysics = true;
         }
         randomVelocityMultiplier = UnityEngine.Random.Range((float) 1, 1.15f);
         randomSideMultiplier = UnityEngine.Random.Range(-1.8f, 1.8f);
-        bool flag3 = !isSlowMo;
-        if (flag3) {
+        if (!isSlowMo) {
             grenade.rigidbody.AddForce(new Vector3((float) 380 * 
                 randomVelocityMultiplier, (float) tiltAngleMultiplier * (currentTiltAngle - (float) 8), 
                 randomSideMultiplier * (float) 10));
@@ -2001,11 +1879,9 @@ public class ML20Constructor : MonoBehaviour
                 randomVelocityMultiplier, (float) tiltAngleMultiplier * (currentTiltAngle - (float) 8) * 
                 (float) 2, randomSideMultiplier * (float) 20));
         }
-        bool flag4 = followingGrenade && !zoomedIn;
-        if (flag4) {
+        if (followingGrenade && !zoomedIn) {
             cameraHasFollowed = true;
-            bool flag5 = viewNormal;
-            if (flag5) {
+            if (viewNormal) {
                 grenadeFollowOffset = 1.188f;
                 mainCamera.transform.localEulerAngles = new Vector3((float) 0, (float) 58, (float) 0);
             } else {
@@ -2041,8 +1917,7 @@ public class ML20Constructor : MonoBehaviour
                 }
             }
         }
-        bool flag = !isSlowMo;
-        if (flag) {
+        if (!isSlowMo) {
             ejectedShell.rigidbody.AddForce(
                 ejectedShell.transform.TransformDirection(Vector3.forward) * 
                 (float) ejectionSpeed + new Vector3(UnityEngine.Random.Range(-5.32f, 5.32f), (float) 0, (float) 0));
@@ -2069,8 +1944,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual void Flash()
     {
-        bool flag = silenced;
-        if (flag) {
+        if (silenced) {
             audio.PlayOneShot(silencedGunShot);
         } else {
             newMuzzleFlash.active = true;
@@ -2078,8 +1952,7 @@ public class ML20Constructor : MonoBehaviour
             soundMaker[soundEmitter].Stop();
             soundMaker[soundEmitter].Play();
             soundEmitter++;
-            bool flag2 = soundEmitter == soundMaker.Length;
-            if (flag2) {
+            if (soundEmitter == soundMaker.Length) {
                 soundEmitter = 0;
             }
         }
@@ -2108,42 +1981,31 @@ public class ML20Constructor : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hitInfo = default(RaycastHit);
-        bool flag = Physics.Raycast(ray, out hitInfo, (float) 5);
-        if (flag) {
-            bool flag2 = hitInfo.collider.name == "HandleControl";
-            if (flag2) {
-                bool flag3 = !handleTouched;
-                if (flag3) {
+        if (Physics.Raycast(ray, out hitInfo, (float) 5)) {
+            if (hitInfo.collider.name == "HandleControl") {
+                if (!handleTouched) {
                     handleTouched = true;
                     handleTouchPosition = hitInfo.point.x;
                 }
-                bool flag4 = !coverOpening && handleBackTouched;
-                if (flag4) {
-                    bool flag5 = !(hitInfo.point.x <= handleTouchPosition + 0.01f) && rearCoverOpen;
-                    if (flag5) {
+                if (!coverOpening && handleBackTouched) {
+                    if (!(hitInfo.point.x <= handleTouchPosition + 0.01f) && rearCoverOpen) {
                         StartCoroutine_Auto(CloseCover());
                     }
                 }
             }
-            bool flag6 = hitInfo.collider.name == "HandleBackControl";
-            if (flag6) {
-                bool flag7 = !handleBackTouched;
-                if (flag7) {
+            if (hitInfo.collider.name == "HandleBackControl") {
+                if (!handleBackTouched) {
                     handleBackTouched = true;
                     handleTouchPosition = hitInfo.point.x;
                 }
-                bool flag8 = !coverOpening && handleTouched;
-                if (flag8) {
-                    bool flag9 = !(hitInfo.point.x >= handleTouchPosition - 0.01f) && !rearCoverOpen;
-                    if (flag9) {
+                if (!coverOpening && handleTouched) {
+                    if (!(hitInfo.point.x >= handleTouchPosition - 0.01f) && !rearCoverOpen) {
                         StartCoroutine_Auto(OpenCover());
                     }
                 }
             }
-            bool flag10 = hitInfo.collider.name == "AmmoControl" && !ammoIsLoading;
-            if (flag10) {
-                bool flag11 = !ammoControlTouched;
-                if (flag11) {
+            if (hitInfo.collider.name == "AmmoControl" && !ammoIsLoading) {
+                if (!ammoControlTouched) {
                     tripodColliders.SetActiveRecursively(false);
                     gunBodyColliders.SetActiveRecursively(false);
                     ammoControlOriginalPosition = hitInfo.point;
@@ -2165,26 +2027,22 @@ public class ML20Constructor : MonoBehaviour
                 ammoTransform.localEulerAngles = localEulerAngles;
                 // A drop within ±0.02 in x and y of the cached load point loads the round, but
                 // only with the cover open.
-                bool flag12 = !(position.x <= ammoLoadPosition.x - 0.02f) && 
+                if (!(position.x <= ammoLoadPosition.x - 0.02f) && 
                     !(position.x >= ammoLoadPosition.x + 0.02f) && 
                     !(position.y <= ammoLoadPosition.y - 0.02f) && 
-                    !(position.y >= ammoLoadPosition.y + 0.02f) && !ammoIsLoading && rearCoverOpen;
-                if (flag12) {
+                    !(position.y >= ammoLoadPosition.y + 0.02f) && !ammoIsLoading && rearCoverOpen) {
                     StartCoroutine_Auto(LoadAmmoShort());
                 }
             }
             // Tilting is blocked while zoomed or with a new round on screen. While tilting, the
             // exclusion colliders are turned off so the raycast keeps hitting the tilt control.
-            bool flag13 = hitInfo.collider.name == "TiltControl" && !zoomedIn && !newAmmoOnscreen;
-            if (flag13) {
-                bool flag14 = !tiltControlTouched;
-                if (flag14) {
+            if (hitInfo.collider.name == "TiltControl" && !zoomedIn && !newAmmoOnscreen) {
+                if (!tiltControlTouched) {
                     tiltControlOriginalPosition = hitInfo.point.y;
                     tiltControlTouched = true;
                     currentTiltAngle = gunBodyTransform.localEulerAngles.z;
                     wheelOffset = (float) 0;
-                    bool flag15 = !(currentTiltAngle <= (float) 9);
-                    if (flag15) {
+                    if (!(currentTiltAngle <= (float) 9)) {
                         currentTiltAngle -= 360;
                     }
                     Debug.Log(("OriginalPosition is " + tiltControlOriginalPosition));
@@ -2240,21 +2098,18 @@ public class ML20Constructor : MonoBehaviour
         switchValue = tutorialStep;
         if (switchValue == 1) {
             tutorialText.guiTexture.texture = tutorialStep1;
-            bool flag = viewNormal;
-            if (flag) {
+            if (viewNormal) {
                TutorialTrigger.transform.position = new Vector3(0.2898791f, 0.4824385f, (float) 1);
             } else {
                 TutorialTrigger.transform.position = new Vector3(0.698042f, 0.4824385f, (float) 1);
             }
-            bool flag2 = isTutorialOn && !TutorialTrigger.guiTexture.enabled;
-            if (flag2) {
+            if (isTutorialOn && !TutorialTrigger.guiTexture.enabled) {
                 StartCoroutine_Auto(FadeIn(TutorialTrigger));
             }
         } else {
             if (switchValue == 2) {
                 tutorialText.guiTexture.texture = tutorialStep2;
-                bool flag3 = isTutorialOn && TutorialTrigger.guiTexture.enabled;
-                if (flag3) {
+                if (isTutorialOn && TutorialTrigger.guiTexture.enabled) {
                     StartCoroutine_Auto(FadeOut(TutorialTrigger));
                 }
             }
