@@ -45,56 +45,56 @@ public class M249CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scaling by the larger axis deflection slows small movements. For example, pad (0.6,
 			// -0.8) is scaled by speed * 0.8.
-			vector *= speed * ((!(vector2.x > vector2.y)) ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
+			motion *= speed * ((!(movement.x > movement.y)) ? movement.y : movement.x);
+			motion *= Time.deltaTime;
 			// A negative thumbstickDirection would invert panning; Start sets it to 1.
-			transform.position += vector * thumbstickDirection;
+			transform.position += motion * thumbstickDirection;
 			Vector3 position;
 			if (silenced || knifeActive)
 			{
 				// Only x moves here. y is pinned to the top of the plain zoom range.
-				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
-				Vector3 position2 = transform.position;
-				position2.x = x;
-				transform.position = position2;
-				float y = 0.3999996f;
+				float clampedX = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				position = transform.position;
-				position.y = y;
+				position.x = clampedX;
+				transform.position = position;
+				float fixedY = 0.3999996f;
+				position = transform.position;
+				position.y = fixedY;
 				transform.position = position;
 			}
 			else
 			{
-				float x2 = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
-				Vector3 position3 = transform.position;
-				position3.x = x2;
-				transform.position = position3;
-				// Plain zoom lets y move between 0.345 and 0.3999996.
-				float y2 = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
+				float clampedX = Mathf.Clamp(transform.position.x, -0.24f, 0.231532f);
 				position = transform.position;
-				position.y = y2;
+				position.x = clampedX;
+				transform.position = position;
+				// Plain zoom lets y move between 0.345 and 0.3999996.
+				float clampedY = Mathf.Clamp(transform.position.y, 0.345f, 0.3999996f);
+				position = transform.position;
+				position.y = clampedY;
 				transform.position = position;
 			}
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector7 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector8 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector7 *= speed * ((!(vector8.x > vector8.y)) ? vector8.y : vector8.x);
-			vector7 *= Time.deltaTime;
-			transform.position += vector7 * thumbstickDirection;
+			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			motion *= speed * ((!(movement.x > movement.y)) ? movement.y : movement.x);
+			motion *= Time.deltaTime;
+			transform.position += motion * thumbstickDirection;
 			// This unzoomed range is narrower than either zoomed range, and y stays pinned.
-			float x3 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
-			Vector3 position4 = transform.position;
-			position4.x = x3;
-			transform.position = position4;
-			float y3 = 0.3999996f;
-			Vector3 position5 = transform.position;
-			position5.y = y3;
-			transform.position = position5;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position = transform.position;
+			position.x = clampedX;
+			transform.position = position;
+			float fixedY = 0.3999996f;
+			position = transform.position;
+			position.y = fixedY;
+			transform.position = position;
 		}
 	}
 

@@ -288,14 +288,14 @@ public class M24Constructor : MonoBehaviour
         myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
         myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
         myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-        var num = Input.acceleration.x - myAccelerometer1;
-        var num2 = Input.acceleration.y - myAccelerometer2;
-        var num3 = Input.acceleration.z - myAccelerometer3;
-        var num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+        var deltaX = Input.acceleration.x - myAccelerometer1;
+        var deltaY = Input.acceleration.y - myAccelerometer2;
+        var deltaZ = Input.acceleration.z - myAccelerometer3;
+        var shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
         // A shake counts only if the acceleration deviates from the smoothed reading by at least
         // 2.2 and at least 0.25 s have passed since the last one. The cooldown stops one hard
         // shake from registering several times.
-        if (!(num4 < 2.2f) && !(Time.time <= lastTime + 0.25f))
+        if (!(shakeMagnitude < 2.2f) && !(Time.time <= lastTime + 0.25f))
         {
             // Shaking drops the cord only after the lid is off and only once. DropBall sets
             // ballOut at once, so later shakes just increase the count.
@@ -319,9 +319,9 @@ public class M24Constructor : MonoBehaviour
                 // While idle, the ball drifts toward its rest x offset against the tilt. For
                 // example, x = 0.5 gives a target of the rest x minus 0.045, eased at 5 times
                 // deltaTime per step.
-                var num5 = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.09f * -x, Time.deltaTime * 5);
+                var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.09f * -x, Time.deltaTime * 5);
                 var localPosition = ballTransform.localPosition;
-                localPosition.x = num5;
+                localPosition.x = ballX;
                 ballTransform.localPosition = localPosition;
             }
 
@@ -407,9 +407,9 @@ public class M24Constructor : MonoBehaviour
                         else if (!ballStoppedManually)
                             if (heldOnLeft)
                             {
-                                var vector = leftBall.transform.localPosition;
-                                vector.x = leftBallOriginalPosition;
-                                leftBall.transform.localPosition = vector;
+                                var leftBallPosition = leftBall.transform.localPosition;
+                                leftBallPosition.x = leftBallOriginalPosition;
+                                leftBall.transform.localPosition = leftBallPosition;
                                 leftBall.renderer.enabled = false;
                                 ball.renderer.enabled = true;
                                 leftString.renderer.enabled = false;
@@ -417,9 +417,9 @@ public class M24Constructor : MonoBehaviour
                             }
                             else
                             {
-                                var vector4 = rightBall.transform.localPosition;
-                                vector4.x = rightBallOriginalPosition;
-                                rightBall.transform.localPosition = vector4;
+                                var rightBallPosition = rightBall.transform.localPosition;
+                                rightBallPosition.x = rightBallOriginalPosition;
+                                rightBall.transform.localPosition = rightBallPosition;
                                 rightBall.renderer.enabled = false;
                                 ball.renderer.enabled = true;
                                 rightString.renderer.enabled = false;
@@ -493,69 +493,69 @@ public class M24Constructor : MonoBehaviour
         canSpin = false;
         lidControlCollider.active = false;
         // Tilt is read once here, so turning the phone mid-flight does not steer the lid.
-        float num2 = Input.acceleration.y;
-        float num3 = Input.acceleration.x;
-        float num4 = Input.acceleration.z;
-        Vector3 vector = Vector3.zero;
-        float num5 = 0.0002f;
-        float num6 = 1;
-        while (num6 < 105)
+        float tiltY = Input.acceleration.y;
+        float tiltX = Input.acceleration.x;
+        float tiltZ = Input.acceleration.z;
+        Vector3 velocity = Vector3.zero;
+        float acceleration = 0.0002f;
+        float frame = 1;
+        while (frame < 105)
         {
-            vector += new Vector3(-num5 * num2, num5 * num3, -0.001f * num4);
-            lidTransform.position = lidTransform.position + vector;
-            var num7 = lidTransform.eulerAngles.z - 5 * num4;
-            var vector2 = lidTransform.eulerAngles;
-            vector2.z = num7;
-            lidTransform.eulerAngles = vector2;
+            velocity += new Vector3(-acceleration * tiltY, acceleration * tiltX, -0.001f * tiltZ);
+            lidTransform.position = lidTransform.position + velocity;
+            var angleZ = lidTransform.eulerAngles.z - 5 * tiltZ;
+            var lidAngles = lidTransform.eulerAngles;
+            lidAngles.z = angleZ;
+            lidTransform.eulerAngles = lidAngles;
             yield return null;
-            num6 += 1;
+            frame += 1;
         }
 
         audio.PlayOneShot(lidDrop);
-        num5 /= 2;
-        var vector4 = default(Vector3);
+        acceleration /= 2;
+        var kick = default(Vector3);
         dirtScreen.renderer.enabled = false;
-        float num9 = UnityEngine.Random.Range(0.0f, 0.0123f);
-        float num10 = UnityEngine.Random.Range(0.0f, 0.0125f);
-        vector4 = new Vector3(num9, num10, 0.0f);
-        vector += vector4;
+        float kickX = UnityEngine.Random.Range(0.0f, 0.0123f);
+        float kickY = UnityEngine.Random.Range(0.0f, 0.0125f);
+        kick = new Vector3(kickX, kickY, 0.0f);
+        velocity += kick;
         // The counter is reused only as a frame budget: 75 to 95 gives 20 frames.
-        num6 = 75;
-        while (num6 < 95)
+        frame = 75;
+        while (frame < 95)
         {
-            vector *= 0.8f;
-            lidTransform.position = lidTransform.position - vector;
-            var num11 = lidTransform.eulerAngles.z + 3;
-            var vector5 = lidTransform.eulerAngles;
-            vector5.z = num11;
-            lidTransform.eulerAngles = vector5;
+            velocity *= 0.8f;
+            lidTransform.position = lidTransform.position - velocity;
+            var angleZ = lidTransform.eulerAngles.z + 3;
+            var lidAngles = lidTransform.eulerAngles;
+            lidAngles.z = angleZ;
+            lidTransform.eulerAngles = lidAngles;
             yield return null;
-            num6 += 1;
+            frame += 1;
         }
 
-        num6 = 95;
-        while (num6 < 115)
+        frame = 95;
+        while (frame < 115)
         {
-            lidTransform.position = lidTransform.position + vector;
-            var num13 = lidTransform.eulerAngles.z - 1;
-            var vector7 = lidTransform.eulerAngles;
-            vector7.z = num13;
-            lidTransform.eulerAngles = vector7;
+            lidTransform.position = lidTransform.position + velocity;
+            var angleZ = lidTransform.eulerAngles.z - 1;
+            var lidAngles = lidTransform.eulerAngles;
+            lidAngles.z = angleZ;
+            lidTransform.eulerAngles = lidAngles;
             yield return null;
-            num6 += 1;
+            frame += 1;
         }
 
-        num6 = 115;
-        while (num6 < 125)
+        frame = 115;
+        while (frame < 125)
         {
-            vector *= 0.5f;
-            lidTransform.position = lidTransform.position + vector;
-            var num15 = lidTransform.eulerAngles.z + 1;
-            var vector9 = lidTransform.eulerAngles;
-            vector9.z = num15;
-            lidTransform.eulerAngles = vector9;
+            velocity *= 0.5f;
+            lidTransform.position = lidTransform.position + velocity;
+            var angleZ = lidTransform.eulerAngles.z + 1;
+            var lidAngles = lidTransform.eulerAngles;
+            lidAngles.z = angleZ;
+            lidTransform.eulerAngles = lidAngles;
             yield return null;
-            num6 += 1;
+            frame += 1;
         }
     }
 
@@ -612,10 +612,10 @@ public class M24Constructor : MonoBehaviour
         // once either condition changes.
         while (tutorialStep == 1 && isTutorialOn)
         {
-            var num = Mathf.Lerp(mTransform.position.y, arrowDestination, Time.deltaTime * 4);
-            var vector = mTransform.position;
-            vector.y = num;
-            mTransform.position = vector;
+            var arrowY = Mathf.Lerp(mTransform.position.y, arrowDestination, Time.deltaTime * 4);
+            var arrowPosition = mTransform.position;
+            arrowPosition.y = arrowY;
+            mTransform.position = arrowPosition;
             yield return new WaitForSeconds(0.016f);
         }
     }
@@ -625,22 +625,22 @@ public class M24Constructor : MonoBehaviour
         // The ball material is a 16-column sprite sheet. The x offset is the column times 1/16,
         // and the y offset is minus the row times 1/16; for example, -0.3125 is row 5. Each frame
         // lasts about 0.033 s.
-        float num = 3;
-        while (num >= 0)
+        float frame = 3;
+        while (frame >= 0)
         {
             yield return new WaitForSeconds(0.033f);
-            ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(num * 0.0625f, -0.3125f));
-            num -= 1;
+            ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(frame * 0.0625f, -0.3125f));
+            frame -= 1;
         }
 
-        float num2 = 4;
-        while (num2 >= 3)
+        float row = 4;
+        while (row >= 3)
         {
-            float num3 = 15;
-            while (num3 >= 0)
+            float column = 15;
+            while (column >= 0)
             {
                 yield return new WaitForSeconds(0.033f);
-                ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(num3 * 0.0625f, -num2 * 0.0625f));
+                ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(column * 0.0625f, -row * 0.0625f));
                 if (didRotateLeft)
                 {
                     StartCoroutine_Auto(RotateLeft());
@@ -658,16 +658,16 @@ public class M24Constructor : MonoBehaviour
                 // At column 13 of row 3, control passes to RunBallIdleForwards, which restarts
                 // BallIdle through RunBallIdleAgain. Together the two form an endless idle loop
                 // that exits only on a rotation flag or a grab.
-                if (num3 == 13 && num2 == 3)
+                if (column == 13 && row == 3)
                 {
                     StartCoroutine_Auto(RunBallIdleForwards());
                     yield break;
                 }
 
-                num3 -= 1;
+                column -= 1;
             }
 
-            num2 -= 1;
+            row -= 1;
         }
     }
 
@@ -736,9 +736,9 @@ public class M24Constructor : MonoBehaviour
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(i * 0.0625f, -0.375f));
             // Moving 0.2 left of rest matches the tilted sprite row. The same offset is used by
             // PullLeft, ReleaseLeft and LevelOutFromLeft.
-            var num = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
             var localPosition = ballTransform.localPosition;
-            localPosition.x = num;
+            localPosition.x = ballX;
             ballTransform.localPosition = localPosition;
             yield return new WaitForSeconds(0.033f);
             i += 1;
@@ -756,9 +756,9 @@ public class M24Constructor : MonoBehaviour
         while (j < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(j * 0.0625f, -0.5f));
-            var num = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
             var localPosition = ballTransform.localPosition;
-            localPosition.x = num;
+            localPosition.x = ballX;
             ballTransform.localPosition = localPosition;
             yield return new WaitForSeconds(0.033f);
             j += 1;
@@ -773,18 +773,18 @@ public class M24Constructor : MonoBehaviour
         ballRotating = true;
         // The ball snaps to the tilted x first, so the level-out animation always starts from the
         // same place, whatever position the lerp had reached.
-        var num = ballOriginalPositionX - 0.2f;
+        var tiltedX = ballOriginalPositionX - 0.2f;
         var localPosition = ballTransform.localPosition;
-        localPosition.x = num;
+        localPosition.x = tiltedX;
         ballTransform.localPosition = localPosition;
         float k = 0;
         while (k < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(k * 0.0625f, -0.4375f));
-            var num2 = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
-            var localPosition2 = ballTransform.localPosition;
-            localPosition2.x = num2;
-            ballTransform.localPosition = localPosition2;
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
+            localPosition = ballTransform.localPosition;
+            localPosition.x = ballX;
+            ballTransform.localPosition = localPosition;
             yield return null;
             k += 1;
         }
@@ -797,18 +797,18 @@ public class M24Constructor : MonoBehaviour
     {
         currentRotationStatus = 0;
         ballRotating = true;
-        var num = ballOriginalPositionX + 0.2f;
+        var tiltedX = ballOriginalPositionX + 0.2f;
         var localPosition = ballTransform.localPosition;
-        localPosition.x = num;
+        localPosition.x = tiltedX;
         ballTransform.localPosition = localPosition;
         float l = 0;
         while (l < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(l * 0.0625f, -0.5625f));
-            var num2 = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
-            var localPosition2 = ballTransform.localPosition;
-            localPosition2.x = num2;
-            ballTransform.localPosition = localPosition2;
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
+            localPosition = ballTransform.localPosition;
+            localPosition.x = ballX;
+            ballTransform.localPosition = localPosition;
             yield return null;
             l += 1;
         }
@@ -923,9 +923,9 @@ public class M24Constructor : MonoBehaviour
         while (i < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(i * 0.0625f, -0.375f));
-            var num = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
             var localPosition = ballTransform.localPosition;
-            localPosition.x = num;
+            localPosition.x = ballX;
             ballTransform.localPosition = localPosition;
             yield return null;
             i += 1;
@@ -952,9 +952,9 @@ public class M24Constructor : MonoBehaviour
         while (j < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(j * 0.0625f, -0.5f));
-            var num = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
             var localPosition = ballTransform.localPosition;
-            localPosition.x = num;
+            localPosition.x = ballX;
             ballTransform.localPosition = localPosition;
             yield return null;
             j += 1;
@@ -972,23 +972,23 @@ public class M24Constructor : MonoBehaviour
         leftBall.renderer.enabled = false;
         ball.renderer.enabled = true;
         leftString.renderer.enabled = false;
-        var num = leftBallOriginalPosition;
-        var localPosition = leftBall.transform.localPosition;
-        localPosition.x = num;
-        leftBall.transform.localPosition = localPosition;
+        var sideBallX = leftBallOriginalPosition;
+        var sideBallPosition = leftBall.transform.localPosition;
+        sideBallPosition.x = sideBallX;
+        leftBall.transform.localPosition = sideBallPosition;
         ballRotating = true;
-        var num2 = ballOriginalPositionX - 0.2f;
-        var localPosition2 = ballTransform.localPosition;
-        localPosition2.x = num2;
-        ballTransform.localPosition = localPosition2;
+        var tiltedX = ballOriginalPositionX - 0.2f;
+        var localPosition = ballTransform.localPosition;
+        localPosition.x = tiltedX;
+        ballTransform.localPosition = localPosition;
         float i = 0;
         while (i < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(i * 0.0625f, -0.4375f));
-            var num3 = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
-            var localPosition3 = ballTransform.localPosition;
-            localPosition3.x = num3;
-            ballTransform.localPosition = localPosition3;
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX - 0.2f, Time.deltaTime * 25);
+            localPosition = ballTransform.localPosition;
+            localPosition.x = ballX;
+            ballTransform.localPosition = localPosition;
             yield return null;
             i += 1;
         }
@@ -1009,23 +1009,23 @@ public class M24Constructor : MonoBehaviour
         rightBall.renderer.enabled = false;
         ball.renderer.enabled = true;
         rightString.renderer.enabled = false;
-        var num = rightBallOriginalPosition;
-        var localPosition = rightBall.transform.localPosition;
-        localPosition.x = num;
-        rightBall.transform.localPosition = localPosition;
+        var sideBallX = rightBallOriginalPosition;
+        var sideBallPosition = rightBall.transform.localPosition;
+        sideBallPosition.x = sideBallX;
+        rightBall.transform.localPosition = sideBallPosition;
         ballRotating = true;
-        var num2 = ballOriginalPositionX + 0.2f;
-        var localPosition2 = ballTransform.localPosition;
-        localPosition2.x = num2;
-        ballTransform.localPosition = localPosition2;
+        var tiltedX = ballOriginalPositionX + 0.2f;
+        var localPosition = ballTransform.localPosition;
+        localPosition.x = tiltedX;
+        ballTransform.localPosition = localPosition;
         float i = 0;
         while (i < 16)
         {
             ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(i * 0.0625f, -0.5625f));
-            var num3 = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
-            var localPosition3 = ballTransform.localPosition;
-            localPosition3.x = num3;
-            ballTransform.localPosition = localPosition3;
+            var ballX = Mathf.Lerp(ballTransform.localPosition.x, ballOriginalPositionX + 0.2f, Time.deltaTime * 25);
+            localPosition = ballTransform.localPosition;
+            localPosition.x = ballX;
+            ballTransform.localPosition = localPosition;
             yield return null;
             i += 1;
         }
@@ -1044,8 +1044,8 @@ public class M24Constructor : MonoBehaviour
     public virtual void TutorialStep(int newStep)
     {
         tutorialStep = newStep;
-        int num = tutorialStep;
-        if (num == 1)
+        int step = tutorialStep;
+        if (step == 1)
         {
             if (isTutorialOn)
                 tutorialText.enabled = true;
@@ -1060,21 +1060,21 @@ public class M24Constructor : MonoBehaviour
                 StartCoroutine_Auto(AnimateArrow());
             }
         }
-        else if (num == 2)
+        else if (step == 2)
         {
             tutorialText.texture = tutorialStep2;
             if (isTutorialOn && TutorialArrow.enabled)
                 StartCoroutine_Auto(FadeOut(TutorialArrow));
         }
-        else if (num == 3)
+        else if (step == 3)
         {
             tutorialText.texture = tutorialStep3;
         }
-        else if (num == 4)
+        else if (step == 4)
         {
             tutorialText.texture = tutorialStep4;
         }
-        else if (num == 5)
+        else if (step == 5)
         {
             tutorialText.enabled = false;
         }
@@ -1086,18 +1086,18 @@ public class M24Constructor : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator FadeOutGUITexture(GUITexture fadeOut)
     {
-        for (float f = 0.5f; f > 0; f -= 0.025f)
+        for (float alpha = 0.5f; alpha > 0; alpha -= 0.025f)
         {
             var color = fadeOut.color;
-            color.a = f;
+            color.a = alpha;
             fadeOut.color = color;
             yield return null;
         }
 
         fadeOut.enabled = false;
-        var color4 = fadeOut.color;
-        color4.a = 0.5f;
-        fadeOut.color = color4;
+        var resetColor = fadeOut.color;
+        resetColor.a = 0.5f;
+        fadeOut.color = resetColor;
     }
 
     /// <summary>
@@ -1106,56 +1106,56 @@ public class M24Constructor : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator FadeInGUITexture(GUITexture fadeIn)
     {
-        var color = fadeIn.color;
-        color.a = 0;
-        fadeIn.color = color;
+        var startColor = fadeIn.color;
+        startColor.a = 0;
+        fadeIn.color = startColor;
         fadeIn.enabled = true;
-        for (float f = 0; f < 0.5f; f += 0.025f)
+        for (float alpha = 0; alpha < 0.5f; alpha += 0.025f)
         {
-            var color3 = fadeIn.color;
-            color3.a = f;
-            fadeIn.color = color3;
+            var color = fadeIn.color;
+            color.a = alpha;
+            fadeIn.color = color;
             yield return null;
         }
 
-        var color6 = fadeIn.color;
-        color6.a = 0.5f;
-        fadeIn.color = color6;
+        var endColor = fadeIn.color;
+        endColor.a = 0.5f;
+        fadeIn.color = endColor;
     }
 
     public virtual System.Collections.IEnumerator FadeIn(GUITexture fadeIn)
     {
-        var color = fadeIn.color;
-        color.a = 0;
-        fadeIn.color = color;
+        var startColor = fadeIn.color;
+        startColor.a = 0;
+        fadeIn.color = startColor;
         fadeIn.enabled = true;
-        for (float f = 0; f < 0.5f; f += 0.025f)
+        for (float alpha = 0; alpha < 0.5f; alpha += 0.025f)
         {
-            var color3 = fadeIn.color;
-            color3.a = f;
-            fadeIn.color = color3;
+            var color = fadeIn.color;
+            color.a = alpha;
+            fadeIn.color = color;
             yield return null;
         }
 
-        var color6 = fadeIn.color;
-        color6.a = 0.5f;
-        fadeIn.color = color6;
+        var endColor = fadeIn.color;
+        endColor.a = 0.5f;
+        fadeIn.color = endColor;
     }
 
     public virtual System.Collections.IEnumerator FadeOut(GUITexture fadeOut)
     {
-        for (float f = 0.5f; f > 0; f -= 0.025f)
+        for (float alpha = 0.5f; alpha > 0; alpha -= 0.025f)
         {
             var color = fadeOut.color;
-            color.a = f;
+            color.a = alpha;
             fadeOut.color = color;
             yield return null;
         }
 
         fadeOut.enabled = false;
-        var color4 = fadeOut.color;
-        color4.a = 0.5f;
-        fadeOut.color = color4;
+        var resetColor = fadeOut.color;
+        resetColor.a = 0.5f;
+        fadeOut.color = resetColor;
     }
 
     public virtual void SlideTouch()
@@ -1185,18 +1185,18 @@ public class M24Constructor : MonoBehaviour
                     // lowers the lid by 0.15.
                     dirtScreenRotation = dirtScreenUVIndex - slideOffset * 10;
                     dirtScreen.renderer.material.SetTextureOffset("_MainTex", new Vector2(dirtScreenRotation, 0.0f));
-                    var num = lidOriginalLocation - dirtScreenRotation / 10;
+                    var lidY = lidOriginalLocation - dirtScreenRotation / 10;
                     var localPosition = lidTransform.localPosition;
-                    localPosition.y = num;
+                    localPosition.y = lidY;
                     lidTransform.localPosition = localPosition;
                 }
                 else
                 {
                     canSpin = false;
-                    var num2 = lidOriginalLocation;
-                    var localPosition3 = lidTransform.localPosition;
-                    localPosition3.y = num2;
-                    lidTransform.localPosition = localPosition3;
+                    var lidY = lidOriginalLocation;
+                    var localPosition = lidTransform.localPosition;
+                    localPosition.y = lidY;
+                    lidTransform.localPosition = localPosition;
                     dirtScreenRotation = 0;
                 }
 
@@ -1295,9 +1295,9 @@ public class M24Constructor : MonoBehaviour
                             // The left ball sits 0.065 from its rest x and moves 13 times the
                             // finger travel. Pulling more than 0.07 past the grab point (about
                             // 0.91 in ball x) lights the fuse.
-                            var num = leftBallOriginalPosition + slideOffset * 13 + 0.065f;
+                            var leftBallX = leftBallOriginalPosition + slideOffset * 13 + 0.065f;
                             var localPosition = leftBall.transform.localPosition;
-                            localPosition.x = num;
+                            localPosition.x = leftBallX;
                             leftBall.transform.localPosition = localPosition;
                             if (!(slideOffset >= -0.07f))
                                 StartCoroutine_Auto(StartDetonation());
@@ -1313,10 +1313,10 @@ public class M24Constructor : MonoBehaviour
                     {
                         // This mirrors the left side: the offset is minus 0.065 and the pull must
                         // exceed +0.07.
-                        var num2 = rightBallOriginalPosition + slideOffset * 13 - 0.065f;
-                        var localPosition2 = rightBall.transform.localPosition;
-                        localPosition2.x = num2;
-                        rightBall.transform.localPosition = localPosition2;
+                        var rightBallX = rightBallOriginalPosition + slideOffset * 13 - 0.065f;
+                        var localPosition = rightBall.transform.localPosition;
+                        localPosition.x = rightBallX;
+                        rightBall.transform.localPosition = localPosition;
                         if (!(slideOffset <= 0.07f))
                             StartCoroutine_Auto(StartDetonation());
                     }
@@ -1361,20 +1361,20 @@ public class M24Constructor : MonoBehaviour
         // compare against it.
         Transform mTransform = gunBody.transform;
         Vector3 position = gunBody.transform.position;
-        Vector3 vector = Vector3.zero;
+        Vector3 velocity = Vector3.zero;
         yield return new WaitForSeconds(2f);
         gunBody.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
         // The body is pushed 0.5 to the left while hidden behind the flash, then slides back in as
         // the new grenade.
         mTransform.position = mTransform.position + new Vector3(-0.5f, 0.0f, 0.0f);
-        var num = leftBallOriginalPosition;
-        var localPosition = leftBall.transform.localPosition;
-        localPosition.x = num;
-        leftBall.transform.localPosition = localPosition;
-        var num2 = rightBallOriginalPosition;
-        var localPosition2 = rightBall.transform.localPosition;
-        localPosition2.x = num2;
-        rightBall.transform.localPosition = localPosition2;
+        var leftBallX = leftBallOriginalPosition;
+        var leftBallPosition = leftBall.transform.localPosition;
+        leftBallPosition.x = leftBallX;
+        leftBall.transform.localPosition = leftBallPosition;
+        var rightBallX = rightBallOriginalPosition;
+        var rightBallPosition = rightBall.transform.localPosition;
+        rightBallPosition.x = rightBallX;
+        rightBall.transform.localPosition = rightBallPosition;
         ball.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0f));
         lid.transform.localPosition = lidOriginalVectorLocation;
         lid.transform.rotation = lidOriginalVectorRotation;
@@ -1389,10 +1389,10 @@ public class M24Constructor : MonoBehaviour
         leftBall.renderer.enabled = false;
         rightBall.renderer.enabled = false;
         mainCamera.transform.position = originalCameraPosition;
-        var num3 = ballOriginalPositionX;
-        var localPosition3 = ball.transform.localPosition;
-        localPosition3.x = num3;
-        ball.transform.localPosition = localPosition3;
+        var ballX = ballOriginalPositionX;
+        var ballPosition = ball.transform.localPosition;
+        ballPosition.x = ballX;
+        ball.transform.localPosition = ballPosition;
         // All per-round state is reset here. This happens while the body is off-screen and before
         // lidOn and exploded are restored, so no swipe or shake can act on a half-reset grenade.
         lidTouched = false;
@@ -1415,19 +1415,19 @@ public class M24Constructor : MonoBehaviour
         // finally snaps exactly to the start x.
         while (mTransform.position.x < position.x)
         {
-            vector += new Vector3(0.0004f, 0.0f, 0.0f);
-            mTransform.position = mTransform.position + vector;
+            velocity += new Vector3(0.0004f, 0.0f, 0.0f);
+            mTransform.position = mTransform.position + velocity;
             yield return new WaitForSeconds(0.016f);
         }
 
-        vector *= 0.5f;
-        float num4 = 1;
-        while (num4 < 15)
+        velocity *= 0.5f;
+        float frame = 1;
+        while (frame < 15)
         {
-            vector *= 0.75f;
-            mTransform.position = mTransform.position - vector;
+            velocity *= 0.75f;
+            mTransform.position = mTransform.position - velocity;
             yield return new WaitForSeconds(0.016f);
-            num4 += 1;
+            frame += 1;
         }
 
         // Input flags are restored only after the bounce, so the lid cannot be touched while the
@@ -1440,15 +1440,15 @@ public class M24Constructor : MonoBehaviour
         lidOn = true;
         while (mTransform.position.x < position.x)
         {
-            vector += new Vector3(0.0002f, 0.0f, 0.0f);
-            mTransform.position = mTransform.position + vector;
+            velocity += new Vector3(0.0002f, 0.0f, 0.0f);
+            mTransform.position = mTransform.position + velocity;
             yield return null;
         }
 
-        var num5 = position.x;
-        var position5 = mTransform.position;
-        position5.x = num5;
-        mTransform.position = position5;
+        var startX = position.x;
+        var bodyPosition = mTransform.position;
+        bodyPosition.x = startX;
+        mTransform.position = bodyPosition;
         yield return new WaitForSeconds(1f);
         // The tutorial returns to step 1 for the new grenade one second after it settles.
         TutorialStep(1);
@@ -1465,9 +1465,9 @@ public class M24Constructor : MonoBehaviour
     {
         flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0f));
         flashScreen.active = true;
-        for (float f = 0; f < 0.6f; f += 0.1f)
+        for (float alpha = 0; alpha < 0.6f; alpha += 0.1f)
         {
-            flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, f));
+            flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, alpha));
             var color = guiPanel.color;
             color.a = 0;
             guiPanel.color = color;
@@ -1481,12 +1481,12 @@ public class M24Constructor : MonoBehaviour
     public virtual System.Collections.IEnumerator FlashOff()
     {
         flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.5f));
-        for (float f = 0.5f; f > 0; f -= 0.025f)
+        for (float alpha = 0.5f; alpha > 0; alpha -= 0.025f)
         {
-            flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, f));
-            var a = Mathf.Abs(0.5f - f);
+            flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, alpha));
+            var panelAlpha = Mathf.Abs(0.5f - alpha);
             var color = guiPanel.color;
-            color.a = a;
+            color.a = panelAlpha;
             guiPanel.color = color;
             yield return new WaitForSeconds(0.033f);
         }

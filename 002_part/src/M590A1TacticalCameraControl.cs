@@ -30,17 +30,17 @@ public class M590A1TacticalCameraControl : UnityEngine.MonoBehaviour {
             {
                 // Clamping runs after the move, so the camera stays within x -0.268468 to 0.231532
                 // however far the stick pushes in one frame.
-                var value = UnityEngine.Mathf.Clamp(this.transform.position.x, (float)(-0.268468), (float)(0.231532));
-                position.x = value;
+                var clampedX = UnityEngine.Mathf.Clamp(this.transform.position.x, (float)(-0.268468), (float)(0.231532));
+                position.x = clampedX;
             }
             this.transform.position = position;
-            var position0 = this.transform.position;
+            position = this.transform.position;
             {
                 // y is held between 0.4 and 0.45 regardless of the stick.
-                var value0 = UnityEngine.Mathf.Clamp(this.transform.position.y, (float)(0.4), (float)(0.45));
-                position0.y = value0;
+                var clampedY = UnityEngine.Mathf.Clamp(this.transform.position.y, (float)(0.4), (float)(0.45));
+                position.y = clampedY;
             }
-            this.transform.position = position0;
+            this.transform.position = position;
         }
     }
     public virtual void SetZoom(bool i) {
@@ -60,8 +60,8 @@ public class M590A1TacticalCameraControl : UnityEngine.MonoBehaviour {
         while (zoomStep < 8) {
             var position = this.transform.position;
             {
-                var value = (this.transform.position.x * 0.65f);
-                position.x = value;
+                var scaledX = (this.transform.position.x * 0.65f);
+                position.x = scaledX;
             }
             this.transform.position = position;
             yield return new UnityEngine.WaitForSeconds(0.003f);

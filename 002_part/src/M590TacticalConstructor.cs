@@ -489,8 +489,8 @@ public class M590TacticalConstructor : MonoBehaviour
 		thumbstickControlGUI.enabled = false;
 		// A missing key returns 0, which falls into the else branch, so a first run gets the
 		// regular (non-inverted) thumbstick.
-		float @float = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (@float == -1f)
+		float savedDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (savedDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -535,13 +535,13 @@ public class M590TacticalConstructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// Example: a raw reading of (3, 0, 0) with filtered values of (0.5, 0, 0) gives differences
 		// of (2.5, 0, 0) and a length of 2.5, which passes the 2.2 threshold.
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-		if (num4 < 2.2f || !(Time.time > lastTime + 0.5f))
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+		if (shakeMagnitude < 2.2f || !(Time.time > lastTime + 0.5f))
 		{
 			return;
 		}
@@ -1123,9 +1123,9 @@ public class M590TacticalConstructor : MonoBehaviour
 				// mirrored for this side.
 				TutorialStep(tutorialStep);
 			}
-			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
-			localEulerAngles.y = 180f;
-			mainCamera.transform.localEulerAngles = localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 180f;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.5f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
@@ -1158,9 +1158,9 @@ public class M590TacticalConstructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			Vector3 localEulerAngles2 = mainCamera.transform.localEulerAngles;
-			localEulerAngles2.y = 0f;
-			mainCamera.transform.localEulerAngles = localEulerAngles2;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 0f;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
@@ -1236,9 +1236,9 @@ public class M590TacticalConstructor : MonoBehaviour
 			arrow2Animating = true;
 			while (tutorialStep == 2 && isTutorialOn)
 			{
-				Vector3 position2 = arrowTransform.position;
-				position2.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				arrowTransform.position = position2;
+				Vector3 position = arrowTransform.position;
+				position.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				arrowTransform.position = position;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrow2Animating = false;
@@ -1537,12 +1537,12 @@ public class M590TacticalConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateClip()
 	{
-		int num = ammo;
-		if (num == 0)
+		int ammoLeft = ammo;
+		if (ammoLeft == 0)
 		{
 			clipIndicator.texture = ammo0;
 		}
-		else if (num == 1)
+		else if (ammoLeft == 1)
 		{
 			clipIndicator.texture = ammo1;
 			if (unlimitedAmmo)
@@ -1550,27 +1550,27 @@ public class M590TacticalConstructor : MonoBehaviour
 				ammo = 8;
 			}
 		}
-		else if (num == 2)
+		else if (ammoLeft == 2)
 		{
 			clipIndicator.texture = ammo2;
 		}
-		else if (num == 3)
+		else if (ammoLeft == 3)
 		{
 			clipIndicator.texture = ammo3;
 		}
-		else if (num == 4)
+		else if (ammoLeft == 4)
 		{
 			clipIndicator.texture = ammo4;
 		}
-		else if (num == 5)
+		else if (ammoLeft == 5)
 		{
 			clipIndicator.texture = ammo5;
 		}
-		else if (num == 6)
+		else if (ammoLeft == 6)
 		{
 			clipIndicator.texture = ammo6;
 		}
-		else if (num == 7)
+		else if (ammoLeft == 7)
 		{
 			clipIndicator.texture = ammo7;
 		}
@@ -1626,19 +1626,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator SpentSpin1()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 1f; num2 < 8f; num2 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, num * -0.125f));
+				spent1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 1f; num4 < 8f; num4 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, num3 * -0.125f));
+				spent1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1647,19 +1647,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator SpentSpin2()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 1f; num2 < 8f; num2 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, num * -0.125f));
+				spent2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 1f; num4 < 8f; num4 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, num3 * -0.125f));
+				spent2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1668,19 +1668,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator SpentSpin3()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 1f; num2 < 8f; num2 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, num * -0.125f));
+				spent3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 1f; num4 < 8f; num4 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, num3 * -0.125f));
+				spent3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1689,19 +1689,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator SpentSpin4()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 1f; num2 < 8f; num2 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, num * -0.125f));
+				spent4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 1f; num4 < 8f; num4 += 1f)
+			for (float column = 1f; column < 8f; column += 1f)
 			{
-				spent4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, num3 * -0.125f));
+				spent4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1747,19 +1747,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator EjectSpin1()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 0f; num2 < 8f; num2 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, 0.5f + num * -0.125f));
+				bullet1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 0f; num4 < 8f; num4 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, 0.5f + num3 * -0.125f));
+				bullet1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1768,19 +1768,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator EjectSpin2()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 0f; num2 < 8f; num2 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, 0.5f + num * -0.125f));
+				bullet2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 0f; num4 < 8f; num4 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, 0.5f + num3 * -0.125f));
+				bullet2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1789,19 +1789,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator EjectSpin3()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 0f; num2 < 8f; num2 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, 0.5f + num * -0.125f));
+				bullet3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 0f; num4 < 8f; num4 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, 0.5f + num3 * -0.125f));
+				bullet3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
@@ -1810,19 +1810,19 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator EjectSpin4()
 	{
 		yield return new WaitForSeconds(0.02f);
-		for (float num = 0f; num < 4f; num += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num2 = 0f; num2 < 8f; num2 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num2, 0.5f + num * -0.125f));
+				bullet4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}
-		for (float num3 = 0f; num3 < 4f; num3 += 1f)
+		for (float row = 0f; row < 4f; row += 1f)
 		{
-			for (float num4 = 0f; num4 < 8f; num4 += 1f)
+			for (float column = 0f; column < 8f; column += 1f)
 			{
-				bullet4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * num4, 0.5f + num3 * -0.125f));
+				bullet4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 		}

@@ -50,41 +50,41 @@ public class M72CameraControl : MonoBehaviour
             // camera's facing.
             var screenDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
 
-            Vector2 vector = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // The step scales with the larger stick axis. Input (0.3, -0.8) with speed 4 gives a
             // factor of 3.2, applied to the already-rotated direction.
-            screenDirection *= speed * (vector.x <= vector.y ? vector.y : vector.x);
+            screenDirection *= speed * (movement.x <= movement.y ? movement.y : movement.x);
 
             screenDirection *= Time.deltaTime;
             transform.position += screenDirection * thumbstickDirection;
             // Zoomed-in panning keeps x within -0.251 to 0.4, and grenadeOffset widens only the
             // upper bound.
-            var x = Mathf.Clamp(transform.position.x, -0.251f, 0.4f + grenadeOffset);
-            Vector3 pos = transform.position;
-            pos.x = x;
-            transform.position = pos;
+            var clampedX = Mathf.Clamp(transform.position.x, -0.251f, 0.4f + grenadeOffset);
+            Vector3 position = transform.position;
+            position.x = clampedX;
+            transform.position = position;
             // Zoomed in, y is clamped separately to 0.37 to 0.5, so vertical panning is allowed.
-            var y = Mathf.Clamp(transform.position.y, 0.37f, 0.5f);
-            Vector3 pos2 = transform.position;
-            pos2.y = y;
-            transform.position = pos2;
+            var clampedY = Mathf.Clamp(transform.position.y, 0.37f, 0.5f);
+            position = transform.position;
+            position.y = clampedY;
+            transform.position = position;
         } else {
             var direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-            Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-            direction *= speed * (vector4.x <= vector4.y ? vector4.y : vector4.x);
+            Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            direction *= speed * (movement.x <= movement.y ? movement.y : movement.x);
             // The extra factor of 5 makes zoomed-out panning five times faster per frame than
             // zoomed-in panning.
             direction *= Time.deltaTime * 5;
             transform.position += direction * thumbstickDirection;
-            var x2 = Mathf.Clamp(transform.position.x, -0.04f, 0.25f + grenadeOffset);
-            Vector3 pos3 = transform.position;
-            pos3.x = x2;
-            transform.position = pos3;
+            var clampedX = Mathf.Clamp(transform.position.x, -0.04f, 0.25f + grenadeOffset);
+            Vector3 position = transform.position;
+            position.x = clampedX;
+            transform.position = position;
             // Zoomed out, y is pinned at 0.4, so only horizontal panning takes effect.
-            var y2 = 0.4f;
-            Vector3 pos4 = transform.position;
-            pos4.y = y2;
-            transform.position = pos4;
+            var fixedY = 0.4f;
+            position = transform.position;
+            position.y = fixedY;
+            transform.position = position;
         }
     }
 

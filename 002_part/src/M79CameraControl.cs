@@ -51,42 +51,42 @@ public class M79CameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            Vector3 a = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 i = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Speed scales with the larger of the two stick axes. For example, a stick at (0.3,
             // -0.8) with speed 4 gives a factor of 0.8 × 4 = 3.2.
-            a *= speed * ((i.x <= i.y) ? i.y : i.x);
-            a *= Time.deltaTime;
-            ((Component)this).transform.position = ((Component)this).transform.position + (a * thumbstickDirection);
+            motion *= speed * ((movement.x <= movement.y) ? movement.y : movement.x);
+            motion *= Time.deltaTime;
+            ((Component)this).transform.position = ((Component)this).transform.position + (motion * thumbstickDirection);
             // The x position is clamped after moving, so the camera cannot leave its bounds. The
             // right edge extends by grenadeOffset.
-            float cam = Mathf.Clamp(((Component)this).transform.position.x, -0.251f, 0.4f + grenadeOffset);
-            Vector3 or = ((Component)this).transform.position;
-            or.x = cam;
-            ((Component)this).transform.position = or;
+            float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.251f, 0.4f + grenadeOffset);
+            Vector3 position = ((Component)this).transform.position;
+            position.x = clampedX;
+            ((Component)this).transform.position = position;
             // The y position is clamped to 0.37–0.5 only while zoomed in.
-            float cam2 = Mathf.Clamp(((Component)this).transform.position.y, 0.37f, 0.5f);
-            Vector3 or2 = ((Component)this).transform.position;
-            or2.y = cam2;
-            ((Component)this).transform.position = or2;
+            float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.37f, 0.5f);
+            position = ((Component)this).transform.position;
+            position.y = clampedY;
+            ((Component)this).transform.position = position;
         }
         else
         {
-            Vector3 w = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 x = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-            w *= speed * ((x.x <= x.y) ? x.y : x.x);
+            Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            motion *= speed * ((movement.x <= movement.y) ? movement.y : movement.x);
             // The zoomed-out view moves five times faster per second than the zoomed-in view.
-            w *= Time.deltaTime * 5;
-            ((Component)this).transform.position = ((Component)this).transform.position + (w * thumbstickDirection);
-            float get = Mathf.Clamp(((Component)this).transform.position.x, -0.04f, 0.25f + grenadeOffset);
-            Vector3 gui = ((Component)this).transform.position;
-            gui.x = get;
-            ((Component)this).transform.position = gui;
+            motion *= Time.deltaTime * 5;
+            ((Component)this).transform.position = ((Component)this).transform.position + (motion * thumbstickDirection);
+            float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.04f, 0.25f + grenadeOffset);
+            Vector3 position = ((Component)this).transform.position;
+            position.x = clampedX;
+            ((Component)this).transform.position = position;
             // When zoomed out, the height is pinned at 0.4 instead of clamped.
-            float num = 0.4f;
-            Vector3 or3 = ((Component)this).transform.position;
-            or3.y = num;
-            ((Component)this).transform.position = or3;
+            float fixedY = 0.4f;
+            position = ((Component)this).transform.position;
+            position.y = fixedY;
+            ((Component)this).transform.position = position;
         }
     }
 
@@ -111,13 +111,13 @@ public class M79CameraControl : MonoBehaviour
     /// </summary>
     public virtual IEnumerator DecreaseFlameOffset()
     {
-        float i = flameOffset;
-        while (i > 0)
+        float offset = flameOffset;
+        while (offset > 0)
         {
             Debug.Log("flameOffset is " + flameOffset);
-            flameOffset = i;
+            flameOffset = offset;
             yield return new WaitForSeconds(0.016f);
-            i -= 0.05f;
+            offset -= 0.05f;
         }
     }
 

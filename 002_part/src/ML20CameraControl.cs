@@ -59,55 +59,55 @@ public class ML20CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 value = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Speed scales with the larger axis of the thumbstick, so a diagonal push moves no
 			// faster than a straight push of the same reach.
-			vector *= speed * ((!(value.x > value.y)) ? value.y : value.x);
-			vector *= Time.deltaTime;
-			transform.position += vector * thumbstickDirection;
+			motion *= speed * ((!(movement.x > movement.y)) ? movement.y : movement.x);
+			motion *= Time.deltaTime;
+			transform.position += motion * thumbstickDirection;
 			// With the silenced weapon or knife, the tilt-based limits are ignored: x has fixed
 			// bounds and y is pinned, so only horizontal panning stays.
 			if (silenced || knifeActive)
 			{
-				float num = Mathf.Clamp(transform.position.x, -0.25f, 0.35f);
-				Vector3 vector2 = transform.position;
-				vector2.x = num;
-				transform.position = vector2;
-				float num2 = 0.3999996f;
-				Vector3 vector4 = transform.position;
-				vector4.y = num2;
-				transform.position = vector4;
+				float clampedX = Mathf.Clamp(transform.position.x, -0.25f, 0.35f);
+				Vector3 position = transform.position;
+				position.x = clampedX;
+				transform.position = position;
+				float fixedY = 0.3999996f;
+				position = transform.position;
+				position.y = fixedY;
+				transform.position = position;
 				return;
 			}
 			// The x bounds widen as tilt moves away from 8. At tilt 8 they are ±0.232; at tilt 18
 			// they are -0.245 and about 0.276.
-			float num3 = Mathf.Clamp(transform.position.x, -0.232f + (tiltAmount - 8f) * tiltXMultiplierMin, 0.232f + (tiltAmount - 8f) * tiltXMultiplierMax);
-			Vector3 vector6 = transform.position;
-			vector6.x = num3;
-			transform.position = vector6;
+			float tiltClampedX = Mathf.Clamp(transform.position.x, -0.232f + (tiltAmount - 8f) * tiltXMultiplierMin, 0.232f + (tiltAmount - 8f) * tiltXMultiplierMax);
+			Vector3 tiltPosition = transform.position;
+			tiltPosition.x = tiltClampedX;
+			transform.position = tiltPosition;
 			// The upper y bound falls as tilt rises. At tilt 18 it is about 0.326, which is close
 			// to the fixed 0.323 floor.
-			float num4 = Mathf.Clamp(transform.position.y, 0.323f, 0.393f + (tiltAmount - 8f) * tiltYMultiplier);
-			Vector3 vector8 = transform.position;
-			vector8.y = num4;
-			transform.position = vector8;
+			float tiltClampedY = Mathf.Clamp(transform.position.y, 0.323f, 0.393f + (tiltAmount - 8f) * tiltYMultiplier);
+			tiltPosition = transform.position;
+			tiltPosition.y = tiltClampedY;
+			transform.position = tiltPosition;
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector10 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 value2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector10 *= speed * ((!(value2.x > value2.y)) ? value2.y : value2.x);
-			vector10 *= Time.deltaTime;
-			transform.position += vector10 * thumbstickDirection;
-			float num5 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
-			Vector3 vector11 = transform.position;
-			vector11.x = num5;
-			transform.position = vector11;
-			float num6 = 0.3999996f;
-			Vector3 vector13 = transform.position;
-			vector13.y = num6;
-			transform.position = vector13;
+			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			motion *= speed * ((!(movement.x > movement.y)) ? movement.y : movement.x);
+			motion *= Time.deltaTime;
+			transform.position += motion * thumbstickDirection;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position = transform.position;
+			position.x = clampedX;
+			transform.position = position;
+			float fixedY = 0.3999996f;
+			position = transform.position;
+			position.y = fixedY;
+			transform.position = position;
 		}
 	}
 

@@ -610,8 +610,8 @@ public class ML20Constructor : MonoBehaviour
         thumbstickControlGUI.guiTexture.enabled = false;
         // A missing key reads as 0, which falls into the regular branch. Only a stored -1 selects
         // the inverted thumbstick.
-        float num = PlayerPrefs.GetFloat("thumbstickDirection");
-        if (num == -1f) {
+        float savedDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        if (savedDirection == -1f) {
             Debug.Log("Using Inverted Thumbstick");
             cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
@@ -666,13 +666,13 @@ public class ML20Constructor : MonoBehaviour
         myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         // These are the differences between the raw reading and the filtered value. A steady tilt
         // leaves them small; a sharp shake makes them large.
-        float num = Input.acceleration.x - myAccelerometer1;
-        float num2 = Input.acceleration.y - myAccelerometer2;
-        float num3 = Input.acceleration.z - myAccelerometer3;
+        float deltaX = Input.acceleration.x - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
         // This is the magnitude of the shake vector. At or above 2.2 the jolt counts as a shake
         // gesture. For example, differences of (2, 1, 0) give sqrt(5) ≈ 2.24, which triggers.
-        float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-        if (!(num4 < 2.2f)) {
+        float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+        if (!(shakeMagnitude < 2.2f)) {
             // Debounce: a shake is acted on at most once per 0.5 s of game time. Otherwise one
             // physical shake would fire on several consecutive fixed steps.
             if (!(Time.time <= lastTime + 0.5f)) {
@@ -703,7 +703,7 @@ public class ML20Constructor : MonoBehaviour
     {
         // This is a constant true, used only as the comparison value for userSliding and as the
         // value that re-enables the tilt exclusion colliders.
-        bool flag = true;
+        bool alwaysTrue = true;
         if (!zoomedIn && !zoomedOut) {
             // The != test uses a zero y offset while the lerp target includes
             // viewHeightJumpOffset. During a side switch the camera therefore keeps easing up
@@ -792,7 +792,7 @@ public class ML20Constructor : MonoBehaviour
                 upY = (int) Input.mousePosition.y;
                 GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
                 if (!isSettingsMenu) {
-                    if (userSliding == flag) {
+                    if (userSliding == alwaysTrue) {
                         // The release sound's loudness follows how far the slide was pulled:
                         // slideCalc is negative when pulled. The value is clamped to 0..0.08 and
                         // scaled to 0..1. For example, slideCalc = -0.04 gives a volume of 0.5;
@@ -838,11 +838,11 @@ public class ML20Constructor : MonoBehaviour
                         // same -618.4..110.4 range as the live drag. The next drag then starts
                         // from where this one ended.
                         wheelCurrentRotation = Mathf.Clamp(wheelCurrentRotation + wheelOffset, -618.4f, 110.4f);
-                        int num = 0;
-                        GameObject[] array = tiltExclusionColliders;
-                        int num2 = array.Length;
-                        for (; num < num2; num++) {
-                            array[num].active = flag;
+                        int i = 0;
+                        GameObject[] colliders = tiltExclusionColliders;
+                        int count = colliders.Length;
+                        for (; i < count; i++) {
+                            colliders[i].active = alwaysTrue;
                         }
                     }
                     // Releases re-enable the tripod and gun body colliders that were switched off
@@ -918,8 +918,8 @@ public class ML20Constructor : MonoBehaviour
             } else {
                 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
             }
-            for (float num = 9; num < 18; num += 1) {
-                mainCamera.fieldOfView = num;
+            for (float fieldOfView = 9; fieldOfView < 18; fieldOfView += 1) {
+                mainCamera.fieldOfView = fieldOfView;
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
             }
             mainCamera.fieldOfView = 18.25f;
@@ -930,8 +930,8 @@ public class ML20Constructor : MonoBehaviour
             cameraControlScript.zoomedIn = true;
             GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
             cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
-            for (float num2 = 18.2f; num2 > 10; num2 -= 1) {
-                mainCamera.fieldOfView = num2;
+            for (float fieldOfView = 18.2f; fieldOfView > 10; fieldOfView -= 1) {
+                mainCamera.fieldOfView = fieldOfView;
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
             }
             mainCamera.fieldOfView = 9.175f;
@@ -1068,12 +1068,12 @@ public class ML20Constructor : MonoBehaviour
             followingGrenade = false;
             grenadeFollowOffset = (float) 0;
             if (cameraHasFollowed) {
-                Component[] array = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
-                int num = 0;
-                Component[] array2 = array;
-                int num2 = array2.Length;
-                for (; num < num2; num++) {
-                    UnityEngine.Object.Destroy((Rigidbody) array2[num]);
+                Component[] brickBodies = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
+                int i = 0;
+                Component[] bodies = brickBodies;
+                int count = bodies.Length;
+                for (; i < count; i++) {
+                    UnityEngine.Object.Destroy((Rigidbody) bodies[i]);
                 }
                 rigidBricks.animation.Play("Rebuild");
             }
@@ -1092,10 +1092,10 @@ public class ML20Constructor : MonoBehaviour
             // This removes one spawned child named BoltFree(Clone) per frame. The loop re-reads
             // childCount each iteration while children are destroyed at the end of the frame, so
             // it spreads the cleanup across frames.
-            for (int num3 = 0; num3 < fireGrenadeParent.transform.childCount; num3++) {
-                Transform transform = fireGrenadeParent.transform.Find("BoltFree(Clone)");
-                if (transform) {
-                    UnityEngine.Object.Destroy(transform.gameObject);
+            for (int i = 0; i < fireGrenadeParent.transform.childCount; i++) {
+                Transform bolt = fireGrenadeParent.transform.Find("BoltFree(Clone)");
+                if (bolt) {
+                    UnityEngine.Object.Destroy(bolt.gameObject);
                 }
                 yield return null;
             }
@@ -1128,7 +1128,7 @@ public class ML20Constructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator ReturnCamera()
     {
-        for (int num = 1; num < 32; num++) {
+        for (int i = 1; i < 32; i++) {
             cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition, Time.deltaTime * 25);
             yield return new WaitForSeconds(0.016f * slowMoFactor);
         }
@@ -2021,10 +2021,10 @@ public class ML20Constructor : MonoBehaviour
                 ammoTransform.position = 
                     new Vector3(ammoControlOffset.x, ammoControlOffset.y, ammoTransform.position.z);
                 Vector3 position = ammoTransform.position;
-                float num = Mathf.Clamp((position.y - 0.4f) * -300, (float) (-30), (float) 0);
-                Vector3 localEulerAngles = ammoTransform.localEulerAngles;
-                localEulerAngles.x = num;
-                ammoTransform.localEulerAngles = localEulerAngles;
+                float pitch = Mathf.Clamp((position.y - 0.4f) * -300, (float) (-30), (float) 0);
+                Vector3 ammoAngles = ammoTransform.localEulerAngles;
+                ammoAngles.x = pitch;
+                ammoTransform.localEulerAngles = ammoAngles;
                 // A drop within ±0.02 in x and y of the cached load point loads the round, but
                 // only with the cover open.
                 if (!(position.x <= ammoLoadPosition.x - 0.02f) && 
@@ -2046,11 +2046,11 @@ public class ML20Constructor : MonoBehaviour
                         currentTiltAngle -= 360;
                     }
                     Debug.Log(("OriginalPosition is " + tiltControlOriginalPosition));
-                    int num2 = 0;
-                    GameObject[] array = tiltExclusionColliders;
-                    int num3 = array.Length;
-                    for (; num2 < num3; num2++) {
-                        array[num2].active = false;
+                    int i = 0;
+                    GameObject[] colliders = tiltExclusionColliders;
+                    int count = colliders.Length;
+                    for (; i < count; i++) {
+                        colliders[i].active = false;
                     }
                 }
                 tiltControlCurrentPosition = hitInfo.point.y;
@@ -2059,15 +2059,15 @@ public class ML20Constructor : MonoBehaviour
                 // example, a 0.02 drag gives 5 degrees. The wheel turns wheelMultiplier times as
                 // much: about 67.9 degrees for the same drag.
                 tiltControlAdjustedOffset = currentTiltAngle + tiltControlOffset * 250;
-                float num4 = Mathf.Clamp(tiltControlAdjustedOffset, (float) (-45), (float) 8);
-                Vector3 eulerAngles = gunBodyTransform.localEulerAngles;
-                eulerAngles.z = num4;
-                gunBodyTransform.localEulerAngles = eulerAngles;
+                float tiltAngle = Mathf.Clamp(tiltControlAdjustedOffset, (float) (-45), (float) 8);
+                Vector3 gunBodyAngles = gunBodyTransform.localEulerAngles;
+                gunBodyAngles.z = tiltAngle;
+                gunBodyTransform.localEulerAngles = gunBodyAngles;
                 wheelOffset = tiltControlOffset * wheelMultiplier * (float) 250;
-                float num5 = Mathf.Clamp(wheelCurrentRotation + wheelOffset, -618.4f, 110.4f);
-                Vector3 eulerAngles2 = wheel.transform.eulerAngles;
-                eulerAngles2.z = num5;
-                wheel.transform.eulerAngles = eulerAngles2;
+                float wheelRotation = Mathf.Clamp(wheelCurrentRotation + wheelOffset, -618.4f, 110.4f);
+                Vector3 wheelAngles = wheel.transform.eulerAngles;
+                wheelAngles.z = wheelRotation;
+                wheel.transform.eulerAngles = wheelAngles;
             }
         }
     }
