@@ -33,11 +33,11 @@ public class M38CameraControl : MonoBehaviour
 		{
 			// TransformDirection maps the stick axes onto the camera's own right and up, so
 			// panning follows the camera's rotation.
-			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
 			Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Speed scales with the larger stick axis, not the vector length. For example, a stick
 			// at (0.3, -0.8) with speed 4 moves 3.2 units per second, scaled by that direction.
-			motion *= speed * ((float)((!((movement.x > movement.y)) ? movement.y : movement.x)));
+			motion *= speed * ((!((movement.x > movement.y)) ? movement.y : movement.x));
 			motion *= Time.deltaTime;
 			transform.position += motion * thumbstickDirection;
 
@@ -51,7 +51,7 @@ public class M38CameraControl : MonoBehaviour
 				
 				// Height is forced back every frame, so vertical stick input never changes the
 				// camera's height.
-				float fixedY = (float)0.3999996;
+				float fixedY = 0.3999996f;
 				position = transform.position;
 				position.y = fixedY;
 				transform.position = position;
@@ -63,7 +63,7 @@ public class M38CameraControl : MonoBehaviour
 				position.x = clampedX;
 				transform.position = position;
 				
-				float fixedY = (float)0.3999996;
+				float fixedY = 0.3999996f;
 				position = transform.position;
 				position.y = fixedY;
 				transform.position = position;
@@ -71,9 +71,9 @@ public class M38CameraControl : MonoBehaviour
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+			Vector3 motion = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
 			Vector2 movement = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			motion *= speed * ((float)((!((movement.x > movement.y)) ? movement.y : movement.x)));
+			motion *= speed * ((!((movement.x > movement.y)) ? movement.y : movement.x));
 			motion *= Time.deltaTime;
 			transform.position += motion * thumbstickDirection;
 
@@ -86,7 +86,7 @@ public class M38CameraControl : MonoBehaviour
 				transform.position = clampedPosition;
 			}	
 			
-			float fixedY = (float)0.3999996;
+			float fixedY = 0.3999996f;
 			Vector3 position = transform.position;
 			position.y = fixedY;
 			transform.position = position;

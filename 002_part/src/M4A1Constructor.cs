@@ -360,22 +360,22 @@ public class M4A1Constructor : MonoBehaviour
     /// </summary>
     public virtual new void Awake()
     {
-        otherSideGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-OtherSide"));
-        topMenuGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-SettingsOptions"));
-        GUISettingsButton = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-SettingsButton"));
-        GUIFireButton = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-FireButton"));
-        GUIZoomButton = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-ZoomButton"));
-        GUITutorialButton = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-TutorialButton"));
-        settingsMenuGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-SettingsPanel"));
-        accessoriesMenuGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-Accessories"));
-        slowMoGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-Motion"));
-        unlimitedAmmoGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-Ammo"));
-        thumbstickControlGUI = ((GameObject) UnityEngine.GameObject.Find("GUITextures/GUITexture-Thumbstick"));
-        GUIControlCloseMenu = ((GameObject) UnityEngine.GameObject.Find("GUIControl/GUIControl-CloseMenu"));
-        GUIControlReload = ((GameObject) UnityEngine.GameObject.Find("GUIControl/GUIControl-Reload"));
-        GUIControlSelectGun = ((GameObject) UnityEngine.GameObject.Find("GUIControl/GUIControl-SelectGun"));
-        GUIControlAccessoriesTab = ((GameObject) UnityEngine.GameObject.Find("GUIControl/GUIControl-AccessoriesTab"));
-        GUIControlSettingsTab = ((GameObject) UnityEngine.GameObject.Find("GUIControl/GUIControl-SettingsTab"));
+        otherSideGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-OtherSide");
+        topMenuGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-SettingsOptions");
+        GUISettingsButton = UnityEngine.GameObject.Find("GUITextures/GUITexture-SettingsButton");
+        GUIFireButton = UnityEngine.GameObject.Find("GUITextures/GUITexture-FireButton");
+        GUIZoomButton = UnityEngine.GameObject.Find("GUITextures/GUITexture-ZoomButton");
+        GUITutorialButton = UnityEngine.GameObject.Find("GUITextures/GUITexture-TutorialButton");
+        settingsMenuGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-SettingsPanel");
+        accessoriesMenuGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-Accessories");
+        slowMoGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-Motion");
+        unlimitedAmmoGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-Ammo");
+        thumbstickControlGUI = UnityEngine.GameObject.Find("GUITextures/GUITexture-Thumbstick");
+        GUIControlCloseMenu = UnityEngine.GameObject.Find("GUIControl/GUIControl-CloseMenu");
+        GUIControlReload = UnityEngine.GameObject.Find("GUIControl/GUIControl-Reload");
+        GUIControlSelectGun = UnityEngine.GameObject.Find("GUIControl/GUIControl-SelectGun");
+        GUIControlAccessoriesTab = UnityEngine.GameObject.Find("GUIControl/GUIControl-AccessoriesTab");
+        GUIControlSettingsTab = UnityEngine.GameObject.Find("GUIControl/GUIControl-SettingsTab");
         settingsButtonActiveGUI = ((Texture2D) UnityEngine.Resources.Load("SimulatorGUI/Menu-SettingsActive"));
         settingsButtonInactiveGUI =
             ((Texture2D) UnityEngine.Resources.Load("SimulatorGUI/Menu-SettingsInactive"));
@@ -398,7 +398,7 @@ public class M4A1Constructor : MonoBehaviour
     {
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         originalCameraPosition = mainCamera.transform.position;
-        slowMoGUI.guiTexture.texture = ((Texture) fastMo2DTexture);
+        slowMoGUI.guiTexture.texture = fastMo2DTexture;
         ammo = 30;
         unlimitedAmmo = false;
         userSliding = false;
@@ -415,23 +415,23 @@ public class M4A1Constructor : MonoBehaviour
         // GetFloat returns 0 when the key is missing, so a first run gets the regular direction.
         // Only a stored -1 inverts it.
         float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        if ((float) thumbstickDirection == -1f)
+        if (thumbstickDirection == -1f)
         {
             cameraControlScript.thumbstickDirection = -1;
-            thumbstickControlGUI.guiTexture.texture = ((Texture) invertedControlTexture);
+            thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
             regularThumbstick = false;
         }
         else
         {
             cameraControlScript.thumbstickDirection = 1;
-            thumbstickControlGUI.guiTexture.texture = ((Texture) regularControlTexture);
+            thumbstickControlGUI.guiTexture.texture = regularControlTexture;
             regularThumbstick = true;
         }
 
         // Parented so the flash follows the gun body's movement.
         newMuzzleFlash.transform.parent = gunBody.transform;
         // Time.timeScale is global, so it is set back to normal when this screen starts.
-        Time.timeScale = ((float) 1);
+        Time.timeScale = 1f;
         slowMoFactor = 1;
         scope.renderer.enabled = false;
         grip.renderer.enabled = true;
@@ -506,7 +506,7 @@ public class M4A1Constructor : MonoBehaviour
                 // movement stops within about 1e-5. The test leaves out viewHeightJumpOffset, so
                 // while that offset is nonzero the camera keeps moving.
                 if (mainCamera.transform.position !=
-                    originalCameraPosition + new Vector3(grenadeFollowOffset, ((float) 0), viewDifferentOffset))
+                    originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset))
                 {
                     cameraTransform.position = Vector3.Lerp(cameraTransform.position,
                         originalCameraPosition +
@@ -517,7 +517,7 @@ public class M4A1Constructor : MonoBehaviour
             else if (!followingGrenade)
             {
                 if (RuntimeServices.EqualityOperator(mainCamera.transform.position.z,
-                    originalCameraPosition + new Vector3(((float) 0), ((float) 0), viewDifferentOffset)))
+                    originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset)))
                 {
                 }
                 else
@@ -530,7 +530,7 @@ public class M4A1Constructor : MonoBehaviour
                 }
             }
             else if (mainCamera.transform.position !=
-                     originalCameraPosition + new Vector3(grenadeFollowOffset, ((float) 0), viewDifferentOffset))
+                     originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset))
             {
                 cameraTransform.position = Vector3.Lerp(cameraTransform.position,
                     originalCameraPosition +
@@ -555,7 +555,7 @@ public class M4A1Constructor : MonoBehaviour
         // key.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
         {
-            Time.timeScale = ((float) 1);
+            Time.timeScale = 1f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -632,7 +632,7 @@ public class M4A1Constructor : MonoBehaviour
                 if (ammo > 0)
                 {
                     tutorialStep = 2;
-                    tutorialText.guiTexture.texture = ((Texture) tutorialStep2);
+                    tutorialText.guiTexture.texture = tutorialStep2;
                     TutorialArrow.guiTexture.enabled = false;
                     Vector3 arrowPosition = TutorialArrow.transform.position;
                     arrowPosition.x = 0.5f;
@@ -641,7 +641,7 @@ public class M4A1Constructor : MonoBehaviour
                 else
                 {
                     tutorialStep = 4;
-                    tutorialText.guiTexture.texture = ((Texture) tutorialStep4);
+                    tutorialText.guiTexture.texture = tutorialStep4;
                     TutorialArrow.guiTexture.enabled = false;
                     Vector3 arrowPosition = TutorialArrow.transform.position;
                     arrowPosition.x = 0.5f;
@@ -667,7 +667,7 @@ public class M4A1Constructor : MonoBehaviour
         {
             downX = ((int) Input.mousePosition.x);
             downY = ((int) Input.mousePosition.y);
-            fingerPos = ((Vector3) Input.mousePosition);
+            fingerPos = Input.mousePosition;
             // These checks run in this order on the same touch, so one tap can trigger several of
             // them.
             if (!isSettingsMenu)
@@ -721,7 +721,7 @@ public class M4A1Constructor : MonoBehaviour
                 StartCoroutine_Auto(AutoFireHold());
                 upX = ((int) Input.mousePosition.x);
                 upY = ((int) Input.mousePosition.y);
-                GUIFireButton.guiTexture.texture = ((Texture) fireButtonInactiveGUI);
+                GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
                 if (!isSettingsMenu)
                 {
                     if (userSliding == slidingActive)
@@ -731,10 +731,10 @@ public class M4A1Constructor : MonoBehaviour
                         // / 0.08 = 0.5. This scaled sound only plays above 0.25, that is, beyond
                         // -0.15.
                         float volume = -slideCalc - 0.13f;
-                        volume = Mathf.Clamp(volume, ((float) 0), 0.08f);
+                        volume = Mathf.Clamp(volume, 0f, 0.08f);
                         volume = volume / 0.08f;
                         userSliding = false;
-                        if ((float) volume <= 0.25f)
+                        if (volume <= 0.25f)
                         {
                         }
                         else
@@ -759,7 +759,7 @@ public class M4A1Constructor : MonoBehaviour
                                 {
                                     tutorialStep = 3;
                                     firstBulletFired = false;
-                                    tutorialText.guiTexture.texture = ((Texture) tutorialStep3);
+                                    tutorialText.guiTexture.texture = tutorialStep3;
                                     TutorialArrow.guiTexture.enabled = false;
                                     Vector3 arrowPosition = TutorialArrow.transform.position;
                                     arrowPosition.x = 0.5f;
@@ -849,7 +849,7 @@ public class M4A1Constructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
         {
-            Time.timeScale = ((float) 1);
+            Time.timeScale = 1f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             UnityEngine.Application.LoadLevel("Loading");
@@ -877,7 +877,7 @@ public class M4A1Constructor : MonoBehaviour
                 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
             }
 
-            GUIZoomButton.guiTexture.texture = ((Texture) zoomButtonInactiveGUI);
+            GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
             float i2 = 9f;
             while (i2 < 18f)
             {
@@ -898,7 +898,7 @@ public class M4A1Constructor : MonoBehaviour
             zoomedIn = true;
             cameraControlScript.zoomedIn = true;
             cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
-            GUIZoomButton.guiTexture.texture = ((Texture) zoomButtonActiveGUI);
+            GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
             float i = 18.2f;
             while (i > 10f)
             {
@@ -934,9 +934,9 @@ public class M4A1Constructor : MonoBehaviour
             isSlowMo = false;
             newMuzzleAnimationScript.isSlowMo = false;
             cameraControlScript.moveTouchPad.slowMoFactor = 1;
-            slowMoGUI.guiTexture.texture = ((Texture) fastMo2DTexture);
-            audio.pitch = ((float) 1);
-            Time.timeScale = ((float) 1);
+            slowMoGUI.guiTexture.texture = fastMo2DTexture;
+            audio.pitch = 1f;
+            Time.timeScale = 1f;
             slowMoFactor = 1;
             cameraControlScript.speed = 1;
             // Frame time for shell and bullet sprites in game time. Slow motion uses 0.01, which
@@ -949,11 +949,11 @@ public class M4A1Constructor : MonoBehaviour
             isSlowMo = true;
             newMuzzleAnimationScript.isSlowMo = true;
             cameraControlScript.moveTouchPad.slowMoFactor = 0.25f;
-            slowMoGUI.guiTexture.texture = ((Texture) slowMo2DTexture);
-            Time.timeScale = ((float) 0.25f);
+            slowMoGUI.guiTexture.texture = slowMo2DTexture;
+            Time.timeScale = 0.25f;
             slowMoFactor = 0.25f;
             // Pitch changes only on this object's AudioSource.
-            audio.pitch = ((float) 0.75f);
+            audio.pitch = 0.75f;
             cameraControlScript.speed = 2;
             animationFrameTime = 0.01f;
         }
@@ -975,13 +975,13 @@ public class M4A1Constructor : MonoBehaviour
         {
             audio.PlayOneShot(menuSound1);
             unlimitedAmmo = false;
-            unlimitedAmmoGUI.guiTexture.texture = ((Texture) limitedAmmoTexture);
+            unlimitedAmmoGUI.guiTexture.texture = limitedAmmoTexture;
         }
         else
         {
             audio.PlayOneShot(menuSound2);
             unlimitedAmmo = true;
-            unlimitedAmmoGUI.guiTexture.texture = ((Texture) unlimitedAmmoTexture);
+            unlimitedAmmoGUI.guiTexture.texture = unlimitedAmmoTexture;
             ammo = 30;
             UpdateClip();
         }
@@ -1005,7 +1005,7 @@ public class M4A1Constructor : MonoBehaviour
             // Start reads this stored value: -1 means inverted, anything else regular.
             PlayerPrefs.SetFloat("thumbstickDirection", 0f - 1);
             cameraControlScript.thumbstickDirection = 0f - 1;
-            thumbstickControlGUI.guiTexture.texture = ((Texture) invertedControlTexture);
+            thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
         }
         else
         {
@@ -1013,7 +1013,7 @@ public class M4A1Constructor : MonoBehaviour
             regularThumbstick = true;
             PlayerPrefs.SetFloat("thumbstickDirection", 1);
             cameraControlScript.thumbstickDirection = 1;
-            thumbstickControlGUI.guiTexture.texture = ((Texture) regularControlTexture);
+            thumbstickControlGUI.guiTexture.texture = regularControlTexture;
         }
     }
 
@@ -1055,7 +1055,7 @@ public class M4A1Constructor : MonoBehaviour
         {
             silencerAttached = false;
             audio.PlayOneShot(menuSound2);
-            silencerAttachedGUI.guiTexture.texture = ((Texture) silencerDetachedTexture);
+            silencerAttachedGUI.guiTexture.texture = silencerDetachedTexture;
             if (viewNormal)
             {
                 silencer1.renderer.enabled = false;
@@ -1113,7 +1113,7 @@ public class M4A1Constructor : MonoBehaviour
         {
             silencerAttached = true;
             audio.PlayOneShot(menuSound2);
-            silencerAttachedGUI.guiTexture.texture = ((Texture) silencerAttachedTexture);
+            silencerAttachedGUI.guiTexture.texture = silencerAttachedTexture;
             if (viewNormal)
             {
                 silencer1.renderer.enabled = true;
@@ -1212,7 +1212,7 @@ public class M4A1Constructor : MonoBehaviour
             scope.renderer.enabled = false;
             scopeOS.renderer.enabled = false;
             audio.PlayOneShot(menuSound2);
-            upperAccessoriesGUI.guiTexture.texture = ((Texture) nothingTexture);
+            upperAccessoriesGUI.guiTexture.texture = nothingTexture;
         }
         else if (upperRailVar == 1)
         {
@@ -1224,7 +1224,7 @@ public class M4A1Constructor : MonoBehaviour
             ironSight.renderer.enabled = false;
             ironSightOS.renderer.enabled = false;
             audio.PlayOneShot(menuSound2);
-            upperAccessoriesGUI.guiTexture.texture = ((Texture) scopeTexture);
+            upperAccessoriesGUI.guiTexture.texture = scopeTexture;
         }
     }
 
@@ -1247,7 +1247,7 @@ public class M4A1Constructor : MonoBehaviour
             else
                 gripOS.renderer.enabled = true;
             audio.PlayOneShot(menuSound2);
-            lowerAccessoriesGUI.guiTexture.texture = ((Texture) gripTexture);
+            lowerAccessoriesGUI.guiTexture.texture = gripTexture;
         }
         else
         {
@@ -1255,7 +1255,7 @@ public class M4A1Constructor : MonoBehaviour
             grip.renderer.enabled = false;
             gripOS.renderer.enabled = false;
             audio.PlayOneShot(menuSound2);
-            lowerAccessoriesGUI.guiTexture.texture = ((Texture) grenadeTexture);
+            lowerAccessoriesGUI.guiTexture.texture = grenadeTexture;
         }
     }
 
@@ -1317,7 +1317,7 @@ public class M4A1Constructor : MonoBehaviour
             }
 
             // A negative x scale mirrors the ammo indicator for the reversed view.
-            clipIndicator.transform.localScale = new Vector3(-0.0875f, 0.2604167f, ((float) 1));
+            clipIndicator.transform.localScale = new Vector3(-0.0875f, 0.2604167f, 1f);
             if (isTutorialOn)
             {
                 if (tutorialGroup == 1)
@@ -1442,7 +1442,7 @@ public class M4A1Constructor : MonoBehaviour
                 ironSight.renderer.enabled = true;
             }
 
-            clipIndicator.transform.localScale = new Vector3(0.0875f, 0.2604167f, ((float) 1));
+            clipIndicator.transform.localScale = new Vector3(0.0875f, 0.2604167f, 1f);
             if (isTutorialOn)
             {
                 if (tutorialGroup == 1)
@@ -1549,7 +1549,7 @@ public class M4A1Constructor : MonoBehaviour
             isTutorialOn = true;
             tutorialText.guiTexture.enabled = true;
             tutorialGroup = 1;
-            GUITutorialButton.guiTexture.texture = ((Texture) tutorialButtonActiveGUI);
+            GUITutorialButton.guiTexture.texture = tutorialButtonActiveGUI;
             if (zoomedIn)
                 StartCoroutine_Auto(Zoom());
             // tutorialGroup was just set to 1, so only this first branch can run here.
@@ -1618,7 +1618,7 @@ public class M4A1Constructor : MonoBehaviour
                 TutorialArrow.transform.position = arrowPosition;
             }
 
-            GUITutorialButton.guiTexture.texture = ((Texture) tutorialButtonInactiveGUI);
+            GUITutorialButton.guiTexture.texture = tutorialButtonInactiveGUI;
             if (TutorialTrigger.guiTexture.enabled)
                 StartCoroutine_Auto(FadeOut(TutorialTrigger));
             if (tutorialGrenade.guiTexture.enabled)
@@ -1681,7 +1681,7 @@ public class M4A1Constructor : MonoBehaviour
         tutorialGroup = 1;
         TutorialTrigger.guiTexture.enabled = false;
         tutorialGrenade.guiTexture.enabled = false;
-        tutorialTextSelection.guiTexture.texture = ((Texture) tutorialSelection556);
+        tutorialTextSelection.guiTexture.texture = tutorialSelection556;
         audio.PlayOneShot(menuSound2);
         if (zoomedIn)
             StartCoroutine_Auto(Zoom());
@@ -1692,13 +1692,13 @@ public class M4A1Constructor : MonoBehaviour
             if (!chambered)
             {
                 tutorialStep = 4;
-                tutorialText.guiTexture.texture = ((Texture) tutorialStep4);
+                tutorialText.guiTexture.texture = tutorialStep4;
                 TutorialArrow.guiTexture.enabled = false;
             }
             else
             {
                 tutorialStep = 3;
-                tutorialText.guiTexture.texture = ((Texture) tutorialStep3);
+                tutorialText.guiTexture.texture = tutorialStep3;
                 TutorialArrow.guiTexture.enabled = false;
                 firstBulletFired = false;
                 if (viewNormal)
@@ -1721,7 +1721,7 @@ public class M4A1Constructor : MonoBehaviour
             if (!chambered)
             {
                 tutorialStep = 1;
-                tutorialText.guiTexture.texture = ((Texture) tutorialStep1);
+                tutorialText.guiTexture.texture = tutorialStep1;
                 Vector3 arrowPosition = TutorialArrow.transform.position;
                 arrowPosition.y = 0.7006233f;
                 TutorialArrow.transform.position = arrowPosition;
@@ -1760,7 +1760,7 @@ public class M4A1Constructor : MonoBehaviour
             else
             {
                 tutorialStep = 3;
-                tutorialText.guiTexture.texture = ((Texture) tutorialStep3);
+                tutorialText.guiTexture.texture = tutorialStep3;
                 TutorialArrow.guiTexture.enabled = false;
                 firstBulletFired = false;
                 if (viewNormal)
@@ -1866,7 +1866,7 @@ public class M4A1Constructor : MonoBehaviour
                 upperAccessoriesGUI.guiTexture.enabled = false;
                 lowerAccessoriesGUI.guiTexture.enabled = false;
                 isSettingsMenu = false;
-                GUISettingsButton.guiTexture.texture = ((Texture) settingsButtonInactiveGUI);
+                GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
                 settingsMenuGUI.guiTexture.enabled = false;
                 slowMoGUI.guiTexture.enabled = false;
                 unlimitedAmmoGUI.guiTexture.enabled = false;
@@ -1882,7 +1882,7 @@ public class M4A1Constructor : MonoBehaviour
                 silencerAttachedGUI.guiTexture.enabled = false;
                 upperAccessoriesGUI.guiTexture.enabled = false;
                 lowerAccessoriesGUI.guiTexture.enabled = false;
-                GUISettingsButton.guiTexture.texture = ((Texture) settingsButtonActiveGUI);
+                GUISettingsButton.guiTexture.texture = settingsButtonActiveGUI;
                 settingsMenuGUI.guiTexture.enabled = true;
                 accessoriesMenuGUI.guiTexture.enabled = false;
                 slowMoGUI.guiTexture.enabled = true;
@@ -1898,7 +1898,7 @@ public class M4A1Constructor : MonoBehaviour
             {
                 audio.PlayOneShot(menuSound1);
                 isSettingsMenu = false;
-                GUISettingsButton.guiTexture.texture = ((Texture) settingsButtonInactiveGUI);
+                GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
                 settingsMenuGUI.guiTexture.enabled = false;
                 slowMoGUI.guiTexture.enabled = false;
                 unlimitedAmmoGUI.guiTexture.enabled = false;
@@ -1915,7 +1915,7 @@ public class M4A1Constructor : MonoBehaviour
             silencerAttachedGUI.guiTexture.enabled = false;
             upperAccessoriesGUI.guiTexture.enabled = false;
             lowerAccessoriesGUI.guiTexture.enabled = false;
-            GUISettingsButton.guiTexture.texture = ((Texture) settingsButtonActiveGUI);
+            GUISettingsButton.guiTexture.texture = settingsButtonActiveGUI;
             settingsMenuGUI.guiTexture.enabled = true;
             accessoriesMenuGUI.guiTexture.enabled = false;
             slowMoGUI.guiTexture.enabled = true;
@@ -1957,7 +1957,7 @@ public class M4A1Constructor : MonoBehaviour
                     FireFromButton();
             }
 
-            GUIFireButton.guiTexture.texture = ((Texture) fireButtonActiveGUI);
+            GUIFireButton.guiTexture.texture = fireButtonActiveGUI;
         }
     }
 
@@ -1992,15 +1992,15 @@ public class M4A1Constructor : MonoBehaviour
     /// </summary>
     public virtual new IEnumerator FlashHelp()
     {
-        tutorialTextSelection.guiTexture.texture = ((Texture) safetyOn);
+        tutorialTextSelection.guiTexture.texture = safetyOn;
         yield return new WaitForSeconds(0.75f * slowMoFactor);
         if (tutorialGroup == 1)
         {
-            tutorialTextSelection.guiTexture.texture = ((Texture) tutorialSelection556);
+            tutorialTextSelection.guiTexture.texture = tutorialSelection556;
         }
         else
         {
-            tutorialTextSelection.guiTexture.texture = ((Texture) tutorialSelectionGrenade);
+            tutorialTextSelection.guiTexture.texture = tutorialSelectionGrenade;
         }
     }
 
@@ -2185,7 +2185,7 @@ public class M4A1Constructor : MonoBehaviour
                     if (!chambered)
                     {
                         tutorialStep = 1;
-                        tutorialText.guiTexture.texture = ((Texture) tutorialStep1);
+                        tutorialText.guiTexture.texture = tutorialStep1;
                         Vector3 arrowPosition = TutorialArrow.transform.position;
                         arrowPosition.y = 0.7006233f;
                         TutorialArrow.transform.position = arrowPosition;
@@ -2218,7 +2218,7 @@ public class M4A1Constructor : MonoBehaviour
                     else
                     {
                         tutorialStep = 3;
-                        tutorialText.guiTexture.texture = ((Texture) tutorialStep3);
+                        tutorialText.guiTexture.texture = tutorialStep3;
                         firstBulletFired = false;
                         if (viewNormal)
                         {
@@ -2252,7 +2252,7 @@ public class M4A1Constructor : MonoBehaviour
         gettingAmmo = true;
         audio.PlayOneShot(reload3);
         clipIndicator.guiTexture.enabled = true;
-        yield return new WaitForSeconds((float) 1);
+        yield return new WaitForSeconds(1f);
         gunBody.animation.Rewind("ClipAppear");
         gunBody.animation.Play("ClipAppear");
         yield return new WaitForSeconds(0.5f);
@@ -2358,7 +2358,7 @@ public class M4A1Constructor : MonoBehaviour
             if (tutorialGroup == 1)
             {
                 tutorialStep = 4;
-                tutorialText.guiTexture.texture = ((Texture) tutorialStep4);
+                tutorialText.guiTexture.texture = tutorialStep4;
             }
         }
 
@@ -2454,7 +2454,7 @@ public class M4A1Constructor : MonoBehaviour
 
         // Sets the sprite frame before the shell is shown, so a reused shell does not appear on
         // the frame where it last stopped.
-        ejectedShell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f, ((float) 0)));
+        ejectedShell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f, 0f));
         ejectedShell.active = true;
         ejectedShell.animation.Rewind("Eject");
         ejectedShell.animation.Play("Eject");
@@ -2528,131 +2528,131 @@ public class M4A1Constructor : MonoBehaviour
         int ammoVar = ammo;
         if (ammoVar == 0)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo0);
+            clipIndicator.guiTexture.texture = ammo0;
         }
         else if (ammoVar == 1)
         {
             // With unlimited ammo the count goes back to 30 when it reaches one round, so the
             // magazine never runs dry.
-            clipIndicator.guiTexture.texture = ((Texture) ammo1);
+            clipIndicator.guiTexture.texture = ammo1;
             if (unlimitedAmmo)
                 ammo = 30;
         }
         else if (ammoVar == 2)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo2);
+            clipIndicator.guiTexture.texture = ammo2;
         }
         else if (ammoVar == 3)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo3);
+            clipIndicator.guiTexture.texture = ammo3;
         }
         else if (ammoVar == 4)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo4);
+            clipIndicator.guiTexture.texture = ammo4;
         }
         else if (ammoVar == 5)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo5);
+            clipIndicator.guiTexture.texture = ammo5;
         }
         else if (ammoVar == 6)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo6);
+            clipIndicator.guiTexture.texture = ammo6;
         }
         else if (ammoVar == 7)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo7);
+            clipIndicator.guiTexture.texture = ammo7;
         }
         else if (ammoVar == 8)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo8);
+            clipIndicator.guiTexture.texture = ammo8;
         }
         else if (ammoVar == 9)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo9);
+            clipIndicator.guiTexture.texture = ammo9;
         }
         else if (ammoVar == 10)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo10);
+            clipIndicator.guiTexture.texture = ammo10;
         }
         else if (ammoVar == 11)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo11);
+            clipIndicator.guiTexture.texture = ammo11;
         }
         else if (ammoVar == 12)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo12);
+            clipIndicator.guiTexture.texture = ammo12;
         }
         else if (ammoVar == 13)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo13);
+            clipIndicator.guiTexture.texture = ammo13;
         }
         else if (ammoVar == 14)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo14);
+            clipIndicator.guiTexture.texture = ammo14;
         }
         else if (ammoVar == 15)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo15);
+            clipIndicator.guiTexture.texture = ammo15;
         }
         else if (ammoVar == 16)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo16);
+            clipIndicator.guiTexture.texture = ammo16;
         }
         else if (ammoVar == 17)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo17);
+            clipIndicator.guiTexture.texture = ammo17;
         }
         else if (ammoVar == 18)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo18);
+            clipIndicator.guiTexture.texture = ammo18;
         }
         else if (ammoVar == 19)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo19);
+            clipIndicator.guiTexture.texture = ammo19;
         }
         else if (ammoVar == 20)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo20);
+            clipIndicator.guiTexture.texture = ammo20;
         }
         else if (ammoVar == 21)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo21);
+            clipIndicator.guiTexture.texture = ammo21;
         }
         else if (ammoVar == 22)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo22);
+            clipIndicator.guiTexture.texture = ammo22;
         }
         else if (ammoVar == 23)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo23);
+            clipIndicator.guiTexture.texture = ammo23;
         }
         else if (ammoVar == 24)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo24);
+            clipIndicator.guiTexture.texture = ammo24;
         }
         else if (ammoVar == 25)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo25);
+            clipIndicator.guiTexture.texture = ammo25;
         }
         else if (ammoVar == 26)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo26);
+            clipIndicator.guiTexture.texture = ammo26;
         }
         else if (ammoVar == 27)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo27);
+            clipIndicator.guiTexture.texture = ammo27;
         }
         else if (ammoVar == 28)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo28);
+            clipIndicator.guiTexture.texture = ammo28;
         }
         else if (ammoVar == 29)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo29);
+            clipIndicator.guiTexture.texture = ammo29;
         }
         else if (ammoVar == 30)
         {
-            clipIndicator.guiTexture.texture = ((Texture) ammo30);
+            clipIndicator.guiTexture.texture = ammo30;
         }
     }
 
@@ -2682,7 +2682,7 @@ public class M4A1Constructor : MonoBehaviour
         while (i < 8)
         {
             shell.renderer.material.SetTextureOffset("_MainTex",
-                new Vector2(0.125f * i, ((float) 0)));
+                new Vector2(0.125f * i, 0f));
             yield return new WaitForSeconds(animationFrameTime);
             shell.renderer.material.SetTextureOffset("_MainTex",
                 new Vector2(0.125f * i, -0.0625f));
@@ -2728,7 +2728,7 @@ public class M4A1Constructor : MonoBehaviour
             while (i < 8)
             {
                 shell.renderer.material.SetTextureOffset("_MainTex",
-                    new Vector2(0.125f * i, ((float) 0)));
+                    new Vector2(0.125f * i, 0f));
                 yield return new WaitForSeconds(animationFrameTime);
                 shell.renderer.material.SetTextureOffset("_MainTex",
                     new Vector2(0.125f * i, -0.125f));
@@ -2954,11 +2954,11 @@ public class M4A1Constructor : MonoBehaviour
                         // height. At the start, y -1.153 gives (-1.153 + 0.7) * 10 = -4.53
                         // degrees.
                         ammoTransform.localPosition = newAmmoReturnPosition +
-                                                      new Vector3(ammoControlOffsetX, ammoControlOffset, ((float) 0));
+                                                      new Vector3(ammoControlOffsetX, ammoControlOffset, 0f);
                         Vector3 magazineAngles = ammoTransform.localEulerAngles;
                         magazineAngles.z = (ammoTransform.localPosition.y + 0.7f) * 10;
                         ammoTransform.localEulerAngles = magazineAngles;
-                        Vector3 ammoPosition = ((Vector3) ammoTransform.localPosition);
+                        Vector3 ammoPosition = ammoTransform.localPosition;
                         // It seats only inside x -1.33 to -0.63 and y -1.741 to -1.181. From the
                         // start point that takes more than 0.109 of finger movement towards
                         // negative world x and more than 0.0028 downwards.
@@ -3160,9 +3160,9 @@ public class M4A1Constructor : MonoBehaviour
     public virtual new void Main()
     {
         cameraControlScript =
-            ((M4A1CameraControl) ((M4A1CameraControl) mainCamera.GetComponent(typeof(M4A1CameraControl))));
+            ((M4A1CameraControl) mainCamera.GetComponent(typeof(M4A1CameraControl)));
         newMuzzleAnimationScript =
-            ((AnimatedTextureUV) ((AnimatedTextureUV) newMuzzleFlash.GetComponent(typeof(AnimatedTextureUV))));
+            ((AnimatedTextureUV) newMuzzleFlash.GetComponent(typeof(AnimatedTextureUV)));
         newMuzzleFlash.active = false;
     }
 }

@@ -402,7 +402,7 @@ public class M4Constructor : MonoBehaviour
 		laserBeam.transform.parent = gunBody.transform;
 		// Time.timeScale survives level loads, so slow motion left over from earlier is cleared
 		// here along with slowMoFactor.
-		Time.timeScale = (float)1;
+		Time.timeScale = 1f;
 		slowMoFactor = 1;
 	}
 	
@@ -410,7 +410,7 @@ public class M4Constructor : MonoBehaviour
 	{
 		// Return positions are read 0.2 s after Start, not in Start itself. Until then the slide
 		// and grenade slide return positions are 0 and ammoTransform is null.
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		slideReturnPosition = slide.transform.position.x;
 		GrenadeSlideReturnPosition = grenadeSlide.transform.position.x;
 		ammoTransform = clipFull.transform;
@@ -522,7 +522,7 @@ public class M4Constructor : MonoBehaviour
 			// therefore cannot press anything.
 			if (firstTouch)
 			{
-				Time.timeScale = (float)1;
+				Time.timeScale = 1f;
 				PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 				audio.PlayOneShot(menuSound1);
 				Application.LoadLevel("Loading");
@@ -863,7 +863,7 @@ public class M4Constructor : MonoBehaviour
 	{
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
-			Time.timeScale = (float)1;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -917,7 +917,7 @@ public class M4Constructor : MonoBehaviour
 				// WaitForSeconds runs on scaled time, so each step is multiplied by slowMoFactor
 				// to keep the same real-time pace. At slowMoFactor 0.25 the wait is 0.004 scaled
 				// seconds, which is 0.016 real seconds at timeScale 0.25.
-				yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+				yield return new WaitForSeconds(0.016f * slowMoFactor);
 				i2 += 1;
 			}
 			mainCamera.fieldOfView = 18.25f;
@@ -947,7 +947,7 @@ public class M4Constructor : MonoBehaviour
 		while (i > 10f)
 		{
 			mainCamera.fieldOfView = (float)i;
-			yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+			yield return new WaitForSeconds(0.016f * slowMoFactor);
 			i -= 1;
 		}
 		mainCamera.fieldOfView = 9.175f;
@@ -972,11 +972,11 @@ public class M4Constructor : MonoBehaviour
 			newMuzzleAnimationScript.isSlowMo = false;
 			cameraControlScript.moveTouchPad.slowMoFactor = 1;
 			slowMoGUI.texture = fastMo2DTexture;
-			audio.pitch = (float)1;
+			audio.pitch = 1f;
 			// Time.timeScale is global. Slow motion at 0.25 also slows every scaled
 			// WaitForSeconds, animations and physics in the scene. slowMoFactor is what other code
 			// multiplies its waits by to compensate.
-			Time.timeScale = (float)1;
+			Time.timeScale = 1f;
 			slowMoFactor = 1;
 			cameraControlScript.speed = 1;
 			animationFrameTime = 0.016f;
@@ -1491,7 +1491,7 @@ public class M4Constructor : MonoBehaviour
 		while (i < 32)
 		{
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset), Time.deltaTime * 25);
-			yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+			yield return new WaitForSeconds(0.016f * slowMoFactor);
 			i += 1;
 		}
 	}
@@ -1527,7 +1527,7 @@ public class M4Constructor : MonoBehaviour
 			// The first leg lifts the camera (height jump 0.175) and moves it halfway (1.72). The
 			// wait is scaled by slowMoFactor, so the swap happens 0.25 real seconds later in
 			// either speed.
-			yield return (object)new WaitForSeconds(0.25f * slowMoFactor);
+			yield return new WaitForSeconds(0.25f * slowMoFactor);
 			gunBack.renderer.enabled = true;
 			gunBody.renderer.enabled = false;
 			chamberFront.renderer.enabled = false;
@@ -1608,7 +1608,7 @@ public class M4Constructor : MonoBehaviour
 			magazineOtherSide.renderer.enabled = true;
 			// A negative x scale mirrors the ammo indicator for the reverse view. The normal view
 			// restores +0.0875.
-			clipIndicator.transform.localScale = new Vector3(-0.0875f, 0.2604f, (float)1);
+			clipIndicator.transform.localScale = new Vector3(-0.0875f, 0.2604f, 1f);
 			if (isTutorialOn)
 			{
 				if (tutorialGroup == 1)
@@ -1659,7 +1659,7 @@ public class M4Constructor : MonoBehaviour
 			viewHeightJumpOffset = 0;
 			// This wait is not scaled, so in slow motion the side change stays locked for 0.8 real
 			// seconds.
-			yield return (object)new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
 		else
@@ -1667,7 +1667,7 @@ public class M4Constructor : MonoBehaviour
 			viewNormal = true;
 			viewDifferentOffset = 1.72f;
 			viewHeightJumpOffset = 0.175f;
-			yield return (object)new WaitForSeconds(0.25f * slowMoFactor);
+			yield return new WaitForSeconds(0.25f * slowMoFactor);
 			gunBack.renderer.enabled = false;
 			gunBody.renderer.enabled = true;
 			slide.renderer.enabled = true;
@@ -1749,7 +1749,7 @@ public class M4Constructor : MonoBehaviour
 			triggerOtherSide.renderer.enabled = false;
 			clipFull.renderer.enabled = true;
 			magazineOtherSide.renderer.enabled = false;
-			clipIndicator.transform.localScale = new Vector3(0.0875f, 0.2604f, (float)1);
+			clipIndicator.transform.localScale = new Vector3(0.0875f, 0.2604f, 1f);
 			if (isTutorialOn)
 			{
 				if (tutorialGroup == 1)
@@ -1796,7 +1796,7 @@ public class M4Constructor : MonoBehaviour
 			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
-			yield return (object)new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
 	}
@@ -1932,7 +1932,7 @@ public class M4Constructor : MonoBehaviour
 				Vector3 arrowPosition = arrowTransform.position;
 				arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
 				arrowTransform.position = arrowPosition;
-				yield return (object)new WaitForSeconds(0.016f);
+				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
 		}
@@ -1944,7 +1944,7 @@ public class M4Constructor : MonoBehaviour
 				Vector3 arrowPosition = arrowTransform.position;
 				arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
 				arrowTransform.position = arrowPosition;
-				yield return (object)new WaitForSeconds(0.016f);
+				yield return new WaitForSeconds(0.016f);
 			}
 			arrow2Animating = false;
 		}
@@ -2455,14 +2455,14 @@ public class M4Constructor : MonoBehaviour
 	public virtual IEnumerator AutoFireHold()
 	{
 		autoFireHold = true;
-		yield return (object)new WaitForSeconds(0.11f);
+		yield return new WaitForSeconds(0.11f);
 		autoFireHold = false;
 	}
 	
 	public virtual IEnumerator FlashHelp()
 	{
 		tutorialTextSelection.texture = safetyOn;
-		yield return (object)new WaitForSeconds(0.75f * slowMoFactor);
+		yield return new WaitForSeconds(0.75f * slowMoFactor);
 		// The safety hint shows for 0.75 real seconds, then the selection image of the current
 		// tutorial group comes back.
 		if (tutorialGroup == 1)
@@ -2533,7 +2533,7 @@ public class M4Constructor : MonoBehaviour
 	{
 		// 0.085 s between automatic rounds is about 11.8 rounds per second. This is scaled time,
 		// so in slow motion it is 0.34 real seconds.
-		yield return (object)new WaitForSeconds(0.085f);
+		yield return new WaitForSeconds(0.085f);
 		// The next automatic round only comes if no release happened since the press that started
 		// the chain, that is, if the tap counters still match.
 		if (triggerTapReference == currentTapReference)
@@ -2634,11 +2634,11 @@ public class M4Constructor : MonoBehaviour
 					gunBody.animation.Rewind("ClipOut");
 					gunBody.animation.Play("ClipOut");
 					audio.PlayOneShot(reload1);
-					yield return (object)new WaitForSeconds(0.85f);
+					yield return new WaitForSeconds(0.85f);
 				}
 				gunBody.animation.Rewind("ClipIn");
 				gunBody.animation.Play("ClipIn");
-				yield return (object)new WaitForSeconds(0.3f);
+				yield return new WaitForSeconds(0.3f);
 				audio.PlayOneShot(reload2);
 				newAmmoOnScreen = false;
 				ammoOnscreen = true;
@@ -2735,17 +2735,17 @@ public class M4Constructor : MonoBehaviour
 			grenade.animation.Play("LoadAuto");
 			// The load sound is timed to the animation: 0.5 s in on the normal side, 0.9 s on the
 			// reverse side.
-			yield return (object)new WaitForSeconds(0.5f);
+			yield return new WaitForSeconds(0.5f);
 			audio.PlayOneShot(grenadeLoadSound);
-			yield return (object)new WaitForSeconds(0.3f);
+			yield return new WaitForSeconds(0.3f);
 		}
 		else
 		{
 			grenadeReverse.renderer.enabled = true;
 			grenadeReverse.animation.Play("LoadAuto");
-			yield return (object)new WaitForSeconds(0.9f);
+			yield return new WaitForSeconds(0.9f);
 			audio.PlayOneShot(grenadeLoadSound);
-			yield return (object)new WaitForSeconds(0.3f);
+			yield return new WaitForSeconds(0.3f);
 		}
 		if (tutorialGroup == 2)
 		{
@@ -2792,9 +2792,9 @@ public class M4Constructor : MonoBehaviour
 		gettingAmmo = true;
 		audio.PlayOneShot(reload3);
 		clipIndicator.enabled = true;
-		yield return (object)new WaitForSeconds(0.8f);
+		yield return new WaitForSeconds(0.8f);
 		gunBody.animation.Play("ClipAppear");
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		// newAmmoOnScreen is set only after the appear animation. Update's drop handling for the
 		// new magazine does not start before then.
 		newAmmoOnScreen = true;
@@ -2820,7 +2820,7 @@ public class M4Constructor : MonoBehaviour
 			gunBody.animation.Rewind("BumpToplock");
 			gunBody.animation.Play("BumpToplock");
 		}
-		yield return (object)new WaitForSeconds(0.3f);
+		yield return new WaitForSeconds(0.3f);
 	}
 	
 	public virtual IEnumerator CheckColliders()
@@ -2833,7 +2833,7 @@ public class M4Constructor : MonoBehaviour
 			RaycastHit hit = default(RaycastHit);
 			// Only colliders within 5 units of the camera count. Controls are told apart by
 			// collider name, so renaming a collider in the scene disables its control.
-			if (Physics.Raycast(ray, out hit, (float)5))
+			if (Physics.Raycast(ray, out hit, 5f))
 			{
 				Transform objecthit = hit.transform as Transform;
 				// A tap on this control ends grenade follow early. manualExplosionReturn tells the
@@ -2845,7 +2845,7 @@ public class M4Constructor : MonoBehaviour
 					cameraControlScript.followingGrenade = false;
 					grenadeFollowOffset = 0;
 					smoothing = 25;
-					yield return (object)new WaitForSeconds(0.5f);
+					yield return new WaitForSeconds(0.5f);
 					if (!zoomedIn && !silenced && grenadeAttached)
 					{
 						if (viewNormal)
@@ -2863,7 +2863,7 @@ public class M4Constructor : MonoBehaviour
 					{
 						grenadeButtonGUI.enabled = true;
 					}
-					yield return (object)new WaitForSeconds(0.4f);
+					yield return new WaitForSeconds(0.4f);
 					grenadeOnScreen = true;
 					firingGrenade = false;
 					canChangeTutorial = true;
@@ -3034,7 +3034,7 @@ public class M4Constructor : MonoBehaviour
 		// The grenade slide collider is off for 0.2 s, so the touch that pulled the grenade
 		// trigger cannot also drag the slide.
 		grenadeSlideControlCollider.active = false;
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		grenadeSlideControlCollider.active = true;
 	}
 	
@@ -3099,11 +3099,11 @@ public class M4Constructor : MonoBehaviour
 		smoothing = 3;
 		// The grenade is hidden and the explosion starts 0.6 s after firing. The camera comes back
 		// 1.5 s after that.
-		yield return (object)new WaitForSeconds(0.6f);
+		yield return new WaitForSeconds(0.6f);
 		grenade.renderer.enabled = false;
 		grenadeReverse.renderer.enabled = false;
 		StartCoroutine(ExplodeGrenade());
-		yield return (object)new WaitForSeconds(1.5f);
+		yield return new WaitForSeconds(1.5f);
 		// The automatic camera return only runs if the player did not already return by tapping
 		// ReturnCameraControl.
 		if (!manualExplosionReturn)
@@ -3112,7 +3112,7 @@ public class M4Constructor : MonoBehaviour
 			cameraControlScript.followingGrenade = false;
 			grenadeFollowOffset = 0;
 			smoothing = 25;
-			yield return (object)new WaitForSeconds(0.5f);
+			yield return new WaitForSeconds(0.5f);
 			if (!zoomedIn && !silenced && grenadeAttached)
 			{
 				if (viewNormal)
@@ -3130,7 +3130,7 @@ public class M4Constructor : MonoBehaviour
 			{
 				grenadeButtonGUI.enabled = true;
 			}
-			yield return (object)new WaitForSeconds(0.4f);
+			yield return new WaitForSeconds(0.4f);
 			grenadeOnScreen = true;
 			firingGrenade = false;
 			canChangeTutorial = true;
@@ -3141,9 +3141,9 @@ public class M4Constructor : MonoBehaviour
 	{
 		flash.renderer.enabled = true;
 		flash.transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
-		yield return (object)new WaitForSeconds(0.033f);
-		flash.transform.localScale = new Vector3((float)2, (float)2, (float)2);
-		yield return (object)new WaitForSeconds(0.033f);
+		yield return new WaitForSeconds(0.033f);
+		flash.transform.localScale = new Vector3(2f, 2f, 2f);
+		yield return new WaitForSeconds(0.033f);
 		flash.renderer.enabled = false;
 	}
 	
@@ -3156,7 +3156,7 @@ public class M4Constructor : MonoBehaviour
 			if (isTutorialOn)
 			{
 				tutorialText.enabled = false;
-				yield return (object)new WaitForSeconds(2.25f * slowMoFactor);
+				yield return new WaitForSeconds(2.25f * slowMoFactor);
 				tutorialStep = 1;
 				tutorialText.enabled = true;
 				tutorialText.texture = grenadeStep1;
@@ -3265,7 +3265,7 @@ public class M4Constructor : MonoBehaviour
 		// it, so spent shells and live rounds use the same rotation of eight pooled objects.
 		ejectShellReference = ejectShellReference % 8;
 		ejectShellReference = ejectShellReference + 1;
-		yield return (object)new WaitForSeconds(waitTime);
+		yield return new WaitForSeconds(waitTime);
 		// Shell landing sounds rotate through the shellSoundMaker sources. Rapid fire then
 		// overlaps landings instead of restarting one clip. Stop then Play restarts the chosen
 		// source from the beginning.
@@ -3280,7 +3280,7 @@ public class M4Constructor : MonoBehaviour
 	
 	public virtual IEnumerator ShellSpinSlow(GameObject shell)
 	{
-		yield return (object)new WaitForSeconds(0.02f);
+		yield return new WaitForSeconds(0.02f);
 		float i = 1;
 		while (i < 8)
 		{
@@ -3288,26 +3288,26 @@ public class M4Constructor : MonoBehaviour
 			// slow spin walks columns 1..7 over rows 0..3, then again over rows 4..7: 56 frames,
 			// each animationFrameTime long.
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, 0f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, -0.0625f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, -0.125f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, -0.1875f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			i += 1;
 		}
 		float i2 = 1;
 		while (i2 < 8)
 		{
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.25f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.3125f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.375f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.4375f));
-			yield return (object)new WaitForSeconds(animationFrameTime);
+			yield return new WaitForSeconds(animationFrameTime);
 			i2 += 1;
 		}
 	}
@@ -3323,18 +3323,18 @@ public class M4Constructor : MonoBehaviour
 			while (i2 < 8)
 			{
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, 0f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.125f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				i2 += 1;
 			}
 			float i3 = 1;
 			while (i3 < 8)
 			{
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i3, -0.25f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i3, -0.375f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				i3 += 1;
 			}
 			i++;
@@ -3670,7 +3670,7 @@ public class M4Constructor : MonoBehaviour
 		float waitTime = 0.6f + ejectShellReference / 10;
 		ejectShellReference = ejectShellReference % 8;
 		ejectShellReference = ejectShellReference + 1;
-		yield return (object)new WaitForSeconds(waitTime);
+		yield return new WaitForSeconds(waitTime);
 		audio.PlayOneShot(shellFull);
 	}
 	
@@ -3680,14 +3680,14 @@ public class M4Constructor : MonoBehaviour
 	public virtual IEnumerator triggerHold()
 	{
 		isFiring = true;
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		isFiring = false;
 	}
 	
 	public virtual IEnumerator SlowTriggerHold()
 	{
 		isFiring = true;
-		yield return (object)new WaitForSeconds(0.08f);
+		yield return new WaitForSeconds(0.08f);
 		isFiring = false;
 	}
 	
@@ -3703,7 +3703,7 @@ public class M4Constructor : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit = default(RaycastHit);
-		if (Physics.Raycast(ray, out hit, (float)5))
+		if (Physics.Raycast(ray, out hit, 5f))
 		{
 			// Each case matches a collider by name. Every touched control also tells the camera
 			// script not to navigate with this touch.
@@ -4172,7 +4172,7 @@ public class M4Constructor : MonoBehaviour
 		{
 			gunBody.animation.Play("StockCollapse");
 		}
-		yield return (object)new WaitForSeconds(0.25f);
+		yield return new WaitForSeconds(0.25f);
 		stockMoving = false;
 		stockExtended = false;
 	}
@@ -4189,7 +4189,7 @@ public class M4Constructor : MonoBehaviour
 		{
 			gunBody.animation.Play("StockExtend");
 		}
-		yield return (object)new WaitForSeconds(0.25f);
+		yield return new WaitForSeconds(0.25f);
 		stockMoving = false;
 		stockExtended = true;
 	}

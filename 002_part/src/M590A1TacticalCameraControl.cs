@@ -13,7 +13,7 @@ public class M590A1TacticalCameraControl : UnityEngine.MonoBehaviour {
     public float cameraX = default;
     public Joystick moveTouchPad = null;
     public virtual void Start() {
-        this.cameraTransform = (UnityEngine.Transform)(object)this.GetComponent(typeof(UnityEngine.Transform));
+        this.cameraTransform = (UnityEngine.Transform)this.GetComponent(typeof(UnityEngine.Transform));
         this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
         // Read once at start, so changing the setting later needs a restart of this component.
         this.thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection", 1f);
@@ -30,14 +30,14 @@ public class M590A1TacticalCameraControl : UnityEngine.MonoBehaviour {
             {
                 // Clamping runs after the move, so the camera stays within x -0.268468 to 0.231532
                 // however far the stick pushes in one frame.
-                var clampedX = UnityEngine.Mathf.Clamp(this.transform.position.x, (float)(-0.268468), (float)(0.231532));
+                var clampedX = UnityEngine.Mathf.Clamp(this.transform.position.x, -0.268468f, 0.231532f);
                 position.x = clampedX;
             }
             this.transform.position = position;
             position = this.transform.position;
             {
                 // y is held between 0.4 and 0.45 regardless of the stick.
-                var clampedY = UnityEngine.Mathf.Clamp(this.transform.position.y, (float)(0.4), (float)(0.45));
+                var clampedY = UnityEngine.Mathf.Clamp(this.transform.position.y, 0.4f, 0.45f);
                 position.y = clampedY;
             }
             this.transform.position = position;

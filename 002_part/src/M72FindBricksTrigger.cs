@@ -35,10 +35,10 @@ public class M72FindBricksTrigger : MonoBehaviour{
 	/// bricks can be pushed at once while the explosion itself is started only by the first one.
 	/// </summary>
 	public virtual  System.Collections.IEnumerator OnTriggerEnter( Collider  other ) {
-		GameObject brick = ((Component)other).gameObject;
+		GameObject brick = other.gameObject;
 		// Only colliders whose parent is named "RigiBricks" or "RigiBricks3" count as bricks. A
 		// collider with no parent is skipped here, so the BackWallCollider check below is reached.
-		if(brick.transform.parent != null && ((((Transform)brick.transform.parent).name == "RigiBricks") || (((Transform)brick.transform.parent).name == "RigiBricks3")))
+		if(brick.transform.parent != null && ((brick.transform.parent.name == "RigiBricks") || (brick.transform.parent.name == "RigiBricks3")))
 		{
 			if(!( boltNormal ))
 			{
@@ -89,7 +89,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 			}
 		}
 		// The back wall only starts an explosion when no brick has already done so.
-		if((((UnityEngine.Object)brick).name == "BackWallCollider") && !( explosionAlreadyTriggered ))
+		if((brick.name == "BackWallCollider") && !( explosionAlreadyTriggered ))
 		{
 			explosionAlreadyTriggered = true;
 			StartCoroutine_Auto(TriggerExplosion());
@@ -102,40 +102,40 @@ public class M72FindBricksTrigger : MonoBehaviour{
 	/// </summary>
 	public virtual  System.Collections.IEnumerator BrickSounds() {
 		float randomBrickTime = UnityEngine.Random.Range(0.2f, 0.5f);
-		((Component)this).audio.PlayOneShot(bricksFall2);
+		audio.PlayOneShot(bricksFall2);
 		if(UnityEngine.Time.timeScale == 1)
 		{
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 			randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall2);
+			audio.PlayOneShot(bricksFall2);
 			randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 			randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 			randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 		}
 		else
 		{
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 			randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 			randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 			randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall2);
+			audio.PlayOneShot(bricksFall2);
 			randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
 			yield return new WaitForSeconds(randomBrickTime);
-			((Component)this).audio.PlayOneShot(bricksFall1);
+			audio.PlayOneShot(bricksFall1);
 		}
 	}
 	
@@ -152,7 +152,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 			grenadeSmoke.transform.position = grenade.transform.position;
 			grenadeSmoke.particleEmitter.Emit(10);
 			StartCoroutine_Auto(BrickSounds());
-			((Component)this).audio.PlayOneShot(explosionSound);
+			audio.PlayOneShot(explosionSound);
 			// The grenade is hidden for 2 s while the effects play, then destroyed. Re-enabling
 			// the renderer just before Destroy has no visible effect.
 			grenade.renderer.enabled = false;
@@ -172,7 +172,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 			float randomUp = UnityEngine.Random.Range(-2.2f, -0.1f);
 			UnityEngine.Debug.Log(randomUp);
 			grenade.rigidbody.velocity = new Vector3(-1, randomUp, 0);
-			((Component)this).audio.PlayOneShot(smokeGrenadeSound);
+			audio.PlayOneShot(smokeGrenadeSound);
 			yield return new WaitForSeconds(1.5f);
 			Vector3 emitterVelocity = emitter.localVelocity;
 			// After 1.5 s the smoke drifts upward more slowly and in smaller puffs. It stops
@@ -190,7 +190,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 			StartCoroutine_Auto(CreateFlash());
 			grenadeSmoke.transform.position = grenade.transform.position;
 			grenadeSmoke.particleEmitter.Emit(10);
-			((Component)this).audio.PlayOneShot(explosionSound);
+			audio.PlayOneShot(explosionSound);
 		}
 		if(boltNormal)
 		{
@@ -221,7 +221,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 	/// destroyed.
 	/// </summary>
 	public virtual  System.Collections.IEnumerator TimedExplosion( GameObject grenade ) {
-		((Component)this).audio.PlayOneShot(activationSound);
+		audio.PlayOneShot(activationSound);
 		// A 0.5 s gap between the activation sound and the blast.
 		yield return new WaitForSeconds(0.5f);
 		explosionHeight = grenade.transform.position.y;
@@ -229,7 +229,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 		StartCoroutine_Auto(CreateFlash());
 		grenadeSmoke.transform.position = grenade.transform.position;
 		grenadeSmoke.particleEmitter.Emit(10);
-		((Component)this).audio.PlayOneShot(explosionSound);
+		audio.PlayOneShot(explosionSound);
 		grenade.renderer.enabled = false;
 		if(boltExplosive)
 		{

@@ -41,7 +41,7 @@ public class M79CameraControl : MonoBehaviour
 
     public virtual void Start()
     {
-        cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
+        cameraTransform = (Transform)GetComponent(typeof(Transform));
         // The stick starts hidden, matching the initial zoomed-out state.
         moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
@@ -57,18 +57,18 @@ public class M79CameraControl : MonoBehaviour
             // -0.8) with speed 4 gives a factor of 0.8 × 4 = 3.2.
             motion *= speed * ((movement.x <= movement.y) ? movement.y : movement.x);
             motion *= Time.deltaTime;
-            ((Component)this).transform.position = ((Component)this).transform.position + (motion * thumbstickDirection);
+            transform.position = transform.position + (motion * thumbstickDirection);
             // The x position is clamped after moving, so the camera cannot leave its bounds. The
             // right edge extends by grenadeOffset.
-            float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.251f, 0.4f + grenadeOffset);
-            Vector3 position = ((Component)this).transform.position;
+            float clampedX = Mathf.Clamp(transform.position.x, -0.251f, 0.4f + grenadeOffset);
+            Vector3 position = transform.position;
             position.x = clampedX;
-            ((Component)this).transform.position = position;
+            transform.position = position;
             // The y position is clamped to 0.37–0.5 only while zoomed in.
-            float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.37f, 0.5f);
-            position = ((Component)this).transform.position;
+            float clampedY = Mathf.Clamp(transform.position.y, 0.37f, 0.5f);
+            position = transform.position;
             position.y = clampedY;
-            ((Component)this).transform.position = position;
+            transform.position = position;
         }
         else
         {
@@ -77,16 +77,16 @@ public class M79CameraControl : MonoBehaviour
             motion *= speed * ((movement.x <= movement.y) ? movement.y : movement.x);
             // The zoomed-out view moves five times faster per second than the zoomed-in view.
             motion *= Time.deltaTime * 5;
-            ((Component)this).transform.position = ((Component)this).transform.position + (motion * thumbstickDirection);
-            float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.04f, 0.25f + grenadeOffset);
-            Vector3 position = ((Component)this).transform.position;
+            transform.position = transform.position + (motion * thumbstickDirection);
+            float clampedX = Mathf.Clamp(transform.position.x, -0.04f, 0.25f + grenadeOffset);
+            Vector3 position = transform.position;
             position.x = clampedX;
-            ((Component)this).transform.position = position;
+            transform.position = position;
             // When zoomed out, the height is pinned at 0.4 instead of clamped.
             float fixedY = 0.4f;
-            position = ((Component)this).transform.position;
+            position = transform.position;
             position.y = fixedY;
-            ((Component)this).transform.position = position;
+            transform.position = position;
         }
     }
 

@@ -63,9 +63,9 @@ public class ML20Constructor : MonoBehaviour
 
     public GameObject wheel;
 
-    public float wheelCurrentRotation = (float) 0;
+    public float wheelCurrentRotation = 0f;
 
-    public float wheelOffset = (float) 0;
+    public float wheelOffset = 0f;
 
     public float wheelMultiplier = 13.5847f;
 
@@ -133,7 +133,7 @@ public class ML20Constructor : MonoBehaviour
 
     public Texture2D followNO;
 
-    public float grenadeFollowOffset = (float) 0;
+    public float grenadeFollowOffset = 0f;
 
     public float lidControlColliderReturnPosition;
 
@@ -349,15 +349,15 @@ public class ML20Constructor : MonoBehaviour
 
     public float lastTime;
 
-    public float topLockOffset = (float) 0;
+    public float topLockOffset = 0f;
 
     public bool rearCoverOpen = false;
 
     public bool viewNormal = true;
 
-    public float viewDifferentOffset = (float) 0;
+    public float viewDifferentOffset = 0f;
 
-    public float viewHeightJumpOffset = (float) 0;
+    public float viewHeightJumpOffset = 0f;
 
     public bool zooming = false;
 
@@ -447,9 +447,9 @@ public class ML20Constructor : MonoBehaviour
 
     public bool newAmmoTouchedOnce = false;
 
-    public float rotationMultiplier = (float) 5;
+    public float rotationMultiplier = 5f;
 
-    public float ejectionSpeed = (float) 5;
+    public float ejectionSpeed = 5f;
 
     public float bulletMoveDistance = 0.011f;
 
@@ -465,7 +465,7 @@ public class ML20Constructor : MonoBehaviour
 
     public float tiltControlAdjustedOffset;
 
-    public float currentTiltAngle = (float) 0;
+    public float currentTiltAngle = 0f;
 
     public float tiltAngleMultiplier = -2;
 
@@ -489,7 +489,7 @@ public class ML20Constructor : MonoBehaviour
 
     public int ejectBulletReference = 1;
 
-    public float slideOffset = (float) 0;
+    public float slideOffset = 0f;
 
     public float slideCalc;
 
@@ -497,7 +497,7 @@ public class ML20Constructor : MonoBehaviour
 
     public Vector3 slideReturnLocalPosition;
 
-    public float triggerOffset = (float) 0;
+    public float triggerOffset = 0f;
 
     public float triggerCalc;
 
@@ -589,7 +589,7 @@ public class ML20Constructor : MonoBehaviour
     public virtual void Start()
     {
         Time.fixedDeltaTime = 0.02f;
-        Physics.gravity = new Vector3((float) 0, (float) -1, (float) 0);
+        Physics.gravity = new Vector3(0f, -1f, 0f);
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         // Every camera offset (follow, zoom, other side) is added to this cached position. If the
         // camera is moved before Start runs, that moved position becomes the new rest point.
@@ -634,8 +634,8 @@ public class ML20Constructor : MonoBehaviour
         tripodCollidersParent.transform.parent = gunBodyTransform;
         fireGrenadeParent.transform.parent = gunBodyTransform;
         muzzleSmoke.transform.parent = gunBodyTransform;
-        Time.timeScale = (float) 1;
-        slowMoFactor = (float) 1;
+        Time.timeScale = 1f;
+        slowMoFactor = 1f;
         // The scene starts with a live round chambered and ammo = 1, so the first shot works
         // without reloading.
         chambered = true;
@@ -709,7 +709,7 @@ public class ML20Constructor : MonoBehaviour
             // viewHeightJumpOffset. During a side switch the camera therefore keeps easing up
             // toward the raised target until the offset returns to 0.
             if (mainCamera.transform.position != 
-                originalCameraPosition + new Vector3(grenadeFollowOffset, (float) 0, viewDifferentOffset) &&
+                originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset) &&
                 !(silenced || knifeActive)) {
                 cameraTransform.position = Vector3.Lerp(cameraTransform.position, 
                     originalCameraPosition + new Vector3(grenadeFollowOffset, viewHeightJumpOffset, viewDifferentOffset),
@@ -718,7 +718,7 @@ public class ML20Constructor : MonoBehaviour
         } else {
             // In the zoomed-out state the camera is pushed 0.23 along x from rest.
             if (!zoomedIn) {
-                if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, (float) 0, viewDifferentOffset)) {
+                if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset)) {
                     cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), 
                         Time.deltaTime * 25 / slowMoFactor);
                 }
@@ -737,7 +737,7 @@ public class ML20Constructor : MonoBehaviour
         // set on the first mouse-up). This keeps a key or tap carried over from the previous scene
         // from acting immediately.
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
-            Time.timeScale = (float) 1;
+            Time.timeScale = 1f;
             Time.fixedDeltaTime = 0.033f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
@@ -751,7 +751,7 @@ public class ML20Constructor : MonoBehaviour
         // the same tap if their screen areas overlap. Which set runs depends on whether the
         // settings menu is open and whether the accessories submenu is showing.
         if (Input.GetMouseButtonDown(0) && firstTouch) {
-            fingerPos = (Vector3) Input.mousePosition;
+            fingerPos = Input.mousePosition;
             downX = (int) Input.mousePosition.x;
             downY = (int) Input.mousePosition.y;
             if (!isSettingsMenu) {
@@ -798,12 +798,12 @@ public class ML20Constructor : MonoBehaviour
                         // scaled to 0..1. For example, slideCalc = -0.04 gives a volume of 0.5;
                         // pulling 0.08 or more gives full volume.
                         float letGoVolume = -slideCalc;
-                        letGoVolume = Mathf.Clamp(letGoVolume, (float) 0, 0.08f);
+                        letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
                         letGoVolume /= 0.08f;
                         userSliding = false;
                         audio.PlayOneShot(letGo, letGoVolume);
                         topLock = false;
-                        topLockOffset = (float) 0;
+                        topLockOffset = 0f;
                         // A round is chambered on release only if the pull went far enough to
                         // trigger the hammer sound, and one round is taken from ammo. With ammo at
                         // 0 the chamber is emptied instead.
@@ -829,7 +829,7 @@ public class ML20Constructor : MonoBehaviour
                         // arrives as 350. Anything above 9 is shifted down by 360 to get back the
                         // signed angle used by the clamp (-45..8) and by the grenade force.
                         currentTiltAngle = gunBodyTransform.localEulerAngles.z;
-                        if (!(currentTiltAngle <= (float) 9)) {
+                        if (!(currentTiltAngle <= 9f)) {
                             currentTiltAngle -= 360;
                         }
                         cameraControlScript.tiltAmount = currentTiltAngle;
@@ -894,7 +894,7 @@ public class ML20Constructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos)) {
             Time.fixedDeltaTime = 0.033f;
-            Time.timeScale = (float) 1;
+            Time.timeScale = 1f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -958,12 +958,12 @@ public class ML20Constructor : MonoBehaviour
             audio.PlayOneShot(menuSound1);
             isSlowMo = false;
             newMuzzleAnimationScript.isSlowMo = false;
-            cameraControlScript.moveTouchPad.slowMoFactor = (float) 1;
+            cameraControlScript.moveTouchPad.slowMoFactor = 1f;
             slowMoGUI.guiTexture.texture = fastMo2DTexture;
-            audio.pitch = (float) 1;
-            Time.timeScale = (float) 1;
-            slowMoFactor = (float) 1;
-            cameraControlScript.speed = (float) 1;
+            audio.pitch = 1f;
+            Time.timeScale = 1f;
+            slowMoFactor = 1f;
+            cameraControlScript.speed = 1f;
             animationFrameTime = 0.016f;
             Time.fixedDeltaTime = 0.033f;
         } else {
@@ -977,7 +977,7 @@ public class ML20Constructor : MonoBehaviour
             Time.timeScale = 0.25f;
             slowMoFactor = 0.25f;
             audio.pitch = 0.75f;
-            cameraControlScript.speed = (float) 2;
+            cameraControlScript.speed = 2f;
             animationFrameTime = 0.01f;
             Time.fixedDeltaTime = 0.016f;
         }
@@ -1066,7 +1066,7 @@ public class ML20Constructor : MonoBehaviour
     {
         if (followingGrenade) {
             followingGrenade = false;
-            grenadeFollowOffset = (float) 0;
+            grenadeFollowOffset = 0f;
             if (cameraHasFollowed) {
                 Component[] brickBodies = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
                 int i = 0;
@@ -1770,7 +1770,7 @@ public class ML20Constructor : MonoBehaviour
         if (!isFiring) {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo = default(RaycastHit);
-            if (Physics.Raycast(ray, out hitInfo, (float) 5)) {
+            if (Physics.Raycast(ray, out hitInfo, 5f)) {
                 if (hitInfo.collider.name == "TriggerControl") {
                     triggerHeldDown = true;
                     Debug.Log("Player Touched the trigger");
@@ -1837,14 +1837,14 @@ public class ML20Constructor : MonoBehaviour
     {
         muzzleSmoke.emit = true;
         yield return new WaitForSeconds(0.75f);
-        muzzleSmoke.maxEmission = (float) 10;
+        muzzleSmoke.maxEmission = 10f;
         yield return new WaitForSeconds(0.75f);
-        muzzleSmoke.maxEmission = (float) 5;
+        muzzleSmoke.maxEmission = 5f;
         yield return new WaitForSeconds(0.75f);
-        muzzleSmoke.maxEmission = (float) 2;
+        muzzleSmoke.maxEmission = 2f;
         yield return new WaitForSeconds(0.75f);
         muzzleSmoke.emit = false;
-        muzzleSmoke.maxEmission = (float) 15;
+        muzzleSmoke.maxEmission = 15f;
     }
     
     /// <summary>
@@ -1868,30 +1868,30 @@ public class ML20Constructor : MonoBehaviour
         if (!followingGrenade) {
             bricksScript.disablePhysics = true;
         }
-        randomVelocityMultiplier = UnityEngine.Random.Range((float) 1, 1.15f);
+        randomVelocityMultiplier = UnityEngine.Random.Range(1f, 1.15f);
         randomSideMultiplier = UnityEngine.Random.Range(-1.8f, 1.8f);
         if (!isSlowMo) {
-            grenade.rigidbody.AddForce(new Vector3((float) 380 * 
-                randomVelocityMultiplier, (float) tiltAngleMultiplier * (currentTiltAngle - (float) 8), 
-                randomSideMultiplier * (float) 10));
+            grenade.rigidbody.AddForce(new Vector3(380f * 
+                randomVelocityMultiplier, tiltAngleMultiplier * (currentTiltAngle - 8f), 
+                randomSideMultiplier * 10f));
         } else {
-            grenade.rigidbody.AddForce(new Vector3((float) 760 * 
-                randomVelocityMultiplier, (float) tiltAngleMultiplier * (currentTiltAngle - (float) 8) * 
-                (float) 2, randomSideMultiplier * (float) 20));
+            grenade.rigidbody.AddForce(new Vector3(760f * 
+                randomVelocityMultiplier, tiltAngleMultiplier * (currentTiltAngle - 8f) * 
+                2f, randomSideMultiplier * 20f));
         }
         if (followingGrenade && !zoomedIn) {
             cameraHasFollowed = true;
             if (viewNormal) {
                 grenadeFollowOffset = 1.188f;
-                mainCamera.transform.localEulerAngles = new Vector3((float) 0, (float) 58, (float) 0);
+                mainCamera.transform.localEulerAngles = new Vector3(0f, 58f, 0f);
             } else {
                 grenadeFollowOffset = 1.188f;
-                mainCamera.transform.localEulerAngles = new Vector3((float) 0, (float) 120, (float) 0);
+                mainCamera.transform.localEulerAngles = new Vector3(0f, 120f, 0f);
             }
         }
         // grenadeLaunched stays true for 1 s after the shot. This is the window in which turning
         // follow on swings the camera.
-        yield return new WaitForSeconds((float) 1);
+        yield return new WaitForSeconds(1f);
         grenadeLaunched = false;
     }
     
@@ -1920,16 +1920,16 @@ public class ML20Constructor : MonoBehaviour
         if (!isSlowMo) {
             ejectedShell.rigidbody.AddForce(
                 ejectedShell.transform.TransformDirection(Vector3.forward) * 
-                (float) ejectionSpeed + new Vector3(UnityEngine.Random.Range(-5.32f, 5.32f), (float) 0, (float) 0));
-            ejectedShell.rigidbody.AddTorque((float) 0, (float) 0, 
-                UnityEngine.Random.Range((float) (-rotationMultiplier), (float) 0));
+                ejectionSpeed + new Vector3(UnityEngine.Random.Range(-5.32f, 5.32f), 0f, 0f));
+            ejectedShell.rigidbody.AddTorque(0f, 0f, 
+                UnityEngine.Random.Range(-rotationMultiplier, 0f));
         } else {
             ejectedShell.rigidbody.AddForce(
-                ejectedShell.transform.TransformDirection(Vector3.forward) * (float) 2 * 
-                (float) ejectionSpeed + new Vector3((float) UnityEngine.Random.Range(-4, 4), (float) UnityEngine.Random.Range(-18, 18), 
+                ejectedShell.transform.TransformDirection(Vector3.forward) * 2f * 
+                ejectionSpeed + new Vector3((float) UnityEngine.Random.Range(-4, 4), (float) UnityEngine.Random.Range(-18, 18), 
                 (float) UnityEngine.Random.Range(-18, 18)));
-            ejectedShell.rigidbody.AddTorque((float) 0, (float) 0, 
-                UnityEngine.Random.Range((float) (-rotationMultiplier), (float) 0));
+            ejectedShell.rigidbody.AddTorque(0f, 0f, 
+                UnityEngine.Random.Range(-rotationMultiplier, 0f));
         }
         yield return new WaitForSeconds(UnityEngine.Random.Range(0.6f, 1.1f));
     }
@@ -1981,7 +1981,7 @@ public class ML20Constructor : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hitInfo = default(RaycastHit);
-        if (Physics.Raycast(ray, out hitInfo, (float) 5)) {
+        if (Physics.Raycast(ray, out hitInfo, 5f)) {
             if (hitInfo.collider.name == "HandleControl") {
                 if (!handleTouched) {
                     handleTouched = true;
@@ -2021,7 +2021,7 @@ public class ML20Constructor : MonoBehaviour
                 ammoTransform.position = 
                     new Vector3(ammoControlOffset.x, ammoControlOffset.y, ammoTransform.position.z);
                 Vector3 position = ammoTransform.position;
-                float pitch = Mathf.Clamp((position.y - 0.4f) * -300, (float) (-30), (float) 0);
+                float pitch = Mathf.Clamp((position.y - 0.4f) * -300, -30f, 0f);
                 Vector3 ammoAngles = ammoTransform.localEulerAngles;
                 ammoAngles.x = pitch;
                 ammoTransform.localEulerAngles = ammoAngles;
@@ -2041,8 +2041,8 @@ public class ML20Constructor : MonoBehaviour
                     tiltControlOriginalPosition = hitInfo.point.y;
                     tiltControlTouched = true;
                     currentTiltAngle = gunBodyTransform.localEulerAngles.z;
-                    wheelOffset = (float) 0;
-                    if (!(currentTiltAngle <= (float) 9)) {
+                    wheelOffset = 0f;
+                    if (!(currentTiltAngle <= 9f)) {
                         currentTiltAngle -= 360;
                     }
                     Debug.Log(("OriginalPosition is " + tiltControlOriginalPosition));
@@ -2059,11 +2059,11 @@ public class ML20Constructor : MonoBehaviour
                 // example, a 0.02 drag gives 5 degrees. The wheel turns wheelMultiplier times as
                 // much: about 67.9 degrees for the same drag.
                 tiltControlAdjustedOffset = currentTiltAngle + tiltControlOffset * 250;
-                float tiltAngle = Mathf.Clamp(tiltControlAdjustedOffset, (float) (-45), (float) 8);
+                float tiltAngle = Mathf.Clamp(tiltControlAdjustedOffset, -45f, 8f);
                 Vector3 gunBodyAngles = gunBodyTransform.localEulerAngles;
                 gunBodyAngles.z = tiltAngle;
                 gunBodyTransform.localEulerAngles = gunBodyAngles;
-                wheelOffset = tiltControlOffset * wheelMultiplier * (float) 250;
+                wheelOffset = tiltControlOffset * wheelMultiplier * 250f;
                 float wheelRotation = Mathf.Clamp(wheelCurrentRotation + wheelOffset, -618.4f, 110.4f);
                 Vector3 wheelAngles = wheel.transform.eulerAngles;
                 wheelAngles.z = wheelRotation;
@@ -2099,9 +2099,9 @@ public class ML20Constructor : MonoBehaviour
         if (switchValue == 1) {
             tutorialText.guiTexture.texture = tutorialStep1;
             if (viewNormal) {
-               TutorialTrigger.transform.position = new Vector3(0.2898791f, 0.4824385f, (float) 1);
+               TutorialTrigger.transform.position = new Vector3(0.2898791f, 0.4824385f, 1f);
             } else {
-                TutorialTrigger.transform.position = new Vector3(0.698042f, 0.4824385f, (float) 1);
+                TutorialTrigger.transform.position = new Vector3(0.698042f, 0.4824385f, 1f);
             }
             if (isTutorialOn && !TutorialTrigger.guiTexture.enabled) {
                 StartCoroutine_Auto(FadeIn(TutorialTrigger));
