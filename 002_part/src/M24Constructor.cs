@@ -606,8 +606,7 @@ public class M24Constructor : MonoBehaviour
     public virtual System.Collections.IEnumerator AnimateArrow()
     {
         TutorialArrow.enabled = true;
-        Transform mTransform = null;
-        mTransform = TutorialArrow.transform;
+        Transform mTransform = TutorialArrow.transform;
         // The arrow animates only during step 1 while the tutorial is on. The loop exits by itself
         // once either condition changes.
         while (tutorialStep == 1 && isTutorialOn)

@@ -1234,8 +1234,7 @@ public class M2Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		float newPositionX;
 		Vector3 tempVector;
 		if (tutorialStep == 1)
@@ -1267,8 +1266,7 @@ public class M2Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrowVertical()
 	{
 		TutorialArrowVertical.guiTexture.enabled = true;
-		Transform arrowTransformVertical = null;
-		arrowTransformVertical = TutorialArrowVertical.transform;
+		Transform arrowTransformVertical = TutorialArrowVertical.transform;
 		float newPositionX;
 		Vector3 tempVector;
 		if (tutorialStep == 4)

@@ -1633,8 +1633,7 @@ public class M4A1Constructor : MonoBehaviour
     public virtual new IEnumerator AnimateArrow()
     {
         TutorialArrow.guiTexture.enabled = true;
-        Transform arrowTransform = null;
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         if (tutorialStep == 1)
         {
             arrowAnimating = true;

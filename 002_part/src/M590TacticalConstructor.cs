@@ -1217,8 +1217,7 @@ public class M590TacticalConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;

@@ -55,8 +55,7 @@ public class M72FindBricksTrigger : MonoBehaviour{
 				wallExplosionSmoke.emit = true;
 				if(!( disablePhysics ))
 				{
-					Rigidbody thisRigidbody = null;
-					thisRigidbody = (Rigidbody)brick.GetComponent(typeof(Rigidbody));
+					Rigidbody thisRigidbody = (Rigidbody)brick.GetComponent(typeof(Rigidbody));
 					// Adds a Rigidbody on demand, so bricks placed without one still fly.
 					if(!( thisRigidbody ))
 					{

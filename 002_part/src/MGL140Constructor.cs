@@ -1263,8 +1263,7 @@ public class MGL140Constructor : MonoBehaviour {
 
     public virtual IEnumerator AnimateArrow() {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = null;
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
 
         // The arrow eases toward arrowDestination only while the tutorial is on step 4.

@@ -1357,8 +1357,7 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator AnimateArrow()
     {
         TutorialArrow.guiTexture.enabled = true;
-        Transform transformComponent = null;
-        transformComponent = TutorialArrow.transform;
+        Transform transformComponent = TutorialArrow.transform;
         if (tutorialStep == 1) {
             arrowAnimating = true;
             while (tutorialStep == 1 && isTutorialOn) {
@@ -1386,8 +1385,7 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator AnimateArrowVertical()
     {
         TutorialArrowVertical.guiTexture.enabled = true;
-        Transform transformComponentVertical = null;
-        transformComponentVertical = TutorialArrowVertical.transform;
+        Transform transformComponentVertical = TutorialArrowVertical.transform;
         if (tutorialStep == 4) {
             arrowAnimatingVertical = true;
             while (tutorialStep == 4 && isTutorialOn) {
