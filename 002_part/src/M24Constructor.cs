@@ -606,15 +606,15 @@ public class M24Constructor : MonoBehaviour
     public virtual System.Collections.IEnumerator AnimateArrow()
     {
         TutorialArrow.enabled = true;
-        Transform mTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         // The arrow animates only during step 1 while the tutorial is on. The loop exits by itself
         // once either condition changes.
         while (tutorialStep == 1 && isTutorialOn)
         {
-            var arrowY = Mathf.Lerp(mTransform.position.y, arrowDestination, Time.deltaTime * 4);
-            var arrowPosition = mTransform.position;
+            var arrowY = Mathf.Lerp(arrowTransform.position.y, arrowDestination, Time.deltaTime * 4);
+            var arrowPosition = arrowTransform.position;
             arrowPosition.y = arrowY;
-            mTransform.position = arrowPosition;
+            arrowTransform.position = arrowPosition;
             yield return new WaitForSeconds(0.016f);
         }
     }

@@ -1357,14 +1357,14 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator AnimateArrow()
     {
         TutorialArrow.guiTexture.enabled = true;
-        Transform transformComponent = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         if (tutorialStep == 1) {
             arrowAnimating = true;
             while (tutorialStep == 1 && isTutorialOn) {
-                float arrowX = Mathf.Lerp(transformComponent.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
-                Vector3 arrowPosition = transformComponent.position;
+                float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
+                Vector3 arrowPosition = arrowTransform.position;
                 arrowPosition.x = arrowX;
-                transformComponent.position = arrowPosition;
+                arrowTransform.position = arrowPosition;
                 yield return new WaitForSeconds(0.016f);
             }
             arrowAnimating = false;
@@ -1372,10 +1372,10 @@ public class ML20Constructor : MonoBehaviour
         if (tutorialStep == 8) {
             arrowAnimating = true;
             while (tutorialStep == 8 && isTutorialOn) {
-                float arrowX = Mathf.Lerp(transformComponent.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
-                Vector3 arrowPosition = transformComponent.position;
+                float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
+                Vector3 arrowPosition = arrowTransform.position;
                 arrowPosition.x = arrowX;
-                transformComponent.position = arrowPosition;
+                arrowTransform.position = arrowPosition;
                 yield return new WaitForSeconds(0.016f);
             }
             arrowAnimating = false;
@@ -1385,15 +1385,15 @@ public class ML20Constructor : MonoBehaviour
     public virtual IEnumerator AnimateArrowVertical()
     {
         TutorialArrowVertical.guiTexture.enabled = true;
-        Transform transformComponentVertical = TutorialArrowVertical.transform;
+        Transform arrowTransformVertical = TutorialArrowVertical.transform;
         if (tutorialStep == 4) {
             arrowAnimatingVertical = true;
             while (tutorialStep == 4 && isTutorialOn) {
-                float arrowY = Mathf.Lerp(transformComponentVertical.position.y, arrowDestinationVertical, 
+                float arrowY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, 
                     (Time.deltaTime * 4) / slowMoFactor);
-                Vector3 arrowPosition = transformComponentVertical.position;
+                Vector3 arrowPosition = arrowTransformVertical.position;
                 arrowPosition.y = arrowY;
-                transformComponentVertical.position = arrowPosition;
+                arrowTransformVertical.position = arrowPosition;
                 yield return new WaitForSeconds(0.016f);
             }
             arrowAnimatingVertical = false;
@@ -1401,11 +1401,11 @@ public class ML20Constructor : MonoBehaviour
         if (tutorialStep == 5) {
             arrowAnimatingVertical = true;
             while (tutorialStep == 5 && isTutorialOn) {
-                float arrowY = Mathf.Lerp(transformComponentVertical.position.y, 
+                float arrowY = Mathf.Lerp(arrowTransformVertical.position.y, 
                     arrowDestinationVertical, (Time.deltaTime * 4) / slowMoFactor);
-                Vector3 arrowPosition = transformComponentVertical.position;
+                Vector3 arrowPosition = arrowTransformVertical.position;
                 arrowPosition.y = arrowY;
-                transformComponentVertical.position = arrowPosition;
+                arrowTransformVertical.position = arrowPosition;
                 yield return new WaitForSeconds(0.016f);
             }
             arrowAnimatingVertical = false;
