@@ -48,63 +48,63 @@ public class MP40CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Speed also scales with the larger stick axis, on top of the already scaled
 			// direction: stick (0.3, -0.8) at speed 4 multiplies the direction by 3.2.
-			vector *= speed * ((!(vector2.x > vector2.y)) ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
-			transform.position += vector * thumbstickDirection;
+			direction *= speed * ((!(absStick.x > absStick.y)) ? absStick.y : absStick.x);
+			direction *= Time.deltaTime;
+			transform.position += direction * thumbstickDirection;
 			// When zoomed with silencer or knife, x stays within ±0.12, y is pinned at 0.44, and
 			// the return skips the wider bounds below.
 			if (silenced || knifeActive)
 			{
-				float num = Mathf.Clamp(transform.position.x, -0.12f, 0.12f);
-				Vector3 position = transform.position;
-				position.x = num;
-				transform.position = position;
-				float num2 = 0.44f;
-				Vector3 position2 = transform.position;
-				position2.y = num2;
-				transform.position = position2;
+				float narrowX = Mathf.Clamp(transform.position.x, -0.12f, 0.12f);
+				Vector3 narrowPosition = transform.position;
+				narrowPosition.x = narrowX;
+				transform.position = narrowPosition;
+				float fixedY = 0.44f;
+				Vector3 positionY = transform.position;
+				positionY.y = fixedY;
+				transform.position = positionY;
 				return;
 			}
-			float num3 = Mathf.Clamp(transform.position.x, -0.25f, 0.2f);
-			Vector3 position3 = transform.position;
-			position3.x = num3;
-			transform.position = position3;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.25f, 0.2f);
+			Vector3 positionX = transform.position;
+			positionX.x = clampedX;
+			transform.position = positionX;
 			// Minimum y rises with |x|, more steeply right of centre: x 0.2 gives 0.46, which pins
 			// y, while x -0.18 gives 0.36.
 			if (!(transform.position.x < 0f))
 			{
-				float num4 = Mathf.Clamp(transform.position.y, 0.26f + Mathf.Abs(transform.position.x), 0.46f);
-				Vector3 position5 = transform.position;
-				position5.y = num4;
-				transform.position = position5;
+				float clampedY = Mathf.Clamp(transform.position.y, 0.26f + Mathf.Abs(transform.position.x), 0.46f);
+				Vector3 positionY = transform.position;
+				positionY.y = clampedY;
+				transform.position = positionY;
 			}
 			else
 			{
-				float num5 = Mathf.Clamp(transform.position.y, 0.26f + Mathf.Abs(transform.position.x) / 1.8f, 0.46f);
-				Vector3 position4 = transform.position;
-				position4.y = num5;
-				transform.position = position4;
+				float clampedY = Mathf.Clamp(transform.position.y, 0.26f + Mathf.Abs(transform.position.x) / 1.8f, 0.46f);
+				Vector3 positionY = transform.position;
+				positionY.y = clampedY;
+				transform.position = positionY;
 			}
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector3 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector3 *= speed * ((!(vector4.x > vector4.y)) ? vector4.y : vector4.x);
-			vector3 *= Time.deltaTime;
-			transform.position += vector3 * thumbstickDirection;
-			float num6 = Mathf.Clamp(transform.position.x, -0.12f, 0.12f);
-			Vector3 position6 = transform.position;
-			position6.x = num6;
-			transform.position = position6;
-			float num7 = Mathf.Clamp(transform.position.y, 0.255f, 0.55f);
-			Vector3 position7 = transform.position;
-			position7.y = num7;
-			transform.position = position7;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * ((!(absStick.x > absStick.y)) ? absStick.y : absStick.x);
+			direction *= Time.deltaTime;
+			transform.position += direction * thumbstickDirection;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.12f, 0.12f);
+			Vector3 positionX = transform.position;
+			positionX.x = clampedX;
+			transform.position = positionX;
+			float clampedY = Mathf.Clamp(transform.position.y, 0.255f, 0.55f);
+			Vector3 positionY = transform.position;
+			positionY.y = clampedY;
+			transform.position = positionY;
 		}
 	}
 

@@ -1070,9 +1070,9 @@ public class MP40Constructor : MonoBehaviour
 		arrowAnimating = true;
 		while (tutorialStep == 1 && isTutorialOn)
 		{
-			float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+			float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
 			Vector3 arrowPosition = arrowTransform.position;
-			arrowPosition.x = x;
+			arrowPosition.x = arrowX;
 			arrowTransform.position = arrowPosition;
 			yield return new WaitForSeconds(0.016f);
 		}

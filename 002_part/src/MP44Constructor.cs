@@ -31,8 +31,8 @@ public class MP44Constructor : MonoBehaviour
         thumbstickControlGUI.enabled = false;
         // GetFloat returns 0 when the key is absent, so only an explicit saved -1 selects the
         // inverted stick. Any other value means regular.
-        float saveInvert = PlayerPrefs.GetFloat("thumbstickDirection");
-        if (saveInvert == -1f)
+        float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        if (thumbstickDirection == -1f)
         {
             cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.texture = invertedControlTexture;
@@ -66,13 +66,13 @@ public class MP44Constructor : MonoBehaviour
         myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
         myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
         // Shake test: each axis is compared with its own smoothed value.
-        float xAccel = Input.acceleration.x - myAccelerometer1;
-        float yAccel = Input.acceleration.y - myAccelerometer2;
-        float zAccel = Input.acceleration.z - myAccelerometer3;
-        float amountAccel = Mathf.Sqrt((xAccel * xAccel) + (yAccel * yAccel) + (zAccel * zAccel));
+        float deltaX = Input.acceleration.x - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
+        float shakeMagnitude = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ));
         // A shake fires only when the magnitude is at least 2.2, and then at most once per 0.5 s
         // of scaled time, because Time.time follows the slow-motion time scale.
-        if (amountAccel >= 2.2f && Time.time > lastTime + 0.5f)
+        if (shakeMagnitude >= 2.2f && Time.time > lastTime + 0.5f)
         {
             // A shake either fires, which needs a ready gun with no firing or busy state, or it
             // clears needsBump and bumps. When needsBump is set the shake never fires.
@@ -113,9 +113,9 @@ public class MP44Constructor : MonoBehaviour
             // While zoomed, only z is eased, so x and y stay where the zoom left them.
             if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
             {
-                float ztemp = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
+                float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
                 Vector3 cameraPosition = cameraTransform.position;
-                cameraPosition.z = ztemp;
+                cameraPosition.z = z;
                 cameraTransform.position = cameraPosition;
             }
         }
@@ -138,10 +138,10 @@ public class MP44Constructor : MonoBehaviour
         // plays once per drag, guarded by hammerSoundHasTriggered, which is cleared on release.
         if (userSliding == alwaysTrue && slideCalc < -0.15f && !hammerSoundHasTriggered)
         {
-            float xtemp3 = -0.151f;
-            Vector3 slidePosition3 = slide.transform.position;
-            slidePosition3.x = xtemp3;
-            slide.transform.position = slidePosition3;
+            float slideX = -0.151f;
+            Vector3 slidePosition = slide.transform.position;
+            slidePosition.x = slideX;
+            slide.transform.position = slidePosition;
             audio.PlayOneShot(pullBack);
             hammerSoundHasTriggered = true;
             if (ammo > 0)
@@ -217,11 +217,11 @@ public class MP44Constructor : MonoBehaviour
                         // Release volume follows how far the slide was pulled. For example, a
                         // slideCalc of -0.04 gives 0.04 / 0.08 = 0.5, and pulls of 0.08 or more
                         // play at full volume.
-                        float tempSnd = -slideCalc;
-                        tempSnd = Mathf.Clamp(tempSnd, 0f, 0.08f);
-                        tempSnd /= 0.08f;
+                        float letGoVolume = -slideCalc;
+                        letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
+                        letGoVolume /= 0.08f;
                         userSliding = false;
-                        audio.PlayOneShot(letGo, tempSnd);
+                        audio.PlayOneShot(letGo, letGoVolume);
                         topLock = false;
                         topLockOffset = 0;
                         // Chambering happens only on a release that passed the rear point. A
@@ -240,10 +240,10 @@ public class MP44Constructor : MonoBehaviour
                         }
                         hammerSoundHasTriggered = false;
                         slideOffsetCalc = false;
-                        float xtemp4 = slideReturnPosition;
-                        Vector3 slidePosition4 = slide.transform.position;
-                        slidePosition4.x = xtemp4;
-                        slide.transform.position = slidePosition4;
+                        float slideX = slideReturnPosition;
+                        Vector3 slidePosition = slide.transform.position;
+                        slidePosition.x = slideX;
+                        slide.transform.position = slidePosition;
                     }
                     triggerOffsetCalc = false;
                     triggerPulledBack = false;
@@ -297,14 +297,14 @@ public class MP44Constructor : MonoBehaviour
             GUIZoomButton.texture = zoomButtonInactiveGUI;
             // Steps the field of view 9, 10 … 17, one per frame wait, then settles on 18.25 as the
             // zoomed-out value.
-            float i2 = 9;
-            while (i2 < 18)
+            float i = 9;
+            while (i < 18)
             {
-                mainCamera.fieldOfView = i2;
+                mainCamera.fieldOfView = i;
                 // Frame waits scale with slowMoFactor so they pass in real time. For example,
                 // 0.016 × 0.25 of scaled time is still 16 ms of real time when timeScale is 0.25.
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
-                i2 += 1;
+                i += 1;
             }
             mainCamera.fieldOfView = 18.25f;
             zooming = false;
@@ -478,10 +478,10 @@ public class MP44Constructor : MonoBehaviour
             slide.renderer.enabled = true;
             if (isTutorialOn)
                 TutorialStep(tutorialStep);
-            int tempAngles;
-            tempAngles = 180;
+            int angleY;
+            angleY = 180;
             Vector3 backAngles = mainCamera.transform.localEulerAngles;
-            backAngles.y = tempAngles;
+            backAngles.y = angleY;
             mainCamera.transform.localEulerAngles = backAngles;
             viewDifferentOffset = 3.5f;
             viewHeightJumpOffset = 0;
@@ -501,10 +501,10 @@ public class MP44Constructor : MonoBehaviour
             slide.renderer.enabled = false;
             if (isTutorialOn)
                 TutorialStep(tutorialStep);
-            int hmm;
-            hmm = 0;
+            int angleY;
+            angleY = 0;
             Vector3 frontAngles = mainCamera.transform.localEulerAngles;
-            frontAngles.y = hmm;
+            frontAngles.y = angleY;
             mainCamera.transform.localEulerAngles = frontAngles;
             viewDifferentOffset = 0;
             viewHeightJumpOffset = 0;
@@ -617,9 +617,9 @@ public class MP44Constructor : MonoBehaviour
         // the step changes or the tutorial is turned off.
         while (tutorialStep == 1 && isTutorialOn)
         {
-            float xtemp5 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+            float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
             Vector3 arrowPosition = arrowTransform.position;
-            arrowPosition.x = xtemp5;
+            arrowPosition.x = arrowX;
             arrowTransform.position = arrowPosition;
             yield return new WaitForSeconds(0.016f);
         }
@@ -1073,10 +1073,10 @@ public class MP44Constructor : MonoBehaviour
             // range it stays at its last position, but slideCalc still updates.
             if (slideCalc > -0.17f && slideCalc < slideReturnPosition)
             {
-                float xtemp6 = slideCalc;
-                Vector3 slidePosition6 = slide.transform.position;
-                slidePosition6.x = xtemp6;
-                slide.transform.position = slidePosition6;
+                float slideX = slideCalc;
+                Vector3 slidePosition = slide.transform.position;
+                slidePosition.x = slideX;
+                slide.transform.position = slidePosition;
             }
             userSliding = true;
             // Set while dragging. Release restores ClampForever.

@@ -41,14 +41,14 @@ public class MP5Mark2CameraControl : MonoBehaviour
         if (zoomedIn)
         {
             // The stick vector is rotated by this object's own orientation before it is applied.
-            Vector3 a = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-            var v = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            var absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Scales by the larger stick axis, so full tilt on one axis gives full speed. For
             // example, stick (0.5, 0.2) with speed 4 scales by 2, giving (1, 0.4) world units per
             // second before deltaTime.
-            a *= speed * (!(v.x <= v.y) ? v.x : v.y);
-            a *= Time.deltaTime;
-            ((Component)this).transform.position = ((Component)this).transform.position + a * thumbstickDirection;
+            direction *= speed * (!(absStick.x <= absStick.y) ? absStick.x : absStick.y);
+            direction *= Time.deltaTime;
+            ((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
             if (stockActive)
             {
                 // X is clamped first because the Y floor below is computed from the clamped X.
@@ -100,11 +100,11 @@ public class MP5Mark2CameraControl : MonoBehaviour
         {
             // When not zoomed in, the stick moves the view only while the stock is active and
             // zoomedOut is false.
-            Vector3 b = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-            var v_0002 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-            b *= speed * (!(v_0002.x <= v_0002.y) ? v_0002.x : v_0002.y);
-            b *= Time.deltaTime;
-            ((Component)this).transform.position = ((Component)this).transform.position + b * thumbstickDirection;
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            var absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            direction *= speed * (!(absStick.x <= absStick.y) ? absStick.x : absStick.y);
+            direction *= Time.deltaTime;
+            ((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
             float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.45f, 0.018f);
             Vector3 positionX = ((Component)this).transform.position;
             positionX.x = clampedX;

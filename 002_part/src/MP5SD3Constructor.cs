@@ -32,8 +32,8 @@ public class MP5SD3Constructor : MonoBehaviour
 		thumbstickControlGUI.enabled = false;
 		// GetFloat returns 0 when the key was never saved, so only a stored -1 selects inverted
 		// control.
-		float thumbstickDirectionSettings = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (thumbstickDirectionSettings == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -71,13 +71,13 @@ public class MP5SD3Constructor : MonoBehaviour
 		myAccelerometer1 = 0.1f * Input.acceleration.x + myAccelerometer1 * (1.0f - 0.1f);
 		myAccelerometer2 = 0.1f * Input.acceleration.y + myAccelerometer2 * (1.0f - 0.1f);
 		myAccelerometer3 = 0.1f * Input.acceleration.z + myAccelerometer3 * (1.0f - 0.1f);
-		float x = Input.acceleration.x - myAccelerometer1;
-		float y = Input.acceleration.y - myAccelerometer2;
-		float z = Input.acceleration.z - myAccelerometer3;
-		float accelerationAmt = Mathf.Sqrt(x * x + y * y + z * z);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts at a magnitude of 2.2 or more, and at most once per 0.5 s. lastTime is
 		// updated even when the shake neither fires nor bumps.
-		if (accelerationAmt >= 2.2f && !(Time.time <= lastTime + 0.5f))
+		if (shakeMagnitude >= 2.2f && !(Time.time <= lastTime + 0.5f))
 		{
 			if (!needsBump && !isFiring && !isBusy && !triggerHeldDown)
 			{
@@ -94,7 +94,7 @@ public class MP5SD3Constructor : MonoBehaviour
 		
 	public virtual void Update()
 	{
-		bool aidl = true;
+		bool alwaysTrue = true;
 		if (!zoomedIn)
 		{
 			if (!silenced)
@@ -111,10 +111,10 @@ public class MP5SD3Constructor : MonoBehaviour
 			{
 				if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 				{
-					float cameraPosZ = Mathf.Lerp(cameraTransform.position.z, (originalCameraPosition.z + viewDifferentOffset), (Time.deltaTime * 25) / slowMoFactor);
-					Vector3 quickCameraPosition = cameraTransform.position;
-					quickCameraPosition.z = cameraPosZ;
-					cameraTransform.position = quickCameraPosition;
+					float z = Mathf.Lerp(cameraTransform.position.z, (originalCameraPosition.z + viewDifferentOffset), (Time.deltaTime * 25) / slowMoFactor);
+					Vector3 cameraPosition = cameraTransform.position;
+					cameraPosition.z = z;
+					cameraTransform.position = cameraPosition;
 				}
 			}
 		}
@@ -122,10 +122,10 @@ public class MP5SD3Constructor : MonoBehaviour
 		{
 			if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 			{
-				float cameraPosZ = Mathf.Lerp(cameraTransform.position.z, (originalCameraPosition.z + viewDifferentOffset), (Time.deltaTime * 25) / slowMoFactor);
-				Vector3 quickCameraPosition = cameraTransform.position;
-				quickCameraPosition.z = cameraPosZ;
-				cameraTransform.position = quickCameraPosition;
+				float z = Mathf.Lerp(cameraTransform.position.z, (originalCameraPosition.z + viewDifferentOffset), (Time.deltaTime * 25) / slowMoFactor);
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = z;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 		if (!ammoAttached && ammoOnscreen)
@@ -134,9 +134,9 @@ public class MP5SD3Constructor : MonoBehaviour
 			{
 				// A detached, untouched magazine falls with growing speed: 0.05, then 0.065, then
 				// 0.08 per frame, and so on.
-				Vector3 localTempPosition = ammoTransform.localPosition;
-				localTempPosition.y = (ammoTransform.localPosition.y - (0.05f + ammoAcceleration));
-				ammoTransform.localPosition = localTempPosition;
+				Vector3 magazinePosition = ammoTransform.localPosition;
+				magazinePosition.y = (ammoTransform.localPosition.y - (0.05f + ammoAcceleration));
+				ammoTransform.localPosition = magazinePosition;
 				ammoAcceleration += 0.015f;
 			}
 			// Below local y -15 the magazine is treated as gone. A new one is requested, and the
@@ -157,9 +157,9 @@ public class MP5SD3Constructor : MonoBehaviour
 			// A new magazine only starts to fall after it has been touched once and then let go.
 			if (!ammoControlTouched && newAmmoTouchedOnce)
 			{
-				Vector3 localTempPosition = ammoTransform.localPosition;
-				localTempPosition.y = (ammoTransform.localPosition.y - (0.05f + ammoAcceleration));
-				ammoTransform.localPosition = localTempPosition;
+				Vector3 magazinePosition = ammoTransform.localPosition;
+				magazinePosition.y = (ammoTransform.localPosition.y - (0.05f + ammoAcceleration));
+				ammoTransform.localPosition = magazinePosition;
 				ammoAcceleration += 0.015f;
 			}
 			if (ammoTransform.localPosition.y >= -15)
@@ -176,7 +176,7 @@ public class MP5SD3Constructor : MonoBehaviour
 		}
 		// Once the drag brings slideCalc under 0.135, the slide snaps to 0.132 and the pull sound
 		// plays once per drag; hammerSoundHasTriggered guards it until release.
-		if (userSliding == aidl && slideCalc < 0.135f && !hammerSoundHasTriggered)
+		if (userSliding == alwaysTrue && slideCalc < 0.135f && !hammerSoundHasTriggered)
 		{
 			Vector3 quickSlidePosition = slide.transform.position;
 			quickSlidePosition.x = 0.132f;
@@ -244,7 +244,7 @@ public class MP5SD3Constructor : MonoBehaviour
 				upY = (int)(Input.mousePosition.y);
 				if (!isSettingsMenu)
 				{
-					if (userSliding == aidl)
+					if (userSliding == alwaysTrue)
 					{
 						// Release volume is the pull clamped to 0..0.08 and scaled to 0..1. For
 						// example, a pull of 0.04 gives 0.5, and no pull gives 0.
@@ -285,9 +285,9 @@ public class MP5SD3Constructor : MonoBehaviour
 					{
 						if (ammoAttached)
 						{
-							Vector3 localTempPosition = ammoTransform.localPosition;
-							localTempPosition.y = ammoCrateReturnPosition;
-							ammoTransform.localPosition = localTempPosition;
+							Vector3 magazinePosition = ammoTransform.localPosition;
+							magazinePosition.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = magazinePosition;
 						}
 						// Restores the collider size from the enlarged 0.3 × 0.3 used while
 						// dragging.
@@ -724,10 +724,10 @@ public class MP5SD3Constructor : MonoBehaviour
 		// on.
 		while (tutorialStep == 1 && isTutorialOn)
 		{
-			float tempX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
-			Vector3 quickArrowPosition = arrowTransform.position;
-			quickArrowPosition.x = tempX;
-			arrowTransform.position = quickArrowPosition;
+			float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, (Time.deltaTime * 4) / slowMoFactor);
+			Vector3 arrowPosition = arrowTransform.position;
+			arrowPosition.x = arrowX;
+			arrowTransform.position = arrowPosition;
 			yield return new WaitForSeconds(0.016f);
 		}
 		arrowAnimating = false;
@@ -1024,10 +1024,10 @@ public class MP5SD3Constructor : MonoBehaviour
 				if (hit.collider.name == "FireSelectControl")
 				{
 					audio.PlayOneShot(menuSound2);
-					float _switch = fireMode;
+					float mode = fireMode;
 					// The selector cycles 1 → 2 → 3 → 4 → 1. Modes 2 and 4 both show the semi
 					// position, and mode 3 shows safe.
-					if (_switch == 1)
+					if (mode == 1)
 					{
 						fireMode = 2;
 						fireSelectorAuto.renderer.enabled = false;
@@ -1035,7 +1035,7 @@ public class MP5SD3Constructor : MonoBehaviour
 						fireSelectorSemi.renderer.enabled = true;
 						fireSelectorSemiOS.renderer.enabled = true;
 					}
-					else if (_switch == 2)
+					else if (mode == 2)
 					{
 						fireMode = 3;
 						fireSelectorSemi.renderer.enabled = false;
@@ -1043,7 +1043,7 @@ public class MP5SD3Constructor : MonoBehaviour
 						fireSelectorSafe.renderer.enabled = true;
 						fireSelectorSafeOS.renderer.enabled = true;
 					}
-					else if (_switch == 3)
+					else if (mode == 3)
 					{
 						fireMode = 4;
 						fireSelectorSafe.renderer.enabled = false;
@@ -1051,7 +1051,7 @@ public class MP5SD3Constructor : MonoBehaviour
 						fireSelectorSemi.renderer.enabled = true;
 						fireSelectorSemiOS.renderer.enabled = true;
 					}
-					else if (_switch == 4)
+					else if (mode == 4)
 					{
 						fireMode = 1;
 						fireSelectorSemi.renderer.enabled = false;
@@ -1162,68 +1162,68 @@ public class MP5SD3Constructor : MonoBehaviour
 		GameObject shell15 = this.shell15;
 		GameObject shell16 = this.shell16;
 		GameObject ejectedShell = null;
-		int tempInt = ejectShellReference;
-		if (tempInt == 1)
+		int shellIndex = ejectShellReference;
+		if (shellIndex == 1)
 		{
 			ejectedShell = shell1;
 		}
-		else if (tempInt == 2)
+		else if (shellIndex == 2)
 		{
 			ejectedShell = shell2;
 		}
-		else if (tempInt == 3)
+		else if (shellIndex == 3)
 		{
 			ejectedShell = shell3;
 		}
-		else if (tempInt == 4)
+		else if (shellIndex == 4)
 		{
 			ejectedShell = shell4;
 		}
-		else if (tempInt == 5)
+		else if (shellIndex == 5)
 		{
 			ejectedShell = shell5;
 		}
-		else if (tempInt == 6)
+		else if (shellIndex == 6)
 		{
 			ejectedShell = shell6;
 		}
-		else if (tempInt == 7)
+		else if (shellIndex == 7)
 		{
 			ejectedShell = shell7;
 		}
-		else if (tempInt == 8)
+		else if (shellIndex == 8)
 		{
 			ejectedShell = shell8;
 		}
-		else if (tempInt == 9)
+		else if (shellIndex == 9)
 		{
 			ejectedShell = shell9;
 		}
-		else if (tempInt == 10)
+		else if (shellIndex == 10)
 		{
 			ejectedShell = shell10;
 		}
-		else if (tempInt == 11)
+		else if (shellIndex == 11)
 		{
 			ejectedShell = shell11;
 		}
-		else if (tempInt == 12)
+		else if (shellIndex == 12)
 		{
 			ejectedShell = shell12;
 		}
-		else if (tempInt == 13)
+		else if (shellIndex == 13)
 		{
 			ejectedShell = shell13;
 		}
-		else if (tempInt == 14)
+		else if (shellIndex == 14)
 		{
 			ejectedShell = shell14;
 		}
-		else if (tempInt == 15)
+		else if (shellIndex == 15)
 		{
 			ejectedShell = shell15;
 		}
-		else if (tempInt == 16)
+		else if (shellIndex == 16)
 		{
 			ejectedShell = shell16;
 		}
@@ -1281,12 +1281,12 @@ public class MP5SD3Constructor : MonoBehaviour
 	
 	public virtual void UpdateClip()
 	{
-		int _switch = ammo;
-		if (_switch == 0)
+		int ammoCount = ammo;
+		if (ammoCount == 0)
 		{
 			clipIndicator.texture = ammo0;
 		}
-		else if (_switch == 1)
+		else if (ammoCount == 1)
 		{
 			clipIndicator.texture = ammo1;
 			// With unlimited ammo the count refills to 30 when it reaches 1. The indicator still
@@ -1296,119 +1296,119 @@ public class MP5SD3Constructor : MonoBehaviour
 				ammo = 30;
 			}
 		}
-		else if (_switch == 2)
+		else if (ammoCount == 2)
 		{
 			clipIndicator.texture = ammo2;
 		}
-		else if (_switch == 3)
+		else if (ammoCount == 3)
 		{
 			clipIndicator.texture = ammo3;
 		}
-		else if (_switch == 4)
+		else if (ammoCount == 4)
 		{
 			clipIndicator.texture = ammo4;
 		}
-		else if (_switch == 5)
+		else if (ammoCount == 5)
 		{
 			clipIndicator.texture = ammo5;
 		}
-		else if (_switch == 6)
+		else if (ammoCount == 6)
 		{
 			clipIndicator.texture = ammo6;
 		}
-		else if (_switch == 7)
+		else if (ammoCount == 7)
 		{
 			clipIndicator.texture = ammo7;
 		}
-		else if (_switch == 8)
+		else if (ammoCount == 8)
 		{
 			clipIndicator.texture = ammo8;
 		}
-		else if (_switch == 9)
+		else if (ammoCount == 9)
 		{
 			clipIndicator.texture = ammo9;
 		}
-		else if (_switch == 10)
+		else if (ammoCount == 10)
 		{
 			clipIndicator.texture = ammo10;
 		}
-		else if (_switch == 11)
+		else if (ammoCount == 11)
 		{
 			clipIndicator.texture = ammo11;
 		}
-		else if (_switch == 12)
+		else if (ammoCount == 12)
 		{
 			clipIndicator.texture = ammo12;
 		}
-		else if (_switch == 13)
+		else if (ammoCount == 13)
 		{
 			clipIndicator.texture = ammo13;
 		}
-		else if (_switch == 14)
+		else if (ammoCount == 14)
 		{
 			clipIndicator.texture = ammo14;
 		}
-		else if (_switch == 15)
+		else if (ammoCount == 15)
 		{
 			clipIndicator.texture = ammo15;
 		}
-		else if (_switch == 16)
+		else if (ammoCount == 16)
 		{
 			clipIndicator.texture = ammo16;
 		}
-		else if (_switch == 17)
+		else if (ammoCount == 17)
 		{
 			clipIndicator.texture = ammo17;
 		}
-		else if (_switch == 18)
+		else if (ammoCount == 18)
 		{
 			clipIndicator.texture = ammo18;
 		}
-		else if (_switch == 19)
+		else if (ammoCount == 19)
 		{
 			clipIndicator.texture = ammo19;
 		}
-		else if (_switch == 20)
+		else if (ammoCount == 20)
 		{
 			clipIndicator.texture = ammo20;
 		}
-		else if (_switch == 21)
+		else if (ammoCount == 21)
 		{
 			clipIndicator.texture = ammo21;
 		}
-		else if (_switch == 22)
+		else if (ammoCount == 22)
 		{
 			clipIndicator.texture = ammo22;
 		}
-		else if (_switch == 23)
+		else if (ammoCount == 23)
 		{
 			clipIndicator.texture = ammo23;
 		}
-		else if (_switch == 24)
+		else if (ammoCount == 24)
 		{
 			clipIndicator.texture = ammo24;
 		}
-		else if (_switch == 25)
+		else if (ammoCount == 25)
 		{
 			clipIndicator.texture = ammo25;
 		}
-		else if (_switch == 26)
+		else if (ammoCount == 26)
 		{
 			clipIndicator.texture = ammo26;
 		}
-		else if (_switch == 27)
+		else if (ammoCount == 27)
 		{
 			clipIndicator.texture = ammo27;
 		}
-		else if (_switch == 28)
+		else if (ammoCount == 28)
 		{
 			clipIndicator.texture = ammo28;
 		}
-		else if (_switch == 29)
+		else if (ammoCount == 29)
 		{
 			clipIndicator.texture = ammo29;
 		}
-		else if (_switch == 30)
+		else if (ammoCount == 30)
 		{
 			clipIndicator.texture = ammo30;
 		}
@@ -1438,32 +1438,32 @@ public class MP5SD3Constructor : MonoBehaviour
 		GameObject bullet6 = this.bullet6;
 		GameObject bullet7 = this.bullet7;
 		
-		int tempInt = ejectBulletReference;
-		if (tempInt == 1)
+		int bulletIndex = ejectBulletReference;
+		if (bulletIndex == 1)
 		{
 			ejectedBullet = bullet1;
 		}
-		else if (tempInt == 2)
+		else if (bulletIndex == 2)
 		{
 			ejectedBullet = bullet2;
 		}
-		else if (tempInt == 3)
+		else if (bulletIndex == 3)
 		{
 			ejectedBullet = bullet3;
 		}
-		else if (tempInt == 4)
+		else if (bulletIndex == 4)
 		{
 			ejectedBullet = bullet4;
 		}
-		else if (tempInt == 5)
+		else if (bulletIndex == 5)
 		{
 			ejectedBullet = bullet5;
 		}
-		else if (tempInt == 6)
+		else if (bulletIndex == 6)
 		{
 			ejectedBullet = bullet6;
 		}
-		else if (tempInt == 7)
+		else if (bulletIndex == 7)
 		{
 			ejectedBullet = bullet7;
 		}
@@ -1610,10 +1610,10 @@ public class MP5SD3Constructor : MonoBehaviour
 					// rest height.
 					if (ammoControlOffset <= 0)
 					{
-						float tempPosition = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 lameVector = ammoTransform.localPosition;
-						lameVector.y = tempPosition;
-						ammoTransform.localPosition = lameVector;
+						float magazineY = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 magazinePosition = ammoTransform.localPosition;
+						magazinePosition.y = magazineY;
+						ammoTransform.localPosition = magazinePosition;
 					}
 
 					// Dragging more than 0.025 world units down (offset -0.25) detaches the
@@ -1656,20 +1656,20 @@ public class MP5SD3Constructor : MonoBehaviour
 				{
 					if (ammoOnscreen)
 					{
-						float tempPosition = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 lameVector = ammoTransform.localPosition;
-						lameVector.y = tempPosition;
-						ammoTransform.localPosition = lameVector;
+						float magazineY = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 magazinePosition = ammoTransform.localPosition;
+						magazinePosition.y = magazineY;
+						ammoTransform.localPosition = magazinePosition;
 					}
 					if (newAmmoOnScreen)
 					{
 						ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0);
 						// Tilts the new magazine with its height. At the starting y of -1.573, the
 						// z angle is (-1.573 + 0.7) × 10 ≈ -8.7°.
-						float eulerTemp = (ammoTransform.localPosition.y + 0.700f) * 10;
-						Vector3 quickEulerPosition = ammoTransform.localEulerAngles;
-						quickEulerPosition.z = eulerTemp;
-						ammoTransform.localEulerAngles = quickEulerPosition;
+						float tiltAngle = (ammoTransform.localPosition.y + 0.700f) * 10;
+						Vector3 magazineAngles = ammoTransform.localEulerAngles;
+						magazineAngles.z = tiltAngle;
+						ammoTransform.localEulerAngles = magazineAngles;
 						Vector3 ammoPosition = ammoTransform.localPosition;
 						// Insertion window in local space: x between -1.584 and -1.092 and y
 						// between -1.587 and -1.245. Inside it the magazine locks in with 30
@@ -1747,28 +1747,28 @@ public class MP5SD3Constructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int _switch = tutorialStep;
-		if (_switch == 1)
+		int step = tutorialStep;
+		if (step == 1)
 		{
 			tutorialText.texture = tutorialStep1;
 			if (viewNormal)
 			{
 				TutorialSlide.transform.position = new Vector3(0.681f, 0.629f, 1);
 				TutorialArrow.transform.position = new Vector3(0.588f, 0.610f, 1);
-				float tempX = 0;
-				Vector3 localTempPosition = TutorialArrow.transform.localScale;
-				localTempPosition.x = tempX;
-				TutorialArrow.transform.localScale = localTempPosition;
+				float arrowScaleX = 0;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = arrowScaleX;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.368f;
 			}
 			else
 			{
 				TutorialSlide.transform.position = new Vector3(0.227f, 0.629f, 1);
 				TutorialArrow.transform.position = new Vector3(0.288f, 0.610f, 1);
-				float tempX = -0.2f;
-				Vector3 localTempPosition = TutorialArrow.transform.localScale;
-				localTempPosition.x = tempX;
-				TutorialArrow.transform.localScale = localTempPosition;
+				float arrowScaleX = -0.2f;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = arrowScaleX;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.461f;
 			}
 			if (isTutorialOn)
@@ -1787,7 +1787,7 @@ public class MP5SD3Constructor : MonoBehaviour
 				}
 			}
 		}
-		else if (_switch == 2)
+		else if (step == 2)
 		{
 			tutorialText.texture = tutorialStep2;
 			if (isTutorialOn)
@@ -1802,7 +1802,7 @@ public class MP5SD3Constructor : MonoBehaviour
 				}
 			}
 		}
-		else if (_switch == 3)
+		else if (step == 3)
 		{
 			tutorialText.texture = tutorialStep3;
 			if (viewNormal)
@@ -1821,11 +1821,11 @@ public class MP5SD3Constructor : MonoBehaviour
 				}
 			}
 		}
-		else if (_switch == 4)
+		else if (step == 4)
 		{
 			tutorialText.texture = tutorialStep4;
 		}
-		else if (_switch == 5)
+		else if (step == 5)
 		{
 			tutorialText.texture = tutorialStep5;
 		}

@@ -47,10 +47,10 @@ public class MagnumCameraControl : MonoBehaviour
 		if (zoomedIn)
 		{
 			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
-			Vector2 magnitude = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scales by the larger axis deflection, so a diagonal push moves no faster than a full
 			// push on one axis.
-			direction *= speed * ((magnitude.x <= magnitude.y) ? magnitude.y : magnitude.x);
+			direction *= speed * ((absStick.x <= absStick.y) ? absStick.y : absStick.x);
 			direction *= Time.deltaTime;
 			transform.position = transform.position + direction * thumbstickDirection;
 			float clampedX = Mathf.Clamp(transform.position.x, -0.222f, 0.231f);

@@ -207,8 +207,8 @@ public class MagnumConstructor : MonoBehaviour {
     public bool load6Ready;
     public Vector3 reloadColliderPosition;
     public virtual void OnApplicationPause(bool paused) {
-        var a = true;
-        if (paused == a) {
+        var alwaysTrue = true;
+        if (paused == alwaysTrue) {
             // The session continues if the app returns within 120000 ms (two minutes) of pausing.
             FlurryAndroid.setContinueSessionMillis(120000L);
             FlurryAndroid.onEndSession();
@@ -248,8 +248,8 @@ public class MagnumConstructor : MonoBehaviour {
         slowMoGUI.enabled = false;
         unlimitedAmmoGUI.enabled = false;
         thumbstickControlGUI.enabled = false;
-        var a = PlayerPrefs.GetFloat("thumbstickDirection");
-        if (a == (-1F)) {
+        var thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        if (thumbstickDirection == (-1F)) {
             cameraControlScript.thumbstickDirection = (-1F);
             thumbstickControlGUI.texture = invertedControlTexture;
             regularThumbstick = false;
@@ -297,14 +297,14 @@ public class MagnumConstructor : MonoBehaviour {
         // Rounds are inserted in strip order, so the round's index becomes the new count. The
         // round fills the lowest empty chamber slot. For example, with slot 1 filled and slot 2
         // empty, round 3 sets position2.
-        var a = shellRef;
-        if (a == 1) {
+        var roundIndex = shellRef;
+        if (roundIndex == 1) {
             clipIndicator.texture = ammo1;
             load1.active = false;
             ammo = 1;
             shellsInChamber = 1;
             position1 = true;
-        } else if (a == 2) {
+        } else if (roundIndex == 2) {
             clipIndicator.texture = ammo2;
             load2.active = false;
             ammo = 2;
@@ -314,7 +314,7 @@ public class MagnumConstructor : MonoBehaviour {
             } else {
                 position1 = true;
             }
-        } else if (a == 3) {
+        } else if (roundIndex == 3) {
             clipIndicator.texture = ammo3;
             load3.active = false;
             ammo = 3;
@@ -328,7 +328,7 @@ public class MagnumConstructor : MonoBehaviour {
             } else {
                 position1 = true;
             }
-        } else if (a == 4) {
+        } else if (roundIndex == 4) {
             clipIndicator.texture = ammo4;
             load4.active = false;
             ammo = 4;
@@ -346,7 +346,7 @@ public class MagnumConstructor : MonoBehaviour {
             } else {
                 position1 = true;
             }
-        } else if (a == 5) {
+        } else if (roundIndex == 5) {
             clipIndicator.texture = ammo5;
             load5.active = false;
             ammo = 5;
@@ -368,7 +368,7 @@ public class MagnumConstructor : MonoBehaviour {
             } else {
                 position1 = true;
             }
-        } else if (a == 6) {
+        } else if (roundIndex == 6) {
             clipIndicator.texture = ammo6;
             load6.active = false;
             ammo = 6;
@@ -409,15 +409,15 @@ public class MagnumConstructor : MonoBehaviour {
         myAccelerometer1 = ((Input.acceleration.x * 0.1F) + (myAccelerometer1 * 0.9F));
         myAccelerometer2 = ((Input.acceleration.y * 0.1F) + (myAccelerometer2 * 0.9F));
         myAccelerometer3 = ((Input.acceleration.z * 0.1F) + (myAccelerometer3 * 0.9F));
-        var a = (Input.acceleration.x - myAccelerometer1);
-        var i = (Input.acceleration.y - myAccelerometer2);
-        var w = (Input.acceleration.z - myAccelerometer3);
+        var deltaX = (Input.acceleration.x - myAccelerometer1);
+        var deltaY = (Input.acceleration.y - myAccelerometer2);
+        var deltaZ = (Input.acceleration.z - myAccelerometer3);
         // Magnitude of the raw reading minus the filtered value, so only a sudden jolt registers,
         // not a steady tilt.
-        var x = Mathf.Sqrt(((a * a) + ((i * i) + (w * w))));
+        var shakeMagnitude = Mathf.Sqrt(((deltaX * deltaX) + ((deltaY * deltaY) + (deltaZ * deltaZ))));
         // A shake must reach 2.2 and come at least 0.5 s after the last accepted shake. Without
         // this gap, one shake would fire several times over consecutive physics steps.
-        if (!(x < 2.2f) && Time.time > (lastTime + 0.5f)) {
+        if (!(shakeMagnitude < 2.2f) && Time.time > (lastTime + 0.5f)) {
             // With the cylinder swung out, a shake closes it. Otherwise it fires, but only when no
             // shot or menu action is already running.
             if (chamberOut) {
@@ -433,7 +433,7 @@ public class MagnumConstructor : MonoBehaviour {
         }
     }
     public virtual void Update() {
-        var  that = true;
+        var  alwaysTrue = true;
         // Tipping the device so the open cylinder faces down tips the shells out. Which portrait
         // orientation counts depends on which side is being viewed. Nothing happens when the
         // cylinder is empty or an unload is already running.
@@ -509,16 +509,16 @@ public class MagnumConstructor : MonoBehaviour {
                 GUIFireButton.texture = fireButtonInactiveGUI;
                 cameraControlScript.SetNavigate(true);
                 if (!isSettingsMenu) {
-                    if (userSliding == that) {
+                    if (userSliding == alwaysTrue) {
                         // Release volume comes from how far the hammer was dragged: the negated
                         // offset is clamped to 0..0.08 and scaled to 0..1. For example, slideCalc
                         // -0.04 gives 0.04 / 0.08 = 0.5 volume. A positive slideCalc gives
                         // silence.
-                        var a = (-slideCalc);
-                        a = Mathf.Clamp(a, 0, 0.08f);
-                        a /= 0.08f;
+                        var letGoVolume = (-slideCalc);
+                        letGoVolume = Mathf.Clamp(letGoVolume, 0, 0.08f);
+                        letGoVolume /= 0.08f;
                         userSliding = false;
-                        audio.PlayOneShot(letGo, a);
+                        audio.PlayOneShot(letGo, letGoVolume);
                         topLock = false;
                         topLockOffset = 0;
                         // The round count only changes when the drag actually cocked the hammer
@@ -616,14 +616,14 @@ public class MagnumConstructor : MonoBehaviour {
             if (silenced) {
                 cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
             }
-            var i4 = 27.75f;
+            var i = 27.75f;
             // Field of view steps down by 1 each frame from 27.75 until it passes 19, then snaps
             // to 18.25.
-            while (i4 > 19) {
-                mainCamera.fieldOfView = i4;
+            while (i > 19) {
+                mainCamera.fieldOfView = i;
                 cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition, Time.deltaTime * 25 / slowMoFactor);
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
-                i4 -= 1f;
+                i -= 1f;
             }
             mainCamera.fieldOfView = 18.25f;
             zooming = false;
@@ -636,12 +636,12 @@ public class MagnumConstructor : MonoBehaviour {
                     cameraControlScript.zoomedIn = false;
                     cameraControlScript.zoomedOut = true;
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-                    var i3 = (float)9;
-                    while (i3 < 27) {
-                        mainCamera.fieldOfView = i3;
+                    var i = (float)9;
+                    while (i < 27) {
+                        mainCamera.fieldOfView = i;
                         cameraTransform.position = Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new Vector3(0.23f, 0, 0)), Time.deltaTime * 25 / slowMoFactor);
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
-                        i3 += 1f;
+                        i += 1f;
                     }
                     mainCamera.fieldOfView = 27.75f;
                     zooming = false;
@@ -651,11 +651,11 @@ public class MagnumConstructor : MonoBehaviour {
                     cameraControlScript.zoomedIn = false;
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
                     GUIZoomButton.texture = zoomButtonInactiveGUI;
-                    var i2 = (float)9;
-                    while (i2 < 18) {
-                        mainCamera.fieldOfView = i2;
+                    var i = (float)9;
+                    while (i < 18) {
+                        mainCamera.fieldOfView = i;
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
-                        i2 += 1f;
+                        i += 1f;
                     }
                     mainCamera.fieldOfView = 18.25f;
                     // The reload collider moves up 0.09 while zoomed and back again here, so it
@@ -700,12 +700,12 @@ public class MagnumConstructor : MonoBehaviour {
         cameraControlScript.zoomedIn = false;
         cameraControlScript.zoomedOut = true;
         cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-        var i3 = 18.25f;
-        while (i3 < 27) {
-            mainCamera.fieldOfView = i3;
+        var i = 18.25f;
+        while (i < 27) {
+            mainCamera.fieldOfView = i;
             cameraTransform.position = Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new Vector3(0.23f, 0, 0)), Time.deltaTime * 25);
             yield return new WaitForSeconds(0.016f * slowMoFactor);
-            i3 += 1f;
+            i += 1f;
         }
         mainCamera.fieldOfView = 27.75f;
         zooming = false;
@@ -1094,8 +1094,8 @@ public class MagnumConstructor : MonoBehaviour {
                     gunBody.animation.Play("OpenFast");
                 }
                 StartCoroutine(HideChamber());
-                var a = ammo;
-                if (a == 0) {
+                var ammoCount = ammo;
+                if (ammoCount == 0) {
                     load1.active = true;
                     load2.active = true;
                     load3.active = true;
@@ -1108,7 +1108,7 @@ public class MagnumConstructor : MonoBehaviour {
                     load4Ready = true;
                     load5Ready = true;
                     load6Ready = true;
-                } else if (a == 1) {
+                } else if (ammoCount == 1) {
                     load2.active = true;
                     load3.active = true;
                     load4.active = true;
@@ -1119,7 +1119,7 @@ public class MagnumConstructor : MonoBehaviour {
                     load4Ready = true;
                     load5Ready = true;
                     load6Ready = true;
-                } else if (a == 2) {
+                } else if (ammoCount == 2) {
                     load3.active = true;
                     load4.active = true;
                     load5.active = true;
@@ -1128,19 +1128,19 @@ public class MagnumConstructor : MonoBehaviour {
                     load4Ready = true;
                     load5Ready = true;
                     load6Ready = true;
-                } else if (a == 3) {
+                } else if (ammoCount == 3) {
                     load4.active = true;
                     load5.active = true;
                     load6.active = true;
                     load4Ready = true;
                     load5Ready = true;
                     load6Ready = true;
-                } else if (a == 4) {
+                } else if (ammoCount == 4) {
                     load5.active = true;
                     load6.active = true;
                     load5Ready = true;
                     load6Ready = true;
-                } else if (a == 5) {
+                } else if (ammoCount == 5) {
                     load6.active = true;
                     load6Ready = true;
                 }
@@ -1191,38 +1191,38 @@ public class MagnumConstructor : MonoBehaviour {
                 gunBody.animation.Play("ClickFast");
             }
             isCocked = true;
-            var a = chamberPosition;
-            if (a == 1) {
+            var chamberSlot = chamberPosition;
+            if (chamberSlot == 1) {
                 if (position1) {
                     chambered = true;
                 } else {
                     chambered = false;
                 }
-            } else if (a == 2) {
+            } else if (chamberSlot == 2) {
                 if (position2) {
                     chambered = true;
                 } else {
                     chambered = false;
                 }
-            } else if (a == 3) {
+            } else if (chamberSlot == 3) {
                 if (position3) {
                     chambered = true;
                 } else {
                     chambered = false;
                 }
-            } else if (a == 4) {
+            } else if (chamberSlot == 4) {
                 if (position4) {
                     chambered = true;
                 } else {
                     chambered = false;
                 }
-            } else if (a == 5) {
+            } else if (chamberSlot == 5) {
                 if (position5) {
                     chambered = true;
                 } else {
                     chambered = false;
                 }
-            } else if (a == 6) {
+            } else if (chamberSlot == 6) {
                 if (position6) {
                     chambered = true;
                 } else {
@@ -1274,18 +1274,18 @@ public class MagnumConstructor : MonoBehaviour {
             // is closed and the count is above zero. An empty slot gives a dry click and uncocks
             // the hammer.
             if (chambered && (!chamberOut && ammo > 0)) {
-                var a = chamberPosition;
-                if (a == 1) {
+                var chamberSlot = chamberPosition;
+                if (chamberSlot == 1) {
                     position1 = false;
-                } else if (a == 2) {
+                } else if (chamberSlot == 2) {
                     position2 = false;
-                } else if (a == 3) {
+                } else if (chamberSlot == 3) {
                     position3 = false;
-                } else if (a == 4) {
+                } else if (chamberSlot == 4) {
                     position4 = false;
-                } else if (a == 5) {
+                } else if (chamberSlot == 5) {
                     position5 = false;
-                } else if (a == 6) {
+                } else if (chamberSlot == 6) {
                     position6 = false;
                 }
                 if (ammo > 0) {
@@ -1345,10 +1345,10 @@ public class MagnumConstructor : MonoBehaviour {
     /// Counts outside 0..6 change no texture, so the indicator keeps its last image.
     /// </summary>
     public virtual void UpdateClip() {
-        var a = ammo;
-        if (a == 0) {
+        var ammoCount = ammo;
+        if (ammoCount == 0) {
             clipIndicator.texture = ammo0;
-        } else if (a == 1) {
+        } else if (ammoCount == 1) {
             clipIndicator.texture = ammo1;
             if (unlimitedAmmo) {
                 // With unlimited ammo, dropping to one round resets the count to 7 and refills
@@ -1363,15 +1363,15 @@ public class MagnumConstructor : MonoBehaviour {
                 position5 = true;
                 position6 = true;
             }
-        } else if (a == 2) {
+        } else if (ammoCount == 2) {
             clipIndicator.texture = ammo2;
-        } else if (a == 3) {
+        } else if (ammoCount == 3) {
             clipIndicator.texture = ammo3;
-        } else if (a == 4) {
+        } else if (ammoCount == 4) {
             clipIndicator.texture = ammo4;
-        } else if (a == 5) {
+        } else if (ammoCount == 5) {
             clipIndicator.texture = ammo5;
-        } else if (a == 6) {
+        } else if (ammoCount == 6) {
             clipIndicator.texture = ammo6;
         }
     }
@@ -1663,43 +1663,43 @@ public class MagnumConstructor : MonoBehaviour {
     }
     public virtual IEnumerator UnloadShells() {
         unloadingShells = true;
-        var a = shellsInChamber;
-        if (a == 1) {
+        var shellCount = shellsInChamber;
+        if (shellCount == 1) {
             unload1.active = true;
             unload2.active = false;
             unload3.active = false;
             unload4.active = false;
             unload5.active = false;
             unload6.active = false;
-        } else if (a == 2) {
+        } else if (shellCount == 2) {
             unload1.active = true;
             unload2.active = true;
             unload3.active = false;
             unload4.active = false;
             unload5.active = false;
             unload6.active = false;
-        } else if (a == 3) {
+        } else if (shellCount == 3) {
             unload1.active = true;
             unload2.active = true;
             unload3.active = true;
             unload4.active = false;
             unload5.active = false;
             unload6.active = false;
-        } else if (a == 4) {
+        } else if (shellCount == 4) {
             unload1.active = true;
             unload2.active = true;
             unload3.active = true;
             unload4.active = true;
             unload5.active = false;
             unload6.active = false;
-        } else if (a == 5) {
+        } else if (shellCount == 5) {
             unload1.active = true;
             unload2.active = true;
             unload3.active = true;
             unload4.active = true;
             unload5.active = true;
             unload6.active = false;
-        } else if (a == 6) {
+        } else if (shellCount == 6) {
             unload1.active = true;
             unload2.active = true;
             unload3.active = true;
@@ -1715,28 +1715,28 @@ public class MagnumConstructor : MonoBehaviour {
         unload6.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
         // Spent shells are drawn with the texture shifted one row (1/16) down, starting from the
         // first shell. Full rounds keep offset zero.
-        var i = spentShellsInChamber;
-        if (i == 1) {
+        var spentCount = spentShellsInChamber;
+        if (spentCount == 1) {
             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
-        } else if (i == 2) {
+        } else if (spentCount == 2) {
             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
-        } else if (i == 3) {
+        } else if (spentCount == 3) {
             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
-        } else if (i == 4) {
+        } else if (spentCount == 4) {
             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
-        } else if (i == 5) {
+        } else if (spentCount == 5) {
             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload5.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
-        } else if (i == 6) {
+        } else if (spentCount == 6) {
             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
             unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -(0.0625f)));
@@ -1799,12 +1799,12 @@ public class MagnumConstructor : MonoBehaviour {
             if (spent > 0) {
                 // The integer range 0..2 picks one of three spent-shell sounds.
                 shellReference = Random.Range(0, 3);
-                var a = shellReference;
-                if (a == 0) {
+                var soundIndex = shellReference;
+                if (soundIndex == 0) {
                     audio.PlayOneShot(shellEmpty);
-                } else if (a == 1) {
+                } else if (soundIndex == 1) {
                     audio.PlayOneShot(shellEmpty2);
-                } else if (a == 2) {
+                } else if (soundIndex == 2) {
                     audio.PlayOneShot(shellEmpty3);
                 }
                 spent--;
@@ -1850,8 +1850,8 @@ public class MagnumConstructor : MonoBehaviour {
     /// </summary>
     public virtual void TutorialStep(int newStep) {
         tutorialStep = newStep;
-        var a = tutorialStep;
-        if (a == 1) {
+        var step = tutorialStep;
+        if (step == 1) {
             tutorialText.texture = tutorialStep1;
             if (viewNormal) {
                 // Hint positions are in normalized screen coordinates, mirrored in x when viewing
@@ -1876,7 +1876,7 @@ public class MagnumConstructor : MonoBehaviour {
                     StartCoroutine(FadeOut(TutorialTrigger));
                 }
             }
-        } else if (a == 2) {
+        } else if (step == 2) {
             tutorialText.texture = tutorialStep2;
             if (viewNormal) {
                 TutorialTrigger.transform.position = new Vector3(0.3179F, 0.4736f, 0);
@@ -1901,7 +1901,7 @@ public class MagnumConstructor : MonoBehaviour {
                     skipOne = false;
                 }
             }
-        } else if (a == 3) {
+        } else if (step == 3) {
             tutorialText.texture = tutorialStep3;
             if (isTutorialOn) {
                 if (TutorialHammer.enabled) {
@@ -1914,7 +1914,7 @@ public class MagnumConstructor : MonoBehaviour {
                     StartCoroutine(FadeIn(TutorialChamber));
                 }
             }
-        } else if (a == 4) {
+        } else if (step == 4) {
             tutorialText.texture = tutorialStep4;
             // The arrow jumps back to its start x each time step 4 is entered, and AnimateArrow
             // eases it toward 0.6879.
@@ -1937,7 +1937,7 @@ public class MagnumConstructor : MonoBehaviour {
                     StartCoroutine(FadeOut(TutorialChamber));
                 }
             }
-        } else if (a == 5) {
+        } else if (step == 5) {
             tutorialText.texture = tutorialStep5;
             if (isTutorialOn) {
                 if (TutorialArrow.enabled) {

@@ -49,39 +49,39 @@ public class Mateba6CameraControl : MonoBehaviour
         if (zoomedIn)
         {
             // Joystick x/y are turned into world space along the camera's own right and up axes.
-            Vector3 distVect = cameraTransform.TransformDirection(
+            Vector3 direction = cameraTransform.TransformDirection(
                 new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0)
             );
 
-            Vector2 v = new Vector2(
+            Vector2 absStick = new Vector2(
                 Mathf.Abs(moveTouchPad.position.x),
                 Mathf.Abs(moveTouchPad.position.y)
             );
             // Speed scales with the larger axis deflection, so a diagonal push is no faster than a
             // straight one along its bigger axis.
-            distVect *= speed * (v.x <= v.y ? v.y : v.x);
+            direction *= speed * (absStick.x <= absStick.y ? absStick.y : absStick.x);
 
-            distVect *= Time.deltaTime;
+            direction *= Time.deltaTime;
 
             // A thumbstickDirection of -1 would invert panning; the value read from PlayerPrefs is
             // replaced by 1 before use.
-            transform.position = transform.position + distVect * thumbstickDirection;
+            transform.position = transform.position + direction * thumbstickDirection;
 
-            float num = Mathf.Clamp(transform.position.x, -0.222f, 0.231f);
-            Vector3 val2 = transform.position;
-            val2.x = num;
-            transform.position = val2;
+            float clampedX = Mathf.Clamp(transform.position.x, -0.222f, 0.231f);
+            Vector3 positionX = transform.position;
+            positionX.x = clampedX;
+            transform.position = positionX;
 
             // The lower y bound rises with x: at x = -0.222 it is 0.28, at x = 0.231 about 0.431,
             // so y must be clamped after x.
-            float num5 = Mathf.Clamp(
+            float clampedY = Mathf.Clamp(
                 transform.position.y,
                 0.28f + (transform.position.x + 0.222f) / 3,
                 0.488f
             );
-            Vector3 val6 = transform.position;
-            val6.y = num5;
-            transform.position = val6;
+            Vector3 positionY = transform.position;
+            positionY.y = clampedY;
+            transform.position = positionY;
         }
     }
 

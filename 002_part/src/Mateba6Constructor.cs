@@ -38,8 +38,8 @@ public class Mateba6Constructor : MonoBehaviour
 	/// resuming within two minutes counts as the same session. On resume a new session is started.
 	/// </summary>
 	public virtual void OnApplicationPause( bool paused ) {
-		bool flag = true;
-		if ( paused == flag ) {
+		bool alwaysTrue = true;
+		if ( paused == alwaysTrue ) {
 			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
 			return;
@@ -103,8 +103,8 @@ public class Mateba6Constructor : MonoBehaviour
 		thumbstickControlGUI.guiTexture.enabled = false;
 		// PlayerPrefs returns 0 for a key that was never saved. Only an exact -1 selects the
 		// inverted thumbstick, so a first run gets the regular direction.
-		float num = PlayerPrefs.GetFloat("thumbstickDirection");
-		if ( num == -1f ) {
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if ( thumbstickDirection == -1f ) {
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
 			regularThumbstick = false;
@@ -299,11 +299,11 @@ public class Mateba6Constructor : MonoBehaviour
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
 		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
 		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-		if ( num4 >= 2.2f && Time.time > lastTime + 0.5f ) {
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+		if ( shakeMagnitude >= 2.2f && Time.time > lastTime + 0.5f ) {
 			if ( chamberOut ) {
 				Reload();
 			}
@@ -320,7 +320,7 @@ public class Mateba6Constructor : MonoBehaviour
 	/// the touch that opened the scene never acts on the gun or the menus.
 	/// </summary>
 	public virtual void Update() {
-		bool flag = true;
+		bool alwaysTrue = true;
 		// Tilting the phone upside down from the current view dumps the cylinder. The reverse view
 		// turns the camera by 180 degrees, so there the trigger is plain Portrait instead of
 		// PortraitUpsideDown. This is held off while cartridges are being dragged in and while an
@@ -343,10 +343,10 @@ public class Mateba6Constructor : MonoBehaviour
 		else {
 			// When zoomed in, only z is eased, so the x and y framing set by Zoom stays in place.
 			if ( mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset ) {
-				float num = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, ( Time.deltaTime * 25f ) / slowMoFactor);
-				Vector3 vector = cameraTransform.position;
-				vector.z = num;
-				cameraTransform.position = vector;
+				float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, ( Time.deltaTime * 25f ) / slowMoFactor);
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = z;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
@@ -405,18 +405,18 @@ public class Mateba6Constructor : MonoBehaviour
 				cameraControlScript.SetNavigate(true);
 				GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
 				if ( !isSettingsMenu ) {
-					if ( userSliding == flag ) {
+					if ( userSliding == alwaysTrue ) {
 						if ( !chamberOut ) {
 							StartCoroutine_Auto(spinSpinSpin());
 						}
 						// The release click gets louder the further back the slide was drawn. The
 						// pull is clamped to 0..0.08 and scaled to 0..1, so slideCalc = -0.04
 						// plays at volume 0.5.
-						float num3 = -slideCalc;
-						num3 = Mathf.Clamp(num3, (float)0, 0.08f);
-						num3 /= 0.08f;
+						float letGoVolume = -slideCalc;
+						letGoVolume = Mathf.Clamp(letGoVolume, (float)0, 0.08f);
+						letGoVolume /= 0.08f;
 						userSliding = false;
-						audio.PlayOneShot(letGo, num3);
+						audio.PlayOneShot(letGo, letGoVolume);
 						hammerSoundHasTriggered = false;
 						// Turns the other colliders back on. SlideTouch switches them off while
 						// the slide is being dragged.
@@ -424,10 +424,10 @@ public class Mateba6Constructor : MonoBehaviour
 						slideOffsetCalc = false;
 						originalSlideTouch = Vector2.zero;
 						clickSound = false;
-						float x = slideReturnPosition;
-						Vector3 transformPosition = slide.transform.position;
-						transformPosition.x = x;
-						slide.transform.position = transformPosition;
+						float slideX = slideReturnPosition;
+						Vector3 slidePosition = slide.transform.position;
+						slidePosition.x = slideX;
+						slide.transform.position = slidePosition;
 					}
 					if ( slidingTrigger ) {
 						triggerOffsetCalc = false;
@@ -459,14 +459,14 @@ public class Mateba6Constructor : MonoBehaviour
 				// Puts the trigger and hammer back to rest after a shot, unless the hammer has
 				// been cocked again since then.
 				if ( justFiredLol && !isCocked ) {
-					float x2 = localTriggerReturnPosition;
-					Vector3 localPosition = trigger.transform.localPosition;
-					localPosition.x = x2;
-					trigger.transform.localPosition = localPosition;
-					object obj = hammerReturnPosition;
-					Vector3 localEulerAngles = hammer.transform.localEulerAngles;
-					localEulerAngles.z = RuntimeServices.UnboxSingle(obj);
-					hammer.transform.localEulerAngles = localEulerAngles;
+					float triggerX = localTriggerReturnPosition;
+					Vector3 triggerPosition = trigger.transform.localPosition;
+					triggerPosition.x = triggerX;
+					trigger.transform.localPosition = triggerPosition;
+					object hammerAngle = hammerReturnPosition;
+					Vector3 hammerAngles = hammer.transform.localEulerAngles;
+					hammerAngles.z = RuntimeServices.UnboxSingle(hammerAngle);
+					hammer.transform.localEulerAngles = hammerAngles;
 				}
 				canSlideTrigger = true;
 			}
@@ -835,10 +835,10 @@ public class Mateba6Constructor : MonoBehaviour
 			// Moves the unload ejection point to the far side of the model so that dumped shells
 			// are seen from the reverse camera.
 			unloadParent.transform.localPosition = new Vector3((float)0, (float)0, 0.7f);
-			int num = 180;
-			Vector3 result = mainCamera.transform.localEulerAngles;
-			result.y = (float)num;
-			mainCamera.transform.localEulerAngles = result;
+			int angleY = 180;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = (float)angleY;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.281828f;
 			viewHeightJumpOffset = (float)0;
 			yield return new WaitForSeconds(0.2f);
@@ -860,10 +860,10 @@ public class Mateba6Constructor : MonoBehaviour
 					l++;
 				}
 				int incrementRef1 = 0;
-				GameObject[] frames2 = chamberFramesOS;
-				int frame2Length = frames2.Length;
-				while ( incrementRef1 < frame2Length ) {
-					frames2[incrementRef1].renderer.enabled = false;
+				GameObject[] framesOS = chamberFramesOS;
+				int framesOSLength = framesOS.Length;
+				while ( incrementRef1 < framesOSLength ) {
+					framesOS[incrementRef1].renderer.enabled = false;
 					incrementRef1++;
 				}
 			}
@@ -877,10 +877,10 @@ public class Mateba6Constructor : MonoBehaviour
 				TutorialStep(tutorialStep);
 			}
 			unloadParent.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-			int num3 = 0;
-			Vector3 result2 = mainCamera.transform.localEulerAngles;
-			result2.y = (float)num3;
-			mainCamera.transform.localEulerAngles = result2;
+			int angleY = 0;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = (float)angleY;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = (float)0;
 			viewHeightJumpOffset = (float)0;
 			yield return new WaitForSeconds(0.2f);
@@ -1000,10 +1000,10 @@ public class Mateba6Constructor : MonoBehaviour
 		arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		while ( tutorialStep == 4 && isTutorialOn ) {
-			float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, ( Time.deltaTime * 4f ) / slowMoFactor);
-			Vector3 result2 = arrowTransform.position;
-			result2.x = num;
-			arrowTransform.position = result2;
+			float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, ( Time.deltaTime * 4f ) / slowMoFactor);
+			Vector3 arrowPosition = arrowTransform.position;
+			arrowPosition.x = arrowX;
+			arrowTransform.position = arrowPosition;
 			yield return new WaitForSeconds(0.016f);
 		}
 		arrowAnimating = false;
@@ -1642,15 +1642,15 @@ public class Mateba6Constructor : MonoBehaviour
 					// -45, so the hammer is fully back near full travel.
 					triggerCalc = triggerReturnPosition + ( raycastHit.point.x - triggerOffset );
 					if ( triggerCalc > -0.128f && triggerCalc < triggerReturnPosition ) {
-						float x = triggerCalc;
-						Vector3 position = trigger.transform.position;
-						position.x = x;
-						trigger.transform.position = position;
+						float triggerX = triggerCalc;
+						Vector3 triggerPosition = trigger.transform.position;
+						triggerPosition.x = triggerX;
+						trigger.transform.position = triggerPosition;
 					}
-					float num3 = Mathf.Clamp(( triggerCalc - triggerReturnPosition ) * 1730f, (float)(-45), (float)0);
-					Vector3 localEulerAngles = hammer.transform.localEulerAngles;
-					localEulerAngles.z = num3;
-					hammer.transform.localEulerAngles = localEulerAngles;
+					float hammerAngle = Mathf.Clamp(( triggerCalc - triggerReturnPosition ) * 1730f, (float)(-45), (float)0);
+					Vector3 hammerAngles = hammer.transform.localEulerAngles;
+					hammerAngles.z = hammerAngle;
+					hammer.transform.localEulerAngles = hammerAngles;
 					// Passing -0.1279 counts as a full pull. It fires once, and canSlideTrigger
 					// stays false until release so the same drag cannot fire again.
 					if ( triggerCalc < -0.1279f && !triggerPulledBack ) {
@@ -1685,10 +1685,10 @@ public class Mateba6Constructor : MonoBehaviour
 				}
 				slideCalc = slideReturnPosition + ( raycastHit.point.x - slideOffset );
 				if ( slideCalc > -0.045f && slideCalc < slideReturnPosition ) {
-					float x2 = slideCalc;
-					Vector3 position2 = slide.transform.position;
-					position2.x = x2;
-					slide.transform.position = position2;
+					float slideX = slideCalc;
+					Vector3 slidePosition = slide.transform.position;
+					slidePosition.x = slideX;
+					slide.transform.position = slidePosition;
 				}
 				// A slide pulled past -0.044 cocks the hammer, cancels the pending shot through
 				// slideWentBack, and allows one spin on release. clickSound limits the click to
@@ -1754,40 +1754,40 @@ public class Mateba6Constructor : MonoBehaviour
 				// it.
 				if ( reloadCalc >= reloadReturnPosition.x ) {
 					if ( bulletsToMove > 0 && load1Ready ) {
-						float x3 = reloadCalc;
-						Vector3 position3 = load1.transform.position;
-						position3.x = x3;
-						load1.transform.position = position3;
+						float loadX = reloadCalc;
+						Vector3 loadPosition = load1.transform.position;
+						loadPosition.x = loadX;
+						load1.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 1 && load2Ready ) {
-						float x4 = reloadCalc - distanceBetweenBullets;
-						Vector3 position4 = load2.transform.position;
-						position4.x = x4;
-						load2.transform.position = position4;
+						float loadX = reloadCalc - distanceBetweenBullets;
+						Vector3 loadPosition = load2.transform.position;
+						loadPosition.x = loadX;
+						load2.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 2 && load3Ready ) {
-						float x5 = reloadCalc - (float)2 * distanceBetweenBullets;
-						Vector3 position5 = load3.transform.position;
-						position5.x = x5;
-						load3.transform.position = position5;
+						float loadX = reloadCalc - (float)2 * distanceBetweenBullets;
+						Vector3 loadPosition = load3.transform.position;
+						loadPosition.x = loadX;
+						load3.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 3 && load4Ready ) {
-						float x6 = reloadCalc - (float)3 * distanceBetweenBullets;
-						Vector3 position6 = load4.transform.position;
-						position6.x = x6;
-						load4.transform.position = position6;
+						float loadX = reloadCalc - (float)3 * distanceBetweenBullets;
+						Vector3 loadPosition = load4.transform.position;
+						loadPosition.x = loadX;
+						load4.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 4 && load5Ready ) {
-						float x7 = reloadCalc - (float)4 * distanceBetweenBullets;
-						Vector3 position7 = load5.transform.position;
-						position7.x = x7;
-						load5.transform.position = position7;
+						float loadX = reloadCalc - (float)4 * distanceBetweenBullets;
+						Vector3 loadPosition = load5.transform.position;
+						loadPosition.x = loadX;
+						load5.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 5 && load6Ready ) {
-						float x8 = reloadCalc - (float)5 * distanceBetweenBullets;
-						Vector3 position8 = load6.transform.position;
-						position8.x = x8;
-						load6.transform.position = position8;
+						float loadX = reloadCalc - (float)5 * distanceBetweenBullets;
+						Vector3 loadPosition = load6.transform.position;
+						loadPosition.x = loadX;
+						load6.transform.position = loadPosition;
 					}
 					// Once a cartridge passes x 0.108 it is loaded: it is no longer draggable, and
 					// its insert animation and AnimateShell are started. Slow motion uses the

@@ -41,13 +41,13 @@ using System.Collections;
             // identically and differ only in their clamp limits.
             if (zoomedIn)
             {
-                Vector3 position = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, ((float)0)));
-                Vector2 position_magnitude = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+                Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, ((float)0)));
+                Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
                 // Speed scales with the larger stick axis, e.g. stick (0.3, -0.8) gives 4 * 0.8 =
                 // 3.2.
-                position *= speed * (position_magnitude.x <= position_magnitude.y ? position_magnitude.y : position_magnitude.x);
-                position *= Time.deltaTime;
-                this.transform.position = this.transform.position + position * thumbstickDirection;
+                direction *= speed * (absStick.x <= absStick.y ? absStick.y : absStick.x);
+                direction *= Time.deltaTime;
+                this.transform.position = this.transform.position + direction * thumbstickDirection;
                 // Clamping is applied to world position after the move, so the view stops at the
                 // edge instead of overshooting.
                 float clampedX = Mathf.Clamp(this.transform.position.x, ((float)-0.507), ((float)0.25));
@@ -61,11 +61,11 @@ using System.Collections;
             }
             else
             {
-                Vector3 position = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, ((float)0)));
-                Vector2 position_magnitude = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-                position *= speed * (position_magnitude.x <= position_magnitude.y ? position_magnitude.y : position_magnitude.x);
-                position *= Time.deltaTime;
-                this.transform.position = this.transform.position + position * thumbstickDirection;
+                Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, ((float)0)));
+                Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+                direction *= speed * (absStick.x <= absStick.y ? absStick.y : absStick.x);
+                direction *= Time.deltaTime;
+                this.transform.position = this.transform.position + direction * thumbstickDirection;
                 float clampedX = Mathf.Clamp(this.transform.position.x, ((float)-0.266), ((float)0.031));
                 Vector3 clampedPositionX = this.transform.position;
                 clampedPositionX.x = clampedX;

@@ -291,8 +291,8 @@ public class MinigunConstructor : MonoBehaviour
 
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		bool alwaysTrue = true;
+		if (paused == alwaysTrue)
 		{
 			// Keeps the analytics session alive for 120000 ms (two minutes) after pausing, so a
 			// quick return continues the same session instead of starting a new one.

@@ -51,35 +51,35 @@ public class Mk11Mod0CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Speed scales with the larger joystick axis. With speed 4 and position (0.3, -0.5),
 			// the factor is 4 × 0.5 = 2 before deltaTime.
-			vector *= speed * ((!(vector2.x > vector2.y)) ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
-			((Component)this).transform.position = ((Component)this).transform.position + vector * thumbstickDirection;
+			direction *= speed * ((!(absStick.x > absStick.y)) ? absStick.y : absStick.x);
+			direction *= Time.deltaTime;
+			((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
-				float num = Mathf.Clamp(((Component)this).transform.position.x, -0.28f, 0.3f);
-				Vector3 position = ((Component)this).transform.position;
-				position.x = num;
-				((Component)this).transform.position = position;
+				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.28f, 0.3f);
+				Vector3 positionX = ((Component)this).transform.position;
+				positionX.x = clampedX;
+				((Component)this).transform.position = positionX;
 				// With silencer or knife, y is pinned to one height and only x can move.
-				float num2 = 0.3999996f;
-				Vector3 position2 = ((Component)this).transform.position;
-				position2.y = num2;
-				((Component)this).transform.position = position2;
+				float fixedY = 0.3999996f;
+				Vector3 positionY = ((Component)this).transform.position;
+				positionY.y = fixedY;
+				((Component)this).transform.position = positionY;
 			}
 			else
 			{
-				float num3 = Mathf.Clamp(((Component)this).transform.position.x, -0.28f, 0.231532f);
-				Vector3 position3 = ((Component)this).transform.position;
-				position3.x = num3;
-				((Component)this).transform.position = position3;
-				float num4 = Mathf.Clamp(((Component)this).transform.position.y, 0.36f, 0.46f);
-				Vector3 position4 = ((Component)this).transform.position;
-				position4.y = num4;
-				((Component)this).transform.position = position4;
+				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.28f, 0.231532f);
+				Vector3 positionX = ((Component)this).transform.position;
+				positionX.x = clampedX;
+				((Component)this).transform.position = positionX;
+				float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.36f, 0.46f);
+				Vector3 positionY = ((Component)this).transform.position;
+				positionY.y = clampedY;
+				((Component)this).transform.position = positionY;
 			}
 		}
 		else
@@ -90,35 +90,35 @@ public class Mk11Mod0CameraControl : MonoBehaviour
 			{
 				return;
 			}
-			Vector3 vector3 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector3 *= speed * ((!(vector4.x > vector4.y)) ? vector4.y : vector4.x);
-			vector3 *= Time.deltaTime;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * ((!(absStick.x > absStick.y)) ? absStick.y : absStick.x);
+			direction *= Time.deltaTime;
 			// While following a grenade, the joystick is ignored, but the x clamp below still
 			// applies.
 			if (!followingGrenade)
 			{
-				((Component)this).transform.position = ((Component)this).transform.position + vector3 * thumbstickDirection;
+				((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
 			}
 			if (!followingGrenade)
 			{
-				float num5 = Mathf.Clamp(((Component)this).transform.position.x, -0.02f, 0.1f);
-				Vector3 position5 = ((Component)this).transform.position;
-				position5.x = num5;
-				((Component)this).transform.position = position5;
+				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.02f, 0.1f);
+				Vector3 positionX = ((Component)this).transform.position;
+				positionX.x = clampedX;
+				((Component)this).transform.position = positionX;
 			}
 			else
 			{
 				// The upper x limit is widened to 5 so the camera can stay with the grenade.
-				float num6 = Mathf.Clamp(((Component)this).transform.position.x, -0.02f, 5f);
-				Vector3 position6 = ((Component)this).transform.position;
-				position6.x = num6;
-				((Component)this).transform.position = position6;
+				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.02f, 5f);
+				Vector3 positionX = ((Component)this).transform.position;
+				positionX.x = clampedX;
+				((Component)this).transform.position = positionX;
 			}
-			float num7 = 0.3999996f;
-			Vector3 position7 = ((Component)this).transform.position;
-			position7.y = num7;
-			((Component)this).transform.position = position7;
+			float fixedY = 0.3999996f;
+			Vector3 positionY = ((Component)this).transform.position;
+			positionY.y = fixedY;
+			((Component)this).transform.position = positionY;
 		}
 	}
 

@@ -52,23 +52,23 @@ public class Mk38CameraControl : MonoBehaviour
 		{
 			// The stick offset is turned into a camera-relative direction before scaling, so
 			// panning follows the camera's orientation.
-			Vector3 d = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
-			Vector2 vector = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+			Vector3 direction = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
+			Vector2 absStick = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
 			// Speed scales with the larger of the two stick components, so a full diagonal or full
 			// straight push both give full speed; e.g. stick (0.6, -0.8) scales by 0.8.
-			d *= this.speed * ((vector.x <= vector.y) ? vector.y : vector.x);
-			d *= Time.deltaTime;
-			((Component) this).transform.position = ((Component) this).transform.position + d * this.thumbstickDirection;
-			Vector3 vector2 = ((Component) this).transform.position;
+			direction *= this.speed * ((absStick.x <= absStick.y) ? absStick.y : absStick.x);
+			direction *= Time.deltaTime;
+			((Component) this).transform.position = ((Component) this).transform.position + direction * this.thumbstickDirection;
+			Vector3 positionX = ((Component) this).transform.position;
 			// X and y are clamped separately after moving, so the camera stays in x
 			// -0.258468..0.256532 and y 0.29..0.52 even on a large frame step.
-			float num = Mathf.Clamp(((Component) this).transform.position.x, -0.258468f, 0.256532f);
-			vector2.x = num;
-			((Component) this).transform.position = vector2;
-			Vector3 vector6 = ((Component) this).transform.position;
-			float num4 = Mathf.Clamp(((Component) this).transform.position.y, 0.29f, 0.52f);
-			vector6.y = num4;
-			((Component) this).transform.position = vector6;
+			float clampedX = Mathf.Clamp(((Component) this).transform.position.x, -0.258468f, 0.256532f);
+			positionX.x = clampedX;
+			((Component) this).transform.position = positionX;
+			Vector3 positionY = ((Component) this).transform.position;
+			float clampedY = Mathf.Clamp(((Component) this).transform.position.y, 0.29f, 0.52f);
+			positionY.y = clampedY;
+			((Component) this).transform.position = positionY;
 		}
 	}
 

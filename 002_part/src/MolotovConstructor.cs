@@ -123,8 +123,8 @@ public class MolotovConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void OnApplicationPause( bool paused )
 	{
-		var pausedValue = true;
-		if( paused == pausedValue )
+		var alwaysTrue = true;
+		if( paused == alwaysTrue )
 		{
 			FlurryAndroid.setContinueSessionMillis( 120000 );
 			FlurryAndroid.onEndSession();

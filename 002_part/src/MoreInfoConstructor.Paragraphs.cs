@@ -19,7 +19,7 @@ public partial class MoreInfoConstructor : MonoBehaviour
         {
             // The text is rebuilt and measured after every word, so the cost grows with the square
             // of the word count.
-            string text2 = words[i].Trim();
+            string word = words[i].Trim();
             if (i == 0)
             {
                 // The first word is used untrimmed, unlike every later word.
@@ -28,7 +28,7 @@ public partial class MoreInfoConstructor : MonoBehaviour
             }
             if (i > 0)
             {
-                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", text2));
+                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", word));
                 ((Component)this).guiText.text = result;
             }
             TextSize = ((GUIElement)((Component)this).guiText).GetScreenRect();
@@ -39,8 +39,8 @@ public partial class MoreInfoConstructor : MonoBehaviour
             {
                 // Drops only the last word and keeps the space before it. The line above therefore
                 // ends in a space before the newline.
-                result = result.Substring(0, result.Length - text2.Length);
-                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", text2));
+                result = result.Substring(0, result.Length - word.Length);
+                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", word));
                 // Each overflow adds one line to the count. A single word wider than lineLength
                 // still ends up on its own line and is counted.
                 numberOfLines++;
@@ -56,7 +56,7 @@ public partial class MoreInfoConstructor : MonoBehaviour
         result = " ";
         for (int i = 0; i < words.Length; i++)
         {
-            string text2 = words[i].Trim();
+            string word = words[i].Trim();
             if (i == 0)
             {
                 result = words[0];
@@ -64,14 +64,14 @@ public partial class MoreInfoConstructor : MonoBehaviour
             }
             if (i > 0)
             {
-                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", text2));
+                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", word));
                 ((Component)GUITextMoreInfo2).guiText.text = result;
             }
             TextSize = ((GUIElement)((Component)GUITextMoreInfo2).guiText).GetScreenRect();
             if (!(TextSize.width <= (float)lineLength))
             {
-                result = result.Substring(0, result.Length - text2.Length);
-                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", text2));
+                result = result.Substring(0, result.Length - word.Length);
+                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", word));
                 numberOfLines2++;
                 ((Component)GUITextMoreInfo2).guiText.text = result;
             }
@@ -85,7 +85,7 @@ public partial class MoreInfoConstructor : MonoBehaviour
         result = " ";
         for (int i = 0; i < words.Length; i++)
         {
-            string text2 = words[i].Trim();
+            string word = words[i].Trim();
             if (i == 0)
             {
                 result = words[0];
@@ -93,14 +93,14 @@ public partial class MoreInfoConstructor : MonoBehaviour
             }
             if (i > 0)
             {
-                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", text2));
+                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", word));
                 ((Component)GUITextMoreInfo3).guiText.text = result;
             }
             TextSize = ((GUIElement)((Component)GUITextMoreInfo3).guiText).GetScreenRect();
             if (!(TextSize.width <= (float)lineLength))
             {
-                result = result.Substring(0, result.Length - text2.Length);
-                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", text2));
+                result = result.Substring(0, result.Length - word.Length);
+                result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", word));
                 numberOfLines3++;
                 ((Component)GUITextMoreInfo3).guiText.text = result;
             }
@@ -112,30 +112,30 @@ public partial class MoreInfoConstructor : MonoBehaviour
 
     public virtual void PositionParagraphs()
     {
-        float num = scrollingLowerBounds + 0.04f;
-        Vector3 position;
-        Vector3 vector2 = (position = ((Component)this).transform.position);
+        float firstY = scrollingLowerBounds + 0.04f;
+        Vector3 firstPosition;
+        Vector3 vector2 = (firstPosition = ((Component)this).transform.position);
         float num2;
-        position.y = num2 = num;
+        firstPosition.y = num2 = firstY;
         Vector3 val2;
-        ((Component)this).transform.position = val2 = position;
+        ((Component)this).transform.position = val2 = firstPosition;
         // Each paragraph sits below the one above by that paragraph's height plus
         // paragraphSpacing. For example, with 3 lines, fontLineHeight 0.05, spacing 0.02 and lower
         // bound 0, paragraph 1 is at 0.04 and paragraph 2 at 0.04 - 0.17 = -0.13.
-        float y = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing);
-        Vector3 position2;
-        Vector3 vector4 = (position2 = ((Component)GUITextMoreInfo2).transform.position);
+        float secondY = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing);
+        Vector3 secondPosition;
+        Vector3 vector4 = (secondPosition = ((Component)GUITextMoreInfo2).transform.position);
         float num3;
-        position2.y = num3 = y;
+        secondPosition.y = num3 = secondY;
         Vector3 val4;
-        ((Component)GUITextMoreInfo2).transform.position = val4 = position2;
-        float y2 = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing) - ((float)numberOfLines2 * fontLineHeight + paragraphSpacing);
-        Vector3 position3;
-        Vector3 vector6 = (position3 = ((Component)GUITextMoreInfo3).transform.position);
+        ((Component)GUITextMoreInfo2).transform.position = val4 = secondPosition;
+        float thirdY = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing) - ((float)numberOfLines2 * fontLineHeight + paragraphSpacing);
+        Vector3 thirdPosition;
+        Vector3 vector6 = (thirdPosition = ((Component)GUITextMoreInfo3).transform.position);
         float num4;
-        position3.y = num4 = y2;
+        thirdPosition.y = num4 = thirdY;
         Vector3 val6;
-        ((Component)GUITextMoreInfo3).transform.position = val6 = position3;
+        ((Component)GUITextMoreInfo3).transform.position = val6 = thirdPosition;
         // The last paragraph adds no spacing. scrollingBoundsOffset shortens the scroll range so
         // the view stops before the text runs fully off.
         scrollingUpperBounds = scrollingLowerBounds + 0.04f + ((float)numberOfLines * fontLineHeight + paragraphSpacing) + ((float)numberOfLines2 * fontLineHeight + paragraphSpacing) + (float)numberOfLines3 * fontLineHeight - scrollingBoundsOffset;

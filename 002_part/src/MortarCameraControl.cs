@@ -34,21 +34,21 @@ public class MortarCameraControl : MonoBehaviour{
 		if(zoomedIn)
 		{
 			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-			Vector2 directionMag = new Vector2(UnityEngine.Mathf.Abs(moveTouchPad.position.x), UnityEngine.Mathf.Abs(moveTouchPad.position.y));
+			Vector2 absStick = new Vector2(UnityEngine.Mathf.Abs(moveTouchPad.position.x), UnityEngine.Mathf.Abs(moveTouchPad.position.y));
 			// Speed scales with the larger stick axis rather than the vector length, so a full
 			// diagonal moves at the same rate as full travel on one axis.
-			direction = direction * (speed * ((directionMag.x <= directionMag.y) ?  directionMag.y :  directionMag.x));
+			direction = direction * (speed * ((absStick.x <= absStick.y) ?  absStick.y :  absStick.x));
 			direction = direction * UnityEngine.Time.deltaTime;
 			((Component)this).transform.position = ((Component)this).transform.position + (direction * thumbstickDirection);
 			// When zoomed in, the camera is clamped each frame to x in [-0.2, 0.15+grenadeOffset]
 			// and y in [0.2, 0.55], applied after the move.
-			float horizontalClamp = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.2f, (0.15f + grenadeOffset));
+			float clampedX = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.2f, (0.15f + grenadeOffset));
 			Vector3 position = ((Component)this).transform.position;
-			position.x = horizontalClamp;
+			position.x = clampedX;
 			((Component)this).transform.position = position;
-			float verticalClamp = UnityEngine.Mathf.Clamp(((Component)this).transform.position.y, 0.2f, 0.55f);
+			float clampedY = UnityEngine.Mathf.Clamp(((Component)this).transform.position.y, 0.2f, 0.55f);
 			position = ((Component)this).transform.position;
-			position.y = verticalClamp;
+			position.y = clampedY;
 			((Component)this).transform.position = position;
 		}
 		else
@@ -57,16 +57,16 @@ public class MortarCameraControl : MonoBehaviour{
 			// a round is loading, when it is left free.
 			if(!( loadingRound ))
 			{
-				float horizontalClamp2 = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.04f, (0.25f + grenadeOffset));
+				float clampedX = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.04f, (0.25f + grenadeOffset));
 				Vector3 position = ((Component)this).transform.position;
-				position.x = horizontalClamp2;
+				position.x = clampedX;
 				((Component)this).transform.position = position;
 			}
 			if(!( loadingRound ))
 			{
-				float floorClamp = 0.4f;
+				float fixedY = 0.4f;
 				Vector3 position = ((Component)this).transform.position;
-				position.y = floorClamp;
+				position.y = fixedY;
 				((Component)this).transform.position = position;
 			}
 		}

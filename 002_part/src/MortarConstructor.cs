@@ -284,9 +284,9 @@ public class MortarConstructor : MonoBehaviour
     
     public virtual void OnApplicationPause(bool paused)
     {
-        bool condition1;
-        condition1 = paused == true;
-        if (condition1)
+        bool isPaused;
+        isPaused = paused == true;
+        if (isPaused)
         {
             FlurryAndroid.setContinueSessionMillis((long)120000);
             FlurryAndroid.onEndSession();
@@ -348,9 +348,9 @@ public class MortarConstructor : MonoBehaviour
         slowMoGUI.guiTexture.enabled = false;
         unlimitedAmmoGUI.guiTexture.enabled = false;
         thumbstickControlGUI.guiTexture.enabled = false;
-        float playerPref;
-        playerPref = PlayerPrefs.GetFloat("thumbstickDirection");
-        if (playerPref == -(float)1)
+        float thumbstickDirection;
+        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        if (thumbstickDirection == -(float)1)
         {
             cameraControlScript.thumbstickDirection = -(float)1;
             thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
@@ -388,21 +388,21 @@ public class MortarConstructor : MonoBehaviour
         myAccelerometer1 = Input.acceleration.x * (float)0.1 + myAccelerometer1 * (float)0.9;
         myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer2 * (float)0.9;
         myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer3 * (float)0.9;
-        float x;
-        float y;
-        float z;
-        float magnitude;
+        float deltaX;
+        float deltaY;
+        float deltaZ;
+        float shakeMagnitude;
         // The shake vector subtracts each axis's filtered value. For example, with settled
         // values of 0.0 and a reading of (0.5, -2.0, 1.0), the magnitude is sqrt(0.25 + 4 + 1)
         // ≈ 2.29, which is enough to fire.
-        x = Input.acceleration.x - myAccelerometer1;
-        y = Input.acceleration.y - myAccelerometer2;
-        z = Input.acceleration.z - myAccelerometer3;
-        magnitude = Mathf.Sqrt(x * x + y * y + z * z);
+        deltaX = Input.acceleration.x - myAccelerometer1;
+        deltaY = Input.acceleration.y - myAccelerometer2;
+        deltaZ = Input.acceleration.z - myAccelerometer3;
+        shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
         // A shake fires only when the magnitude reaches 2.2 and at least 0.5 s of game time has
         // passed since the last shake. lastTime is updated even when firing is blocked, so a
         // blocked shake still starts the 0.5 s cooldown.
-        if (!(magnitude < (float)2.2) && !(Time.time <= lastTime + (float)0.5))
+        if (!(shakeMagnitude < (float)2.2) && !(Time.time <= lastTime + (float)0.5))
         {
             // Shake-to-fire goes through the same isFiring and isBusy gates as the on-screen fire
             // button.
