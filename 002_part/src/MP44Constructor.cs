@@ -611,7 +611,7 @@ public class MP44Constructor : MonoBehaviour
     public virtual IEnumerator AnimateArrow()
     {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = (Transform)TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
         // Slides the arrow toward arrowDestination while the tutorial is on step 1. It stops when
         // the step changes or the tutorial is turned off.

@@ -27,7 +27,7 @@ public class MP5Mark2CameraControl : MonoBehaviour
 
     public virtual IEnumerator Start()
     {
-        cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
+        cameraTransform = (Transform)GetComponent(typeof(Transform));
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
         if (thumbstickDirection == 0f)
             thumbstickDirection = 1f;
@@ -48,51 +48,51 @@ public class MP5Mark2CameraControl : MonoBehaviour
             // second before deltaTime.
             direction *= speed * (!(absStick.x <= absStick.y) ? absStick.x : absStick.y);
             direction *= Time.deltaTime;
-            ((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
+            transform.position = transform.position + direction * thumbstickDirection;
             if (stockActive)
             {
                 // X is clamped first because the Y floor below is computed from the clamped X.
-                float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.65f, 0.35f);
-                Vector3 positionX = ((Component)this).transform.position;
+                float clampedX = Mathf.Clamp(transform.position.x, -0.65f, 0.35f);
+                Vector3 positionX = transform.position;
                 positionX.x = clampedX;
-                ((Component)this).transform.position = positionX;
-                if (!(((Component)this).transform.position.x >= 0))
+                transform.position = positionX;
+                if (!(transform.position.x >= 0))
                 {
                     // The lowest allowed Y rises with distance from X = 0, more slowly on the
                     // left. For example, X = -0.4 gives a floor of 0.24 + 0.1 = 0.34, and X = 0.2
                     // gives 0.24 + 0.15 = 0.39. The top is always 0.55.
-                    float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.24f + Mathf.Abs(((Component)this).transform.position.x) * 0.25f, 0.55f);
-                    Vector3 positionY = ((Component)this).transform.position;
+                    float clampedY = Mathf.Clamp(transform.position.y, 0.24f + Mathf.Abs(transform.position.x) * 0.25f, 0.55f);
+                    Vector3 positionY = transform.position;
                     positionY.y = clampedY;
-                    ((Component)this).transform.position = positionY;
+                    transform.position = positionY;
                 }
                 else
                 {
-                    float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.24f + Mathf.Abs(((Component)this).transform.position.x) * 0.75f, 0.55f);
-                    Vector3 positionY = ((Component)this).transform.position;
+                    float clampedY = Mathf.Clamp(transform.position.y, 0.24f + Mathf.Abs(transform.position.x) * 0.75f, 0.55f);
+                    Vector3 positionY = transform.position;
                     positionY.y = clampedY;
-                    ((Component)this).transform.position = positionY;
+                    transform.position = positionY;
                 }
             }
             else
             {
-                float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.268468f, 0.231532f);
-                Vector3 positionX = ((Component)this).transform.position;
+                float clampedX = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+                Vector3 positionX = transform.position;
                 positionX.x = clampedX;
-                ((Component)this).transform.position = positionX;
-                if (!(((Component)this).transform.position.x >= 0))
+                transform.position = positionX;
+                if (!(transform.position.x >= 0))
                 {
-                    float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.24f + Mathf.Abs(((Component)this).transform.position.x) * 0.25f, 0.55f);
-                    Vector3 positionY = ((Component)this).transform.position;
+                    float clampedY = Mathf.Clamp(transform.position.y, 0.24f + Mathf.Abs(transform.position.x) * 0.25f, 0.55f);
+                    Vector3 positionY = transform.position;
                     positionY.y = clampedY;
-                    ((Component)this).transform.position = positionY;
+                    transform.position = positionY;
                 }
                 else
                 {
-                    float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.24f + Mathf.Abs(((Component)this).transform.position.x) * 0.75f, 0.55f);
-                    Vector3 positionY = ((Component)this).transform.position;
+                    float clampedY = Mathf.Clamp(transform.position.y, 0.24f + Mathf.Abs(transform.position.x) * 0.75f, 0.55f);
+                    Vector3 positionY = transform.position;
                     positionY.y = clampedY;
-                    ((Component)this).transform.position = positionY;
+                    transform.position = positionY;
                 }
             }
         }
@@ -104,16 +104,16 @@ public class MP5Mark2CameraControl : MonoBehaviour
             var absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             direction *= speed * (!(absStick.x <= absStick.y) ? absStick.x : absStick.y);
             direction *= Time.deltaTime;
-            ((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
-            float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.45f, 0.018f);
-            Vector3 positionX = ((Component)this).transform.position;
+            transform.position = transform.position + direction * thumbstickDirection;
+            float clampedX = Mathf.Clamp(transform.position.x, -0.45f, 0.018f);
+            Vector3 positionX = transform.position;
             positionX.x = clampedX;
-            ((Component)this).transform.position = positionX;
+            transform.position = positionX;
             // Y is pinned in this mode, so the stick only pans horizontally.
             float fixedY = 0.3999996f;
-            Vector3 positionY = ((Component)this).transform.position;
+            Vector3 positionY = transform.position;
             positionY.y = fixedY;
-            ((Component)this).transform.position = positionY;
+            transform.position = positionY;
         }
     }
 

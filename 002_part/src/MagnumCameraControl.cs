@@ -28,7 +28,7 @@ public class MagnumCameraControl : MonoBehaviour
 
 	public MagnumCameraControl()
 	{
-		speed = (float)4;
+		speed = 4f;
 		slowMoFactor = 1;
 	}
 
@@ -46,7 +46,7 @@ public class MagnumCameraControl : MonoBehaviour
 		// Panning runs only while zoomed in; canNavigate is not checked here.
 		if (zoomedIn)
 		{
-			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
 			Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scales by the larger axis deflection, so a diagonal push moves no faster than a full
 			// push on one axis.
@@ -60,7 +60,7 @@ public class MagnumCameraControl : MonoBehaviour
 			// The lower Y bound rises with X: at x = -0.222 the floor is 0.33, at x = 0.231 it is
 			// about 0.481, just under the 0.488 ceiling. X is clamped first so this floor uses the
 			// final X.
-			float clampedY = Mathf.Clamp(transform.position.y, (float)0.33 + (transform.position.x + 0.222f) / (float)3, 0.488f);
+			float clampedY = Mathf.Clamp(transform.position.y, 0.33f + (transform.position.x + 0.222f) / 3f, 0.488f);
 			position = transform.position;
 			position.y = clampedY;
 			transform.position = position;

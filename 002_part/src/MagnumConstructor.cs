@@ -285,7 +285,7 @@ public class MagnumConstructor : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator AnimateShell(GameObject shell, int shellRef) {
         yield return new WaitForSeconds(0);
-        var i = (float)0;
+        var i = 0f;
         while (i < 32) {
             shell.renderer.material.SetTextureOffset("_MainTex", new Vector2((i * (0.03125f)), 0));
             // Multiplying by slowMoFactor cancels the 0.25 time scale in slow motion. For example,
@@ -636,7 +636,7 @@ public class MagnumConstructor : MonoBehaviour {
                     cameraControlScript.zoomedIn = false;
                     cameraControlScript.zoomedOut = true;
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-                    var i = (float)9;
+                    var i = 9f;
                     while (i < 27) {
                         mainCamera.fieldOfView = i;
                         cameraTransform.position = Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new Vector3(0.23f, 0, 0)), Time.deltaTime * 25 / slowMoFactor);
@@ -651,7 +651,7 @@ public class MagnumConstructor : MonoBehaviour {
                     cameraControlScript.zoomedIn = false;
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
                     GUIZoomButton.texture = zoomButtonInactiveGUI;
-                    var i = (float)9;
+                    var i = 9f;
                     while (i < 18) {
                         mainCamera.fieldOfView = i;
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
@@ -674,7 +674,7 @@ public class MagnumConstructor : MonoBehaviour {
                 cameraControlScript.zoomedIn = true;
                 cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
                 GUIZoomButton.texture = zoomButtonActiveGUI;
-                var i = (float)18.2f;
+                var i = 18.2f;
                 // Steps from 18.2 down by 1 per frame (18.2, 17.2 ... 10.2), then settles at
                 // 9.175. Each step also eases the camera toward the zoom framing.
                 while (i > 10) {
@@ -1231,7 +1231,7 @@ public class MagnumConstructor : MonoBehaviour {
             }
             // Four frames of cylinder rotation, each offset 1/8, on whichever side's model is
             // shown. The offset is reset afterwards.
-            var i = (float)1;
+            var i = 1f;
             while (i < 5) {
                 if (viewNormal) {
                     chamber.renderer.material.SetTextureOffset("_MainTex", new Vector2((i * 0.125f), 0));
@@ -1319,8 +1319,8 @@ public class MagnumConstructor : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator ShellSpin(GameObject shell, int fast) {
         yield return new WaitForSeconds(0.02F);
-        var j = (float)0;
-        var i = (float)0;
+        var j = 0f;
+        var i = 0f;
         while (j < 8) {
             i = 0;
             while (i < 8) {
@@ -1391,8 +1391,8 @@ public class MagnumConstructor : MonoBehaviour {
     }
     public virtual IEnumerator BulletSpin(GameObject bullet, int fast) {
         yield return new WaitForSeconds(0.02F);
-        var j = (float)0;
-        var i = (float)0;
+        var j = 0f;
+        var i = 0f;
         while (j < 8) {
             i = 0;
             while (i < 8) {
@@ -1791,8 +1791,8 @@ public class MagnumConstructor : MonoBehaviour {
     public virtual IEnumerator UnloadShellSounds(int shells, int spent) {
         yield return new WaitForSeconds(1);
         var randomWaitTime = Random.Range(0 ,0.2f);
-        var shellReference = (int)0;
-        var i = (int)0;
+        var shellReference = 0;
+        var i = 0;
         // Spent shells sound first, then full rounds, one sound per shell that was in the
         // cylinder. Gaps are random: up to 0.2 s before the second sound, then up to 0.3 s.
         while (i < shells) {
@@ -1820,8 +1820,8 @@ public class MagnumConstructor : MonoBehaviour {
         // The integer overload excludes the upper bound, so the chamber lands on 1..6 at random.
         chamberPosition = Random.Range(1, 7);
         audio.PlayOneShot(spinChamberSound);
-        var spinIndex = (float)0;
-        var i = (float)0;
+        var spinIndex = 0f;
+        var i = 0f;
         // 36 frames cycling through the first five cells of the chamber strip, each cell 1/8 wide.
         // Frames use animationFrameTime, which SlowMo changes.
         while (i <= 35) {
@@ -1964,7 +1964,7 @@ public class MagnumConstructor : MonoBehaviour {
         startColor.a = 0;
         fadeIn.color = startColor;
         fadeIn.enabled = true;
-        var i = (float)0;
+        var i = 0f;
         while (i < 0.5f) {
             var fadeColor = fadeIn.color;
             fadeColor.a = i;
@@ -1977,7 +1977,7 @@ public class MagnumConstructor : MonoBehaviour {
         fadeIn.color = endColor;
     }
     public virtual IEnumerator FadeOut(GUITexture fadeOut) {
-        var i = (float)0.5f;
+        var i = 0.5f;
         while (i > 0) {
             var fadeColor = fadeOut.color;
             fadeColor.a = i;

@@ -115,7 +115,7 @@ public class Mateba6Constructor : MonoBehaviour
 			regularThumbstick = true;
 		}
 		animationFrameTime = 0.016f;
-		slowMoFactor = (float)1;
+		slowMoFactor = 1f;
 		chambered = true;
 		// The muzzle flash is parented to the gun body so it follows the fire and hammer
 		// animations.
@@ -132,8 +132,8 @@ public class Mateba6Constructor : MonoBehaviour
 		position5 = true;
 		position6 = true;
 		// Clears any slow motion left over from an earlier scene, since Time.timeScale is global.
-		Time.timeScale = (float)1;
-		slowMoFactor = (float)1;
+		Time.timeScale = 1f;
+		slowMoFactor = 1f;
 		reloadColliderPosition = reloadControlCollider.transform.position;
 	}
 	public virtual void AnimationTest() {
@@ -146,11 +146,11 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator AnimateShell( GameObject shell, int shellRef ) {
 		yield return new WaitForSeconds(0f);
-		float i = (float)0;
+		float i = 0f;
 		while ( (double)i < 32.0 ) {
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(i * 0.03125f, 0f));
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
-			i += (float)1;
+			i += 1f;
 		}
 		// shellRef is the cartridge's place in the row, and dragging pushes cartridges in from
 		// load1 upward, so it also equals the new loaded count. The nested checks set the lowest
@@ -350,7 +350,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 		}
 		if ( Input.GetKeyUp(KeyCode.Escape) && firstTouch ) {
-			Time.timeScale = (float)1;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -413,7 +413,7 @@ public class Mateba6Constructor : MonoBehaviour
 						// pull is clamped to 0..0.08 and scaled to 0..1, so slideCalc = -0.04
 						// plays at volume 0.5.
 						float letGoVolume = -slideCalc;
-						letGoVolume = Mathf.Clamp(letGoVolume, (float)0, 0.08f);
+						letGoVolume = Mathf.Clamp(letGoVolume, 0f, 0.08f);
 						letGoVolume /= 0.08f;
 						userSliding = false;
 						audio.PlayOneShot(letGo, letGoVolume);
@@ -526,7 +526,7 @@ public class Mateba6Constructor : MonoBehaviour
 	}
 	public virtual void CheckBackToGunSelection() {
 		if ( GUIControlSelectGun.guiTexture.HitTest(fingerPos) ) {
-			Time.timeScale = (float)1;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -555,9 +555,9 @@ public class Mateba6Constructor : MonoBehaviour
 			if ( silenced ) {
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			}
-			for ( float num = 27.75f; (double)num > 19.0; num -= (float)1 ) {
+			for ( float num = 27.75f; (double)num > 19.0; num -= 1f ) {
 				mainCamera.fieldOfView = num;
-				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)1, (float)0, (float)0), ( Time.deltaTime * 25f ) / slowMoFactor);
+				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(1f, 0f, 0f), ( Time.deltaTime * 25f ) / slowMoFactor);
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
 			}
 			mainCamera.fieldOfView = 18.25f;
@@ -573,9 +573,9 @@ public class Mateba6Constructor : MonoBehaviour
 					cameraControlScript.zoomedOut = true;
 					cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 					GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-					for ( float num2 = 9f; (double)num2 < 27.0; num2 += (float)1 ) {
+					for ( float num2 = 9f; (double)num2 < 27.0; num2 += 1f ) {
 						mainCamera.fieldOfView = num2;
-						cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, (float)0, (float)0), ( Time.deltaTime * 25f ) / slowMoFactor);
+						cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, 0f), ( Time.deltaTime * 25f ) / slowMoFactor);
 						yield return new WaitForSeconds(0.016f * slowMoFactor);
 					}
 					mainCamera.fieldOfView = 27.75f;
@@ -588,7 +588,7 @@ public class Mateba6Constructor : MonoBehaviour
 					cameraControlScript.zoomedIn = false;
 					cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 					GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-					for ( float num3 = 9f; (double)num3 < 18.0; num3 += (float)1 ) {
+					for ( float num3 = 9f; (double)num3 < 18.0; num3 += 1f ) {
 						mainCamera.fieldOfView = num3;
 						yield return new WaitForSeconds(0.016f * slowMoFactor);
 					}
@@ -610,13 +610,13 @@ public class Mateba6Constructor : MonoBehaviour
 				cameraControlScript.zoomedIn = true;
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 				GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
-				for ( float num4 = 18.2f; (double)num4 > 10.0; num4 -= (float)1 ) {
+				for ( float num4 = 18.2f; (double)num4 > 10.0; num4 -= 1f ) {
 					mainCamera.fieldOfView = num4;
 					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.1f, 0.0263364f, viewDifferentOffset), ( Time.deltaTime * 25f ) / slowMoFactor);
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
 				}
 				mainCamera.fieldOfView = 9.175f;
-				reloadControlCollider.transform.position = reloadColliderPosition + new Vector3((float)0, 0.09f, (float)0);
+				reloadControlCollider.transform.position = reloadColliderPosition + new Vector3(0f, 0.09f, 0f);
 				zooming = false;
 			}
 		}
@@ -632,9 +632,9 @@ public class Mateba6Constructor : MonoBehaviour
 		cameraControlScript.zoomedIn = false;
 		cameraControlScript.zoomedOut = true;
 		cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
-		for ( float num = 18.25f; (double)num < 27.0; num += (float)1 ) {
+		for ( float num = 18.25f; (double)num < 27.0; num += 1f ) {
 			mainCamera.fieldOfView = num;
-			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, (float)0, (float)0), Time.deltaTime * 25f);
+			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, 0f), Time.deltaTime * 25f);
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
 		}
 		mainCamera.fieldOfView = 27.75f;
@@ -656,11 +656,11 @@ public class Mateba6Constructor : MonoBehaviour
 			audio.PlayOneShot(menuSound1);
 			isSlowMo = false;
 			newMuzzleAnimationScript.isSlowMo = false;
-			cameraControlScript.moveTouchPad.slowMoFactor = (float)1;
+			cameraControlScript.moveTouchPad.slowMoFactor = 1f;
 			slowMoGUI.guiTexture.texture = fastMo2DTexture;
 			audio.pitch = 1f;
-			Time.timeScale = (float)1;
-			slowMoFactor = (float)1;
+			Time.timeScale = 1f;
+			slowMoFactor = 1f;
 			cameraControlScript.speed = 1f;
 			// animationFrameTime becomes 0.02 here, not the 0.016 that Start sets.
 			animationFrameTime = 0.02f;
@@ -834,13 +834,13 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			// Moves the unload ejection point to the far side of the model so that dumped shells
 			// are seen from the reverse camera.
-			unloadParent.transform.localPosition = new Vector3((float)0, (float)0, 0.7f);
+			unloadParent.transform.localPosition = new Vector3(0f, 0f, 0.7f);
 			int angleY = 180;
 			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = (float)angleY;
 			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.281828f;
-			viewHeightJumpOffset = (float)0;
+			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
@@ -876,13 +876,13 @@ public class Mateba6Constructor : MonoBehaviour
 			if ( isTutorialOn ) {
 				TutorialStep(tutorialStep);
 			}
-			unloadParent.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
+			unloadParent.transform.localPosition = new Vector3(0f, 0f, 0f);
 			int angleY = 0;
 			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = (float)angleY;
 			mainCamera.transform.localEulerAngles = cameraAngles;
-			viewDifferentOffset = (float)0;
-			viewHeightJumpOffset = (float)0;
+			viewDifferentOffset = 0f;
+			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
@@ -1151,11 +1151,11 @@ public class Mateba6Constructor : MonoBehaviour
 				// Opening puts every cartridge back in its row slot before any is shown, so
 				// leftovers from an earlier drag never start out of place.
 				load1.transform.position = reloadReturnPosition;
-				load2.transform.position = reloadReturnPosition - new Vector3(distanceBetweenBullets, (float)0, (float)0);
-				load3.transform.position = reloadReturnPosition - new Vector3(2f * distanceBetweenBullets, (float)0, (float)0);
-				load4.transform.position = reloadReturnPosition - new Vector3(3f * distanceBetweenBullets, (float)0, (float)0);
-				load5.transform.position = reloadReturnPosition - new Vector3(4f * distanceBetweenBullets, (float)0, (float)0);
-				load6.transform.position = reloadReturnPosition - new Vector3(5f * distanceBetweenBullets, (float)0, (float)0);
+				load2.transform.position = reloadReturnPosition - new Vector3(distanceBetweenBullets, 0f, 0f);
+				load3.transform.position = reloadReturnPosition - new Vector3(2f * distanceBetweenBullets, 0f, 0f);
+				load4.transform.position = reloadReturnPosition - new Vector3(3f * distanceBetweenBullets, 0f, 0f);
+				load5.transform.position = reloadReturnPosition - new Vector3(4f * distanceBetweenBullets, 0f, 0f);
+				load6.transform.position = reloadReturnPosition - new Vector3(5f * distanceBetweenBullets, 0f, 0f);
 				audio.PlayOneShot(openChamberSound);
 				chamberOut = true;
 				isCocked = false;
@@ -1252,7 +1252,7 @@ public class Mateba6Constructor : MonoBehaviour
 		if ( !isFiring ) {
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit raycastHit = default(RaycastHit);
-			if ( Physics.Raycast(ray, out raycastHit, (float)5) ) {
+			if ( Physics.Raycast(ray, out raycastHit, 5f) ) {
 				if ( raycastHit.collider.name == "ChamberControl" && !viewNormal ) {
 					Reload();
 				}
@@ -1491,26 +1491,26 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ShellSpin( GameObject shell, int fast ) {
 		yield return new WaitForSeconds(0.02f);
-		float j = (float)0;
+		float j = 0f;
 		float i;
 		while ( (double)j < 8.0 ) {
-			i = (float)0;
+			i = 0f;
 			while ( (double)i < 8.0 ) {
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, j * -0.0625f));
 				yield return new WaitForSeconds(animationFrameTime);
-				i = i + (float)1 + (float)fast;
+				i = i + 1f + (float)fast;
 			}
-			j += (float)1;
+			j += 1f;
 		}
-		j = (float)0;
+		j = 0f;
 		while ( (double)j < 8.0 ) {
-			i = (float)0;
+			i = 0f;
 			while ( (double)i < 8.0 ) {
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, j * -0.0625f));
 				yield return new WaitForSeconds(animationFrameTime);
-				i += (float)2;
+				i += 2f;
 			}
-			j += (float)1;
+			j += 1f;
 		}
 	}
 	/// <summary>
@@ -1570,26 +1570,26 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator BulletSpin( GameObject bullet, int fast ) {
 		yield return new WaitForSeconds(0.02f);
-		float j = (float)0;
+		float j = 0f;
 		float i;
 		while ( (double)j < 8.0 ) {
-			i = (float)0;
+			i = 0f;
 			while ( (double)i < 8.0 ) {
 				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, 0.5f + j * -0.0625f));
 				yield return new WaitForSeconds(animationFrameTime);
-				i = i + (float)1 + (float)fast;
+				i = i + 1f + (float)fast;
 			}
-			j += (float)1;
+			j += 1f;
 		}
-		j = (float)0;
+		j = 0f;
 		while ( (double)j < 8.0 ) {
-			i = (float)0;
+			i = 0f;
 			while ( (double)i < 8.0 ) {
 				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, 0.5f + j * -0.0625f));
 				yield return new WaitForSeconds(animationFrameTime);
-				i += (float)2;
+				i += 2f;
 			}
-			j += (float)1;
+			j += 1f;
 		}
 	}
 	/// <summary>
@@ -1616,7 +1616,7 @@ public class Mateba6Constructor : MonoBehaviour
 	public virtual void SlideTouch() {
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit raycastHit = default(RaycastHit);
-		if ( Physics.Raycast(ray, out raycastHit, (float)5) ) {
+		if ( Physics.Raycast(ray, out raycastHit, 5f) ) {
 			if ( raycastHit.collider.name == "SpinControl" ) {
 				if ( !spinPositionTouched ) {
 					spinPositionTouched = true;
@@ -1647,7 +1647,7 @@ public class Mateba6Constructor : MonoBehaviour
 						triggerPosition.x = triggerX;
 						trigger.transform.position = triggerPosition;
 					}
-					float hammerAngle = Mathf.Clamp(( triggerCalc - triggerReturnPosition ) * 1730f, (float)(-45), (float)0);
+					float hammerAngle = Mathf.Clamp(( triggerCalc - triggerReturnPosition ) * 1730f, -45f, 0f);
 					Vector3 hammerAngles = hammer.transform.localEulerAngles;
 					hammerAngles.z = hammerAngle;
 					hammer.transform.localEulerAngles = hammerAngles;
@@ -1766,25 +1766,25 @@ public class Mateba6Constructor : MonoBehaviour
 						load2.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 2 && load3Ready ) {
-						float loadX = reloadCalc - (float)2 * distanceBetweenBullets;
+						float loadX = reloadCalc - 2f * distanceBetweenBullets;
 						Vector3 loadPosition = load3.transform.position;
 						loadPosition.x = loadX;
 						load3.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 3 && load4Ready ) {
-						float loadX = reloadCalc - (float)3 * distanceBetweenBullets;
+						float loadX = reloadCalc - 3f * distanceBetweenBullets;
 						Vector3 loadPosition = load4.transform.position;
 						loadPosition.x = loadX;
 						load4.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 4 && load5Ready ) {
-						float loadX = reloadCalc - (float)4 * distanceBetweenBullets;
+						float loadX = reloadCalc - 4f * distanceBetweenBullets;
 						Vector3 loadPosition = load5.transform.position;
 						loadPosition.x = loadX;
 						load5.transform.position = loadPosition;
 					}
 					if ( bulletsToMove > 5 && load6Ready ) {
-						float loadX = reloadCalc - (float)5 * distanceBetweenBullets;
+						float loadX = reloadCalc - 5f * distanceBetweenBullets;
 						Vector3 loadPosition = load6.transform.position;
 						loadPosition.x = loadX;
 						load6.transform.position = loadPosition;
@@ -1937,37 +1937,37 @@ public class Mateba6Constructor : MonoBehaviour
 		int num2 = spentShellsInChamber;
 		switch ( num2 ) {
 		case 1:
-			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
+			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;
 		case 2:
-			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
+			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;
 		case 3:
-			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
+			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;
 		case 4:
-			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
+			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;
 		case 5:
-			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload5.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
+			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload5.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;
 		case 6:
-			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload5.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
-			unload6.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, -0.0625f));
+			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload5.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
+			unload6.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;
 		}
 		StartCoroutine_Auto(UnloadShellSounds(shellsInChamber, spentShellsInChamber));
@@ -1987,11 +1987,11 @@ public class Mateba6Constructor : MonoBehaviour
 		load5.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
 		load6.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
 		load1.transform.position = reloadReturnPosition;
-		load2.transform.position = reloadReturnPosition - new Vector3(distanceBetweenBullets, (float)0, (float)0);
-		load3.transform.position = reloadReturnPosition - new Vector3(2f * distanceBetweenBullets, (float)0, (float)0);
-		load4.transform.position = reloadReturnPosition - new Vector3(3f * distanceBetweenBullets, (float)0, (float)0);
-		load5.transform.position = reloadReturnPosition - new Vector3(4f * distanceBetweenBullets, (float)0, (float)0);
-		load6.transform.position = reloadReturnPosition - new Vector3(5f * distanceBetweenBullets, (float)0, (float)0);
+		load2.transform.position = reloadReturnPosition - new Vector3(distanceBetweenBullets, 0f, 0f);
+		load3.transform.position = reloadReturnPosition - new Vector3(2f * distanceBetweenBullets, 0f, 0f);
+		load4.transform.position = reloadReturnPosition - new Vector3(3f * distanceBetweenBullets, 0f, 0f);
+		load5.transform.position = reloadReturnPosition - new Vector3(4f * distanceBetweenBullets, 0f, 0f);
+		load6.transform.position = reloadReturnPosition - new Vector3(5f * distanceBetweenBullets, 0f, 0f);
 		load1.active = true;
 		load2.active = true;
 		load3.active = true;
@@ -2006,7 +2006,7 @@ public class Mateba6Constructor : MonoBehaviour
 		load6Ready = true;
 		unloadParent.animation.Play("Unload");
 		clipIndicator.texture = ammo0;
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1f);
 		unloadingShells = false;
 	}
 	/// <summary>
@@ -2015,8 +2015,8 @@ public class Mateba6Constructor : MonoBehaviour
 	/// of up to 0.3 s.
 	/// </summary>
 	public virtual IEnumerator UnloadShellSounds( int shells, int spent ) {
-		yield return new WaitForSeconds((float)1);
-		float randomWaitTime = UnityEngine.Random.Range((float)0, 0.2f);
+		yield return new WaitForSeconds(1f);
+		float randomWaitTime = UnityEngine.Random.Range(0f, 0.2f);
 		int shellReference = 0;
 		int i = 0;
 		while ( i < shells ) {
@@ -2039,7 +2039,7 @@ public class Mateba6Constructor : MonoBehaviour
 				audio.PlayOneShot(shellFull);
 			}
 			yield return new WaitForSeconds(randomWaitTime);
-			randomWaitTime = UnityEngine.Random.Range((float)0, 0.3f);
+			randomWaitTime = UnityEngine.Random.Range(0f, 0.3f);
 			i++;
 		}
 	}
@@ -2052,7 +2052,7 @@ public class Mateba6Constructor : MonoBehaviour
 			chamberPosition = UnityEngine.Random.Range(1, 7);
 			audio.PlayOneShot(spinChamberSound);
 			int incrementRef = 0;
-			for ( float i = 0f; (double)i <= 5.0; i += (float)1 ) {
+			for ( float i = 0f; (double)i <= 5.0; i += 1f ) {
 				int j = 0;
 				GameObject[] framesOS = chamberFramesOS;
 				int framesOSLength = framesOS.Length;
@@ -2075,10 +2075,10 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ReloadHold() {
 		if ( isSlowMo ) {
-			yield return new WaitForSeconds((float)1 * slowMoFactor * (float)2);
+			yield return new WaitForSeconds(1f * slowMoFactor * 2f);
 		}
 		else {
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1f);
 		}
 		slidingBullets = false;
 	}
@@ -2091,14 +2091,14 @@ public class Mateba6Constructor : MonoBehaviour
 		tutorialStep = newStep;
 		switch ( tutorialStep ) {
 		case 1:
-			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, (float)0);
+			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, 0f);
 			tutorialText.texture = tutorialStep1;
 			if ( viewNormal ) {
-				TutorialHammer.transform.position = new Vector3(0.12f, 0.757f, (float)0);
+				TutorialHammer.transform.position = new Vector3(0.12f, 0.757f, 0f);
 				TutorialHammer.texture = slideHammer;
 			}
 			else {
-				TutorialHammer.transform.position = new Vector3(0.887f, 0.775f, (float)0);
+				TutorialHammer.transform.position = new Vector3(0.887f, 0.775f, 0f);
 				TutorialHammer.texture = slideHammerReverse;
 			}
 			if ( isTutorialOn ) {
@@ -2117,13 +2117,13 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			break;
 		case 2:
-			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, (float)0);
+			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, 0f);
 			tutorialText.texture = tutorialStep2;
 			if ( viewNormal ) {
-				TutorialTrigger.transform.position = new Vector3(0.4095f, 0.4869f, (float)0);
+				TutorialTrigger.transform.position = new Vector3(0.4095f, 0.4869f, 0f);
 			}
 			else {
-				TutorialTrigger.transform.position = new Vector3(0.5878f, 0.4869f, (float)0);
+				TutorialTrigger.transform.position = new Vector3(0.5878f, 0.4869f, 0f);
 			}
 			if ( isTutorialOn ) {
 				if ( TutorialHammer.enabled ) {
@@ -2148,7 +2148,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			break;
 		case 3:
-			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, (float)0);
+			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, 0f);
 			tutorialText.texture = tutorialStep3;
 			if ( isTutorialOn ) {
 				if ( TutorialHammer.enabled ) {
@@ -2163,9 +2163,9 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			break;
 		case 4:
-			tutorialText.transform.position = new Vector3(0.3704f, 0.3897f, (float)0);
+			tutorialText.transform.position = new Vector3(0.3704f, 0.3897f, 0f);
 			tutorialText.texture = tutorialStep4;
-			TutorialArrow.transform.position = new Vector3(0.2987f, 0.2426f, (float)0);
+			TutorialArrow.transform.position = new Vector3(0.2987f, 0.2426f, 0f);
 			arrowDestination = 0.6879f;
 			if ( isTutorialOn ) {
 				if ( !TutorialArrow.enabled ) {
@@ -2186,7 +2186,7 @@ public class Mateba6Constructor : MonoBehaviour
 			}
 			break;
 		case 5:
-			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, (float)0);
+			tutorialText.transform.position = new Vector3(0.3398f, 0.1729f, 0f);
 			tutorialText.texture = tutorialStep5;
 			if ( isTutorialOn ) {
 				if ( TutorialArrow.enabled ) {

@@ -13,7 +13,7 @@ using System;
             // Wrapping first keeps the offset at 0 or 0.125 even if the inspector sets a larger
             // start value.
             indexV %= 2;
-            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2((float)(indexV * 0.125d), ((float)0)));
+            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2((float)(indexV * 0.125d), 0f));
             indexV++;
         }
         

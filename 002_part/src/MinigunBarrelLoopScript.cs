@@ -12,7 +12,7 @@ using System;
             // Wrapping first limits offsets to 0, -0.125, ... -0.5 regardless of the starting
             // value.
             indexV %= 5;
-            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(((float)0), (float)(indexV * -0.125d)));
+            this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0f, (float)(indexV * -0.125d)));
             indexV++;
         }
         

@@ -19,8 +19,8 @@ using System.Collections;
         public Joystick moveTouchPad;
         public MinigunCameraControl()
         {
-            this.speed = ((float)4);
-            this.slowMoFactor = ((int)1);
+            this.speed = 4f;
+            this.slowMoFactor = 1;
         }
         
         /// <summary>
@@ -41,7 +41,7 @@ using System.Collections;
             // identically and differ only in their clamp limits.
             if (zoomedIn)
             {
-                Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, ((float)0)));
+                Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
                 Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
                 // Speed scales with the larger stick axis, e.g. stick (0.3, -0.8) gives 4 * 0.8 =
                 // 3.2.
@@ -50,27 +50,27 @@ using System.Collections;
                 this.transform.position = this.transform.position + direction * thumbstickDirection;
                 // Clamping is applied to world position after the move, so the view stops at the
                 // edge instead of overshooting.
-                float clampedX = Mathf.Clamp(this.transform.position.x, ((float)-0.507), ((float)0.25));
+                float clampedX = Mathf.Clamp(this.transform.position.x, -0.507f, 0.25f);
                 Vector3 clampedPositionX = this.transform.position;
                 clampedPositionX.x = clampedX;
                 this.transform.position = clampedPositionX;
-                float clampedY = Mathf.Clamp(this.transform.position.y, ((float)0.067), ((float)0.45));
+                float clampedY = Mathf.Clamp(this.transform.position.y, 0.067f, 0.45f);
                 Vector3 clampedPositionY = this.transform.position;
                 clampedPositionY.y = clampedY;
                 this.transform.position = clampedPositionY;
             }
             else
             {
-                Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, ((float)0)));
+                Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
                 Vector2 absStick = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
                 direction *= speed * (absStick.x <= absStick.y ? absStick.y : absStick.x);
                 direction *= Time.deltaTime;
                 this.transform.position = this.transform.position + direction * thumbstickDirection;
-                float clampedX = Mathf.Clamp(this.transform.position.x, ((float)-0.266), ((float)0.031));
+                float clampedX = Mathf.Clamp(this.transform.position.x, -0.266f, 0.031f);
                 Vector3 clampedPositionX = this.transform.position;
                 clampedPositionX.x = clampedX;
                 this.transform.position = clampedPositionX;
-                float clampedY = Mathf.Clamp(this.transform.position.y, ((float)0.19), ((float)0.3999996));
+                float clampedY = Mathf.Clamp(this.transform.position.y, 0.19f, 0.3999996f);
                 Vector3 clampedPositionY = this.transform.position;
                 clampedPositionY.y = clampedY;
                 this.transform.position = clampedPositionY;

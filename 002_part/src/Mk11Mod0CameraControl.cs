@@ -57,29 +57,29 @@ public class Mk11Mod0CameraControl : MonoBehaviour
 			// the factor is 4 × 0.5 = 2 before deltaTime.
 			direction *= speed * ((!(absStick.x > absStick.y)) ? absStick.y : absStick.x);
 			direction *= Time.deltaTime;
-			((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
+			transform.position = transform.position + direction * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
-				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.28f, 0.3f);
-				Vector3 positionX = ((Component)this).transform.position;
+				float clampedX = Mathf.Clamp(transform.position.x, -0.28f, 0.3f);
+				Vector3 positionX = transform.position;
 				positionX.x = clampedX;
-				((Component)this).transform.position = positionX;
+				transform.position = positionX;
 				// With silencer or knife, y is pinned to one height and only x can move.
 				float fixedY = 0.3999996f;
-				Vector3 positionY = ((Component)this).transform.position;
+				Vector3 positionY = transform.position;
 				positionY.y = fixedY;
-				((Component)this).transform.position = positionY;
+				transform.position = positionY;
 			}
 			else
 			{
-				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.28f, 0.231532f);
-				Vector3 positionX = ((Component)this).transform.position;
+				float clampedX = Mathf.Clamp(transform.position.x, -0.28f, 0.231532f);
+				Vector3 positionX = transform.position;
 				positionX.x = clampedX;
-				((Component)this).transform.position = positionX;
-				float clampedY = Mathf.Clamp(((Component)this).transform.position.y, 0.36f, 0.46f);
-				Vector3 positionY = ((Component)this).transform.position;
+				transform.position = positionX;
+				float clampedY = Mathf.Clamp(transform.position.y, 0.36f, 0.46f);
+				Vector3 positionY = transform.position;
 				positionY.y = clampedY;
-				((Component)this).transform.position = positionY;
+				transform.position = positionY;
 			}
 		}
 		else
@@ -98,27 +98,27 @@ public class Mk11Mod0CameraControl : MonoBehaviour
 			// applies.
 			if (!followingGrenade)
 			{
-				((Component)this).transform.position = ((Component)this).transform.position + direction * thumbstickDirection;
+				transform.position = transform.position + direction * thumbstickDirection;
 			}
 			if (!followingGrenade)
 			{
-				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.02f, 0.1f);
-				Vector3 positionX = ((Component)this).transform.position;
+				float clampedX = Mathf.Clamp(transform.position.x, -0.02f, 0.1f);
+				Vector3 positionX = transform.position;
 				positionX.x = clampedX;
-				((Component)this).transform.position = positionX;
+				transform.position = positionX;
 			}
 			else
 			{
 				// The upper x limit is widened to 5 so the camera can stay with the grenade.
-				float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.02f, 5f);
-				Vector3 positionX = ((Component)this).transform.position;
+				float clampedX = Mathf.Clamp(transform.position.x, -0.02f, 5f);
+				Vector3 positionX = transform.position;
 				positionX.x = clampedX;
-				((Component)this).transform.position = positionX;
+				transform.position = positionX;
 			}
 			float fixedY = 0.3999996f;
-			Vector3 positionY = ((Component)this).transform.position;
+			Vector3 positionY = transform.position;
 			positionY.y = fixedY;
-			((Component)this).transform.position = positionY;
+			transform.position = positionY;
 		}
 	}
 

@@ -39,7 +39,7 @@ public class Mk38CameraControl : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		this.cameraTransform = (Transform) ((Component) this).GetComponent(typeof(Transform));
+		this.cameraTransform = (Transform) GetComponent(typeof(Transform));
 		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		// The joystick is hidden only after one frame has passed.
 		yield return null;
@@ -58,17 +58,17 @@ public class Mk38CameraControl : MonoBehaviour
 			// straight push both give full speed; e.g. stick (0.6, -0.8) scales by 0.8.
 			direction *= this.speed * ((absStick.x <= absStick.y) ? absStick.y : absStick.x);
 			direction *= Time.deltaTime;
-			((Component) this).transform.position = ((Component) this).transform.position + direction * this.thumbstickDirection;
-			Vector3 positionX = ((Component) this).transform.position;
+			transform.position = transform.position + direction * this.thumbstickDirection;
+			Vector3 positionX = transform.position;
 			// X and y are clamped separately after moving, so the camera stays in x
 			// -0.258468..0.256532 and y 0.29..0.52 even on a large frame step.
-			float clampedX = Mathf.Clamp(((Component) this).transform.position.x, -0.258468f, 0.256532f);
+			float clampedX = Mathf.Clamp(transform.position.x, -0.258468f, 0.256532f);
 			positionX.x = clampedX;
-			((Component) this).transform.position = positionX;
-			Vector3 positionY = ((Component) this).transform.position;
-			float clampedY = Mathf.Clamp(((Component) this).transform.position.y, 0.29f, 0.52f);
+			transform.position = positionX;
+			Vector3 positionY = transform.position;
+			float clampedY = Mathf.Clamp(transform.position.y, 0.29f, 0.52f);
 			positionY.y = clampedY;
-			((Component) this).transform.position = positionY;
+			transform.position = positionY;
 		}
 	}
 

@@ -24,14 +24,14 @@ public partial class MoreInfoConstructor : MonoBehaviour
             {
                 // The first word is used untrimmed, unlike every later word.
                 result = words[0];
-                ((Component)this).guiText.text = result;
+                guiText.text = result;
             }
             if (i > 0)
             {
                 result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", word));
-                ((Component)this).guiText.text = result;
+                guiText.text = result;
             }
-            TextSize = ((GUIElement)((Component)this).guiText).GetScreenRect();
+            TextSize = guiText.GetScreenRect();
             // Overflow is only when strictly wider than lineLength. The width comes from
             // GetScreenRect, so lineLength is in screen pixels and the wrap changes with
             // resolution.
@@ -44,7 +44,7 @@ public partial class MoreInfoConstructor : MonoBehaviour
                 // Each overflow adds one line to the count. A single word wider than lineLength
                 // still ends up on its own line and is counted.
                 numberOfLines++;
-                ((Component)this).guiText.text = result;
+                guiText.text = result;
             }
         }
     }
@@ -60,20 +60,20 @@ public partial class MoreInfoConstructor : MonoBehaviour
             if (i == 0)
             {
                 result = words[0];
-                ((Component)GUITextMoreInfo2).guiText.text = result;
+                GUITextMoreInfo2.guiText.text = result;
             }
             if (i > 0)
             {
                 result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", word));
-                ((Component)GUITextMoreInfo2).guiText.text = result;
+                GUITextMoreInfo2.guiText.text = result;
             }
-            TextSize = ((GUIElement)((Component)GUITextMoreInfo2).guiText).GetScreenRect();
+            TextSize = GUITextMoreInfo2.guiText.GetScreenRect();
             if (!(TextSize.width <= (float)lineLength))
             {
                 result = result.Substring(0, result.Length - word.Length);
                 result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", word));
                 numberOfLines2++;
-                ((Component)GUITextMoreInfo2).guiText.text = result;
+                GUITextMoreInfo2.guiText.text = result;
             }
         }
     }
@@ -89,20 +89,20 @@ public partial class MoreInfoConstructor : MonoBehaviour
             if (i == 0)
             {
                 result = words[0];
-                ((Component)GUITextMoreInfo3).guiText.text = result;
+                GUITextMoreInfo3.guiText.text = result;
             }
             if (i > 0)
             {
                 result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition(" ", word));
-                ((Component)GUITextMoreInfo3).guiText.text = result;
+                GUITextMoreInfo3.guiText.text = result;
             }
-            TextSize = ((GUIElement)((Component)GUITextMoreInfo3).guiText).GetScreenRect();
+            TextSize = GUITextMoreInfo3.guiText.GetScreenRect();
             if (!(TextSize.width <= (float)lineLength))
             {
                 result = result.Substring(0, result.Length - word.Length);
                 result = (string)RuntimeServices.op_Addition(result, (string)RuntimeServices.op_Addition("\n", word));
                 numberOfLines3++;
-                ((Component)GUITextMoreInfo3).guiText.text = result;
+                GUITextMoreInfo3.guiText.text = result;
             }
         }
         // Only this third pass positions the paragraphs. FormatString and FormatString2 must have
@@ -114,28 +114,28 @@ public partial class MoreInfoConstructor : MonoBehaviour
     {
         float firstY = scrollingLowerBounds + 0.04f;
         Vector3 firstPosition;
-        Vector3 vector2 = (firstPosition = ((Component)this).transform.position);
+        Vector3 vector2 = (firstPosition = transform.position);
         float num2;
         firstPosition.y = num2 = firstY;
         Vector3 val2;
-        ((Component)this).transform.position = val2 = firstPosition;
+        transform.position = val2 = firstPosition;
         // Each paragraph sits below the one above by that paragraph's height plus
         // paragraphSpacing. For example, with 3 lines, fontLineHeight 0.05, spacing 0.02 and lower
         // bound 0, paragraph 1 is at 0.04 and paragraph 2 at 0.04 - 0.17 = -0.13.
         float secondY = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing);
         Vector3 secondPosition;
-        Vector3 vector4 = (secondPosition = ((Component)GUITextMoreInfo2).transform.position);
+        Vector3 vector4 = (secondPosition = GUITextMoreInfo2.transform.position);
         float num3;
         secondPosition.y = num3 = secondY;
         Vector3 val4;
-        ((Component)GUITextMoreInfo2).transform.position = val4 = secondPosition;
+        GUITextMoreInfo2.transform.position = val4 = secondPosition;
         float thirdY = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing) - ((float)numberOfLines2 * fontLineHeight + paragraphSpacing);
         Vector3 thirdPosition;
-        Vector3 vector6 = (thirdPosition = ((Component)GUITextMoreInfo3).transform.position);
+        Vector3 vector6 = (thirdPosition = GUITextMoreInfo3.transform.position);
         float num4;
         thirdPosition.y = num4 = thirdY;
         Vector3 val6;
-        ((Component)GUITextMoreInfo3).transform.position = val6 = thirdPosition;
+        GUITextMoreInfo3.transform.position = val6 = thirdPosition;
         // The last paragraph adds no spacing. scrollingBoundsOffset shortens the scroll range so
         // the view stops before the text runs fully off.
         scrollingUpperBounds = scrollingLowerBounds + 0.04f + ((float)numberOfLines * fontLineHeight + paragraphSpacing) + ((float)numberOfLines2 * fontLineHeight + paragraphSpacing) + (float)numberOfLines3 * fontLineHeight - scrollingBoundsOffset;
@@ -146,7 +146,7 @@ public partial class MoreInfoConstructor : MonoBehaviour
         lineLength = newLength;
         // Reflows the first paragraph's current text, with its line breaks turned back into
         // spaces.
-        FormatString(((Component)this).guiText.text.Replace(" \n", " ").Replace("\n", " "));
+        FormatString(guiText.text.Replace(" \n", " ").Replace("\n", " "));
     }
 
     public virtual void Main()
@@ -188,16 +188,16 @@ public partial class MoreInfoConstructor : MonoBehaviour
                             // The orientation is forced to landscape before the layout, so the
                             // positions below are chosen for landscape.
                             Screen.orientation = ScreenOrientation.LandscapeLeft;
-                            ((Component)self.GUITextMoreInfoTitle).transform.localPosition = new Vector3(0.5f, 0.84f, 1.62f);
-                            ((Component)self).transform.position = new Vector3(0.135f, 1f, 2f);
-                            ((Component)self.GUITextMoreInfo2).transform.position = new Vector3(0.135f, 0f, 2f);
-                            ((Component)self.GUITextMoreInfo3).transform.position = new Vector3(0.135f, 0f, 2f);
+                            self.GUITextMoreInfoTitle.transform.localPosition = new Vector3(0.5f, 0.84f, 1.62f);
+                            self.transform.position = new Vector3(0.135f, 1f, 2f);
+                            self.GUITextMoreInfo2.transform.position = new Vector3(0.135f, 0f, 2f);
+                            self.GUITextMoreInfo3.transform.position = new Vector3(0.135f, 0f, 2f);
                             // The scroll origin is recorded before parenting, while the world
                             // position is exactly the one just set.
-                            self.scrollOriginalPosition = ((Component)self).transform.position.y;
-                            ((Component)self.GUITextMoreInfo2).transform.parent = ((Component)self).transform;
-                            ((Component)self.GUITextMoreInfo3).transform.parent = ((Component)self).transform;
-                            self.textPos = ((Component)self).transform.position.y;
+                            self.scrollOriginalPosition = self.transform.position.y;
+                            self.GUITextMoreInfo2.transform.parent = self.transform;
+                            self.GUITextMoreInfo3.transform.parent = self.transform;
+                            self.textPos = self.transform.position.y;
                             // Yields twice before opening the detail view, so MoreInfo starts only
                             // after two further resumptions of this coroutine.
                             YieldDefault(2);

@@ -23,7 +23,7 @@ public class MortarCameraControl : MonoBehaviour{
 	
 	// Use this for initialization
 	public virtual void  Start() {
-		cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
+		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		// The joystick stays hidden until SetZoom(true) shows it.
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
 		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
@@ -39,17 +39,17 @@ public class MortarCameraControl : MonoBehaviour{
 			// diagonal moves at the same rate as full travel on one axis.
 			direction = direction * (speed * ((absStick.x <= absStick.y) ?  absStick.y :  absStick.x));
 			direction = direction * UnityEngine.Time.deltaTime;
-			((Component)this).transform.position = ((Component)this).transform.position + (direction * thumbstickDirection);
+			transform.position = transform.position + (direction * thumbstickDirection);
 			// When zoomed in, the camera is clamped each frame to x in [-0.2, 0.15+grenadeOffset]
 			// and y in [0.2, 0.55], applied after the move.
-			float clampedX = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.2f, (0.15f + grenadeOffset));
-			Vector3 position = ((Component)this).transform.position;
+			float clampedX = UnityEngine.Mathf.Clamp(transform.position.x, -0.2f, (0.15f + grenadeOffset));
+			Vector3 position = transform.position;
 			position.x = clampedX;
-			((Component)this).transform.position = position;
-			float clampedY = UnityEngine.Mathf.Clamp(((Component)this).transform.position.y, 0.2f, 0.55f);
-			position = ((Component)this).transform.position;
+			transform.position = position;
+			float clampedY = UnityEngine.Mathf.Clamp(transform.position.y, 0.2f, 0.55f);
+			position = transform.position;
 			position.y = clampedY;
-			((Component)this).transform.position = position;
+			transform.position = position;
 		}
 		else
 		{
@@ -57,17 +57,17 @@ public class MortarCameraControl : MonoBehaviour{
 			// a round is loading, when it is left free.
 			if(!( loadingRound ))
 			{
-				float clampedX = UnityEngine.Mathf.Clamp(((Component)this).transform.position.x, -0.04f, (0.25f + grenadeOffset));
-				Vector3 position = ((Component)this).transform.position;
+				float clampedX = UnityEngine.Mathf.Clamp(transform.position.x, -0.04f, (0.25f + grenadeOffset));
+				Vector3 position = transform.position;
 				position.x = clampedX;
-				((Component)this).transform.position = position;
+				transform.position = position;
 			}
 			if(!( loadingRound ))
 			{
 				float fixedY = 0.4f;
-				Vector3 position = ((Component)this).transform.position;
+				Vector3 position = transform.position;
 				position.y = fixedY;
-				((Component)this).transform.position = position;
+				transform.position = position;
 			}
 		}
 	}

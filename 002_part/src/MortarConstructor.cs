@@ -288,7 +288,7 @@ public class MortarConstructor : MonoBehaviour
         isPaused = paused == true;
         if (isPaused)
         {
-            FlurryAndroid.setContinueSessionMillis((long)120000);
+            FlurryAndroid.setContinueSessionMillis(120000L);
             FlurryAndroid.onEndSession();
         }
         else
@@ -332,7 +332,7 @@ public class MortarConstructor : MonoBehaviour
     public virtual void Start()
     {
         Screen.orientation = ScreenOrientation.LandscapeLeft;
-        Physics.gravity = new Vector3((float)0, (float)-1, (float)0);
+        Physics.gravity = new Vector3(0f, -1f, 0f);
         chambered = true;
         originalCameraPosition = mainCamera.transform.position;
         slowMoGUI.guiTexture.texture = fastMo2DTexture;
@@ -350,24 +350,24 @@ public class MortarConstructor : MonoBehaviour
         thumbstickControlGUI.guiTexture.enabled = false;
         float thumbstickDirection;
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
-        if (thumbstickDirection == -(float)1)
+        if (thumbstickDirection == -1f)
         {
-            cameraControlScript.thumbstickDirection = -(float)1;
+            cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
             regularThumbstick = false;
         }
         else
         {
-            cameraControlScript.thumbstickDirection = (float)1;
+            cameraControlScript.thumbstickDirection = 1f;
             thumbstickControlGUI.guiTexture.texture = regularControlTexture;
             regularThumbstick = true;
         }
-        slowMoFactor = (float)1;
+        slowMoFactor = 1f;
         frontSmoke.transform.parent = gunBody.transform;
         rearSmoke.transform.parent = gunBody.transform;
         explosiveSmoke.transform.parent = gunBody.transform;
-        Time.timeScale = (float)1;
-        slowMoFactor = (float)1;
+        Time.timeScale = 1f;
+        slowMoFactor = 1f;
     }
     
     public virtual void cacheReturnPosition()
@@ -377,7 +377,7 @@ public class MortarConstructor : MonoBehaviour
         ammoTransform = missile.transform;
         magazineCollider.transform.parent = ammoTransform;
         ammoCrateReturnPosition = ammoTransform.localPosition.y;
-        newAmmoReturnPosition = new Vector3((float)(-3.621), (float)(-1.756), (float)-1);
+        newAmmoReturnPosition = new Vector3(-3.621f, -1.756f, -1f);
     }
     
     public virtual void FixedUpdate()
@@ -385,9 +385,9 @@ public class MortarConstructor : MonoBehaviour
         // Low-pass filter on the accelerometer: each physics step keeps 90% of the running value
         // and mixes in 10% of the new reading, so a steady tilt settles into the filter while a
         // sudden jerk does not.
-        myAccelerometer1 = Input.acceleration.x * (float)0.1 + myAccelerometer1 * (float)0.9;
-        myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer2 * (float)0.9;
-        myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer3 * (float)0.9;
+        myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
+        myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+        myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         float deltaX;
         float deltaY;
         float deltaZ;
@@ -402,7 +402,7 @@ public class MortarConstructor : MonoBehaviour
         // A shake fires only when the magnitude reaches 2.2 and at least 0.5 s of game time has
         // passed since the last shake. lastTime is updated even when firing is blocked, so a
         // blocked shake still starts the 0.5 s cooldown.
-        if (!(shakeMagnitude < (float)2.2) && !(Time.time <= lastTime + (float)0.5))
+        if (!(shakeMagnitude < 2.2f) && !(Time.time <= lastTime + 0.5f))
         {
             // Shake-to-fire goes through the same isFiring and isBusy gates as the on-screen fire
             // button.
@@ -430,11 +430,11 @@ public class MortarConstructor : MonoBehaviour
                         // The lerp rate is divided by slowMoFactor (0.25 in slow motion).
                         // Time.deltaTime also shrinks fourfold under Time.timeScale 0.25, so the
                         // two cancel and the camera keeps the same real-time speed in both modes.
-                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, new Vector3(grenadeFollowOffset, viewHeightOffset, (float)(-5.427)), Time.deltaTime * 15 / slowMoFactor);
+                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, new Vector3(grenadeFollowOffset, viewHeightOffset, -5.427f), Time.deltaTime * 15 / slowMoFactor);
                     }
                     else
                     {
-                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, new Vector3(grenadeFollowOffset, viewHeightOffset, (float)4.613), Time.deltaTime * 15 / slowMoFactor);
+                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, new Vector3(grenadeFollowOffset, viewHeightOffset, 4.613f), Time.deltaTime * 15 / slowMoFactor);
                     }
                 }
                 else
@@ -443,7 +443,7 @@ public class MortarConstructor : MonoBehaviour
                     // viewHeightJumpOffset. While that offset is non-zero, the test stays true
                     // every frame. Vector3 equality allows a small tolerance, so the lerp stops
                     // once the camera is close to the target.
-                    if (mainCamera.transform.position != originalCameraPosition + new Vector3(grenadeFollowOffset, (float)0, viewDifferentOffset))
+                    if (mainCamera.transform.position != originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset))
                     {
                         cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(grenadeFollowOffset, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 15 / slowMoFactor);
                     }
@@ -455,7 +455,7 @@ public class MortarConstructor : MonoBehaviour
                 // viewHeightJumpOffset and converges faster, at a rate of 25 instead of 15.
                 if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
                 {
-                    cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(grenadeFollowOffset, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+                    cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                 }
             }
         }
@@ -463,7 +463,7 @@ public class MortarConstructor : MonoBehaviour
         {
             if (viewNormal)
             {
-                cameraTransform.position = Vector3.Lerp(cameraTransform.position, new Vector3(loadRoundXOffset, loadRoundOffset, (float)-2), Time.deltaTime * 15 / slowMoFactor);
+                cameraTransform.position = Vector3.Lerp(cameraTransform.position, new Vector3(loadRoundXOffset, loadRoundOffset, -2f), Time.deltaTime * 15 / slowMoFactor);
             }
             else
             {
@@ -476,8 +476,8 @@ public class MortarConstructor : MonoBehaviour
             // it, so the touch that opened the scene cannot trigger anything.
             if (firstTouch)
             {
-                Time.timeScale = (float)1;
-                Time.fixedDeltaTime = (float)0.033;
+                Time.timeScale = 1f;
+                Time.fixedDeltaTime = 0.033f;
                 // The Loading scene reads this key to decide which scene to open next, so it must
                 // be written before LoadLevel is called.
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
@@ -503,13 +503,13 @@ public class MortarConstructor : MonoBehaviour
                 if (!ammoControlTouched && !justFired)
                 {
                     newAmmoPosition = ammoTransform.localPosition;
-                    newAmmoPosition.y = ammoTransform.localPosition.y - ((float)0.05 + ammoAcceleration);
+                    newAmmoPosition.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
                     ammoTransform.localPosition = newAmmoPosition;
-                    ammoAcceleration = ammoAcceleration + (float)0.015;
+                    ammoAcceleration = ammoAcceleration + 0.015f;
                 }
                 // Once the falling round drops below local y -14, it counts as off screen. A fresh
                 // round is brought in and the fall speed is reset for the next drop.
-                if (!(ammoTransform.localPosition.y >= (float)(-14)) && !justFired)
+                if (!(ammoTransform.localPosition.y >= -14f) && !justFired)
                 {
                     ammoOnscreen = true;
                     StartCoroutine_Auto(MissileAppear());
@@ -526,7 +526,7 @@ public class MortarConstructor : MonoBehaviour
         // First idle prompt: after more than 400 idle frames, fireApproved plays once, then the
         // second-prompt stage is armed. noTouch is only re-armed on a mouse-up while firstPlay or
         // secondPlay is still true.
-        if (noTouch && firstPlay && noTouchNum > (int)400)
+        if (noTouch && firstPlay && noTouchNum > 400)
         {
             noTouch = false;
             firstPlay = false;
@@ -535,7 +535,7 @@ public class MortarConstructor : MonoBehaviour
         }
         // Second and final idle prompt, after more than 500 idle frames. Once secondPlay is
         // cleared, noTouch is never set again.
-        if (noTouch && !firstPlay && secondPlay && noTouchNum > (int)500)
+        if (noTouch && !firstPlay && secondPlay && noTouchNum > 500)
         {
             noTouch = false;
             secondPlay = false;
@@ -626,8 +626,8 @@ public class MortarConstructor : MonoBehaviour
                         missileTouched = false;
                         if (missileInFirePosition)
                         {
-                            grenadeFollowOffset = (float)0;
-                            cameraControlScript.grenadeOffset = (float)0;
+                            grenadeFollowOffset = 0f;
+                            cameraControlScript.grenadeOffset = 0f;
                             specialZoom = false;
                         }
                     }
@@ -659,8 +659,8 @@ public class MortarConstructor : MonoBehaviour
         {
             // Restores the normal physics step, since slow motion halves it, before leaving the
             // scene.
-            Time.fixedDeltaTime = (float)0.033;
-            Time.timeScale = (float)1;
+            Time.fixedDeltaTime = 0.033f;
+            Time.timeScale = 1f;
             PlayerPrefs.SetString("LoadLevel", "GunSelection3");
             audio.PlayOneShot(menuSound1);
             Application.LoadLevel("Loading");
@@ -671,7 +671,7 @@ public class MortarConstructor : MonoBehaviour
     {
         // The fire-mode toggle uses a hard-coded pixel rectangle (x 5–88, y 253–314) instead of a
         // GUITexture hit test, so it does not scale with screen resolution.
-        if (downX > (int)5 && downX < (int)88 && downY < (int)314 && downY > (int)253)
+        if (downX > 5 && downX < 88 && downY < 314 && downY > 253)
         {
             ToggleFireMode();
         }
@@ -728,12 +728,12 @@ public class MortarConstructor : MonoBehaviour
                 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
             }
             // Zoom-out steps go 9, 10 … 17 (nine ticks), then snap to the final 18.25.
-            for (z = (float)9; z < (float)18; z += (float)1)
+            for (z = 9f; z < 18f; z += 1f)
             {
                 mainCamera.fieldOfView = z;
-                yield return new WaitForSeconds((float)0.016 * slowMoFactor);
+                yield return new WaitForSeconds(0.016f * slowMoFactor);
             }
-            mainCamera.fieldOfView = (float)18.25;
+            mainCamera.fieldOfView = 18.25f;
             zooming = false;
         }
         else
@@ -750,12 +750,12 @@ public class MortarConstructor : MonoBehaviour
             cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
             GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
             // Zoom-in steps go 18.2, 17.2 … 10.2 (nine ticks), then snap to the final 9.175.
-            for (z = (float)18.2; z > (float)10; z -= (float)1)
+            for (z = 18.2f; z > 10f; z -= 1f)
             {
                 mainCamera.fieldOfView = z;
-                yield return new WaitForSeconds((float)0.016 * slowMoFactor);
+                yield return new WaitForSeconds(0.016f * slowMoFactor);
             }
-            mainCamera.fieldOfView = (float)9.175;
+            mainCamera.fieldOfView = 9.175f;
             zooming = false;
         }
     }
@@ -780,29 +780,29 @@ public class MortarConstructor : MonoBehaviour
         {
             audio.PlayOneShot(menuSound1);
             isSlowMo = false;
-            cameraControlScript.moveTouchPad.slowMoFactor = (float)1;
+            cameraControlScript.moveTouchPad.slowMoFactor = 1f;
             slowMoGUI.guiTexture.texture = fastMo2DTexture;
-            audio.pitch = (float)1;
-            Time.timeScale = (float)1;
-            slowMoFactor = (float)1;
-            cameraControlScript.speed = (float)1;
-            animationFrameTime = (float)0.016;
-            Time.fixedDeltaTime = (float)0.033;
+            audio.pitch = 1f;
+            Time.timeScale = 1f;
+            slowMoFactor = 1f;
+            cameraControlScript.speed = 1f;
+            animationFrameTime = 0.016f;
+            Time.fixedDeltaTime = 0.033f;
         }
         else
         {
             audio.PlayOneShot(menuSound2);
             isSlowMo = true;
-            cameraControlScript.moveTouchPad.slowMoFactor = (float)0.25;
+            cameraControlScript.moveTouchPad.slowMoFactor = 0.25f;
             slowMoGUI.guiTexture.texture = slowMo2DTexture;
-            Time.timeScale = (float)0.25;
-            slowMoFactor = (float)0.25;
+            Time.timeScale = 0.25f;
+            slowMoFactor = 0.25f;
             // Only the pitch of this component's AudioSource is lowered; other sources are left as
             // they are.
-            audio.pitch = (float)0.75;
-            cameraControlScript.speed = (float)2;
-            animationFrameTime = (float)0.01;
-            Time.fixedDeltaTime = (float)0.016;
+            audio.pitch = 0.75f;
+            cameraControlScript.speed = 2f;
+            animationFrameTime = 0.01f;
+            Time.fixedDeltaTime = 0.016f;
         }
     }
     
@@ -857,16 +857,16 @@ public class MortarConstructor : MonoBehaviour
         {
             audio.PlayOneShot(menuSound1);
             regularThumbstick = false;
-            PlayerPrefs.SetFloat("thumbstickDirection", -(float)1);
-            cameraControlScript.thumbstickDirection = -(float)1;
+            PlayerPrefs.SetFloat("thumbstickDirection", -1f);
+            cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
         }
         else
         {
             audio.PlayOneShot(menuSound2);
             regularThumbstick = true;
-            PlayerPrefs.SetFloat("thumbstickDirection", (float)1);
-            cameraControlScript.thumbstickDirection = (float)1;
+            PlayerPrefs.SetFloat("thumbstickDirection", 1f);
+            cameraControlScript.thumbstickDirection = 1f;
             thumbstickControlGUI.guiTexture.texture = regularControlTexture;
         }
     }
@@ -915,11 +915,11 @@ public class MortarConstructor : MonoBehaviour
             viewNormal = false;
             // The camera first moves part way, 1.62 along z with a small lift, then jumps to the
             // full 3.4 offset after the models are swapped.
-            viewDifferentOffset = (float)1.62;
-            viewHeightJumpOffset = (float)0.175;
+            viewDifferentOffset = 1.62f;
+            viewHeightJumpOffset = 0.175f;
             // The renderers are swapped only after this slow-motion-scaled pause, so the swap
             // happens while the camera is already moving.
-            yield return new WaitForSeconds((float)0.25 * slowMoFactor);
+            yield return new WaitForSeconds(0.25f * slowMoFactor);
             gunBack.renderer.enabled = true;
             standOS.renderer.enabled = true;
             barrelOS.renderer.enabled = true;
@@ -936,33 +936,33 @@ public class MortarConstructor : MonoBehaviour
             if (!cameraHasFollowed)
             {
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)180;
+                cameraAngles.y = 180f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
             else
             {
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)120;
+                cameraAngles.y = 120f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
                 // Waits one frame after setting the rotation before the offset changes.
                 yield return null;
-                grenadeFollowOffset = (float)17.247;
-                cameraControlScript.grenadeOffset = (float)17.247;
-                viewHeightOffset = (float)(-0.0167);
+                grenadeFollowOffset = 17.247f;
+                cameraControlScript.grenadeOffset = 17.247f;
+                viewHeightOffset = -0.0167f;
             }
-            viewDifferentOffset = (float)3.4;
-            viewHeightJumpOffset = (float)0;
+            viewDifferentOffset = 3.4f;
+            viewHeightJumpOffset = 0f;
             // This 0.2 s wait is not scaled by slowMoFactor, so in slow motion it takes four times
             // as long in real time.
-            yield return new WaitForSeconds((float)0.2);
+            yield return new WaitForSeconds(0.2f);
             movingToOtherSide = false;
         }
         else
         {
             viewNormal = true;
-            viewDifferentOffset = (float)1.62;
-            viewHeightJumpOffset = (float)0.175;
-            yield return new WaitForSeconds((float)0.25 * slowMoFactor);
+            viewDifferentOffset = 1.62f;
+            viewHeightJumpOffset = 0.175f;
+            yield return new WaitForSeconds(0.25f * slowMoFactor);
             gunBack.renderer.enabled = false;
             standOS.renderer.enabled = false;
             barrelOS.renderer.enabled = false;
@@ -979,22 +979,22 @@ public class MortarConstructor : MonoBehaviour
             if (cameraHasFollowed)
             {
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)48;
+                cameraAngles.y = 48f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
                 yield return null;
-                grenadeFollowOffset = (float)18.56;
-                cameraControlScript.grenadeOffset = (float)18.56;
-                viewHeightOffset = (float)0.0167;
+                grenadeFollowOffset = 18.56f;
+                cameraControlScript.grenadeOffset = 18.56f;
+                viewHeightOffset = 0.0167f;
             }
             else
             {
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)0;
+                cameraAngles.y = 0f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
-            viewDifferentOffset = (float)0;
-            viewHeightJumpOffset = (float)0;
-            yield return new WaitForSeconds((float)0.2);
+            viewDifferentOffset = 0f;
+            viewHeightJumpOffset = 0f;
+            yield return new WaitForSeconds(0.2f);
             movingToOtherSide = false;
         }
     }
@@ -1072,28 +1072,28 @@ public class MortarConstructor : MonoBehaviour
         TutorialArrow.guiTexture.enabled = true;
         arrowTransform = null;
         arrowTransform = TutorialArrow.transform;
-        if (tutorialStep == (int)1)
+        if (tutorialStep == 1)
         {
             arrowAnimating = true;
-            while (tutorialStep == (int)1 && isTutorialOn) {
+            while (tutorialStep == 1 && isTutorialOn) {
                 arrowPosition = arrowTransform.position;
                 // The lerp fraction uses deltaTime, divided by slowMoFactor to cancel slow motion.
                 // The yield is a fixed 0.016 s of game time, so the arrow eases toward the target
                 // and never quite arrives.
                 arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
                 arrowTransform.position = arrowPosition;
-                yield return new WaitForSeconds((float)0.016);
+                yield return new WaitForSeconds(0.016f);
             }
             arrowAnimating = false;
         }
-        if (tutorialStep == (int)2)
+        if (tutorialStep == 2)
         {
             arrowAnimating = true;
-            while (tutorialStep == (int)2 && isTutorialOn) {
+            while (tutorialStep == 2 && isTutorialOn) {
                 arrowPosition = arrowTransform.position;
                 arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
                 arrowTransform.position = arrowPosition;
-                yield return new WaitForSeconds((float)0.016);
+                yield return new WaitForSeconds(0.016f);
             }
             arrowAnimating = false;
         }
@@ -1110,25 +1110,25 @@ public class MortarConstructor : MonoBehaviour
         TutorialArrowVertical.guiTexture.enabled = true;
         arrowTransform = null;
         arrowTransform = TutorialArrowVertical.transform;
-        if (tutorialStep == (int)5)
+        if (tutorialStep == 5)
         {
             arrowAnimatingVertical = true;
-            while (tutorialStep == (int)5 && isTutorialOn) {
+            while (tutorialStep == 5 && isTutorialOn) {
                 arrowPosition = arrowTransform.position;
                 arrowPosition.y = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
                 arrowTransform.position = arrowPosition;
-                yield return new WaitForSeconds((float)0.016);
+                yield return new WaitForSeconds(0.016f);
             }
             arrowAnimatingVertical = false;
         }
-        if (tutorialStep == (int)9)
+        if (tutorialStep == 9)
         {
             arrowAnimatingVertical = true;
-            while (tutorialStep == (int)9 && isTutorialOn) {
+            while (tutorialStep == 9 && isTutorialOn) {
                 arrowPosition = arrowTransform.position;
                 arrowPosition.y = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
                 arrowTransform.position = arrowPosition;
-                yield return new WaitForSeconds((float)0.016);
+                yield return new WaitForSeconds(0.016f);
             }
             arrowAnimatingVertical = false;
         }
@@ -1214,7 +1214,7 @@ public class MortarConstructor : MonoBehaviour
             else
             {
                 // With unlimited ammo, requestNum stays at 5 and later presses are silent.
-                if (requestNum < (int)5)
+                if (requestNum < 5)
                 {
                     requestNum++;
                     audio.PlayOneShot(emptyClick);
@@ -1224,7 +1224,7 @@ public class MortarConstructor : MonoBehaviour
                     if (!unlimitedAmmo)
                     {
                         audio.PlayOneShot(fireDenied);
-                        requestNum = (int)0;
+                        requestNum = 0;
                     }
                 }
             }
@@ -1247,8 +1247,8 @@ public class MortarConstructor : MonoBehaviour
         {
             followingGrenade = false;
             grenadeLaunched = false;
-            grenadeFollowOffset = (float)0;
-            cameraControlScript.grenadeOffset = (float)0;
+            grenadeFollowOffset = 0f;
+            cameraControlScript.grenadeOffset = 0f;
             // Leaving follow mode after a followed shot brings a new round in here, because
             // LaunchMissile skips MissileAppear when cameraHasFollowed is set.
             if (cameraHasFollowed)
@@ -1268,13 +1268,13 @@ public class MortarConstructor : MonoBehaviour
             if (viewNormal)
             {
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)0;
+                cameraAngles.y = 0f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
             else
             {
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)180;
+                cameraAngles.y = 180f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
             cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
@@ -1293,20 +1293,20 @@ public class MortarConstructor : MonoBehaviour
                 cameraHasFollowed = true;
                 if (viewNormal)
                 {
-                    grenadeFollowOffset = (float)18.56;
-                    cameraControlScript.grenadeOffset = (float)18.56;
-                    viewHeightOffset = (float)(-0.0167);
+                    grenadeFollowOffset = 18.56f;
+                    cameraControlScript.grenadeOffset = 18.56f;
+                    viewHeightOffset = -0.0167f;
                     cameraAngles = mainCamera.transform.localEulerAngles;
-                    cameraAngles.y = (float)48;
+                    cameraAngles.y = 48f;
                     mainCamera.transform.localEulerAngles = cameraAngles;
                 }
                 else
                 {
-                    grenadeFollowOffset = (float)17.247;
-                    cameraControlScript.grenadeOffset = (float)17.247;
-                    viewHeightOffset = (float)0.0167;
+                    grenadeFollowOffset = 17.247f;
+                    cameraControlScript.grenadeOffset = 17.247f;
+                    viewHeightOffset = 0.0167f;
                     cameraAngles = mainCamera.transform.localEulerAngles;
-                    cameraAngles.y = (float)120;
+                    cameraAngles.y = 120f;
                     mainCamera.transform.localEulerAngles = cameraAngles;
                 }
             }
@@ -1324,7 +1324,7 @@ public class MortarConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Reload()
     {
-        ammo = (int)0;
+        ammo = 0;
         UpdateClip();
         if (!isBusy && !isFiring)
         {
@@ -1333,13 +1333,13 @@ public class MortarConstructor : MonoBehaviour
             gunBody.animation.Play("Reload");
             audio.PlayOneShot(reload1);
             // This wait is not scaled by slowMoFactor.
-            yield return new WaitForSeconds((float)1.15);
+            yield return new WaitForSeconds(1.15f);
             audio.PlayOneShot(reload2);
             clipFull.active = true;
             isBusy = false;
         }
-        valveRotationQuotient = (float)0;
-        TutorialStep((int)1);
+        valveRotationQuotient = 0f;
+        TutorialStep(1);
     }
     
     public virtual void CheckColliders()
@@ -1352,7 +1352,7 @@ public class MortarConstructor : MonoBehaviour
             hit = default(RaycastHit);
             // Raycasts up to 5 units from the camera through the touch point, against any
             // collider.
-            if (Physics.Raycast(ray, out hit, (float)5))
+            if (Physics.Raycast(ray, out hit, 5f))
             {
                 Transform tempTransform;
                 tempTransform = hit.transform as Transform;
@@ -1401,25 +1401,25 @@ public class MortarConstructor : MonoBehaviour
             cameraHasFollowed = true;
             if (viewNormal)
             {
-                grenadeFollowOffset = (float)18.56;
-                cameraControlScript.grenadeOffset = (float)18.56;
-                viewHeightOffset = (float)(-0.0167);
+                grenadeFollowOffset = 18.56f;
+                cameraControlScript.grenadeOffset = 18.56f;
+                viewHeightOffset = -0.0167f;
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)48;
+                cameraAngles.y = 48f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
             else
             {
-                grenadeFollowOffset = (float)17.247;
-                cameraControlScript.grenadeOffset = (float)17.247;
-                viewHeightOffset = (float)0.0167;
+                grenadeFollowOffset = 17.247f;
+                cameraControlScript.grenadeOffset = 17.247f;
+                viewHeightOffset = 0.0167f;
                 cameraAngles = mainCamera.transform.localEulerAngles;
-                cameraAngles.y = (float)120;
+                cameraAngles.y = 120f;
                 mainCamera.transform.localEulerAngles = cameraAngles;
             }
         }
         // The round is spawned 0.5 s after the firing animation starts, scaled by slowMoFactor.
-        yield return new WaitForSeconds((float)0.5 * slowMoFactor);
+        yield return new WaitForSeconds(0.5f * slowMoFactor);
         StartCoroutine_Auto(LaunchMissile());
         if (followingGrenade)
         {
@@ -1444,11 +1444,11 @@ public class MortarConstructor : MonoBehaviour
         grenade = Instantiate(FireGrenadePrefab, fireGrenadeParent.position, fireGrenadeParent.rotation) as GameObject;
         grenade.transform.parent = fireGrenadeParent;
         FindBricksScript = grenade.GetComponent(typeof(RPG7FindBricksTrigger)) as RPG7FindBricksTrigger;
-        missileSpeed = (float)1.48;
-        randomVelocityMultiplier = (float)0;
+        missileSpeed = 1.48f;
+        randomVelocityMultiplier = 0f;
         if (mortarMidPos)
         {
-            randomVelocityMultiplier = UnityEngine.Random.Range((float)(-13), (float)(-10.75));
+            randomVelocityMultiplier = UnityEngine.Random.Range(-13f, -10.75f);
         }
         if (mortarLeftPos)
         {
@@ -1460,22 +1460,22 @@ public class MortarConstructor : MonoBehaviour
         {
             randomVelocityMultiplier = UnityEngine.Random.Range(-10, -8);
         }
-        randomHeightMultiplier = UnityEngine.Random.Range((float)0, (float)2);
-        randomSideMultiplier = UnityEngine.Random.Range((float)(-2.5), (float)3);
+        randomHeightMultiplier = UnityEngine.Random.Range(0f, 2f);
+        randomSideMultiplier = UnityEngine.Random.Range(-2.5f, 3f);
         // These waits are not scaled by slowMoFactor.
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1f);
         audio.PlayOneShot(roundFalling);
-        yield return new WaitForSeconds((float)0.5);
+        yield return new WaitForSeconds(0.5f);
         if (!isSlowMo)
         {
-            grenade.constantForce.force = new Vector3((float)5, randomVelocityMultiplier, (float)0);
-            grenade.rigidbody.AddForce(new Vector3((float)0, (float)0, randomSideMultiplier * 10));
+            grenade.constantForce.force = new Vector3(5f, randomVelocityMultiplier, 0f);
+            grenade.rigidbody.AddForce(new Vector3(0f, 0f, randomSideMultiplier * 10));
         }
         else
         {
             // In slow motion, the x force, y force and side impulse are all doubled.
-            grenade.constantForce.force = new Vector3((float)10, randomVelocityMultiplier * 2, (float)0);
-            grenade.rigidbody.AddForce(new Vector3((float)0, (float)0, randomSideMultiplier * 20));
+            grenade.constantForce.force = new Vector3(10f, randomVelocityMultiplier * 2, 0f);
+            grenade.rigidbody.AddForce(new Vector3(0f, 0f, randomSideMultiplier * 20));
         }
         if (isTutorialOn)
         {
@@ -1484,7 +1484,7 @@ public class MortarConstructor : MonoBehaviour
         // justFired keeps the falling-round code in Update from moving the round before the player
         // touches it again. SlideTouch clears the flag on the next grab.
         justFired = true;
-        yield return new WaitForSeconds((float)1 * slowMoFactor);
+        yield return new WaitForSeconds(1f * slowMoFactor);
         // A new round is brought in here only if the camera did not follow the shot. Otherwise
         // ToggleFollowMode brings it in when follow is switched off.
         if (!unlimitedAmmo && !cameraHasFollowed && justFired)
@@ -1505,22 +1505,22 @@ public class MortarConstructor : MonoBehaviour
     public virtual IEnumerator BrickSounds()
     {
         float randomBrickTime;
-        randomBrickTime = UnityEngine.Random.Range((float)0.2, (float)0.5);
+        randomBrickTime = UnityEngine.Random.Range(0.2f, 0.5f);
         audio.PlayOneShot(bricksFall2);
         if (!isSlowMo)
         {
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
-            randomBrickTime = UnityEngine.Random.Range((float)0.05, (float)0.2);
+            randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall2);
-            randomBrickTime = UnityEngine.Random.Range((float)0.05, (float)0.2);
+            randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
-            randomBrickTime = UnityEngine.Random.Range((float)0.05, (float)0.2);
+            randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
-            randomBrickTime = UnityEngine.Random.Range((float)0.05, (float)0.2);
+            randomBrickTime = UnityEngine.Random.Range(0.05f, 0.2f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
         }
@@ -1528,16 +1528,16 @@ public class MortarConstructor : MonoBehaviour
         {
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
-            randomBrickTime = UnityEngine.Random.Range((float)0.1, (float)0.4);
+            randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
-            randomBrickTime = UnityEngine.Random.Range((float)0.1, (float)0.4);
+            randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
-            randomBrickTime = UnityEngine.Random.Range((float)0.1, (float)0.4);
+            randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall2);
-            randomBrickTime = UnityEngine.Random.Range((float)0.1, (float)0.4);
+            randomBrickTime = UnityEngine.Random.Range(0.1f, 0.4f);
             yield return new WaitForSeconds(randomBrickTime);
             audio.PlayOneShot(bricksFall1);
         }
@@ -1546,7 +1546,7 @@ public class MortarConstructor : MonoBehaviour
     public virtual IEnumerator EmitSmoke()
     {
         frontExplosiveSmoke.particleEmitter.emit = true;
-        yield return new WaitForSeconds((float)0.3);
+        yield return new WaitForSeconds(0.3f);
         frontExplosiveSmoke.particleEmitter.emit = false;
     }
     
@@ -1556,7 +1556,7 @@ public class MortarConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator MissileAppear()
     {
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1f);
         roundLoaded = false;
         missile.renderer.enabled = true;
         missileLeftLocation = missileReturnLocation;
@@ -1570,7 +1570,7 @@ public class MortarConstructor : MonoBehaviour
     {
         isMoving = true;
         gunBody.animation.Play("Fire");
-        yield return new WaitForSeconds((float)0.5);
+        yield return new WaitForSeconds(0.5f);
         isMoving = false;
         isBack = true;
     }
@@ -1580,14 +1580,14 @@ public class MortarConstructor : MonoBehaviour
         if (isBack && !isMoving)
         {
             gunBody.animation.Play("Return");
-            yield return new WaitForSeconds((float)0.3);
+            yield return new WaitForSeconds(0.3f);
             isBack = false;
         }
         else
         {
-            yield return new WaitForSeconds((float)0.5);
+            yield return new WaitForSeconds(0.5f);
             gunBody.animation.Play("Return");
-            yield return new WaitForSeconds((float)0.3);
+            yield return new WaitForSeconds(0.3f);
             isBack = false;
         }
     }
@@ -1600,8 +1600,8 @@ public class MortarConstructor : MonoBehaviour
     {
         float i;
         Vector3 cameraPosition;
-        i = (float)0;
-        while (i < (float)0.8)
+        i = 0f;
+        while (i < 0.8f)
         {
             if (!(cameraTransform.position.x >= i))
             {
@@ -1609,8 +1609,8 @@ public class MortarConstructor : MonoBehaviour
                 cameraPosition.x = i;
                 cameraTransform.position = cameraPosition;
             }
-            yield return new WaitForSeconds((float)0.016);
-            i += (float)0.03;
+            yield return new WaitForSeconds(0.016f);
+            i += 0.03f;
         }
     }
     
@@ -1622,79 +1622,79 @@ public class MortarConstructor : MonoBehaviour
     public virtual void UpdateClip()
     {
         int currentAmmo = (int)ammo;
-        if (currentAmmo == (int)0)
+        if (currentAmmo == 0)
         {
             clipIndicator.guiTexture.texture = ammo0;
         }
-        else if (currentAmmo == (int)1)
+        else if (currentAmmo == 1)
         {
             clipIndicator.guiTexture.texture = ammo1;
             if (unlimitedAmmo)
             {
-                ammo = (int)18;
+                ammo = 18;
             }
         }
-        else if (currentAmmo == (int)2)
+        else if (currentAmmo == 2)
         {
             clipIndicator.guiTexture.texture = ammo2;
         }
-        else if (currentAmmo == (int)3)
+        else if (currentAmmo == 3)
         {
             clipIndicator.guiTexture.texture = ammo3;
         }
-        else if (currentAmmo == (int)4)
+        else if (currentAmmo == 4)
         {
             clipIndicator.guiTexture.texture = ammo4;
         }
-        else if (currentAmmo == (int)5)
+        else if (currentAmmo == 5)
         {
             clipIndicator.guiTexture.texture = ammo5;
         }
-        else if (currentAmmo == (int)6)
+        else if (currentAmmo == 6)
         {
             clipIndicator.guiTexture.texture = ammo6;
         }
-        else if (currentAmmo == (int)7)
+        else if (currentAmmo == 7)
         {
             clipIndicator.guiTexture.texture = ammo7;
         }
-        else if (currentAmmo == (int)8)
+        else if (currentAmmo == 8)
         {
             clipIndicator.guiTexture.texture = ammo8;
         }
-        else if (currentAmmo == (int)9)
+        else if (currentAmmo == 9)
         {
             clipIndicator.guiTexture.texture = ammo9;
         }
-        else if (currentAmmo == (int)10)
+        else if (currentAmmo == 10)
         {
             clipIndicator.guiTexture.texture = ammo10;
         }
-        else if (currentAmmo == (int)11)
+        else if (currentAmmo == 11)
         {
             clipIndicator.guiTexture.texture = ammo11;
         }
-        else if (currentAmmo == (int)12)
+        else if (currentAmmo == 12)
         {
             clipIndicator.guiTexture.texture = ammo12;
         }
-        else if (currentAmmo == (int)13)
+        else if (currentAmmo == 13)
         {
             clipIndicator.guiTexture.texture = ammo13;
         }
-        else if (currentAmmo == (int)14)
+        else if (currentAmmo == 14)
         {
             clipIndicator.guiTexture.texture = ammo14;
         }
-        else if (currentAmmo == (int)15)
+        else if (currentAmmo == 15)
         {
             clipIndicator.guiTexture.texture = ammo15;
         }
-        else if (currentAmmo == (int)16)
+        else if (currentAmmo == 16)
         {
             clipIndicator.guiTexture.texture = ammo16;
         }
-        else if (currentAmmo == (int)17)
+        else if (currentAmmo == 17)
         {
             clipIndicator.guiTexture.texture = ammo17;
         }
@@ -1712,7 +1712,7 @@ public class MortarConstructor : MonoBehaviour
         Vector3 ammoAngles;
         ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         hit = default(RaycastHit);
-        if (Physics.Raycast(ray, out hit, (float)5))
+        if (Physics.Raycast(ray, out hit, 5f))
         {
             if (!movingToOtherSide)
             {
@@ -1730,7 +1730,7 @@ public class MortarConstructor : MonoBehaviour
                         ammoControlOriginalPosition = hit.point.y;
                         ammoControlOriginalPositionX = hit.point.x;
                         justFired = false;
-                        magazineBoxCollider.size = new Vector3((float)0.3, (float)0.3, (float)0.05);
+                        magazineBoxCollider.size = new Vector3(0.3f, 0.3f, 0.05f);
                     }
                     ammoControlCurrentPosition = hit.point.y;
                     ammoControlCurrentPositionX = hit.point.x;
@@ -1738,37 +1738,37 @@ public class MortarConstructor : MonoBehaviour
                     // moving 0.1 world units up lifts the round 1 local unit above
                     // newAmmoReturnPosition.
                     ammoControlOffset = (ammoControlCurrentPosition - ammoControlOriginalPosition) * 10;
-                    ammoControlOffsetX = (ammoControlCurrentPositionX - ammoControlOriginalPositionX) * (float)-10;
-                    ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, (float)0);
+                    ammoControlOffsetX = (ammoControlCurrentPositionX - ammoControlOriginalPositionX) * -10f;
+                    ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0f);
                     ammoAngles = ammoTransform.localEulerAngles;
                     // The round tilts with its height: 10° for each unit above local y -0.7.
-                    ammoAngles.z = (ammoTransform.localPosition.y + (float)0.7) * 10;
+                    ammoAngles.z = (ammoTransform.localPosition.y + 0.7f) * 10;
                     ammoTransform.localEulerAngles = ammoAngles;
                     ammoPosition = ammoTransform.localPosition;
                     // Above local y 2, the camera moves to the per-side loading close-up.
-                    if (!(ammoPosition.y <= (float)2)) {
+                    if (!(ammoPosition.y <= 2f)) {
                         loadingRound = true;
                         cameraControlScript.loadingRound = true;
                         if (viewNormal)
                         {
-                            loadRoundXOffset = (float)(-0.0184);
-                            loadRoundOffset = (float)0.655;
+                            loadRoundXOffset = -0.0184f;
+                            loadRoundOffset = 0.655f;
                         }
                         else
                         {
-                            loadRoundXOffset = (float)(-0.0552);
-                            loadRoundOffset = (float)0.6897;
+                            loadRoundXOffset = -0.0552f;
+                            loadRoundOffset = 0.6897f;
                         }
                     }
                     else
                     {
-                        loadRoundXOffset = (float)0;
+                        loadRoundXOffset = 0f;
                         loadingRound = false;
                     }
                     // Loading zone: x strictly between -1.57 and -0.244, y strictly between 2.72
                     // and 4.151. The roundLoaded check and the flag set just after it keep later
                     // frames' coroutines from loading the round twice.
-                    if (!(ammoPosition.x <= (float)(-1.57)) && !(ammoPosition.x >= (float)(-0.244)) && !(ammoPosition.y >= (float)4.151) && !(ammoPosition.y <= (float)2.72) && !roundLoaded) {
+                    if (!(ammoPosition.x <= -1.57f) && !(ammoPosition.x >= -0.244f) && !(ammoPosition.y >= 4.151f) && !(ammoPosition.y <= 2.72f) && !roundLoaded) {
                         loadingRound = false;
                         roundLoaded = true;
                         // Waits one frame before marking the round as on screen, so the mouse-up
@@ -1790,7 +1790,7 @@ public class MortarConstructor : MonoBehaviour
                         audio.PlayOneShot(gunShot);
                         // The insert animation plays for 1 s, scaled by slowMoFactor, before
                         // firing.
-                        yield return new WaitForSeconds((float)1 * slowMoFactor);
+                        yield return new WaitForSeconds(1f * slowMoFactor);
                         StartCoroutine_Auto(FireGun());
                     }
                 }
@@ -1811,38 +1811,38 @@ public class MortarConstructor : MonoBehaviour
                         // Thresholds are not symmetric. Mid to right needs more than +0.15, left
                         // to mid more than +0.05, right to mid any negative move, and mid to left
                         // less than -0.1.
-                        if (!(bipodCalc <= (float)0.15) && mortarMidPos && bipodSlideVar == (int)1)
+                        if (!(bipodCalc <= 0.15f) && mortarMidPos && bipodSlideVar == 1)
                         {
                             gunBody.animation.Play("SlideRight");
                             // The muzzle smoke emitter is moved to match the new barrel position.
-                            frontExplosiveSmoke.transform.position = new Vector3((float)0.04845, (float)0.643, (float)(-0.171));
+                            frontExplosiveSmoke.transform.position = new Vector3(0.04845f, 0.643f, -0.171f);
                             mortarRightPos = true;
                             mortarMidPos = false;
-                            bipodSlideVar = (int)0;
+                            bipodSlideVar = 0;
                         }
-                        if (!(bipodCalc <= (float)0.05) && mortarLeftPos && bipodSlideVar == (int)1)
+                        if (!(bipodCalc <= 0.05f) && mortarLeftPos && bipodSlideVar == 1)
                         {
                             gunBody.animation.Play("LeftReturn");
-                            frontExplosiveSmoke.transform.position = new Vector3((float)0.018, (float)0.634, (float)(-0.309));
+                            frontExplosiveSmoke.transform.position = new Vector3(0.018f, 0.634f, -0.309f);
                             mortarLeftPos = false;
                             mortarMidPos = true;
-                            bipodSlideVar = (int)0;
+                            bipodSlideVar = 0;
                         }
-                        if (!(bipodCalc >= (float)0) && mortarRightPos && bipodSlideVar == (int)1)
+                        if (!(bipodCalc >= 0f) && mortarRightPos && bipodSlideVar == 1)
                         {
                             gunBody.animation.Play("RightReturn");
-                            frontExplosiveSmoke.transform.position = new Vector3((float)0.018, (float)0.634, (float)(-0.309));
+                            frontExplosiveSmoke.transform.position = new Vector3(0.018f, 0.634f, -0.309f);
                             mortarRightPos = false;
                             mortarMidPos = true;
-                            bipodSlideVar = (int)0;
+                            bipodSlideVar = 0;
                         }
-                        if (!(bipodCalc >= (float)(-0.1)) && mortarMidPos && bipodSlideVar == (int)1)
+                        if (!(bipodCalc >= -0.1f) && mortarMidPos && bipodSlideVar == 1)
                         {
                             gunBody.animation.Play("SlideLeft");
-                            frontExplosiveSmoke.transform.position = new Vector3((float)(-0.0117), (float)0.677, (float)(-0.171));
+                            frontExplosiveSmoke.transform.position = new Vector3(-0.0117f, 0.677f, -0.171f);
                             mortarLeftPos = true;
                             mortarMidPos = false;
-                            bipodSlideVar = (int)0;
+                            bipodSlideVar = 0;
                         }
                     }
                 }
@@ -1853,16 +1853,16 @@ public class MortarConstructor : MonoBehaviour
     public virtual void PlayWheelSound()
     {
         int rand;
-        rand = UnityEngine.Random.Range((int)0, (int)3);
-        if (rand == (int)0)
+        rand = UnityEngine.Random.Range(0, 3);
+        if (rand == 0)
         {
             audio.PlayOneShot(wheel1);
         }
-        else if (rand == (int)1)
+        else if (rand == 1)
         {
             audio.PlayOneShot(wheel2);
         }
-        else if (rand == (int)2)
+        else if (rand == 2)
         {
             audio.PlayOneShot(wheel3);
         }
@@ -1876,7 +1876,7 @@ public class MortarConstructor : MonoBehaviour
     {
         tutorialStep = newStep;
         int currentStep = (int)tutorialStep;
-        if (currentStep == (int)1)
+        if (currentStep == 1)
         {
             tutorialText.guiTexture.texture = tutorialStep1;
             if (isTutorialOn)
@@ -1895,7 +1895,7 @@ public class MortarConstructor : MonoBehaviour
                 }
             }
         }
-        else if (currentStep == (int)2)
+        else if (currentStep == 2)
         {
             tutorialText.guiTexture.texture = tutorialStep2;
             if (isTutorialOn)
@@ -1924,18 +1924,18 @@ public class MortarConstructor : MonoBehaviour
     {
         float i;
         Color color;
-        i = (float)0.5;
+        i = 0.5f;
         while (i > 0)
         {
             color = TutorialTrigger.color;
             color.a = i;
             TutorialTrigger.color = color;
             yield return null;
-            i -= (float)0.025;
+            i -= 0.025f;
         }
         TutorialTrigger.guiTexture.enabled = false;
         color = TutorialTrigger.color;
-        color.a = (float)0.5;
+        color.a = 0.5f;
         TutorialTrigger.color = color;
     }
     
@@ -1943,18 +1943,18 @@ public class MortarConstructor : MonoBehaviour
     {
         float i;
         Color color;
-        i = (float)0.5;
+        i = 0.5f;
         while (i > 0)
         {
             color = fadeOut.color;
             color.a = i;
             fadeOut.color = color;
             yield return null;
-            i -= (float)0.025;
+            i -= 0.025f;
         }
         fadeOut.guiTexture.enabled = false;
         color = fadeOut.color;
-        color.a = (float)0.5;
+        color.a = 0.5f;
         fadeOut.color = color;
     }
     
@@ -1966,21 +1966,21 @@ public class MortarConstructor : MonoBehaviour
     {
         Color color;
         color = fadeIn.color;
-        color.a = (float)0;
+        color.a = 0f;
         fadeIn.color = color;
         fadeIn.guiTexture.enabled = true;
         float i;
-        i = (float)0;
-        while (i < (float)0.5)
+        i = 0f;
+        while (i < 0.5f)
         {
             color = fadeIn.color;
             color.a = i;
             fadeIn.color = color;
             yield return null;
-            i += (float)0.025;
+            i += 0.025f;
         }
         color = fadeIn.color;
-        color.a = (float)0.5;
+        color.a = 0.5f;
         fadeIn.color = color;
     }
     
@@ -1988,21 +1988,21 @@ public class MortarConstructor : MonoBehaviour
     {
         Color color;
         color = fadeIn.color;
-        color.a = (float)0;
+        color.a = 0f;
         fadeIn.color = color;
         fadeIn.guiTexture.enabled = true;
         float i;
-        i = (float)0;
-        while (i < (float)0.5)
+        i = 0f;
+        while (i < 0.5f)
         {
             color = fadeIn.color;
             color.a = i;
             fadeIn.color = color;
             yield return null;
-            i += (float)0.025;
+            i += 0.025f;
         }
         color = fadeIn.color;
-        color.a = (float)0.5;
+        color.a = 0.5f;
         fadeIn.color = color;
     }
     
@@ -2010,18 +2010,18 @@ public class MortarConstructor : MonoBehaviour
     {
         float i;
         Color color;
-        i = (float)0.5;
+        i = 0.5f;
         while (i > 0)
         {
             color = fadeOut.color;
             color.a = i;
             fadeOut.color = color;
             yield return null;
-            i -= (float)0.025;
+            i -= 0.025f;
         }
         fadeOut.guiTexture.enabled = false;
         color = fadeOut.color;
-        color.a = (float)0.5;
+        color.a = 0.5f;
         fadeOut.color = color;
     }
     
