@@ -478,8 +478,7 @@ public class MP44Constructor : MonoBehaviour
             slide.renderer.enabled = true;
             if (isTutorialOn)
                 TutorialStep(tutorialStep);
-            int angleY;
-            angleY = 180;
+            int angleY = 180;
             Vector3 backAngles = mainCamera.transform.localEulerAngles;
             backAngles.y = angleY;
             mainCamera.transform.localEulerAngles = backAngles;
@@ -501,8 +500,7 @@ public class MP44Constructor : MonoBehaviour
             slide.renderer.enabled = false;
             if (isTutorialOn)
                 TutorialStep(tutorialStep);
-            int angleY;
-            angleY = 0;
+            int angleY = 0;
             Vector3 frontAngles = mainCamera.transform.localEulerAngles;
             frontAngles.y = angleY;
             mainCamera.transform.localEulerAngles = frontAngles;
@@ -786,8 +784,7 @@ public class MP44Constructor : MonoBehaviour
         if (!isFiring)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hit;
-            hit = default(RaycastHit);
+            RaycastHit hit = default(RaycastHit);
             // Raycast limited to 5 units. Colliders are told apart by name, so renaming
             // TriggerControl or SlideControl in the scene disables them.
             if (Physics.Raycast(ray, out hit, 5))
@@ -1056,8 +1053,7 @@ public class MP44Constructor : MonoBehaviour
     public virtual void SlideTouch()
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit hit;
-        hit = default(RaycastHit);
+        RaycastHit hit = default(RaycastHit);
         if (Physics.Raycast(ray, out hit, 5) && hit.collider.name == "SlideControl")
         {
             cameraControlScript.SetNavigate(false);
@@ -1099,20 +1095,18 @@ public class MP44Constructor : MonoBehaviour
             {
                 TutorialSlide.transform.position = new Vector3(0.5f, 0.6613f, 1);
                 TutorialArrow.transform.position = new Vector3(0.3114f, 0.5891f, -1);
-                int yoyo2;
-                Vector3 yoyoVar2 = TutorialArrow.transform.localScale;
-                yoyoVar2.x = yoyo2 = 0;
-                TutorialArrow.transform.localScale = yoyoVar2;
+                Vector3 arrowScale = TutorialArrow.transform.localScale;
+                arrowScale.x = 0;
+                TutorialArrow.transform.localScale = arrowScale;
                 arrowDestination = 0.1507f;
             }
             else
             {
                 TutorialSlide.transform.position = new Vector3(0.5527f, 0.6613f, 1);
                 TutorialArrow.transform.position = new Vector3(0.5855f, 0.5891f, 0);
-                float yoyo1 = -0.2f;
-                Vector3 yoyoVar1 = TutorialArrow.transform.localScale;
-                yoyoVar1.x = yoyo1 = -0.2f;
-                TutorialArrow.transform.localScale = yoyoVar1;
+                Vector3 arrowScale = TutorialArrow.transform.localScale;
+                arrowScale.x = -0.2f;
+                TutorialArrow.transform.localScale = arrowScale;
                 arrowDestination = 0.7327f;
             }
             if (isTutorialOn)
@@ -1157,28 +1151,22 @@ public class MP44Constructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator FadeIn(GUITexture fadeIn)
     {
-        float yoyo4;
-        Color yoyoVar4 = fadeIn.color;
-        Color yoyoVar3 = yoyoVar4;
-        yoyoVar3.a = yoyo4 = 0;
-        fadeIn.color = yoyoVar3;
+        Color startColor = fadeIn.color;
+        startColor.a = 0;
+        fadeIn.color = startColor;
         fadeIn.enabled = true;
         float i = 0;
         while (i < 0.5f)
         {
-            float yoyo3;
-            Color yoyoVar5 = fadeIn.color;
-            Color yoyoVar6 = yoyoVar5;
-            yoyoVar6.a = yoyo3 = i;
-            fadeIn.color = yoyoVar6;
+            Color fadeColor = fadeIn.color;
+            fadeColor.a = i;
+            fadeIn.color = fadeColor;
             yield return null;
             i += 0.025f;
         }
-        float yoyo2 = 0.5f;
-        Color yoyoVar8 = fadeIn.color;
-        Color yoyoVar7 = yoyoVar8;
-        yoyoVar7.a = yoyo2 = 0.5f;
-        fadeIn.color = yoyoVar7;
+        Color endColor = fadeIn.color;
+        endColor.a = 0.5f;
+        fadeIn.color = endColor;
     }
 
     /// <summary>
@@ -1189,20 +1177,16 @@ public class MP44Constructor : MonoBehaviour
         float i = 0.5f;
         while (i > 0)
         {
-            float yoyo2;
-            Color yoyoVar1 = fadeOut.color;
-            Color yoyoVar2 = yoyoVar1;
-            yoyoVar2.a = yoyo2 = i;
-            fadeOut.color = yoyoVar2;
+            Color fadeColor = fadeOut.color;
+            fadeColor.a = i;
+            fadeOut.color = fadeColor;
             yield return null;
             i -= 0.025f;
         }
         fadeOut.enabled = false;
-        float yoyo1 = 0.5f;
-        Color yoyoVar4 = fadeOut.color;
-        Color yoyoVar3 = yoyoVar4;
-        yoyoVar3.a = yoyo1 = 0.5f;
-        fadeOut.color = yoyoVar3;
+        Color resetColor = fadeOut.color;
+        resetColor.a = 0.5f;
+        fadeOut.color = resetColor;
     }
 
     /// <summary>

@@ -551,8 +551,7 @@ public class MP5SD3Constructor : MonoBehaviour
 			stockOS2.renderer.enabled = true;
 			bullet.renderer.enabled = false;
 			bulletOS.renderer.enabled = true;
-			int angle = 0;
-			angle = 180;
+			int angle = 180;
 			Vector3 quickCameraRotation = mainCamera.transform.localEulerAngles;
 			quickCameraRotation.y = angle;
 			mainCamera.transform.localEulerAngles = quickCameraRotation;
@@ -588,7 +587,6 @@ public class MP5SD3Constructor : MonoBehaviour
 				TutorialStep(tutorialStep);
 			}
 			int angle = 0;
-			angle = 0;
 			Vector3 quickCameraRotation = mainCamera.transform.localEulerAngles;
 			quickCameraRotation.y = angle;
 			mainCamera.transform.localEulerAngles = quickCameraRotation;
@@ -717,8 +715,7 @@ public class MP5SD3Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow slides toward arrowDestination only while step 1 is shown and the tutorial is
 		// on.
@@ -1577,7 +1574,6 @@ public class MP5SD3Constructor : MonoBehaviour
 			}
 		}
 		
-		bool aics = false;
 		if (Physics.Raycast(ray , out hit, 5))
 		{
 			if ((hit.collider.name == "MagazineControl" && !zoomedIn) || (ammoControlTouched && !zoomedIn))

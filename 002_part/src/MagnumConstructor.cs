@@ -979,8 +979,7 @@ public class MagnumConstructor : MonoBehaviour {
     }
     public virtual IEnumerator AnimateArrow() {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = default(Transform);
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
         // Runs only while on step 4 with the tutorial on. The arrow eases toward arrowDestination,
         // with deltatime rescaled for slow motion.

@@ -996,8 +996,7 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator AnimateArrow() {
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = (Transform)null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		while ( tutorialStep == 4 && isTutorialOn ) {
 			float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, ( Time.deltaTime * 4f ) / slowMoFactor);
@@ -1168,8 +1167,7 @@ public class Mateba6Constructor : MonoBehaviour
 				StartCoroutine_Auto(HideChamber());
 				// ammo cartridges are already inside, so only cartridges ammo+1..6 are shown and
 				// made draggable. With ammo 6 none are shown.
-				int num = ammo;
-				switch ( num ) {
+				switch ( ammo ) {
 				case 0:
 					load1.active = true;
 					load2.active = true;
@@ -1519,8 +1517,7 @@ public class Mateba6Constructor : MonoBehaviour
 	/// dry.
 	/// </summary>
 	public virtual void UpdateClip() {
-		int num = ammo;
-		switch ( num ) {
+		switch ( ammo ) {
 		case 0:
 			clipIndicator.texture = ammo0;
 			break;
@@ -1877,8 +1874,7 @@ public class Mateba6Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator UnloadShells() {
 		unloadingShells = true;
-		int num = shellsInChamber;
-		switch ( num ) {
+		switch ( shellsInChamber ) {
 		case 1:
 			unload1.active = true;
 			unload2.active = false;
@@ -1934,8 +1930,7 @@ public class Mateba6Constructor : MonoBehaviour
 		unload4.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
 		unload5.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
 		unload6.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
-		int num2 = spentShellsInChamber;
-		switch ( num2 ) {
+		switch ( spentShellsInChamber ) {
 		case 1:
 			unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.0625f));
 			break;

@@ -348,8 +348,7 @@ public class MolotovConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		while( tutorialStep == 2 && isTutorialOn )
 		{
 			var arrowPos = arrowTransform.position;

@@ -113,29 +113,20 @@ public partial class MoreInfoConstructor : MonoBehaviour
     public virtual void PositionParagraphs()
     {
         float firstY = scrollingLowerBounds + 0.04f;
-        Vector3 firstPosition;
-        Vector3 vector2 = (firstPosition = transform.position);
-        float num2;
-        firstPosition.y = num2 = firstY;
-        Vector3 val2;
-        transform.position = val2 = firstPosition;
+        Vector3 firstPosition = transform.position;
+        firstPosition.y = firstY;
+        transform.position = firstPosition;
         // Each paragraph sits below the one above by that paragraph's height plus
         // paragraphSpacing. For example, with 3 lines, fontLineHeight 0.05, spacing 0.02 and lower
         // bound 0, paragraph 1 is at 0.04 and paragraph 2 at 0.04 - 0.17 = -0.13.
         float secondY = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing);
-        Vector3 secondPosition;
-        Vector3 vector4 = (secondPosition = GUITextMoreInfo2.transform.position);
-        float num3;
-        secondPosition.y = num3 = secondY;
-        Vector3 val4;
-        GUITextMoreInfo2.transform.position = val4 = secondPosition;
+        Vector3 secondPosition = GUITextMoreInfo2.transform.position;
+        secondPosition.y = secondY;
+        GUITextMoreInfo2.transform.position = secondPosition;
         float thirdY = scrollingLowerBounds + 0.04f - ((float)numberOfLines * fontLineHeight + paragraphSpacing) - ((float)numberOfLines2 * fontLineHeight + paragraphSpacing);
-        Vector3 thirdPosition;
-        Vector3 vector6 = (thirdPosition = GUITextMoreInfo3.transform.position);
-        float num4;
-        thirdPosition.y = num4 = thirdY;
-        Vector3 val6;
-        GUITextMoreInfo3.transform.position = val6 = thirdPosition;
+        Vector3 thirdPosition = GUITextMoreInfo3.transform.position;
+        thirdPosition.y = thirdY;
+        GUITextMoreInfo3.transform.position = thirdPosition;
         // The last paragraph adds no spacing. scrollingBoundsOffset shortens the scroll range so
         // the view stops before the text runs fully off.
         scrollingUpperBounds = scrollingLowerBounds + 0.04f + ((float)numberOfLines * fontLineHeight + paragraphSpacing) + ((float)numberOfLines2 * fontLineHeight + paragraphSpacing) + (float)numberOfLines3 * fontLineHeight - scrollingBoundsOffset;

@@ -284,8 +284,7 @@ public class MortarConstructor : MonoBehaviour
     
     public virtual void OnApplicationPause(bool paused)
     {
-        bool isPaused;
-        isPaused = paused == true;
+        bool isPaused = paused == true;
         if (isPaused)
         {
             FlurryAndroid.setContinueSessionMillis(120000L);
@@ -348,8 +347,7 @@ public class MortarConstructor : MonoBehaviour
         slowMoGUI.guiTexture.enabled = false;
         unlimitedAmmoGUI.guiTexture.enabled = false;
         thumbstickControlGUI.guiTexture.enabled = false;
-        float thumbstickDirection;
-        thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+        float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
         if (thumbstickDirection == -1f)
         {
             cameraControlScript.thumbstickDirection = -1f;
@@ -1347,15 +1345,13 @@ public class MortarConstructor : MonoBehaviour
         RaycastHit hit;
         if (!isFiring)
         {
-            Ray ray;
-            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             hit = default(RaycastHit);
             // Raycasts up to 5 units from the camera through the touch point, against any
             // collider.
             if (Physics.Raycast(ray, out hit, 5f))
             {
-                Transform tempTransform;
-                tempTransform = hit.transform as Transform;
+                Transform tempTransform = hit.transform as Transform;
             }
         }
     }
@@ -1504,8 +1500,7 @@ public class MortarConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator BrickSounds()
     {
-        float randomBrickTime;
-        randomBrickTime = UnityEngine.Random.Range(0.2f, 0.5f);
+        float randomBrickTime = UnityEngine.Random.Range(0.2f, 0.5f);
         audio.PlayOneShot(bricksFall2);
         if (!isSlowMo)
         {
@@ -1852,8 +1847,7 @@ public class MortarConstructor : MonoBehaviour
     
     public virtual void PlayWheelSound()
     {
-        int rand;
-        rand = UnityEngine.Random.Range(0, 3);
+        int rand = UnityEngine.Random.Range(0, 3);
         if (rand == 0)
         {
             audio.PlayOneShot(wheel1);
@@ -1964,13 +1958,11 @@ public class MortarConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator FadeInGUITexture(GUITexture fadeIn)
     {
-        Color color;
-        color = fadeIn.color;
+        Color color = fadeIn.color;
         color.a = 0f;
         fadeIn.color = color;
         fadeIn.guiTexture.enabled = true;
-        float i;
-        i = 0f;
+        float i = 0f;
         while (i < 0.5f)
         {
             color = fadeIn.color;
@@ -1986,13 +1978,11 @@ public class MortarConstructor : MonoBehaviour
     
     public virtual IEnumerator FadeIn(GUITexture fadeIn)
     {
-        Color color;
-        color = fadeIn.color;
+        Color color = fadeIn.color;
         color.a = 0f;
         fadeIn.color = color;
         fadeIn.guiTexture.enabled = true;
-        float i;
-        i = 0f;
+        float i = 0f;
         while (i < 0.5f)
         {
             color = fadeIn.color;
