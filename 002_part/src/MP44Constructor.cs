@@ -894,25 +894,25 @@ public class MP44Constructor : MonoBehaviour
             yield return new WaitForSeconds(animationFrameTime);
             i += 1;
         }
-        float i2 = 1;
-        while (i2 < 8)
+        float j = 1;
+        while (j < 8)
         {
-            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.25f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.25f));
             yield return new WaitForSeconds(animationFrameTime);
-            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.3125f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.3125f));
             yield return new WaitForSeconds(animationFrameTime);
-            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.375f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.375f));
             yield return new WaitForSeconds(animationFrameTime);
-            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.4375f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.4375f));
             yield return new WaitForSeconds(animationFrameTime);
-            i2 += 1;
+            j += 1;
         }
     }
 
     public virtual IEnumerator ShellSpinFast(GameObject shell)
     {
-        int i3 = 0;
-        while (i3 < 2)
+        int pass = 0;
+        while (pass < 2)
         {
             // The fast spin skips every other row and plays the cycle twice.
             float i = 1;
@@ -924,16 +924,16 @@ public class MP44Constructor : MonoBehaviour
                 yield return new WaitForSeconds(animationFrameTime);
                 i += 1;
             }
-            float i2 = 1;
-            while (i2 < 8)
+            float j = 1;
+            while (j < 8)
             {
-                shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.25f));
+                shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.25f));
                 yield return new WaitForSeconds(animationFrameTime);
-                shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i2, -0.375f));
+                shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.375f));
                 yield return new WaitForSeconds(animationFrameTime);
-                i2 += 1;
+                j += 1;
             }
-            i3++;
+            pass++;
         }
     }
 

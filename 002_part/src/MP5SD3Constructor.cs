@@ -1829,10 +1829,10 @@ public class MP5SD3Constructor : MonoBehaviour
 	
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		float tempAlpha = 0.0f;
-		Color quickColor = fadeIn.color;
-		quickColor.a = tempAlpha;
-		fadeIn.color = quickColor;
+		float startAlpha = 0.0f;
+		Color startColor = fadeIn.color;
+		startColor.a = startAlpha;
+		fadeIn.color = startColor;
 		fadeIn.enabled = true;
 		// Alpha rises by 0.025 per frame up to 0.5, which takes 20 frames.
 		for (float i = 0.0f; i < 0.5f; i += 0.025f)
@@ -1844,9 +1844,9 @@ public class MP5SD3Constructor : MonoBehaviour
 			yield return 0;
 		}
 		float alphaEnd = 0.5f;
-		Color quickColorEnd = fadeIn.color;
-		quickColorEnd.a = alphaEnd;
-		fadeIn.color = quickColorEnd;
+		Color endColor = fadeIn.color;
+		endColor.a = alphaEnd;
+		fadeIn.color = endColor;
 	}
 	
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
@@ -1863,9 +1863,9 @@ public class MP5SD3Constructor : MonoBehaviour
 		// Alpha is put back to 0.5 after hiding, so a texture enabled directly later appears at
 		// full tutorial opacity.
 		float alphaEnd = 0.5f;
-		Color quickColorEnd = fadeOut.color;
-		quickColorEnd.a = alphaEnd;
-		fadeOut.color = quickColorEnd;
+		Color resetColor = fadeOut.color;
+		resetColor.a = alphaEnd;
+		fadeOut.color = resetColor;
 	}
 	
 	public virtual void Main()

@@ -492,7 +492,7 @@ public class Mateba6Constructor : MonoBehaviour
 		if ( !chamberSlideSpinning && canSpin ) {
 			canSpin = false;
 			chamberSlideSpinning = true;
-			int incrementRef4 = 0;
+			int frameStep = 0;
 			if ( viewNormal ) {
 				int j = 0;
 				GameObject[] frames = chamberFrames;
@@ -501,8 +501,8 @@ public class Mateba6Constructor : MonoBehaviour
 					frames[j].renderer.enabled = false;
 					// The (n+1) % 5 index assumes the frame arrays hold at least five cylinder
 					// frames.
-					chamberFrames[( incrementRef4 + 1 ) % 5].renderer.enabled = true;
-					incrementRef4++;
+					chamberFrames[( frameStep + 1 ) % 5].renderer.enabled = true;
+					frameStep++;
 					yield return new WaitForSeconds(0.016f);
 					j++;
 				}
@@ -513,8 +513,8 @@ public class Mateba6Constructor : MonoBehaviour
 				int framesOSLength = framesOS.Length;
 				while ( k < framesOSLength ) {
 					framesOS[k].renderer.enabled = false;
-					chamberFramesOS[( incrementRef4 + 1 ) % 5].renderer.enabled = true;
-					incrementRef4++;
+					chamberFramesOS[( frameStep + 1 ) % 5].renderer.enabled = true;
+					frameStep++;
 					yield return new WaitForSeconds(0.016f);
 					k++;
 				}
@@ -859,12 +859,12 @@ public class Mateba6Constructor : MonoBehaviour
 					framesNormal[l].renderer.enabled = true;
 					l++;
 				}
-				int incrementRef1 = 0;
+				int k = 0;
 				GameObject[] framesOS = chamberFramesOS;
 				int framesOSLength = framesOS.Length;
-				while ( incrementRef1 < framesOSLength ) {
-					framesOS[incrementRef1].renderer.enabled = false;
-					incrementRef1++;
+				while ( k < framesOSLength ) {
+					framesOS[k].renderer.enabled = false;
+					k++;
 				}
 			}
 			gunBack.renderer.enabled = false;
@@ -1346,15 +1346,15 @@ public class Mateba6Constructor : MonoBehaviour
 					}
 					break;
 				}
-				int incrementRef2 = 0;
+				int frameStep = 0;
 				if ( viewNormal ) {
 					int i = 0;
 					GameObject[] frames = chamberFrames;
 					int frameLength = frames.Length;
 					while ( i < frameLength ) {
 						frames[i].renderer.enabled = false;
-						chamberFrames[( incrementRef2 + 1 ) % 5].renderer.enabled = true;
-						incrementRef2++;
+						chamberFrames[( frameStep + 1 ) % 5].renderer.enabled = true;
+						frameStep++;
 						yield return new WaitForSeconds(0.016f);
 						i++;
 					}
@@ -1365,8 +1365,8 @@ public class Mateba6Constructor : MonoBehaviour
 					int framesOSLength = framesOS.Length;
 					while ( j < framesOSLength ) {
 						framesOS[j].renderer.enabled = false;
-						chamberFramesOS[( incrementRef2 + 1 ) % 5].renderer.enabled = true;
-						incrementRef2++;
+						chamberFramesOS[( frameStep + 1 ) % 5].renderer.enabled = true;
+						frameStep++;
 						yield return new WaitForSeconds(0.016f);
 						j++;
 					}
@@ -1442,15 +1442,15 @@ public class Mateba6Constructor : MonoBehaviour
 				yield return new WaitForSeconds(0.005f);
 				Flash();
 				yield return new WaitForSeconds(0.045f);
-				int incrementRef3 = 0;
+				int frameStep = 0;
 				if ( viewNormal ) {
 					int i = 0;
 					GameObject[] frames = chamberFrames;
 					int frameLength = frames.Length;
 					while ( i < frameLength ) {
 						frames[i].renderer.enabled = false;
-						chamberFrames[( incrementRef3 + 1 ) % 5].renderer.enabled = true;
-						incrementRef3++;
+						chamberFrames[( frameStep + 1 ) % 5].renderer.enabled = true;
+						frameStep++;
 						yield return new WaitForSeconds(0.016f);
 						i++;
 					}
@@ -1461,8 +1461,8 @@ public class Mateba6Constructor : MonoBehaviour
 					int framesOSLength = framesOS.Length;
 					while ( j < framesOSLength ) {
 						framesOS[j].renderer.enabled = false;
-						chamberFramesOS[( incrementRef3 + 1 ) % 5].renderer.enabled = true;
-						incrementRef3++;
+						chamberFramesOS[( frameStep + 1 ) % 5].renderer.enabled = true;
+						frameStep++;
 						yield return new WaitForSeconds(0.016f);
 						j++;
 					}
