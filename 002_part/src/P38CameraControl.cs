@@ -53,9 +53,8 @@ public class P38CameraControl : MonoBehaviour
 				// ceiling.
 				if (this.transform.position.x >= 0.3303f)
 				{
-					float num2_ = 0.55f;
 					Vector3 vector2__ = this.transform.position;
-					vector2__.y = num2_;
+					vector2__.y = 0.55f;
 					this.transform.position = vector2__;
 				}
 				else
@@ -92,9 +91,8 @@ public class P38CameraControl : MonoBehaviour
 			vector3.x = num6;
 			this.transform.position = vector3;
 			// Y is fixed here, so the stick only pans sideways.
-			float num7 = 0.3999996f;
 			Vector3 vector3_ = this.transform.position;
-			vector3_.y = num7;
+			vector3_.y = 0.3999996f;
 			this.transform.position = vector3_;
 		}
 	}

@@ -52,9 +52,8 @@ public class PPSH41CameraControl : MonoBehaviour
                 transform.position = vector3;
                 // Height is forced every frame, so any vertical stick input only ever shifts x
                 // before being discarded.
-                float num = 0.3999996f;
                 Vector3 vector5 = transform.position;
-                vector5.y = num;
+                vector5.y = 0.3999996f;
                 transform.position = vector5;
             }
             else
@@ -63,9 +62,8 @@ public class PPSH41CameraControl : MonoBehaviour
                 Vector3 vector7 = transform.position;
                 vector7.x = x2;
                 transform.position = vector7;
-                float num2 = 0.3999996f;
                 Vector3 vector9 = transform.position;
-                vector9.y = num2;
+                vector9.y = 0.3999996f;
                 transform.position = vector9;
             }
         }
@@ -80,9 +78,8 @@ public class PPSH41CameraControl : MonoBehaviour
             Vector3 vector13 = transform.position;
             vector13.x = x3;
             transform.position = vector13;
-            float num3 = 0.3999996f;
             Vector3 vector15 = transform.position;
-            vector15.y = num3;
+            vector15.y = 0.3999996f;
             transform.position = vector15;
         }
     }

@@ -1015,8 +1015,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow animates only while the tutorial stays on step 4 and is on.
 		while (tutorialStep == 4 && isTutorialOn)

@@ -73,7 +73,6 @@ public class RigiWoodScript : MonoBehaviour
     /// </summary>
     public void DisconnectPiece(Transform disconnectThisTransform)
     {
-        bool flag = true;
         int statusIndex = 0;
         int index = 0;
         Transform[] array = this.connectionArray;
@@ -93,7 +92,7 @@ public class RigiWoodScript : MonoBehaviour
         bool[] boolArray = this.connectionStatus;
         for (int length = ((Array) boolArray).Length; num3 < length; ++num3)
         {
-            if (boolArray[num3] == flag)
+            if (boolArray[num3])
             {
                 ++num2;
                 num1 = statusIndex;

@@ -62,27 +62,20 @@ public class SKSCameraControl : MonoBehaviour
 				// Silenced or knife zoom gets its own horizontal limits.
 				float x = Mathf.Clamp(((Component)this).transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = ((Component)this).transform.position;
-				float num;
-				position.x = (num = x);
+				position.x = x;
 				position.y = 0.3999996f;
-				Vector3 vector3;
-				((Component)this).transform.position = (vector3 = position);
+				((Component)this).transform.position = position;
 				// Height is pinned here too, as in the other zoomed mode.
 				return;
 			}
 			float x2 = Mathf.Clamp(((Component)this).transform.position.x, -0.25f, 0.21f);
 			Vector3 position2 = ((Component)this).transform.position;
-			float num2;
-			position2.x = (num2 = x2);
-			Vector3 vector2;
-			((Component)this).transform.position = (vector2 = position2);
+			position2.x = x2;
+			((Component)this).transform.position = position2;
 			// Height is pinned after every move, so vertical stick input never changes y here.
-			float num3 = 0.3999996f;
 			Vector3 position3 = ((Component)this).transform.position;
-			float num4;
-			position3.y = (num4 = num3);
-			Vector3 vector4;
-			((Component)this).transform.position = (vector4 = position3);
+			position3.y = 0.3999996f;
+			((Component)this).transform.position = position3;
 		}
 		else if (silenced || knifeActive)
 		{
@@ -98,16 +91,11 @@ public class SKSCameraControl : MonoBehaviour
 			// These limits are tighter than either zoomed range.
 			float x3 = Mathf.Clamp(((Component)this).transform.position.x, -0.08f, 0.14f);
 			Vector3 position4 = ((Component)this).transform.position;
-			float num5;
-			position4.x = (num5 = x3);
-			Vector3 vector7;
-			((Component)this).transform.position = (vector7 = position4);
-			float num6 = 0.3999996f;
+			position4.x = x3;
+			((Component)this).transform.position = position4;
 			Vector3 position5 = ((Component)this).transform.position;
-			float num7;
-			position5.y = (num7 = num6);
-			Vector3 vector8;
-			((Component)this).transform.position = (vector8 = position5);
+			position5.y = 0.3999996f;
+			((Component)this).transform.position = position5;
 		}
 	}
 

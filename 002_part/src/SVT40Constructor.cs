@@ -684,8 +684,7 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
     /// </summary>
     public virtual System.Collections.IEnumerator AnimateArrow() {
         TutorialArrow.enabled = true;
-        UnityEngine.Transform arrowTransform = null;
-        arrowTransform = TutorialArrow.transform;
+        UnityEngine.Transform arrowTransform = TutorialArrow.transform;
         if (tutorialStep == 2) {
             while (tutorialStep == 2 && isTutorialOn == true) {
                 float arrowX = UnityEngine.Mathf.Lerp(arrowTransform.position.x, arrowDestination, UnityEngine.Time.deltaTime * 4 / slowMoFactor);

@@ -34,24 +34,15 @@ public class SW357CameraControl : MonoBehaviour {
 			// Scaling by frame time keeps movement per second the same at any frame rate.
 			vector *= Time.deltaTime;
 			transform.position = transform.position + vector * thumbstickDirection;
-			Vector3 position;
+			Vector3 position = this.transform.position;
+			position.x = Mathf.Clamp(this.transform.position.x, -0.222f, 0.231f);
+			this.transform.position = position;
 			position = this.transform.position;
-			float x;
-			position.x = x = Mathf.Clamp(this.transform.position.x, -0.222f, 0.231f);
-			Vector3 position2;
-			this.transform.position = position2 = position;
-			Vector3 position3;
-			position = this.transform.position;
-			float y;
 			// The lower bound rises with x, from 0.33 at x = -0.222 to about 0.481 at x = 0.231
 			// (0.33 + 0.453 / 3). The x clamp above must run first so this bound uses the clamped
 			// x.
-			position.y = y = Mathf.Clamp(this.transform.position.y, 0.33f + (this.transform.position.x + 0.222f) / 3f, 0.488f);
-			position3 = this.transform.position;
-			float z;
-			position3.y = z = y;
-			Vector3 position4;
-			this.transform.position = position4 = position3;
+			position.y = Mathf.Clamp(this.transform.position.y, 0.33f + (this.transform.position.x + 0.222f) / 3f, 0.488f);
+			this.transform.position = position;
 		}
 	}
 

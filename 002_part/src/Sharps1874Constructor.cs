@@ -498,8 +498,7 @@ public class Sharps1874Constructor : MonoBehaviour
 
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		if (paused)
 		{
 			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
@@ -660,9 +659,8 @@ public class Sharps1874Constructor : MonoBehaviour
 			hammerSoundHasTriggered = true;
 			// The slide is snapped to its fully pulled-back x so the visual stop matches the
 			// sound.
-			float num2 = -0.111f;
 			Vector3 position4 = slide.transform.position;
-			position4.x = num2;
+			position4.x = -0.111f;
 			slide.transform.position = position4;
 			audio.PlayOneShot(pullBack);
 			if (ammo > 0)
@@ -1138,8 +1136,7 @@ public class Sharps1874Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 3)
 		{
 			arrowAnimating = true;
@@ -1301,8 +1298,7 @@ public class Sharps1874Constructor : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit = default(RaycastHit);
-		bool num = Physics.Raycast(ray, out hit, 5f);
-		if (num)
+		if (Physics.Raycast(ray, out hit, 5f))
 		{
 			if (hit.collider.name == "LightControl")
 			{
@@ -1359,8 +1355,7 @@ public class Sharps1874Constructor : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit = default(RaycastHit);
-			bool num = Physics.Raycast(ray, out hit, 5f);
-			if (num)
+			if (Physics.Raycast(ray, out hit, 5f))
 			{
 				if (hit.collider.name == "FrontSightControl")
 				{
@@ -2007,8 +2002,7 @@ public class Sharps1874Constructor : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit = default(RaycastHit);
-		bool num = Physics.Raycast(ray, out hit, 5f);
-		if (num)
+		if (Physics.Raycast(ray, out hit, 5f))
 		{
 			// Lever drags are measured in world x from where the finger first touched the
 			// collider. A move of more than 0.05 units opens the lever, and one of less than -0.05
@@ -2120,18 +2114,16 @@ public class Sharps1874Constructor : MonoBehaviour
 			if (viewNormal)
 			{
 				TutorialArrow.transform.position = new Vector3(0.185f, 0.3498f, 0f);
-				float num = -0.0979f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = num;
+				localScale.x = -0.0979f;
 				TutorialArrow.transform.localScale = localScale;
 				arrowDestination = 0.393f;
 			}
 			else
 			{
 				TutorialArrow.transform.position = new Vector3(0.68f, 0.359f, 0f);
-				float num2 = 0.0979f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = num2;
+				localScale.x = 0.0979f;
 				TutorialArrow.transform.localScale = localScale;
 				arrowDestination = 0.454f;
 			}
@@ -2188,20 +2180,18 @@ public class Sharps1874Constructor : MonoBehaviour
 			if (viewNormal)
 			{
 				TutorialArrow.transform.position = new Vector3(0.345f, 0.3115f, 0f);
-				int num3 = 0;
 				Vector3 localScale = TutorialArrow.transform.localScale;
 				// Setting scale x to 0 collapses the arrow's width in the normal view for this
 				// step.
-				localScale.x = num3;
+				localScale.x = 0;
 				TutorialArrow.transform.localScale = localScale;
 				arrowDestination = 0.1463f;
 			}
 			else
 			{
 				TutorialArrow.transform.position = new Vector3(0.547f, 0.3165f, 0f);
-				float num4 = -0.2f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = num4;
+				localScale.x = -0.2f;
 				TutorialArrow.transform.localScale = localScale;
 				arrowDestination = 0.7365f;
 			}

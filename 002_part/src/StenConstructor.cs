@@ -355,9 +355,8 @@ public class StenConstructor : MonoBehaviour {
 			// empty.
 			if (slideCalc > (slideReturnPosition - .01f) && hammerSoundHasTriggered) {
 				hammerSoundHasTriggered = false;
-				float x = slideReturnPosition;
 				Vector3 v = slide.transform.position;
-				v.x = x;
+				v.x = slideReturnPosition;
 				slide.transform.position = v;
 				if (ammo > 0) {
 					chambered = true;
@@ -437,18 +436,16 @@ public class StenConstructor : MonoBehaviour {
 							topLockOffset = 0;
 							hammerSoundHasTriggered = false;
 							slideOffsetCalc = false;
-							float x = slideReturnPosition;
 							Vector3 v = slide.transform.position;
-							v.x = x;
+							v.x = slideReturnPosition;
 							slide.transform.position = v;
 						}
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
 					gunBody.animation.wrapMode = WrapMode.ClampForever;
-					float z = triggerReturnPosition;
 					Vector3 vec = trigger.transform.position;
-					vec.x = z;
+					vec.x = triggerReturnPosition;
 					trigger.transform.position = vec;
 				}
 			}
@@ -773,8 +770,7 @@ public class StenConstructor : MonoBehaviour {
 	
 	public virtual IEnumerator AnimateArrow() {
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		while(tutorialStep == 1 && isTutorialOn) {
 			// The Lerp step is divided by slowMoFactor so the arrow moves at the same real-time
@@ -1269,9 +1265,8 @@ public class StenConstructor : MonoBehaviour {
 				// The slide is only moved inside (-.135, return position). The cocked and rest
 				// positions are snapped exactly in Update.
 				if (slideCalc > -.135f && slideCalc < slideReturnPosition) {
-					float x = slideCalc;
 					Vector3 v = slide.transform.position;
-					v.x = x;
+					v.x = slideCalc;
 					slide.transform.position = v;
 				}
 				

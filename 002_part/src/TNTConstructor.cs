@@ -359,8 +359,7 @@ public class TNTConstructor : MonoBehaviour
     public virtual IEnumerator AnimateArrow()
     {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = null;
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         // The loop ends by itself once the step moves past 2 or the tutorial is switched off. Each
         // pass eases the arrow a quarter of the remaining distance per second of frame time toward
         // arrowDestination.
@@ -469,12 +468,9 @@ public class TNTConstructor : MonoBehaviour
         {
             flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, i));
             {
-                int _72 = 0;
-                Color _73 = default(Color);
                 Color _74 = guiPanel.color;
-                float _75;
-                _74.a = _75 = _72;
-                guiPanel.color = _73 = _74;
+                _74.a = 0;
+                guiPanel.color = _74;
             }
             yield return new WaitForSeconds(0.032f);
         }
@@ -489,12 +485,9 @@ public class TNTConstructor : MonoBehaviour
         {
             flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, i));
             {
-                float _67 = default(float);
-                Color _68 = default(Color);
                 Color _69 = guiPanel.color;
-                float _70;
-                _69.a = _70 = _67 = Mathf.Abs(0.5f - i);
-                guiPanel.color = _68 = _69;
+                _69.a = Mathf.Abs(0.5f - i);
+                guiPanel.color = _69;
             }
             yield return new WaitForSeconds(0.032f);
         }
@@ -529,15 +522,13 @@ public class TNTConstructor : MonoBehaviour
                         // finger at 0.03 puts the match at 0.0.
                         float _65 = matchReturnPosition.x + hit.point.x - matchOffset.x;
                         Vector3 _66 = matchTransform.position;
-                        float _67;
-                        _66.x = _67 = _65;
+                        _66.x = _65;
                         matchTransform.position = _66;
                     }
                     {
                         float _63 = matchReturnPosition.y + hit.point.y - matchOffset.y;
                         Vector3 _64 = matchTransform.position;
-                        float _65;
-                        _64.y = _65 = _63;
+                        _64.y = _63;
                         matchTransform.position = _64;
                     }
                     // Left of x -0.023, a lit match is pulled toward the camera. For example, x
@@ -549,8 +540,7 @@ public class TNTConstructor : MonoBehaviour
                         {
                             float _54 = Mathf.Clamp(-1.82f - (3.8f * (matchTransform.position.x + 0.023f)), -1.82f, -1.65f);
                             Vector3 _55 = matchTransform.position;
-                            float _56;
-                            _55.z = _56 = _54;
+                            _55.z = _54;
                             matchTransform.position = _55;
                         }
                     }
@@ -741,10 +731,8 @@ public class TNTConstructor : MonoBehaviour
                     tutorialText.texture = tutorialStep2;
                     {
                         // The arrow is reset to its start height before animating toward 0.87.
-                        float _48 = 0.5948f;
                         Vector3 _49 = TutorialArrow.transform.position;
-                        float _50;
-                        _49.y = _50 = _48;
+                        _49.y = 0.5948f;
                         TutorialArrow.transform.position = _49;
                     }
                     arrowDestination = 0.87f;
@@ -760,10 +748,8 @@ public class TNTConstructor : MonoBehaviour
                     tutorialText.texture = tutorialStep3;
                     TutorialArrow.enabled = false;
                     {
-                        float _39 = 0.5948f;
                         Vector3 _40 = TutorialArrow.transform.position;
-                        float _41;
-                        _40.y = _41 = _39;
+                        _40.y = 0.5948f;
                         TutorialArrow.transform.position = _40;
                     }
                     break;
@@ -796,24 +782,18 @@ public class TNTConstructor : MonoBehaviour
         for (float i = 0.5f; i > 0; i -= 0.025f)
         {
             {
-                float _35 = default(float);
-                Color _36 = default(Color);
                 Color _37 = fadeOut.color;
-                float _38;
-                _37.a = _38 = _35 = i;
-                fadeOut.color = _36 = _37;
+                _37.a = i;
+                fadeOut.color = _37;
             }
 
             yield return null;
         }
         fadeOut.enabled = false;
         {
-            float _32 = 0.5f;
-            Color _33 = default(Color);
             Color _34 = fadeOut.color;
-            float _35;
-            _34.a = _35 = _32;
-            fadeOut.color = _33 = _34;
+            _34.a = 0.5f;
+            fadeOut.color = _34;
         }
     }
 
@@ -822,33 +802,24 @@ public class TNTConstructor : MonoBehaviour
         {
             // Alpha is set to 0 before enabling so the texture does not flash at its old alpha for
             // a frame.
-            int _29 = 0;
-            Color _30 = default(Color);
             Color _31 = fadeIn.color;
-            float _32;
-            _31.a = _32 = _29;
-            fadeIn.color = _30 = _31;
+            _31.a = 0;
+            fadeIn.color = _31;
         }
         fadeIn.enabled = true;
         for (float i = 0; i < 0.5f; i += 0.025f)
         {
             {
-                float _25 = default(float);
-                Color _26 = default(Color);
                 Color _27 = fadeIn.color;
-                float _28;
-                _27.a = _28 = _25 = i;
-                fadeIn.color = _26 = _27;
+                _27.a = i;
+                fadeIn.color = _27;
             }
             yield return null;
         }
         {
-            float _22 = 0.5f;
-            Color _23 = default(Color);
             Color _24 = fadeIn.color;
-            float _25;
-            _24.a = _25 = _22;
-            fadeIn.color = _23 = _24;
+            _24.a = 0.5f;
+            fadeIn.color = _24;
         }
     }
 

@@ -936,8 +936,7 @@ public class Tar21Constructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator  AnimateArrow() {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = default(Transform);
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
         while (tutorialStep == 1 && isTutorialOn == true) {
             float moveX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);

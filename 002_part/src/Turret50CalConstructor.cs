@@ -1055,8 +1055,7 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator AnimateArrow()
     {
         TutorialArrow.guiTexture.enabled = true;
-        Transform arrowTransform = null;
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
 	    if(tutorialStep == 1)
 	    {
             arrowAnimating = true;
@@ -1088,8 +1087,7 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator AnimateArrowVertical()
     {
         TutorialArrowVertical.guiTexture.enabled = true;
-        Transform arrowTransformVertical = null;
-        arrowTransformVertical = TutorialArrowVertical.transform;
+        Transform arrowTransformVertical = TutorialArrowVertical.transform;
         if (tutorialStep == 4)
         {
             arrowAnimatingVertical = true;
@@ -1264,9 +1262,8 @@ public class Turret50CalConstructor : MonoBehaviour
                     if (viewNormal == true)
                     {
                         ammoChainHider.renderer.enabled = true;
-                        float y = ammoChainLoadingPosition;                  
                         Vector3 changeable = ammoChainLoad.transform.localPosition;
-                        changeable.y = y;
+                        changeable.y = ammoChainLoadingPosition;
                         ammoChainLoad.transform.localPosition = changeable;
                         ammoChainLoad.renderer.enabled = true;
                     }
@@ -1657,9 +1654,8 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator OpenLid()
     {
         lidOpen = true;
-        float y1 = -11.8f;
         Vector3 changeable = lidControlCollider.transform.localPosition;
-        changeable.y = y1;
+        changeable.y = -11.8f;
         lidControlCollider.transform.localPosition = changeable;
         ammoControlCollider.active = true;
         int i = 0;
@@ -1683,9 +1679,8 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator CloseLid()
     {
         lidOpen = false;
-        float y = -11.77f;
         Vector3 changeable = lidControlCollider.transform.localPosition;
-        changeable.y = y;
+        changeable.y = -11.77f;
         lidControlCollider.transform.localPosition = changeable;
         int i = lidFrames.Length - 1;
         // Plays the lid frames in reverse: show frame i, hide frame i+1, ending on frame 0.
@@ -1701,9 +1696,8 @@ public class Turret50CalConstructor : MonoBehaviour
     public virtual IEnumerator GetNewAmmo()
     {
             audio.PlayOneShot(ammoBoxDrop);
-            float y = ammoChainLoadingPosition;                  
             Vector3 changeable = ammoChainLoad.transform.localPosition;
-            changeable.y = y;
+            changeable.y = ammoChainLoadingPosition;
             ammoChainLoad.transform.localPosition = changeable;
             lidControlCollider.active = false; 
             if (viewNormal == true)

@@ -469,8 +469,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		this.slowMoGUI.enabled = false;
 		this.unlimitedAmmoGUI.enabled = false;
 		this.thumbstickControlGUI.enabled = false;
-		float num = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-		if (num == -1f)
+		if (UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection") == -1f)
 		{
 			this.cameraControlScript.thumbstickDirection = -1f;
 			this.thumbstickControlGUI.texture = this.invertedControlTexture;
@@ -534,7 +533,6 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// Camera easing runs every frame. The rate is divided by slowMoFactor (0.25 in slow
 		// motion), so the camera keeps its real-time speed while Time.deltaTime shrinks.
 		if (this.zoomedIn)
@@ -543,8 +541,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			{
 				float z = UnityEngine.Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, UnityEngine.Time.deltaTime * 25f / this.slowMoFactor);
 				UnityEngine.Vector3 vector = this.cameraTransform.position;
-				float num = z;
-				vector.z = num;
+				vector.z = z;
 				this.cameraTransform.position = vector;
 			}
 		}
@@ -563,7 +560,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		}
 		// Slide pulled past -0.105 counts as fully racked. hammerSoundHasTriggered latches this so
 		// it runs once per pull and not on every frame the finger holds it back.
-		if (this.userSliding == flag && this.slideCalc < -0.105f && !this.hammerSoundHasTriggered)
+		if (this.userSliding && this.slideCalc < -0.105f && !this.hammerSoundHasTriggered)
 		{
 			this.isCocked = true;
 			if (this.decockerUp)
@@ -572,10 +569,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			}
 			// Snaps the slide to its hard rear stop at -0.109, the same lower bound SlideTouch
 			// clamps against.
-			float x = -0.109f;
 			UnityEngine.Vector3 slidePosition = this.slide.transform.position;
-			float num2 = x;
-			slidePosition.x = num2;
+			slidePosition.x = -0.109f;
 			this.slide.transform.position = slidePosition;
 			this.audio.PlayOneShot(this.pullBack);
 			this.hammerSoundHasTriggered = true;
@@ -645,7 +640,7 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.GUIFireButton.texture = this.fireButtonInactiveGUI;
 				if (!this.isSettingsMenu)
 				{
-					if (this.userSliding == flag)
+					if (this.userSliding)
 					{
 						// Release volume scales with how far the slide was drawn. Example:
 						// slideCalc -0.04 gives 0.04 / 0.08 = 0.5 volume; anything past 0.08 plays
@@ -688,10 +683,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						{
 							this.hammerSoundHasTriggered = false;
 							this.slideOffsetCalc = false;
-							float x = this.slideReturnPosition;
 							UnityEngine.Vector3 vector = this.slide.transform.position;
-							float num2 = x;
-							vector.x = num2;
+							vector.x = this.slideReturnPosition;
 							this.slide.transform.position = vector;
 							// The decocker and hammer colliders were switched off when the slide
 							// grab began so the slide drag could not hit them; they come back on
@@ -711,10 +704,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					{
 						this.StartCoroutine_Auto(this.ReleaseHammer());
 					}
-					float x2 = this.localTriggerReturnPosition;
 					UnityEngine.Vector3 vector2 = this.trigger.transform.localPosition;
-					float num3 = x2;
-					vector2.x = num3;
+					vector2.x = this.localTriggerReturnPosition;
 					this.trigger.transform.localPosition = vector2;
 				}
 			}
@@ -746,10 +737,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		this.slideOffsetCalc = false;
 		this.gunBody.animation.Play("SlideReturn");
 		yield return new UnityEngine.WaitForSeconds(0.1f * this.slowMoFactor);
-		float x = this.slideReturnPosition;
 		UnityEngine.Vector3 vector = this.slide.transform.position;
-		float num = x;
-		vector.x = num;
+		vector.x = this.slideReturnPosition;
 		this.slide.transform.position = vector;
 		this.decockerControlCollider.active = true;
 		this.hammerControlCollider.active = true;
@@ -1242,10 +1231,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			{
 				this.TutorialStep(this.tutorialStep);
 			}
-			int y = 180;
 			UnityEngine.Vector3 vector = this.mainCamera.transform.localEulerAngles;
-			float num = y;
-			vector.y = num;
+			vector.y = 180;
 			this.mainCamera.transform.localEulerAngles = vector;
 			this.viewDifferentOffset = 3.5f;
 			this.viewHeightJumpOffset = 0f;
@@ -1285,10 +1272,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.TutorialStep(this.tutorialStep);
 			}
 			this.clipIndicator.transform.localScale = new UnityEngine.Vector3(0f, 0f, 1f);
-			int y = 0;
 			UnityEngine.Vector3 vector2 = this.mainCamera.transform.localEulerAngles;
-			float num2 = y;
-			vector2.y = num2;
+			vector2.y = 0;
 			this.mainCamera.transform.localEulerAngles = vector2;
 			this.viewDifferentOffset = 0f;
 			this.viewHeightJumpOffset = 0f;
@@ -1455,10 +1440,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			this.tutorialText.enabled = false;
 			this.TutorialArrow.enabled = false;
 			this.GUITutorialButton.texture = this.tutorialButtonInactiveGUI;
-			float x = 0.5f;
 			UnityEngine.Vector3 vector = this.TutorialArrow.transform.position;
-			float num = x;
-			vector.x = num;
+			vector.x = 0.5f;
 			this.TutorialArrow.transform.position = vector;
 			this.TutorialTrigger.enabled = false;
 			this.TutorialSafety.enabled = false;
@@ -1468,16 +1451,14 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		this.TutorialArrow.enabled = true;
-		UnityEngine.Transform arrowTransform = null;
-		arrowTransform = this.TutorialArrow.transform;
+		UnityEngine.Transform arrowTransform = this.TutorialArrow.transform;
 		// The loop stops by itself once tutorialStep leaves 1 or the tutorial is closed; nothing
 		// else cancels it.
 		while (this.tutorialStep == 1 && this.isTutorialOn)
 		{
 			float num = UnityEngine.Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, UnityEngine.Time.deltaTime * 4f / this.slowMoFactor);
 			UnityEngine.Vector3 vector = arrowTransform.position;
-			float num2 = num;
-			vector.x = num2;
+			vector.x = num;
 			arrowTransform.position = vector;
 			yield return new UnityEngine.WaitForSeconds(0.016f);
 		}
@@ -1725,19 +1706,15 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						}
 						this.hammerSoundHasTriggered = true;
 						this.isCocked = true;
-						int z = 0;
 						UnityEngine.Vector3 vector = this.slideRelease.transform.localEulerAngles;
-						float num2 = z;
-						vector.z = num2;
+						vector.z = 0;
 						this.slideRelease.transform.localEulerAngles = vector;
 						this.topLock = false;
 						this.topLockOffset = 0f;
 						this.audio.PlayOneShot(this.letGo);
 						this.gunBody.animation.Play("HammerBack");
-						float x = this.slideReturnPosition;
 						UnityEngine.Vector3 vector2 = this.slide.transform.position;
-						float num3 = x;
-						vector2.x = num3;
+						vector2.x = this.slideReturnPosition;
 						this.slide.transform.position = vector2;
 						this.decockerControlCollider.active = true;
 						this.hammerControlCollider.active = true;
@@ -1807,10 +1784,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			// slide.
 			this.topLockOffset = 0.31f;
 			this.TutorialStep(4);
-			int x = -15;
 			UnityEngine.Vector3 vector = this.slideRelease.transform.localEulerAngles;
-			float num = x;
-			vector.z = num;
+			vector.z = -15;
 			this.slideRelease.transform.localEulerAngles = vector;
 			this.decockerControlCollider.active = true;
 			this.hammerControlCollider.active = true;
@@ -2213,10 +2188,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					this.slideOffsetCalc = true;
 					if (this.topLock)
 					{
-						int z = 0;
 						UnityEngine.Vector3 vector = this.slideRelease.transform.localEulerAngles;
-						float num = z;
-						vector.z = num;
+						vector.z = 0;
 						this.slideRelease.transform.localEulerAngles = vector;
 					}
 				}
@@ -2227,10 +2200,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				// outside that range the slide holds its last position.
 				if (this.slideCalc > -0.109f && this.slideCalc < this.slideReturnPosition)
 				{
-					float x = this.slideCalc;
 					UnityEngine.Vector3 vector2 = this.slide.transform.position;
-					float num2 = x;
-					vector2.x = num2;
+					vector2.x = this.slideCalc;
 					this.slide.transform.position = vector2;
 				}
 				this.userSliding = true;
@@ -2248,10 +2219,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.triggerCalc = this.triggerReturnPosition + (raycastHit.point.x - this.triggerOffset) / 2f;
 				if (this.triggerCalc > -0.045f && this.triggerCalc < this.triggerReturnPosition)
 				{
-					float x2 = this.triggerCalc;
 					UnityEngine.Vector3 vector3 = this.trigger.transform.position;
-					float num3 = x2;
-					vector3.x = num3;
+					vector3.x = this.triggerCalc;
 					this.trigger.transform.position = vector3;
 				}
 				// Past -0.046 the trigger breaks. triggerPulledBack latches so one pull fires
@@ -2376,10 +2345,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 							this.tutorialStep = 5;
 							this.tutorialText.texture = this.tutorialStep5;
 							this.TutorialArrow.enabled = false;
-							float x = 0.5f;
 							UnityEngine.Vector3 vector = this.TutorialArrow.transform.position;
-							float num2 = x;
-							vector.x = num2;
+							vector.x = 0.5f;
 							this.TutorialArrow.transform.position = vector;
 							this.TutorialTrigger.enabled = false;
 						}
@@ -2389,10 +2356,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						this.tutorialStep = 4;
 						this.tutorialText.texture = this.tutorialStep4;
 						this.TutorialArrow.enabled = false;
-						float x2 = 0.5f;
 						UnityEngine.Vector3 vector2 = this.TutorialArrow.transform.position;
-						float num3 = x2;
-						vector2.x = num3;
+						vector2.x = 0.5f;
 						this.TutorialArrow.transform.position = vector2;
 						this.TutorialTrigger.enabled = false;
 					}
@@ -2403,10 +2368,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					this.firstBulletFired = false;
 					this.tutorialText.texture = this.tutorialStep3;
 					this.TutorialArrow.enabled = false;
-					float x3 = 0.5f;
 					UnityEngine.Vector3 vector3 = this.TutorialArrow.transform.position;
-					float num4 = x3;
-					vector3.x = num4;
+					vector3.x = 0.5f;
 					this.TutorialArrow.transform.position = vector3;
 					if (this.viewNormal)
 					{
@@ -2431,10 +2394,8 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.tutorialStep = 2;
 				this.tutorialText.texture = this.tutorialStep2;
 				this.TutorialArrow.enabled = false;
-				float x4 = 0.5f;
 				UnityEngine.Vector3 vector4 = this.TutorialArrow.transform.position;
-				float num5 = x4;
-				vector4.x = num5;
+				vector4.x = 0.5f;
 				this.TutorialArrow.transform.position = vector4;
 				this.TutorialTrigger.enabled = false;
 			}
@@ -2449,18 +2410,15 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.arrowDestination = 0.12f;
 				int scaleX = 0;
 				UnityEngine.Vector3 vector5 = this.TutorialArrow.transform.localScale;
-				float num6 = scaleX;
-				vector5.x = num6;
+				vector5.x = scaleX;
 				this.TutorialArrow.transform.localScale = vector5;
 			}
 			else
 			{
 				this.TutorialArrow.transform.position = new UnityEngine.Vector3(0.3763f, 0.7622f, 0f);
 				this.arrowDestination = 0.76f;
-				float x5 = -0.2f;
 				UnityEngine.Vector3 vector6 = this.TutorialArrow.transform.localScale;
-				float num7 = x5;
-				vector6.x = num7;
+				vector6.x = -0.2f;
 				this.TutorialArrow.transform.localScale = vector6;
 			}
 			this.TutorialTrigger.enabled = false;
@@ -2481,18 +2439,14 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		// hidden so the next show starts visible.
 		for (float i = 0.5f; i > 0f; i -= 0.025f)
 		{
-			float num = i;
 			UnityEngine.Color color = this.TutorialTrigger.color;
-			float num2 = num;
-			color.a = num2;
+			color.a = i;
 			this.TutorialTrigger.color = color;
 			yield return null;
 		}
 		this.TutorialTrigger.enabled = false;
-		float x = 0.5f;
 		UnityEngine.Color color2 = this.TutorialTrigger.color;
-		float num3 = x;
-		color2.a = num3;
+		color2.a = 0.5f;
 		this.TutorialTrigger.color = color2;
 		yield break;
 	}
@@ -2501,23 +2455,18 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	{
 		int startAlpha = 0;
 		UnityEngine.Color color = fadeIn.color;
-		float num = startAlpha;
-		color.a = num;
+		color.a = startAlpha;
 		fadeIn.color = color;
 		fadeIn.enabled = true;
 		for (float i = 0f; i < 0.5f; i += 0.025f)
 		{
-			float num2 = i;
 			UnityEngine.Color color2 = fadeIn.color;
-			float num3 = num2;
-			color2.a = num3;
+			color2.a = i;
 			fadeIn.color = color2;
 			yield return null;
 		}
-		float x = 0.5f;
 		UnityEngine.Color color3 = fadeIn.color;
-		float num4 = x;
-		color3.a = num4;
+		color3.a = 0.5f;
 		fadeIn.color = color3;
 		yield break;
 	}
@@ -2526,18 +2475,14 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	{
 		for (float i = 0.5f; i > 0f; i -= 0.025f)
 		{
-			float num = i;
 			UnityEngine.Color color = fadeOut.color;
-			float num2 = num;
-			color.a = num2;
+			color.a = i;
 			fadeOut.color = color;
 			yield return null;
 		}
 		fadeOut.enabled = false;
-		float x = 0.5f;
 		UnityEngine.Color color2 = fadeOut.color;
-		float num3 = x;
-		color2.a = num3;
+		color2.a = 0.5f;
 		fadeOut.color = color2;
 		yield break;
 	}

@@ -1235,8 +1235,7 @@ public class UziConstructor : MonoBehaviour
     public virtual IEnumerator AnimateArrow()
     {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = default(Transform);
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
         while (tutorialStep == 1 && isTutorialOn)
             {

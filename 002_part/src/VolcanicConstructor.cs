@@ -487,8 +487,7 @@ public class VolcanicConstructor : MonoBehaviour
 
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		if (paused)
 		{
 			// Allows a two-minute pause (120000 ms) to continue the same analytics session instead
 			// of starting a new one.
@@ -519,8 +518,7 @@ public class VolcanicConstructor : MonoBehaviour
 		unlimitedAmmoGUI.guiTexture.enabled = false;
 		thumbstickControlGUI.guiTexture.enabled = false;
 		// GetFloat returns 0 when no setting is saved, so a first run uses the regular direction.
-		float num = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (num == -1f)
+		if (PlayerPrefs.GetFloat("thumbstickDirection") == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
@@ -729,9 +727,8 @@ public class VolcanicConstructor : MonoBehaviour
 					}
 					// Restores ClampForever, which a trigger drag had set to Once.
 					gunBody.animation.wrapMode = WrapMode.ClampForever;
-					float num2 = localTriggerReturnPosition;
 					Vector3 localPosition = trigger.transform.localPosition;
-					localPosition.x = num2;
+					localPosition.x = localTriggerReturnPosition;
 					trigger.transform.localPosition = localPosition;
 				}
 			}
@@ -1233,9 +1230,8 @@ public class VolcanicConstructor : MonoBehaviour
 			GUITutorialButton.guiTexture.texture = tutorialButtonInactiveGUI;
 			tutorialText.guiTexture.enabled = false;
 			TutorialArrow.guiTexture.enabled = false;
-			float num = (float)0.5;
 			Vector3 position = TutorialArrow.transform.position;
-			position.x = num;
+			position.x = (float)0.5;
 			TutorialArrow.transform.position = position;
 			TutorialTrigger.guiTexture.enabled = false;
 			TutorialSafety.guiTexture.enabled = false;
@@ -1246,8 +1242,7 @@ public class VolcanicConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;
@@ -1281,8 +1276,7 @@ public class VolcanicConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrowVertical()
 	{
 		TutorialArrowVertical.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrowVertical.transform;
+		Transform arrowTransform = TutorialArrowVertical.transform;
 		if (tutorialStep == 5)
 		{
 			arrowAnimatingVertical = true;
@@ -1482,9 +1476,8 @@ public class VolcanicConstructor : MonoBehaviour
 					topLockOffset = 0;
 					audio.PlayOneShot(letGo);
 					gunBody.animation.Play("idle");
-					float x = slideReturnPosition;
 					Vector3 position = slideTransform.position;
-					position.x = x;
+					position.x = slideReturnPosition;
 					slideTransform.position = position;
 					hammerControlCollider.active = true;
 					gunBody.animation.wrapMode = WrapMode.ClampForever;
@@ -1732,9 +1725,8 @@ public class VolcanicConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void MoveSlideTo(object newPosition)
 	{
-		object obj = newPosition;
 		Vector3 position = slideTransform.position;
-		position.x = RuntimeServices.UnboxSingle(obj);
+		position.x = RuntimeServices.UnboxSingle(newPosition);
 		slideTransform.position = position;
 	}
 
@@ -2298,9 +2290,8 @@ public class VolcanicConstructor : MonoBehaviour
 			firstBulletFired = false;
 			tutorialText.guiTexture.texture = tutorialStep3;
 			TutorialArrow.guiTexture.enabled = false;
-			float num3 = (float)0.5;
 			Vector3 position = TutorialArrow.transform.position;
-			position.x = num3;
+			position.x = (float)0.5;
 			TutorialArrow.transform.position = position;
 			if (viewNormal)
 			{

@@ -1094,8 +1094,7 @@ public class glock18constructor : MonoBehaviour
     public virtual System.Collections.IEnumerator AnimateArrow()
     {
         this.TutorialArrow.enabled = true;
-        Transform arrowTransform = null;
-        arrowTransform = this.TutorialArrow.transform;
+        Transform arrowTransform = this.TutorialArrow.transform;
         while(this.tutorialStep == 1 && this.isTutorialOn == true)
         {
             var arrowPosition = arrowTransform.position;

@@ -7,8 +7,7 @@ public partial class gunrack4constructor : MonoBehaviour
 {
     public virtual IEnumerator AnimateWhatsNewButton()
     {
-        Transform whatsNewButtonTransform = default(Transform);
-        whatsNewButtonTransform = whatsNewButton.transform;
+        Transform whatsNewButtonTransform = whatsNewButton.transform;
         while (whatsNewButtonTransform.position.y != 0.895f)
         {
             Vector3 position = whatsNewButtonTransform.position;
@@ -267,8 +266,7 @@ public partial class gunrack4constructor : MonoBehaviour
         if ((currentPage == 0f && !autoScrollHold && !isTitleScreen) && !isDisclaimerScreen)
         {
             productsMoving = true;
-            int num = ((productScrollingStopNumber + 3) % (highestProductStopNumber + 1));
-            productScrollingStopNumber = num;
+            productScrollingStopNumber = ((productScrollingStopNumber + 3) % (highestProductStopNumber + 1));
         }
     }
 
@@ -294,9 +292,8 @@ public partial class gunrack4constructor : MonoBehaviour
     public virtual void PauseAutoScroll()
     {
         autoScrollHoldPurchase = true;
-        int num = 0;
         Vector3 vector = inAppParent.transform.localPosition;
-        vector.x = num;
+        vector.x = 0;
         inAppParent.transform.localPosition = vector;
         inAppScrollingStopNumber = 11;
     }
