@@ -32,14 +32,14 @@ public class MosinNagantCameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Scales by the larger axis magnitude, so a diagonal push of (0.6, 0.8) moves at speed
             // * 0.8 rather than its length.
-            vector *= (speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x));
-            vector *= Time.deltaTime;
+            direction *= (speed * ((absJoyPos.x <= absJoyPos.y) ? absJoyPos.y : absJoyPos.x));
+            direction *= Time.deltaTime;
             // A thumbstickDirection of -1 would invert panning; Start always leaves it at 1.
-            transform.position = transform.position + vector * thumbstickDirection;
+            transform.position = transform.position + direction * thumbstickDirection;
             if (silenced || knifeActive)
             {
                 // The silenced weapon and knife allow panning further right (0.35) than the rifle
@@ -56,11 +56,11 @@ public class MosinNagantCameraControl : MonoBehaviour
         }
         else if (silenced || knifeActive)
         {
-            Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 vector3 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-            vector *= (speed * ((vector3.x <= vector3.y) ? vector3.y : vector3.x));
-            vector *= Time.deltaTime;
-            transform.position = transform.position + vector * thumbstickDirection;
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            direction *= (speed * ((absJoyPos.x <= absJoyPos.y) ? absJoyPos.y : absJoyPos.x));
+            direction *= Time.deltaTime;
+            transform.position = transform.position + direction * thumbstickDirection;
             // The X clamp is skipped while followingGrenade is set, so the view can leave these
             // limits then.
             if (!followingGrenade) transform.position = WithX(transform.position, Mathf.Clamp(transform.position.x, -0.08f, 0.18f));

@@ -42,13 +42,13 @@ public class NavyFlintlockCameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scales by the larger stick axis, so a full push on either axis gives full speed and
 			// a half push gives half.
-			vector *= speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
-			transform.position += vector * thumbstickDirection;
+			direction *= speed * ((absJoyPos.x <= absJoyPos.y) ? absJoyPos.y : absJoyPos.x);
+			direction *= Time.deltaTime;
+			transform.position += direction * thumbstickDirection;
 			float clampedX = Mathf.Clamp(transform.position.x, -0.222f, 0.231f);
 			Vector3 position = transform.position;
 			position.x = clampedX;

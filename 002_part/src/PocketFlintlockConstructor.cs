@@ -176,8 +176,8 @@ public class PocketFlintlockConstructor : MonoBehaviour
 		// The shell number sets ammo and shellsInChamber directly. It also marks the lowest
 		// position that is still false as filled, so positions fill from 1 upward, whatever
 		// shellRef was.
-		int p3 = shellRef;
-		if (p3 == 1)
+		int shellIndex = shellRef;
+		if (shellIndex == 1)
 		{
 			clipIndicator.guiTexture.texture = ammo1;
 			load1.active = false;
@@ -185,7 +185,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 			shellsInChamber = 1;
 			position1 = true;
 		}
-		else if (p3 == 2)
+		else if (shellIndex == 2)
 		{
 			clipIndicator.guiTexture.texture = ammo2;
 			load2.active = false;
@@ -200,7 +200,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				position1 = true;
 			}
 		}
-		else if (p3 == 3)
+		else if (shellIndex == 3)
 		{
 			clipIndicator.guiTexture.texture = ammo3;
 			load3.active = false;
@@ -222,7 +222,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				position1 = true;
 			}
 		}
-		else if (p3 == 4)
+		else if (shellIndex == 4)
 		{
 			clipIndicator.guiTexture.texture = ammo4;
 			load4.active = false;
@@ -251,7 +251,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				position1 = true;
 			}
 		}
-		else if (p3 == 5)
+		else if (shellIndex == 5)
 		{
 			clipIndicator.guiTexture.texture = ammo5;
 			load5.active = false;
@@ -287,7 +287,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				position1 = true;
 			}
 		}
-		else if (p3 == 6)
+		else if (shellIndex == 6)
 		{
 			clipIndicator.guiTexture.texture = ammo6;
 			load6.active = false;
@@ -598,13 +598,13 @@ public class PocketFlintlockConstructor : MonoBehaviour
 			}
 			// Counts the field of view down by 1 from 27.75 while it is above 19, which takes 9
 			// frames, then snaps to 18.25.
-			float i4 = 27.75f;
-			while (i4 > 19f)
+			float fov = 27.75f;
+			while (fov > 19f)
 			{
-				mainCamera.fieldOfView = i4;
+				mainCamera.fieldOfView = fov;
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition, Time.deltaTime * 25 / slowMoFactor);
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				i4 -= 1;
+				fov -= 1;
 			}
 			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
@@ -622,13 +622,13 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 				// Zooming out past normal while silenced: the view widens from 9 to 26 in steps,
 				// then snaps to 27.75, and the camera shifts 0.23 to the side.
-				float i3 = 9f;
-				while (i3 < 27f)
+				float fov = 9f;
+				while (fov < 27f)
 				{
-					mainCamera.fieldOfView = i3;
+					mainCamera.fieldOfView = fov;
 					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, 0f), Time.deltaTime * 25 / slowMoFactor);
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
-					i3 += 1;
+					fov += 1;
 				}
 				mainCamera.fieldOfView = 27.75f;
 				zooming = false;
@@ -640,12 +640,12 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				cameraControlScript.zoomedIn = false;
 				 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 				GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-				float i2 = 9f;
-				while (i2 < 18f)
+				float fov = 9f;
+				while (fov < 18f)
 				{
-					mainCamera.fieldOfView = i2;
+					mainCamera.fieldOfView = fov;
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
-					i2 += 1;
+					fov += 1;
 				}
 				mainCamera.fieldOfView = 18.25f;
 				reloadControlCollider.transform.position = reloadColliderPosition;
@@ -663,14 +663,14 @@ public class PocketFlintlockConstructor : MonoBehaviour
 			cameraControlScript.zoomedIn = true;
 			 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
-			float i = 18.2f;
+			float fov = 18.2f;
 			// 18.2 to 10.2 in 9 frames, then the view snaps to 9.175.
-			while (i > 10f)
+			while (fov > 10f)
 			{
-				mainCamera.fieldOfView = i;
+				mainCamera.fieldOfView = fov;
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.16f, -0.042f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				i -= 1;
+				fov -= 1;
 			}
 			mainCamera.fieldOfView = 9.175f;
 			// While zoomed in, the reload collider is raised 0.09 to match the closer view. It
@@ -688,15 +688,15 @@ public class PocketFlintlockConstructor : MonoBehaviour
 		cameraControlScript.zoomedIn = false;
 		cameraControlScript.zoomedOut = true;
 		 cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
-		float i3 = 18.25f;
-		while (i3 < 27f)
+		float fov = 18.25f;
+		while (fov < 27f)
 		{
-			mainCamera.fieldOfView = i3;
+			mainCamera.fieldOfView = fov;
 			// This lerp is not divided by slowMoFactor, so in slow motion it moves four times
 			// slower than the other camera lerps.
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, 0f), Time.deltaTime * 25);
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
-			i3 += 1;
+			fov += 1;
 		}
 		mainCamera.fieldOfView = 27.75f;
 		zooming = false;
@@ -1115,8 +1115,8 @@ public class PocketFlintlockConstructor : MonoBehaviour
 			{
 				reloadCounter++;
 			}
-			float ii = 0f;
-			while (ii < reloadCounter)
+			float loaded = 0f;
+			while (loaded < reloadCounter)
 			{
 				if (!isSlowMo)
 				{
@@ -1140,40 +1140,40 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				// ammo is raised first and the new count picks which shell to animate. Starting at
 				// 4 with two empty positions animates load5 and then load6.
 				ammo++;
-				int p7 = ammo;
-				if (p7 == 1)
+				int ammoCount = ammo;
+				if (ammoCount == 1)
 				{
 					StartCoroutine_Auto(AnimateShell(load1, 1));
 					powderLoaded1 = true;
 				}
-				else if (p7 == 2)
+				else if (ammoCount == 2)
 				{
 					StartCoroutine_Auto(AnimateShell(load2, 2));
 					powderLoaded2 = true;
 				}
-				else if (p7 == 3)
+				else if (ammoCount == 3)
 				{
 					StartCoroutine_Auto(AnimateShell(load3, 3));
 					powderLoaded3 = true;
 				}
-				else if (p7 == 4)
+				else if (ammoCount == 4)
 				{
 					StartCoroutine_Auto(AnimateShell(load4, 4));
 					powderLoaded4 = true;
 				}
-				else if (p7 == 5)
+				else if (ammoCount == 5)
 				{
 					StartCoroutine_Auto(AnimateShell(load5, 5));
 					powderLoaded5 = true;
 				}
-				else if (p7 == 6)
+				else if (ammoCount == 6)
 				{
 					StartCoroutine_Auto(AnimateShell(load6, 6));
 					powderLoaded6 = true;
 				}
 				yield return new WaitForSeconds(0.55f);
 				yield return new WaitForSeconds(0.2f);
-				ii += 1;
+				loaded += 1;
 			}
 			if (!isSlowMo)
 			{
@@ -1373,12 +1373,12 @@ public class PocketFlintlockConstructor : MonoBehaviour
 
 	public virtual void UpdateClip()
 	{
-		int p1 = ammo;
-		if (p1 == 0)
+		int ammoCount = ammo;
+		if (ammoCount == 0)
 		{
 			 clipIndicator.guiTexture.texture = ammo0;
 		}
-		else if (p1 == 1)
+		else if (ammoCount == 1)
 		{
 			 clipIndicator.guiTexture.texture = ammo1;
 			if (unlimitedAmmo)
@@ -1394,23 +1394,23 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				position6 = true;
 			}
 		}
-		else if (p1 == 2)
+		else if (ammoCount == 2)
 		{
 			 clipIndicator.guiTexture.texture = ammo2;
 		}
-		else if (p1 == 3)
+		else if (ammoCount == 3)
 		{
 			 clipIndicator.guiTexture.texture = ammo3;
 		}
-		else if (p1 == 4)
+		else if (ammoCount == 4)
 		{
 			 clipIndicator.guiTexture.texture = ammo4;
 		}
-		else if (p1 == 5)
+		else if (ammoCount == 5)
 		{
 			 clipIndicator.guiTexture.texture = ammo5;
 		}
-		else if (p1 == 6)
+		else if (ammoCount == 6)
 		{
 			 clipIndicator.guiTexture.texture = ammo6;
 		}
@@ -1698,8 +1698,8 @@ public class PocketFlintlockConstructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int p3 = tutorialStep;
-		if (p3 == 1)
+		int step = tutorialStep;
+		if (step == 1)
 		{
 			 tutorialText.guiTexture.texture = tutorialStep1;
 			if (viewNormal)
@@ -1730,7 +1730,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (p3 == 2)
+		else if (step == 2)
 		{
 			 tutorialText.guiTexture.texture = tutorialStep2;
 			if (viewNormal)
@@ -1761,7 +1761,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (p3 == 3)
+		else if (step == 3)
 		{
 			 tutorialText.guiTexture.texture = tutorialStep3;
 			if (isTutorialOn)
@@ -1780,7 +1780,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (p3 == 4)
+		else if (step == 4)
 		{
 			 tutorialText.guiTexture.texture = tutorialStep4;
 			if (isTutorialOn)
@@ -1791,7 +1791,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (p3 == 5)
+		else if (step == 5)
 		{
 			 tutorialText.guiTexture.texture = tutorialStep5;
 			if (isTutorialOn)
@@ -1810,7 +1810,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (p3 == 6)
+		else if (step == 6)
 		{
 			 tutorialText.guiTexture.texture = tutorialStep6;
 			if (isTutorialOn)

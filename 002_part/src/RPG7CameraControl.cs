@@ -37,15 +37,15 @@ public class RPG7CameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            Vector3 q;
-            Vector2 vector;
+            Vector3 direction;
+            Vector2 absJoyPos;
             // The stick offset is turned into world space, so the camera moves along its own axes.
-            q = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-            vector = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             //multiply by the highest analog axis
-            q *= speed * (vector.x <= vector.y ? vector.y : vector.x);
-            q *= Time.deltaTime;
-            transform.position = transform.position + q * thumbstickDirection;
+            direction *= speed * (absJoyPos.x <= absJoyPos.y ? absJoyPos.y : absJoyPos.x);
+            direction *= Time.deltaTime;
+            transform.position = transform.position + direction * thumbstickDirection;
             Vector3 position;
             // Zoomed in, x stays within -0.251 to 0.4 plus grenadeOffset, and y within 0.37 to
             // 0.5.
@@ -60,16 +60,16 @@ public class RPG7CameraControl : MonoBehaviour
         }
         else
         {
-            Vector3 q2;
-            Vector2 vector2;
+            Vector3 direction;
+            Vector2 absJoyPos;
             //zoomedOut code
-            q2 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-            vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-            q2 *= speed * (vector2.x <= vector2.y ? vector2.y : vector2.x);
+            direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            direction *= speed * (absJoyPos.x <= absJoyPos.y ? absJoyPos.y : absJoyPos.x);
             // The extra factor of 5 makes the zoomed-out step coarser, so the earlier example
             // gives 16 units per second.
-            q2 *= Time.deltaTime * 5;
-            transform.position = transform.position + q2 * thumbstickDirection;
+            direction *= Time.deltaTime * 5;
+            transform.position = transform.position + direction * thumbstickDirection;
             Vector3 position;
             float clampedX = Mathf.Clamp(transform.position.x, -0.04f, 0.25f + grenadeOffset);
             position = transform.position;

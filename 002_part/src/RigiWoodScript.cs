@@ -38,9 +38,9 @@ public class RigiWoodScript : MonoBehaviour
         {
             this.hasBrokenAway = true;
             int index = 0;
-            Transform[] array = this.connectionArray;
-            for (int length = ((Array) array).Length; index < length; ++index)
-                ((Component) array[index]).gameObject.SendMessage("DisconnectPiece", (object) ((Component) this).transform, SendMessageOptions.DontRequireReceiver);
+            Transform[] connections = this.connectionArray;
+            for (int length = ((Array) connections).Length; index < length; ++index)
+                ((Component) connections[index]).gameObject.SendMessage("DisconnectPiece", (object) ((Component) this).transform, SendMessageOptions.DontRequireReceiver);
         }
         Rigidbody rigidbody = (Rigidbody) null;
         if (!this.isMultiPiece)
@@ -58,14 +58,14 @@ public class RigiWoodScript : MonoBehaviour
                 rigidbody = (Rigidbody) ((Component) ((Component) this).gameObject.transform.parent).gameObject.AddComponent(typeof (Rigidbody));
         }
         // With explosiveMultiplier 1, the push along world x ranges from -10 to 54.
-        float num1 = UnityEngine.Random.Range(-1f, 5.4f);
-        float num2 = UnityEngine.Random.Range(-30f, 30f);
-        float num3 = UnityEngine.Random.Range(-15f, 15f);
+        float pushFactor = UnityEngine.Random.Range(-1f, 5.4f);
+        float torqueX = UnityEngine.Random.Range(-30f, 30f);
+        float torqueYZ = UnityEngine.Random.Range(-15f, 15f);
         rigidbody.isKinematic = false;
         rigidbody.detectCollisions = true;
-        rigidbody.AddForce((float) 10 * num1 * this.explosiveMultiplier, (float) 0, (float) 0);
+        rigidbody.AddForce((float) 10 * pushFactor * this.explosiveMultiplier, (float) 0, (float) 0);
         // The y and z torque share one random value.
-        rigidbody.AddRelativeTorque(num2 * this.torqueMultiplier, num3 * this.torqueMultiplier, num3 * this.torqueMultiplier);
+        rigidbody.AddRelativeTorque(torqueX * this.torqueMultiplier, torqueYZ * this.torqueMultiplier, torqueYZ * this.torqueMultiplier);
     }
     /// <summary>
     /// Clears the status of every connection whose name matches, so pieces with the same name are
@@ -75,10 +75,10 @@ public class RigiWoodScript : MonoBehaviour
     {
         int statusIndex = 0;
         int index = 0;
-        Transform[] array = this.connectionArray;
-        for (int length = ((Array) array).Length; index < length; ++index)
+        Transform[] connections = this.connectionArray;
+        for (int length = ((Array) connections).Length; index < length; ++index)
         {
-            if (((UnityEngine.Object) array[index]).name == ((UnityEngine.Object) disconnectThisTransform).name)
+            if (((UnityEngine.Object) connections[index]).name == ((UnityEngine.Object) disconnectThisTransform).name)
                 this.connectionStatus[statusIndex] = false;
             ++statusIndex;
         }
@@ -86,24 +86,24 @@ public class RigiWoodScript : MonoBehaviour
         if (this.hasSideConnection)
             return;
         statusIndex = 0;
-        int num1 = 0;
-        int num2 = 0;
-        int num3 = 0;
-        bool[] boolArray = this.connectionStatus;
-        for (int length = ((Array) boolArray).Length; num3 < length; ++num3)
+        int loneIndex = 0;
+        int connectedCount = 0;
+        int checkIndex = 0;
+        bool[] statuses = this.connectionStatus;
+        for (int length = ((Array) statuses).Length; checkIndex < length; ++checkIndex)
         {
-            if (boolArray[num3])
+            if (statuses[checkIndex])
             {
-                ++num2;
-                num1 = statusIndex;
+                ++connectedCount;
+                loneIndex = statusIndex;
             }
             ++statusIndex;
         }
         // Re-parents only when exactly one connection is left. With none, or with two or more, the
         // piece stays where it is.
-        if (num2 != 1)
+        if (connectedCount != 1)
             return;
         this.hasLoneConnection = true;
-        ((Component) this).transform.parent = this.connectionArray[num1];
+        ((Component) this).transform.parent = this.connectionArray[loneIndex];
     }
 }

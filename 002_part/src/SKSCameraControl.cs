@@ -45,18 +45,18 @@ public class SKSCameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 direction;
-			Vector3 moveDirection2 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
-			Vector2 val = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			Vector3 val2 = moveDirection2 * speed;
+			Vector3 largerAxis;
+			Vector3 moveDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 velocity = moveDirection * speed;
 			// The larger absolute stick axis scales the move, so speed grows with deflection
 			// squared. For a stick at (0.5, -0.8), speed 4 and a 0.02 s frame, the step is (0.5,
 			// -0.8) × 4 × 0.8 × 0.02 = (0.032, -0.0512) before the camera rotation.
-			direction = ((val.x <= val.y) ? new Vector3(val.y, (float)0, (float)0) : new Vector3(val.x, (float)0, (float)0));
-			moveDirection2 = val2 * direction.x;
+			largerAxis = ((absJoyPos.x <= absJoyPos.y) ? new Vector3(absJoyPos.y, (float)0, (float)0) : new Vector3(absJoyPos.x, (float)0, (float)0));
+			moveDirection = velocity * largerAxis.x;
 			// Scaling by frame time keeps the pan rate independent of frame rate.
-			moveDirection2 = moveDirection2 * Time.deltaTime;
-			((Component)this).transform.position = ((Component)this).transform.position + moveDirection2 * thumbstickDirection;
+			moveDirection = moveDirection * Time.deltaTime;
+			((Component)this).transform.position = ((Component)this).transform.position + moveDirection * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
 				// Silenced or knife zoom gets its own horizontal limits.
@@ -68,34 +68,34 @@ public class SKSCameraControl : MonoBehaviour
 				// Height is pinned here too, as in the other zoomed mode.
 				return;
 			}
-			float x2 = Mathf.Clamp(((Component)this).transform.position.x, -0.25f, 0.21f);
-			Vector3 position2 = ((Component)this).transform.position;
-			position2.x = x2;
-			((Component)this).transform.position = position2;
+			float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.25f, 0.21f);
+			Vector3 newPosition = ((Component)this).transform.position;
+			newPosition.x = clampedX;
+			((Component)this).transform.position = newPosition;
 			// Height is pinned after every move, so vertical stick input never changes y here.
-			Vector3 position3 = ((Component)this).transform.position;
-			position3.y = 0.3999996f;
-			((Component)this).transform.position = position3;
+			newPosition = ((Component)this).transform.position;
+			newPosition.y = 0.3999996f;
+			((Component)this).transform.position = newPosition;
 		}
 		else if (silenced || knifeActive)
 		{
 			// Outside zoom, only a silenced weapon or knife lets the camera pan, within a narrower
 			// range.
 			Vector3 moveDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
-			Vector2 val3 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			Vector3 val4 = moveDirection * speed;
-			Vector3 vector5 = ((val3.x <= val3.y) ? new Vector3(val3.y, (float)0, (float)0) : new Vector3(val3.x, (float)0, (float)0));
-			moveDirection = val4 * vector5.x;
+			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 velocity = moveDirection * speed;
+			Vector3 largerAxis = ((absJoyPos.x <= absJoyPos.y) ? new Vector3(absJoyPos.y, (float)0, (float)0) : new Vector3(absJoyPos.x, (float)0, (float)0));
+			moveDirection = velocity * largerAxis.x;
 			moveDirection = moveDirection * Time.deltaTime;
 			((Component)this).transform.position = ((Component)this).transform.position + moveDirection * thumbstickDirection;
 			// These limits are tighter than either zoomed range.
-			float x3 = Mathf.Clamp(((Component)this).transform.position.x, -0.08f, 0.14f);
-			Vector3 position4 = ((Component)this).transform.position;
-			position4.x = x3;
-			((Component)this).transform.position = position4;
-			Vector3 position5 = ((Component)this).transform.position;
-			position5.y = 0.3999996f;
-			((Component)this).transform.position = position5;
+			float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.08f, 0.14f);
+			Vector3 position = ((Component)this).transform.position;
+			position.x = clampedX;
+			((Component)this).transform.position = position;
+			position = ((Component)this).transform.position;
+			position.y = 0.3999996f;
+			((Component)this).transform.position = position;
 		}
 	}
 

@@ -435,8 +435,8 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
             GUIZoomButton.texture = zoomButtonInactiveGUI;
             // Zoom out steps the field of view 9.175, 10.175 ... 15.175 at about 16 ms each
             // (scaled by slow motion), then snaps to 16.5.
-            for (float i2 = 9.175f; i2 < 16; i2 += 1) {
-                mainCamera.fieldOfView = i2;
+            for (float fov = 9.175f; fov < 16; fov += 1) {
+                mainCamera.fieldOfView = fov;
                 {
                     yield return new UnityEngine.WaitForSeconds(0.016f * slowMoFactor);
                 }
@@ -454,8 +454,8 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
             mainCamera.fieldOfView = 9.175f;
             // Zoom in steps 16 down to 11, then snaps to 9.175; the fieldOfView set just before
             // the loop is overwritten at once.
-            for (float i = 16; i > 10; i -= 1) {
-                mainCamera.fieldOfView = i;
+            for (float fov = 16; fov > 10; fov -= 1) {
+                mainCamera.fieldOfView = fov;
                 {
                     yield return new UnityEngine.WaitForSeconds(0.016f * slowMoFactor);
                 }
@@ -939,20 +939,20 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
                 yield return new UnityEngine.WaitForSeconds(animationFrameTime);
             }
         }
-        for (float i2 = 1; i2 < 8; i2 += 1) {
-            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, -0.25f));
+        for (float i = 1; i < 8; i += 1) {
+            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, -0.25f));
             {
                 yield return new UnityEngine.WaitForSeconds(animationFrameTime);
             }
-            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, -0.3125f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, -0.3125f));
             {
                 yield return new UnityEngine.WaitForSeconds(animationFrameTime);
             }
-            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, -0.375f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, -0.375f));
             {
                 yield return new UnityEngine.WaitForSeconds(animationFrameTime);
             }
-            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, -0.4375f));
+            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, -0.4375f));
             {
                 yield return new UnityEngine.WaitForSeconds(animationFrameTime);
             }
@@ -974,12 +974,12 @@ public class SVT40Constructor : UnityEngine.MonoBehaviour {
                     yield return new UnityEngine.WaitForSeconds(animationFrameTime);
                 }
             }
-            for (float i2 = 1; i2 < 8; i2 += 1) {
-                shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, -0.25f));
+            for (float i = 1; i < 8; i += 1) {
+                shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, -0.25f));
                 {
                     yield return new UnityEngine.WaitForSeconds(animationFrameTime);
                 }
-                shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, -0.375f));
+                shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, -0.375f));
                 {
                     yield return new UnityEngine.WaitForSeconds(animationFrameTime);
                 }

@@ -26,14 +26,14 @@ public class SW357CameraControl : MonoBehaviour {
 
 	public void Update() {
 		if (zoomedIn) {
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Speed scales with the larger stick axis. For example, a stick at (0.3, -0.8) gives a
 			// factor of 0.8.
-			vector *= speed * (vector2.x > vector2.y ? vector2.x : vector2.y);
+			direction *= speed * (absJoyPos.x > absJoyPos.y ? absJoyPos.x : absJoyPos.y);
 			// Scaling by frame time keeps movement per second the same at any frame rate.
-			vector *= Time.deltaTime;
-			transform.position = transform.position + vector * thumbstickDirection;
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
 			Vector3 position = this.transform.position;
 			position.x = Mathf.Clamp(this.transform.position.x, -0.222f, 0.231f);
 			this.transform.position = position;

@@ -570,16 +570,16 @@ public class Sharps1874Constructor : MonoBehaviour
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		// Each axis is measured against its smoothed value; the resulting magnitude is how far
 		// the current reading departs from that baseline.
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A departure of 2.2 or more counts as a shake. For example, a raw x of 3 against an x
 		// baseline of 0.5 alone gives 2.5 and triggers.
-		int num5 = ((!(num4 < 2.2f)) ? 1 : 0);
+		int overThreshold = ((!(shakeMagnitude < 2.2f)) ? 1 : 0);
 		// Shakes closer than 0.5 seconds apart are ignored, so one physical shake cannot fire and
 		// then cycle the lever in the same motion.
-		if (num5 != 0 && Time.time > lastTime + 0.5f)
+		if (overThreshold != 0 && Time.time > lastTime + 0.5f)
 		{
 			// A shake fires only when the gun is idle and chambered; any other shake cycles the
 			// lever instead.
@@ -637,20 +637,20 @@ public class Sharps1874Constructor : MonoBehaviour
 			if (mainCamera.transform.position != originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset))
 			{
 				Transform transform = cameraTransform;
-				Vector3 position = originalCameraPosition + new Vector3(0f, viewHeightJumpOffset, viewDifferentOffset);
-				Vector3 position2 = cameraTransform.position;
+				Vector3 target = originalCameraPosition + new Vector3(0f, viewHeightJumpOffset, viewDifferentOffset);
+				Vector3 current = cameraTransform.position;
 				// Dividing by slowMoFactor keeps camera easing at real-time speed in slow motion:
 				// with factor 0.25 the rate is 100 × deltaTime, which offsets the quartered
 				// deltaTime.
-				transform.position = Vector3.Lerp(position2, position, Time.deltaTime * 25f / slowMoFactor);
+				transform.position = Vector3.Lerp(current, target, Time.deltaTime * 25f / slowMoFactor);
 			}
 		}
 		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
-			float num = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
-			Vector3 position3 = cameraTransform.position;
-			position3.z = num;
-			cameraTransform.position = position3;
+			float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
+			Vector3 position = cameraTransform.position;
+			position.z = cameraZ;
+			cameraTransform.position = position;
 		}
 		// Fires once per drag when the slide is pulled past -0.109; hammerSoundHasTriggered blocks
 		// repeats until the finger is lifted.
@@ -659,9 +659,9 @@ public class Sharps1874Constructor : MonoBehaviour
 			hammerSoundHasTriggered = true;
 			// The slide is snapped to its fully pulled-back x so the visual stop matches the
 			// sound.
-			Vector3 position4 = slide.transform.position;
-			position4.x = -0.111f;
-			slide.transform.position = position4;
+			Vector3 position = slide.transform.position;
+			position.x = -0.111f;
+			slide.transform.position = position;
 			audio.PlayOneShot(pullBack);
 			if (ammo > 0)
 			{
@@ -1158,10 +1158,10 @@ public class Sharps1874Constructor : MonoBehaviour
 			arrow2Animating = true;
 			while (tutorialStep == 5 && isTutorialOn)
 			{
-				float value2 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position2 = arrowTransform.position;
-				position2.x = value2;
-				arrowTransform.position = position2;
+				float value = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 position = arrowTransform.position;
+				position.x = value;
+				arrowTransform.position = position;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrow2Animating = false;
@@ -1615,8 +1615,8 @@ public class Sharps1874Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateClip()
 	{
-		int num = ammo;
-		if (num == 0)
+		int ammoCount = ammo;
+		if (ammoCount == 0)
 		{
 			clipIndicator.guiTexture.texture = ammo0;
 			if (unlimitedAmmo)
@@ -1625,7 +1625,7 @@ public class Sharps1874Constructor : MonoBehaviour
 				chambered = true;
 			}
 		}
-		else if (num == 1)
+		else if (ammoCount == 1)
 		{
 			clipIndicator.guiTexture.texture = ammo1;
 		}

@@ -274,13 +274,13 @@ public class StenConstructor : MonoBehaviour {
 		myAccelerometer1 = Input.acceleration.x * .1f + myAccelerometer1 * (.9f);
 		myAccelerometer2 = Input.acceleration.y * .1f + myAccelerometer2 * (.9f);
 		myAccelerometer3 = Input.acceleration.z * .1f + myAccelerometer3 * (.9f);
-		float x = Input.acceleration.x - myAccelerometer1;
-		float y = Input.acceleration.y - myAccelerometer2;
-		float z = Input.acceleration.z - myAccelerometer3;
-		float _AccelDiff = Mathf.Sqrt(x * x + y * y + z * z);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts when the change magnitude reaches 2.2. Triggers are spaced at least .5 s
 		// apart. A pending magazine bump takes the shake instead of firing.
-		if (_AccelDiff >= 2.2f && Time.time > lastTime + .5f) {
+		if (shakeMagnitude >= 2.2f && Time.time > lastTime + .5f) {
 			if (!needsBump && !isFiring && !isBusy) {
 				FireFromButton();
 			}
@@ -334,9 +334,9 @@ public class StenConstructor : MonoBehaviour {
 			// plays once per pull. hammerSoundHasTriggered is the cocked state that firing checks.
 			if (slideCalc < -.134f && !hammerSoundHasTriggered) {
 				float x = -.135f;
-				Vector3 v = slide.transform.position;
-				v.x = x;
-				slide.transform.position = v;
+				Vector3 position = slide.transform.position;
+				position.x = x;
+				slide.transform.position = position;
 				audio.PlayOneShot(pullBack);	
 				hammerSoundHasTriggered = true;
 				if (ammo > 0) {
@@ -355,9 +355,9 @@ public class StenConstructor : MonoBehaviour {
 			// empty.
 			if (slideCalc > (slideReturnPosition - .01f) && hammerSoundHasTriggered) {
 				hammerSoundHasTriggered = false;
-				Vector3 v = slide.transform.position;
-				v.x = slideReturnPosition;
-				slide.transform.position = v;
+				Vector3 position = slide.transform.position;
+				position.x = slideReturnPosition;
+				slide.transform.position = position;
 				if (ammo > 0) {
 					chambered = true;
 					ammo--;
@@ -436,17 +436,17 @@ public class StenConstructor : MonoBehaviour {
 							topLockOffset = 0;
 							hammerSoundHasTriggered = false;
 							slideOffsetCalc = false;
-							Vector3 v = slide.transform.position;
-							v.x = slideReturnPosition;
-							slide.transform.position = v;
+							Vector3 position = slide.transform.position;
+							position.x = slideReturnPosition;
+							slide.transform.position = position;
 						}
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
 					gunBody.animation.wrapMode = WrapMode.ClampForever;
-					Vector3 vec = trigger.transform.position;
-					vec.x = triggerReturnPosition;
-					trigger.transform.position = vec;
+					Vector3 triggerPosition = trigger.transform.position;
+					triggerPosition.x = triggerReturnPosition;
+					trigger.transform.position = triggerPosition;
 				}
 			}
 			else {
@@ -644,9 +644,9 @@ public class StenConstructor : MonoBehaviour {
 				// Re-running the current step repositions the tutorial overlays for the new side.
 				TutorialStep(tutorialStep);
 			}
-			Vector3 v = mainCamera.transform.localEulerAngles;
-			v.y = 180;
-			mainCamera.transform.localEulerAngles = v;
+			Vector3 angles = mainCamera.transform.localEulerAngles;
+			angles.y = 180;
+			mainCamera.transform.localEulerAngles = angles;
 			viewDifferentOffset = 3.5f;
 			viewHeightJumpOffset = 0;
 		}
@@ -668,9 +668,9 @@ public class StenConstructor : MonoBehaviour {
 			if (isTutorialOn) {
 				TutorialStep(tutorialStep);
 			}
-			Vector3 v = mainCamera.transform.localEulerAngles;
-			v.y = 0f;
-			mainCamera.transform.localEulerAngles = v;
+			Vector3 angles = mainCamera.transform.localEulerAngles;
+			angles.y = 0f;
+			mainCamera.transform.localEulerAngles = angles;
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
 		}	
@@ -1265,9 +1265,9 @@ public class StenConstructor : MonoBehaviour {
 				// The slide is only moved inside (-.135, return position). The cocked and rest
 				// positions are snapped exactly in Update.
 				if (slideCalc > -.135f && slideCalc < slideReturnPosition) {
-					Vector3 v = slide.transform.position;
-					v.x = slideCalc;
-					slide.transform.position = v;
+					Vector3 position = slide.transform.position;
+					position.x = slideCalc;
+					slide.transform.position = position;
 				}
 				
 				userSliding = true;
@@ -1287,18 +1287,18 @@ public class StenConstructor : MonoBehaviour {
 					TutorialSlide.transform.position = new Vector3(0.5623f,0.6971f, 0);
 					TutorialArrow.transform.position = new Vector3(0.4485f,0.6143f, -1);
 					float x = .0652f;
-					Vector3 trans = TutorialArrow.transform.localScale;
-					trans.x = x;
-					TutorialArrow.transform.localScale = trans;
+					Vector3 scale = TutorialArrow.transform.localScale;
+					scale.x = x;
+					TutorialArrow.transform.localScale = scale;
 					arrowDestination = 0.291f;
 				}
 				else {
 					TutorialSlide.transform.position = new Vector3(0.4255f,0.6971f, 0);
 					TutorialArrow.transform.position = new Vector3(0.4485f,0.6143f, -1);
 					float x = -.0652f;
-					Vector3 trans = TutorialArrow.transform.localScale;
-					trans.x = x;
-					TutorialArrow.transform.localScale = trans;
+					Vector3 scale = TutorialArrow.transform.localScale;
+					scale.x = x;
+					TutorialArrow.transform.localScale = scale;
 					arrowDestination = .6278f;
 				}
 				if (isTutorialOn) {

@@ -187,13 +187,13 @@ public class TNTConstructor : MonoBehaviour
         myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
         myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
         myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
-        float acceleration1 = Input.acceleration.x - myAccelerometer1;
-        float acceleration2 = Input.acceleration.y - myAccelerometer2;
-        float acceleration3 = Input.acceleration.z - myAccelerometer3;
-        float acceleration = Mathf.Sqrt((acceleration1*acceleration1) + (acceleration2*acceleration2) + (acceleration3*acceleration3));
+        float deltaX = Input.acceleration.x - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
+        float shakeMagnitude = Mathf.Sqrt((deltaX*deltaX) + (deltaY*deltaY) + (deltaZ*deltaZ));
         // A jolt of 2.2 or more in that high-passed magnitude counts as one shake. The 0.25 s gap
         // stops a single jolt that lasts several physics steps from counting more than once.
-        if (acceleration >= 2.2f)
+        if (shakeMagnitude >= 2.2f)
         {
             if (Time.time > lastTime + 0.25f)
             {
@@ -468,9 +468,9 @@ public class TNTConstructor : MonoBehaviour
         {
             flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, i));
             {
-                Color _74 = guiPanel.color;
-                _74.a = 0;
-                guiPanel.color = _74;
+                Color color = guiPanel.color;
+                color.a = 0;
+                guiPanel.color = color;
             }
             yield return new WaitForSeconds(0.032f);
         }
@@ -485,9 +485,9 @@ public class TNTConstructor : MonoBehaviour
         {
             flashScreen.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, i));
             {
-                Color _69 = guiPanel.color;
-                _69.a = Mathf.Abs(0.5f - i);
-                guiPanel.color = _69;
+                Color color = guiPanel.color;
+                color.a = Mathf.Abs(0.5f - i);
+                guiPanel.color = color;
             }
             yield return new WaitForSeconds(0.032f);
         }
@@ -520,16 +520,16 @@ public class TNTConstructor : MonoBehaviour
                         // The match follows the drag relative to where it was grabbed, so it does
                         // not jump to the finger. Grabbed at x 0.01 with the match at -0.02, a
                         // finger at 0.03 puts the match at 0.0.
-                        float _65 = matchReturnPosition.x + hit.point.x - matchOffset.x;
-                        Vector3 _66 = matchTransform.position;
-                        _66.x = _65;
-                        matchTransform.position = _66;
+                        float matchX = matchReturnPosition.x + hit.point.x - matchOffset.x;
+                        Vector3 position = matchTransform.position;
+                        position.x = matchX;
+                        matchTransform.position = position;
                     }
                     {
-                        float _63 = matchReturnPosition.y + hit.point.y - matchOffset.y;
-                        Vector3 _64 = matchTransform.position;
-                        _64.y = _63;
-                        matchTransform.position = _64;
+                        float matchY = matchReturnPosition.y + hit.point.y - matchOffset.y;
+                        Vector3 position = matchTransform.position;
+                        position.y = matchY;
+                        matchTransform.position = position;
                     }
                     // Left of x -0.023, a lit match is pulled toward the camera. For example, x
                     // -0.068 gives -1.82 + 0.171 = -1.649, clamped to -1.65, and z stays between
@@ -538,24 +538,24 @@ public class TNTConstructor : MonoBehaviour
                     {
                         if (matchIsAlight)
                         {
-                            float _54 = Mathf.Clamp(-1.82f - (3.8f * (matchTransform.position.x + 0.023f)), -1.82f, -1.65f);
-                            Vector3 _55 = matchTransform.position;
-                            _55.z = _54;
-                            matchTransform.position = _55;
+                            float clampedZ = Mathf.Clamp(-1.82f - (3.8f * (matchTransform.position.x + 0.023f)), -1.82f, -1.65f);
+                            Vector3 position = matchTransform.position;
+                            position.z = clampedZ;
+                            matchTransform.position = position;
                         }
                     }
-                    Vector3 _57 = matchTransform.position;
+                    Vector3 matchPosition = matchTransform.position;
                     if (!(matchIsAlight))
                     {
                         // This is the strike strip: x strictly between -0.0221 and 0.0067, and y
                         // strictly between 0.409 and 0.415.
-                        if (!((((((_57.x <= -0.0221f) || (_57.x >= 0.0067f)) || (_57.y <= 0.409f)) || (_57.y >= 0.415f)))))
+                        if (!((((((matchPosition.x <= -0.0221f) || (matchPosition.x >= 0.0067f)) || (matchPosition.y <= 0.409f)) || (matchPosition.y >= 0.415f)))))
                         {
                             // A spark and one unit of heat need the match to have moved more than
                             // matchSparkTolerance along x since the last frame on the strip.
                             // Holding still does not heat it. With lightMatchAtHeat at 7, the
                             // eighth spark lights it.
-                            if (!((Mathf.Abs(_57.x - matchStripPosition) <= matchSparkTolerance)))
+                            if (!((Mathf.Abs(matchPosition.x - matchStripPosition) <= matchSparkTolerance)))
                             {
                                 matchSparkEmitter.Emit(6);
                                 matchHeat += 1;
@@ -568,12 +568,12 @@ public class TNTConstructor : MonoBehaviour
                                     StartCoroutine(LoseMatches());
                                 }
                             }
-                            matchStripPosition = _57.x;
+                            matchStripPosition = matchPosition.x;
                         }
                     }
-                    else if (((!isAlight && (_57.x > -0.087f)) && (_57.x < -0.077f)))
+                    else if (((!isAlight && (matchPosition.x > -0.087f)) && (matchPosition.x < -0.077f)))
                     {
-                        if (((_57.y > 0.415f) && (_57.y < 0.43f)))
+                        if (((matchPosition.y > 0.415f) && (matchPosition.y < 0.43f)))
                         {
                             StartCoroutine(LightMolotov());
                         }
@@ -731,9 +731,9 @@ public class TNTConstructor : MonoBehaviour
                     tutorialText.texture = tutorialStep2;
                     {
                         // The arrow is reset to its start height before animating toward 0.87.
-                        Vector3 _49 = TutorialArrow.transform.position;
-                        _49.y = 0.5948f;
-                        TutorialArrow.transform.position = _49;
+                        Vector3 position = TutorialArrow.transform.position;
+                        position.y = 0.5948f;
+                        TutorialArrow.transform.position = position;
                     }
                     arrowDestination = 0.87f;
                     if (isTutorialOn == true)
@@ -748,9 +748,9 @@ public class TNTConstructor : MonoBehaviour
                     tutorialText.texture = tutorialStep3;
                     TutorialArrow.enabled = false;
                     {
-                        Vector3 _40 = TutorialArrow.transform.position;
-                        _40.y = 0.5948f;
-                        TutorialArrow.transform.position = _40;
+                        Vector3 position = TutorialArrow.transform.position;
+                        position.y = 0.5948f;
+                        TutorialArrow.transform.position = position;
                     }
                     break;
                 }
@@ -782,18 +782,18 @@ public class TNTConstructor : MonoBehaviour
         for (float i = 0.5f; i > 0; i -= 0.025f)
         {
             {
-                Color _37 = fadeOut.color;
-                _37.a = i;
-                fadeOut.color = _37;
+                Color color = fadeOut.color;
+                color.a = i;
+                fadeOut.color = color;
             }
 
             yield return null;
         }
         fadeOut.enabled = false;
         {
-            Color _34 = fadeOut.color;
-            _34.a = 0.5f;
-            fadeOut.color = _34;
+            Color color = fadeOut.color;
+            color.a = 0.5f;
+            fadeOut.color = color;
         }
     }
 
@@ -802,24 +802,24 @@ public class TNTConstructor : MonoBehaviour
         {
             // Alpha is set to 0 before enabling so the texture does not flash at its old alpha for
             // a frame.
-            Color _31 = fadeIn.color;
-            _31.a = 0;
-            fadeIn.color = _31;
+            Color color = fadeIn.color;
+            color.a = 0;
+            fadeIn.color = color;
         }
         fadeIn.enabled = true;
         for (float i = 0; i < 0.5f; i += 0.025f)
         {
             {
-                Color _27 = fadeIn.color;
-                _27.a = i;
-                fadeIn.color = _27;
+                Color color = fadeIn.color;
+                color.a = i;
+                fadeIn.color = color;
             }
             yield return null;
         }
         {
-            Color _24 = fadeIn.color;
-            _24.a = 0.5f;
-            fadeIn.color = _24;
+            Color color = fadeIn.color;
+            color.a = 0.5f;
+            fadeIn.color = color;
         }
     }
 

@@ -331,15 +331,15 @@ public class Turret50CalConstructor : MonoBehaviour
         myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
         // Each axis is measured against its filtered value; the differences form a vector whose
         // length says how hard the device was shaken.
-        float num = Input.acceleration.x - myAccelerometer1;
-        float num2 = Input.acceleration.y - myAccelerometer2;
-        float num3 = Input.acceleration.z - myAccelerometer3;
+        float deltaX = Input.acceleration.x - myAccelerometer1;
+        float deltaY = Input.acceleration.y - myAccelerometer2;
+        float deltaZ = Input.acceleration.z - myAccelerometer3;
         // Example: a raw reading of (2, 1, 0) against a filtered 0 gives sqrt(4 + 1 + 0) ≈ 2.24,
         // just over the 2.2 shake threshold.
-        float num4 = Mathf.Sqrt((num * num + num2 * num2) + num3 * num3);
+        float shakeMagnitude = Mathf.Sqrt((deltaX * deltaX + deltaY * deltaY) + deltaZ * deltaZ);
         // A shake counts only at magnitude 2.2 or above and at least 0.5 s after the last one, so
         // one hard jerk cannot fire twice.
-        if (((num4 >= 2.2) && !(Time.time <= (this.lastTime + 0.5f))))
+        if (((shakeMagnitude >= 2.2) && !(Time.time <= (this.lastTime + 0.5f))))
         {
             // A shake fires like the fire button, but only when no bump is pending and the gun is
             // neither firing nor busy.
@@ -442,9 +442,9 @@ public class Turret50CalConstructor : MonoBehaviour
             if (ammoControlTouched == false)
             {
             float newY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-            Vector3 tmp = ammoTransform.localPosition; 
-            tmp.y = newY;
-            ammoTransform.localPosition = tmp;
+            Vector3 position = ammoTransform.localPosition; 
+            position.y = newY;
+            ammoTransform.localPosition = position;
             ammoAcceleration = ammoAcceleration + 0.015f;
             }
             // Once below -7 the crate counts as off screen; a new crate is spawned and the fall
@@ -463,9 +463,9 @@ public class Turret50CalConstructor : MonoBehaviour
             if (ammoControlTouched == false && newAmmoTouchedOnce == true)
             {
                 float newY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-                Vector3 tmp = ammoTransform.localPosition; 
-                tmp.y = newY;
-                ammoTransform.localPosition = tmp;
+                Vector3 position = ammoTransform.localPosition; 
+                position.y = newY;
+                ammoTransform.localPosition = position;
                 ammoAcceleration = ammoAcceleration + 0.015f;
             }
             if (ammoTransform.localPosition.y < -7)
@@ -1094,9 +1094,9 @@ public class Turret50CalConstructor : MonoBehaviour
             while (tutorialStep == 4 && isTutorialOn == true)
             {
                 float newY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-                Vector3 tmp = arrowTransformVertical.position;
-                tmp.y = newY;
-                arrowTransformVertical.position = tmp;
+                Vector3 position = arrowTransformVertical.position;
+                position.y = newY;
+                arrowTransformVertical.position = position;
                 yield return new WaitForSeconds(0.016f);
             }
             arrowAnimatingVertical = false;
@@ -1107,9 +1107,9 @@ public class Turret50CalConstructor : MonoBehaviour
             while (tutorialStep == 5 && isTutorialOn == true)
             {
                 float newY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-                Vector3 tmp = arrowTransformVertical.position;
-                tmp.y = newY;
-                arrowTransformVertical.position = tmp;
+                Vector3 position = arrowTransformVertical.position;
+                position.y = newY;
+                arrowTransformVertical.position = position;
                 yield return new WaitForSeconds(0.016f);
             }
             arrowAnimatingVertical = false;
@@ -1291,9 +1291,9 @@ public class Turret50CalConstructor : MonoBehaviour
         while(i < 32)
         {
             float newY = Mathf.Lerp(ammoChainLoad.transform.localPosition.y, ammoChainLoadedPosition, Time.deltaTime * moveSmoothing);
-            Vector3 tmp = ammoChainLoad.transform.localPosition;
-            tmp.y = newY;
-            ammoChainLoad.transform.localPosition = tmp;
+            Vector3 position = ammoChainLoad.transform.localPosition;
+            position.y = newY;
+            ammoChainLoad.transform.localPosition = position;
             yield return new WaitForSeconds(0.016f * slowMoFactor);
             i+=1;
         }
@@ -1536,9 +1536,9 @@ public class Turret50CalConstructor : MonoBehaviour
                         if (ammoControlOffset > 0)
                         {                                
                             float newY = ammoCrateReturnPosition + ammoControlOffset;
-                            Vector3 tmp = ammoTransform.localPosition;
-                            tmp.y = newY;
-                            ammoTransform.localPosition = tmp;
+                            Vector3 position = ammoTransform.localPosition;
+                            position.y = newY;
+                            ammoTransform.localPosition = position;
                         }
                         else
                         {
@@ -1547,9 +1547,9 @@ public class Turret50CalConstructor : MonoBehaviour
                                 // A downward drag feeds the chain, kept between the loaded and
                                 // loading heights. Within 0.05 of fully loaded it attaches.
                                 float newY = Mathf.Clamp(ammoChainLoadingPosition + ammoControlOffset, ammoChainLoadedPosition, ammoChainLoadingPosition);
-                                Vector3 tmp = ammoChainLoad.transform.localPosition;
-                                tmp.y = newY;
-                                ammoChainLoad.transform.localPosition = tmp;  
+                                Vector3 position = ammoChainLoad.transform.localPosition;
+                                position.y = newY;
+                                ammoChainLoad.transform.localPosition = position;  
                                     if(ammoChainLoad.transform.localPosition.y < ammoChainLoadedPosition + 0.05f)
                                     {
                                         if(ammoNeedsGuiding == true)AttachAmmoChain();
@@ -1577,21 +1577,21 @@ public class Turret50CalConstructor : MonoBehaviour
                     else if (ammoOnscreen == true)
                     {
                         float newY = ammoCrateReturnPosition + ammoControlOffset;
-                        Vector3 tmp = ammoTransform.localPosition;
-                        tmp.y = newY;
-                        ammoTransform.localPosition = tmp;
+                        Vector3 position = ammoTransform.localPosition;
+                        position.y = newY;
+                        ammoTransform.localPosition = position;
                     }
                     else if (newAmmoOnscreen == true)
                     {
                         float newY = newAmmoCrateReturnPosition + ammoControlOffset;
-                        Vector3 tmp = ammoTransform.localPosition;
-                        tmp.y = newY;
-                        ammoTransform.localPosition = tmp;
+                        Vector3 position = ammoTransform.localPosition;
+                        position.y = newY;
+                        ammoTransform.localPosition = position;
                         
                         float newX = newAmmoCrateReturnPositionX - ammoControlOffsetX;                        
-                        tmp = ammoTransform.localPosition;
-                        tmp.x = newX;
-                        ammoTransform.localPosition = tmp;
+                        position = ammoTransform.localPosition;
+                        position.x = newX;
+                        ammoTransform.localPosition = position;
                         Vector2 coords = new Vector2(ammoTransform.localPosition.x, ammoTransform.localPosition.y);
 
                         // Dropping the new crate in the window x in (-0.3, 0), y in (0.9, 1.3)
@@ -1745,9 +1745,9 @@ public class Turret50CalConstructor : MonoBehaviour
             for(int i=1; i <= 4; ++i)
             {
                 float newY = Mathf.Lerp(ammoChainStartPosition, ammoChainEndPosition, Time.deltaTime * moveSmoothing);
-                Vector3 tmp = ammoChainLoad.transform.localPosition;
-                tmp.y = newY;
-                ammoChainLoad.transform.localPosition = tmp;
+                Vector3 position = ammoChainLoad.transform.localPosition;
+                position.y = newY;
+                ammoChainLoad.transform.localPosition = position;
                 yield return new WaitForSeconds( 0.016f * slowMoFactor);
             }
         }

@@ -504,15 +504,15 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		this.myAccelerometer1 = UnityEngine.Input.acceleration.x * 0.1f + this.myAccelerometer1 * 0.9f;
 		this.myAccelerometer2 = UnityEngine.Input.acceleration.y * 0.1f + this.myAccelerometer2 * 0.9f;
 		this.myAccelerometer3 = UnityEngine.Input.acceleration.z * 0.1f + this.myAccelerometer3 * 0.9f;
-		float num = UnityEngine.Input.acceleration.x - this.myAccelerometer1;
-		float num2 = UnityEngine.Input.acceleration.y - this.myAccelerometer2;
-		float num3 = UnityEngine.Input.acceleration.z - this.myAccelerometer3;
+		float deltaX = UnityEngine.Input.acceleration.x - this.myAccelerometer1;
+		float deltaY = UnityEngine.Input.acceleration.y - this.myAccelerometer2;
+		float deltaZ = UnityEngine.Input.acceleration.z - this.myAccelerometer3;
 		// Shake magnitude; at or above 2.2 it counts as a shake. Example: a raw sample of (2, 1,
 		// 0) with baseline 0 gives sqrt(4 + 1 + 0) ≈ 2.24, which fires.
-		float num4 = UnityEngine.Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+		float shakeMagnitude = UnityEngine.Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// The 0.5 s cooldown against lastTime stops one physical shake, which spans several fixed
 		// steps, from firing more than once.
-		if (num4 >= 2.2f && UnityEngine.Time.time > this.lastTime + 0.5f)
+		if (shakeMagnitude >= 2.2f && UnityEngine.Time.time > this.lastTime + 0.5f)
 		{
 			// A shake fires only when no magazine is waiting to be seated; with a magazine
 			// waiting, the same shake seats it instead of firing.
@@ -539,10 +539,10 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		{
 			if (this.mainCamera.transform.position.z != this.originalCameraPosition.z + this.viewDifferentOffset)
 			{
-				float z = UnityEngine.Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, UnityEngine.Time.deltaTime * 25f / this.slowMoFactor);
-				UnityEngine.Vector3 vector = this.cameraTransform.position;
-				vector.z = z;
-				this.cameraTransform.position = vector;
+				float cameraZ = UnityEngine.Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, UnityEngine.Time.deltaTime * 25f / this.slowMoFactor);
+				UnityEngine.Vector3 position = this.cameraTransform.position;
+				position.z = cameraZ;
+				this.cameraTransform.position = position;
 			}
 		}
 		else if (this.zoomedOut)
@@ -645,11 +645,11 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						// Release volume scales with how far the slide was drawn. Example:
 						// slideCalc -0.04 gives 0.04 / 0.08 = 0.5 volume; anything past 0.08 plays
 						// at full volume.
-						float num = -this.slideCalc;
-						num = UnityEngine.Mathf.Clamp(num, 0f, 0.08f);
-						num /= 0.08f;
+						float volume = -this.slideCalc;
+						volume = UnityEngine.Mathf.Clamp(volume, 0f, 0.08f);
+						volume /= 0.08f;
 						this.userSliding = false;
-						this.audio.PlayOneShot(this.letGo, num);
+						this.audio.PlayOneShot(this.letGo, volume);
 						this.topLock = false;
 						this.topLockOffset = 0f;
 						// The slide reached the rear stop, so letting go strips a round from the
@@ -683,9 +683,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						{
 							this.hammerSoundHasTriggered = false;
 							this.slideOffsetCalc = false;
-							UnityEngine.Vector3 vector = this.slide.transform.position;
-							vector.x = this.slideReturnPosition;
-							this.slide.transform.position = vector;
+							UnityEngine.Vector3 position = this.slide.transform.position;
+							position.x = this.slideReturnPosition;
+							this.slide.transform.position = position;
 							// The decocker and hammer colliders were switched off when the slide
 							// grab began so the slide drag could not hit them; they come back on
 							// here.
@@ -704,9 +704,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					{
 						this.StartCoroutine_Auto(this.ReleaseHammer());
 					}
-					UnityEngine.Vector3 vector2 = this.trigger.transform.localPosition;
-					vector2.x = this.localTriggerReturnPosition;
-					this.trigger.transform.localPosition = vector2;
+					UnityEngine.Vector3 triggerPosition = this.trigger.transform.localPosition;
+					triggerPosition.x = this.localTriggerReturnPosition;
+					this.trigger.transform.localPosition = triggerPosition;
 				}
 			}
 			else
@@ -737,9 +737,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		this.slideOffsetCalc = false;
 		this.gunBody.animation.Play("SlideReturn");
 		yield return new UnityEngine.WaitForSeconds(0.1f * this.slowMoFactor);
-		UnityEngine.Vector3 vector = this.slide.transform.position;
-		vector.x = this.slideReturnPosition;
-		this.slide.transform.position = vector;
+		UnityEngine.Vector3 position = this.slide.transform.position;
+		position.x = this.slideReturnPosition;
+		this.slide.transform.position = position;
 		this.decockerControlCollider.active = true;
 		this.hammerControlCollider.active = true;
 		yield break;
@@ -787,13 +787,13 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			}
 			// The field of view steps down by 1 from 27.75 until it drops below 19, then snaps to
 			// the resting 18.25.
-			float i = 27.75f;
-			while (i > 19f)
+			float fov = 27.75f;
+			while (fov > 19f)
 			{
-				this.mainCamera.fieldOfView = i;
+				this.mainCamera.fieldOfView = fov;
 				this.cameraTransform.position = UnityEngine.Vector3.Lerp(this.cameraTransform.position, this.originalCameraPosition + new UnityEngine.Vector3(0f, 0f, this.viewDifferentOffset), UnityEngine.Time.deltaTime * 25f / this.slowMoFactor);
 				yield return new UnityEngine.WaitForSeconds(0.016f * this.slowMoFactor);
-				i -= 1f;
+				fov -= 1f;
 			}
 			this.mainCamera.fieldOfView = 18.25f;
 			this.zooming = false;
@@ -810,9 +810,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.cameraControlScript.moveTouchPad.StartCoroutine_Auto(this.cameraControlScript.moveTouchPad.HideGUI());
 				// With the silencer fitted, zooming out of the close-up goes to the wide silencer
 				// view: field of view 9 to 26, then 27.75.
-				for (float i2 = 9f; i2 < 27f; i2 += 1f)
+				for (float fov = 9f; fov < 27f; fov += 1f)
 				{
-					this.mainCamera.fieldOfView = i2;
+					this.mainCamera.fieldOfView = fov;
 					yield return new UnityEngine.WaitForSeconds(0.016f * this.slowMoFactor);
 				}
 				this.GUIZoomButton.texture = this.zoomButtonInactiveGUI;
@@ -826,9 +826,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.cameraControlScript.zoomedIn = false;
 				this.cameraControlScript.moveTouchPad.StartCoroutine_Auto(this.cameraControlScript.moveTouchPad.HideGUI());
 				this.GUIZoomButton.texture = this.zoomButtonInactiveGUI;
-				for (float i3 = 9f; i3 < 18f; i3 += 1f)
+				for (float fov = 9f; fov < 18f; fov += 1f)
 				{
-					this.mainCamera.fieldOfView = i3;
+					this.mainCamera.fieldOfView = fov;
 					yield return new UnityEngine.WaitForSeconds(0.016f * this.slowMoFactor);
 				}
 				this.mainCamera.fieldOfView = 18.25f;
@@ -848,9 +848,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			this.GUIZoomButton.texture = this.zoomButtonActiveGUI;
 			// Steps 18.2, 17.2 ... 10.2 (nine frames), then settles on 9.175. This lerp is not
 			// divided by slowMoFactor, unlike the easing in Update.
-			for (float i4 = 18.2f; i4 > 10f; i4 -= 1f)
+			for (float fov = 18.2f; fov > 10f; fov -= 1f)
 			{
-				this.mainCamera.fieldOfView = i4;
+				this.mainCamera.fieldOfView = fov;
 				this.cameraTransform.position = UnityEngine.Vector3.Lerp(this.cameraTransform.position, this.originalCameraPosition + new UnityEngine.Vector3(-0.0537082f, 0.0449276f, this.viewDifferentOffset), UnityEngine.Time.deltaTime * 25f);
 				yield return new UnityEngine.WaitForSeconds(0.016f * this.slowMoFactor);
 			}
@@ -1231,9 +1231,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			{
 				this.TutorialStep(this.tutorialStep);
 			}
-			UnityEngine.Vector3 vector = this.mainCamera.transform.localEulerAngles;
-			vector.y = 180;
-			this.mainCamera.transform.localEulerAngles = vector;
+			UnityEngine.Vector3 angles = this.mainCamera.transform.localEulerAngles;
+			angles.y = 180;
+			this.mainCamera.transform.localEulerAngles = angles;
 			this.viewDifferentOffset = 3.5f;
 			this.viewHeightJumpOffset = 0f;
 			// This wait is not scaled by slowMoFactor, so in slow motion it lasts four times as
@@ -1272,9 +1272,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.TutorialStep(this.tutorialStep);
 			}
 			this.clipIndicator.transform.localScale = new UnityEngine.Vector3(0f, 0f, 1f);
-			UnityEngine.Vector3 vector2 = this.mainCamera.transform.localEulerAngles;
-			vector2.y = 0;
-			this.mainCamera.transform.localEulerAngles = vector2;
+			UnityEngine.Vector3 angles = this.mainCamera.transform.localEulerAngles;
+			angles.y = 0;
+			this.mainCamera.transform.localEulerAngles = angles;
 			this.viewDifferentOffset = 0f;
 			this.viewHeightJumpOffset = 0f;
 			yield return new UnityEngine.WaitForSeconds(0.2f);
@@ -1440,9 +1440,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			this.tutorialText.enabled = false;
 			this.TutorialArrow.enabled = false;
 			this.GUITutorialButton.texture = this.tutorialButtonInactiveGUI;
-			UnityEngine.Vector3 vector = this.TutorialArrow.transform.position;
-			vector.x = 0.5f;
-			this.TutorialArrow.transform.position = vector;
+			UnityEngine.Vector3 position = this.TutorialArrow.transform.position;
+			position.x = 0.5f;
+			this.TutorialArrow.transform.position = position;
 			this.TutorialTrigger.enabled = false;
 			this.TutorialSafety.enabled = false;
 		}
@@ -1456,10 +1456,10 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		// else cancels it.
 		while (this.tutorialStep == 1 && this.isTutorialOn)
 		{
-			float num = UnityEngine.Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, UnityEngine.Time.deltaTime * 4f / this.slowMoFactor);
-			UnityEngine.Vector3 vector = arrowTransform.position;
-			vector.x = num;
-			arrowTransform.position = vector;
+			float arrowX = UnityEngine.Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, UnityEngine.Time.deltaTime * 4f / this.slowMoFactor);
+			UnityEngine.Vector3 position = arrowTransform.position;
+			position.x = arrowX;
+			arrowTransform.position = position;
 			yield return new UnityEngine.WaitForSeconds(0.016f);
 		}
 		yield break;
@@ -1619,12 +1619,12 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					// Decocker taps, accepted only on the reverse view, cycle through three
 					// states: 1 (ready) goes to 2 (safety on), 2 goes to 3 (fire), and 3 drops the
 					// hammer when cocked and returns to 1.
-					int num = this.safeState;
-					if (num != 1)
+					int state = this.safeState;
+					if (state != 1)
 					{
-						if (num != 2)
+						if (state != 2)
 						{
-							if (num == 3)
+							if (state == 3)
 							{
 								this.gunBody.animation.Play("DecockDown");
 								if (this.isCocked)
@@ -1706,16 +1706,16 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						}
 						this.hammerSoundHasTriggered = true;
 						this.isCocked = true;
-						UnityEngine.Vector3 vector = this.slideRelease.transform.localEulerAngles;
-						vector.z = 0;
-						this.slideRelease.transform.localEulerAngles = vector;
+						UnityEngine.Vector3 angles = this.slideRelease.transform.localEulerAngles;
+						angles.z = 0;
+						this.slideRelease.transform.localEulerAngles = angles;
 						this.topLock = false;
 						this.topLockOffset = 0f;
 						this.audio.PlayOneShot(this.letGo);
 						this.gunBody.animation.Play("HammerBack");
-						UnityEngine.Vector3 vector2 = this.slide.transform.position;
-						vector2.x = this.slideReturnPosition;
-						this.slide.transform.position = vector2;
+						UnityEngine.Vector3 position = this.slide.transform.position;
+						position.x = this.slideReturnPosition;
+						this.slide.transform.position = position;
 						this.decockerControlCollider.active = true;
 						this.hammerControlCollider.active = true;
 					}
@@ -1784,9 +1784,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			// slide.
 			this.topLockOffset = 0.31f;
 			this.TutorialStep(4);
-			UnityEngine.Vector3 vector = this.slideRelease.transform.localEulerAngles;
-			vector.z = -15;
-			this.slideRelease.transform.localEulerAngles = vector;
+			UnityEngine.Vector3 angles = this.slideRelease.transform.localEulerAngles;
+			angles.z = -15;
+			this.slideRelease.transform.localEulerAngles = angles;
 			this.decockerControlCollider.active = true;
 			this.hammerControlCollider.active = true;
 		}
@@ -1830,18 +1830,18 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		UnityEngine.GameObject ejectedShell = null;
 		// Random.Range with ints is max-exclusive, so 0 to 2 picks one of the three shell sounds.
 		int shellSoundReference = UnityEngine.Random.Range(0, 3);
-		int num = this.ejectShellReference;
-		if (num != 1)
+		int shellIndex = this.ejectShellReference;
+		if (shellIndex != 1)
 		{
-			if (num != 2)
+			if (shellIndex != 2)
 			{
-				if (num != 3)
+				if (shellIndex != 3)
 				{
-					if (num != 4)
+					if (shellIndex != 4)
 					{
-						if (num != 5)
+						if (shellIndex != 5)
 						{
-							if (num == 6)
+							if (shellIndex == 6)
 							{
 								ejectedShell = this.ejectShell6;
 							}
@@ -1887,12 +1887,12 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 		float waitTime = (float)UnityEngine.Random.Range(0, 6);
 		waitTime /= 10f;
 		yield return new UnityEngine.WaitForSeconds(0.5f + waitTime);
-		int num2 = shellSoundReference;
-		if (num2 != 0)
+		int soundIndex = shellSoundReference;
+		if (soundIndex != 0)
 		{
-			if (num2 != 1)
+			if (soundIndex != 1)
 			{
-				if (num2 == 2)
+				if (soundIndex == 2)
 				{
 					this.audio.PlayOneShot(this.shellEmpty3);
 				}
@@ -1924,21 +1924,21 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				yield return new UnityEngine.WaitForSeconds(this.animationFrameTime);
 			}
 		}
-		for (float j2 = 0f; j2 < 8f; j2 += 1f)
+		for (float j = 0f; j < 8f; j += 1f)
 		{
-			for (float i2 = 0f; i2 < 8f; i2 += 2f)
+			for (float i = 0f; i < 8f; i += 2f)
 			{
-				shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, j2 * -0.0625f));
+				shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, j * -0.0625f));
 				yield return new UnityEngine.WaitForSeconds(this.animationFrameTime);
 			}
 		}
 		if (this.zoomedOut && fast == 1)
 		{
-			for (float j3 = 0f; j3 < 8f; j3 += 1f)
+			for (float j = 0f; j < 8f; j += 1f)
 			{
-				for (float i3 = 0f; i3 < 8f; i3 += 2f)
+				for (float i = 0f; i < 8f; i += 2f)
 				{
-					shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i3, j3 * -0.0625f));
+					shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, j * -0.0625f));
 					yield return new UnityEngine.WaitForSeconds(this.animationFrameTime);
 				}
 			}
@@ -1951,10 +1951,10 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void UpdateClip()
 	{
-		int num = this.ammo;
-		if (num != 0)
+		int ammoCount = this.ammo;
+		if (ammoCount != 0)
 		{
-			if (num == 1)
+			if (ammoCount == 1)
 			{
 				this.clipIndicator.texture = this.ammo1;
 				if (this.unlimitedAmmo)
@@ -1964,59 +1964,59 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					this.ammo = 15;
 				}
 			}
-			else if (num == 2)
+			else if (ammoCount == 2)
 			{
 				this.clipIndicator.texture = this.ammo2;
 			}
-			else if (num == 3)
+			else if (ammoCount == 3)
 			{
 				this.clipIndicator.texture = this.ammo3;
 			}
-			else if (num == 4)
+			else if (ammoCount == 4)
 			{
 				this.clipIndicator.texture = this.ammo4;
 			}
-			else if (num == 5)
+			else if (ammoCount == 5)
 			{
 				this.clipIndicator.texture = this.ammo5;
 			}
-			else if (num == 6)
+			else if (ammoCount == 6)
 			{
 				this.clipIndicator.texture = this.ammo6;
 			}
-			else if (num == 7)
+			else if (ammoCount == 7)
 			{
 				this.clipIndicator.texture = this.ammo7;
 			}
-			else if (num == 8)
+			else if (ammoCount == 8)
 			{
 				this.clipIndicator.texture = this.ammo8;
 			}
-			else if (num == 9)
+			else if (ammoCount == 9)
 			{
 				this.clipIndicator.texture = this.ammo9;
 			}
-			else if (num == 10)
+			else if (ammoCount == 10)
 			{
 				this.clipIndicator.texture = this.ammo10;
 			}
-			else if (num == 11)
+			else if (ammoCount == 11)
 			{
 				this.clipIndicator.texture = this.ammo11;
 			}
-			else if (num == 12)
+			else if (ammoCount == 12)
 			{
 				this.clipIndicator.texture = this.ammo12;
 			}
-			else if (num == 13)
+			else if (ammoCount == 13)
 			{
 				this.clipIndicator.texture = this.ammo13;
 			}
-			else if (num == 14)
+			else if (ammoCount == 14)
 			{
 				this.clipIndicator.texture = this.ammo14;
 			}
-			else if (num == 15)
+			else if (ammoCount == 15)
 			{
 				this.clipIndicator.texture = this.ammo15;
 			}
@@ -2049,18 +2049,18 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	public virtual IEnumerator EjectBullet()
 	{
 		UnityEngine.GameObject ejectedBullet = null;
-		int num = this.ejectBulletReference;
-		if (num != 1)
+		int bulletIndex = this.ejectBulletReference;
+		if (bulletIndex != 1)
 		{
-			if (num != 2)
+			if (bulletIndex != 2)
 			{
-				if (num != 3)
+				if (bulletIndex != 3)
 				{
-					if (num != 4)
+					if (bulletIndex != 4)
 					{
-						if (num != 5)
+						if (bulletIndex != 5)
 						{
-							if (num == 6)
+							if (bulletIndex == 6)
 							{
 								ejectedBullet = this.ejectBullet6;
 							}
@@ -2119,21 +2119,21 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				yield return new UnityEngine.WaitForSeconds(this.animationFrameTime);
 			}
 		}
-		for (float j2 = 0f; j2 < 8f; j2 += 1f)
+		for (float j = 0f; j < 8f; j += 1f)
 		{
-			for (float i2 = 0f; i2 < 8f; i2 += 2f)
+			for (float i = 0f; i < 8f; i += 2f)
 			{
-				bullet.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i2, 0.5f + j2 * -0.0625f));
+				bullet.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, 0.5f + j * -0.0625f));
 				yield return new UnityEngine.WaitForSeconds(this.animationFrameTime);
 			}
 		}
 		if (this.zoomedOut && fast == 1)
 		{
-			for (float j3 = 0f; j3 < 8f; j3 += 1f)
+			for (float j = 0f; j < 8f; j += 1f)
 			{
-				for (float i3 = 0f; i3 < 8f; i3 += 2f)
+				for (float i = 0f; i < 8f; i += 2f)
 				{
-					bullet.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i3, 0.5f + j3 * -0.0625f));
+					bullet.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0.125f * i, 0.5f + j * -0.0625f));
 					yield return new UnityEngine.WaitForSeconds(this.animationFrameTime);
 				}
 			}
@@ -2188,9 +2188,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					this.slideOffsetCalc = true;
 					if (this.topLock)
 					{
-						UnityEngine.Vector3 vector = this.slideRelease.transform.localEulerAngles;
-						vector.z = 0;
-						this.slideRelease.transform.localEulerAngles = vector;
+						UnityEngine.Vector3 angles = this.slideRelease.transform.localEulerAngles;
+						angles.z = 0;
+						this.slideRelease.transform.localEulerAngles = angles;
 					}
 				}
 				// The slide follows the finger's x relative to the grab point; topLockOffset
@@ -2200,9 +2200,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				// outside that range the slide holds its last position.
 				if (this.slideCalc > -0.109f && this.slideCalc < this.slideReturnPosition)
 				{
-					UnityEngine.Vector3 vector2 = this.slide.transform.position;
-					vector2.x = this.slideCalc;
-					this.slide.transform.position = vector2;
+					UnityEngine.Vector3 position = this.slide.transform.position;
+					position.x = this.slideCalc;
+					this.slide.transform.position = position;
 				}
 				this.userSliding = true;
 			}
@@ -2219,9 +2219,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.triggerCalc = this.triggerReturnPosition + (raycastHit.point.x - this.triggerOffset) / 2f;
 				if (this.triggerCalc > -0.045f && this.triggerCalc < this.triggerReturnPosition)
 				{
-					UnityEngine.Vector3 vector3 = this.trigger.transform.position;
-					vector3.x = this.triggerCalc;
-					this.trigger.transform.position = vector3;
+					UnityEngine.Vector3 position = this.trigger.transform.position;
+					position.x = this.triggerCalc;
+					this.trigger.transform.position = position;
 				}
 				// Past -0.046 the trigger breaks. triggerPulledBack latches so one pull fires
 				// once, until the mouse-up clears it.
@@ -2299,18 +2299,18 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		this.tutorialStep = newStep;
-		int num = this.tutorialStep;
-		if (num != 1)
+		int step = this.tutorialStep;
+		if (step != 1)
 		{
-			if (num != 2)
+			if (step != 2)
 			{
-				if (num != 3)
+				if (step != 3)
 				{
-					if (num != 4)
+					if (step != 4)
 					{
-						if (num != 5)
+						if (step != 5)
 						{
-							if (num == 6)
+							if (step == 6)
 							{
 								this.tutorialStep = 6;
 								if (this.viewNormal)
@@ -2345,9 +2345,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 							this.tutorialStep = 5;
 							this.tutorialText.texture = this.tutorialStep5;
 							this.TutorialArrow.enabled = false;
-							UnityEngine.Vector3 vector = this.TutorialArrow.transform.position;
-							vector.x = 0.5f;
-							this.TutorialArrow.transform.position = vector;
+							UnityEngine.Vector3 position = this.TutorialArrow.transform.position;
+							position.x = 0.5f;
+							this.TutorialArrow.transform.position = position;
 							this.TutorialTrigger.enabled = false;
 						}
 					}
@@ -2356,9 +2356,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 						this.tutorialStep = 4;
 						this.tutorialText.texture = this.tutorialStep4;
 						this.TutorialArrow.enabled = false;
-						UnityEngine.Vector3 vector2 = this.TutorialArrow.transform.position;
-						vector2.x = 0.5f;
-						this.TutorialArrow.transform.position = vector2;
+						UnityEngine.Vector3 position = this.TutorialArrow.transform.position;
+						position.x = 0.5f;
+						this.TutorialArrow.transform.position = position;
 						this.TutorialTrigger.enabled = false;
 					}
 				}
@@ -2368,9 +2368,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 					this.firstBulletFired = false;
 					this.tutorialText.texture = this.tutorialStep3;
 					this.TutorialArrow.enabled = false;
-					UnityEngine.Vector3 vector3 = this.TutorialArrow.transform.position;
-					vector3.x = 0.5f;
-					this.TutorialArrow.transform.position = vector3;
+					UnityEngine.Vector3 position = this.TutorialArrow.transform.position;
+					position.x = 0.5f;
+					this.TutorialArrow.transform.position = position;
 					if (this.viewNormal)
 					{
 						this.TutorialTrigger.transform.position = new UnityEngine.Vector3(0.4174f, 0.3928f, 0f);
@@ -2394,9 +2394,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.tutorialStep = 2;
 				this.tutorialText.texture = this.tutorialStep2;
 				this.TutorialArrow.enabled = false;
-				UnityEngine.Vector3 vector4 = this.TutorialArrow.transform.position;
-				vector4.x = 0.5f;
-				this.TutorialArrow.transform.position = vector4;
+				UnityEngine.Vector3 position = this.TutorialArrow.transform.position;
+				position.x = 0.5f;
+				this.TutorialArrow.transform.position = position;
 				this.TutorialTrigger.enabled = false;
 			}
 		}
@@ -2409,17 +2409,17 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 				this.TutorialArrow.transform.position = new UnityEngine.Vector3(0.5147f, 0.7622f, 0f);
 				this.arrowDestination = 0.12f;
 				int scaleX = 0;
-				UnityEngine.Vector3 vector5 = this.TutorialArrow.transform.localScale;
-				vector5.x = scaleX;
-				this.TutorialArrow.transform.localScale = vector5;
+				UnityEngine.Vector3 scale = this.TutorialArrow.transform.localScale;
+				scale.x = scaleX;
+				this.TutorialArrow.transform.localScale = scale;
 			}
 			else
 			{
 				this.TutorialArrow.transform.position = new UnityEngine.Vector3(0.3763f, 0.7622f, 0f);
 				this.arrowDestination = 0.76f;
-				UnityEngine.Vector3 vector6 = this.TutorialArrow.transform.localScale;
-				vector6.x = -0.2f;
-				this.TutorialArrow.transform.localScale = vector6;
+				UnityEngine.Vector3 scale = this.TutorialArrow.transform.localScale;
+				scale.x = -0.2f;
+				this.TutorialArrow.transform.localScale = scale;
 			}
 			this.TutorialTrigger.enabled = false;
 			if (this.isTutorialOn)
@@ -2445,29 +2445,29 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			yield return null;
 		}
 		this.TutorialTrigger.enabled = false;
-		UnityEngine.Color color2 = this.TutorialTrigger.color;
-		color2.a = 0.5f;
-		this.TutorialTrigger.color = color2;
+		UnityEngine.Color endColor = this.TutorialTrigger.color;
+		endColor.a = 0.5f;
+		this.TutorialTrigger.color = endColor;
 		yield break;
 	}
 
 	public virtual IEnumerator FadeIn(UnityEngine.GUITexture fadeIn)
 	{
 		int startAlpha = 0;
-		UnityEngine.Color color = fadeIn.color;
-		color.a = startAlpha;
-		fadeIn.color = color;
+		UnityEngine.Color startColor = fadeIn.color;
+		startColor.a = startAlpha;
+		fadeIn.color = startColor;
 		fadeIn.enabled = true;
 		for (float i = 0f; i < 0.5f; i += 0.025f)
 		{
-			UnityEngine.Color color2 = fadeIn.color;
-			color2.a = i;
-			fadeIn.color = color2;
+			UnityEngine.Color color = fadeIn.color;
+			color.a = i;
+			fadeIn.color = color;
 			yield return null;
 		}
-		UnityEngine.Color color3 = fadeIn.color;
-		color3.a = 0.5f;
-		fadeIn.color = color3;
+		UnityEngine.Color endColor = fadeIn.color;
+		endColor.a = 0.5f;
+		fadeIn.color = endColor;
 		yield break;
 	}
 
@@ -2481,9 +2481,9 @@ public class USPConstructor : UnityEngine.MonoBehaviour
 			yield return null;
 		}
 		fadeOut.enabled = false;
-		UnityEngine.Color color2 = fadeOut.color;
-		color2.a = 0.5f;
-		fadeOut.color = color2;
+		UnityEngine.Color endColor = fadeOut.color;
+		endColor.a = 0.5f;
+		fadeOut.color = endColor;
 		yield break;
 	}
 

@@ -844,15 +844,15 @@ public class UziConstructor : MonoBehaviour
         cameraControlScript.zoomedIn = false;
         cameraControlScript.zoomedOut = true;
         cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-        float i3 = 18.25f;
-        while (i3 < 27)
+        float fov = 18.25f;
+        while (fov < 27)
             {
-                mainCamera.fieldOfView = i3;
+                mainCamera.fieldOfView = fov;
                 cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.2f, (float)0, viewDifferentOffset), Time.deltaTime * 25);
                 // These waits run in scaled time. Multiplying by slowMoFactor keeps one step per
                 // 0.016 s of real time: 0.016 × 0.25 = 0.004 scaled seconds in slow motion.
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
-                i3 += 1;
+                fov += 1;
             }
         mainCamera.fieldOfView = 22f;
         zooming = false;
@@ -885,13 +885,13 @@ public class UziConstructor : MonoBehaviour
                 GUIZoomButton.texture = zoomButtonInactiveGUI;
                 if (stockExtended)
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
-                float i4 = 22f;
-                while (i4 > 19)
+                float fov = 22f;
+                while (fov > 19)
                     {
-                        mainCamera.fieldOfView = i4;
+                        mainCamera.fieldOfView = fov;
                         cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(stockCameraOffset, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
-                        i4 -= 0.35f;
+                        fov -= 0.35f;
                     }
                 mainCamera.fieldOfView = 18.25f;
                 zooming = false;
@@ -908,13 +908,13 @@ public class UziConstructor : MonoBehaviour
                         cameraControlScript.zoomedIn = false;
                         cameraControlScript.zoomedOut = true;
                         cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-                        float i3 = 9;
-                        while (i3 < 22)
+                        float fov = 9;
+                        while (fov < 22)
                             {
-                                mainCamera.fieldOfView = i3;
+                                mainCamera.fieldOfView = fov;
                                 cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.2f, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                                 yield return new WaitForSeconds(0.016f * slowMoFactor);
-                                i3 += 1;
+                                fov += 1;
                             }
                         mainCamera.fieldOfView = 22f;
                         zooming = false;
@@ -926,12 +926,12 @@ public class UziConstructor : MonoBehaviour
                         cameraControlScript.zoomedIn = false;
                         cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
                         GUIZoomButton.texture = zoomButtonInactiveGUI;
-                        float i2 = 9;
-                        while (i2 < 18)
+                        float fov = 9;
+                        while (fov < 18)
                             {
-                                mainCamera.fieldOfView = i2;
+                                mainCamera.fieldOfView = fov;
                                 yield return new WaitForSeconds(0.016f * slowMoFactor);
-                                i2 += 1;
+                                fov += 1;
                             }
                         mainCamera.fieldOfView = 18.25f;
                         zooming = false;
@@ -947,13 +947,13 @@ public class UziConstructor : MonoBehaviour
                 cameraControlScript.zoomedIn = true;
                 cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
                 GUIZoomButton.texture = zoomButtonActiveGUI;
-                float i = 18.2f;
-                while (i > 10)
+                float fov = 18.2f;
+                while (fov > 10)
                     {
-                        mainCamera.fieldOfView = i;
+                        mainCamera.fieldOfView = fov;
                         cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, 0.1f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
-                        i -= 1;
+                        fov -= 1;
                     }
                 mainCamera.fieldOfView = 9.175f;
                 zooming = false;
@@ -2105,8 +2105,8 @@ public class UziConstructor : MonoBehaviour
     public virtual void TutorialStep(int newStep)
     {
         tutorialStep = newStep;
-        int i = tutorialStep;
-        if (i == 1)
+        int step = tutorialStep;
+        if (step == 1)
             {
                 tutorialText.texture = tutorialStep1;
                 if (viewNormal)
@@ -2138,7 +2138,7 @@ public class UziConstructor : MonoBehaviour
                     }
             }
         else
-        if (i == 2)
+        if (step == 2)
             {
                 tutorialText.texture = tutorialStep2;
                 if (viewNormal)
@@ -2156,7 +2156,7 @@ public class UziConstructor : MonoBehaviour
                     }
             }
         else
-        if (i == 3)
+        if (step == 3)
             {
                 tutorialText.texture = tutorialStep3;
                 if (isTutorialOn)
@@ -2170,7 +2170,7 @@ public class UziConstructor : MonoBehaviour
                     }
             }
         else
-        if (i == 4)
+        if (step == 4)
             {
                 tutorialText.texture = tutorialStep4;
                 if (isTutorialOn)

@@ -560,14 +560,14 @@ public class VolcanicConstructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * (float)0.1 + myAccelerometer1 * (float)0.9;
 		myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer2 * (float)0.9;
 		myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer3 * (float)0.9;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		// A shake counts only when the deviation magnitude reaches 2.2 (in g, the unit
 		// Input.acceleration uses). After that, a 0.2 s gap (lastTime) is needed, so one shake
 		// cannot fire or flick several times in a row.
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-		if ((!(num4 < 2.2f)) && (!(Time.time <= lastTime + 0.2f)))
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+		if ((!(shakeMagnitude < 2.2f)) && (!(Time.time <= lastTime + 0.2f)))
 		{
 			// A cocked gun fires on a shake, while an uncocked gun works the lever through
 			// FlickPistol. lastTime is stamped even when the shake is ignored because a fire or
@@ -807,18 +807,18 @@ public class VolcanicConstructor : MonoBehaviour
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			}
 			SetFilteredTexture(unfilteredTexture);
-			float i = (float)27.75;
+			float fov = (float)27.75;
 			// The field of view steps down by 1 from 27.75 through 20, over nine frames, then
 			// snaps to 18.25. Each wait is scaled by slowMoFactor: at timeScale 0.25, 0.016*0.25
 			// game seconds is still about 0.016 real seconds.
-			while (i > 19)
+			while (fov > 19)
 			{
-				mainCamera.fieldOfView = i;
+				mainCamera.fieldOfView = fov;
 				// Dividing deltaTime by slowMoFactor offsets the scaled deltaTime, so the camera
 				// glides at the same real speed in slow motion.
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 				yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
-				i--;
+				fov--;
 			}
 			mainCamera.fieldOfView = (float)18.25;
 			zooming = false;
@@ -837,13 +837,13 @@ public class VolcanicConstructor : MonoBehaviour
 				SetFilteredTexture(filtered512);
 				// Silenced zoom-out runs the field of view from 9 to 26, then ends at 27.75 with
 				// the camera offset 0.23 to the side and the filtered texture applied.
-				int i3 = 9;
-				while (i3 < 27)
+				int fov = 9;
+				while (fov < 27)
 				{
-					mainCamera.fieldOfView = i3;
+					mainCamera.fieldOfView = fov;
 					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0.23, (float)0, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 					yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
-					i3++;
+					fov++;
 				}
 				mainCamera.fieldOfView = (float)27.75;
 				zooming = false;
@@ -855,12 +855,12 @@ public class VolcanicConstructor : MonoBehaviour
 				cameraControlScript.zoomedIn = false;
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 				GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-				int i2 = 9;
-				while (i2 < 18)
+				int fov = 9;
+				while (fov < 18)
 				{
-					mainCamera.fieldOfView = i2;
+					mainCamera.fieldOfView = fov;
 					yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
-					i2++;
+					fov++;
 				}
 				mainCamera.fieldOfView = (float)18.25;
 				zooming = false;
@@ -879,13 +879,13 @@ public class VolcanicConstructor : MonoBehaviour
 			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
 			// The zoom-in runs from 18.2 down to 10.2 in nine steps, then settles on 9.175. This
 			// Lerp does not divide by slowMoFactor, so it moves slower in slow motion.
-			float i = (float)18.2;
-			while (i > 10)
+			float fov = (float)18.2;
+			while (fov > 10)
 			{
-				mainCamera.fieldOfView = i;
+				mainCamera.fieldOfView = fov;
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)-0.16, (float)-0.015, viewDifferentOffset), Time.deltaTime * 25f);
 				yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
-				i--;
+				fov--;
 			}
 			mainCamera.fieldOfView = (float)9.175;
 			zooming = false;
@@ -1057,11 +1057,11 @@ public class VolcanicConstructor : MonoBehaviour
 			gunBack.renderer.enabled = true;
 			gunFront.renderer.enabled = false;
 			int i = 0;
-			GameObject[] array = frontBarrelFrames;
-			int num = array.Length;
-			while (i < num)
+			GameObject[] frames = frontBarrelFrames;
+			int frameCount = frames.Length;
+			while (i < frameCount)
 			{
-				array[i].renderer.enabled = false;
+				frames[i].renderer.enabled = false;
 				i++;
 			}
 			// Only the barrel frame matching its open or closed state is shown for the new side.
@@ -1100,11 +1100,11 @@ public class VolcanicConstructor : MonoBehaviour
 			gunBack.renderer.enabled = false;
 			gunFront.renderer.enabled = true;
 			int i = 0;
-			GameObject[] array = frontBarrelFramesOtherSide;
-			int num = array.Length;
-			while (i < num)
+			GameObject[] frames = frontBarrelFramesOtherSide;
+			int frameCount = frames.Length;
+			while (i < frameCount)
 			{
-				array[i].renderer.enabled = false;
+				frames[i].renderer.enabled = false;
 				i++;
 			}
 			if (frontBarrelOpen)
@@ -1263,10 +1263,10 @@ public class VolcanicConstructor : MonoBehaviour
 			arrowAnimating = true;
 			while (tutorialStep == 4 && isTutorialOn)
 			{
-				float newX2 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position2 = arrowTransform.position;
-				position2.x = newX2;
-				arrowTransform.position = position2;
+				float newX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 position = arrowTransform.position;
+				position.x = newX;
+				arrowTransform.position = position;
 				yield return new WaitForSeconds((float)0.016);
 			}
 			arrowAnimating = false;
@@ -1295,9 +1295,9 @@ public class VolcanicConstructor : MonoBehaviour
 			arrowAnimatingVertical = true;
 			while (tutorialStep == 7 && isTutorialOn)
 			{
-				float newY2 = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4f / slowMoFactor);
+				float newY = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4f / slowMoFactor);
 				Vector3 position = arrowTransform.position;
-				position.y = newY2;
+				position.y = newY;
 				arrowTransform.position = position;
 				yield return new WaitForSeconds((float)0.016);
 			}
@@ -1396,11 +1396,11 @@ public class VolcanicConstructor : MonoBehaviour
 		else
 		{
 			int i = 0;
-			GameObject[] array = loadAmmo;
-			int num = array.Length;
-			while (i < num)
+			GameObject[] rounds = loadAmmo;
+			int roundCount = rounds.Length;
+			while (i < roundCount)
 			{
-				array[i].active = false;
+				rounds[i].active = false;
 				i++;
 			}
 			yield return new WaitForSeconds((float)1);
@@ -1555,28 +1555,28 @@ public class VolcanicConstructor : MonoBehaviour
 		// The integer Range excludes the upper bound, giving 0..2 to pick one of three landing
 		// sounds.
 		int shellSoundReference = UnityEngine.Random.Range(0, 3);
-		int num = ejectShellReference;
-		if (num == 1)
+		int shellIndex = ejectShellReference;
+		if (shellIndex == 1)
 		{
 			ejectedShell = ejectShell1;
 		}
-		else if (num == 2)
+		else if (shellIndex == 2)
 		{
 			ejectedShell = ejectShell2;
 		}
-		else if (num == 3)
+		else if (shellIndex == 3)
 		{
 			ejectedShell = ejectShell3;
 		}
-		else if (num == 4)
+		else if (shellIndex == 4)
 		{
 			ejectedShell = ejectShell4;
 		}
-		else if (num == 5)
+		else if (shellIndex == 5)
 		{
 			ejectedShell = ejectShell5;
 		}
-		else if (num == 6)
+		else if (shellIndex == 6)
 		{
 			ejectedShell = ejectShell6;
 		}
@@ -1665,12 +1665,12 @@ public class VolcanicConstructor : MonoBehaviour
 
 	public virtual void UpdateClip()
 	{
-		int num = ammo;
-		if (num == 0)
+		int ammoCount = ammo;
+		if (ammoCount == 0)
 		{
 			clipIndicator.guiTexture.texture = ammo0;
 		}
-		else if (num == 1)
+		else if (ammoCount == 1)
 		{
 			clipIndicator.guiTexture.texture = ammo1;
 			// With unlimited ammo the count refills as soon as it drops to 1. The texture already
@@ -1681,40 +1681,40 @@ public class VolcanicConstructor : MonoBehaviour
 				ammo = 8;
 			}
 		}
-		else if (num == 2)
+		else if (ammoCount == 2)
 		{
 			clipIndicator.guiTexture.texture = ammo2;
 		}
-		else if (num == 3)
+		else if (ammoCount == 3)
 		{
 			clipIndicator.guiTexture.texture = ammo3;
 		}
-		else if (num == 4)
+		else if (ammoCount == 4)
 		{
 			clipIndicator.guiTexture.texture = ammo4;
 		}
-		else if (num == 5)
+		else if (ammoCount == 5)
 		{
 			clipIndicator.guiTexture.texture = ammo5;
 		}
-		else if (num == 6)
+		else if (ammoCount == 6)
 		{
 			clipIndicator.guiTexture.texture = ammo6;
 		}
-		else if (num == 7)
+		else if (ammoCount == 7)
 		{
 			clipIndicator.guiTexture.texture = ammo7;
 		}
-		else if (num == 8)
+		else if (ammoCount == 8)
 		{
 			clipIndicator.guiTexture.texture = ammo8;
 		}
 		// The slide's resting x moves back by 0.03 per round below 8. With 8 rounds ammoOffset is
 		// 0.21, with 1 round it is 0, and with 0 rounds it is -0.03.
-		float num2 = ammo - 1;
+		float roundsAfterFirst = ammo - 1;
 		if (ammo <= 8)
 		{
-			ammoOffset = (float)0.03 * num2;
+			ammoOffset = (float)0.03 * roundsAfterFirst;
 		}
 		MoveSlideTo(slideReturnPosition + ammoOffset);
 	}
@@ -1756,16 +1756,16 @@ public class VolcanicConstructor : MonoBehaviour
 	public virtual IEnumerator EjectBullet()
 	{
 		GameObject ejectedBullet = null;
-		int num = ejectBulletReference;
-		if (num == 1)
+		int bulletIndex = ejectBulletReference;
+		if (bulletIndex == 1)
 		{
 			ejectedBullet = ejectBullet1;
 		}
-		else if (num == 2)
+		else if (bulletIndex == 2)
 		{
 			ejectedBullet = ejectBullet2;
 		}
-		else if (num == 3)
+		else if (bulletIndex == 3)
 		{
 			ejectedBullet = ejectBullet3;
 		}
@@ -1877,9 +1877,9 @@ public class VolcanicConstructor : MonoBehaviour
 				// The slide is held between 0.01 behind its loaded rest position and 0.281.
 				// Crossing 0.269 below marks the follower as at the front and enables the front
 				// barrel collider.
-				float num = Mathf.Clamp(slideCalc, slideReturnPosition + ammoOffset - (float)0.01, (float)0.281);
+				float clampedX = Mathf.Clamp(slideCalc, slideReturnPosition + ammoOffset - (float)0.01, (float)0.281);
 				Vector3 position = slideTransform.position;
-				position.x = num;
+				position.x = clampedX;
 				slideTransform.position = position;
 				if (((slideTransform.position.x > 0.269f) && (!followerAtFront)))
 				{
@@ -2000,11 +2000,11 @@ public class VolcanicConstructor : MonoBehaviour
 		frontBarrelOpen = false;
 		frontBarrelClosing = false;
 		int j = 0;
-		GameObject[] array = loadAmmo;
-		int num = array.Length;
-		while (j < num)
+		GameObject[] rounds = loadAmmo;
+		int roundCount = rounds.Length;
+		while (j < roundCount)
 		{
-			array[j].active = false;
+			rounds[j].active = false;
 			j++;
 		}
 		frontBarrelAnimating = true;
@@ -2092,11 +2092,11 @@ public class VolcanicConstructor : MonoBehaviour
 		if (viewNormal)
 		{
 			i = 0;
-			GameObject[] array = frontBarrelFrames;
-			int num = array.Length;
-			while (i < num)
+			GameObject[] frames = frontBarrelFrames;
+			int frameCount = frames.Length;
+			while (i < frameCount)
 			{
-				array[i].renderer.enabled = true;
+				frames[i].renderer.enabled = true;
 				// Shows each frame and hides the one before it, so only the last frame stays
 				// visible when the barrel is open.
 				if (stepNumber > 0)
@@ -2111,11 +2111,11 @@ public class VolcanicConstructor : MonoBehaviour
 		else
 		{
 			i = 0;
-			GameObject[] array = frontBarrelFramesOtherSide;
-			int num = array.Length;
-			while (i < num)
+			GameObject[] frames = frontBarrelFramesOtherSide;
+			int frameCount = frames.Length;
+			while (i < frameCount)
 			{
-				array[i].renderer.enabled = true;
+				frames[i].renderer.enabled = true;
 				if (stepNumber > 0)
 				{
 					frontBarrelFramesOtherSide[stepNumber - 1].renderer.enabled = false;
@@ -2241,8 +2241,8 @@ public class VolcanicConstructor : MonoBehaviour
 	public virtual void TutorialStep(int newStep)
 	{
 		tutorialStep = newStep;
-		int num = tutorialStep;
-		if (num == 1)
+		int step = tutorialStep;
+		if (step == 1)
 		{
 			tutorialStep = 1;
 			tutorialText.guiTexture.texture = tutorialStep1;
@@ -2277,14 +2277,14 @@ public class VolcanicConstructor : MonoBehaviour
 				StartCoroutine_Auto(AnimateArrow());
 			}
 		}
-		else if (num == 2)
+		else if (step == 2)
 		{
 			tutorialStep = 2;
 			tutorialText.guiTexture.texture = tutorialStep2;
 			TutorialArrow.guiTexture.enabled = false;
 			TutorialTrigger.guiTexture.enabled = false;
 		}
-		else if (num == 3)
+		else if (step == 3)
 		{
 			tutorialStep = 3;
 			firstBulletFired = false;
@@ -2314,7 +2314,7 @@ public class VolcanicConstructor : MonoBehaviour
 				TutorialTrigger.guiTexture.enabled = true;
 			}
 		}
-		else if (num == 4)
+		else if (step == 4)
 		{
 			tutorialStep = 4;
 			tutorialText.guiTexture.texture = tutorialStep4;
@@ -2346,7 +2346,7 @@ public class VolcanicConstructor : MonoBehaviour
 				StartCoroutine_Auto(AnimateArrow());
 			}
 		}
-		else if (num == 5)
+		else if (step == 5)
 		{
 			tutorialStep = 5;
 			tutorialText.guiTexture.texture = tutorialStep5;
@@ -2378,7 +2378,7 @@ public class VolcanicConstructor : MonoBehaviour
 				StartCoroutine_Auto(AnimateArrowVertical());
 			}
 		}
-		else if (num == 6)
+		else if (step == 6)
 		{
 			tutorialStep = 6;
 			tutorialText.guiTexture.texture = tutorialStep6;
@@ -2394,7 +2394,7 @@ public class VolcanicConstructor : MonoBehaviour
 				}
 			}
 		}
-		else if (num == 7)
+		else if (step == 7)
 		{
 			tutorialStep = 7;
 			if (viewNormal)
@@ -2441,30 +2441,30 @@ public class VolcanicConstructor : MonoBehaviour
 			i -= (float)0.025;
 		}
 		TutorialTrigger.guiTexture.enabled = false;
-		Color color5 = TutorialTrigger.color;
-		color5.a = (float)0.5;
-		TutorialTrigger.color = color5;
+		Color endColor = TutorialTrigger.color;
+		endColor.a = (float)0.5;
+		TutorialTrigger.color = endColor;
 	}
 
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color color = fadeIn.color;
-		color.a = 0;
-		fadeIn.color = color;
+		Color startColor = fadeIn.color;
+		startColor.a = 0;
+		fadeIn.color = startColor;
 		fadeIn.guiTexture.enabled = true;
 		float i = 0;
 		// Fades up to an alpha of 0.5 over about 20 frames, matching FadeOut.
 		while (i < (float)0.5)
 		{
-			Color color5 = fadeIn.color;
-			color5.a = i;
-			fadeIn.color = color5;
+			Color color = fadeIn.color;
+			color.a = i;
+			fadeIn.color = color;
 			yield return null;
 			i += (float)0.025;
 		}
-		Color color9 = fadeIn.color;
-		color9.a = (float)0.5;
-		fadeIn.color = color9;
+		Color endColor = fadeIn.color;
+		endColor.a = (float)0.5;
+		fadeIn.color = endColor;
 	}
 
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
@@ -2479,9 +2479,9 @@ public class VolcanicConstructor : MonoBehaviour
 			i -= (float)0.025;
 		}
 		fadeOut.guiTexture.enabled = false;
-		Color color5 = fadeOut.color;
-		color5.a = (float)0.5;
-		fadeOut.color = color5;
+		Color endColor = fadeOut.color;
+		endColor.a = (float)0.5;
+		fadeOut.color = endColor;
 	}
 
 	public virtual void Main()

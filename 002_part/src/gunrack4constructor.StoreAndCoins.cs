@@ -110,35 +110,35 @@ public partial class gunrack4constructor : MonoBehaviour
 
     public virtual IEnumerator CountUpCoins(int tempAmount)
     {
-        int num;
+        int shownCoins;
         if (tempAmount >= 100)
         {
-            num = 0;
-            while (num <= 100)
+            shownCoins = 0;
+            while (shownCoins <= 100)
             {
-                coinText.text = num.ToString();
+                coinText.text = shownCoins.ToString();
                 yield return null;
-                num++;
+                shownCoins++;
             }
 
-            num = 100;
-            while (num <= tempAmount)
+            shownCoins = 100;
+            while (shownCoins <= tempAmount)
             {
-                coinText.text = num.ToString();
+                coinText.text = shownCoins.ToString();
                 yield return null;
-                num++;
+                shownCoins++;
             }
 
             coinText.text = tempAmount.ToString();
         }
         else
         {
-            num = 0;
-            while (num <= tempAmount)
+            shownCoins = 0;
+            while (shownCoins <= tempAmount)
             {
-                coinText.text = num.ToString();
+                coinText.text = shownCoins.ToString();
                 yield return null;
-                num++;
+                shownCoins++;
             }
 
             coinText.text = tempAmount.ToString();
@@ -148,12 +148,12 @@ public partial class gunrack4constructor : MonoBehaviour
     public virtual void Shortcut(string toPage)
     {
         dict = new Dictionary<string, string>();
-        bool flag = true;
+        bool clearScreens = true;
         string key = toPage;
         if (key == "startMenu")
         {
             StartCoroutine_Auto(ChangeGunPage(0));
-            flag = false;
+            clearScreens = false;
         }
         else if (key == "testAllied")
         {
@@ -223,12 +223,12 @@ public partial class gunrack4constructor : MonoBehaviour
         else if (key == "salePage")
         {
             StartCoroutine_Auto(ChangeGunPage(-1));
-            flag = false;
+            clearScreens = false;
             dict.Add("From", "ClubCoins");
         }
 
         FlurryAndroid.logEvent("Shortcut", dict);
-        if (flag)
+        if (clearScreens)
         {
             if (GUIScreens[0].guiTexture.texture != emptyTex)
             {
@@ -292,9 +292,9 @@ public partial class gunrack4constructor : MonoBehaviour
     public virtual void PauseAutoScroll()
     {
         autoScrollHoldPurchase = true;
-        Vector3 vector = inAppParent.transform.localPosition;
-        vector.x = 0;
-        inAppParent.transform.localPosition = vector;
+        Vector3 position = inAppParent.transform.localPosition;
+        position.x = 0;
+        inAppParent.transform.localPosition = position;
         inAppScrollingStopNumber = 11;
     }
 
