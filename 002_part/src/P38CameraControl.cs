@@ -24,7 +24,7 @@ public class P38CameraControl : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.cameraTransform = (Transform)((Component)this).GetComponent(typeof(Transform));
+		this.cameraTransform = (Transform)GetComponent(typeof(Transform));
 		this.moveTouchPad.StartCoroutine_Auto(this.moveTouchPad.HideGUI());
 		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}

@@ -13,7 +13,7 @@ public class PocketFlintlockCameraControl : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		this.cameraTransform = (Transform)(object)this.GetComponent(typeof(Transform));
+		this.cameraTransform = (Transform)this.GetComponent(typeof(Transform));
 		this.thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 		yield return null;
 		// Waiting one frame before hiding lets the thumbstick finish its own startup, so the
@@ -24,7 +24,7 @@ public class PocketFlintlockCameraControl : MonoBehaviour
 	public virtual void Update()
 	{
 		if (this.zoomedIn) {
-			UnityEngine.Vector3 dir = this.cameraTransform.TransformDirection(new UnityEngine.Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, (float)0));
+			UnityEngine.Vector3 dir = this.cameraTransform.TransformDirection(new UnityEngine.Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
 			UnityEngine.Vector2 absJoy = new UnityEngine.Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
 			// Scales by the larger thumbstick axis, so a full push on either axis gives full
 			// speed; e.g. (0.3, -0.8) with speed 4 moves at 3.2 times the direction length per

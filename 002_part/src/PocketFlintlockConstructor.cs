@@ -52,7 +52,7 @@ public class PocketFlintlockConstructor : MonoBehaviour
 		{
 			// If the app resumes within 120000 ms (two minutes), it continues the same analytics
 			// session instead of counting a new one.
-			FlurryAndroid.setContinueSessionMillis((long)120000);
+			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
 		}
 		else

@@ -18,8 +18,8 @@ public class RigiWoodScript : MonoBehaviour
     public RigiWoodScript()
     {
         this.hitsBeforeBreak = 5;
-        this.torqueMultiplier = (float) 1;
-        this.explosiveMultiplier = (float) 1;
+        this.torqueMultiplier = 1f;
+        this.explosiveMultiplier = 1f;
     }
     
     /// <summary>
@@ -28,7 +28,7 @@ public class RigiWoodScript : MonoBehaviour
     /// </summary>
     public void OnTriggerEnter(Collider other)
     {
-        if (((Component) other).tag != "Projectile")
+        if (other.tag != "Projectile")
             return;
         ++this.hitsOccurred;
         if (this.hitsOccurred < this.hitsBeforeBreak)
@@ -39,23 +39,23 @@ public class RigiWoodScript : MonoBehaviour
             this.hasBrokenAway = true;
             int index = 0;
             Transform[] connections = this.connectionArray;
-            for (int length = ((Array) connections).Length; index < length; ++index)
-                ((Component) connections[index]).gameObject.SendMessage("DisconnectPiece", (object) ((Component) this).transform, SendMessageOptions.DontRequireReceiver);
+            for (int length = connections.Length; index < length; ++index)
+                connections[index].gameObject.SendMessage("DisconnectPiece", transform, SendMessageOptions.DontRequireReceiver);
         }
-        Rigidbody rigidbody = (Rigidbody) null;
+        Rigidbody rigidbody = null;
         if (!this.isMultiPiece)
         {
-            rigidbody = (Rigidbody) ((Component) this).gameObject.GetComponent(typeof (Rigidbody));
+            rigidbody = (Rigidbody) gameObject.GetComponent(typeof (Rigidbody));
             if (!rigidbody)
-                rigidbody = (Rigidbody) ((Component) this).gameObject.AddComponent(typeof (Rigidbody));
+                rigidbody = (Rigidbody) gameObject.AddComponent(typeof (Rigidbody));
         }
         else
         {
             // Multi-piece parts need a parent, and they push the parent's body instead of their
             // own.
-            rigidbody = (Rigidbody) ((Component) ((Component) this).transform.parent).GetComponent(typeof (Rigidbody));
+            rigidbody = (Rigidbody) transform.parent.GetComponent(typeof (Rigidbody));
             if (!rigidbody)
-                rigidbody = (Rigidbody) ((Component) ((Component) this).gameObject.transform.parent).gameObject.AddComponent(typeof (Rigidbody));
+                rigidbody = (Rigidbody) gameObject.transform.parent.gameObject.AddComponent(typeof (Rigidbody));
         }
         // With explosiveMultiplier 1, the push along world x ranges from -10 to 54.
         float pushFactor = UnityEngine.Random.Range(-1f, 5.4f);
@@ -63,7 +63,7 @@ public class RigiWoodScript : MonoBehaviour
         float torqueYZ = UnityEngine.Random.Range(-15f, 15f);
         rigidbody.isKinematic = false;
         rigidbody.detectCollisions = true;
-        rigidbody.AddForce((float) 10 * pushFactor * this.explosiveMultiplier, (float) 0, (float) 0);
+        rigidbody.AddForce(10f * pushFactor * this.explosiveMultiplier, 0f, 0f);
         // The y and z torque share one random value.
         rigidbody.AddRelativeTorque(torqueX * this.torqueMultiplier, torqueYZ * this.torqueMultiplier, torqueYZ * this.torqueMultiplier);
     }
@@ -76,9 +76,9 @@ public class RigiWoodScript : MonoBehaviour
         int statusIndex = 0;
         int index = 0;
         Transform[] connections = this.connectionArray;
-        for (int length = ((Array) connections).Length; index < length; ++index)
+        for (int length = connections.Length; index < length; ++index)
         {
-            if (((UnityEngine.Object) connections[index]).name == ((UnityEngine.Object) disconnectThisTransform).name)
+            if (connections[index].name == disconnectThisTransform.name)
                 this.connectionStatus[statusIndex] = false;
             ++statusIndex;
         }
@@ -90,7 +90,7 @@ public class RigiWoodScript : MonoBehaviour
         int connectedCount = 0;
         int checkIndex = 0;
         bool[] statuses = this.connectionStatus;
-        for (int length = ((Array) statuses).Length; checkIndex < length; ++checkIndex)
+        for (int length = statuses.Length; checkIndex < length; ++checkIndex)
         {
             if (statuses[checkIndex])
             {
@@ -104,6 +104,6 @@ public class RigiWoodScript : MonoBehaviour
         if (connectedCount != 1)
             return;
         this.hasLoneConnection = true;
-        ((Component) this).transform.parent = this.connectionArray[loneIndex];
+        transform.parent = this.connectionArray[loneIndex];
     }
 }

@@ -36,7 +36,7 @@ public class SKSCameraControl : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		cameraTransform = (Transform)GetComponent(typeof(Transform));
-		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", (float)1);
+		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1f);
 		yield return null;
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
 	}
@@ -46,56 +46,56 @@ public class SKSCameraControl : MonoBehaviour
 		if (zoomedIn)
 		{
 			Vector3 largerAxis;
-			Vector3 moveDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+			Vector3 moveDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
 			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			Vector3 velocity = moveDirection * speed;
 			// The larger absolute stick axis scales the move, so speed grows with deflection
 			// squared. For a stick at (0.5, -0.8), speed 4 and a 0.02 s frame, the step is (0.5,
 			// -0.8) × 4 × 0.8 × 0.02 = (0.032, -0.0512) before the camera rotation.
-			largerAxis = ((absJoyPos.x <= absJoyPos.y) ? new Vector3(absJoyPos.y, (float)0, (float)0) : new Vector3(absJoyPos.x, (float)0, (float)0));
+			largerAxis = ((absJoyPos.x <= absJoyPos.y) ? new Vector3(absJoyPos.y, 0f, 0f) : new Vector3(absJoyPos.x, 0f, 0f));
 			moveDirection = velocity * largerAxis.x;
 			// Scaling by frame time keeps the pan rate independent of frame rate.
 			moveDirection = moveDirection * Time.deltaTime;
-			((Component)this).transform.position = ((Component)this).transform.position + moveDirection * thumbstickDirection;
+			transform.position = transform.position + moveDirection * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
 				// Silenced or knife zoom gets its own horizontal limits.
-				float x = Mathf.Clamp(((Component)this).transform.position.x, -0.268468f, 0.35f);
-				Vector3 position = ((Component)this).transform.position;
+				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+				Vector3 position = transform.position;
 				position.x = x;
 				position.y = 0.3999996f;
-				((Component)this).transform.position = position;
+				transform.position = position;
 				// Height is pinned here too, as in the other zoomed mode.
 				return;
 			}
-			float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.25f, 0.21f);
-			Vector3 newPosition = ((Component)this).transform.position;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.25f, 0.21f);
+			Vector3 newPosition = transform.position;
 			newPosition.x = clampedX;
-			((Component)this).transform.position = newPosition;
+			transform.position = newPosition;
 			// Height is pinned after every move, so vertical stick input never changes y here.
-			newPosition = ((Component)this).transform.position;
+			newPosition = transform.position;
 			newPosition.y = 0.3999996f;
-			((Component)this).transform.position = newPosition;
+			transform.position = newPosition;
 		}
 		else if (silenced || knifeActive)
 		{
 			// Outside zoom, only a silenced weapon or knife lets the camera pan, within a narrower
 			// range.
-			Vector3 moveDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+			Vector3 moveDirection = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
 			Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			Vector3 velocity = moveDirection * speed;
-			Vector3 largerAxis = ((absJoyPos.x <= absJoyPos.y) ? new Vector3(absJoyPos.y, (float)0, (float)0) : new Vector3(absJoyPos.x, (float)0, (float)0));
+			Vector3 largerAxis = ((absJoyPos.x <= absJoyPos.y) ? new Vector3(absJoyPos.y, 0f, 0f) : new Vector3(absJoyPos.x, 0f, 0f));
 			moveDirection = velocity * largerAxis.x;
 			moveDirection = moveDirection * Time.deltaTime;
-			((Component)this).transform.position = ((Component)this).transform.position + moveDirection * thumbstickDirection;
+			transform.position = transform.position + moveDirection * thumbstickDirection;
 			// These limits are tighter than either zoomed range.
-			float clampedX = Mathf.Clamp(((Component)this).transform.position.x, -0.08f, 0.14f);
-			Vector3 position = ((Component)this).transform.position;
+			float clampedX = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position = transform.position;
 			position.x = clampedX;
-			((Component)this).transform.position = position;
-			position = ((Component)this).transform.position;
+			transform.position = position;
+			position = transform.position;
 			position.y = 0.3999996f;
-			((Component)this).transform.position = position;
+			transform.position = position;
 		}
 	}
 

@@ -499,7 +499,7 @@ public class StenConstructor : MonoBehaviour {
 				// about .016 s of real time: .016 * .25 = .004 scaled seconds.
 				yield return new WaitForSeconds(.016f * slowMoFactor);
 			}
-			mainCamera.fieldOfView = (float)18.25;
+			mainCamera.fieldOfView = 18.25f;
 			zooming = false;	
 		}
 		else {
@@ -517,7 +517,7 @@ public class StenConstructor : MonoBehaviour {
 				mainCamera.fieldOfView = i;
 				yield return new WaitForSeconds(.016f * slowMoFactor);
 			}
-			mainCamera.fieldOfView = (float)9.175;
+			mainCamera.fieldOfView = 9.175f;
 			zooming = false;
 		}
 	}

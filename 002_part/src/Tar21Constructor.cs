@@ -323,7 +323,7 @@ public class Tar21Constructor : MonoBehaviour
         float zAccel = Input.acceleration.z - myAccelerometer3;
         // Length of that sudden-motion vector in g. For example, a residual of (1.5, 1.5, 0.5)
         // gives about 2.18, just under the 2.2 threshold.
-        float spacialAcceleration = (float)Mathf.Sqrt(xAccel * xAccel + yAccel * yAccel + zAccel * zAccel);
+        float spacialAcceleration = Mathf.Sqrt(xAccel * xAccel + yAccel * yAccel + zAccel * zAccel);
         if (spacialAcceleration < 2.2f) {
         }
         else {

@@ -18,30 +18,30 @@ public class TestBundleScript : MonoBehaviour
     
     public void DownloadObb()
     {
-        Debug.Log((object) "Fetch OBB Now Please, or use it from SD Card");
+        Debug.Log("Fetch OBB Now Please, or use it from SD Card");
         GooglePlayDownloader.FetchOBB();
     }
     
     public System.Collections.IEnumerator Start()
     {
-        yield return (object) new WaitForSeconds((float) 2);
-        Debug.Log((object) "FUCK YEAH HERE WE GOOOOOOOO");
+        yield return new WaitForSeconds(2f);
+        Debug.Log("FUCK YEAH HERE WE GOOOOOOOO");
         // Reads GunTextures.unity3d from inside the expansion file at a fixed path on external
         // storage.
         WWW www = new WWW("jar:file:///mnt/sdcard/Android/obb/com.lanvavia.gunclub/main.25.com.lanvavia.gunclub.obb!/GunTextures.unity3d");
-        yield return (object) www;
-        if (www.error != (string) null)
+        yield return www;
+        if (www.error != null)
         {
-            Debug.Log((object) www.error);
+            Debug.Log(www.error);
         }
         else
         {
             AssetBundle loadingBundle = www.assetBundle;
             // Waits three frames before checking the bundle for "AA12Sheet".
-            yield return (object) null;
-            yield return (object) null;
-            yield return (object) null;
-            Debug.Log((object) ("Does the bundle contain this:" + loadingBundle.Contains("AA12Sheet")));
+            yield return null;
+            yield return null;
+            yield return null;
+            Debug.Log("Does the bundle contain this:" + loadingBundle.Contains("AA12Sheet"));
         }
     }
     

@@ -556,7 +556,7 @@ public class UziConstructor : MonoBehaviour
         newMuzzleFlash.transform.parent = gunBody.transform;
         // Time.timeScale persists across scene loads, so it is reset here together with
         // slowMoFactor.
-        Time.timeScale = (float)1;
+        Time.timeScale = 1f;
         slowMoFactor = 1;
     }
 
@@ -624,30 +624,30 @@ public class UziConstructor : MonoBehaviour
                                 // Time.deltaTime shrinks with Time.timeScale. At 60 fps in slow
                                 // motion, 0.0042 × 25 / 0.25 ≈ 0.42, the same step as at normal
                                 // speed.
-                                if (mainCamera.transform.position != originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset))
-                                    cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+                                if (mainCamera.transform.position != originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset))
+                                    cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                             }
                         else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
                             {
-                                float behindView = (float)UnityEngine.Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
+                                float behindView = UnityEngine.Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
                                 Vector3 behindViewPosition = cameraTransform.position;
                                 behindViewPosition.z = behindView;
                                 cameraTransform.position = behindViewPosition;
                             }
                     }
-                else if (mainCamera.transform.position != originalCameraPosition + new Vector3(-0.182f, (float)0, viewDifferentOffset))
+                else if (mainCamera.transform.position != originalCameraPosition + new Vector3(-0.182f, 0f, viewDifferentOffset))
                     cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.182f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
             }
         else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
             {
-                float behindView2 = (float)UnityEngine.Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
+                float behindView2 = UnityEngine.Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
                 Vector3 behindViewPosition2 = cameraTransform.position;
                 behindViewPosition2.z = behindView2;
                 cameraTransform.position = behindViewPosition2;
             }
         if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
             {
-                Time.timeScale = (float)1;
+                Time.timeScale = 1f;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection4");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -787,7 +787,7 @@ public class UziConstructor : MonoBehaviour
                                         // beyond -0.08 plays at full volume, and anything at or
                                         // above 0 is silent.
                                         float loudness = -slideCalc;
-                                        loudness = Mathf.Clamp(loudness, (float)0, 0.08f);
+                                        loudness = Mathf.Clamp(loudness, 0f, 0.08f);
                                         loudness /= 0.08f;
                                         userSliding = false;
                                         audio.PlayOneShot(letGo, loudness);
@@ -848,7 +848,7 @@ public class UziConstructor : MonoBehaviour
         while (fov < 27)
             {
                 mainCamera.fieldOfView = fov;
-                cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.2f, (float)0, viewDifferentOffset), Time.deltaTime * 25);
+                cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.2f, 0f, viewDifferentOffset), Time.deltaTime * 25);
                 // These waits run in scaled time. Multiplying by slowMoFactor keeps one step per
                 // 0.016 s of real time: 0.016 × 0.25 = 0.004 scaled seconds in slow motion.
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
@@ -862,7 +862,7 @@ public class UziConstructor : MonoBehaviour
     {
         if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
             {
-                Time.timeScale = (float)1;
+                Time.timeScale = 1f;
                 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
                 audio.PlayOneShot(menuSound1);
                 Application.LoadLevel("Loading");
@@ -889,7 +889,7 @@ public class UziConstructor : MonoBehaviour
                 while (fov > 19)
                     {
                         mainCamera.fieldOfView = fov;
-                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(stockCameraOffset, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(stockCameraOffset, 0f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
                         fov -= 0.35f;
                     }
@@ -912,7 +912,7 @@ public class UziConstructor : MonoBehaviour
                         while (fov < 22)
                             {
                                 mainCamera.fieldOfView = fov;
-                                cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.2f, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+                                cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.2f, 0f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                                 yield return new WaitForSeconds(0.016f * slowMoFactor);
                                 fov += 1;
                             }
@@ -951,7 +951,7 @@ public class UziConstructor : MonoBehaviour
                 while (fov > 10)
                     {
                         mainCamera.fieldOfView = fov;
-                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, 0.1f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+                        cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, 0.1f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
                         fov -= 1;
                     }
@@ -982,12 +982,12 @@ public class UziConstructor : MonoBehaviour
                 audio.PlayOneShot(menuSound1);
                 isSlowMo = false;
                 newMuzzleAnimationScript.isSlowMo = false;
-                cameraControlScript.moveTouchPad.slowMoFactor = (float)1;
+                cameraControlScript.moveTouchPad.slowMoFactor = 1f;
                 slowMoGUI.texture = fastMo2DTexture;
-                audio.pitch = (float)1;
-                Time.timeScale = (float)1;
-                slowMoFactor = (float)1;
-                cameraControlScript.speed = (float)1;
+                audio.pitch = 1f;
+                Time.timeScale = 1f;
+                slowMoFactor = 1f;
+                cameraControlScript.speed = 1f;
                 animationFrameTime = 0.016f;
             }
         else
@@ -1000,7 +1000,7 @@ public class UziConstructor : MonoBehaviour
                 Time.timeScale = 0.25f;
                 slowMoFactor = 0.25f;
                 audio.pitch = 0.75f;
-                cameraControlScript.speed = (float)2;
+                cameraControlScript.speed = 2f;
                 animationFrameTime = 0.01f;
             }
     }
@@ -1069,7 +1069,7 @@ public class UziConstructor : MonoBehaviour
         int i = 1;
         while (i < 32)
             {
-                cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset), Time.deltaTime * 25);
+                cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset), Time.deltaTime * 25);
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
                 i++;
             }
@@ -1103,12 +1103,12 @@ public class UziConstructor : MonoBehaviour
                 int i = 180;
                 mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, i, mainCamera.transform.localEulerAngles.z);
                 // A negative x scale mirrors the clip indicator so it reads correctly from behind.
-                clipIndicator.transform.localScale = new Vector3(-0.0583f, 0.4166f, (float)1);
+                clipIndicator.transform.localScale = new Vector3(-0.0583f, 0.4166f, 1f);
                 // A pending bump uses a texture for each viewing side.
                 if (needsBump)
                     clipIndicator.texture = ammoBumpReverse;
-                viewDifferentOffset = (float) 3.5;
-                viewHeightJumpOffset = (float)0;
+                viewDifferentOffset = 3.5f;
+                viewHeightJumpOffset = 0f;
             }
         else
             {
@@ -1119,15 +1119,15 @@ public class UziConstructor : MonoBehaviour
                 gunBody.renderer.enabled = true;
                 innerBarrel.renderer.enabled = true;
                 gunBack.renderer.enabled = false;
-                clipIndicator.transform.localScale = new Vector3(0.0583f, 0.4166f, (float)1);
+                clipIndicator.transform.localScale = new Vector3(0.0583f, 0.4166f, 1f);
                 if (needsBump)
                     clipIndicator.texture = ammoBump;
                 if (isTutorialOn)
                     TutorialStep(tutorialStep);
                 int i = 0;
                 mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, i, mainCamera.transform.localEulerAngles.z);
-                viewDifferentOffset = (float)0;
-                viewHeightJumpOffset = (float)0;
+                viewDifferentOffset = 0f;
+                viewHeightJumpOffset = 0f;
             }
         movingToOtherSide = false;
     }
@@ -1452,7 +1452,7 @@ public class UziConstructor : MonoBehaviour
                 RaycastHit hit;
                 hit = default(RaycastHit);
                 // Only colliders within 5 units of the camera respond.
-                if (Physics.Raycast(ray, out hit, (float)5))
+                if (Physics.Raycast(ray, out hit, 5f))
                     {
                         // Outside zoom the trigger fires on a tap. When zoomed in, SlideTouch
                         // handles it as a drag.
@@ -1612,7 +1612,7 @@ public class UziConstructor : MonoBehaviour
         if (reference == 14)
             ejectedShell = shell14;
         // Resets the shell to its first sheet frame before it reappears.
-        ejectedShell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f, (float)0));
+        ejectedShell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f, 0f));
         ejectedShell.active = true;
         ejectedShell.animation.Rewind("Eject");
         ejectedShell.animation.Play("Eject");
@@ -1680,7 +1680,7 @@ public class UziConstructor : MonoBehaviour
         float i = 1;
         while (i < 32)
             {
-                shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0625f * i, (float)0));
+                shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0625f * i, 0f));
                 yield return new WaitForSeconds(animationFrameTime);
                 shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0625f * i, -0.0625f));
                 yield return new WaitForSeconds(animationFrameTime);
@@ -1843,7 +1843,7 @@ public class UziConstructor : MonoBehaviour
         else
         if (reference == 7)
             ejectedBullet = bullet7;
-        ejectedBullet.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, 0.5f));
+        ejectedBullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.5f));
         ejectedBullet.active = true;
         ejectedBullet.animation.Rewind("Eject");
         ejectedBullet.animation.Play("Eject");
@@ -1917,7 +1917,7 @@ public class UziConstructor : MonoBehaviour
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
         hit = default(RaycastHit);
-        if (Physics.Raycast(ray, out hit, (float)5))
+        if (Physics.Raycast(ray, out hit, 5f))
             {
                 if (hit.collider.name == "SlideControl" && !movingToOtherSide && !touchPadInUse)
                     {
@@ -1990,7 +1990,7 @@ public class UziConstructor : MonoBehaviour
                                             ammoTransform.localPosition = new Vector3(ammoTransform.localPosition.x, ammoCrateReturnPosition + ammoControlOffset, ammoTransform.localPosition.z);
                                         if (newAmmoOnScreen)
                                             {
-                                                ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, (float)0);
+                                                ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0f);
                                                 // Rolls the fresh magazine 10 degrees per unit of
                                                 // horizontal distance from its start x. Moved 0.5
                                                 // toward positive x, it rolls -5 degrees.
@@ -2061,7 +2061,7 @@ public class UziConstructor : MonoBehaviour
     public virtual IEnumerator ExtendStock()
     {
         stockMoving = true;
-        stockCameraOffset = (float) -0.09;
+        stockCameraOffset = -0.09f;
         cameraControlScript.stockActive = true;
         audio.PlayOneShot(stockSlide);
         // Only from the normal view does extending the stock also zoom out.
@@ -2079,7 +2079,7 @@ public class UziConstructor : MonoBehaviour
     public virtual IEnumerator CollapseStock()
     {
         stockMoving = true;
-        stockCameraOffset = (float)0;
+        stockCameraOffset = 0f;
         cameraControlScript.stockActive = false;
         audio.PlayOneShot(stockSlide);
         // From the normal view the camera is eased back. From zoomedOut, Zoom returns to the
@@ -2111,16 +2111,16 @@ public class UziConstructor : MonoBehaviour
                 tutorialText.texture = tutorialStep1;
                 if (viewNormal)
                     {
-                        TutorialSlide.transform.position = new Vector3(0.6151f, 0.8954f, (float)0);
-                        TutorialArrow.transform.position = new Vector3(0.5052f, 0.8406f, (float)(-1));
+                        TutorialSlide.transform.position = new Vector3(0.6151f, 0.8954f, 0f);
+                        TutorialArrow.transform.position = new Vector3(0.5052f, 0.8406f, -1f);
                         float move = 0.0652f;
                         TutorialArrow.transform.localScale = new Vector3(move, TutorialArrow.transform.localScale.y, TutorialArrow.transform.localScale.z);
                         arrowDestination = 0.2956f;
                     }
                 else
                     {
-                        TutorialSlide.transform.position = new Vector3(0.3936f, 0.8954f, (float)0);
-                        TutorialArrow.transform.position = new Vector3(0.4118f, 0.8062f, (float)(-1));
+                        TutorialSlide.transform.position = new Vector3(0.3936f, 0.8954f, 0f);
+                        TutorialArrow.transform.position = new Vector3(0.4118f, 0.8062f, -1f);
                         float move2 = -0.0652f;
                         TutorialArrow.transform.localScale = new Vector3(move2, TutorialArrow.transform.localScale.y, TutorialArrow.transform.localScale.z);
                         arrowDestination = 0.6025f;
@@ -2142,9 +2142,9 @@ public class UziConstructor : MonoBehaviour
             {
                 tutorialText.texture = tutorialStep2;
                 if (viewNormal)
-                    TutorialTrigger.transform.position = new Vector3(0.5468f, 0.6025f, (float)0);
+                    TutorialTrigger.transform.position = new Vector3(0.5468f, 0.6025f, 0f);
                 else
-                    TutorialTrigger.transform.position = new Vector3(0.4605f, 0.6025f, (float)0);
+                    TutorialTrigger.transform.position = new Vector3(0.4605f, 0.6025f, 0f);
                 if (isTutorialOn)
                     {
                         if (!TutorialTrigger.enabled)
@@ -2191,7 +2191,7 @@ public class UziConstructor : MonoBehaviour
     /// </summary>
     public virtual IEnumerator FadeIn(GUITexture fadeIn)
     {
-        fadeIn.color = new Color(fadeIn.color.r, fadeIn.color.g, fadeIn.color.b, (float)0);
+        fadeIn.color = new Color(fadeIn.color.r, fadeIn.color.g, fadeIn.color.b, 0f);
         fadeIn.enabled = true;
         float i = 0;
         while (i < 0.5f)

@@ -385,7 +385,7 @@ public class VolcanicConstructor : MonoBehaviour
 
 	public float topLockOffset;
 
-	public float animationFrameTime = (float)0.016;
+	public float animationFrameTime = 0.016f;
 
 	public Vector3 originalCameraPosition;
 
@@ -530,7 +530,7 @@ public class VolcanicConstructor : MonoBehaviour
 			thumbstickControlGUI.guiTexture.texture = regularControlTexture;
 			regularThumbstick = true;
 		}
-		animationFrameTime = (float)0.016;
+		animationFrameTime = 0.016f;
 		// Parenting the flash to the front model makes it move with the gun.
 		newMuzzleFlash.transform.parent = gunFront.transform;
 		UpdateClip();
@@ -547,7 +547,7 @@ public class VolcanicConstructor : MonoBehaviour
 	{
 		slideReturnPosition = slide.transform.position.x;
 		slideEmptyPosition = slide.transform.position.x;
-		slideFullPosition = (float)0.271;
+		slideFullPosition = 0.271f;
 		localTriggerReturnPosition = trigger.transform.localPosition.x;
 		triggerReturnPosition = trigger.transform.position.x;
 	}
@@ -557,9 +557,9 @@ public class VolcanicConstructor : MonoBehaviour
 		// Each reading is smoothed as 10% new sample plus 90% previous value. The per-axis
 		// differences below are measured from that smoothed value, so a slow tilt barely registers
 		// while a sharp jerk does.
-		myAccelerometer1 = Input.acceleration.x * (float)0.1 + myAccelerometer1 * (float)0.9;
-		myAccelerometer2 = Input.acceleration.y * (float)0.1 + myAccelerometer2 * (float)0.9;
-		myAccelerometer3 = Input.acceleration.z * (float)0.1 + myAccelerometer3 * (float)0.9;
+		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
+		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
+		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
 		float deltaX = Input.acceleration.x - myAccelerometer1;
 		float deltaY = Input.acceleration.y - myAccelerometer2;
 		float deltaZ = Input.acceleration.z - myAccelerometer3;
@@ -604,14 +604,14 @@ public class VolcanicConstructor : MonoBehaviour
 				// The camera drifts toward its resting position for the current view every frame
 				// unless a zoom has moved it. Zoomed in, only z is eased, so the sideways and
 				// vertical zoom offset is kept.
-				if ((!silenced) && (mainCamera.transform.position != originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset)))
+				if ((!silenced) && (mainCamera.transform.position != originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset)))
 				{
-					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
+					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 				}
 			}
-			else if (mainCamera.transform.position != originalCameraPosition + new Vector3((float)0.23, (float)0, viewDifferentOffset))
+			else if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset))
 			{
-				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0.23, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
+				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 			}
 		}
 		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
@@ -626,7 +626,7 @@ public class VolcanicConstructor : MonoBehaviour
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
 			Time.timeScale = 1;
-			PlayerPrefs.SetString("LoadLevel", (string)"GunSelection3");
+			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
 		}
@@ -709,11 +709,11 @@ public class VolcanicConstructor : MonoBehaviour
 						// close animations do not overlap.
 						if ((leverAnimating || leverAnimatingClose))
 						{
-							StartCoroutine_Auto(CloseLeverIn((float)0.1));
+							StartCoroutine_Auto(CloseLeverIn(0.1f));
 						}
 						else
 						{
-							StartCoroutine_Auto(CloseLeverIn((float)0));
+							StartCoroutine_Auto(CloseLeverIn(0f));
 						}
 					}
 					leverTouched = false;
@@ -759,7 +759,7 @@ public class VolcanicConstructor : MonoBehaviour
 		gunBody.animation.Play("SlideReturn");
 		// The slide returns after 0.1 s of game time, scaled so it takes the same real time in
 		// slow motion.
-		yield return new WaitForSeconds((float)0.1 * slowMoFactor);
+		yield return new WaitForSeconds(0.1f * slowMoFactor);
 		Vector3 position = slideTransform.position;
 		position.x = slideReturnPosition;
 		slideTransform.position = position;
@@ -776,7 +776,7 @@ public class VolcanicConstructor : MonoBehaviour
 		if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 		{
 			Time.timeScale = 1;
-			PlayerPrefs.SetString("LoadLevel", (string)"GunSelection3");
+			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
 		}
@@ -807,7 +807,7 @@ public class VolcanicConstructor : MonoBehaviour
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			}
 			SetFilteredTexture(unfilteredTexture);
-			float fov = (float)27.75;
+			float fov = 27.75f;
 			// The field of view steps down by 1 from 27.75 through 20, over nine frames, then
 			// snaps to 18.25. Each wait is scaled by slowMoFactor: at timeScale 0.25, 0.016*0.25
 			// game seconds is still about 0.016 real seconds.
@@ -816,11 +816,11 @@ public class VolcanicConstructor : MonoBehaviour
 				mainCamera.fieldOfView = fov;
 				// Dividing deltaTime by slowMoFactor offsets the scaled deltaTime, so the camera
 				// glides at the same real speed in slow motion.
-				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
+				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 				yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
 				fov--;
 			}
-			mainCamera.fieldOfView = (float)18.25;
+			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
 		}
 		else if (zoomedIn)
@@ -841,11 +841,11 @@ public class VolcanicConstructor : MonoBehaviour
 				while (fov < 27)
 				{
 					mainCamera.fieldOfView = fov;
-					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0.23, (float)0, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
+					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 					yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
 					fov++;
 				}
-				mainCamera.fieldOfView = (float)27.75;
+				mainCamera.fieldOfView = 27.75f;
 				zooming = false;
 			}
 			else
@@ -862,7 +862,7 @@ public class VolcanicConstructor : MonoBehaviour
 					yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
 					fov++;
 				}
-				mainCamera.fieldOfView = (float)18.25;
+				mainCamera.fieldOfView = 18.25f;
 				zooming = false;
 			}
 		}
@@ -879,15 +879,15 @@ public class VolcanicConstructor : MonoBehaviour
 			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
 			// The zoom-in runs from 18.2 down to 10.2 in nine steps, then settles on 9.175. This
 			// Lerp does not divide by slowMoFactor, so it moves slower in slow motion.
-			float fov = (float)18.2;
+			float fov = 18.2f;
 			while (fov > 10)
 			{
 				mainCamera.fieldOfView = fov;
-				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)-0.16, (float)-0.015, viewDifferentOffset), Time.deltaTime * 25f);
+				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.16f, -0.015f, viewDifferentOffset), Time.deltaTime * 25f);
 				yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
 				fov--;
 			}
-			mainCamera.fieldOfView = (float)9.175;
+			mainCamera.fieldOfView = 9.175f;
 			zooming = false;
 		}
 	}
@@ -902,15 +902,15 @@ public class VolcanicConstructor : MonoBehaviour
 		cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 		SetFilteredTexture(filtered512);
 		// Goes from 18.25 up to 26.25 in nine steps, then ends at 27.75.
-		float i = (float)18.25;
+		float i = 18.25f;
 		while (i < 27)
 		{
 			mainCamera.fieldOfView = i;
-			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0.23, (float)0, viewDifferentOffset), Time.deltaTime * 25f);
+			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset), Time.deltaTime * 25f);
 			yield return new WaitForSeconds((float)(0.016 * (double)slowMoFactor));
 			i++;
 		}
-		mainCamera.fieldOfView = (float)27.75;
+		mainCamera.fieldOfView = 27.75f;
 		zooming = false;
 	}
 
@@ -937,22 +937,22 @@ public class VolcanicConstructor : MonoBehaviour
 			slowMoFactor = 1;
 			cameraControlScript.speed = 1;
 			// Leaving slow motion sets 0.02 here, while Start uses 0.016.
-			animationFrameTime = (float)0.02;
+			animationFrameTime = 0.02f;
 		}
 		else
 		{
 			audio.PlayOneShot(menuSound2);
 			isSlowMo = true;
 			newMuzzleAnimationScript.isSlowMo = true;
-			cameraControlScript.moveTouchPad.slowMoFactor = (float)0.25;
+			cameraControlScript.moveTouchPad.slowMoFactor = 0.25f;
 			slowMoGUI.guiTexture.texture = slowMo2DTexture;
 			// Time.timeScale and slowMoFactor change together. Many waits and Lerps multiply or
 			// divide by slowMoFactor to undo the scaled clock.
-			Time.timeScale = (float)0.25;
-			slowMoFactor = (float)0.25;
-			audio.pitch = (float)0.75;
+			Time.timeScale = 0.25f;
+			slowMoFactor = 0.25f;
+			audio.pitch = 0.75f;
 			cameraControlScript.speed = 2;
-			animationFrameTime = (float)0.008;
+			animationFrameTime = 0.008f;
 		}
 	}
 
@@ -1049,11 +1049,11 @@ public class VolcanicConstructor : MonoBehaviour
 		if (viewNormal)
 		{
 			viewNormal = false;
-			viewDifferentOffset = (float)1.72;
-			viewHeightJumpOffset = (float)0.175;
+			viewDifferentOffset = 1.72f;
+			viewHeightJumpOffset = 0.175f;
 			// Renderers swap 0.25 s into the move, while the camera is offset. The camera then
 			// turns 180 degrees, and the gun model is flipped to the other side.
-			yield return new WaitForSeconds((float)0.25 * slowMoFactor);
+			yield return new WaitForSeconds(0.25f * slowMoFactor);
 			gunBack.renderer.enabled = true;
 			gunFront.renderer.enabled = false;
 			int i = 0;
@@ -1075,7 +1075,7 @@ public class VolcanicConstructor : MonoBehaviour
 			}
 			// The clip indicator is mirrored with a negative x scale so it reads correctly from
 			// behind.
-			clipIndicator.transform.localScale = new Vector3((float)-1.075, (float)0, (float)1);
+			clipIndicator.transform.localScale = new Vector3(-1.075f, 0f, 1f);
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
@@ -1084,19 +1084,19 @@ public class VolcanicConstructor : MonoBehaviour
 			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
 			localEulerAngles.y = j;
 			mainCamera.transform.localEulerAngles = localEulerAngles;
-			viewDifferentOffset = (float)3.5;
-			viewHeightJumpOffset = (float)0;
+			viewDifferentOffset = 3.5f;
+			viewHeightJumpOffset = 0f;
 			// This wait is not scaled by slowMoFactor. movingToOtherSide blocks dragging until it
 			// ends.
-			yield return new WaitForSeconds((float)0.2);
+			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
 		else
 		{
 			viewNormal = true;
-			viewDifferentOffset = (float)1.72;
-			viewHeightJumpOffset = (float)0.175;
-			yield return new WaitForSeconds((float)0.25 * slowMoFactor);
+			viewDifferentOffset = 1.72f;
+			viewHeightJumpOffset = 0.175f;
+			yield return new WaitForSeconds(0.25f * slowMoFactor);
 			gunBack.renderer.enabled = false;
 			gunFront.renderer.enabled = true;
 			int i = 0;
@@ -1119,14 +1119,14 @@ public class VolcanicConstructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			clipIndicator.transform.localScale = new Vector3((float)0, (float)0, (float)1);
+			clipIndicator.transform.localScale = new Vector3(0f, 0f, 1f);
 			int j = 0;
 			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
 			localEulerAngles.y = j;
 			mainCamera.transform.localEulerAngles = localEulerAngles;
-			viewDifferentOffset = (float)0;
-			viewHeightJumpOffset = (float)0;
-			yield return new WaitForSeconds((float)0.2);
+			viewDifferentOffset = 0f;
+			viewHeightJumpOffset = 0f;
+			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
 	}
@@ -1231,7 +1231,7 @@ public class VolcanicConstructor : MonoBehaviour
 			tutorialText.guiTexture.enabled = false;
 			TutorialArrow.guiTexture.enabled = false;
 			Vector3 position = TutorialArrow.transform.position;
-			position.x = (float)0.5;
+			position.x = 0.5f;
 			TutorialArrow.transform.position = position;
 			TutorialTrigger.guiTexture.enabled = false;
 			TutorialSafety.guiTexture.enabled = false;
@@ -1254,7 +1254,7 @@ public class VolcanicConstructor : MonoBehaviour
 				Vector3 position = arrowTransform.position;
 				position.x = newX;
 				arrowTransform.position = position;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
 		}
@@ -1267,7 +1267,7 @@ public class VolcanicConstructor : MonoBehaviour
 				Vector3 position = arrowTransform.position;
 				position.x = newX;
 				arrowTransform.position = position;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
 		}
@@ -1286,7 +1286,7 @@ public class VolcanicConstructor : MonoBehaviour
 				Vector3 position = arrowTransform.position;
 				position.y = newY;
 				arrowTransform.position = position;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimatingVertical = false;
 		}
@@ -1299,7 +1299,7 @@ public class VolcanicConstructor : MonoBehaviour
 				Vector3 position = arrowTransform.position;
 				position.y = newY;
 				arrowTransform.position = position;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimatingVertical = false;
 		}
@@ -1379,17 +1379,17 @@ public class VolcanicConstructor : MonoBehaviour
 				isBusy = true;
 				loadingDelay = true;
 				loadAmmo[reloadReference].animation.Play("Load");
-				yield return new WaitForSeconds((float)0.74);
+				yield return new WaitForSeconds(0.74f);
 				loadingDelay = false;
 				audio.PlayOneShot(loadSound);
 				UpdateClip();
-				yield return new WaitForSeconds((float)0.35);
+				yield return new WaitForSeconds(0.35f);
 				// A full magazine moves the tutorial to its final step.
 				if (ammo == 8)
 				{
 					TutorialStep(7);
 				}
-				yield return new WaitForSeconds((float)0.1);
+				yield return new WaitForSeconds(0.1f);
 				isBusy = false;
 			}
 		}
@@ -1403,7 +1403,7 @@ public class VolcanicConstructor : MonoBehaviour
 				rounds[i].active = false;
 				i++;
 			}
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1f);
 			if ((frontBarrelOpen) && (!frontBarrelClosing))
 			{
 				StartCoroutine_Auto(CloseFrontBarrel());
@@ -1445,9 +1445,9 @@ public class VolcanicConstructor : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit raycastHit = default(RaycastHit);
-			if (Physics.Raycast(ray, out raycastHit, (float)5))
+			if (Physics.Raycast(ray, out raycastHit, 5f))
 			{
-				if ((((UnityEngine.Object)raycastHit.collider).name == "TriggerControl"))
+				if ((raycastHit.collider.name == "TriggerControl"))
 				{
 					cameraControlScript.SetNavigate(false);
 					if (!isBusy)
@@ -1470,7 +1470,7 @@ public class VolcanicConstructor : MonoBehaviour
 				}
 				// Releasing the top lock returns the slide to its base position without ammoOffset
 				// and re-enables the hammer collider.
-				if (((((UnityEngine.Object)raycastHit.collider).name == "ClipReleaseControl" && topLock)))
+				if (((raycastHit.collider.name == "ClipReleaseControl" && topLock)))
 				{
 					topLock = false;
 					topLockOffset = 0;
@@ -1482,7 +1482,7 @@ public class VolcanicConstructor : MonoBehaviour
 					hammerControlCollider.active = true;
 					gunBody.animation.wrapMode = WrapMode.ClampForever;
 				}
-				if (((UnityEngine.Object)raycastHit.collider).name == "MagReleaseControl")
+				if (raycastHit.collider.name == "MagReleaseControl")
 				{
 					StartCoroutine_Auto(Reload());
 				}
@@ -1506,7 +1506,7 @@ public class VolcanicConstructor : MonoBehaviour
 		gunBody.animation.Rewind("Fire");
 		gunBody.animation.Play("Fire");
 		Flash();
-		yield return new WaitForSeconds((float)0.15);
+		yield return new WaitForSeconds(0.15f);
 		// isCocked and chambered stay true for 0.15 s after the shot starts. triggerHold's
 		// isFiring flag covers that gap.
 		isCocked = false;
@@ -1582,7 +1582,7 @@ public class VolcanicConstructor : MonoBehaviour
 		}
 		// Resets the shell to its first frame before it is shown, since a recycled shell keeps its
 		// last offset.
-		ejectedShell.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.125, (float)0));
+		ejectedShell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f, 0f));
 		ejectedShell.active = true;
 		ejectedShell.animation.Play("Eject");
 		// The shell index wraps 1..6: taking %6 first and then adding 1 turns 6 into 1, and 3 into
@@ -1598,7 +1598,7 @@ public class VolcanicConstructor : MonoBehaviour
 		// The integer Range gives 0..5, so the landing sound comes 0.5 to 1.0 s after ejection.
 		float waitTime = UnityEngine.Random.Range(0, 6);
 		waitTime /= 10;
-		yield return new WaitForSeconds((float)0.5 + waitTime);
+		yield return new WaitForSeconds(0.5f + waitTime);
 		int i = shellSoundReference;
 		if (i == 0)
 		{
@@ -1616,7 +1616,7 @@ public class VolcanicConstructor : MonoBehaviour
 
 	public virtual IEnumerator ShellSpin(GameObject shell, int fast)
 	{
-		yield return new WaitForSeconds((float)0.02);
+		yield return new WaitForSeconds(0.02f);
 		float j = 0;
 		float i;
 		while (j < 8)
@@ -1626,7 +1626,7 @@ public class VolcanicConstructor : MonoBehaviour
 			{
 				// The sheet is stepped in 1/8 columns and 1/16 rows. fast=1 skips every other
 				// column. The second pass always skips, so the spin ends faster.
-				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.125 * i, j * (float)-0.0625));
+				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, j * -0.0625f));
 				// animationFrameTime is 0.008 in slow motion, so with timeScale 0.25 each frame
 				// lasts about 0.032 real seconds.
 				yield return new WaitForSeconds(animationFrameTime);
@@ -1640,7 +1640,7 @@ public class VolcanicConstructor : MonoBehaviour
 			i = 0;
 			while (i < 8)
 			{
-				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.125 * i, j * (float)-0.0625));
+				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, j * -0.0625f));
 				yield return new WaitForSeconds(animationFrameTime);
 				i += 2;
 			}
@@ -1654,7 +1654,7 @@ public class VolcanicConstructor : MonoBehaviour
 				i = 0;
 				while (i < 8)
 				{
-					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.125 * i, j * (float)-0.0625));
+					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, j * -0.0625f));
 					yield return new WaitForSeconds(animationFrameTime);
 					i += 2;
 				}
@@ -1714,7 +1714,7 @@ public class VolcanicConstructor : MonoBehaviour
 		float roundsAfterFirst = ammo - 1;
 		if (ammo <= 8)
 		{
-			ammoOffset = (float)0.03 * roundsAfterFirst;
+			ammoOffset = 0.03f * roundsAfterFirst;
 		}
 		MoveSlideTo(slideReturnPosition + ammoOffset);
 	}
@@ -1769,7 +1769,7 @@ public class VolcanicConstructor : MonoBehaviour
 		{
 			ejectedBullet = ejectBullet3;
 		}
-		ejectedBullet.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0, (float)0.5));
+		ejectedBullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.5f));
 		ejectedBullet.active = true;
 		ejectedBullet.animation.Play("Eject");
 		// The live-round index wraps 1..3 the same way: 3 %3 = 0, then +1 gives 1.
@@ -1778,15 +1778,15 @@ public class VolcanicConstructor : MonoBehaviour
 		int spinSpeed = 0;
 		StartCoroutine_Auto(BulletSpin(ejectedBullet, spinSpeed));
 		// The float Range gives 0 to 6, so the live round lands 0.8 to 1.4 s after ejection.
-		float waitTime = UnityEngine.Random.Range((float)0, (float)6);
+		float waitTime = UnityEngine.Random.Range(0f, 6f);
 		waitTime /= 10;
-		yield return new WaitForSeconds((float)0.8 + waitTime);
+		yield return new WaitForSeconds(0.8f + waitTime);
 		audio.PlayOneShot(shellFull);
 	}
 
 	public virtual IEnumerator BulletSpin(GameObject bullet, int fast)
 	{
-		yield return new WaitForSeconds((float)0.02);
+		yield return new WaitForSeconds(0.02f);
 		float j = 0;
 		float i;
 		while (j < 8)
@@ -1796,7 +1796,7 @@ public class VolcanicConstructor : MonoBehaviour
 			{
 				// The bullet sheet has four columns of 0.25 and rows of 0.125, starting from row
 				// offset 0.5.
-				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.25 * i, (float)0.5 + j * (float)-0.125));
+				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.25f * i, 0.5f + j * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 				i = i + 1 + fast;
 			}
@@ -1808,7 +1808,7 @@ public class VolcanicConstructor : MonoBehaviour
 			i = 0;
 			while (i < 4)
 			{
-				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.25 * i, (float)0.5 + j * (float)-0.125));
+				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.25f * i, 0.5f + j * -0.125f));
 				yield return new WaitForSeconds(animationFrameTime);
 				i++;
 			}
@@ -1822,7 +1822,7 @@ public class VolcanicConstructor : MonoBehaviour
 				i = 0;
 				while (i < 8)
 				{
-					bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2((float)0.125 * i, j * (float)-0.0625));
+					bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, j * -0.0625f));
 					yield return new WaitForSeconds(animationFrameTime);
 					i += 2;
 				}
@@ -1837,9 +1837,9 @@ public class VolcanicConstructor : MonoBehaviour
 		// Update for 0.7 s in total.
 		isFiring = true;
 		slideHold = true;
-		yield return new WaitForSeconds((float)0.2);
+		yield return new WaitForSeconds(0.2f);
 		isFiring = false;
-		yield return new WaitForSeconds((float)0.5);
+		yield return new WaitForSeconds(0.5f);
 		slideHold = false;
 	}
 
@@ -1859,9 +1859,9 @@ public class VolcanicConstructor : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit raycastHit = default(RaycastHit);
-		if (Physics.Raycast(ray, out raycastHit, (float)5))
+		if (Physics.Raycast(ray, out raycastHit, 5f))
 		{
-			if (((UnityEngine.Object)raycastHit.collider).name == "SlideControl" && (!movingToOtherSide))
+			if (raycastHit.collider.name == "SlideControl" && (!movingToOtherSide))
 			{
 				cameraControlScript.SetNavigate(false);
 				if ((!slideOffsetCalc))
@@ -1877,7 +1877,7 @@ public class VolcanicConstructor : MonoBehaviour
 				// The slide is held between 0.01 behind its loaded rest position and 0.281.
 				// Crossing 0.269 below marks the follower as at the front and enables the front
 				// barrel collider.
-				float clampedX = Mathf.Clamp(slideCalc, slideReturnPosition + ammoOffset - (float)0.01, (float)0.281);
+				float clampedX = Mathf.Clamp(slideCalc, slideReturnPosition + ammoOffset - 0.01f, 0.281f);
 				Vector3 position = slideTransform.position;
 				position.x = clampedX;
 				slideTransform.position = position;
@@ -1892,7 +1892,7 @@ public class VolcanicConstructor : MonoBehaviour
 				}
 				userSliding = true;
 			}
-			if (((((UnityEngine.Object)raycastHit.collider).name == "TriggerControl") && zoomedIn))
+			if (((raycastHit.collider.name == "TriggerControl") && zoomedIn))
 			{
 				cameraControlScript.SetNavigate(false);
 				if ((!triggerOffsetCalc))
@@ -1931,7 +1931,7 @@ public class VolcanicConstructor : MonoBehaviour
 				triggerSliding = true;
 				gunBody.animation.wrapMode = WrapMode.Once;
 			}
-			if (((((UnityEngine.Object)raycastHit.collider).name == "LeverControlControl") && (!movingToOtherSide)))
+			if (((raycastHit.collider.name == "LeverControlControl") && (!movingToOtherSide)))
 			{
 				if ((!leverTouched))
 				{
@@ -1949,10 +1949,10 @@ public class VolcanicConstructor : MonoBehaviour
 				if (((raycastHit.point.x < leverTouchPosition - 0.05f)
 				&& leverOpen && (!leverAnimating) && (!leverAnimatingClose)))
 				{
-					StartCoroutine_Auto(CloseLeverIn((float)0));
+					StartCoroutine_Auto(CloseLeverIn(0f));
 				}
 			}
-			if ((((((UnityEngine.Object)raycastHit.collider).name == "HammerControl") && (!movingToOtherSide))))
+			if ((((raycastHit.collider.name == "HammerControl") && (!movingToOtherSide))))
 			{
 				if ((!hammerTouched))
 				{
@@ -1968,7 +1968,7 @@ public class VolcanicConstructor : MonoBehaviour
 					audio.PlayOneShot(hammerBack);
 				}
 			}
-			if ((((((UnityEngine.Object)raycastHit.collider).name == "FrontBarrelControl") && (!movingToOtherSide))))
+			if ((((raycastHit.collider.name == "FrontBarrelControl") && (!movingToOtherSide))))
 			{
 				// The barrel opens only with the follower at the front, but it can be closed by an
 				// 0.025 downward drag in any state. slideOffsetCalcY is reset when either
@@ -2031,7 +2031,7 @@ public class VolcanicConstructor : MonoBehaviour
 					frontBarrelFrames[stepNumber - 1].renderer.enabled = true;
 				}
 				stepNumber--;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 				i--;
 			}
 		}
@@ -2050,7 +2050,7 @@ public class VolcanicConstructor : MonoBehaviour
 					frontBarrelFramesOtherSide[stepNumber - 1].renderer.enabled = true;
 				}
 				stepNumber--;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 				i--;
 			}
 		}
@@ -2104,7 +2104,7 @@ public class VolcanicConstructor : MonoBehaviour
 					frontBarrelFrames[stepNumber - 1].renderer.enabled = false;
 				}
 				stepNumber++;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 				i++;
 			}
 		}
@@ -2121,7 +2121,7 @@ public class VolcanicConstructor : MonoBehaviour
 					frontBarrelFramesOtherSide[stepNumber - 1].renderer.enabled = false;
 				}
 				stepNumber++;
-				yield return new WaitForSeconds((float)0.016);
+				yield return new WaitForSeconds(0.016f);
 				i++;
 			}
 		}
@@ -2141,7 +2141,7 @@ public class VolcanicConstructor : MonoBehaviour
 			leverOpen = true;
 			isCocked = true;
 			leverAnimating = true;
-			yield return new WaitForSeconds((float)0.1);
+			yield return new WaitForSeconds(0.1f);
 			leverAnimating = false;
 			leverTouched = false;
 		}
@@ -2151,7 +2151,7 @@ public class VolcanicConstructor : MonoBehaviour
 			gunBody.animation.Play("LeverCocked");
 			leverOpen = true;
 			leverAnimating = true;
-			yield return new WaitForSeconds((float)0.1);
+			yield return new WaitForSeconds(0.1f);
 			leverAnimating = false;
 			leverTouched = false;
 		}
@@ -2182,7 +2182,7 @@ public class VolcanicConstructor : MonoBehaviour
 		leverOpen = false;
 		gunBody.animation.Play("LeverBack");
 		leverAnimatingClose = true;
-		yield return new WaitForSeconds((float)0.1);
+		yield return new WaitForSeconds(0.1f);
 		leverAnimatingClose = false;
 		if (chambered)
 		{
@@ -2215,13 +2215,13 @@ public class VolcanicConstructor : MonoBehaviour
 		audio.PlayOneShot(leverOpenSound);
 		// The lever is thrown for 0.25 s and closed for 0.15 s. The gun is cocked only after that,
 		// so a shake during the flick cannot fire.
-		yield return new WaitForSeconds((float)0.25);
+		yield return new WaitForSeconds(0.25f);
 		if (chambered)
 		{
 			StartCoroutine_Auto(EjectBullet());
 		}
 		audio.PlayOneShot(leverCloseSound);
-		yield return new WaitForSeconds((float)0.15);
+		yield return new WaitForSeconds(0.15f);
 		isCocked = true;
 		if ((ammo > 0))
 		{
@@ -2250,18 +2250,18 @@ public class VolcanicConstructor : MonoBehaviour
 			{
 				// The arrow's x scale changes sign with the view, so it points the other way on
 				// the mirrored side.
-				TutorialArrow.transform.position = new Vector3((float)0.1995, (float)0.2867, (float)0);
-				arrowDestination = (float)0.5;
-				float left = (float)-0.06527;
+				TutorialArrow.transform.position = new Vector3(0.1995f, 0.2867f, 0f);
+				arrowDestination = 0.5f;
+				float left = -0.06527f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
 				localScale.x = left;
 				TutorialArrow.transform.localScale = localScale;
 			}
 			else
 			{
-				TutorialArrow.transform.position = new Vector3((float)0.6788, (float)0.2867, (float)0);
-				arrowDestination = (float)0.41;
-				float left = (float)0.06527;
+				TutorialArrow.transform.position = new Vector3(0.6788f, 0.2867f, 0f);
+				arrowDestination = 0.41f;
+				float left = 0.06527f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
 				localScale.x = left;
 				TutorialArrow.transform.localScale = localScale;
@@ -2291,15 +2291,15 @@ public class VolcanicConstructor : MonoBehaviour
 			tutorialText.guiTexture.texture = tutorialStep3;
 			TutorialArrow.guiTexture.enabled = false;
 			Vector3 position = TutorialArrow.transform.position;
-			position.x = (float)0.5;
+			position.x = 0.5f;
 			TutorialArrow.transform.position = position;
 			if (viewNormal)
 			{
-				TutorialTrigger.transform.position = new Vector3((float)0.3164597, (float)0.436333, (float)1);
+				TutorialTrigger.transform.position = new Vector3(0.3164597f, 0.436333f, 1f);
 			}
 			else
 			{
-				TutorialTrigger.transform.position = new Vector3((float)0.669709, (float)0.436333, (float)1);
+				TutorialTrigger.transform.position = new Vector3(0.669709f, 0.436333f, 1f);
 			}
 			if (isTutorialOn)
 			{
@@ -2320,18 +2320,18 @@ public class VolcanicConstructor : MonoBehaviour
 			tutorialText.guiTexture.texture = tutorialStep4;
 			if (viewNormal)
 			{
-				TutorialArrow.transform.position = new Vector3((float)0.4408, (float)0.4727, (float)0);
-				arrowDestination = (float)0.8308;
-				float left = (float)-0.06527;
+				TutorialArrow.transform.position = new Vector3(0.4408f, 0.4727f, 0f);
+				arrowDestination = 0.8308f;
+				float left = -0.06527f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
 				localScale.x = left;
 				TutorialArrow.transform.localScale = localScale;
 			}
 			else
 			{
-				TutorialArrow.transform.position = new Vector3((float)0.4603, (float)0.4727, (float)0);
-				arrowDestination = (float)0.0942;
-				float left = (float)0.06527;
+				TutorialArrow.transform.position = new Vector3(0.4603f, 0.4727f, 0f);
+				arrowDestination = 0.0942f;
+				float left = 0.06527f;
 				Vector3 localScale = TutorialArrow.transform.localScale;
 				localScale.x = left;
 				TutorialArrow.transform.localScale = localScale;
@@ -2352,18 +2352,18 @@ public class VolcanicConstructor : MonoBehaviour
 			tutorialText.guiTexture.texture = tutorialStep5;
 			if (viewNormal)
 			{
-				TutorialArrowVertical.transform.position = new Vector3((float)0.8295, (float)0.4651, (float)1);
-				arrowDestinationVertical = (float)0.6586;
-				float bottom = (float)0;
+				TutorialArrowVertical.transform.position = new Vector3(0.8295f, 0.4651f, 1f);
+				arrowDestinationVertical = 0.6586f;
+				float bottom = 0f;
 				Vector3 localScale = TutorialArrowVertical.transform.localScale;
 				localScale.y = bottom;
 				TutorialArrowVertical.transform.localScale = localScale;
 			}
 			else
 			{
-				TutorialArrowVertical.transform.position = new Vector3((float)0.1094, (float)0.4793, (float)1);
-				arrowDestinationVertical = (float)0.6491;
-				float bottom = (float)0;
+				TutorialArrowVertical.transform.position = new Vector3(0.1094f, 0.4793f, 1f);
+				arrowDestinationVertical = 0.6491f;
+				float bottom = 0f;
 				Vector3 localScale = TutorialArrowVertical.transform.localScale;
 				localScale.y = bottom;
 				TutorialArrowVertical.transform.localScale = localScale;
@@ -2399,18 +2399,18 @@ public class VolcanicConstructor : MonoBehaviour
 			tutorialStep = 7;
 			if (viewNormal)
 			{
-				TutorialArrowVertical.transform.position = new Vector3((float)0.8361, (float)0.6491, (float)1);
-				arrowDestinationVertical = (float)0.4113;
-				float top = (float)-0.3;
+				TutorialArrowVertical.transform.position = new Vector3(0.8361f, 0.6491f, 1f);
+				arrowDestinationVertical = 0.4113f;
+				float top = -0.3f;
 				Vector3 localScale = TutorialArrowVertical.transform.localScale;
 				localScale.y = top;
 				TutorialArrowVertical.transform.localScale = localScale;
 			}
 			else
 			{
-				TutorialArrowVertical.transform.position = new Vector3((float)0.0994, (float)0.6842, (float)1);
-				arrowDestinationVertical = (float)0.4156;
-				float top = (float)-0.3;
+				TutorialArrowVertical.transform.position = new Vector3(0.0994f, 0.6842f, 1f);
+				arrowDestinationVertical = 0.4156f;
+				float top = -0.3f;
 				Vector3 localScale = TutorialArrowVertical.transform.localScale;
 				localScale.y = top;
 				TutorialArrowVertical.transform.localScale = localScale;
@@ -2431,18 +2431,18 @@ public class VolcanicConstructor : MonoBehaviour
 	{
 		// Alpha falls from 0.5 by 0.025 per frame, which takes about 20 frames. It is reset to 0.5
 		// at the end so the next showing is visible.
-		float i = (float)0.5;
+		float i = 0.5f;
 		while (i > 0)
 		{
 			Color color = TutorialTrigger.color;
 			color.a = i;
 			TutorialTrigger.color = color;
 			yield return null;
-			i -= (float)0.025;
+			i -= 0.025f;
 		}
 		TutorialTrigger.guiTexture.enabled = false;
 		Color endColor = TutorialTrigger.color;
-		endColor.a = (float)0.5;
+		endColor.a = 0.5f;
 		TutorialTrigger.color = endColor;
 	}
 
@@ -2454,33 +2454,33 @@ public class VolcanicConstructor : MonoBehaviour
 		fadeIn.guiTexture.enabled = true;
 		float i = 0;
 		// Fades up to an alpha of 0.5 over about 20 frames, matching FadeOut.
-		while (i < (float)0.5)
+		while (i < 0.5f)
 		{
 			Color color = fadeIn.color;
 			color.a = i;
 			fadeIn.color = color;
 			yield return null;
-			i += (float)0.025;
+			i += 0.025f;
 		}
 		Color endColor = fadeIn.color;
-		endColor.a = (float)0.5;
+		endColor.a = 0.5f;
 		fadeIn.color = endColor;
 	}
 
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
 	{
-		float i = (float)0.5;
+		float i = 0.5f;
 		while (i > 0)
 		{
 			Color color = fadeOut.color;
 			color.a = i;
 			fadeOut.color = color;
 			yield return null;
-			i -= (float)0.025;
+			i -= 0.025f;
 		}
 		fadeOut.guiTexture.enabled = false;
 		Color endColor = fadeOut.color;
-		endColor.a = (float)0.5;
+		endColor.a = 0.5f;
 		fadeOut.color = endColor;
 	}
 

@@ -760,7 +760,7 @@ public class Vz61Constructor : MonoBehaviour {
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.1f, 0, viewDifferentOffset), Time.deltaTime*25/ slowMoFactor);
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
 			}
-			mainCamera.fieldOfView = (float)18.25;
+			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
 		} else if(zoomedIn == true) {
 			
@@ -790,7 +790,7 @@ public class Vz61Constructor : MonoBehaviour {
 				if(silenceActive) {
 					cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
 				}
-				mainCamera.fieldOfView = (float)31;
+				mainCamera.fieldOfView = 31f;
 				zooming = false;
 			} else {
 				zooming = true;
@@ -804,7 +804,7 @@ public class Vz61Constructor : MonoBehaviour {
 					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0, 0, viewDifferentOffset), Time.deltaTime*25);
 					yield return new WaitForSeconds(0.016f * slowMoFactor);
 				}
-				mainCamera.fieldOfView = (float)18.25;
+				mainCamera.fieldOfView = 18.25f;
 				zooming = false;
 			}
 			
@@ -851,7 +851,7 @@ public class Vz61Constructor : MonoBehaviour {
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.314f, 0, viewDifferentOffset), Time.deltaTime*25/ slowMoFactor);
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
 		}
-		mainCamera.fieldOfView = (float)31;
+		mainCamera.fieldOfView = 31f;
 		zooming = false;
 	}
 	
@@ -867,7 +867,7 @@ public class Vz61Constructor : MonoBehaviour {
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.218f, 0, viewDifferentOffset), Time.deltaTime*25/ slowMoFactor);
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
 		}
-		mainCamera.fieldOfView = (float)31;
+		mainCamera.fieldOfView = 31f;
 		zooming = false;
 	}
 	

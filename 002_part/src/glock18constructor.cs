@@ -340,7 +340,7 @@ public class glock18constructor : MonoBehaviour
         // Length of the gap between the raw reading and the smoothed value. Input.acceleration is
         // in units of g, so a shake must stand 2.2 g or more away from the smoothed value to
         // count.
-        var shakeMagnitude = (float)(Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ)));
+        var shakeMagnitude = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ));
         if(shakeMagnitude >= 2.2f)
         {
             // Shakes are debounced to one every 0.5 s. lastTime is set whether or not a shot or
@@ -386,7 +386,7 @@ public class glock18constructor : MonoBehaviour
                     // the zoom coroutines put them.
                     if(this.mainCamera.transform.position.z != (this.originalCameraPosition.z + this.viewDifferentOffset))
                     {
-                        var zPos = (float)(Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, (Time.deltaTime * 25f) / this.slowMoFactor));
+                        var zPos = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, (Time.deltaTime * 25f) / this.slowMoFactor);
                         var cameraPosition = this.cameraTransform.position;
                         cameraPosition.z = zPos;
                         this.cameraTransform.position = cameraPosition;
@@ -405,7 +405,7 @@ public class glock18constructor : MonoBehaviour
             // While zoomed in only z is eased, so the close-up framing set by Zoom is kept.
             if(this.mainCamera.transform.position.z != (this.originalCameraPosition.z + this.viewDifferentOffset))
             {
-                var zPos2 = (float)(Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, (Time.deltaTime * 25f) / this.slowMoFactor));
+                var zPos2 = Mathf.Lerp(this.cameraTransform.position.z, this.originalCameraPosition.z + this.viewDifferentOffset, (Time.deltaTime * 25f) / this.slowMoFactor);
                 var cameraPosition2 = this.cameraTransform.position;
                 cameraPosition2.z = zPos2;
                 this.cameraTransform.position = cameraPosition2;
@@ -633,7 +633,7 @@ public class glock18constructor : MonoBehaviour
             this.SetFilteredTexture(this.unfilteredTexture);
             // Leaving the wide view: 27.75 down while above 19 is 9 frames, then a snap to 18.25.
             // The unfiltered texture is restored first.
-            var fov = (float)27.75f;
+            var fov = 27.75f;
             while(fov > 19f)
             {
                 this.mainCamera.fieldOfView = fov;
@@ -660,7 +660,7 @@ public class glock18constructor : MonoBehaviour
                     this.SetFilteredTexture(this.filtered512);
                     // Close-up to wide: 9 up to 26 is 18 frames, then 27.75. The wide view uses
                     // the filtered texture.
-                    var fovOut = (float)9f;
+                    var fovOut = 9f;
                     while(fovOut < 27f)
                     {
                         this.mainCamera.fieldOfView = fovOut;
@@ -680,7 +680,7 @@ public class glock18constructor : MonoBehaviour
                     this.GUIZoomButton.texture = this.zoomButtonInactiveGUI;
                     // Close-up back to normal: 9 through 17 is 9 frames, then 18.25. The camera is
                     // not moved here; Update eases it back.
-                    var fovNormal = (float)9f;
+                    var fovNormal = 9f;
                     while(fovNormal < 18f)
                     {
                         this.mainCamera.fieldOfView = fovNormal;
@@ -700,7 +700,7 @@ public class glock18constructor : MonoBehaviour
                 this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.FlashGUI());
                 // Normal to close-up: 18.2 down to 10.2 is 9 frames, then 9.175. The camera slides
                 // toward the trigger side while narrowing.
-                var fovIn = (float)18.2f;
+                var fovIn = 18.2f;
                 while(fovIn > 10f)
                 {
                     this.mainCamera.fieldOfView = fovIn;
@@ -728,7 +728,7 @@ public class glock18constructor : MonoBehaviour
         this.cameraControlScript.zoomedOut = true;
         this.cameraControlScript.moveTouchPad.StartCoroutine(this.cameraControlScript.moveTouchPad.HideGUI());
         this.SetFilteredTexture(this.filtered512);
-        var fov = (float)18.25f;
+        var fov = 18.25f;
         while(fov < 27f)
         {
             this.mainCamera.fieldOfView = fov;
@@ -913,7 +913,7 @@ public class glock18constructor : MonoBehaviour
 
     public virtual System.Collections.IEnumerator ReturnCamera()
     {
-        var step = (int)1;
+        var step = 1;
         while(step < 32)
         {
             this.cameraTransform.position = Vector3.Lerp(this.cameraTransform.position, this.originalCameraPosition + new Vector3(0f, 0f, this.viewDifferentOffset), Time.deltaTime * 25f);
@@ -1098,7 +1098,7 @@ public class glock18constructor : MonoBehaviour
         while(this.tutorialStep == 1 && this.isTutorialOn == true)
         {
             var arrowPosition = arrowTransform.position;
-            arrowPosition.x = (float)Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, (Time.deltaTime * 4f) / this.slowMoFactor);
+            arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, this.arrowDestination, (Time.deltaTime * 4f) / this.slowMoFactor);
             arrowTransform.position = arrowPosition;
             yield return new WaitForSeconds(0.016f);
         }
@@ -1585,11 +1585,11 @@ public class glock18constructor : MonoBehaviour
     public virtual System.Collections.IEnumerator ShellSpin(GameObject shell, int fast)
     {
         yield return new WaitForSeconds(0.02f);
-        var row = (float)0f;
+        var row = 0f;
         float column = default(float);
         while(row < 8f)
         {
-            column = (float)0f;
+            column = 0f;
             while(column < 8f)
             {
                 // The sheet is stepped as 8 columns of width 0.125 and rows of height 0.0625. For
@@ -1601,10 +1601,10 @@ public class glock18constructor : MonoBehaviour
             }
             row++;
         }
-        row = (float)0f;
+        row = 0f;
         while(row < 8f)
         {
-            column = (float)0f;
+            column = 0f;
             while(column < 8f)
             {
                 shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
@@ -1619,10 +1619,10 @@ public class glock18constructor : MonoBehaviour
         if(this.zoomedOut == true)
             if(fast == 1)
             {
-                row = (float)0f;
+                row = 0f;
                 while(row < 8f)
                 {
-                    column = (float)0f;
+                    column = 0f;
                     while(column < 8f)
                     {
                         shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
@@ -1747,11 +1747,11 @@ public class glock18constructor : MonoBehaviour
     public virtual System.Collections.IEnumerator BulletSpin(GameObject bullet, int fast)
     {
         yield return new WaitForSeconds(0.02f);
-        var row = (float)0f;
+        var row = 0f;
         float column = default(float);
         while(row < 8f)
         {
-            column = (float)0f;
+            column = 0f;
             while(column < 8f)
             {
                 // Same stepping as ShellSpin, but starting 0.5 higher on the sheet, so live rounds
@@ -1762,10 +1762,10 @@ public class glock18constructor : MonoBehaviour
             }
             row++;
         }
-        row = (float)0f;
+        row = 0f;
         while(row < 8f)
         {
-            column = (float)0f;
+            column = 0f;
             while(column < 8f)
             {
                 bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + (row * -0.0625f)));
@@ -1777,10 +1777,10 @@ public class glock18constructor : MonoBehaviour
         if(this.zoomedOut == true)
             if(fast == 1)
             {
-                row = (float)0f;
+                row = 0f;
                 while(row < 8f)
                 {
-                    column = (float)0f;
+                    column = 0f;
                     while(column < 8f)
                     {
                         bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + (row * -0.0625f)));
@@ -2006,7 +2006,7 @@ public class glock18constructor : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator TriggerFade()
     {
-        var alpha = (float)0.5f;
+        var alpha = 0.5f;
         while(alpha > 0f)
         {
             var triggerColor = this.TutorialTrigger.color;
