@@ -333,9 +333,8 @@ public class StenConstructor : MonoBehaviour {
 			// The slide was pulled past the cock point. It is pinned at -.135 and the hammer sound
 			// plays once per pull. hammerSoundHasTriggered is the cocked state that firing checks.
 			if (slideCalc < -.134f && !hammerSoundHasTriggered) {
-				float x = -.135f;
 				Vector3 position = slide.transform.position;
-				position.x = x;
+				position.x = -.135f;
 				slide.transform.position = position;
 				audio.PlayOneShot(pullBack);	
 				hammerSoundHasTriggered = true;
@@ -1286,18 +1285,16 @@ public class StenConstructor : MonoBehaviour {
 				if (viewNormal) {
 					TutorialSlide.transform.position = new Vector3(0.5623f,0.6971f, 0);
 					TutorialArrow.transform.position = new Vector3(0.4485f,0.6143f, -1);
-					float x = .0652f;
 					Vector3 scale = TutorialArrow.transform.localScale;
-					scale.x = x;
+					scale.x = .0652f;
 					TutorialArrow.transform.localScale = scale;
 					arrowDestination = 0.291f;
 				}
 				else {
 					TutorialSlide.transform.position = new Vector3(0.4255f,0.6971f, 0);
 					TutorialArrow.transform.position = new Vector3(0.4485f,0.6143f, -1);
-					float x = -.0652f;
 					Vector3 scale = TutorialArrow.transform.localScale;
-					scale.x = x;
+					scale.x = -.0652f;
 					TutorialArrow.transform.localScale = scale;
 					arrowDestination = .6278f;
 				}

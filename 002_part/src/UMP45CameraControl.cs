@@ -32,8 +32,7 @@ public class UMP45CameraControl : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Component component = GetComponent(typeof(Transform));
-		cameraTransform = (Transform)component;
+		cameraTransform = (Transform)GetComponent(typeof(Transform));
 		moveTouchPad.StartCoroutine_Auto(moveTouchPad.HideGUI());
 		thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
 	}

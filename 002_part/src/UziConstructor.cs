@@ -1100,8 +1100,7 @@ public class UziConstructor : MonoBehaviour
                 if (isTutorialOn)
                     TutorialStep(tutorialStep);
                 // A yaw of 180 faces the camera at the gun's other side.
-                int i = 180;
-                mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, i, mainCamera.transform.localEulerAngles.z);
+                mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, 180, mainCamera.transform.localEulerAngles.z);
                 // A negative x scale mirrors the clip indicator so it reads correctly from behind.
                 clipIndicator.transform.localScale = new Vector3(-0.0583f, 0.4166f, 1f);
                 // A pending bump uses a texture for each viewing side.
@@ -1124,8 +1123,7 @@ public class UziConstructor : MonoBehaviour
                     clipIndicator.texture = ammoBump;
                 if (isTutorialOn)
                     TutorialStep(tutorialStep);
-                int i = 0;
-                mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, i, mainCamera.transform.localEulerAngles.z);
+                mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, 0, mainCamera.transform.localEulerAngles.z);
                 viewDifferentOffset = 0f;
                 viewHeightJumpOffset = 0f;
             }
@@ -1549,8 +1547,7 @@ public class UziConstructor : MonoBehaviour
         gettingAmmo = true;
         audio.PlayOneShot(reload3);
         clipIndicator.enabled = true;
-        int i = 0;
-        ammoTransform.localEulerAngles = new Vector3(ammoTransform.localEulerAngles.x, ammoTransform.localEulerAngles.y, i);
+        ammoTransform.localEulerAngles = new Vector3(ammoTransform.localEulerAngles.x, ammoTransform.localEulerAngles.y, 0);
         yield return new WaitForSeconds(0.5f);
         if (isOpen)
             gunBody.animation.Play("ClipAppear");

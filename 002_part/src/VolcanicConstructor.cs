@@ -1080,9 +1080,8 @@ public class VolcanicConstructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			int j = 180;
 			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
-			localEulerAngles.y = j;
+			localEulerAngles.y = 180;
 			mainCamera.transform.localEulerAngles = localEulerAngles;
 			viewDifferentOffset = 3.5f;
 			viewHeightJumpOffset = 0f;
@@ -1120,9 +1119,8 @@ public class VolcanicConstructor : MonoBehaviour
 				TutorialStep(tutorialStep);
 			}
 			clipIndicator.transform.localScale = new Vector3(0f, 0f, 1f);
-			int j = 0;
 			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
-			localEulerAngles.y = j;
+			localEulerAngles.y = 0;
 			mainCamera.transform.localEulerAngles = localEulerAngles;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;

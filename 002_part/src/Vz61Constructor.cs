@@ -1292,8 +1292,7 @@ public class Vz61Constructor : MonoBehaviour {
 			if(isTutorialOn) {
 				TutorialStep(tutorialStep);
 			}
-			float varOS = 180;
-			mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, varOS, mainCamera.transform.localEulerAngles.z);
+			mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, 180, mainCamera.transform.localEulerAngles.z);
 			viewDifferentOffset = 3.4f;
 			viewHeightJumpOffset = 0;
 			// This wait is not scaled by slowMoFactor, so in slow motion it lasts 0.8 real
@@ -1324,8 +1323,7 @@ public class Vz61Constructor : MonoBehaviour {
 			}
 			clipIndicator.transform.localScale = new Vector3(0.0986f, 0.28125f, 1);
 			
-			float varOS = 0;
-			mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, varOS, mainCamera.transform.localEulerAngles.z);
+			mainCamera.transform.localEulerAngles = new Vector3(mainCamera.transform.localEulerAngles.x, 0, mainCamera.transform.localEulerAngles.z);
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
 			yield return new WaitForSeconds(0.2f);
