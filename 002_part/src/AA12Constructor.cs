@@ -1133,8 +1133,7 @@ public class AA12Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void ToggleUpperRail()
 	{
-		int skinChanged = default(int);
-		skinChanged = 0;
+		int skinChanged = 0;
 		if (standardSkinSet && skinChanged == 0)
 		{
 			audio.PlayOneShot(menuSound1);

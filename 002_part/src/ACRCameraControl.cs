@@ -60,12 +60,10 @@ public class ACRCameraControl : MonoBehaviour
 			{
 				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = transform.position;
-				float num2 = num;
-				position.x = num2;
+				position.x = num;
 				transform.position = position;
 				// With a silenced weapon or knife, height is pinned and only x can move.
-				float num4 = 0.3999996f;
-				position.y = num4;
+				position.y = 0.3999996f;
 				transform.position = position;
 			}
 			else
@@ -74,13 +72,11 @@ public class ACRCameraControl : MonoBehaviour
 				// between 0.35 and 0.45.
 				float num6 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
 				Vector3 position2 = transform.position;
-				float num7 = num6;
-				position2.x = num7;
+				position2.x = num6;
 				transform.position = position2;
 				float num9 = Mathf.Clamp(transform.position.y, 0.35f, 0.45f);
 				Vector3 position3 = transform.position;
-				float num10 = num9;
-				position3.y = num10;
+				position3.y = num9;
 				transform.position = position3;
 			}
 		}
@@ -93,11 +89,9 @@ public class ACRCameraControl : MonoBehaviour
 			transform.position += vector10 * thumbstickDirection;
 			float num12 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
 			Vector3 position4 = transform.position;
-			float num13 = num12;
-			position4.x = num13;
+			position4.x = num12;
 			transform.position = position4;
-			float num15 = 0.3999996f;
-			position4.y = num15;
+			position4.y = 0.3999996f;
 			transform.position = position4;
 		}
 	}

@@ -605,14 +605,10 @@ if (!perspectiveActive)
 myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-float deltaX;
-deltaX = Input.acceleration.x - myAccelerometer1;
-float deltaY;
-deltaY = Input.acceleration.y - myAccelerometer2;
-float deltaZ;
-deltaZ = Input.acceleration.z - myAccelerometer3;
-float shakeMagnitude;
-shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+float deltaX = Input.acceleration.x - myAccelerometer1;
+float deltaY = Input.acceleration.y - myAccelerometer2;
+float deltaZ = Input.acceleration.z - myAccelerometer3;
+float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 // A shake fires only when the jolt magnitude reaches 2.2 and at least 0.5 s have passed since the
 // last detected shake. lastTime is updated even when firing is blocked, so one long shake cannot
 // queue up repeated shots.
@@ -632,10 +628,8 @@ else
 // rocket. Otherwise LookAt would fight those camera moves.
 if (!movingToPerspectiveView && !cameraHasFollowed)
 {
-Vector3 tilt;
-tilt = Vector3.zero;
-Vector3 input;
-input = Input.acceleration;
+Vector3 tilt = Vector3.zero;
+Vector3 input = Input.acceleration;
 // Calibrate only ever sets x, so this offset shifts the sideways tilt and leaves the vertical tilt
 // raw.
 input = sightsCalibrationVector + input;
@@ -656,12 +650,10 @@ float clampedZ;
 // These bounds keep the aim point within a box of z ±1.5 and y from -1.02 to 1.1, so the sight
 // cannot swing off the scene.
 clampedZ = Mathf.Clamp(cameraTargetTransform.localPosition.z, - 1.5f, 1.5f);
-Vector3 targetPosition;
-targetPosition = cameraTargetTransform.localPosition;
+Vector3 targetPosition = cameraTargetTransform.localPosition;
 targetPosition.z = clampedZ;
 cameraTargetTransform.localPosition = targetPosition;
-float clampedY;
-clampedY = Mathf.Clamp(cameraTargetTransform.localPosition.y, - 1.02f, 1.1f);
+float clampedY = Mathf.Clamp(cameraTargetTransform.localPosition.y, - 1.02f, 1.1f);
 targetPosition = cameraTargetTransform.localPosition;
 targetPosition.y = clampedY;
 cameraTargetTransform.localPosition = targetPosition;
@@ -904,8 +896,7 @@ zoomedIn = true;
 cameraControlScript.zoomedIn = true;
 cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
 GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
-float i;
-i = 18.2f;
+float i = 18.2f;
 // Zoom in: steps 18.2, 17.2 … 10.2 (nine steps), then snaps to 9.175.
 while (i > 10)
 {
@@ -1063,12 +1054,9 @@ if (missileFired && !unlimitedAmmo)
 {
 StartCoroutine(MissileAppear());
 }
-Component[] components;
-components = (wallV2.GetComponentsInChildren(typeof(Rigidbody)));
-int i;
-i = 0;
-Component[] rigidbodies;
-rigidbodies = components;
+Component[] components = (wallV2.GetComponentsInChildren(typeof(Rigidbody)));
+int i = 0;
+Component[] rigidbodies = components;
 for (int count = rigidbodies.Length; i < count; i++)
 {
 UnityEngine.Object.Destroy(rigidbodies[i] as Rigidbody);
@@ -1122,8 +1110,7 @@ else
 {
 mainCamera.transform.position = new Vector3(- 0.015f, 0.4f, - 0.167f);
 }
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 90;
 mainCamera.transform.localEulerAngles = angles;
 if (viewNormal)
@@ -1167,15 +1154,13 @@ viewNormal = false;
 // yaw instead of a plain 0 or 180 turn. The follow offsets are then reset for this side.
 if (!cameraHasFollowed && !perspectiveActive)
 {
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 180;
 mainCamera.transform.localEulerAngles = angles;
 }
 else
 {
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 120;
 mainCamera.transform.localEulerAngles = angles;
 grenadeFollowOffset = (float) 20.42;
@@ -1203,8 +1188,7 @@ else
 viewNormal = true;
 if (!cameraHasFollowed && !perspectiveActive)
 {
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 0;
 mainCamera.transform.localEulerAngles = angles;
 }
@@ -1212,8 +1196,7 @@ else
 {
 grenadeFollowOffset = (float) 21.38;
 cameraControlScript.grenadeOffset = (float) 20.6;
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 48;
 mainCamera.transform.localEulerAngles = angles;
 }
@@ -1297,18 +1280,15 @@ StartCoroutine(ToggleSettings());
 public virtual IEnumerator AnimateArrow()
 {
 TutorialArrow.guiTexture.enabled = true;
-Transform arrowTransform;
-arrowTransform = null;
+Transform arrowTransform = null;
 arrowTransform = TutorialArrow.transform;
 if (tutorialStep == 1)
 {
 arrowAnimating = true;
 while (tutorialStep == 1 && isTutorialOn)
 {
-float newX;
-newX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-Vector3 arrowPosition;
-arrowPosition = arrowTransform.position;
+float newX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+Vector3 arrowPosition = arrowTransform.position;
 arrowPosition.x = newX;
 arrowTransform.position = arrowPosition;
 yield return new WaitForSeconds(0.016f);
@@ -1320,10 +1300,8 @@ if (tutorialStep == 2)
 arrowAnimating = true;
 while (tutorialStep == 2 && isTutorialOn)
 {
-float newX;
-newX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-Vector3 arrowPosition;
-arrowPosition = arrowTransform.position;
+float newX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+Vector3 arrowPosition = arrowTransform.position;
 arrowPosition.x = newX;
 arrowTransform.position = arrowPosition;
 yield return new WaitForSeconds(0.016f);
@@ -1335,18 +1313,15 @@ arrowAnimating = false;
 public virtual IEnumerator AnimateArrowVertical()
 {
 TutorialArrowVertical.guiTexture.enabled = true;
-Transform arrowTransform;
-arrowTransform = null;
+Transform arrowTransform = null;
 arrowTransform = TutorialArrowVertical.transform;
 if (tutorialStep == 5)
 {
 arrowAnimatingVertical = true;
 while (tutorialStep == 5 && isTutorialOn)
 {
-float newY;
-newY = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-Vector3 arrowPosition;
-arrowPosition = arrowTransform.position;
+float newY = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+Vector3 arrowPosition = arrowTransform.position;
 arrowPosition.y = newY;
 arrowTransform.position = arrowPosition;
 yield return new WaitForSeconds(0.016f);
@@ -1358,10 +1333,8 @@ if (tutorialStep == 9)
 arrowAnimatingVertical = true;
 while (tutorialStep == 9 && isTutorialOn)
 {
-float newY;
-newY = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-Vector3 arrowPosition;
-arrowPosition = arrowTransform.position;
+float newY = Mathf.Lerp(arrowTransform.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+Vector3 arrowPosition = arrowTransform.position;
 arrowPosition.y = newY;
 arrowTransform.position = arrowPosition;
 yield return new WaitForSeconds(0.016f);
@@ -1480,12 +1453,9 @@ perspective.renderer.enabled = true;
 UnityEngine.Object.Destroy(missile3D.GetComponent(typeof(Rigidbody)));
 missile3D.renderer.enabled = false;
 missile3DTransform.localPosition = missile3DReturnLocation;
-Component[] components;
-components = (wallV2.GetComponentsInChildren(typeof(Rigidbody)));
-int i;
-i = 0;
-Component[] rigidbodies;
-rigidbodies = components;
+Component[] components = (wallV2.GetComponentsInChildren(typeof(Rigidbody)));
+int i = 0;
+Component[] rigidbodies = components;
 for (int count = rigidbodies.Length; i < count; i++)
 {
 UnityEngine.Object.Destroy(rigidbodies[i] as Rigidbody);
@@ -1508,15 +1478,13 @@ if (!perspectiveActive)
 {
 if (viewNormal)
 {
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 0;
 mainCamera.transform.localEulerAngles = angles;
 }
 else
 {
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 180;
 mainCamera.transform.localEulerAngles = angles;
 }
@@ -1540,8 +1508,7 @@ if (viewNormal)
 {
 grenadeFollowOffset = (float) 21.38;
 cameraControlScript.grenadeOffset = (float) 21.38;
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 48;
 mainCamera.transform.localEulerAngles = angles;
 }
@@ -1549,8 +1516,7 @@ else
 {
 grenadeFollowOffset = (float) 20.42;
 cameraControlScript.grenadeOffset = (float) 21.19;
-Vector3 angles;
-angles = mainCamera.transform.localEulerAngles;
+Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 120;
 mainCamera.transform.localEulerAngles = angles;
 }
@@ -1634,10 +1600,8 @@ TutorialStep(1);
 
 public virtual void CheckColliders()
 {
-Ray ray;
-ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
-RaycastHit hit;
-hit = new RaycastHit();
+Ray ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
+RaycastHit hit = new RaycastHit();
 // Only colliders within 5 units of the camera count as touched.
 if (Physics.Raycast(ray, out hit, (float) 5))
 {
@@ -1727,8 +1691,7 @@ StartCoroutine(LaunchMissile());
 public virtual IEnumerator LaunchMissile()
 {
 missile3D.renderer.enabled = true;
-GameObject grenade;
-grenade = null;
+GameObject grenade = null;
 if (perspectiveActive)
 grenade = Instantiate(FireGrenadePrefab, perspective.transform.position + perspectiveViewBoltOffset, Quaternion.identity) as GameObject;
 else
@@ -1736,8 +1699,7 @@ grenade = Instantiate(FireGrenadePrefab, fireGrenadeParent.position, fireGrenade
 // Parented to fireGrenadeParent in both cases, so the rocket moves with that parent until its own
 // physics carries it.
 grenade.transform.parent = fireGrenadeParent;
-AT4FindBricksTrigger FindBricksScript;
-FindBricksScript = (grenade.GetComponent(typeof(AT4FindBricksTrigger)) as AT4FindBricksTrigger);
+AT4FindBricksTrigger FindBricksScript = (grenade.GetComponent(typeof(AT4FindBricksTrigger)) as AT4FindBricksTrigger);
 // Without follow mode the trigger script is told to disable physics.
 if (!followingGrenade)
 FindBricksScript.disablePhysics = true;
@@ -1757,12 +1719,9 @@ float randomVelocityMultiplier;
 // by -0.45 to 1.1 and -1.5 to 2.2. Example: a multiplier of 1.1 at normal speed gives a forward
 // force of 495.
 randomVelocityMultiplier = UnityEngine.Random.Range((float) 1, (float) 1.16);
-float randomHeightMultiplier;
-randomHeightMultiplier = UnityEngine.Random.Range((float) -0.45, (float) 1.1);
-float randomSideMultiplier;
-randomSideMultiplier = UnityEngine.Random.Range((float) -1.5, (float) 2.2);
-Vector3 forceDirection;
-forceDirection = new Vector3();
+float randomHeightMultiplier = UnityEngine.Random.Range((float) -0.45, (float) 1.1);
+float randomSideMultiplier = UnityEngine.Random.Range((float) -1.5, (float) 2.2);
+Vector3 forceDirection = new Vector3();
 // Direction from the sight bolt toward the aim target, lowered by 0.25 in y, then negated and
 // normalized.
 forceDirection = -(perspective.transform.position + perspectiveViewBoltOffset - cameraTargetTransform.position + new Vector3((float) 0, (float) -0.25, (float) 0));
@@ -1798,13 +1757,11 @@ StartCoroutine(MissileAppear());
 /// </summary>
 public virtual IEnumerator RecoilSights()
 {
-Vector3 cameraPosition;
-cameraPosition = mainCamera.transform.localPosition;
+Vector3 cameraPosition = mainCamera.transform.localPosition;
 cameraPosition.x = -0.01f;
 mainCamera.transform.localPosition = cameraPosition;
 yield return null;
-Vector3 scale;
-scale = perspective.transform.localScale;
+Vector3 scale = perspective.transform.localScale;
 scale.x = (float) 0.089328;
 perspective.transform.localScale = scale;
 scale = perspective.transform.localScale;
@@ -1851,8 +1808,7 @@ Calibrate();
 public virtual void Calibrate()
 {
 audio.PlayOneShot(menuSound1);
-Vector3 acceleration;
-acceleration = Input.acceleration;
+Vector3 acceleration = Input.acceleration;
 // Calibrating recentres the aim target and stores the current sideways tilt as the new zero.
 cameraTargetTransform.position = cameraTargetReturnPosition;
 sightsCalibrationVector.x = - acceleration.x;
@@ -1860,13 +1816,11 @@ sightsCalibrationVector.x = - acceleration.x;
 
 public virtual IEnumerator EmitSmoke()
 {
-Vector3 frontVelocity;
-frontVelocity = frontSmoke.localVelocity;
+Vector3 frontVelocity = frontSmoke.localVelocity;
 // Smoke starts moving 0.15 forward and -0.1 backward. SlowSmoke then decays both toward zero.
 frontVelocity.x = 0.15f;
 frontSmoke.localVelocity = frontVelocity;
-Vector3 rearVelocity;
-rearVelocity = rearSmoke.localVelocity;
+Vector3 rearVelocity = rearSmoke.localVelocity;
 rearVelocity.x = -0.1f;
 rearSmoke.localVelocity = rearVelocity;
 if (perspectiveActive)
@@ -1893,25 +1847,20 @@ rearSmoke.emit = false;
 
 public virtual IEnumerator SlowSmoke()
 {
-float i;
-i = 0;
+float i = 0;
 while (i < 30)
 {
 if (!(frontSmoke.localVelocity.x <= 0.01f))
 {
-float frontX;
-frontX = frontSmoke.localVelocity.x - 0.005f;
-Vector3 frontVelocity;
-frontVelocity = frontSmoke.localVelocity;
+float frontX = frontSmoke.localVelocity.x - 0.005f;
+Vector3 frontVelocity = frontSmoke.localVelocity;
 frontVelocity.x = frontX;
 frontSmoke.localVelocity = frontVelocity;
 }
 if (!(rearSmoke.localVelocity.x >= -0.01f))
 {
-float rearX;
-rearX = rearSmoke.localVelocity.x + 0.003f;
-Vector3 rearVelocity;
-rearVelocity = rearSmoke.localVelocity;
+float rearX = rearSmoke.localVelocity.x + 0.003f;
+Vector3 rearVelocity = rearSmoke.localVelocity;
 rearVelocity.x = rearX;
 rearSmoke.localVelocity = rearVelocity;
 }
@@ -1934,12 +1883,9 @@ gunBody.animation.Play("Trash");
 yield return new WaitForSeconds((float) 1);
 gunBody.animation.Play("NewLauncher");
 yield return new WaitForSeconds(0.43f);
-Component[] allRigidBodies;
-allRigidBodies = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
-int i;
-i = 0;
-Component[] bodies;
-bodies = allRigidBodies;
+Component[] allRigidBodies = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
+int i = 0;
+Component[] bodies = allRigidBodies;
 for (int count = bodies.Length; i < count; i++)
 {
 (bodies[i] as Rigidbody).isKinematic = true;
@@ -1953,8 +1899,7 @@ missileInFirePosition = true;
 
 public virtual void UpdateClip()
 {
-int currentAmmo;
-currentAmmo = ammo;
+int currentAmmo = ammo;
 // Only counts of 0 and 1 change the clip texture. With unlimited ammo, reaching 0 refills to 1
 // straight away.
 if (currentAmmo == 0)
@@ -1979,10 +1924,8 @@ isFiring = false;
 
 public virtual void SlideTouch()
 {
-Ray ray;
-ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
-RaycastHit hit;
-hit = new RaycastHit();
+Ray ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
+RaycastHit hit = new RaycastHit();
 if (Physics.Raycast(ray, out hit, (float) 5) && !movingToOtherSide)
 {
 }
@@ -1991,8 +1934,7 @@ if (Physics.Raycast(ray, out hit, (float) 5) && !movingToOtherSide)
 public virtual void TutorialStep(int newStep)
 {
 tutorialStep = newStep;
-int step;
-step = tutorialStep;
+int step = tutorialStep;
 if (step == 1)
 {
 if (viewNormal)
@@ -2008,92 +1950,78 @@ StartCoroutine(FadeInGUITexture(TutorialTrigger));
 
 public virtual IEnumerator FadeOutGUITexture(GUITexture fadeOut)
 {
-float i;
-i = 0.5f;
+float i = 0.5f;
 // Alpha falls from 0.5 in steps of 0.025, one per frame, taking 20 frames. The texture is then
 // hidden, and alpha is reset to 0.5 so a later show starts from the normal level.
 while (i > 0)
 {
-Color fadeColor;
-fadeColor = fadeOut.color;
+Color fadeColor = fadeOut.color;
 fadeColor.a = i;
 fadeOut.color = fadeColor;
 yield return null;
 i -= 0.025f;
 }
 fadeOut.guiTexture.enabled = false;
-Color finalColor;
-finalColor = fadeOut.color;
+Color finalColor = fadeOut.color;
 finalColor.a = 0.5f;
 fadeOut.color = finalColor;
 }
 
 public virtual IEnumerator FadeInGUITexture(GUITexture fadeIn)
 {
-Color startColor;
-startColor = fadeIn.color;
+Color startColor = fadeIn.color;
 startColor.a = 0;
 fadeIn.color = startColor;
 fadeIn.guiTexture.enabled = true;
-float a;
-a = 0;
+float a = 0;
 // Alpha rises from 0 in steps of 0.025 over 20 frames, then is pinned at exactly 0.5 to remove
 // float drift.
 while (a < 0.5f)
 {
-Color fadeColor;
-fadeColor = fadeIn.color;
+Color fadeColor = fadeIn.color;
 fadeColor.a = a;
 fadeIn.color = fadeColor;
 yield return null;
 a += 0.025f;
 }
-Color finalColor;
-finalColor = fadeIn.color;
+Color finalColor = fadeIn.color;
 finalColor.a = 0.5f;
 fadeIn.color = finalColor;
 }
 
 public virtual IEnumerator FadeIn(GUITexture fadeIn)
 {
-Color startColor;
-startColor = fadeIn.color;
+Color startColor = fadeIn.color;
 startColor.a = 0;
 fadeIn.color = startColor;
 fadeIn.guiTexture.enabled = true;
-float b;
-b = 0;
+float b = 0;
 while (b < 0.5f)
 {
-Color fadeColor;
-fadeColor = fadeIn.color;
+Color fadeColor = fadeIn.color;
 fadeColor.a = b;
 fadeIn.color = fadeColor;
 yield return null;
 b += 0.025f;
 }
-Color finalColor;
-finalColor = fadeIn.color;
+Color finalColor = fadeIn.color;
 finalColor.a = 0.5f;
 fadeIn.color = finalColor;
 }
 
 public virtual IEnumerator FadeOut(GUITexture fadeOut)
 {
-float b;
-b = 0.5f;
+float b = 0.5f;
 while (b > 0)
 {
-Color fadeColor;
-fadeColor = fadeOut.color;
+Color fadeColor = fadeOut.color;
 fadeColor.a = b;
 fadeOut.color = fadeColor;
 yield return null;
 b -= 0.025f;
 }
 fadeOut.guiTexture.enabled = false;
-Color finalColor;
-finalColor = fadeOut.color;
+Color finalColor = fadeOut.color;
 finalColor.a = 0.5f;
 fadeOut.color = finalColor;
 }

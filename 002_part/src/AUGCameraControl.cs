@@ -46,25 +46,24 @@ public class AUGCameraControl : MonoBehaviour
 				// horizontal input has an effect.
 				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = transform.position;
-				float num2 = (position.x = num);
-				Vector3 vector3 = (transform.position = position);
-				float num3 = 0.3999996f;
-				vector3 = transform.position;
-				float num4 = (vector3.y = num3);
-				Vector3 vector4 = (transform.position = vector3);
+				position.x = num;
+				transform.position = position;
+				Vector3 vector3 = transform.position;
+				vector3.y = 0.3999996f;
+				transform.position = vector3;
 			}
 			else
 			{
 				float num5 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
 				Vector3 position2 = transform.position;
-				float num6 = (position2.x = num5);
-				Vector3 vector5 = (transform.position = position2);
+				position2.x = num5;
+				transform.position = position2;
 				// Without a silenced weapon or knife, vertical panning is allowed, but only within
 				// 0.36 to 0.42.
 				float num7 = Mathf.Clamp(transform.position.y, 0.36f, 0.42f);
-				vector5 = transform.position;
-				float num8 = (vector5.y = num7);
-				Vector3 vector6 = (transform.position = vector5);
+				Vector3 vector5 = transform.position;
+				vector5.y = num7;
+				transform.position = vector5;
 			}
 		}
 		else if (silenced || knifeActive)
@@ -76,12 +75,11 @@ public class AUGCameraControl : MonoBehaviour
 			transform.position = transform.position + vector7 * thumbstickDirection;
 			float num9 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
 			Vector3 position3 = transform.position;
-			float num10 = (position3.x = num9);
-			Vector3 vector9 = (transform.position = position3);
-			float num11 = 0.3999996f;
-			vector9 = transform.position;
-			float num12 = (vector9.y = num11);
-			Vector3 vector10 = (transform.position = vector9);
+			position3.x = num9;
+			transform.position = position3;
+			Vector3 vector9 = transform.position;
+			vector9.y = 0.3999996f;
+			transform.position = vector9;
 		}
 	}
 

@@ -1147,8 +1147,7 @@ public class AUGConstructor : MonoBehaviour
 	{
 		// num makes sure only one branch runs per call. Skins cycle standard → bush → desert →
 		// standard.
-		int num = default(int);
-		num = 0;
+		int num = 0;
 		if (standardSkinSet && num == 0)
 		{
 			audio.PlayOneShot(menuSound1);
@@ -1442,8 +1441,7 @@ public class AUGConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = default(Transform);
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;

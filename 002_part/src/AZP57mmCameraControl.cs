@@ -61,13 +61,10 @@ public class AZP57mmCameraControl : MonoBehaviour
                 // clamped.
                 float float1 = Mathf.Clamp(transform.position.x, -0.25f, 0.35f);
                 Vector3 vector1 = transform.position;
-                float float1_1;
-                vector1.x = float1_1 = float1;
+                vector1.x = float1;
                 transform.position = vector1;
-                float1 = 0.3999996f;
                 Vector3 vector2 = transform.position;
-                float float1_2;
-                vector2.y = float1_2 = float1;
+                vector2.y = 0.3999996f;
                 transform.position = vector2;
             }
             else
@@ -76,8 +73,7 @@ public class AZP57mmCameraControl : MonoBehaviour
                 // 0.238.
                 float float2 = Mathf.Clamp(transform.position.x, -0.214f, 0.214f + tiltAmount * tiltXMultiplierMax);
                 Vector3 vector3 = transform.position;
-                float float2_1;
-                vector3.x = float2_1 = float2;
+                vector3.x = float2;
                 transform.position = vector3;
                 // After the clamp above, x is at least -0.214, so this branch runs only if the
                 // first clamp's limits change.
@@ -85,8 +81,7 @@ public class AZP57mmCameraControl : MonoBehaviour
                 {
                     float float2_2 = Mathf.Clamp(transform.position.y, 0.35f, 0.46f);
                     Vector3 vector4 = transform.position;
-                    float float1_1;
-                    vector4.y = float1_1 = float2_2;
+                    vector4.y = float2_2;
                     transform.position = vector4;
                 }
                 else
@@ -97,8 +92,7 @@ public class AZP57mmCameraControl : MonoBehaviour
                     // bound.
                     float float2_3 = Mathf.Clamp(transform.position.y, 0.35f, 0.46f + tiltAmount * tiltYMultiplier * (transform.position.x + 0.2f) * offsetMultiplier);
                     Vector3 vector5 = transform.position;
-                    float float1_2;
-                    vector5.y = float1_2 = float2_3;
+                    vector5.y = float2_3;
                     transform.position = vector5;
                 }
             }
@@ -114,13 +108,10 @@ public class AZP57mmCameraControl : MonoBehaviour
             // range. Otherwise Update leaves it still.
             float float3 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
             Vector3 vector6 = transform.position;
-            float float_1;
-            vector6.x = float_1 = float3;
+            vector6.x = float3;
             transform.position = vector6;
-            float3 = 0.3999996f;
             Vector3 vector7 = transform.position;
-            float float_2;
-            vector7.y = float_2 = float3;
+            vector7.y = 0.3999996f;
             transform.position = vector7;
         }
     }

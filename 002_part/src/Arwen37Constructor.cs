@@ -1562,8 +1562,7 @@ public class Arwen37Constructor : MonoBehaviour
 		if (!isFiring)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hit;
-			hit = default(RaycastHit);
+			RaycastHit hit = default(RaycastHit);
 			if (Physics.Raycast(ray, out hit, 5))
 			{
 				if (hit.collider.name == "TriggerControl" && !chamberOut)
@@ -1929,8 +1928,7 @@ public class Arwen37Constructor : MonoBehaviour
 	public virtual void SlideTouch()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit;
-		hit = default(RaycastHit);
+		RaycastHit hit = default(RaycastHit);
 		if (Physics.Raycast(ray, out hit, 5))
 		{
 			float frontSightsAngle;

@@ -459,9 +459,8 @@ public class ArxConstructor : MonoBehaviour
 		{
 			if ( ! hammerSoundHasTriggered )
 			{
-				float x = -0.0897f;
 				Vector3 _3 = slide.transform.position;
-				_3.x = x;
+				_3.x = -0.0897f;
 				slide.transform.position = _3;
 				audio.PlayOneShot ( pullBack );
 				hammerSoundHasTriggered = true;
@@ -472,9 +471,8 @@ public class ArxConstructor : MonoBehaviour
 						tutorialStep = 2;
 						tutorialText.texture = tutorialStep2;
 						TutorialArrow.enabled = false;
-						float x2 = 0.5f;
 						Vector3 _4 = TutorialArrow.transform.position;
-						_4.x = x2;
+						_4.x = 0.5f;
 						TutorialArrow.transform.position = _4;
 					}
 					else
@@ -482,9 +480,8 @@ public class ArxConstructor : MonoBehaviour
 						tutorialStep = 4;
 						tutorialText.texture = tutorialStep4;
 						TutorialArrow.enabled = false;
-						float x3 = 0.5f;
 						Vector3 _5 = TutorialArrow.transform.position;
-						_5.x = x3;
+						_5.x = 0.5f;
 						TutorialArrow.transform.position = _5;
 					}
 				}
@@ -590,9 +587,8 @@ public class ArxConstructor : MonoBehaviour
 									firstBulletFired = false;
 									tutorialText.texture = tutorialStep3;
 									TutorialArrow.enabled = false;
-									float x = 0.5f;
 									Vector3 _ = TutorialArrow.transform.position;
-									_.x = x;
+									_.x = 0.5f;
 									TutorialArrow.transform.position = _;
 									if ( viewNormal )
 									{
@@ -612,9 +608,8 @@ public class ArxConstructor : MonoBehaviour
 						// The slide always returns to the cached rest position on release, whether
 						// or not it was cocked.
 						hammerSoundHasTriggered = false;
-						float x2 = slideReturnPosition;
 						Vector3 _2 = slide.transform.position;
-						_2.x = x2;
+						_2.x = slideReturnPosition;
 						slide.transform.position = _2;
 					}
 					triggerOffsetCalc = false;
@@ -628,9 +623,8 @@ public class ArxConstructor : MonoBehaviour
 					{
 						if ( ammoAttached )
 						{
-							float y = ammoCrateReturnPosition;
 							Vector3 _3 = ammoTransform.localPosition;
-							_3.y = y;
+							_3.y = ammoCrateReturnPosition;
 							ammoTransform.localPosition = _3;
 						}
 						magazineBoxCollider.size = new Vector3 ( 0.09f, 0.12f, 0.05f );
@@ -963,13 +957,11 @@ public class ArxConstructor : MonoBehaviour
 			{
 				if ( tutorialGroup == 1 )
 				{
-					float x = -0.13f;
 					Vector3 _ = TutorialArrow.transform.localScale;
-					_.x = x;
+					_.x = -0.13f;
 					TutorialArrow.transform.localScale = _;
-					float x2 = 0.5f;
 					Vector3 _2 = TutorialArrow.transform.position;
-					_2.x = x2;
+					_2.x = 0.5f;
 					TutorialArrow.transform.position = _2;
 					arrowDestination = 0.65f;
 					TutorialTrigger.transform.position = new Vector3 ( 0.5644f, 0.4454f, -1.0f );
@@ -978,25 +970,21 @@ public class ArxConstructor : MonoBehaviour
 				{
 					if ( tutorialStep == 1 )
 					{
-						float x3 = 0.35f;
 						Vector3 _3 = TutorialArrow.transform.position;
-						_3.x = x3;
+						_3.x = 0.35f;
 						TutorialArrow.transform.position = _3;
-						int x4 = 0;
 						Vector3 _4 = TutorialArrow.transform.localScale;
-						_4.x = x4;
+						_4.x = 0;
 						TutorialArrow.transform.localScale = _4;
 						arrowDestination = 0.1f;
 					}
 					if ( tutorialStep == 3 )
 					{
-						float x5 = 0.05f;
 						Vector3 _5 = TutorialArrow.transform.position;
-						_5.x = x5;
+						_5.x = 0.05f;
 						TutorialArrow.transform.position = _5;
-						float x6 = -0.13f;
 						Vector3 _6 = TutorialArrow.transform.localScale;
-						_6.x = x6;
+						_6.x = -0.13f;
 						TutorialArrow.transform.localScale = _6;
 						arrowDestination = 0.3f;
 					}
@@ -1008,9 +996,8 @@ public class ArxConstructor : MonoBehaviour
 			}
 			// The tutorial arrow's X scale is 0 or -0.13, which picks the direction it points.
 			// Positions and destinations are mirrored for the reversed view.
-			int x7 = 180;
 			Vector3 _7 = mainCamera.transform.localEulerAngles;
-			_7.y = x7;
+			_7.y = 180;
 			mainCamera.transform.localEulerAngles = _7;
 			viewDifferentOffset = 3.5f;
 			viewHeightJumpOffset = 0f;
@@ -1040,13 +1027,11 @@ public class ArxConstructor : MonoBehaviour
 			{
 				if ( tutorialGroup == 1 )
 				{
-					int x = 0;
 					Vector3 _ = TutorialArrow.transform.localScale;
-					_.x = x;
+					_.x = 0;
 					TutorialArrow.transform.localScale = _;
-					float x2 = 0.34f;
 					Vector3 _2 = TutorialArrow.transform.position;
-					_2.x = x2;
+					_2.x = 0.34f;
 					TutorialArrow.transform.position = _2;
 					arrowDestination = 0.25f;
 					TutorialTrigger.transform.position = new Vector3 ( 0.2836f, 0.4046f, -1.0f );
@@ -1055,25 +1040,21 @@ public class ArxConstructor : MonoBehaviour
 				{
 					if ( tutorialStep == 1 )
 					{
-						float x3 = 0.56f;
 						Vector3 _3 = TutorialArrow.transform.position;
-						_3.x = x3;
+						_3.x = 0.56f;
 						TutorialArrow.transform.position = _3;
-						float x4 = -0.13f;
 						Vector3 _4 = TutorialArrow.transform.localScale;
-						_4.x = x4;
+						_4.x = -0.13f;
 						TutorialArrow.transform.localScale = _4;
 						arrowDestination = 0.8f;
 					}
 					if ( tutorialStep == 3 )
 					{
-						float x5 = 0.9f;
 						Vector3 _5 = TutorialArrow.transform.position;
-						_5.x = x5;
+						_5.x = 0.9f;
 						TutorialArrow.transform.position = _5;
-						int x6 = 0;
 						Vector3 _6 = TutorialArrow.transform.localScale;
-						_6.x = x6;
+						_6.x = 0;
 						TutorialArrow.transform.localScale = _6;
 						arrowDestination = 0.65f;
 					}
@@ -1083,9 +1064,8 @@ public class ArxConstructor : MonoBehaviour
 					}
 				}
 			}
-			int x7 = 0;
 			Vector3 _7 = mainCamera.transform.localEulerAngles;
-			_7.y = x7;
+			_7.y = 0;
 			mainCamera.transform.localEulerAngles = _7;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
@@ -1181,16 +1161,14 @@ public class ArxConstructor : MonoBehaviour
 			TutorialArrow.enabled = false;
 			if ( viewNormal )
 			{
-				float x = 0.34f;
 				Vector3 _ = TutorialArrow.transform.position;
-				_.x = x;
+				_.x = 0.34f;
 				TutorialArrow.transform.position = _;
 			}
 			else
 			{
-				float x2 = 0.5f;
 				Vector3 _2 = TutorialArrow.transform.position;
-				_2.x = x2;
+				_2.x = 0.5f;
 				TutorialArrow.transform.position = _2;
 			}
 			if ( TutorialTrigger.enabled )
@@ -1293,31 +1271,26 @@ public class ArxConstructor : MonoBehaviour
 			{
 				tutorialStep = 1;
 				tutorialText.texture = tutorialStep1;
-				float y = 0.598f;
 				Vector3 _ = TutorialArrow.transform.position;
-				_.y = y;
+				_.y = 0.598f;
 				TutorialArrow.transform.position = _;
 				if ( viewNormal )
 				{
-					float x = 0.34f;
 					Vector3 _2 = TutorialArrow.transform.position;
-					_2.x = x;
+					_2.x = 0.34f;
 					TutorialArrow.transform.position = _2;
-					int x2 = 0;
 					Vector3 _3 = TutorialArrow.transform.localScale;
-					_3.x = x2;
+					_3.x = 0;
 					TutorialArrow.transform.localScale = _3;
 					arrowDestination = 0.25f;
 				}
 				else
 				{
-					float x3 = 0.5f;
 					Vector3 _4 = TutorialArrow.transform.position;
-					_4.x = x3;
+					_4.x = 0.5f;
 					TutorialArrow.transform.position = _4;
-					float x4 = -0.13f;
 					Vector3 _5 = TutorialArrow.transform.localScale;
-					_5.x = x4;
+					_5.x = -0.13f;
 					TutorialArrow.transform.localScale = _5;
 					arrowDestination = 0.65f;
 				}
@@ -1366,30 +1339,25 @@ public class ArxConstructor : MonoBehaviour
 		{
 			StartCoroutine ( Zoom () );
 		}
-		float y = 0.465f;
 		Vector3 _ = TutorialArrow.transform.position;
-		_.y = y;
+		_.y = 0.465f;
 		TutorialArrow.transform.position = _;
 		if ( viewNormal )
 		{
-			float x = 0.56f;
 			Vector3 _2 = TutorialArrow.transform.position;
-			_2.x = x;
+			_2.x = 0.56f;
 			TutorialArrow.transform.position = _2;
-			int x2 = 0;
 			Vector3 _3 = TutorialArrow.transform.localScale;
-			_3.x = x2;
+			_3.x = 0;
 			TutorialArrow.transform.localScale = _3;
 		}
 		else
 		{
-			float x3 = 0.45f;
 			Vector3 _4 = TutorialArrow.transform.position;
-			_4.x = x3;
+			_4.x = 0.45f;
 			TutorialArrow.transform.position = _4;
-			float x4 = -0.13f;
 			Vector3 _5 = TutorialArrow.transform.localScale;
-			_5.x = x4;
+			_5.x = -0.13f;
 			TutorialArrow.transform.localScale = _5;
 		}
 		if ( ! grenadeChambered )
@@ -1404,25 +1372,21 @@ public class ArxConstructor : MonoBehaviour
 				}
 				if ( viewNormal )
 				{
-					float x5 = 0.56f;
 					Vector3 _6 = TutorialArrow.transform.position;
-					_6.x = x5;
+					_6.x = 0.56f;
 					TutorialArrow.transform.position = _6;
-					float x6 = -0.13f;
 					Vector3 _7 = TutorialArrow.transform.localScale;
-					_7.x = x6;
+					_7.x = -0.13f;
 					TutorialArrow.transform.localScale = _7;
 					arrowDestination = 0.8f;
 				}
 				else
 				{
-					float x7 = 0.35f;
 					Vector3 _8 = TutorialArrow.transform.position;
-					_8.x = x7;
+					_8.x = 0.35f;
 					TutorialArrow.transform.position = _8;
-					int x8 = 0;
 					Vector3 _9 = TutorialArrow.transform.localScale;
-					_9.x = x8;
+					_9.x = 0;
 					TutorialArrow.transform.localScale = _9;
 					arrowDestination = 0.1f;
 				}
@@ -1455,17 +1419,15 @@ public class ArxConstructor : MonoBehaviour
 				tutorialText.texture = grenadeStep3;
 				if ( viewNormal )
 				{
-					float x9 = 0.9f;
 					Vector3 _10 = TutorialArrow.transform.position;
-					_10.x = x9;
+					_10.x = 0.9f;
 					TutorialArrow.transform.position = _10;
 					arrowDestination = 0.65f;
 				}
 				else
 				{
-					float x10 = 0.05f;
 					Vector3 _11 = TutorialArrow.transform.position;
-					_11.x = x10;
+					_11.x = 0.05f;
 					TutorialArrow.transform.position = _11;
 					arrowDestination = 0.3f;
 				}
@@ -1820,31 +1782,26 @@ public class ArxConstructor : MonoBehaviour
 				{
 					tutorialStep = 1;
 					tutorialText.texture = tutorialStep1;
-					float y = 0.598f;
 					Vector3 _ = TutorialArrow.transform.position;
-					_.y = y;
+					_.y = 0.598f;
 					TutorialArrow.transform.position = _;
 					if ( viewNormal )
 					{
-						float x = 0.34f;
 						Vector3 _2 = TutorialArrow.transform.position;
-						_2.x = x;
+						_2.x = 0.34f;
 						TutorialArrow.transform.position = _2;
-						int x2 = 0;
 						Vector3 _3 = TutorialArrow.transform.localScale;
-						_3.x = x2;
+						_3.x = 0;
 						TutorialArrow.transform.localScale = _3;
 						arrowDestination = 0.25f;
 					}
 					else
 					{
-						float x3 = 0.5f;
 						Vector3 _4 = TutorialArrow.transform.position;
-						_4.x = x3;
+						_4.x = 0.5f;
 						TutorialArrow.transform.position = _4;
-						float x4 = -0.13f;
 						Vector3 _5 = TutorialArrow.transform.localScale;
-						_5.x = x4;
+						_5.x = -0.13f;
 						TutorialArrow.transform.localScale = _5;
 						arrowDestination = 0.65f;
 					}
@@ -1907,25 +1864,21 @@ public class ArxConstructor : MonoBehaviour
 			}
 			if ( viewNormal )
 			{
-				float x = 0.9f;
 				Vector3 _ = TutorialArrow.transform.position;
-				_.x = x;
+				_.x = 0.9f;
 				TutorialArrow.transform.position = _;
-				int x2 = 0;
 				Vector3 _2 = TutorialArrow.transform.localScale;
-				_2.x = x2;
+				_2.x = 0;
 				TutorialArrow.transform.localScale = _2;
 				arrowDestination = 0.65f;
 			}
 			else
 			{
-				float x3 = 0.05f;
 				Vector3 _3 = TutorialArrow.transform.position;
-				_3.x = x3;
+				_3.x = 0.05f;
 				TutorialArrow.transform.position = _3;
-				float x4 = -0.13f;
 				Vector3 _4 = TutorialArrow.transform.localScale;
-				_4.x = x4;
+				_4.x = -0.13f;
 				TutorialArrow.transform.localScale = _4;
 				arrowDestination = 0.3f;
 			}
@@ -2182,25 +2135,21 @@ public class ArxConstructor : MonoBehaviour
 			tutorialText.texture = grenadeStep1;
 			if ( viewNormal )
 			{
-				float x = 0.56f;
 				Vector3 _ = TutorialArrow.transform.position;
-				_.x = x;
+				_.x = 0.56f;
 				TutorialArrow.transform.position = _;
-				float x2 = -0.13f;
 				Vector3 _2 = TutorialArrow.transform.localScale;
-				_2.x = x2;
+				_2.x = -0.13f;
 				TutorialArrow.transform.localScale = _2;
 				arrowDestination = 0.8f;
 			}
 			else
 			{
-				float x3 = 0.35f;
 				Vector3 _3 = TutorialArrow.transform.position;
-				_3.x = x3;
+				_3.x = 0.35f;
 				TutorialArrow.transform.position = _3;
-				int x4 = 0;
 				Vector3 _4 = TutorialArrow.transform.localScale;
-				_4.x = x4;
+				_4.x = 0;
 				TutorialArrow.transform.localScale = _4;
 				arrowDestination = 0.1f;
 			}
@@ -2727,9 +2676,8 @@ public class ArxConstructor : MonoBehaviour
 				// still updates and still drives the cocking check in Update.
 				if ( ! ( slideCalc <= -0.191f ) && ! ( slideCalc >= -0.091f ) )
 				{
-					float x = slideCalc;
 					Vector3 _ = slide.transform.position;
-					_.x = x;
+					_.x = slideCalc;
 					slide.transform.position = _;
 				}
 				userSliding = true;
@@ -2835,9 +2783,8 @@ public class ArxConstructor : MonoBehaviour
 				// while a grenade is in flight.
 				if ( ! ( GrenadeSlideCalc <= 0.164f ) && ! ( GrenadeSlideCalc >= 0.24f ) && ! firingGrenade )
 				{
-					float x2 = GrenadeSlideCalc;
 					Vector3 _4 = grenadeSlide.transform.position;
-					_4.x = x2;
+					_4.x = GrenadeSlideCalc;
 					grenadeSlide.transform.position = _4;
 				}
 				// Beyond 0.23 the slide counts as fully open and snaps to 0.239. A grenade can
@@ -2849,9 +2796,8 @@ public class ArxConstructor : MonoBehaviour
 						audio.PlayOneShot ( grenadeSlideOpenSound );
 						grenadeSlideOpen = true;
 						grenadeSlideOpenFull = true;
-						float x3 = 0.239f;
 						Vector3 _5 = grenadeSlide.transform.position;
-						_5.x = x3;
+						_5.x = 0.239f;
 						grenadeSlide.transform.position = _5;
 						if ( tutorialGroup == 2 && isTutorialOn && ! grenadeChambered )
 						{
@@ -2883,25 +2829,21 @@ public class ArxConstructor : MonoBehaviour
 						}
 						if ( viewNormal )
 						{
-							float x4 = 0.9f;
 							Vector3 _6 = TutorialArrow.transform.position;
-							_6.x = x4;
+							_6.x = 0.9f;
 							TutorialArrow.transform.position = _6;
-							int x5 = 0;
 							Vector3 _7 = TutorialArrow.transform.localScale;
-							_7.x = x5;
+							_7.x = 0;
 							TutorialArrow.transform.localScale = _7;
 							arrowDestination = 0.65f;
 						}
 						else
 						{
-							float x6 = 0.05f;
 							Vector3 _8 = TutorialArrow.transform.position;
-							_8.x = x6;
+							_8.x = 0.05f;
 							TutorialArrow.transform.position = _8;
-							float x7 = -0.13f;
 							Vector3 _9 = TutorialArrow.transform.localScale;
-							_9.x = x7;
+							_9.x = -0.13f;
 							TutorialArrow.transform.localScale = _9;
 							arrowDestination = 0.3f;
 						}
@@ -2918,9 +2860,8 @@ public class ArxConstructor : MonoBehaviour
 				{
 					grenadeSlideOpen = false;
 					grenadeSlideClosedFull = true;
-					float x8 = 0.165f;
 					Vector3 _10 = grenadeSlide.transform.position;
-					_10.x = x8;
+					_10.x = 0.165f;
 					grenadeSlide.transform.position = _10;
 					audio.PlayOneShot ( grenadeSlideCloseSound );
 					if ( tutorialGroup == 2 && isTutorialOn && grenadeChambered )
@@ -2958,25 +2899,21 @@ public class ArxConstructor : MonoBehaviour
 						}
 						if ( viewNormal )
 						{
-							float x9 = 0.56f;
 							Vector3 _11 = TutorialArrow.transform.position;
-							_11.x = x9;
+							_11.x = 0.56f;
 							TutorialArrow.transform.position = _11;
-							float x10 = -0.13f;
 							Vector3 _12 = TutorialArrow.transform.localScale;
-							_12.x = x10;
+							_12.x = -0.13f;
 							TutorialArrow.transform.localScale = _12;
 							arrowDestination = 0.8f;
 						}
 						else
 						{
-							float x11 = 0.35f;
 							Vector3 _13 = TutorialArrow.transform.position;
-							_13.x = x11;
+							_13.x = 0.35f;
 							TutorialArrow.transform.position = _13;
-							int x12 = 0;
 							Vector3 _14 = TutorialArrow.transform.localScale;
-							_14.x = x12;
+							_14.x = 0;
 							TutorialArrow.transform.localScale = _14;
 							arrowDestination = 0.1f;
 						}
@@ -2992,24 +2929,21 @@ public class ArxConstructor : MonoBehaviour
 
 	public virtual IEnumerator FadeIn ( GUITexture fadeIn )
 	{
-		float x = 0f;
 		Color _ = fadeIn.color;
-		_.a = x;
+		_.a = 0f;
 		fadeIn.color = _;
 		fadeIn.enabled = true;
 		// Fades in over 20 frames, 0 to 0.5 alpha in steps of 0.025. 0.5 is the full visible alpha
 		// used for these overlays.
 		for ( float i = 0; i < 0.5f; i += 0.025f )
 		{
-			float x2 = i;
 			Color _2 = fadeIn.color;
-			_2.a = x2;
+			_2.a = i;
 			fadeIn.color = _2;
 			yield return null;
 		}
-		float x3 = 0.5f;
 		Color _3 = fadeIn.color;
-		_3.a = x3;
+		_3.a = 0.5f;
 		fadeIn.color = _3;
 	}
 
@@ -3017,18 +2951,16 @@ public class ArxConstructor : MonoBehaviour
 	{
 		for ( float i = 0.5f; i > 0; i -= 0.025f )
 		{
-			float x = i;
 			Color _ = fadeOut.color;
-			_.a = x;
+			_.a = i;
 			fadeOut.color = _;
 			yield return null;
 		}
 		// Alpha is reset to 0.5 after disabling, so a plain enable later shows the overlay
 		// normally.
 		fadeOut.enabled = false;
-		float x2 = 0.5f;
 		Color _2 = fadeOut.color;
-		_2.a = x2;
+		_2.a = 0.5f;
 		fadeOut.color = _2;
 	}
 

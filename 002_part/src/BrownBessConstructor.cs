@@ -2002,8 +2002,7 @@ public class BrownBessConstructor : MonoBehaviour
 	public virtual IEnumerator SlideTouch()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit;
-		hit = default(RaycastHit);
+		RaycastHit hit = default(RaycastHit);
 		if (Physics.Raycast(ray, out hit, 5))
 		{
 			if (hit.collider.name == "FlaskControl")

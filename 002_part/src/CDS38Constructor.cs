@@ -540,12 +540,9 @@ public class CDS38Constructor : MonoBehaviour {
             // coroutine are kept.
             if(mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset) {
                 float _calc = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
-                Vector3 _currentPosition;
-                _currentPosition = cameraTransform.position;
-                float _z;
-                _currentPosition.z = _z = _calc;
-                Vector3 _setX;
-                cameraTransform.position = _setX = _currentPosition;
+                Vector3 _currentPosition = cameraTransform.position;
+                _currentPosition.z = _calc;
+                cameraTransform.position = _currentPosition;
             }
         }
         if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
@@ -658,23 +655,16 @@ public class CDS38Constructor : MonoBehaviour {
                 // After a shot has finished, the trigger x and hammer z angle go back to the
                 // values cached at Start.
                 if(justFiredLol) {
-                    float _calc = localTriggerReturnPosition;
-                    Vector3 _currentPosition;
-                    _currentPosition = trigger.transform.localPosition;
-                    float _x;
-                    _currentPosition.x = _x = _calc;
-                    Vector3 _setPosition;
-                    trigger.transform.localPosition = _setPosition = _currentPosition;
+                    Vector3 _currentPosition = trigger.transform.localPosition;
+                    _currentPosition.x = localTriggerReturnPosition;
+                    trigger.transform.localPosition = _currentPosition;
                     object _pos = hammerReturnPosition;
-                    Vector3 _currentAngle;
-                    _currentAngle = hammer.transform.localEulerAngles;
-                    float _z;
+                    Vector3 _currentAngle = hammer.transform.localEulerAngles;
                     // hammerReturnPosition is held as object, and this cast only works because
                     // cacheReturnPosition boxed a float into it. Storing any other type there
                     // would throw here.
-                    _currentAngle.z = _z = (float)_pos;
-                    Vector3 _setAngle;
-                    hammer.transform.localEulerAngles = _setAngle = _currentAngle;
+                    _currentAngle.z = (float)_pos;
+                    hammer.transform.localEulerAngles = _currentAngle;
                 }
                 canSlideTrigger = true;
             }
@@ -1030,14 +1020,10 @@ public class CDS38Constructor : MonoBehaviour {
             gunBody.renderer.enabled = false;
             if(isTutorialOn)TutorialStep(tutorialStep);
             unloadParent.transform.localPosition = new Vector3(-1.1f, -0.7f, 0.7f);
-            int _zero;
             // The camera is turned 180° about y to look at the gun from the other side.
-            int _700 = _zero = 180;
-            Vector3 _get;
-            Vector3 _y = _get = mainCamera.transform.localEulerAngles;
-            float _ = _y.y = _700;
-            Vector3 _set;
-            mainCamera.transform.localEulerAngles = _set = _y;
+            Vector3 _y = mainCamera.transform.localEulerAngles;
+            _y.y = 180;
+            mainCamera.transform.localEulerAngles = _y;
             viewDifferentOffset = 3.281828f;
             viewHeightJumpOffset = 0;
             yield return new WaitForSeconds(0.2f);
@@ -1062,13 +1048,9 @@ public class CDS38Constructor : MonoBehaviour {
             gunBody.renderer.enabled = true;
             if(isTutorialOn)TutorialStep(tutorialStep);
             unloadParent.transform.localPosition = new Vector3(-0.217f, -0.666f, 0f);
-            int _zero2;
-            int _ = _zero2 = 0;
-            Vector3 _get2;
-            Vector3 _y2 = _get2 = mainCamera.transform.localEulerAngles;
-            float _2 = _y2.y = _;
-            Vector3 _setAngle;
-            mainCamera.transform.localEulerAngles = _setAngle = _y2;
+            Vector3 _y2 = mainCamera.transform.localEulerAngles;
+            _y2.y = 0;
+            mainCamera.transform.localEulerAngles = _y2;
             viewDifferentOffset = 0;
             viewHeightJumpOffset = 0;
             yield return new WaitForSeconds(0.2f);
@@ -1182,14 +1164,10 @@ public class CDS38Constructor : MonoBehaviour {
         // The arrow keeps easing toward arrowDestination only while step 4 is showing. Leaving
         // step 4, or turning the tutorial off, ends the coroutine and clears arrowAnimating.
         while(tutorialStep == 4 && isTutorialOn == true) {
-            float _0;
-            float _ = _0 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-            Vector3 _currentPosition;
-            Vector3 _getArrowPostion = _currentPosition = arrowTransform.position;
-            float _x;
-            _getArrowPostion.x = _x = _;
-            Vector3 _34;
-            arrowTransform.position = _34 = _getArrowPostion;
+            float _ = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+            Vector3 _getArrowPostion = arrowTransform.position;
+            _getArrowPostion.x = _;
+            arrowTransform.position = _getArrowPostion;
             yield return new WaitForSeconds(0.016f);
         }
         arrowAnimating = false;
@@ -1394,8 +1372,7 @@ public class CDS38Constructor : MonoBehaviour {
     public virtual void CheckColliders() {
         if(isFiring != true) {
             Ray _ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hit;
-            hit = new RaycastHit();
+            RaycastHit hit = new RaycastHit();
             // The ray reaches only 5 units. The collider name alone picks the action, so renaming
             // the SlideControl object breaks cocking.
             if(Physics.Raycast(_ray, out hit, 5)) {
@@ -1716,8 +1693,7 @@ public class CDS38Constructor : MonoBehaviour {
 
     public virtual void SlideTouch() {
         Ray _ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit hit;
-        hit = new RaycastHit();
+        RaycastHit hit = new RaycastHit();
         if(Physics.Raycast(_ray, out hit, 5)) {
             if(hit.collider.name == "SpinControl") {
                 if(spinPositionTouched != true) {
@@ -1748,23 +1724,16 @@ public class CDS38Constructor : MonoBehaviour {
                     // The trigger is only moved while it stays between its rest x and the -0.057
                     // stop.
                     if(triggerCalc > -0.057f && triggerCalc < triggerReturnPosition) {
-                        float _calc = triggerCalc;
-                        Vector3 _currentPosition;
-                        _currentPosition = trigger.transform.position;
-                        float _x;
-                        _currentPosition.x = _x = _calc;
-                        Vector3 _setPosition;
-                        trigger.transform.position = _setPosition = _currentPosition;
+                        Vector3 _currentPosition = trigger.transform.position;
+                        _currentPosition.x = triggerCalc;
+                        trigger.transform.position = _currentPosition;
                     }
                     // The trigger's travel drives the hammer angle at 1000° per unit, clamped to
                     // 0..-45°. For example, 0.02 of travel gives -20°.
                     float _convert = Mathf.Clamp((triggerCalc - triggerReturnPosition) * 1000, -45, 0);
-                    Vector3 _currentAngle;
-                    _currentAngle = hammer.transform.localEulerAngles;
-                    float _z;
-                    _currentAngle.z = _z = _convert;
-                    Vector3 _setAngle;
-                    hammer.transform.localEulerAngles = _setAngle = _currentAngle;
+                    Vector3 _currentAngle = hammer.transform.localEulerAngles;
+                    _currentAngle.z = _convert;
+                    hammer.transform.localEulerAngles = _currentAngle;
                     // Passing -0.045 fires once per touch, because canSlideTrigger stays false
                     // until the finger lifts.
                     if(triggerCalc >= -0.045f || triggerPulledBack == true) {
@@ -1810,58 +1779,39 @@ public class CDS38Constructor : MonoBehaviour {
                 // leaves the bullets where they are.
                 if(reloadCalc >= reloadReturnPosition.x) {
                     if(bulletsToMove > 0 && load1Ready) {
-                        float _calc2 = reloadCalc;
-                        Vector3 _currentPosition2;
-                        _currentPosition2 = load1.transform.position;
-                        float _x2;
-                        _currentPosition2.x = _x2 = _calc2;
-                        Vector3 _setPosition2;
-                        load1.transform.position = _setPosition2 = _currentPosition2;
+                        Vector3 _currentPosition2 = load1.transform.position;
+                        _currentPosition2.x = reloadCalc;
+                        load1.transform.position = _currentPosition2;
                     }
                     if(bulletsToMove > 1 && load2Ready) {
                         float _calc3 = reloadCalc - distanceBetweenBullets;
-                        Vector3 _currentPosition3;
-                        _currentPosition3 = load2.transform.position;
-                        float _x3;
-                        _currentPosition3.x = _x3 = _calc3;
-                        Vector3 _setPosition3;
-                        load2.transform.position = _setPosition3 = _currentPosition3;
+                        Vector3 _currentPosition3 = load2.transform.position;
+                        _currentPosition3.x = _calc3;
+                        load2.transform.position = _currentPosition3;
                     }
                     if(bulletsToMove > 2 && load3Ready) {
                         float _calc4 = reloadCalc - 2 * distanceBetweenBullets;
-                        Vector3 _currentPosition4;
-                        _currentPosition4 = load3.transform.position;
-                        float _x4;
-                        _currentPosition4.x = _x4 = _calc4;
-                        Vector3 _setPosition4;
-                        load3.transform.position = _setPosition4 = _currentPosition4;
+                        Vector3 _currentPosition4 = load3.transform.position;
+                        _currentPosition4.x = _calc4;
+                        load3.transform.position = _currentPosition4;
                     }
                     if(bulletsToMove > 3 && load4Ready) {
                         float _calc5 = reloadCalc - 3 * distanceBetweenBullets;
-                        Vector3 _currentPosition5;
-                        _currentPosition5 = load4.transform.position;
-                        float _x5;
-                        _currentPosition5.x = _x5 = _calc5;
-                        Vector3 _setPosition5;
-                        load4.transform.position = _setPosition5 = _currentPosition5;
+                        Vector3 _currentPosition5 = load4.transform.position;
+                        _currentPosition5.x = _calc5;
+                        load4.transform.position = _currentPosition5;
                     }
                     if(bulletsToMove > 4 && load5Ready) {
                         float _calc6 = reloadCalc - 4 * distanceBetweenBullets;
-                        Vector3 _currentPosition6;
-                        _currentPosition6 = load5.transform.position;
-                        float _x6;
-                        _currentPosition6.x = _x6 = _calc6;
-                        Vector3 _setPosition6;
-                        load5.transform.position = _setPosition6 = _currentPosition6;
+                        Vector3 _currentPosition6 = load5.transform.position;
+                        _currentPosition6.x = _calc6;
+                        load5.transform.position = _currentPosition6;
                     }
                     if(bulletsToMove > 5 && load6Ready) {
                         float _calc7 = reloadCalc - 5 * distanceBetweenBullets;
-                        Vector3 _currentPosition7;
-                        _currentPosition7 = load6.transform.position;
-                        float _x7;
-                        _currentPosition7.x = _x7 = _calc7;
-                        Vector3 _setPosition7;
-                        load6.transform.position = _setPosition7 = _currentPosition7;
+                        Vector3 _currentPosition7 = load6.transform.position;
+                        _currentPosition7.x = _calc7;
+                        load6.transform.position = _currentPosition7;
                     }
                     // A bullet whose x passes 0.108 is taken as seated. It stops being draggable,
                     // plays its load animation and starts AnimateShell, which then updates ammo.
@@ -2118,8 +2068,7 @@ public class CDS38Constructor : MonoBehaviour {
     public virtual IEnumerator UnloadShellSounds(int shells, int spent) {
         yield return new WaitForSeconds(1);
         float _randomWaitTime = UnityEngine.Random.Range(0, 0.2f);
-        int shellReference;
-        shellReference = default(int);
+        int shellReference = default(int);
         int _i = 0;
         while(_i < shells) {
             if(spent > 0) {

@@ -1304,8 +1304,7 @@ public class CannonConstructor : MonoBehaviour {
 	//They modify the gui textures' positions.
 	public IEnumerator AnimateArrow() {
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		
 		// The loop runs while the tutorial stays on the same step. Leaving the step or turning the
 		// tutorial off ends it and clears arrowAnimating.
@@ -1334,8 +1333,7 @@ public class CannonConstructor : MonoBehaviour {
 	
 	public IEnumerator AnimateArrowVertical() {
 		TutorialArrowVertical.guiTexture.enabled = true;
-		Transform arrowTransformVertical;
-		arrowTransformVertical = TutorialArrowVertical.transform;
+		Transform arrowTransformVertical = TutorialArrowVertical.transform;
 		
 		if (tutorialStep == 4) {
 			arrowAnimatingVertical = true;

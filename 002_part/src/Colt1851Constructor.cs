@@ -661,10 +661,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 flaskAcceleration += fallingIncrement;
                 float w = flaskTransform.position.y - flaskAcceleration;
                 UnityEngine.Vector3 x = flaskTransform.position;
-                float by;
-                x.y = (by = w);
-                UnityEngine.Vector3 @do;
-                flaskTransform.position = (@do = x);
+                x.y = w;
+                flaskTransform.position = x;
             }
             // Once the dropped flask falls below y = -2.2 it is treated as gone. A new one is
             // brought in only while the gun is still tilted for loading.
@@ -767,10 +765,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         triggerPulledBack = false;
                         float i = triggerReturnPosition;
                         UnityEngine.Vector3 w = trigger.transform.localPosition;
-                        float @add;
-                        w.x = (@add = i);
-                        UnityEngine.Vector3 @and;
-                        trigger.transform.localPosition = (@and = w);
+                        w.x = i;
+                        trigger.transform.localPosition = w;
                         slidingTrigger = false;
                     }
                     reloadOffsetCalc = false;
@@ -1221,15 +1217,11 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 TutorialStep(tutorialStep);
             }
             unloadParent.transform.localPosition = new UnityEngine.Vector3(((float)0), ((float)0), 0.7f);
-            int y;
             // The other side is shown by turning the camera 180 degrees around y and pushing it
             // 3.4 units along z.
-            int a = y = 180;
             UnityEngine.Vector3 i = mainCamera.transform.localEulerAngles;
-            float @as;
-            i.y = (@as = a);
-            UnityEngine.Vector3 by;
-            mainCamera.transform.localEulerAngles = (by = i);
+            i.y = 180;
+            mainCamera.transform.localEulerAngles = i;
             viewDifferentOffset = 3.4f;
             viewHeightJumpOffset = 0;
             // movingToOtherSide blocks further toggles and hammer sliding until this last pause
@@ -1252,14 +1244,9 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 TutorialStep(tutorialStep);
             }
             unloadParent.transform.localPosition = new UnityEngine.Vector3(((float)0), ((float)0), ((float)0));
-            int @do;
-            int w = @do = 0;
-            UnityEngine.Vector3 @if;
-            UnityEngine.Vector3 x = @if = mainCamera.transform.localEulerAngles;
-            float @in;
-            x.y = (@in = w);
-            UnityEngine.Vector3 @is;
-            mainCamera.transform.localEulerAngles = (@is = x);
+            UnityEngine.Vector3 x = mainCamera.transform.localEulerAngles;
+            x.y = 0;
+            mainCamera.transform.localEulerAngles = x;
             viewDifferentOffset = 0;
             viewHeightJumpOffset = 0;
             yield return new UnityEngine.WaitForSeconds(2E-1f);
@@ -1606,8 +1593,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             tilted = true;
             gotNewFlask = false;
             reloading = true;
-            int reloadVar = default(int);
-            reloadVar = UnityEngine.Random.Range(0, 10);
+            int reloadVar = UnityEngine.Random.Range(0, 10);
             flask.active = true;
             flaskLoadCollider.active = true;
             flaskCollider.active = true;
@@ -1895,8 +1881,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         else
         {
-            int chamberRotVar = default(int);
-            chamberRotVar = UnityEngine.Random.Range(0, 10);
+            int chamberRotVar = UnityEngine.Random.Range(0, 10);
             // Random.Range with ints leaves out the upper bound, so this gives 0..9. Values 6..9
             // fire, which is 4 chances in 10. Otherwise the hammer falls on an empty click while
             // the cylinder is still spinning.
@@ -2195,20 +2180,17 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 // so that its centre sits under the finger.
                 float le0 = (flaskReturnPosition.x + (hit.point.x - flaskOffset.x));
                 UnityEngine.Vector3 le1 = flaskTransform.position;
-                float @or;
-                le1.x = (@or = le0);
+                le1.x = le0;
                 float le2 = (flaskReturnPosition.y + (hit.point.y - flaskOffset.y));
                 UnityEngine.Vector3 le3 = le1;
-                float @add;
-                le3.y = (@add = le2);
+                le3.y = le2;
                 flaskTransform.position = le3;
                 // Maps the flask's x to a tilt angle. At x = 0.34 the angle is 360, meaning
                 // upright. Each 0.01 left adds 2.7 degrees of tilt. At x ≈ 0.073 the raw value is
                 // about 287.9 and is clamped to 288, so the tilt never goes past 72 degrees.
                 float le4 = UnityEngine.Mathf.Clamp(((((flaskTransform.position.x - 3.4E-1f) * 270) + 360)), ((float)288), ((float)360));
                 UnityEngine.Vector3 le5 = flaskTransform.localEulerAngles;
-                float @not;
-                le5.x = (@not = le4);
+                le5.x = le4;
                 flaskTransform.localEulerAngles = le5;
                 UnityEngine.Vector3 flaskCache = flaskTransform.position;
                 // Pouring starts only while the flask sits inside the box 0.02 < x < 0.111 and
@@ -2464,10 +2446,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 {
                     float aibs = triggerCalc;
                     UnityEngine.Vector3 aibt = trigger.transform.localPosition;
-                    float aibu;
-                    aibt.x = (aibu = aibs);
-                    UnityEngine.Vector3 aibv;
-                    trigger.transform.localPosition = (aibv = aibt);
+                    aibt.x = aibs;
+                    trigger.transform.localPosition = aibt;
                 }
                 // triggerPulledBack makes a pull past -0.238 fire only once. It is cleared only
                 // when the finger lifts, so holding the trigger back does not keep firing.
@@ -2932,21 +2912,16 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                             arrowDestination = 6.196E-1f;
                             int i = 0;
                             UnityEngine.Vector3 w = TutorialArrow.transform.localScale;
-                            float z;
-                            w.x = (z = i);
-                            UnityEngine.Vector3 @as;
-                            TutorialArrow.transform.localScale = (@as = w);
+                            w.x = i;
+                            TutorialArrow.transform.localScale = w;
                         }
                         else
                         {
                             TutorialArrow.transform.position = new UnityEngine.Vector3(2.43E-2f, 5.153E-1f, ((float)0));
                             arrowDestination = 2.804E-1f;
-                            float x = -2E-1f;
                             UnityEngine.Vector3 y = TutorialArrow.transform.localScale;
-                            float by;
-                            y.x = (by = x);
-                            UnityEngine.Vector3 @do;
-                            TutorialArrow.transform.localScale = (@do = y);
+                            y.x = -2E-1f;
+                            TutorialArrow.transform.localScale = y;
                         }
                         if (isTutorialOn)
                         {
@@ -3001,65 +2976,41 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator FadeIn(UnityEngine.GUITexture fadeIn)
     {
-        int by;
-        int a = by = 0;
-        UnityEngine.Color @do;
-        UnityEngine.Color w = @do = fadeIn.color;
-        float @if;
-        w.a = (@if = a);
-        UnityEngine.Color @in;
-        fadeIn.color = (@in = w);
+        UnityEngine.Color w = fadeIn.color;
+        w.a = 0;
+        fadeIn.color = w;
         fadeIn.guiTexture.enabled = true;
         float i = 0;
-        float @is;
-        UnityEngine.Color on;
-        float @or;
-        UnityEngine.Color @add;
         // Alpha rises from 0 in steps of 0.025, one step per frame, so the fade takes 20 frames.
         // The final assignment makes it land exactly on 0.5.
         for (; i < 5E-1f; i += 2.5E-2f)
         {
-            float x = @is = i;
-            UnityEngine.Color y = on = fadeIn.color;
-            y.a = (@or = x);
-            fadeIn.color = (@add = y);
+            UnityEngine.Color y = fadeIn.color;
+            y.a = i;
+            fadeIn.color = y;
             yield return null;
         }
-        float @and;
-        float z = @and = 5E-1f;
-        UnityEngine.Color cam;
-        UnityEngine.Color @as = cam = fadeIn.color;
-        float @for;
-        @as.a = (@for = z);
-        UnityEngine.Color fps;
-        fadeIn.color = (fps = @as);
+        float z = 5E-1f;
+        UnityEngine.Color @as = fadeIn.color;
+        @as.a = z;
+        fadeIn.color = @as;
     }
     public virtual System.Collections.IEnumerator FadeOut(UnityEngine.GUITexture fadeOut)
     {
         float i = 5E-1f;
-        float z;
-        UnityEngine.Color @as;
-        float by;
-        UnityEngine.Color @do;
         for (; i > 0; i -= 2.5E-2f)
         {
-            float a = z = i;
-            UnityEngine.Color w = @as = fadeOut.color;
-            w.a = (by = a);
-            fadeOut.color = (@do = w);
+            UnityEngine.Color w = fadeOut.color;
+            w.a = i;
+            fadeOut.color = w;
             yield return null;
         }
         // Alpha is reset to 0.5 after the texture is disabled, so re-enabling it directly shows it
         // at full hint opacity.
         fadeOut.guiTexture.enabled = false;
-        float @if;
-        float x = @if = 5E-1f;
-        UnityEngine.Color @in;
-        UnityEngine.Color y = @in = fadeOut.color;
-        float @is;
-        y.a = (@is = x);
-        UnityEngine.Color on;
-        fadeOut.color = (on = y);
+        UnityEngine.Color y = fadeOut.color;
+        y.a = 5E-1f;
+        fadeOut.color = y;
     }
     public virtual void Main()
     {

@@ -787,8 +787,8 @@ public class F2000Constructor : MonoBehaviour
 			{
 				float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 				Vector3 position = cameraTransform.position;
-				float num = (position.z = z);
-				Vector3 vector = (cameraTransform.position = position);
+				position.z = z;
+				cameraTransform.position = position;
 			}
 		}
 		else if (!silenced)
@@ -807,8 +807,8 @@ public class F2000Constructor : MonoBehaviour
 			{
 				float z2 = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 				Vector3 position2 = cameraTransform.position;
-				float num2 = (position2.z = z2);
-				Vector3 vector2 = (cameraTransform.position = position2);
+				position2.z = z2;
+				cameraTransform.position = position2;
 			}
 		}
 		else if (mainCamera.transform.position != originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset))
@@ -836,8 +836,8 @@ public class F2000Constructor : MonoBehaviour
 			{
 				float y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 				Vector3 localPosition = ammoTransform.localPosition;
-				float num3 = (localPosition.y = y);
-				Vector3 vector3 = (ammoTransform.localPosition = localPosition);
+				localPosition.y = y;
+				ammoTransform.localPosition = localPosition;
 				ammoAcceleration += 0.015f;
 			}
 			if (!(ammoTransform.localPosition.y >= -7f))
@@ -855,8 +855,8 @@ public class F2000Constructor : MonoBehaviour
 			{
 				float y2 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 				Vector3 localPosition2 = ammoTransform.localPosition;
-				float num4 = (localPosition2.y = y2);
-				Vector3 vector4 = (ammoTransform.localPosition = localPosition2);
+				localPosition2.y = y2;
+				ammoTransform.localPosition = localPosition2;
 				ammoAcceleration += 0.015f;
 			}
 			if (!(ammoTransform.localPosition.y >= -7f))
@@ -871,10 +871,9 @@ public class F2000Constructor : MonoBehaviour
 		// and the pull sound plays; hammerSoundHasTriggered is cleared only on release.
 		if (userSliding == flag && !(slideCalc >= -0.103f) && !hammerSoundHasTriggered)
 		{
-			float y3 = -0.105f;
 			Vector3 position3 = slide.transform.position;
-			float num5 = (position3.x = y3);
-			Vector3 vector5 = (slide.transform.position = position3);
+			position3.x = -0.105f;
+			slide.transform.position = position3;
 			audio.PlayOneShot(pullBack);
 			hammerSoundHasTriggered = true;
 			if (tutorialGroup == 1)
@@ -884,20 +883,18 @@ public class F2000Constructor : MonoBehaviour
 					tutorialStep = 2;
 					tutorialText.texture = tutorialStep2;
 					TutorialArrow.enabled = false;
-					float x = 0.5f;
 					Vector3 position4 = TutorialArrow.transform.position;
-					float num6 = (position4.x = x);
-					Vector3 vector6 = (TutorialArrow.transform.position = position4);
+					position4.x = 0.5f;
+					TutorialArrow.transform.position = position4;
 				}
 				else
 				{
 					tutorialStep = 4;
 					tutorialText.texture = tutorialStep4;
 					TutorialArrow.enabled = false;
-					float x2 = 0.5f;
 					Vector3 position5 = TutorialArrow.transform.position;
-					float num7 = (position5.x = x2);
-					Vector3 vector7 = (TutorialArrow.transform.position = position5);
+					position5.x = 0.5f;
+					TutorialArrow.transform.position = position5;
 				}
 			}
 			// A chambered round is thrown out here, before the release chambers the next one. It
@@ -997,10 +994,9 @@ public class F2000Constructor : MonoBehaviour
 									firstBulletFired = false;
 									tutorialText.texture = tutorialStep3;
 									TutorialArrow.enabled = false;
-									float x3 = 0.5f;
 									Vector3 position6 = TutorialArrow.transform.position;
-									float num9 = (position6.x = x3);
-									Vector3 vector8 = (TutorialArrow.transform.position = position6);
+									position6.x = 0.5f;
+									TutorialArrow.transform.position = position6;
 									if (viewNormal)
 									{
 										TutorialTrigger.transform.position = new Vector3(0.547f, 0.525f, -1f);
@@ -1019,10 +1015,9 @@ public class F2000Constructor : MonoBehaviour
 						// The release always puts the slide back at its cached rest x, however far
 						// it was dragged.
 						hammerSoundHasTriggered = false;
-						float y = slideReturnPosition;
 						Vector3 position7 = slide.transform.position;
-						float num10 = (position7.x = y);
-						Vector3 vector9 = (slide.transform.position = position7);
+						position7.x = slideReturnPosition;
+						slide.transform.position = position7;
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
@@ -1042,10 +1037,9 @@ public class F2000Constructor : MonoBehaviour
 						// height.
 						if (ammoAttached)
 						{
-							float y2 = ammoCrateReturnPosition;
 							Vector3 localPosition3 = ammoTransform.localPosition;
-							float num11 = (localPosition3.y = y2);
-							Vector3 vector10 = (ammoTransform.localPosition = localPosition3);
+							localPosition3.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = localPosition3;
 						}
 						magazineBoxCollider.size = new Vector3(0.09f, 0.12f, 0.05f);
 					}
@@ -1686,17 +1680,15 @@ public class F2000Constructor : MonoBehaviour
 		TutorialArrow.enabled = false;
 		if (viewNormal)
 		{
-			float x = 0.34f;
 			Vector3 position = TutorialArrow.transform.position;
-			float num = (position.x = x);
-			Vector3 vector = (TutorialArrow.transform.position = position);
+			position.x = 0.34f;
+			TutorialArrow.transform.position = position;
 		}
 		else
 		{
-			float x2 = 0.5f;
 			Vector3 position2 = TutorialArrow.transform.position;
-			float num2 = (position2.x = x2);
-			Vector3 vector2 = (TutorialArrow.transform.position = position2);
+			position2.x = 0.5f;
+			TutorialArrow.transform.position = position2;
 		}
 		GUITutorialButton.texture = tutorialButtonInactiveGUI;
 		if (TutorialTrigger.enabled)
@@ -3135,10 +3127,9 @@ public class F2000Constructor : MonoBehaviour
 			// changes outside that range and drives the latch in Update and the release volume.
 			if (!(slideCalc <= -0.105f) && !(slideCalc >= slideReturnPosition))
 			{
-				float x = slideCalc;
 				Vector3 position = slide.transform.position;
-				float num = (position.x = x);
-				Vector3 vector = (slide.transform.position = position);
+				position.x = slideCalc;
+				slide.transform.position = position;
 			}
 			userSliding = true;
 			gunBody.animation.wrapMode = WrapMode.Once;
@@ -3173,8 +3164,8 @@ public class F2000Constructor : MonoBehaviour
 				{
 					float y = ammoCrateReturnPosition + ammoControlOffset;
 					Vector3 localPosition = ammoTransform.localPosition;
-					float num2 = (localPosition.y = y);
-					Vector3 vector2 = (ammoTransform.localPosition = localPosition);
+					localPosition.y = y;
+					ammoTransform.localPosition = localPosition;
 				}
 				if (!(ammoControlOffset >= -0.25f) && ammoAttached)
 				{
@@ -3189,8 +3180,8 @@ public class F2000Constructor : MonoBehaviour
 				{
 					float y2 = ammoCrateReturnPosition + ammoControlOffset;
 					Vector3 localPosition2 = ammoTransform.localPosition;
-					float num3 = (localPosition2.y = y2);
-					Vector3 vector3 = (ammoTransform.localPosition = localPosition2);
+					localPosition2.y = y2;
+					ammoTransform.localPosition = localPosition2;
 				}
 				if (newAmmoOnScreen)
 				{
@@ -3200,8 +3191,8 @@ public class F2000Constructor : MonoBehaviour
 					ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0f);
 					float z = (ammoTransform.localPosition.y + 0.7f) * 10f;
 					Vector3 localEulerAngles = ammoTransform.localEulerAngles;
-					float num4 = (localEulerAngles.z = z);
-					Vector3 vector4 = (ammoTransform.localEulerAngles = localEulerAngles);
+					localEulerAngles.z = z;
+					ammoTransform.localEulerAngles = localEulerAngles;
 					Vector3 localPosition3 = ammoTransform.localPosition;
 					// Insert window: x between 1.6 and 2, y between -1.4 and -1.08. From the start
 					// point (1.87, -2.29), x is already inside and y needs a lift of 0.89 to 1.21.
@@ -3248,10 +3239,9 @@ public class F2000Constructor : MonoBehaviour
 			// flight.
 			if (!(GrenadeSlideCalc <= 0.248f) && !(GrenadeSlideCalc >= 0.401f) && !firingGrenade)
 			{
-				float x2 = GrenadeSlideCalc;
 				Vector3 position2 = grenadeSlide.transform.position;
-				float num5 = (position2.x = x2);
-				Vector3 vector5 = (grenadeSlide.transform.position = position2);
+				position2.x = GrenadeSlideCalc;
+				grenadeSlide.transform.position = position2;
 			}
 			// Past 0.398 the slide counts as fully open and snaps to 0.398; below 0.248 it counts
 			// as closed and snaps to 0.246. The flags only change on crossing a threshold, so each
@@ -3263,10 +3253,9 @@ public class F2000Constructor : MonoBehaviour
 					audio.PlayOneShot(grenadeSlideOpenSound);
 					grenadeSlideOpen = true;
 					grenadeSlideOpenFull = true;
-					float x3 = 0.398f;
 					Vector3 position3 = grenadeSlide.transform.position;
-					float num6 = (position3.x = x3);
-					Vector3 vector6 = (grenadeSlide.transform.position = position3);
+					position3.x = 0.398f;
+					grenadeSlide.transform.position = position3;
 					if (tutorialGroup == 2 && isTutorialOn && !grenadeChambered)
 					{
 						tutorialStep = 2;
@@ -3325,10 +3314,9 @@ public class F2000Constructor : MonoBehaviour
 				grenadeSlideOpen = false;
 				grenadeSlideClosedFull = true;
 				audio.PlayOneShot(grenadeSlideCloseSound);
-				float x8 = 0.246f;
 				Vector3 position6 = grenadeSlide.transform.position;
-				float num7 = (position6.x = x8);
-				Vector3 vector7 = (grenadeSlide.transform.position = position6);
+				position6.x = 0.246f;
+				grenadeSlide.transform.position = position6;
 				if (tutorialGroup == 2 && isTutorialOn && grenadeChambered)
 				{
 					tutorialStep = 4;
@@ -3395,25 +3383,22 @@ public class F2000Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		int num = 0;
 		Color color = (fadeIn.color = fadeIn.color);
-		float num2 = (color.a = num);
-		Color color2 = (fadeIn.color = color);
+		color.a = 0;
+		fadeIn.color = color;
 		fadeIn.enabled = true;
 		float i = 0f;
 		while (i < 0.5f)
 		{
-			float num3 = i;
 			Color color3 = fadeIn.color;
-			float num4 = (color3.a = num3);
-			Color color4 = (fadeIn.color = color3);
+			color3.a = i;
+			fadeIn.color = color3;
 			yield return null;
 			i += 0.025f;
 		}
-		float num5 = 0.5f;
 		Color color5 = fadeIn.color;
-		float num6 = (color5.a = num5);
-		Color color6 = (fadeIn.color = color5);
+		color5.a = 0.5f;
+		fadeIn.color = color5;
 	}
 
 	/// <summary>
@@ -3424,17 +3409,15 @@ public class F2000Constructor : MonoBehaviour
 	{
 		for (float i = 0.5f; i > 0f; i -= 0.025f)
 		{
-			float num = i;
 			Color color = fadeOut.color;
-			float num2 = (color.a = num);
-			Color color2 = (fadeOut.color = color);
+			color.a = i;
+			fadeOut.color = color;
 			yield return null;
 		}
 		fadeOut.enabled = false;
-		float num3 = 0.5f;
 		Color color3 = fadeOut.color;
-		float num4 = (color3.a = num3);
-		Color color4 = (fadeOut.color = color3);
+		color3.a = 0.5f;
+		fadeOut.color = color3;
 	}
 
 	public virtual IEnumerator CollapseStock()

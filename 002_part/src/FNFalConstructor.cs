@@ -284,8 +284,7 @@ public class FNFalConstructor : MonoBehaviour
 	private int shellSoundEmitter;
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag;
-		flag = true;
+		bool flag = true;
 		if (paused == flag)
 		{
 			// Flurry keeps the session open for 120000 ms (2 minutes) after pausing. A quick
@@ -350,8 +349,7 @@ public class FNFalConstructor : MonoBehaviour
 		slowMoGUI.guiTexture.enabled = false;
 		unlimitedAmmoGUI.guiTexture.enabled = false;
 		thumbstickControlGUI.guiTexture.enabled = false;
-		float thumbstickValue;
-		thumbstickValue = PlayerPrefs.GetFloat("thumbstickDirection");
+		float thumbstickValue = PlayerPrefs.GetFloat("thumbstickDirection");
 		// PlayerPrefs returns 0 when the key is missing, so the first launch uses the regular
 		// direction.
 		if (thumbstickValue == -1f)
@@ -391,14 +389,10 @@ public class FNFalConstructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float deltaX;
-		deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY;
-		deltaY = Input.acceleration.y - myAccelerometer2;
-		float deltaZ;
-		deltaZ = Input.acceleration.z - myAccelerometer3;
-		float shakeAcceleration;
-		shakeAcceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeAcceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake counts only above 2.2 in magnitude and at least 0.5 s after the previous shake.
 		// This stops one shake from firing twice.
 		if (shakeAcceleration < 2.2f || Time.time <= lastTime + 0.5f)
@@ -421,8 +415,7 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		bool flag;
-		flag = true;
+		bool flag = true;
 		if (!zoomedIn && !zoomedOut && !stockFolded)
 		{
 			if (mainCamera.transform.position != originalCameraPosition + new Vector3(0, 0, viewDifferentOffset))
@@ -434,8 +427,7 @@ public class FNFalConstructor : MonoBehaviour
 		}
 		if (!zoomedIn && !zoomedOut && stockFolded && !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(mainCamera.transform.position.z, originalCameraPosition + new Vector3(0.1155f, 0, viewDifferentOffset)))
 		{
-			Vector3 foldedCameraPosition;
-			foldedCameraPosition = cameraTransform.position;
+			Vector3 foldedCameraPosition = cameraTransform.position;
 			foldedCameraPosition.z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
 			cameraTransform.position = foldedCameraPosition;
 			tutorialCameraOffset = cameraTransform.position.x - originalCameraPosition.x;
@@ -472,8 +464,7 @@ public class FNFalConstructor : MonoBehaviour
 		}
 		if (zoomedIn && mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
-			Vector3 zoomedCameraPosition;
-			zoomedCameraPosition = cameraTransform.position;
+			Vector3 zoomedCameraPosition = cameraTransform.position;
 			zoomedCameraPosition.z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
 			cameraTransform.position = zoomedCameraPosition;
 		}
@@ -493,8 +484,7 @@ public class FNFalConstructor : MonoBehaviour
 		{
 			if (!ammoControlTouched)
 			{
-				Vector3 droppingAmmoPosition;
-				droppingAmmoPosition = ammoTransform.localPosition;
+				Vector3 droppingAmmoPosition = ammoTransform.localPosition;
 				// The fall speeds up each frame: 0.05 on the first frame, 0.065 on the second,
 				// 0.08 on the third, and so on.
 				droppingAmmoPosition.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
@@ -515,8 +505,7 @@ public class FNFalConstructor : MonoBehaviour
 			// it waits where it appeared.
 			if (!ammoControlTouched && newAmmoTouchedOnce)
 			{
-				Vector3 droppingNewAmmoPosition;
-				droppingNewAmmoPosition = ammoTransform.localPosition;
+				Vector3 droppingNewAmmoPosition = ammoTransform.localPosition;
 				droppingNewAmmoPosition.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 				ammoTransform.localPosition = droppingNewAmmoPosition;
 				ammoAcceleration += 0.015f;
@@ -535,8 +524,7 @@ public class FNFalConstructor : MonoBehaviour
 		// lets this fire once per pull, not every frame.
 		if (userSliding == flag && !(slideCalc >= -0.0788f) && !hammerSoundHasTriggered)
 		{
-			Vector3 lockedSlidePosition;
-			lockedSlidePosition = slide.transform.position;
+			Vector3 lockedSlidePosition = slide.transform.position;
 			lockedSlidePosition.x = -0.0789f;
 			slide.transform.position = lockedSlidePosition;
 			audio.PlayOneShot(pullBack);
@@ -599,8 +587,7 @@ public class FNFalConstructor : MonoBehaviour
 				StartCoroutine_Auto(AutoFireHold());
 				stockTouched = false;
 				slideTouched = false;
-				bool ammoWasTouched;
-				ammoWasTouched = ammoControlTouched;
+				bool ammoWasTouched = ammoControlTouched;
 				ammoControlTouched = false;
 				// Restores the magazine collider to its idle size on every release. 2131 enlarges
 				// it while the magazine is being dragged.
@@ -641,15 +628,13 @@ public class FNFalConstructor : MonoBehaviour
 						}
 						hammerSoundHasTriggered = false;
 						slideOffsetCalc = false;
-						Vector3 returnedSlidePosition;
-						returnedSlidePosition = slide.transform.position;
+						Vector3 returnedSlidePosition = slide.transform.position;
 						returnedSlidePosition.x = slideReturnPosition;
 						slide.transform.position = returnedSlidePosition;
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
-					Vector3 returnedTriggerPosition;
-					returnedTriggerPosition = trigger.transform.localPosition;
+					Vector3 returnedTriggerPosition = trigger.transform.localPosition;
 					returnedTriggerPosition.x = triggerReturnPosition;
 					trigger.transform.localPosition = returnedTriggerPosition;
 					otherColliders.SetActiveRecursively(true);
@@ -658,8 +643,7 @@ public class FNFalConstructor : MonoBehaviour
 					{
 						if (ammoAttached)
 						{
-							Vector3 returnedAmmoPosition;
-							returnedAmmoPosition = ammoTransform.localPosition;
+							Vector3 returnedAmmoPosition = ammoTransform.localPosition;
 							returnedAmmoPosition.y = ammoCrateReturnPosition;
 							ammoTransform.localPosition = returnedAmmoPosition;
 						}
@@ -700,11 +684,9 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator ToggleFireMode()
 	{
-		bool flag;
-		flag = true;
+		bool flag = true;
 		audio.PlayOneShot(selectiveFireSound);
-		int modeVar;
-		modeVar = 1;
+		int modeVar = 1;
 		// modeVar allows only one transition per call. The nulls spread the checks over frames.
 		if (fireMode == 1 && modeVar == 1)
 		{
@@ -768,8 +750,7 @@ public class FNFalConstructor : MonoBehaviour
 			GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 			if (stockFolded)
 			{
-				float i;
-				i = 16;
+				float i = 16;
 				// Four frames (FOV 16, 15, 14, 13), then the final zoomed-out FOV for a folded
 				// stock.
 				for (; i > 12; )
@@ -786,8 +767,7 @@ public class FNFalConstructor : MonoBehaviour
 			}
 			else
 			{
-				float i;
-				i = 9;
+				float i = 9;
 				// Seven frames (FOV 9 to 15), then the normal FOV of 16.25.
 				for (; i < 16; )
 				{
@@ -810,8 +790,7 @@ public class FNFalConstructor : MonoBehaviour
 			cameraControlScript.zoomedIn = true;
 			cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
-			float i;
-			i = 16;
+			float i = 16;
 			// Six frames (FOV 16 down to 11), then the zoomed-in FOV of 9.175.
 			for (; i > 10; )
 			{
@@ -987,8 +966,7 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual void ToggleLowerRail()
 	{
-		int mode;
-		mode = 1;
+		int mode = 1;
 		// mode allows only one change per call. The cycle is grip+torch → grip only → nothing →
 		// grip+torch.
 		if (gripTorchAttached && mode == 1)
@@ -1054,8 +1032,7 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator ReturnCamera()
 	{
-		int i;
-		i = 1;
+		int i = 1;
 		// 31 frames of easing back to the base position. The lerp is not slow-motion compensated,
 		// unlike Update's.
 		for (; i < 32; )
@@ -1128,8 +1105,7 @@ public class FNFalConstructor : MonoBehaviour
 			{
 				torchOS2.renderer.enabled = true;
 			}
-			Vector3 indicatorScale;
-			indicatorScale = clipIndicator.transform.localScale;
+			Vector3 indicatorScale = clipIndicator.transform.localScale;
 			// A negative x scale mirrors the clip indicator for the reversed view.
 			indicatorScale.x = -0.04444445f;
 			clipIndicator.transform.localScale = indicatorScale;
@@ -1137,8 +1113,7 @@ public class FNFalConstructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			Vector3 cameraAngles;
-			cameraAngles = mainCamera.transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = 180;
 			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.36f;
@@ -1197,16 +1172,14 @@ public class FNFalConstructor : MonoBehaviour
 			{
 				torchOS2.renderer.enabled = false;
 			}
-			Vector3 indicatorScale;
-			indicatorScale = clipIndicator.transform.localScale;
+			Vector3 indicatorScale = clipIndicator.transform.localScale;
 			indicatorScale.x = 0.04444445f;
 			clipIndicator.transform.localScale = indicatorScale;
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
 			}
-			Vector3 cameraAngles;
-			cameraAngles = mainCamera.transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = 0;
 			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0;
@@ -1378,16 +1351,14 @@ public class FNFalConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform;
-		arrowTransform = null;
+		Transform arrowTransform = null;
 		arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow animates only while the tutorial is on and at step 1. Leaving either condition
 		// ends the loop and clears arrowAnimating.
 		for (; tutorialStep == 1 && isTutorialOn; )
 		{
-			Vector3 arrowPosition;
-			arrowPosition = arrowTransform.position;
+			Vector3 arrowPosition = arrowTransform.position;
 			arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
 			arrowTransform.position = arrowPosition;
 			// This wait is not scaled by slowMoFactor, so the arrow steps less often in real time
@@ -1599,10 +1570,8 @@ public class FNFalConstructor : MonoBehaviour
 	{
 		if (!isFiring)
 		{
-			Ray ray;
-			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hit;
-			hit = default(RaycastHit);
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hit = default(RaycastHit);
 			if (Physics.Raycast(ray, out hit, 5))
 			{
 				if (hit.collider.name == "TriggerControl")
@@ -1704,10 +1673,8 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator EjectShell()
 	{
-		GameObject shell;
-		shell = null;
-		int shellReferenceInt;
-		shellReferenceInt = ejectShellReference;
+		GameObject shell = null;
+		int shellReferenceInt = ejectShellReference;
 		if (shellReferenceInt == 1)
 		{
 			shell = shell1;
@@ -1798,8 +1765,7 @@ public class FNFalConstructor : MonoBehaviour
 	public virtual IEnumerator ShellSpinSlow(GameObject shell)
 	{
 		yield return new WaitForSeconds(0.02f);
-		float i;
-		i = 1;
+		float i = 1;
 		for (; i < 8; )
 		{
 			// The spin sheet is an 8-column grid, 0.125 per column. Rows step 0.0625 in the slow
@@ -1814,8 +1780,7 @@ public class FNFalConstructor : MonoBehaviour
 			yield return new WaitForSeconds(animationFrameTime);
 			i += 1;
 		}
-		float j;
-		j = 1;
+		float j = 1;
 		for (; j < 8; )
 		{
 			shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.25f));
@@ -1831,12 +1796,10 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator ShellSpinFast(GameObject shell)
 	{
-		int p;
-		p = 0;
+		int p = 0;
 		for (; p < 2; )
 		{
-			float i;
-			i = 1;
+			float i = 1;
 			for (; i < 8; )
 			{
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * i, 0));
@@ -1845,8 +1808,7 @@ public class FNFalConstructor : MonoBehaviour
 				yield return new WaitForSeconds(animationFrameTime);
 				i += 1;
 			}
-			float j;
-			j = 1;
+			float j = 1;
 			for (; j < 8; )
 			{
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * j, -0.25f));
@@ -1860,8 +1822,7 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual void UpdateClip()
 	{
-		int cachedAmmoCount;
-		cachedAmmoCount = ammo;
+		int cachedAmmoCount = ammo;
 		if (ammo == 0)
 		{
 			clipIndicator.guiTexture.texture = ammo0;
@@ -2107,10 +2068,8 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator EjectBullet()
 	{
-		GameObject ejectedShell;
-		ejectedShell = null;
-		int shellReferenceInt;
-		shellReferenceInt = ejectShellReference;
+		GameObject ejectedShell = null;
+		int shellReferenceInt = ejectShellReference;
 		if (shellReferenceInt == 1)
 		{
 			ejectedShell = bullet1;
@@ -2167,8 +2126,7 @@ public class FNFalConstructor : MonoBehaviour
 		ejectedShell.active = true;
 		ejectedShell.animation.Rewind("Eject");
 		ejectedShell.animation.Play("Eject");
-		int randomShellSpeed;
-		randomShellSpeed = UnityEngine.Random.Range(0, 2);
+		int randomShellSpeed = UnityEngine.Random.Range(0, 2);
 		if (randomShellSpeed == 0)
 		{
 			StartCoroutine_Auto(ShellSpinSlow(ejectedShell));
@@ -2201,10 +2159,8 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator SlideTouch()
 	{
-		Ray ray;
-		ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit;
-		hit = default(RaycastHit);
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit = default(RaycastHit);
 		if (Physics.Raycast(ray, out hit, 5))
 		{
 			// Slide and stock drags exclude each other through stockTouched and slideTouched.
@@ -2227,8 +2183,7 @@ public class FNFalConstructor : MonoBehaviour
 				// position. Outside that range it keeps its last position.
 				if (!(slideCalc <= -0.0789f) && !(slideCalc >= slideReturnPosition))
 				{
-					Vector3 slidePosition;
-					slidePosition = slide.transform.position;
+					Vector3 slidePosition = slide.transform.position;
 					slidePosition.x = slideCalc;
 					slide.transform.position = slidePosition;
 				}
@@ -2262,8 +2217,7 @@ public class FNFalConstructor : MonoBehaviour
 					// ignored.
 					if (!(ammoControlOffset > 0))
 					{
-						Vector3 attachedMagazinePosition;
-						attachedMagazinePosition = ammoTransform.localPosition;
+						Vector3 attachedMagazinePosition = ammoTransform.localPosition;
 						attachedMagazinePosition.y = ammoCrateReturnPosition + ammoControlOffset;
 						ammoTransform.localPosition = attachedMagazinePosition;
 					}
@@ -2280,22 +2234,19 @@ public class FNFalConstructor : MonoBehaviour
 				{
 					if (ammoOnscreen)
 					{
-						Vector3 looseMagazinePosition;
-						looseMagazinePosition = ammoTransform.localPosition;
+						Vector3 looseMagazinePosition = ammoTransform.localPosition;
 						looseMagazinePosition.y = ammoCrateReturnPosition + ammoControlOffset;
 						ammoTransform.localPosition = looseMagazinePosition;
 					}
 					if (newAmmoOnScreen)
 					{
 						ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0);
-						Vector3 magazineAngles;
-						magazineAngles = ammoTransform.localEulerAngles;
+						Vector3 magazineAngles = ammoTransform.localEulerAngles;
 						// Tilts the new magazine according to its height. For example, y = -0.9
 						// gives z = (-0.9 + 0.7) × 10 = -2 degrees.
 						magazineAngles.z = (ammoTransform.localPosition.y + 0.7f) * 10;
 						ammoTransform.localEulerAngles = magazineAngles;
-						Vector3 ammoPosition;
-						ammoPosition = ammoTransform.localPosition;
+						Vector3 ammoPosition = ammoTransform.localPosition;
 						// The magazine seats only when its local position lies strictly inside x
 						// (-1.69, -0.708) and y (-1.27, -0.637).
 						if (!(ammoPosition.x <= -1.69f) && !(ammoPosition.x >= -0.708f) && !(ammoPosition.y >= -0.637f) && !(ammoPosition.y <= -1.27f) && !ammoAttached)
@@ -2333,8 +2284,7 @@ public class FNFalConstructor : MonoBehaviour
 						// animation's coroutine is still running.
 						movingStock = true;
 						stockFolded = true;
-						float i;
-						i = 16;
+						float i = 16;
 						// Steps 16 → 12 by 0.25, which is 16 frames. stockState advances one frame
 						// per step until it is capped at 6.
 						for (; i > 12; )
@@ -2358,8 +2308,7 @@ public class FNFalConstructor : MonoBehaviour
 					{
 						movingStock = true;
 						stockFolded = false;
-						float i;
-						i = 12;
+						float i = 12;
 						// Steps 12 → 16 by 0.5, which is 8 frames. That is enough to walk
 						// stockState from 6 back to 0.
 						for (; i < 16; )
@@ -2385,8 +2334,7 @@ public class FNFalConstructor : MonoBehaviour
 					{
 						movingStock = true;
 						stockFolded = false;
-						float i;
-						i = 14;
+						float i = 14;
 						// On the other side, 4 frames walk stockStateOS down from 3 to 0.
 						for (; i < 18; )
 						{
@@ -2408,8 +2356,7 @@ public class FNFalConstructor : MonoBehaviour
 					{
 						movingStock = true;
 						stockFolded = true;
-						float i;
-						i = 18;
+						float i = 18;
 						// 5 frames (18 → 14) walk stockStateOS up to its cap of 3.
 						for (; i > 13; )
 						{
@@ -2436,8 +2383,7 @@ public class FNFalConstructor : MonoBehaviour
 	{
 		// Steps outside 1 to 5 are stored but change no texture.
 		tutorialStep = newStep;
-		int tutorialStepCache;
-		tutorialStepCache = tutorialStep;
+		int tutorialStepCache = tutorialStep;
 		if (tutorialStepCache == 1)
 		{
 			tutorialText.guiTexture.texture = tutorialStep1;
@@ -2532,13 +2478,11 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color fadeColor;
-		fadeColor = fadeIn.color;
+		Color fadeColor = fadeIn.color;
 		fadeColor.a = 0;
 		fadeIn.color = fadeColor;
 		fadeIn.guiTexture.enabled = true;
-		float i;
-		i = 0;
+		float i = 0;
 		// 20 steps of 0.025 raise alpha from 0 to just under 0.5. It is then set to exactly 0.5.
 		for (; i < 0.5f; )
 		{
@@ -2555,8 +2499,7 @@ public class FNFalConstructor : MonoBehaviour
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
 	{
 		Color fadeColor;
-		float i;
-		i = 0.5f;
+		float i = 0.5f;
 		for (; i > 0; )
 		{
 			fadeColor = fadeOut.color;

@@ -77,9 +77,8 @@ public class GAU12CameraControl : MonoBehaviour
 			Vector3 position5 = transform.position;
 			position5.x = x2;
 			transform.position = position5;
-			float y2 = 0.3999996f;
 			Vector3 position6 = transform.position;
-			position6.y = y2;
+			position6.y = 0.3999996f;
 			transform.position = position6;
 		}
 	}

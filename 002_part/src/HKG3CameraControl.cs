@@ -82,9 +82,7 @@ public class HKG3CameraControl : MonoBehaviour
                 vector8 = base.transform.position;
                 if (!this.followingGrenade)
                 {
-                    float num;
-                    num = Mathf.Clamp(base.transform.position.x, -0.02f, 0.1f);
-                    vector8.x = num;
+                    vector8.x = Mathf.Clamp(base.transform.position.x, -0.02f, 0.1f);
                     base.transform.position = vector8;
                 }
                 else

@@ -36,7 +36,7 @@ public class HKP8CameraControl : MonoBehaviour
 				float num = Mathf.Clamp(base.transform.position.x, -0.268468f, 0.65f);
 				Vector3 position = base.transform.position;
 				position.x = num;
-				Vector3 vector3 = base.transform.position = position;
+				base.transform.position = position;
 				if (base.transform.position.x < 0.3303f)
 				{
 					// The lower y bound rises with x. At x = -0.269 it is 0.15, and at x = 0.3303
@@ -45,14 +45,13 @@ public class HKP8CameraControl : MonoBehaviour
 					float num2 = Mathf.Clamp(base.transform.position.y, 0.15f + (base.transform.position.x + 0.269f) / 1.5f, 0.55f);
 					Vector3 position2 = base.transform.position;
 					position2.y = num2;
-					Vector3 vector4 = base.transform.position = position2;
+					base.transform.position = position2;
 				}
 				else
 				{
-					float num3 = 0.55f;
 					Vector3 position3 = base.transform.position;
-					position3.y = num3;
-					Vector3 vector5 = base.transform.position = position3;
+					position3.y = 0.55f;
+					base.transform.position = position3;
 				}
 			}
 			else
@@ -62,11 +61,11 @@ public class HKP8CameraControl : MonoBehaviour
 				float num4 = Mathf.Clamp(base.transform.position.x, -0.268468f, 0.231532f);
 				Vector3 position4 = base.transform.position;
 				position4.x = num4;
-				Vector3 vector6 = base.transform.position = position4;
+				base.transform.position = position4;
 				float num5 = Mathf.Clamp(base.transform.position.y, 0.15f + (base.transform.position.x + 0.269f) / 1.5f, 0.55f);
 				Vector3 position5 = base.transform.position;
 				position5.y = num5;
-				Vector3 vector7 = base.transform.position = position5;
+				base.transform.position = position5;
 			}
 		}
 		else if (silenced && !zoomedOut)
@@ -80,12 +79,11 @@ public class HKP8CameraControl : MonoBehaviour
 			float num6 = Mathf.Clamp(base.transform.position.x, -0.018f, 0.450000018f);
 			Vector3 position6 = base.transform.position;
 			position6.x = num6;
-			Vector3 vector10 = base.transform.position = position6;
+			base.transform.position = position6;
 			// Y is pinned, so vertical stick input has no lasting effect in this mode.
-			float num7 = 0.399999619f;
 			Vector3 position7 = base.transform.position;
-			position7.y = num7;
-			Vector3 vector11 = base.transform.position = position7;
+			position7.y = 0.399999619f;
+			base.transform.position = position7;
 		}
 	}
 

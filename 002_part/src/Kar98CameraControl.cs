@@ -67,23 +67,21 @@ public class Kar98CameraControl : MonoBehaviour
 			{
 				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = transform.position;
-				float num2 = position.x = x;
-				Vector3 vector3 = (transform.position = position);
-				float y = 0.3999996f;
+				position.x = x;
+				transform.position = position;
 				Vector3 position2 = transform.position;
-				float num3 = position2.y = y;
-				Vector3 vector4 = (transform.position = position2);
+				position2.y = 0.3999996f;
+				transform.position = position2;
 			}
 			else
 			{
 				float x2 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
 				Vector3 position3 = transform.position;
-				float num4 = position3.x = x2;
-				Vector3 vector5 = (transform.position = position3);
-				float y2 = 0.3999996f;
+				position3.x = x2;
+				transform.position = position3;
 				Vector3 position4 = transform.position;
-				float num5 = position4.y = y2;
-				Vector3 vector6 = (transform.position = position4);
+				position4.y = 0.3999996f;
+				transform.position = position4;
 			}
 		}
 		else if (silenced || knifeActive)
@@ -99,15 +97,14 @@ public class Kar98CameraControl : MonoBehaviour
 			{
 				float num6 = Mathf.Clamp(transform.position.x, -0.08f, 0.18f);
 				Vector3 position5 = transform.position;
-				float num7 = position5.x = num6;
-				Vector3 vector9 = (transform.position = position5);
+				position5.x = num6;
+				transform.position = position5;
 			}
 			// Height is reset every frame in this mode, so vertical stick input never changes the
 			// view height.
-			float y3 = 0.3999996f;
 			Vector3 position6 = transform.position;
-			float num8 = position6.y = y3;
-			Vector3 vector10 = (transform.position = position6);
+			position6.y = 0.3999996f;
+			transform.position = position6;
 		}
 	}
 

@@ -50,9 +50,8 @@ public class L85A2CameraControl : MonoBehaviour
 				position.x = x;
 				transform.position = position;
 				// Height is pinned here, so vertical stick input has no lasting effect.
-				float y = 0.3999996f;
 				Vector3 position3 = transform.position;
-				position3.y = y;
+				position3.y = 0.3999996f;
 				transform.position = position3;
 			}
 			else
@@ -94,9 +93,8 @@ public class L85A2CameraControl : MonoBehaviour
 				position11.x = x5;
 				transform.position = position11;
 			}
-			float y3 = 0.3999996f;
 			Vector3 position13 = transform.position;
-			position13.y = y3;
+			position13.y = 0.3999996f;
 			transform.position = position13;
 		}
 	}

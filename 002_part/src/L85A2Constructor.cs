@@ -715,34 +715,20 @@ public class L85A2Constructor : MonoBehaviour
 		GUIControlSelectGun = GameObject.Find("GUIControl/GUIControl-SelectGun");
 		GUIControlAccessoriesTab = GameObject.Find("GUIControl/GUIControl-AccessoriesTab");
 		GUIControlSettingsTab = GameObject.Find("GUIControl/GUIControl-SettingsTab");
-		Texture2D texture2D = (Texture2D)Resources.Load("SimulatorGUI/Menu-SettingsActive");
-		Texture2D texture2D2 = settingsButtonActiveGUI = texture2D;
-		Texture2D texture2D3 = (Texture2D)Resources.Load("SimulatorGUI/Menu-SettingsInactive");
-		Texture2D texture2D4 = settingsButtonInactiveGUI = texture2D3;
-		Texture2D texture2D5 = (Texture2D)Resources.Load("SimulatorGUI/Menu-FireActive");
-		Texture2D texture2D6 = fireButtonActiveGUI = texture2D5;
-		Texture2D texture2D7 = (Texture2D)Resources.Load("SimulatorGUI/Menu-FireInactive");
-		Texture2D texture2D8 = fireButtonInactiveGUI = texture2D7;
-		Texture2D texture2D9 = (Texture2D)Resources.Load("SimulatorGUI/Menu-ZoomActive");
-		Texture2D texture2D10 = zoomButtonActiveGUI = texture2D9;
-		Texture2D texture2D11 = (Texture2D)Resources.Load("SimulatorGUI/Menu-ZoomInactive");
-		Texture2D texture2D12 = zoomButtonInactiveGUI = texture2D11;
-		Texture2D texture2D13 = (Texture2D)Resources.Load("SimulatorGUI/Menu-TutorialActive");
-		Texture2D texture2D14 = tutorialButtonActiveGUI = texture2D13;
-		Texture2D texture2D15 = (Texture2D)Resources.Load("SimulatorGUI/Menu-TutorialInactive");
-		Texture2D texture2D16 = tutorialButtonInactiveGUI = texture2D15;
-		Texture2D texture2D17 = (Texture2D)Resources.Load("SimulatorGUI/Menu-MotionSlow");
-		Texture2D texture2D18 = slowMo2DTexture = texture2D17;
-		Texture2D texture2D19 = (Texture2D)Resources.Load("SimulatorGUI/Menu-MotionNormal");
-		Texture2D texture2D20 = fastMo2DTexture = texture2D19;
-		Texture2D texture2D21 = (Texture2D)Resources.Load("SimulatorGUI/Menu-AmmoUnlimited");
-		Texture2D texture2D22 = unlimitedAmmoTexture = texture2D21;
-		Texture2D texture2D23 = (Texture2D)Resources.Load("SimulatorGUI/Menu-AmmoLimited");
-		Texture2D texture2D24 = limitedAmmoTexture = texture2D23;
-		Texture2D texture2D25 = (Texture2D)Resources.Load("SimulatorGUI/Menu-ThumbstickRegular");
-		Texture2D texture2D26 = regularControlTexture = texture2D25;
-		Texture2D texture2D27 = (Texture2D)Resources.Load("SimulatorGUI/Menu-ThumbstickInverted");
-		invertedControlTexture = texture2D27;
+		settingsButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-SettingsActive");
+		settingsButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-SettingsInactive");
+		fireButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-FireActive");
+		fireButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-FireInactive");
+		zoomButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-ZoomActive");
+		zoomButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-ZoomInactive");
+		tutorialButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-TutorialActive");
+		tutorialButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-TutorialInactive");
+		slowMo2DTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-MotionSlow");
+		fastMo2DTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-MotionNormal");
+		unlimitedAmmoTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-AmmoUnlimited");
+		limitedAmmoTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-AmmoLimited");
+		regularControlTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-ThumbstickRegular");
+		invertedControlTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-ThumbstickInverted");
 	}
 	
 	/// <summary>
@@ -890,16 +876,16 @@ public class L85A2Constructor : MonoBehaviour
 				// 0.25. Example: 0.25 s × 25 / 0.25 is the same step as at normal speed.
 				float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 				Vector3 vector = cameraTransform.position;
-				float num = vector.z = z;
-				Vector3 vector2 = cameraTransform.position = vector;
+				vector.z = z;
+				cameraTransform.position = vector;
 			}
 		}
 		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
 			float z2 = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 			Vector3 vector3 = cameraTransform.position;
-			float num2 = vector3.z = z2;
-			Vector3 vector4 = cameraTransform.position = vector3;
+			vector3.z = z2;
+			cameraTransform.position = vector3;
 		}
 		
 		// The hardware Back and Menu keys act only after the first touch has been released
@@ -936,8 +922,8 @@ public class L85A2Constructor : MonoBehaviour
 				{
 					float num3 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 					Vector3 vector5 = ammoTransform.localPosition;
-					float num4 = vector5.y = num3;
-					Vector3 vector6 = ammoTransform.localPosition = vector5;
+					vector5.y = num3;
+					ammoTransform.localPosition = vector5;
 					ammoAcceleration += 0.015f;
 				}
 				
@@ -964,8 +950,8 @@ public class L85A2Constructor : MonoBehaviour
 					{
 						float num5 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
 						Vector3 vector7 = ammoTransform.localPosition;
-						float num6 = vector7.y = num5;
-						Vector3 vector8 = ammoTransform.localPosition = vector7;
+						vector7.y = num5;
+						ammoTransform.localPosition = vector7;
 						ammoAcceleration += 0.015f;
 					}
 				}
@@ -991,10 +977,9 @@ public class L85A2Constructor : MonoBehaviour
 			{
 				if (!hammerSoundHasTriggered)
 				{
-					float num7 = -0.26f;
 					Vector3 vector9 = slide.transform.position;
-					float num8 = vector9.x = num7;
-					Vector3 vector10 = slide.transform.position = vector9;
+					vector9.x = -0.26f;
+					slide.transform.position = vector9;
 					audio.PlayOneShot(pullBack);
 					hammerSoundHasTriggered = true;
 					// The tutorial moves to "fire" when there is a round to chamber and to
@@ -1138,10 +1123,9 @@ public class L85A2Constructor : MonoBehaviour
 						hammerSoundHasTriggered = false;
 						// The slide always snaps back to the rest x cached in cacheReturnPosition,
 						// whether or not it reached full pull.
-						float num2 = slideReturnPosition;
 						Vector3 vector = slide.transform.position;
-						float num3 = vector.x = num2;
-						Vector3 vector2 = slide.transform.position = vector;
+						vector.x = slideReturnPosition;
+						slide.transform.position = vector;
 					}
 					
 					// Drag anchors are cleared here so the next touch on the slide, trigger or
@@ -1175,10 +1159,9 @@ public class L85A2Constructor : MonoBehaviour
 						// height. A detached one is left for Update to drop.
 						if (ammoAttached)
 						{
-							float num4 = ammoCrateReturnPosition;
 							Vector3 vector3 = ammoTransform.localPosition;
-							float num5 = vector3.y = num4;
-							Vector3 vector4 = ammoTransform.localPosition = vector3;
+							vector3.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = vector3;
 						}
 						
 						// Shrinks the magazine hit box back from the enlarged drag size set in
@@ -1770,19 +1753,15 @@ public class L85A2Constructor : MonoBehaviour
 			}
 			
 			// A negative x scale mirrors the ammo indicator to match the reversed view.
-			float num = -0.07875f;
-			Vector3 localScale;
-			Vector3 vector = localScale = clipIndicator.transform.localScale;
-			float num2 = vector.x = num;
-			Vector3 vector2 = clipIndicator.transform.localScale = vector;
+			Vector3 vector = clipIndicator.transform.localScale;
+			vector.x = -0.07875f;
+			clipIndicator.transform.localScale = vector;
 			// Re-applies the current tutorial step so the arrow and trigger hints move to their
 			// other-side positions.
 			TutorialStep(tutorialGroup, tutorialStep);
-			int num3 = 180;
-			Vector3 localEulerAngles;
-			Vector3 vector3 = localEulerAngles = mainCamera.transform.localEulerAngles;
-			float num4 = vector3.y = num3;
-			Vector3 vector4 = mainCamera.transform.localEulerAngles = vector3;
+			Vector3 vector3 = mainCamera.transform.localEulerAngles;
+			vector3.y = 180;
+			mainCamera.transform.localEulerAngles = vector3;
 			viewDifferentOffset = 3.4f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
@@ -1850,17 +1829,13 @@ public class L85A2Constructor : MonoBehaviour
 			carryHandleOtherSide.renderer.enabled = false;
 		}
 		
-		float num5 = 0.07875f;
-		Vector3 localScale2;
-		Vector3 vector5 = localScale2 = clipIndicator.transform.localScale;
-		float num6 = vector5.x = num5;
-		Vector3 vector6 = clipIndicator.transform.localScale = vector5;
+		Vector3 vector5 = clipIndicator.transform.localScale;
+		vector5.x = 0.07875f;
+		clipIndicator.transform.localScale = vector5;
 		TutorialStep(tutorialGroup, tutorialStep);
-		int num7 = 0;
-		Vector3 localEulerAngles2;
-		Vector3 vector7 = localEulerAngles2 = mainCamera.transform.localEulerAngles;
-		float num8 = vector7.y = num7;
-		Vector3 vector8 = mainCamera.transform.localEulerAngles = vector7;
+		Vector3 vector7 = mainCamera.transform.localEulerAngles;
+		vector7.y = 0;
+		mainCamera.transform.localEulerAngles = vector7;
 		viewDifferentOffset = 0f;
 		viewHeightJumpOffset = 0f;
 		yield return new WaitForSeconds(0.2f);
@@ -1930,19 +1905,15 @@ public class L85A2Constructor : MonoBehaviour
 			
 			if (viewNormal)
 			{
-				float num = 0.34f;
-				Vector3 position;
-				Vector3 vector = position = TutorialArrow.transform.position;
-				float num2 = vector.x = num;
-				Vector3 vector2 = TutorialArrow.transform.position = vector;
+				Vector3 vector = TutorialArrow.transform.position;
+				vector.x = 0.34f;
+				TutorialArrow.transform.position = vector;
 			}
 			else
 			{
-				float num3 = 0.5f;
-				Vector3 position2;
-				Vector3 vector3 = position2 = TutorialArrow.transform.position;
-				float num4 = vector3.x = num3;
-				Vector3 vector4 = TutorialArrow.transform.position = vector3;
+				Vector3 vector3 = TutorialArrow.transform.position;
+				vector3.x = 0.5f;
+				TutorialArrow.transform.position = vector3;
 			}
 			
 			GUITutorialButton.guiTexture.texture = tutorialButtonInactiveGUI;
@@ -1989,10 +1960,9 @@ public class L85A2Constructor : MonoBehaviour
 				}
 				
 				float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position;
-				Vector3 vector = position = arrowTransform.position;
-				float num2 = vector.x = num;
-				Vector3 vector2 = arrowTransform.position = vector;
+				Vector3 vector = arrowTransform.position;
+				vector.x = num;
+				arrowTransform.position = vector;
 				yield return new WaitForSeconds(0.016f);
 			}
 			
@@ -2018,10 +1988,9 @@ public class L85A2Constructor : MonoBehaviour
 				}
 				
 				float num3 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position2;
-				Vector3 vector3 = position2 = arrowTransform.position;
-				float num4 = vector3.x = num3;
-				Vector3 vector4 = arrowTransform.position = vector3;
+				Vector3 vector3 = arrowTransform.position;
+				vector3.x = num3;
+				arrowTransform.position = vector3;
 				yield return new WaitForSeconds(0.016f);
 			}
 			
@@ -2137,37 +2106,27 @@ public class L85A2Constructor : MonoBehaviour
 			StartCoroutine_Auto(Zoom());
 		}
 		
-		float y = 0.46f;
-		Vector3 position;
-		Vector3 vector = position = TutorialArrow.transform.position;
-		float num = vector.y = y;
-		Vector3 vector2 = TutorialArrow.transform.position = vector;
+		Vector3 vector = TutorialArrow.transform.position;
+		vector.y = 0.46f;
+		TutorialArrow.transform.position = vector;
 		
 		if (viewNormal)
 		{
-			float x = 0.56f;
-			Vector3 position2;
-			Vector3 vector3 = position2 = TutorialArrow.transform.position;
-			float num2 = vector3.x = x;
-			Vector3 vector4 = TutorialArrow.transform.position = vector3;
-			int num3 = 0;
-			Vector3 vector5;
-			Vector3 vector6 = vector5 = TutorialArrow.transform.localScale;
-			float num4 = vector6.x = num3;
-			Vector3 vector7 = TutorialArrow.transform.localScale = vector6;
+			Vector3 vector3 = TutorialArrow.transform.position;
+			vector3.x = 0.56f;
+			TutorialArrow.transform.position = vector3;
+			Vector3 vector6 = TutorialArrow.transform.localScale;
+			vector6.x = 0;
+			TutorialArrow.transform.localScale = vector6;
 		}
 		else
 		{
-			float x2 = 0.45f;
-			Vector3 position3;
-			Vector3 vector8 = position3 = TutorialArrow.transform.position;
-			float num5 = vector8.x = x2;
-			Vector3 vector9 = TutorialArrow.transform.position = vector8;
-			float num6 = -0.2f;
-			Vector3 localScale;
-			Vector3 vector10 = localScale = TutorialArrow.transform.localScale;
-			float num7 = vector10.x = num6;
-			Vector3 vector11 = TutorialArrow.transform.localScale = vector10;
+			Vector3 vector8 = TutorialArrow.transform.position;
+			vector8.x = 0.45f;
+			TutorialArrow.transform.position = vector8;
+			Vector3 vector10 = TutorialArrow.transform.localScale;
+			vector10.x = -0.2f;
+			TutorialArrow.transform.localScale = vector10;
 		}
 		
 		if (!grenadeChambered)
@@ -2685,8 +2644,7 @@ public class L85A2Constructor : MonoBehaviour
 		if (!isFiring)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hitInfo;
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			
 			if (Physics.Raycast(ray, out hitInfo, 5f))
 			{
@@ -3491,8 +3449,7 @@ public class L85A2Constructor : MonoBehaviour
 	public virtual void SlideTouch()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hitInfo;
-		hitInfo = default(RaycastHit);
+		RaycastHit hitInfo = default(RaycastHit);
 		
 		if (Physics.Raycast(ray, out hitInfo, 5f))
 		{
@@ -3517,10 +3474,9 @@ public class L85A2Constructor : MonoBehaviour
 					{
 						if (!(slideCalc >= slideReturnPosition))
 						{
-							float x = slideCalc;
 							Vector3 vector = slide.transform.position;
-							float num = vector.x = x;
-							Vector3 vector2 = slide.transform.position = vector;
+							vector.x = slideCalc;
+							slide.transform.position = vector;
 						}
 					}
 					
@@ -3565,10 +3521,9 @@ public class L85A2Constructor : MonoBehaviour
 					if (!(ammoControlOffset > 0f))
 					{
 						float num2 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 localPosition;
-						Vector3 vector3 = localPosition = ammoTransform.localPosition;
-						float num3 = vector3.y = num2;
-						Vector3 vector4 = ammoTransform.localPosition = vector3;
+						Vector3 vector3 = ammoTransform.localPosition;
+						vector3.y = num2;
+						ammoTransform.localPosition = vector3;
 					}
 					
 					if (!(ammoControlOffset >= -0.25f))
@@ -3586,10 +3541,9 @@ public class L85A2Constructor : MonoBehaviour
 					if (ammoOnscreen)
 					{
 						float num4 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 localPosition2;
-						Vector3 vector5 = localPosition2 = ammoTransform.localPosition;
-						float num5 = vector5.y = num4;
-						Vector3 vector6 = ammoTransform.localPosition = vector5;
+						Vector3 vector5 = ammoTransform.localPosition;
+						vector5.y = num4;
+						ammoTransform.localPosition = vector5;
 					}
 					
 					if (newAmmoOnScreen)
@@ -3597,10 +3551,9 @@ public class L85A2Constructor : MonoBehaviour
 						ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0f);
 						// The new magazine tilts with its distance from x 1.33, at 15° per unit.
 						float num6 = (ammoTransform.localPosition.x - 1.33f) * 15f;
-						Vector3 localEulerAngles;
-						Vector3 vector7 = localEulerAngles = ammoTransform.localEulerAngles;
-						float num7 = vector7.z = num6;
-						Vector3 vector8 = ammoTransform.localEulerAngles = vector7;
+						Vector3 vector7 = ammoTransform.localEulerAngles;
+						vector7.z = num6;
+						ammoTransform.localEulerAngles = vector7;
 						Vector3 localPosition3 = ammoTransform.localPosition;
 						
 						// The magazine seats when it is brought inside x (-0.45, 0.3) and y (-1.5,
@@ -3691,11 +3644,9 @@ public class L85A2Constructor : MonoBehaviour
 							// the top of the range.
 							if (!(grenadeSightsTransform.localEulerAngles.z >= 270f))
 							{
-								int num8 = 359;
-								Vector3 localEulerAngles2;
-								Vector3 vector9 = localEulerAngles2 = grenadeSightsTransform.localEulerAngles;
-								float num9 = vector9.z = num8;
-								Vector3 vector10 = grenadeSightsTransform.localEulerAngles = vector9;
+								Vector3 vector9 = grenadeSightsTransform.localEulerAngles;
+								vector9.z = 359;
+								grenadeSightsTransform.localEulerAngles = vector9;
 								grenadeSightsCurrentRotation = 359f;
 							}
 						}
@@ -3708,10 +3659,9 @@ public class L85A2Constructor : MonoBehaviour
 						// of 359 gives 350.
 						grenadeSightsOffset = sightsTouchPosition.x - hitInfo.point.x - (sightsTouchPosition.y - hitInfo.point.y);
 						float num10 = Mathf.Clamp(grenadeSightsOffset * 900f + grenadeSightsCurrentRotation, 270f, 360f);
-						Vector3 localEulerAngles3;
-						Vector3 vector11 = localEulerAngles3 = grenadeSightsTransform.localEulerAngles;
-						float num11 = vector11.z = num10;
-						Vector3 vector12 = grenadeSightsTransform.localEulerAngles = vector11;
+						Vector3 vector11 = grenadeSightsTransform.localEulerAngles;
+						vector11.z = num10;
+						grenadeSightsTransform.localEulerAngles = vector11;
 					}
 					else if (handleAttached)
 					{
@@ -3827,28 +3777,22 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		int num = 0;
-		Color color;
-		Color color2 = color = fadeIn.color;
-		float num2 = color2.a = num;
-		Color color3 = fadeIn.color = color2;
+		Color color2 = fadeIn.color;
+		color2.a = 0;
+		fadeIn.color = color2;
 		fadeIn.guiTexture.enabled = true;
 		
 		for (float i = 0f; i < 0.5f; i += 0.025f)
 		{
-			float num3 = i;
-			Color color4;
-			Color color5 = color4 = fadeIn.color;
-			float num4 = color5.a = num3;
-			Color color6 = fadeIn.color = color5;
+			Color color5 = fadeIn.color;
+			color5.a = i;
+			fadeIn.color = color5;
 			yield return null;
 		}
 		
-		float num5 = 0.5f;
-		Color color7;
-		Color color8 = color7 = fadeIn.color;
-		float num6 = color8.a = num5;
-		Color color9 = fadeIn.color = color8;
+		Color color8 = fadeIn.color;
+		color8.a = 0.5f;
+		fadeIn.color = color8;
 	}
 	
 	/// <summary>
@@ -3859,20 +3803,16 @@ public class L85A2Constructor : MonoBehaviour
 	{
 		for (float i = 0.5f; i > 0f; i -= 0.025f)
 		{
-			float num = i;
-			Color color;
-			Color color2 = color = fadeOut.color;
-			float num2 = color2.a = num;
-			Color color3 = fadeOut.color = color2;
+			Color color2 = fadeOut.color;
+			color2.a = i;
+			fadeOut.color = color2;
 			yield return null;
 		}
 		
 		fadeOut.guiTexture.enabled = false;
-		float num3 = 0.5f;
-		Color color4;
-		Color color5 = color4 = fadeOut.color;
-		float num4 = color5.a = num3;
-		Color color6 = fadeOut.color = color5;
+		Color color5 = fadeOut.color;
+		color5.a = 0.5f;
+		fadeOut.color = color5;
 	}
 	
 	public virtual IEnumerator CollapseStock()
@@ -3930,38 +3870,28 @@ public class L85A2Constructor : MonoBehaviour
 			{
 				tutorialStep = 1;
 				tutorialText.guiTexture.texture = tutorialStep1;
-				float y = 0.651064f;
-				Vector3 position;
-				Vector3 vector = position = TutorialArrow.transform.position;
-				float num3 = vector.y = y;
-				Vector3 vector2 = TutorialArrow.transform.position = vector;
+				Vector3 vector = TutorialArrow.transform.position;
+				vector.y = 0.651064f;
+				TutorialArrow.transform.position = vector;
 				
 				if (viewNormal)
 				{
-					float x = 0.3523978f;
-					Vector3 position2;
-					Vector3 vector3 = position2 = TutorialArrow.transform.position;
-					float num4 = vector3.x = x;
-					Vector3 vector4 = TutorialArrow.transform.position = vector3;
-					float num5 = 0.05875f;
-					Vector3 localScale;
-					Vector3 vector5 = localScale = TutorialArrow.transform.localScale;
-					float num6 = vector5.x = num5;
-					Vector3 vector6 = TutorialArrow.transform.localScale = vector5;
+					Vector3 vector3 = TutorialArrow.transform.position;
+					vector3.x = 0.3523978f;
+					TutorialArrow.transform.position = vector3;
+					Vector3 vector5 = TutorialArrow.transform.localScale;
+					vector5.x = 0.05875f;
+					TutorialArrow.transform.localScale = vector5;
 					arrowDestination = 0.2115615f;
 				}
 				else
 				{
-					float x2 = 0.6397893f;
-					Vector3 position3;
-					Vector3 vector7 = position3 = TutorialArrow.transform.position;
-					float num7 = vector7.x = x2;
-					Vector3 vector8 = TutorialArrow.transform.position = vector7;
-					float num8 = -0.05875f;
-					Vector3 localScale2;
-					Vector3 vector9 = localScale2 = TutorialArrow.transform.localScale;
-					float num9 = vector9.x = num8;
-					Vector3 vector10 = TutorialArrow.transform.localScale = vector9;
+					Vector3 vector7 = TutorialArrow.transform.position;
+					vector7.x = 0.6397893f;
+					TutorialArrow.transform.position = vector7;
+					Vector3 vector9 = TutorialArrow.transform.localScale;
+					vector9.x = -0.05875f;
+					TutorialArrow.transform.localScale = vector9;
 					arrowDestination = 0.7637452f;
 				}
 				
@@ -3979,11 +3909,9 @@ public class L85A2Constructor : MonoBehaviour
 				tutorialStep = 2;
 				tutorialText.guiTexture.texture = tutorialStep2;
 				TutorialArrow.guiTexture.enabled = false;
-				float x3 = 0.5f;
-				Vector3 position4;
-				Vector3 vector11 = position4 = TutorialArrow.transform.position;
-				float num10 = vector11.x = x3;
-				Vector3 vector12 = TutorialArrow.transform.position = vector11;
+				Vector3 vector11 = TutorialArrow.transform.position;
+				vector11.x = 0.5f;
+				TutorialArrow.transform.position = vector11;
 			}
 			else if (num2 == 3)
 			{
@@ -3992,11 +3920,9 @@ public class L85A2Constructor : MonoBehaviour
 				firstBulletFired = false;
 				tutorialText.guiTexture.texture = tutorialStep3;
 				TutorialArrow.guiTexture.enabled = false;
-				float x4 = 0.5f;
-				Vector3 position5;
-				Vector3 vector13 = position5 = TutorialArrow.transform.position;
-				float num11 = vector13.x = x4;
-				Vector3 vector14 = TutorialArrow.transform.position = vector13;
+				Vector3 vector13 = TutorialArrow.transform.position;
+				vector13.x = 0.5f;
+				TutorialArrow.transform.position = vector13;
 				
 				if (viewNormal)
 				{
@@ -4038,30 +3964,22 @@ public class L85A2Constructor : MonoBehaviour
 				
 				if (viewNormal)
 				{
-					float x6 = 0.701f;
-					Vector3 position7;
-					Vector3 vector17 = position7 = TutorialArrow.transform.position;
-					float num14 = vector17.x = x6;
-					Vector3 vector18 = TutorialArrow.transform.position = vector17;
-					float num15 = -0.2f;
-					Vector3 localScale3;
-					Vector3 vector19 = localScale3 = TutorialArrow.transform.localScale;
-					float num16 = vector19.x = num15;
-					Vector3 vector20 = TutorialArrow.transform.localScale = vector19;
+					Vector3 vector17 = TutorialArrow.transform.position;
+					vector17.x = 0.701f;
+					TutorialArrow.transform.position = vector17;
+					Vector3 vector19 = TutorialArrow.transform.localScale;
+					vector19.x = -0.2f;
+					TutorialArrow.transform.localScale = vector19;
 					arrowDestination = 0.89f;
 				}
 				else
 				{
-					float x7 = 0.19f;
-					Vector3 position8;
-					Vector3 vector21 = position8 = TutorialArrow.transform.position;
-					float num17 = vector21.x = x7;
-					Vector3 vector22 = TutorialArrow.transform.position = vector21;
-					int num18 = 0;
-					Vector3 localScale4;
-					Vector3 vector23 = localScale4 = TutorialArrow.transform.localScale;
-					float num19 = vector23.x = num18;
-					Vector3 vector24 = TutorialArrow.transform.localScale = vector23;
+					Vector3 vector21 = TutorialArrow.transform.position;
+					vector21.x = 0.19f;
+					TutorialArrow.transform.position = vector21;
+					Vector3 vector23 = TutorialArrow.transform.localScale;
+					vector23.x = 0;
+					TutorialArrow.transform.localScale = vector23;
 					arrowDestination = 0.01f;
 				}
 				
@@ -4102,30 +4020,22 @@ public class L85A2Constructor : MonoBehaviour
 				
 				if (viewNormal)
 				{
-					float x8 = 0.85f;
-					Vector3 position9;
-					Vector3 vector25 = position9 = TutorialArrow.transform.position;
-					float num20 = vector25.x = x8;
-					Vector3 vector26 = TutorialArrow.transform.position = vector25;
-					int num21 = 0;
-					Vector3 localScale5;
-					Vector3 vector27 = localScale5 = TutorialArrow.transform.localScale;
-					float num22 = vector27.x = num21;
-					Vector3 vector28 = TutorialArrow.transform.localScale = vector27;
+					Vector3 vector25 = TutorialArrow.transform.position;
+					vector25.x = 0.85f;
+					TutorialArrow.transform.position = vector25;
+					Vector3 vector27 = TutorialArrow.transform.localScale;
+					vector27.x = 0;
+					TutorialArrow.transform.localScale = vector27;
 					arrowDestination = 0.601f;
 				}
 				else
 				{
-					float x9 = 0.05f;
-					Vector3 position10;
-					Vector3 vector29 = position10 = TutorialArrow.transform.position;
-					float num23 = vector29.x = x9;
-					Vector3 vector30 = TutorialArrow.transform.position = vector29;
-					float num24 = -0.2f;
-					Vector3 localScale6;
-					Vector3 vector31 = localScale6 = TutorialArrow.transform.localScale;
-					float num25 = vector31.x = num24;
-					Vector3 vector32 = TutorialArrow.transform.localScale = vector31;
+					Vector3 vector29 = TutorialArrow.transform.position;
+					vector29.x = 0.05f;
+					TutorialArrow.transform.position = vector29;
+					Vector3 vector31 = TutorialArrow.transform.localScale;
+					vector31.x = -0.2f;
+					TutorialArrow.transform.localScale = vector31;
 					arrowDestination = 0.3f;
 				}
 				
