@@ -59,42 +59,42 @@ public class AG36CameraControl : MonoBehaviour
 			if (silenced || knifeActive)
 			{
 				float xPos = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
-				Vector3 vector = transform.position;
-				vector.x = xPos;
-				transform.position = vector;
+				Vector3 position = transform.position;
+				position.x = xPos;
+				transform.position = position;
 				float yPos = 0.3999996f;
-				Vector3 vector5 = transform.position;
-				vector5.y = yPos;
-				transform.position = vector5;
+				position = transform.position;
+				position.y = yPos;
+				transform.position = position;
 			}
 			else
 			{
-				float xPos2 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
-				Vector3 vector9 = transform.position;
-				vector9.x = xPos2;
-				transform.position = vector9;
+				float xPos = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+				Vector3 position = transform.position;
+				position.x = xPos;
+				transform.position = position;
 				// Ordinary zoom allows vertical panning only between 0.38 and 0.44.
-				float yPos2 = Mathf.Clamp(transform.position.y, 0.38f, 0.44f);
-				Vector3 vector13 = transform.position;
-				vector13.y = yPos2;
-				transform.position = vector13;
+				float yPos = Mathf.Clamp(transform.position.y, 0.38f, 0.44f);
+				position = transform.position;
+				position.y = yPos;
+				transform.position = position;
 			}
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 direction2 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 axes2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			direction2 = direction2 * speed * ((!(axes2.x > axes2.y)) ? axes2.y : axes2.x);
-			direction2 *= Time.deltaTime;
-			transform.position = transform.position + direction2 * thumbstickDirection;
-			float xPos3 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
-			Vector3 vector17 = transform.position;
-			vector17.x = xPos3;
-			transform.position = vector17;
-			float yPos3 = 0.3999996f;
-			Vector3 vector21 = transform.position;
-			vector21.y = yPos3;
-			transform.position = vector21;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction = direction * speed * ((!(axes.x > axes.y)) ? axes.y : axes.x);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
+			float xPos = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position = transform.position;
+			position.x = xPos;
+			transform.position = position;
+			float yPos = 0.3999996f;
+			position = transform.position;
+			position.y = yPos;
+			transform.position = position;
 		}
 	}
 

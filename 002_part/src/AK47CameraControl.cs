@@ -18,14 +18,14 @@ public class AK47CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scales the direction by the larger of the two stick axes, so a diagonal push moves
 			// no faster than a full push along one axis; e.g. stick (0.6, 0.8) gives speed times
 			// 0.8.
-			vector *= speed * (vector2.x <= vector2.y ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
-			transform.position += vector * thumbstickDirection;
+			direction *= speed * (axes.x <= axes.y ? axes.y : axes.x);
+			direction *= Time.deltaTime;
+			transform.position += direction * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
 				// Clamping after the move keeps the camera inside the limits even when one frame's
@@ -39,11 +39,11 @@ public class AK47CameraControl : MonoBehaviour
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector3 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-			Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector3 *= speed * (vector4.x <= vector4.y ? vector4.y : vector4.x);
-			vector3 *= Time.deltaTime;
-			transform.position += vector3 * thumbstickDirection;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * (axes.x <= axes.y ? axes.y : axes.x);
+			direction *= Time.deltaTime;
+			transform.position += direction * thumbstickDirection;
 			// When not zoomed, movement is allowed only with a silencer or knife active, and
 			// within a narrower band than either zoomed range.
 			transform.position = new Vector3(x: Mathf.Clamp(transform.position.x, -0.08f, 0.14f), y: 0.3999996f, z: transform.position.z);

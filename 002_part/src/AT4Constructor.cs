@@ -534,9 +534,9 @@ invertedControlTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-Thumbstick
 
 public virtual void OnApplicationPause(bool paused)
 {
-bool a = true;
+bool pausedState = true;
 // Pausing ends the analytics session but allows 120 s for a resume to continue it.
-if (paused == a)
+if (paused == pausedState)
 {
 FlurryAndroid.setContinueSessionMillis(120000L);
 FlurryAndroid.onEndSession();
@@ -567,8 +567,8 @@ slowMoGUI.guiTexture.enabled = false;
 unlimitedAmmoGUI.guiTexture.enabled = false;
 thumbstickControlGUI.guiTexture.enabled = false;
 // A missing preference reads as 0 and therefore selects the regular thumbstick.
-float a = PlayerPrefs.GetFloat("thumbstickDirection");
-if (a == -1f){
+float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+if (thumbstickDirection == -1f){
 cameraControlScript.thumbstickDirection = -1f;
 thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
 regularThumbstick = false;
@@ -872,14 +872,14 @@ else
 cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
 }
 GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
-float i2;
+float i;
 // Zoom out: steps 9, 10 … 17 (nine steps), then snaps to the resting 18.25.
-i2 = 9;
-while (i2 < 18)
+i = 9;
+while (i < 18)
 {
-mainCamera.fieldOfView = i2;
+mainCamera.fieldOfView = i;
 yield return new WaitForSeconds(0.016f * slowMoFactor);
-i2 += 1;
+i += 1;
 }
 mainCamera.fieldOfView = (float) 18.25;
 zooming = false;
@@ -1973,16 +1973,16 @@ Color startColor = fadeIn.color;
 startColor.a = 0;
 fadeIn.color = startColor;
 fadeIn.guiTexture.enabled = true;
-float a = 0;
+float alpha = 0;
 // Alpha rises from 0 in steps of 0.025 over 20 frames, then is pinned at exactly 0.5 to remove
 // float drift.
-while (a < 0.5f)
+while (alpha < 0.5f)
 {
 Color fadeColor = fadeIn.color;
-fadeColor.a = a;
+fadeColor.a = alpha;
 fadeIn.color = fadeColor;
 yield return null;
-a += 0.025f;
+alpha += 0.025f;
 }
 Color finalColor = fadeIn.color;
 finalColor.a = 0.5f;
@@ -1995,14 +1995,14 @@ Color startColor = fadeIn.color;
 startColor.a = 0;
 fadeIn.color = startColor;
 fadeIn.guiTexture.enabled = true;
-float b = 0;
-while (b < 0.5f)
+float alpha = 0;
+while (alpha < 0.5f)
 {
 Color fadeColor = fadeIn.color;
-fadeColor.a = b;
+fadeColor.a = alpha;
 fadeIn.color = fadeColor;
 yield return null;
-b += 0.025f;
+alpha += 0.025f;
 }
 Color finalColor = fadeIn.color;
 finalColor.a = 0.5f;
@@ -2011,14 +2011,14 @@ fadeIn.color = finalColor;
 
 public virtual IEnumerator FadeOut(GUITexture fadeOut)
 {
-float b = 0.5f;
-while (b > 0)
+float alpha = 0.5f;
+while (alpha > 0)
 {
 Color fadeColor = fadeOut.color;
-fadeColor.a = b;
+fadeColor.a = alpha;
 fadeOut.color = fadeColor;
 yield return null;
-b -= 0.025f;
+alpha -= 0.025f;
 }
 fadeOut.guiTexture.enabled = false;
 Color finalColor = fadeOut.color;

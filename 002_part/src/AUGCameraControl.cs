@@ -32,54 +32,54 @@ public class AUGCameraControl : MonoBehaviour
 		{
 			// TransformDirection maps the stick axes onto the camera's own right and up in world
 			// space.
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scaling by the larger absolute stick axis keeps diagonal pushes as fast as straight
 			// ones. With speed 4 and a stick at (0.3, -0.6), the direction is scaled by 4 × 0.6 =
 			// 2.4.
-			vector *= speed * ((vector2.x > vector2.y) ? vector2.x : vector2.y);
-			vector *= Time.deltaTime;
-			transform.position = transform.position + vector * thumbstickDirection;
+			direction *= speed * ((axes.x > axes.y) ? axes.x : axes.y);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
 				// With a silenced weapon or knife, y is pinned rather than clamped, so only
 				// horizontal input has an effect.
-				float num = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
+				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.35f);
 				Vector3 position = transform.position;
-				position.x = num;
+				position.x = x;
 				transform.position = position;
-				Vector3 vector3 = transform.position;
-				vector3.y = 0.3999996f;
-				transform.position = vector3;
+				position = transform.position;
+				position.y = 0.3999996f;
+				transform.position = position;
 			}
 			else
 			{
-				float num5 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
-				Vector3 position2 = transform.position;
-				position2.x = num5;
-				transform.position = position2;
+				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+				Vector3 position = transform.position;
+				position.x = x;
+				transform.position = position;
 				// Without a silenced weapon or knife, vertical panning is allowed, but only within
 				// 0.36 to 0.42.
-				float num7 = Mathf.Clamp(transform.position.y, 0.36f, 0.42f);
-				Vector3 vector5 = transform.position;
-				vector5.y = num7;
-				transform.position = vector5;
+				float y = Mathf.Clamp(transform.position.y, 0.36f, 0.42f);
+				position = transform.position;
+				position.y = y;
+				transform.position = position;
 			}
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector7 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector8 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector7 *= speed * ((vector8.x > vector8.y) ? vector8.x : vector8.y);
-			vector7 *= Time.deltaTime;
-			transform.position = transform.position + vector7 * thumbstickDirection;
-			float num9 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
-			Vector3 position3 = transform.position;
-			position3.x = num9;
-			transform.position = position3;
-			Vector3 vector9 = transform.position;
-			vector9.y = 0.3999996f;
-			transform.position = vector9;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * ((axes.x > axes.y) ? axes.x : axes.y);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
+			float x = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+			Vector3 position = transform.position;
+			position.x = x;
+			transform.position = position;
+			position = transform.position;
+			position.y = 0.3999996f;
+			transform.position = position;
 		}
 	}
 

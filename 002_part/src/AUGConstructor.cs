@@ -647,8 +647,8 @@ public class AUGConstructor : MonoBehaviour
 		slowMoGUI.enabled = false;
 		unlimitedAmmoGUI.enabled = false;
 		thumbstickControlGUI.enabled = false;
-		float num = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (num == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -684,13 +684,13 @@ public class AUGConstructor : MonoBehaviour
 		myAccelerometer1 = (Input.acceleration.x * 0.1f) + (myAccelerometer1 * 0.9f);
 		myAccelerometer2 = (Input.acceleration.y * 0.1f) + (myAccelerometer2 * 0.9f);
 		myAccelerometer3 = (Input.acceleration.z * 0.1f) + (myAccelerometer3 * 0.9f);
-		float y = Input.acceleration.x - myAccelerometer1;
-		float y2 = Input.acceleration.y - myAccelerometer2;
-		float y3 = Input.acceleration.z - myAccelerometer3;
-		float num = Mathf.Sqrt((y * y) + (y2 * y2) + (y3 * y3));
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY) + (deltaZ * deltaZ));
 		// A shake counts when the distance from the filtered value reaches 2.2 and at least 0.5 s
 		// has passed since the last shake, so one shake cannot trigger more than once.
-		if (!(num < 2.2f) && !(Time.time <= lastTime + 0.5f))
+		if (!(shakeMagnitude < 2.2f) && !(Time.time <= lastTime + 0.5f))
 		{
 			// A shake fires one round only when no shot, menu change or held trigger is already in
 			// progress.
@@ -712,7 +712,7 @@ public class AUGConstructor : MonoBehaviour
 	{
 		// Compared against userSliding so the slide branches read as "the user is dragging the
 		// slide".
-		bool flag = true;
+		bool expectedSliding = true;
 		if (!zoomedIn)
 		{
 			// When not zoomed in, ease the camera toward its resting position plus the
@@ -750,9 +750,9 @@ public class AUGConstructor : MonoBehaviour
 		{
 			if (!ammoControlTouched)
 			{
-				Vector3 localPosition = ammoTransform.localPosition;
-				localPosition.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				ammoTransform.localPosition = localPosition;
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration += 0.015f;
 			}
 			// Once the dropped magazine is below -7 it is off screen, so bring in a fresh one and
@@ -770,9 +770,9 @@ public class AUGConstructor : MonoBehaviour
 			// waits where it appeared.
 			if (!ammoControlTouched && newAmmoTouchedOnce)
 			{
-				Vector3 localPosition2 = ammoTransform.localPosition;
-				localPosition2.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				ammoTransform.localPosition = localPosition2;
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration += 0.015f;
 			}
 			if (!(ammoTransform.localPosition.y >= -10f))
@@ -785,7 +785,7 @@ public class AUGConstructor : MonoBehaviour
 		}
 		// slideCalc below 0 means the slide has been pulled all the way back. Snap it to the rear
 		// stop and play the pull sound once per pull.
-		if (userSliding == flag && !(slideCalc >= 0f) && !hammerSoundHasTriggered)
+		if (userSliding == expectedSliding && !(slideCalc >= 0f) && !hammerSoundHasTriggered)
 		{
 			Vector3 position = slide.transform.position;
 			position.x = -0.002f;
@@ -866,15 +866,15 @@ public class AUGConstructor : MonoBehaviour
 				GUIFireButton.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == expectedSliding)
 					{
 						// Scale the release sound by how far the slide was pulled. A pull of 0.04
 						// gives 0.04 / 0.08 = 0.5 volume, and 0.08 or more gives full volume.
-						float num3 = slideCalc * -1f;
-						num3 = Mathf.Clamp(num3, 0f, 0.08f);
-						num3 /= 0.08f;
+						float volume = slideCalc * -1f;
+						volume = Mathf.Clamp(volume, 0f, 0.08f);
+						volume /= 0.08f;
 						userSliding = false;
-						audio.PlayOneShot(letGo, num3);
+						audio.PlayOneShot(letGo, volume);
 						topLock = false;
 						topLockOffset = 0f;
 						// A round is chambered only if the slide reached the rear stop, and it is
@@ -914,9 +914,9 @@ public class AUGConstructor : MonoBehaviour
 					{
 						if (ammoAttached)
 						{
-							Vector3 localPosition = ammoTransform.localPosition;
-							localPosition.y = ammoCrateReturnPosition;
-							ammoTransform.localPosition = localPosition;
+							Vector3 ammoPosition = ammoTransform.localPosition;
+							ammoPosition.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = ammoPosition;
 						}
 						// Shrink the magazine collider back to normal. It was enlarged when the
 						// drag began so the finger would not slip off it.
@@ -982,12 +982,12 @@ public class AUGConstructor : MonoBehaviour
 			GUIZoomButton.texture = zoomButtonInactiveGUI;
 			// Zoom out one degree per step, 9 to 17, then settle at 18.25. Each wait is multiplied
 			// by slowMoFactor so the zoom takes the same real time in slow motion.
-			float num = 9f;
-			while (num < 18f)
+			float zoomOutView = 9f;
+			while (zoomOutView < 18f)
 			{
-				mainCamera.fieldOfView = num;
+				mainCamera.fieldOfView = zoomOutView;
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				num += 1f;
+				zoomOutView += 1f;
 			}
 			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
@@ -1003,12 +1003,12 @@ public class AUGConstructor : MonoBehaviour
 		cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 		GUIZoomButton.texture = zoomButtonActiveGUI;
 		// Zoom in from 18.2 down to 11.2 in 1-degree steps, then settle at 9.175.
-		float num2 = 18.2f;
-		while (num2 > 10f)
+		float zoomInView = 18.2f;
+		while (zoomInView > 10f)
 		{
-			mainCamera.fieldOfView = num2;
+			mainCamera.fieldOfView = zoomInView;
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
-			num2 -= 1f;
+			zoomInView -= 1f;
 		}
 		mainCamera.fieldOfView = 9.175f;
 		// The trigger-safety collider is active only while zoomed in, so the fire mode can only be
@@ -1145,10 +1145,10 @@ public class AUGConstructor : MonoBehaviour
 
 	public virtual void ToggleSkins()
 	{
-		// num makes sure only one branch runs per call. Skins cycle standard → bush → desert →
-		// standard.
-		int num = 0;
-		if (standardSkinSet && num == 0)
+		// skinChanged makes sure only one branch runs per call. Skins cycle standard → bush →
+		// desert → standard.
+		int skinChanged = 0;
+		if (standardSkinSet && skinChanged == 0)
 		{
 			audio.PlayOneShot(menuSound1);
 			standardSkinSet = false;
@@ -1171,9 +1171,9 @@ public class AUGConstructor : MonoBehaviour
 			// The skin texture is loaded from the skin bundle each time it is chosen.
 			bushMaterial.mainTexture = OBBPackageInfo.LoadTexture(OBBPackageInfo.bundleGroups.Skins, "AUGSheet-Bush");
 			skinAccessoriesGUI.texture = bushSkinButton;
-			num = 1;
+			skinChanged = 1;
 		}
-		if (bushSkinSet && num == 0)
+		if (bushSkinSet && skinChanged == 0)
 		{
 			audio.PlayOneShot(menuSound1);
 			standardSkinSet = false;
@@ -1195,9 +1195,9 @@ public class AUGConstructor : MonoBehaviour
 			magazineFrontOtherSide.renderer.material = desertMaterial;
 			desertMaterial.mainTexture = OBBPackageInfo.LoadTexture(OBBPackageInfo.bundleGroups.Skins, "AUGSheet-Desert");
 			skinAccessoriesGUI.texture = desertSkinButton;
-			num = 1;
+			skinChanged = 1;
 		}
-		if (desertSkinSet && num == 0)
+		if (desertSkinSet && skinChanged == 0)
 		{
 			audio.PlayOneShot(menuSound1);
 			standardSkinSet = true;
@@ -1219,7 +1219,7 @@ public class AUGConstructor : MonoBehaviour
 			magazineFrontOtherSide.renderer.material = standardMaterial;
 			standardMaterial.mainTexture = OBBPackageInfo.LoadTexture(OBBPackageInfo.bundleGroups.Skins, "AUGSheet");
 			skinAccessoriesGUI.texture = standardSkinButton;
-			num = 1;
+			skinChanged = 1;
 		}
 	}
 
@@ -1308,9 +1308,9 @@ public class AUGConstructor : MonoBehaviour
 			{
 				TutorialStep(tutorialGroup, tutorialStep);
 			}
-			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
-			localEulerAngles.y = 180f;
-			mainCamera.transform.localEulerAngles = localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 180f;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.4f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
@@ -1339,9 +1339,9 @@ public class AUGConstructor : MonoBehaviour
 			{
 				TutorialStep(tutorialGroup, tutorialStep);
 			}
-			Vector3 localEulerAngles2 = mainCamera.transform.localEulerAngles;
-			localEulerAngles2.y = 0f;
-			mainCamera.transform.localEulerAngles = localEulerAngles2;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 0f;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
@@ -1416,15 +1416,15 @@ public class AUGConstructor : MonoBehaviour
 			TutorialArrow.enabled = false;
 			if (viewNormal)
 			{
-				Vector3 position = TutorialArrow.transform.position;
-				position.x = 0.34f;
-				TutorialArrow.transform.position = position;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.34f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
 			else
 			{
-				Vector3 position2 = TutorialArrow.transform.position;
-				position2.x = 0.5f;
-				TutorialArrow.transform.position = position2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.5f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
 			GUITutorialButton.texture = tutorialButtonInactiveGUI;
 			if (TutorialTrigger.enabled)
@@ -1449,9 +1449,9 @@ public class AUGConstructor : MonoBehaviour
 			// tutorial stay unchanged. The flag stops a second copy from starting.
 			while (tutorialStep == 1 && isTutorialOn)
 			{
-				Vector3 position = arrowTransform.position;
-				position.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				arrowTransform.position = position;
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -1461,9 +1461,9 @@ public class AUGConstructor : MonoBehaviour
 			arrow2Animating = true;
 			while (tutorialStep == 3 && isTutorialOn)
 			{
-				Vector3 position2 = arrowTransform.position;
-				position2.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				arrowTransform.position = position2;
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrow2Animating = false;
@@ -1531,21 +1531,21 @@ public class AUGConstructor : MonoBehaviour
 		TutorialArrow.transform.position = position;
 		if (viewNormal)
 		{
-			Vector3 position2 = TutorialArrow.transform.position;
-			position2.x = 0.56f;
-			TutorialArrow.transform.position = position2;
-			Vector3 localScale = TutorialArrow.transform.localScale;
-			localScale.x = 0f;
-			TutorialArrow.transform.localScale = localScale;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.56f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = 0f;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		else
 		{
-			Vector3 position3 = TutorialArrow.transform.position;
-			position3.x = 0.45f;
-			TutorialArrow.transform.position = position3;
-			Vector3 localScale2 = TutorialArrow.transform.localScale;
-			localScale2.x = -0.2f;
-			TutorialArrow.transform.localScale = localScale2;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.45f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = -0.2f;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		if (!grenadeChambered)
 		{
@@ -1577,8 +1577,8 @@ public class AUGConstructor : MonoBehaviour
 		audio.PlayOneShot(menuSound1);
 		// Fire modes cycle 0 → 1 → 2 → 0. In mode 0 holding the trigger keeps firing, and in mode
 		// 2 the gun will not fire.
-		int num = fireMode;
-		switch (num)
+		int mode = fireMode;
+		switch (mode)
 		{
 		case 0:
 			fireMode = 1;
@@ -2136,8 +2136,8 @@ public class AUGConstructor : MonoBehaviour
 
 	public virtual void UpdateClip()
 	{
-		int num = ammo;
-		switch (num)
+		int remaining = ammo;
+		switch (remaining)
 		{
 		case 0:
 			clipIndicator.texture = ammo0;
@@ -2416,9 +2416,9 @@ public class AUGConstructor : MonoBehaviour
 			{
 				if (!(ammoControlOffset > 0f))
 				{
-					Vector3 localPosition = ammoTransform.localPosition;
-					localPosition.y = ammoCrateReturnPosition + ammoControlOffset;
-					ammoTransform.localPosition = localPosition;
+					Vector3 ammoPosition = ammoTransform.localPosition;
+					ammoPosition.y = ammoCrateReturnPosition + ammoControlOffset;
+					ammoTransform.localPosition = ammoPosition;
 				}
 				if (!(ammoControlOffset >= -0.25f) && ammoAttached)
 				{
@@ -2431,9 +2431,9 @@ public class AUGConstructor : MonoBehaviour
 			{
 				if (ammoOnscreen)
 				{
-					Vector3 localPosition2 = ammoTransform.localPosition;
-					localPosition2.y = ammoCrateReturnPosition + ammoControlOffset;
-					ammoTransform.localPosition = localPosition2;
+					Vector3 ammoPosition = ammoTransform.localPosition;
+					ammoPosition.y = ammoCrateReturnPosition + ammoControlOffset;
+					ammoTransform.localPosition = ammoPosition;
 				}
 				if (newAmmoOnScreen)
 				{
@@ -2443,10 +2443,10 @@ public class AUGConstructor : MonoBehaviour
 					// 0.7) × 10 = -3 degrees.
 					localEulerAngles.z = (ammoTransform.localPosition.y + 0.7f) * 10f;
 					ammoTransform.localEulerAngles = localEulerAngles;
-					Vector3 localPosition3 = ammoTransform.localPosition;
+					Vector3 ammoPosition = ammoTransform.localPosition;
 					// The magazine inserts only when dropped inside x -0.9 to -0.5 and y -1.2 to
 					// -0.8.
-					if (!(localPosition3.x <= -0.9f) && !(localPosition3.x >= -0.5f) && !(localPosition3.y >= -0.8f) && !(localPosition3.y <= -1.2f) && !ammoAttached)
+					if (!(ammoPosition.x <= -0.9f) && !(ammoPosition.x >= -0.5f) && !(ammoPosition.y >= -0.8f) && !(ammoPosition.y <= -1.2f) && !ammoAttached)
 					{
 						audio.PlayOneShot(reload2);
 						magazineParent.animation.Play("InsertClip");
@@ -2529,25 +2529,25 @@ public class AUGConstructor : MonoBehaviour
 				TutorialArrow.transform.position = position;
 				if (viewNormal)
 				{
-					Vector3 position2 = TutorialArrow.transform.position;
-					position2.x = 0.57f;
-					TutorialArrow.transform.position = position2;
-					Vector3 localScale = TutorialArrow.transform.localScale;
-					localScale.x = 0.0652f;
-					TutorialArrow.transform.localScale = localScale;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.57f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.31f;
 				}
 				else
 				{
-					Vector3 position3 = TutorialArrow.transform.position;
-					position3.y = 0.549f;
-					TutorialArrow.transform.position = position3;
-					Vector3 position4 = TutorialArrow.transform.position;
-					position4.x = 0.31f;
-					TutorialArrow.transform.position = position4;
-					Vector3 localScale2 = TutorialArrow.transform.localScale;
-					localScale2.x = -0.0652f;
-					TutorialArrow.transform.localScale = localScale2;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.y = 0.549f;
+					TutorialArrow.transform.position = arrowPosition;
+					arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.31f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.57f;
 				}
 				// Only one arrow animation runs at a time, and only while the tutorial is visible.
@@ -2604,22 +2604,22 @@ public class AUGConstructor : MonoBehaviour
 			}
 			if (viewNormal)
 			{
-				Vector3 position2 = TutorialArrow.transform.position;
-				position2.x = 0.7534f;
-				TutorialArrow.transform.position = position2;
-				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = 0f;
-				TutorialArrow.transform.localScale = localScale;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.7534f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.49f;
 			}
 			else
 			{
-				Vector3 position3 = TutorialArrow.transform.position;
-				position3.x = 0.35f;
-				TutorialArrow.transform.position = position3;
-				Vector3 localScale2 = TutorialArrow.transform.localScale;
-				localScale2.x = 0f;
-				TutorialArrow.transform.localScale = localScale2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.35f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.13f;
 			}
 			if (isTutorialOn)
@@ -2667,22 +2667,22 @@ public class AUGConstructor : MonoBehaviour
 		case 3:
 		{
 			tutorialStep = 3;
-			Vector3 localScale3 = TutorialArrow.transform.localScale;
-			localScale3.x = -0.2f;
-			TutorialArrow.transform.localScale = localScale3;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = -0.2f;
+			TutorialArrow.transform.localScale = arrowScale;
 			tutorialText.texture = grenadeStep3;
 			if (viewNormal)
 			{
-				Vector3 position4 = TutorialArrow.transform.position;
-				position4.x = 0.49f;
-				TutorialArrow.transform.position = position4;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.49f;
+				TutorialArrow.transform.position = arrowPosition;
 				arrowDestination = 0.75f;
 			}
 			else
 			{
-				Vector3 position5 = TutorialArrow.transform.position;
-				position5.x = 0.13f;
-				TutorialArrow.transform.position = position5;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.13f;
+				TutorialArrow.transform.position = arrowPosition;
 				arrowDestination = 0.35f;
 			}
 			if (isTutorialOn)

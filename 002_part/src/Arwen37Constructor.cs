@@ -750,7 +750,7 @@ public class Arwen37Constructor : MonoBehaviour
 	}
 	public virtual IEnumerator Zoom()
 	{
-		float i2;
+		float i;
 		float j;
 		if (zoomedIn)
 		{
@@ -761,12 +761,12 @@ public class Arwen37Constructor : MonoBehaviour
 			GUIZoomButton.texture = zoomButtonInactiveGUI;
 			// The zoom-out steps the field of view 9→17 one degree every 16 ms, then snaps to
 			// 18.25. The zoom-in steps 18.2→10.2, then snaps to 9.175.
-			i2 = 9;
-			while (i2 < 18)
+			i = 9;
+			while (i < 18)
 			{
-				mainCamera.fieldOfView = i2;
+				mainCamera.fieldOfView = i;
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				i2 += 1;
+				i += 1;
 			}
 			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
@@ -795,22 +795,22 @@ public class Arwen37Constructor : MonoBehaviour
 	}
 	public virtual IEnumerator SilencerZoom()
 	{
-		float i3;
+		float i;
 		zooming = true;
 		zoomedIn = false;
 		zoomedOut = true;
 		cameraControlScript.zoomedIn = false;
 		cameraControlScript.zoomedOut = true;
 		cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
-		i3 = 18.25f;
-		while (i3 < 27)
+		i = 18.25f;
+		while (i < 27)
 		{
-			mainCamera.fieldOfView = i3;
+			mainCamera.fieldOfView = i;
 			// Each step moves the camera toward a point offset 0.23 along x while widening the
 			// view to 27.75.
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0, 0), Time.deltaTime * 25);
 			yield return new WaitForSeconds(0.016f * slowMoFactor);
-			i3 += 1;
+			i += 1;
 		}
 		mainCamera.fieldOfView = 27.75f;
 		zooming = false;

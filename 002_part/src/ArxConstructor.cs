@@ -395,9 +395,9 @@ public class ArxConstructor : MonoBehaviour
 				// The division by slowMoFactor makes the lerp rate 4x per scaled delta in slow
 				// motion, so the catch-up speed stays about the same in real time.
 				float z = Mathf.Lerp ( cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor );
-				Vector3 __ = cameraTransform.position;
-				__.z = z;
-				cameraTransform.position = __;
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = z;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 		if ( Input.GetKeyUp ( KeyCode.Escape ) && firstTouch )
@@ -418,10 +418,10 @@ public class ArxConstructor : MonoBehaviour
 			{
 				// A released magazine falls faster each frame: 0.05 plus an acceleration that
 				// grows by 0.015 per frame. Frame-based, so the speed depends on frame rate.
-				float y = ( ammoTransform.localPosition.y - ( 0.05f + ammoAcceleration ) );
-				Vector3 _ = ammoTransform.localPosition;
-				_.y = y;
-				ammoTransform.localPosition = _;
+				float droppedY = ( ammoTransform.localPosition.y - ( 0.05f + ammoAcceleration ) );
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = droppedY;
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration += 0.015f;
 			}
 			// Below local y -7 the magazine counts as off screen. The acceleration resets and a
@@ -439,10 +439,10 @@ public class ArxConstructor : MonoBehaviour
 			// then it waits where ClipAppear left it.
 			if ( ! ammoControlTouched && newAmmoTouchedOnce )
 			{
-				float y2 = ( ammoTransform.localPosition.y - ( 0.05f + ammoAcceleration ) );
-				Vector3 _2 = ammoTransform.localPosition;
-				_2.y = y2;
-				ammoTransform.localPosition = _2;
+				float droppedY = ( ammoTransform.localPosition.y - ( 0.05f + ammoAcceleration ) );
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = droppedY;
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration += 0.015f;
 			}
 			if ( ! ( ammoTransform.localPosition.y >= -7 ) )
@@ -459,9 +459,9 @@ public class ArxConstructor : MonoBehaviour
 		{
 			if ( ! hammerSoundHasTriggered )
 			{
-				Vector3 _3 = slide.transform.position;
-				_3.x = -0.0897f;
-				slide.transform.position = _3;
+				Vector3 slidePosition = slide.transform.position;
+				slidePosition.x = -0.0897f;
+				slide.transform.position = slidePosition;
 				audio.PlayOneShot ( pullBack );
 				hammerSoundHasTriggered = true;
 				if ( tutorialGroup == 1 )
@@ -471,18 +471,18 @@ public class ArxConstructor : MonoBehaviour
 						tutorialStep = 2;
 						tutorialText.texture = tutorialStep2;
 						TutorialArrow.enabled = false;
-						Vector3 _4 = TutorialArrow.transform.position;
-						_4.x = 0.5f;
-						TutorialArrow.transform.position = _4;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.5f;
+						TutorialArrow.transform.position = arrowPosition;
 					}
 					else
 					{
 						tutorialStep = 4;
 						tutorialText.texture = tutorialStep4;
 						TutorialArrow.enabled = false;
-						Vector3 _5 = TutorialArrow.transform.position;
-						_5.x = 0.5f;
-						TutorialArrow.transform.position = _5;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.5f;
+						TutorialArrow.transform.position = arrowPosition;
 					}
 				}
 				// Racking with a round already chambered throws out a live round. Ammo is taken
@@ -587,9 +587,9 @@ public class ArxConstructor : MonoBehaviour
 									firstBulletFired = false;
 									tutorialText.texture = tutorialStep3;
 									TutorialArrow.enabled = false;
-									Vector3 _ = TutorialArrow.transform.position;
-									_.x = 0.5f;
-									TutorialArrow.transform.position = _;
+									Vector3 arrowPosition = TutorialArrow.transform.position;
+									arrowPosition.x = 0.5f;
+									TutorialArrow.transform.position = arrowPosition;
 									if ( viewNormal )
 									{
 										TutorialTrigger.transform.position = new Vector3 ( 0.329f, 0.445f, -1.0f );
@@ -608,9 +608,9 @@ public class ArxConstructor : MonoBehaviour
 						// The slide always returns to the cached rest position on release, whether
 						// or not it was cocked.
 						hammerSoundHasTriggered = false;
-						Vector3 _2 = slide.transform.position;
-						_2.x = slideReturnPosition;
-						slide.transform.position = _2;
+						Vector3 slidePosition = slide.transform.position;
+						slidePosition.x = slideReturnPosition;
+						slide.transform.position = slidePosition;
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
@@ -623,9 +623,9 @@ public class ArxConstructor : MonoBehaviour
 					{
 						if ( ammoAttached )
 						{
-							Vector3 _3 = ammoTransform.localPosition;
-							_3.y = ammoCrateReturnPosition;
-							ammoTransform.localPosition = _3;
+							Vector3 ammoPosition = ammoTransform.localPosition;
+							ammoPosition.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = ammoPosition;
 						}
 						magazineBoxCollider.size = new Vector3 ( 0.09f, 0.12f, 0.05f );
 					}
@@ -957,12 +957,12 @@ public class ArxConstructor : MonoBehaviour
 			{
 				if ( tutorialGroup == 1 )
 				{
-					Vector3 _ = TutorialArrow.transform.localScale;
-					_.x = -0.13f;
-					TutorialArrow.transform.localScale = _;
-					Vector3 _2 = TutorialArrow.transform.position;
-					_2.x = 0.5f;
-					TutorialArrow.transform.position = _2;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.13f;
+					TutorialArrow.transform.localScale = arrowScale;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.5f;
+					TutorialArrow.transform.position = arrowPosition;
 					arrowDestination = 0.65f;
 					TutorialTrigger.transform.position = new Vector3 ( 0.5644f, 0.4454f, -1.0f );
 				}
@@ -970,22 +970,22 @@ public class ArxConstructor : MonoBehaviour
 				{
 					if ( tutorialStep == 1 )
 					{
-						Vector3 _3 = TutorialArrow.transform.position;
-						_3.x = 0.35f;
-						TutorialArrow.transform.position = _3;
-						Vector3 _4 = TutorialArrow.transform.localScale;
-						_4.x = 0;
-						TutorialArrow.transform.localScale = _4;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.35f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.1f;
 					}
 					if ( tutorialStep == 3 )
 					{
-						Vector3 _5 = TutorialArrow.transform.position;
-						_5.x = 0.05f;
-						TutorialArrow.transform.position = _5;
-						Vector3 _6 = TutorialArrow.transform.localScale;
-						_6.x = -0.13f;
-						TutorialArrow.transform.localScale = _6;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.05f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.13f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.3f;
 					}
 					if ( tutorialStep == 4 )
@@ -996,9 +996,9 @@ public class ArxConstructor : MonoBehaviour
 			}
 			// The tutorial arrow's X scale is 0 or -0.13, which picks the direction it points.
 			// Positions and destinations are mirrored for the reversed view.
-			Vector3 _7 = mainCamera.transform.localEulerAngles;
-			_7.y = 180;
-			mainCamera.transform.localEulerAngles = _7;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 180;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.5f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds ( 0.2f );
@@ -1027,12 +1027,12 @@ public class ArxConstructor : MonoBehaviour
 			{
 				if ( tutorialGroup == 1 )
 				{
-					Vector3 _ = TutorialArrow.transform.localScale;
-					_.x = 0;
-					TutorialArrow.transform.localScale = _;
-					Vector3 _2 = TutorialArrow.transform.position;
-					_2.x = 0.34f;
-					TutorialArrow.transform.position = _2;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0;
+					TutorialArrow.transform.localScale = arrowScale;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.34f;
+					TutorialArrow.transform.position = arrowPosition;
 					arrowDestination = 0.25f;
 					TutorialTrigger.transform.position = new Vector3 ( 0.2836f, 0.4046f, -1.0f );
 				}
@@ -1040,22 +1040,22 @@ public class ArxConstructor : MonoBehaviour
 				{
 					if ( tutorialStep == 1 )
 					{
-						Vector3 _3 = TutorialArrow.transform.position;
-						_3.x = 0.56f;
-						TutorialArrow.transform.position = _3;
-						Vector3 _4 = TutorialArrow.transform.localScale;
-						_4.x = -0.13f;
-						TutorialArrow.transform.localScale = _4;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.56f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.13f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.8f;
 					}
 					if ( tutorialStep == 3 )
 					{
-						Vector3 _5 = TutorialArrow.transform.position;
-						_5.x = 0.9f;
-						TutorialArrow.transform.position = _5;
-						Vector3 _6 = TutorialArrow.transform.localScale;
-						_6.x = 0;
-						TutorialArrow.transform.localScale = _6;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.9f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.65f;
 					}
 					if ( tutorialStep == 4 )
@@ -1064,9 +1064,9 @@ public class ArxConstructor : MonoBehaviour
 					}
 				}
 			}
-			Vector3 _7 = mainCamera.transform.localEulerAngles;
-			_7.y = 0;
-			mainCamera.transform.localEulerAngles = _7;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 0;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds ( 0.2f );
@@ -1161,15 +1161,15 @@ public class ArxConstructor : MonoBehaviour
 			TutorialArrow.enabled = false;
 			if ( viewNormal )
 			{
-				Vector3 _ = TutorialArrow.transform.position;
-				_.x = 0.34f;
-				TutorialArrow.transform.position = _;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.34f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
 			else
 			{
-				Vector3 _2 = TutorialArrow.transform.position;
-				_2.x = 0.5f;
-				TutorialArrow.transform.position = _2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.5f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
 			if ( TutorialTrigger.enabled )
 			{
@@ -1196,9 +1196,9 @@ public class ArxConstructor : MonoBehaviour
 				// holds. arrowAnimating and arrow2Animating keep a second loop from starting for
 				// the same step.
 				float x = Mathf.Lerp ( arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor );
-				Vector3 _ = arrowTransform.position;
-				_.x = x;
-				arrowTransform.position = _;
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = x;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds ( 0.016f );
 			}
 			arrowAnimating = false;
@@ -1208,10 +1208,10 @@ public class ArxConstructor : MonoBehaviour
 			arrow2Animating = true;
 			while ( tutorialStep == 3 && isTutorialOn )
 			{
-				float x2 = Mathf.Lerp ( arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor );
-				Vector3 _2 = arrowTransform.position;
-				_2.x = x2;
-				arrowTransform.position = _2;
+				float x = Mathf.Lerp ( arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor );
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = x;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds ( 0.016f );
 			}
 			arrow2Animating = false;
@@ -1271,27 +1271,27 @@ public class ArxConstructor : MonoBehaviour
 			{
 				tutorialStep = 1;
 				tutorialText.texture = tutorialStep1;
-				Vector3 _ = TutorialArrow.transform.position;
-				_.y = 0.598f;
-				TutorialArrow.transform.position = _;
+				Vector3 position = TutorialArrow.transform.position;
+				position.y = 0.598f;
+				TutorialArrow.transform.position = position;
 				if ( viewNormal )
 				{
-					Vector3 _2 = TutorialArrow.transform.position;
-					_2.x = 0.34f;
-					TutorialArrow.transform.position = _2;
-					Vector3 _3 = TutorialArrow.transform.localScale;
-					_3.x = 0;
-					TutorialArrow.transform.localScale = _3;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.34f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.25f;
 				}
 				else
 				{
-					Vector3 _4 = TutorialArrow.transform.position;
-					_4.x = 0.5f;
-					TutorialArrow.transform.position = _4;
-					Vector3 _5 = TutorialArrow.transform.localScale;
-					_5.x = -0.13f;
-					TutorialArrow.transform.localScale = _5;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.5f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.13f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.65f;
 				}
 				if ( ! arrowAnimating )
@@ -1339,26 +1339,26 @@ public class ArxConstructor : MonoBehaviour
 		{
 			StartCoroutine ( Zoom () );
 		}
-		Vector3 _ = TutorialArrow.transform.position;
-		_.y = 0.465f;
-		TutorialArrow.transform.position = _;
+		Vector3 position = TutorialArrow.transform.position;
+		position.y = 0.465f;
+		TutorialArrow.transform.position = position;
 		if ( viewNormal )
 		{
-			Vector3 _2 = TutorialArrow.transform.position;
-			_2.x = 0.56f;
-			TutorialArrow.transform.position = _2;
-			Vector3 _3 = TutorialArrow.transform.localScale;
-			_3.x = 0;
-			TutorialArrow.transform.localScale = _3;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.56f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = 0;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		else
 		{
-			Vector3 _4 = TutorialArrow.transform.position;
-			_4.x = 0.45f;
-			TutorialArrow.transform.position = _4;
-			Vector3 _5 = TutorialArrow.transform.localScale;
-			_5.x = -0.13f;
-			TutorialArrow.transform.localScale = _5;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.45f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = -0.13f;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		if ( ! grenadeChambered )
 		{
@@ -1372,22 +1372,22 @@ public class ArxConstructor : MonoBehaviour
 				}
 				if ( viewNormal )
 				{
-					Vector3 _6 = TutorialArrow.transform.position;
-					_6.x = 0.56f;
-					TutorialArrow.transform.position = _6;
-					Vector3 _7 = TutorialArrow.transform.localScale;
-					_7.x = -0.13f;
-					TutorialArrow.transform.localScale = _7;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.56f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.13f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.8f;
 				}
 				else
 				{
-					Vector3 _8 = TutorialArrow.transform.position;
-					_8.x = 0.35f;
-					TutorialArrow.transform.position = _8;
-					Vector3 _9 = TutorialArrow.transform.localScale;
-					_9.x = 0;
-					TutorialArrow.transform.localScale = _9;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.35f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.1f;
 				}
 				TutorialArrow.enabled = true;
@@ -1419,16 +1419,16 @@ public class ArxConstructor : MonoBehaviour
 				tutorialText.texture = grenadeStep3;
 				if ( viewNormal )
 				{
-					Vector3 _10 = TutorialArrow.transform.position;
-					_10.x = 0.9f;
-					TutorialArrow.transform.position = _10;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.9f;
+					TutorialArrow.transform.position = arrowPosition;
 					arrowDestination = 0.65f;
 				}
 				else
 				{
-					Vector3 _11 = TutorialArrow.transform.position;
-					_11.x = 0.05f;
-					TutorialArrow.transform.position = _11;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.05f;
+					TutorialArrow.transform.position = arrowPosition;
 					arrowDestination = 0.3f;
 				}
 			}
@@ -1466,8 +1466,8 @@ public class ArxConstructor : MonoBehaviour
 		audio.PlayOneShot ( menuSound1 );
 		// Cycles 0 → 1 → 2 → 0. The switch sprite moves by 0.0625 in U per mode on both sides of
 		// the gun, and the indicator shows auto, semi and safe in that order.
-		int _ = fireMode;
-		if ( _ == 0 )
+		int mode = fireMode;
+		if ( mode == 0 )
 		{
 			fireMode = 1;
 			fireModeSwitch.renderer.material.SetTextureOffset ( "_MainTex", new Vector2 ( 0.0625f, 0f ) );
@@ -1476,7 +1476,7 @@ public class ArxConstructor : MonoBehaviour
 		}
 		else
 		{
-			if ( _ == 1 )
+			if ( mode == 1 )
 			{
 				fireMode = 2;
 				fireModeSwitch.renderer.material.SetTextureOffset ( "_MainTex", new Vector2 ( 0.125f, 0f ) );
@@ -1485,7 +1485,7 @@ public class ArxConstructor : MonoBehaviour
 			}
 			else
 			{
-				if ( _ == 2 )
+				if ( mode == 2 )
 				{
 					fireMode = 0;
 					fireModeSwitch.renderer.material.SetTextureOffset ( "_MainTex", new Vector2 ( 0f, 0f ) );
@@ -1782,27 +1782,27 @@ public class ArxConstructor : MonoBehaviour
 				{
 					tutorialStep = 1;
 					tutorialText.texture = tutorialStep1;
-					Vector3 _ = TutorialArrow.transform.position;
-					_.y = 0.598f;
-					TutorialArrow.transform.position = _;
+					Vector3 position = TutorialArrow.transform.position;
+					position.y = 0.598f;
+					TutorialArrow.transform.position = position;
 					if ( viewNormal )
 					{
-						Vector3 _2 = TutorialArrow.transform.position;
-						_2.x = 0.34f;
-						TutorialArrow.transform.position = _2;
-						Vector3 _3 = TutorialArrow.transform.localScale;
-						_3.x = 0;
-						TutorialArrow.transform.localScale = _3;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.34f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.25f;
 					}
 					else
 					{
-						Vector3 _4 = TutorialArrow.transform.position;
-						_4.x = 0.5f;
-						TutorialArrow.transform.position = _4;
-						Vector3 _5 = TutorialArrow.transform.localScale;
-						_5.x = -0.13f;
-						TutorialArrow.transform.localScale = _5;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.5f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.13f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.65f;
 					}
 					if ( isTutorialOn && ! arrowAnimating )
@@ -1864,22 +1864,22 @@ public class ArxConstructor : MonoBehaviour
 			}
 			if ( viewNormal )
 			{
-				Vector3 _ = TutorialArrow.transform.position;
-				_.x = 0.9f;
-				TutorialArrow.transform.position = _;
-				Vector3 _2 = TutorialArrow.transform.localScale;
-				_2.x = 0;
-				TutorialArrow.transform.localScale = _2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.9f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.65f;
 			}
 			else
 			{
-				Vector3 _3 = TutorialArrow.transform.position;
-				_3.x = 0.05f;
-				TutorialArrow.transform.position = _3;
-				Vector3 _4 = TutorialArrow.transform.localScale;
-				_4.x = -0.13f;
-				TutorialArrow.transform.localScale = _4;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.05f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = -0.13f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.3f;
 			}
 			if ( isTutorialOn && ! arrow2Animating )
@@ -2135,22 +2135,22 @@ public class ArxConstructor : MonoBehaviour
 			tutorialText.texture = grenadeStep1;
 			if ( viewNormal )
 			{
-				Vector3 _ = TutorialArrow.transform.position;
-				_.x = 0.56f;
-				TutorialArrow.transform.position = _;
-				Vector3 _2 = TutorialArrow.transform.localScale;
-				_2.x = -0.13f;
-				TutorialArrow.transform.localScale = _2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.56f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = -0.13f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.8f;
 			}
 			else
 			{
-				Vector3 _3 = TutorialArrow.transform.position;
-				_3.x = 0.35f;
-				TutorialArrow.transform.position = _3;
-				Vector3 _4 = TutorialArrow.transform.localScale;
-				_4.x = 0;
-				TutorialArrow.transform.localScale = _4;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.35f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.1f;
 			}
 			TutorialArrow.enabled = true;
@@ -2164,50 +2164,50 @@ public class ArxConstructor : MonoBehaviour
 	public virtual IEnumerator EjectShell ()
 	{
 		GameObject ejectedShell = null;
-		int _ = ejectShellReference;
-		if ( _ == 1 )
+		int shellReference = ejectShellReference;
+		if ( shellReference == 1 )
 		{
 			ejectedShell = shell1;
 		}
 		else
 		{
-			if ( _ == 2 )
+			if ( shellReference == 2 )
 			{
 				ejectedShell = shell2;
 			}
 			else
 			{
-				if ( _ == 3 )
+				if ( shellReference == 3 )
 				{
 					ejectedShell = shell3;
 				}
 				else
 				{
-					if ( _ == 4 )
+					if ( shellReference == 4 )
 					{
 						ejectedShell = shell4;
 					}
 					else
 					{
-						if ( _ == 5 )
+						if ( shellReference == 5 )
 						{
 							ejectedShell = shell5;
 						}
 						else
 						{
-							if ( _ == 6 )
+							if ( shellReference == 6 )
 							{
 								ejectedShell = shell6;
 							}
 							else
 							{
-								if ( _ == 7 )
+								if ( shellReference == 7 )
 								{
 									ejectedShell = shell7;
 								}
 								else
 								{
-									if ( _ == 8 )
+									if ( shellReference == 8 )
 									{
 										ejectedShell = shell8;
 									}
@@ -2305,14 +2305,14 @@ public class ArxConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateClip ()
 	{
-		int _ = ammo;
-		if ( _ == 0 )
+		int remaining = ammo;
+		if ( remaining == 0 )
 		{
 			clipIndicator.texture = ammo0;
 		}
 		else
 		{
-			if ( _ == 1 )
+			if ( remaining == 1 )
 			{
 				clipIndicator.texture = ammo1;
 				// With unlimited ammo, the count snaps back to 30 when it reaches 1. The indicator
@@ -2324,175 +2324,175 @@ public class ArxConstructor : MonoBehaviour
 			}
 			else
 			{
-				if ( _ == 2 )
+				if ( remaining == 2 )
 				{
 					clipIndicator.texture = ammo2;
 				}
 				else
 				{
-					if ( _ == 3 )
+					if ( remaining == 3 )
 					{
 						clipIndicator.texture = ammo3;
 					}
 					else
 					{
-						if ( _ == 4 )
+						if ( remaining == 4 )
 						{
 							clipIndicator.texture = ammo4;
 						}
 						else
 						{
-							if ( _ == 5 )
+							if ( remaining == 5 )
 							{
 								clipIndicator.texture = ammo5;
 							}
 							else
 							{
-								if ( _ == 6 )
+								if ( remaining == 6 )
 								{
 									clipIndicator.texture = ammo6;
 								}
 								else
 								{
-									if ( _ == 7 )
+									if ( remaining == 7 )
 									{
 										clipIndicator.texture = ammo7;
 									}
 									else
 									{
-										if ( _ == 8 )
+										if ( remaining == 8 )
 										{
 											clipIndicator.texture = ammo8;
 										}
 										else
 										{
-											if ( _ == 9 )
+											if ( remaining == 9 )
 											{
 												clipIndicator.texture = ammo9;
 											}
 											else
 											{
-												if ( _ == 10 )
+												if ( remaining == 10 )
 												{
 													clipIndicator.texture = ammo10;
 												}
 												else
 												{
-													if ( _ == 11 )
+													if ( remaining == 11 )
 													{
 														clipIndicator.texture = ammo11;
 													}
 													else
 													{
-														if ( _ == 12 )
+														if ( remaining == 12 )
 														{
 															clipIndicator.texture = ammo12;
 														}
 														else
 														{
-															if ( _ == 13 )
+															if ( remaining == 13 )
 															{
 																clipIndicator.texture = ammo13;
 															}
 															else
 															{
-																if ( _ == 14 )
+																if ( remaining == 14 )
 																{
 																	clipIndicator.texture = ammo14;
 																}
 																else
 																{
-																	if ( _ == 15 )
+																	if ( remaining == 15 )
 																	{
 																		clipIndicator.texture = ammo15;
 																	}
 																	else
 																	{
-																		if ( _ == 16 )
+																		if ( remaining == 16 )
 																		{
 																			clipIndicator.texture = ammo16;
 																		}
 																		else
 																		{
-																			if ( _ == 17 )
+																			if ( remaining == 17 )
 																			{
 																				clipIndicator.texture = ammo17;
 																			}
 																			else
 																			{
-																				if ( _ == 18 )
+																				if ( remaining == 18 )
 																				{
 																					clipIndicator.texture = ammo18;
 																				}
 																				else
 																				{
-																					if ( _ == 19 )
+																					if ( remaining == 19 )
 																					{
 																						clipIndicator.texture = ammo19;
 																					}
 																					else
 																					{
-																						if ( _ == 20 )
+																						if ( remaining == 20 )
 																						{
 																							clipIndicator.texture = ammo20;
 																						}
 																						else
 																						{
-																							if ( _ == 21 )
+																							if ( remaining == 21 )
 																							{
 																								clipIndicator.texture = ammo21;
 																							}
 																							else
 																							{
-																								if ( _ == 22 )
+																								if ( remaining == 22 )
 																								{
 																									clipIndicator.texture = ammo22;
 																								}
 																								else
 																								{
-																									if ( _ == 23 )
+																									if ( remaining == 23 )
 																									{
 																										clipIndicator.texture = ammo23;
 																									}
 																									else
 																									{
-																										if ( _ == 24 )
+																										if ( remaining == 24 )
 																										{
 																											clipIndicator.texture = ammo24;
 																										}
 																										else
 																										{
-																											if ( _ == 25 )
+																											if ( remaining == 25 )
 																											{
 																												clipIndicator.texture = ammo25;
 																											}
 																											else
 																											{
-																												if ( _ == 26 )
+																												if ( remaining == 26 )
 																												{
 																													clipIndicator.texture = ammo26;
 																												}
 																												else
 																												{
-																													if ( _ == 27 )
+																													if ( remaining == 27 )
 																													{
 																														clipIndicator.texture = ammo27;
 																													}
 																													else
 																													{
-																														if ( _ == 28 )
+																														if ( remaining == 28 )
 																														{
 																															clipIndicator.texture = ammo28;
 																														}
 																														else
 																														{
-																															if ( _ == 29 )
+																															if ( remaining == 29 )
 																															{
 																																clipIndicator.texture = ammo29;
 																															}
 																															else
 																															{
-																																if ( _ == 30 )
+																																if ( remaining == 30 )
 																																{
 																																	clipIndicator.texture = ammo30;
 																																}
@@ -2555,50 +2555,50 @@ public class ArxConstructor : MonoBehaviour
 		// Live rounds share ejectShellReference with spent shells. Racking and firing both advance
 		// the same 1..8 cycle.
 		GameObject ejectedShell = null;
-		int _ = ejectShellReference;
-		if ( _ == 1 )
+		int shellReference = ejectShellReference;
+		if ( shellReference == 1 )
 		{
 			ejectedShell = bullet1;
 		}
 		else
 		{
-			if ( _ == 2 )
+			if ( shellReference == 2 )
 			{
 				ejectedShell = bullet2;
 			}
 			else
 			{
-				if ( _ == 3 )
+				if ( shellReference == 3 )
 				{
 					ejectedShell = bullet3;
 				}
 				else
 				{
-					if ( _ == 4 )
+					if ( shellReference == 4 )
 					{
 						ejectedShell = bullet4;
 					}
 					else
 					{
-						if ( _ == 5 )
+						if ( shellReference == 5 )
 						{
 							ejectedShell = bullet5;
 						}
 						else
 						{
-							if ( _ == 6 )
+							if ( shellReference == 6 )
 							{
 								ejectedShell = bullet6;
 							}
 							else
 							{
-								if ( _ == 7 )
+								if ( shellReference == 7 )
 								{
 									ejectedShell = bullet7;
 								}
 								else
 								{
-									if ( _ == 8 )
+									if ( shellReference == 8 )
 									{
 										ejectedShell = bullet8;
 									}
@@ -2676,9 +2676,9 @@ public class ArxConstructor : MonoBehaviour
 				// still updates and still drives the cocking check in Update.
 				if ( ! ( slideCalc <= -0.191f ) && ! ( slideCalc >= -0.091f ) )
 				{
-					Vector3 _ = slide.transform.position;
-					_.x = slideCalc;
-					slide.transform.position = _;
+					Vector3 slidePosition = slide.transform.position;
+					slidePosition.x = slideCalc;
+					slide.transform.position = slidePosition;
 				}
 				userSliding = true;
 			}
@@ -2715,9 +2715,9 @@ public class ArxConstructor : MonoBehaviour
 					if ( ammoControlOffset <= 0 )
 					{
 						float y = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 _ = ammoTransform.localPosition;
-						_.y = y;
-						ammoTransform.localPosition = _;
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = y;
+						ammoTransform.localPosition = ammoPosition;
 					}
 					// Pulling more than 0.25 scaled units detaches the magazine and empties it.
 					// Ammo already in the chamber is untouched.
@@ -2732,10 +2732,10 @@ public class ArxConstructor : MonoBehaviour
 				{
 					if ( ammoOnscreen )
 					{
-						float y2 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 _2 = ammoTransform.localPosition;
-						_2.y = y2;
-						ammoTransform.localPosition = _2;
+						float y = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = y;
+						ammoTransform.localPosition = ammoPosition;
 					}
 					if ( newAmmoOnScreen )
 					{
@@ -2743,13 +2743,13 @@ public class ArxConstructor : MonoBehaviour
 						// The new magazine tilts with its height. For example, y = -1.0 gives a z
 						// angle of (-1.0 + 0.7) * 10 = -3 degrees.
 						float z = ( ammoTransform.localPosition.y + 0.7f ) * 10;
-						Vector3 _3 = ammoTransform.localEulerAngles;
-						_3.z = z;
-						ammoTransform.localEulerAngles = _3;
-						Vector3 pos = ammoTransform.localPosition;
+						Vector3 ammoAngles = ammoTransform.localEulerAngles;
+						ammoAngles.z = z;
+						ammoTransform.localEulerAngles = ammoAngles;
+						Vector3 ammoPosition = ammoTransform.localPosition;
 						// A new magazine locks in only inside the box x in (-1.98, -1.112), y in
 						// (-1.07, -0.71), in local units.
-						if ( ! ( pos.x <= -1.98f ) && ! ( pos.x >= -1.112f ) && ! ( pos.y >= -0.71f ) && ! ( pos.y <= -1.07f ) && ! ammoAttached )
+						if ( ! ( ammoPosition.x <= -1.98f ) && ! ( ammoPosition.x >= -1.112f ) && ! ( ammoPosition.y >= -0.71f ) && ! ( ammoPosition.y <= -1.07f ) && ! ammoAttached )
 						{
 							audio.PlayOneShot ( reload2 );
 							gunBody.animation.Play ( "InsertClip" );
@@ -2783,9 +2783,9 @@ public class ArxConstructor : MonoBehaviour
 				// while a grenade is in flight.
 				if ( ! ( GrenadeSlideCalc <= 0.164f ) && ! ( GrenadeSlideCalc >= 0.24f ) && ! firingGrenade )
 				{
-					Vector3 _4 = grenadeSlide.transform.position;
-					_4.x = GrenadeSlideCalc;
-					grenadeSlide.transform.position = _4;
+					Vector3 grenadeSlidePosition = grenadeSlide.transform.position;
+					grenadeSlidePosition.x = GrenadeSlideCalc;
+					grenadeSlide.transform.position = grenadeSlidePosition;
 				}
 				// Beyond 0.23 the slide counts as fully open and snaps to 0.239. A grenade can
 				// only be loaded from this state.
@@ -2796,9 +2796,9 @@ public class ArxConstructor : MonoBehaviour
 						audio.PlayOneShot ( grenadeSlideOpenSound );
 						grenadeSlideOpen = true;
 						grenadeSlideOpenFull = true;
-						Vector3 _5 = grenadeSlide.transform.position;
-						_5.x = 0.239f;
-						grenadeSlide.transform.position = _5;
+						Vector3 grenadeSlidePosition = grenadeSlide.transform.position;
+						grenadeSlidePosition.x = 0.239f;
+						grenadeSlide.transform.position = grenadeSlidePosition;
 						if ( tutorialGroup == 2 && isTutorialOn && ! grenadeChambered )
 						{
 							tutorialStep = 2;
@@ -2829,22 +2829,22 @@ public class ArxConstructor : MonoBehaviour
 						}
 						if ( viewNormal )
 						{
-							Vector3 _6 = TutorialArrow.transform.position;
-							_6.x = 0.9f;
-							TutorialArrow.transform.position = _6;
-							Vector3 _7 = TutorialArrow.transform.localScale;
-							_7.x = 0;
-							TutorialArrow.transform.localScale = _7;
+							Vector3 arrowPosition = TutorialArrow.transform.position;
+							arrowPosition.x = 0.9f;
+							TutorialArrow.transform.position = arrowPosition;
+							Vector3 arrowScale = TutorialArrow.transform.localScale;
+							arrowScale.x = 0;
+							TutorialArrow.transform.localScale = arrowScale;
 							arrowDestination = 0.65f;
 						}
 						else
 						{
-							Vector3 _8 = TutorialArrow.transform.position;
-							_8.x = 0.05f;
-							TutorialArrow.transform.position = _8;
-							Vector3 _9 = TutorialArrow.transform.localScale;
-							_9.x = -0.13f;
-							TutorialArrow.transform.localScale = _9;
+							Vector3 arrowPosition = TutorialArrow.transform.position;
+							arrowPosition.x = 0.05f;
+							TutorialArrow.transform.position = arrowPosition;
+							Vector3 arrowScale = TutorialArrow.transform.localScale;
+							arrowScale.x = -0.13f;
+							TutorialArrow.transform.localScale = arrowScale;
 							arrowDestination = 0.3f;
 						}
 						if ( ! arrow2Animating )
@@ -2860,9 +2860,9 @@ public class ArxConstructor : MonoBehaviour
 				{
 					grenadeSlideOpen = false;
 					grenadeSlideClosedFull = true;
-					Vector3 _10 = grenadeSlide.transform.position;
-					_10.x = 0.165f;
-					grenadeSlide.transform.position = _10;
+					Vector3 grenadeSlidePosition = grenadeSlide.transform.position;
+					grenadeSlidePosition.x = 0.165f;
+					grenadeSlide.transform.position = grenadeSlidePosition;
 					audio.PlayOneShot ( grenadeSlideCloseSound );
 					if ( tutorialGroup == 2 && isTutorialOn && grenadeChambered )
 					{
@@ -2899,22 +2899,22 @@ public class ArxConstructor : MonoBehaviour
 						}
 						if ( viewNormal )
 						{
-							Vector3 _11 = TutorialArrow.transform.position;
-							_11.x = 0.56f;
-							TutorialArrow.transform.position = _11;
-							Vector3 _12 = TutorialArrow.transform.localScale;
-							_12.x = -0.13f;
-							TutorialArrow.transform.localScale = _12;
+							Vector3 arrowPosition = TutorialArrow.transform.position;
+							arrowPosition.x = 0.56f;
+							TutorialArrow.transform.position = arrowPosition;
+							Vector3 arrowScale = TutorialArrow.transform.localScale;
+							arrowScale.x = -0.13f;
+							TutorialArrow.transform.localScale = arrowScale;
 							arrowDestination = 0.8f;
 						}
 						else
 						{
-							Vector3 _13 = TutorialArrow.transform.position;
-							_13.x = 0.35f;
-							TutorialArrow.transform.position = _13;
-							Vector3 _14 = TutorialArrow.transform.localScale;
-							_14.x = 0;
-							TutorialArrow.transform.localScale = _14;
+							Vector3 arrowPosition = TutorialArrow.transform.position;
+							arrowPosition.x = 0.35f;
+							TutorialArrow.transform.position = arrowPosition;
+							Vector3 arrowScale = TutorialArrow.transform.localScale;
+							arrowScale.x = 0;
+							TutorialArrow.transform.localScale = arrowScale;
 							arrowDestination = 0.1f;
 						}
 						if ( ! arrowAnimating )
@@ -2929,39 +2929,39 @@ public class ArxConstructor : MonoBehaviour
 
 	public virtual IEnumerator FadeIn ( GUITexture fadeIn )
 	{
-		Color _ = fadeIn.color;
-		_.a = 0f;
-		fadeIn.color = _;
+		Color startColor = fadeIn.color;
+		startColor.a = 0f;
+		fadeIn.color = startColor;
 		fadeIn.enabled = true;
 		// Fades in over 20 frames, 0 to 0.5 alpha in steps of 0.025. 0.5 is the full visible alpha
 		// used for these overlays.
 		for ( float i = 0; i < 0.5f; i += 0.025f )
 		{
-			Color _2 = fadeIn.color;
-			_2.a = i;
-			fadeIn.color = _2;
+			Color stepColor = fadeIn.color;
+			stepColor.a = i;
+			fadeIn.color = stepColor;
 			yield return null;
 		}
-		Color _3 = fadeIn.color;
-		_3.a = 0.5f;
-		fadeIn.color = _3;
+		Color endColor = fadeIn.color;
+		endColor.a = 0.5f;
+		fadeIn.color = endColor;
 	}
 
 	public virtual IEnumerator FadeOut ( GUITexture fadeOut )
 	{
 		for ( float i = 0.5f; i > 0; i -= 0.025f )
 		{
-			Color _ = fadeOut.color;
-			_.a = i;
-			fadeOut.color = _;
+			Color stepColor = fadeOut.color;
+			stepColor.a = i;
+			fadeOut.color = stepColor;
 			yield return null;
 		}
 		// Alpha is reset to 0.5 after disabling, so a plain enable later shows the overlay
 		// normally.
 		fadeOut.enabled = false;
-		Color _2 = fadeOut.color;
-		_2.a = 0.5f;
-		fadeOut.color = _2;
+		Color endColor = fadeOut.color;
+		endColor.a = 0.5f;
+		fadeOut.color = endColor;
 	}
 
 	public virtual void Main ()

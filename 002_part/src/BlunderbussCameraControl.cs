@@ -43,24 +43,24 @@ public class BlunderbussCameraControl : MonoBehaviour
     {
         if (zoomedIn)
         {
-            Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-            Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+            Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Scaling by the larger axis magnitude makes speed grow with stick deflection, so a
             // half-pushed stick moves at a quarter speed.
-            vector = vector * (float)speed * ((vector2.x <= vector2.y) ? vector2.y : vector2.x);
-            vector *= Time.deltaTime;
-            transform.position += vector * thumbstickDirection;
+            direction = direction * (float)speed * ((axes.x <= axes.y) ? axes.y : axes.x);
+            direction *= Time.deltaTime;
+            transform.position += direction * thumbstickDirection;
             // X is clamped before Y because the Y floor depends on the already clamped X.
             float x = Mathf.Clamp(transform.position.x, -0.222f, 0.231f);
-            Vector3 vector3 = transform.position;
-            vector3.x = x;
-            transform.position = vector3;
+            Vector3 position = transform.position;
+            position.x = x;
+            transform.position = position;
             // The lower Y bound rises with X: at the left edge (x = -0.222) the floor is 0.33, at
             // the right edge (x = 0.231) it is about 0.481, so Y is clamped into a sloped band.
-            float num3 = Mathf.Clamp(transform.position.y, 0.33f + (transform.position.x + 0.222f) / 3f, 0.488f);
-            Vector3 vector4 = transform.position;
-            vector4.y = num3;
-            transform.position = vector4;
+            float y = Mathf.Clamp(transform.position.y, 0.33f + (transform.position.x + 0.222f) / 3f, 0.488f);
+            position = transform.position;
+            position.y = y;
+            transform.position = position;
         }
     }
 

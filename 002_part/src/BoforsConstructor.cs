@@ -456,8 +456,8 @@ public class BoforsConstructor : MonoBehaviour
 	{
 		// When the app pauses, the analytics session ends but may continue if the app resumes
 		// within 120 s. When it resumes, a session is started.
-		bool flag = true;
-		if (paused == flag)
+		bool pausedState = true;
+		if (paused == pausedState)
 		{
 			FlurryAndroid.setContinueSessionMillis(120000L);
 			FlurryAndroid.onEndSession();
@@ -586,7 +586,7 @@ public class BoforsConstructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool expectedSliding = true;
 		if (!zoomedIn)
 		{
 			if (!zoomedOut)
@@ -612,23 +612,23 @@ public class BoforsConstructor : MonoBehaviour
 							if (!(tiltAngle <= 250f))
 							{
 								float z = Mathf.Lerp(tiltAngle, 360f, Time.deltaTime * 15f / slowMoFactor);
-								Vector3 localEulerAngles = gunBodyTransform.localEulerAngles;
-								localEulerAngles.z = z;
-								gunBodyTransform.localEulerAngles = localEulerAngles;
+								Vector3 bodyAngles = gunBodyTransform.localEulerAngles;
+								bodyAngles.z = z;
+								gunBodyTransform.localEulerAngles = bodyAngles;
 							}
 							else
 							{
-								float z3 = Mathf.Lerp(tiltAngle, 0f, Time.deltaTime * 15f / slowMoFactor);
-								Vector3 localEulerAngles2 = gunBodyTransform.localEulerAngles;
-								localEulerAngles2.z = z3;
-								gunBodyTransform.localEulerAngles = localEulerAngles2;
+								float z = Mathf.Lerp(tiltAngle, 0f, Time.deltaTime * 15f / slowMoFactor);
+								Vector3 bodyAngles = gunBodyTransform.localEulerAngles;
+								bodyAngles.z = z;
+								gunBodyTransform.localEulerAngles = bodyAngles;
 							}
 						}
 						else
 						{
-							Vector3 localEulerAngles3 = gunBodyTransform.localEulerAngles;
-							localEulerAngles3.z = 0f;
-							gunBodyTransform.localEulerAngles = localEulerAngles3;
+							Vector3 bodyAngles = gunBodyTransform.localEulerAngles;
+							bodyAngles.z = 0f;
+							gunBodyTransform.localEulerAngles = bodyAngles;
 						}
 					}
 				}
@@ -711,7 +711,7 @@ public class BoforsConstructor : MonoBehaviour
 				GUIFireButton.guiTexture.texture = (Texture)fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == expectedSliding)
 					{
 						// slideCalc is negative while pulled, so 0 to -0.08 maps to a release
 						// volume of 0..1. Example: slideCalc -0.04 gives volume 0.5.
@@ -803,12 +803,12 @@ public class BoforsConstructor : MonoBehaviour
 				cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
 			}
 			GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
-			float i2 = 9f;
-			while (i2 < 18f)
+			float i = 9f;
+			while (i < 18f)
 			{
-				mainCamera.fieldOfView = i2;
+				mainCamera.fieldOfView = i;
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
-				i2 += 1f;
+				i += 1f;
 			}
 			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
@@ -985,15 +985,15 @@ public class BoforsConstructor : MonoBehaviour
 			((Component)followIndicator).guiTexture.texture = (Texture)followNO;
 			if (viewNormal)
 			{
-				Vector3 localEulerAngles = ((Component)mainCamera).transform.localEulerAngles;
-				localEulerAngles.y = 0f;
-				((Component)mainCamera).transform.localEulerAngles = localEulerAngles;
+				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				cameraAngles.y = 0f;
+				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 localEulerAngles2 = ((Component)mainCamera).transform.localEulerAngles;
-				localEulerAngles2.y = 180f;
-				((Component)mainCamera).transform.localEulerAngles = localEulerAngles2;
+				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				cameraAngles.y = 180f;
+				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 			}
 			((Component)this).audio.PlayOneShot(menuSound1);
 			for (int j = 0; j < ((Component)fireGrenadeParent).transform.childCount; j++)
@@ -1018,16 +1018,16 @@ public class BoforsConstructor : MonoBehaviour
 				if (viewNormal)
 				{
 					grenadeFollowOffset = 1.188f;
-					Vector3 localEulerAngles3 = ((Component)mainCamera).transform.localEulerAngles;
-					localEulerAngles3.y = 58f;
-					((Component)mainCamera).transform.localEulerAngles = localEulerAngles3;
+					Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+					cameraAngles.y = 58f;
+					((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 				}
 				else
 				{
 					grenadeFollowOffset = 1.188f;
-					Vector3 localEulerAngles4 = ((Component)mainCamera).transform.localEulerAngles;
-					localEulerAngles4.y = 120f;
-					((Component)mainCamera).transform.localEulerAngles = localEulerAngles4;
+					Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+					cameraAngles.y = 120f;
+					((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 				}
 			}
 			((Component)this).audio.PlayOneShot(menuSound2);
@@ -1085,15 +1085,15 @@ public class BoforsConstructor : MonoBehaviour
 			// on the other.
 			if (!cameraHasFollowed)
 			{
-				Vector3 localEulerAngles = ((Component)mainCamera).transform.localEulerAngles;
-				localEulerAngles.y = 180f;
-				((Component)mainCamera).transform.localEulerAngles = localEulerAngles;
+				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				cameraAngles.y = 180f;
+				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 localEulerAngles2 = ((Component)mainCamera).transform.localEulerAngles;
-				localEulerAngles2.y = 120f;
-				((Component)mainCamera).transform.localEulerAngles = localEulerAngles2;
+				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				cameraAngles.y = 120f;
+				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 				grenadeFollowOffset = 1.188f;
 			}
 			viewDifferentOffset = 3.35f;
@@ -1122,15 +1122,15 @@ public class BoforsConstructor : MonoBehaviour
 		}
 		if (!cameraHasFollowed)
 		{
-			Vector3 localEulerAngles3 = ((Component)mainCamera).transform.localEulerAngles;
-			localEulerAngles3.y = 0f;
-			((Component)mainCamera).transform.localEulerAngles = localEulerAngles3;
+			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			cameraAngles.y = 0f;
+			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 		}
 		else
 		{
-			Vector3 localEulerAngles4 = ((Component)mainCamera).transform.localEulerAngles;
-			localEulerAngles4.y = 58f;
-			((Component)mainCamera).transform.localEulerAngles = localEulerAngles4;
+			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			cameraAngles.y = 58f;
+			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
 			grenadeFollowOffset = 1.188f;
 		}
 		viewDifferentOffset = 0f;
@@ -1255,9 +1255,9 @@ public class BoforsConstructor : MonoBehaviour
 			while (tutorialStep == 1 && isTutorialOn)
 			{
 				float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position = arrowTransform.position;
-				position.x = arrowX;
-				arrowTransform.position = position;
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -1267,10 +1267,10 @@ public class BoforsConstructor : MonoBehaviour
 			arrowAnimating = true;
 			while (tutorialStep == 8 && isTutorialOn)
 			{
-				float arrowX2 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position2 = arrowTransform.position;
-				position2.x = arrowX2;
-				arrowTransform.position = position2;
+				float arrowX = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = arrowX;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -1288,9 +1288,9 @@ public class BoforsConstructor : MonoBehaviour
 			while (tutorialStep == 4 && isTutorialOn)
 			{
 				float arrowY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position = arrowTransformVertical.position;
-				position.y = arrowY;
-				arrowTransformVertical.position = position;
+				Vector3 arrowPosition = arrowTransformVertical.position;
+				arrowPosition.y = arrowY;
+				arrowTransformVertical.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimatingVertical = false;
@@ -1300,10 +1300,10 @@ public class BoforsConstructor : MonoBehaviour
 			arrowAnimatingVertical = true;
 			while (tutorialStep == 5 && isTutorialOn)
 			{
-				float arrowY2 = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position2 = arrowTransformVertical.position;
-				position2.y = arrowY2;
-				arrowTransformVertical.position = position2;
+				float arrowY = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 arrowPosition = arrowTransformVertical.position;
+				arrowPosition.y = arrowY;
+				arrowTransformVertical.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimatingVertical = false;
@@ -1743,9 +1743,9 @@ public class BoforsConstructor : MonoBehaviour
 			if (!(tiltControlAdjustedOffset <= -20f) && !(tiltControlAdjustedOffset >= 10f))
 			{
 				float tiltAngle = tiltControlAdjustedOffset;
-				Vector3 localEulerAngles = gunBodyTransform.localEulerAngles;
-				localEulerAngles.z = tiltAngle;
-				gunBodyTransform.localEulerAngles = localEulerAngles;
+				Vector3 bodyAngles = gunBodyTransform.localEulerAngles;
+				bodyAngles.z = tiltAngle;
+				gunBodyTransform.localEulerAngles = bodyAngles;
 			}
 		}
 	}
@@ -1782,24 +1782,24 @@ public class BoforsConstructor : MonoBehaviour
 
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color color = fadeIn.color;
-		color.a = 0f;
-		fadeIn.color = color;
+		Color startColor = fadeIn.color;
+		startColor.a = 0f;
+		fadeIn.color = startColor;
 		((Behaviour)fadeIn.guiTexture).enabled = true;
 		float i = 0f;
 		// Alpha rises by 0.025 per frame up to 0.5, so the fade takes 20 frames. FadeOut disables
 		// the texture and then restores alpha to 0.5, ready for the next fade-in.
 		while (i < 0.5f)
 		{
-			Color color3 = fadeIn.color;
-			color3.a = i;
-			fadeIn.color = color3;
+			Color stepColor = fadeIn.color;
+			stepColor.a = i;
+			fadeIn.color = stepColor;
 			yield return null;
 			i += 0.025f;
 		}
-		Color color5 = fadeIn.color;
-		color5.a = 0.5f;
-		fadeIn.color = color5;
+		Color endColor = fadeIn.color;
+		endColor.a = 0.5f;
+		fadeIn.color = endColor;
 	}
 
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
@@ -1807,16 +1807,16 @@ public class BoforsConstructor : MonoBehaviour
 		float i = 0.5f;
 		while (i > 0f)
 		{
-			Color color = fadeOut.color;
-			color.a = i;
-			fadeOut.color = color;
+			Color stepColor = fadeOut.color;
+			stepColor.a = i;
+			fadeOut.color = stepColor;
 			yield return null;
 			i -= 0.025f;
 		}
 		((Behaviour)fadeOut.guiTexture).enabled = false;
-		Color color3 = fadeOut.color;
-		color3.a = 0.5f;
-		fadeOut.color = color3;
+		Color endColor = fadeOut.color;
+		endColor.a = 0.5f;
+		fadeOut.color = endColor;
 	}
 
 	/// <summary>

@@ -434,11 +434,11 @@ public class BrenConstructor : MonoBehaviour {
 		myAccelerometer2 = Input.acceleration.y*0.1F + myAccelerometer2*0.9f;
 		myAccelerometer3 = Input.acceleration.z*0.1F + myAccelerometer3*0.9f;
 		
-		float x = Input.acceleration.x - myAccelerometer1; 
-		float y = Input.acceleration.y - myAccelerometer2;  
-		float z = Input.acceleration.z - myAccelerometer3; 
+		float deltaX = Input.acceleration.x - myAccelerometer1; 
+		float deltaY = Input.acceleration.y - myAccelerometer2;  
+		float deltaZ = Input.acceleration.z - myAccelerometer3; 
 		
-		float deltaAcceleration = Mathf.Sqrt(x * x + y * y + z * z);
+		float deltaAcceleration = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		
 		// A jolt of 2.2 or more fires one shot, with a 0.5 s debounce on Time.time. Time.time is
 		// scaled, so in slow motion the debounce lasts 2 real seconds.

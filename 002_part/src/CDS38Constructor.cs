@@ -228,8 +228,8 @@ public class CDS38Constructor : MonoBehaviour {
 
 
     public virtual void OnApplicationPause(bool paused) {
-        bool a = true;
-        if(paused == a) {
+        bool pausedState = true;
+        if(paused == pausedState) {
             // The session carries over if the app resumes within 120000 ms (2 minutes).
             FlurryAndroid.setContinueSessionMillis(120000);
             FlurryAndroid.onEndSession();
@@ -491,8 +491,8 @@ public class CDS38Constructor : MonoBehaviour {
         // This is the size of the jerk, meaning how far the raw reading is from the filtered
         // value. A value of 2.2 or more counts as a shake. Separate shakes must be more than 0.5 s
         // apart, measured against lastTime.
-        float pow1 = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
-        if(pow1 >= 2.2f) {
+        float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+        if(shakeMagnitude >= 2.2f) {
             if(Time.time > lastTime + 0.5f) {
                 // If the cylinder is open, a shake closes it through Reload instead of firing.
                 if(chamberOut == true) {
@@ -515,7 +515,7 @@ public class CDS38Constructor : MonoBehaviour {
 
 
     public void Update () {
-        bool boo = true;
+        bool expectedSliding = true;
         // Opening the cylinder and tipping the device so the muzzle points up, relative to the
         // current view side, dumps the shells. This doesn't happen while a bullet drag is still
         // settling (slidingBullets) or an unload is already running.
@@ -539,10 +539,10 @@ public class CDS38Constructor : MonoBehaviour {
             // When zoomed in, only z follows the view-side offset, so the x and y set by the zoom
             // coroutine are kept.
             if(mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset) {
-                float _calc = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
-                Vector3 _currentPosition = cameraTransform.position;
-                _currentPosition.z = _calc;
-                cameraTransform.position = _currentPosition;
+                float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
+                Vector3 cameraPosition = cameraTransform.position;
+                cameraPosition.z = z;
+                cameraTransform.position = cameraPosition;
             }
         }
         if(Input.GetKeyUp(KeyCode.Escape) && firstTouch) {
@@ -594,7 +594,7 @@ public class CDS38Constructor : MonoBehaviour {
                 cameraControlScript.SetNavigate(true);
                 GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
                 if(isSettingsMenu == false) {
-                    if(userSliding == boo) {
+                    if(userSliding == expectedSliding) {
                         // Dragging further back gives a negative slideCalc, and this turns it into
                         // a release volume. The drag is clamped to 0..0.08 and scaled to 0..1, so
                         // a drag of -0.04 plays at volume 0.5.
@@ -655,16 +655,16 @@ public class CDS38Constructor : MonoBehaviour {
                 // After a shot has finished, the trigger x and hammer z angle go back to the
                 // values cached at Start.
                 if(justFiredLol) {
-                    Vector3 _currentPosition = trigger.transform.localPosition;
-                    _currentPosition.x = localTriggerReturnPosition;
-                    trigger.transform.localPosition = _currentPosition;
+                    Vector3 triggerPosition = trigger.transform.localPosition;
+                    triggerPosition.x = localTriggerReturnPosition;
+                    trigger.transform.localPosition = triggerPosition;
                     object _pos = hammerReturnPosition;
-                    Vector3 _currentAngle = hammer.transform.localEulerAngles;
+                    Vector3 hammerAngles = hammer.transform.localEulerAngles;
                     // hammerReturnPosition is held as object, and this cast only works because
                     // cacheReturnPosition boxed a float into it. Storing any other type there
                     // would throw here.
-                    _currentAngle.z = (float)_pos;
-                    hammer.transform.localEulerAngles = _currentAngle;
+                    hammerAngles.z = (float)_pos;
+                    hammer.transform.localEulerAngles = hammerAngles;
                 }
                 canSlideTrigger = true;
             }
@@ -716,12 +716,12 @@ public class CDS38Constructor : MonoBehaviour {
             // This leaves the silencer's zoomed-out view. The field of view steps down 1 per frame
             // from 27.75 while above 19, covering 27.75 to 19.75 in 9 frames, then settles at
             // 18.25.
-            float _i4 = 27.75f;
-            while(_i4 > 19) {
-                mainCamera.fieldOfView = _i4;
+            float _i = 27.75f;
+            while(_i > 19) {
+                mainCamera.fieldOfView = _i;
                 cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(1, 0, 0), Time.deltaTime * 25 / slowMoFactor);
                 yield return new WaitForSeconds(0.016f * slowMoFactor);
-                _i4--;
+                _i--;
             }
             mainCamera.fieldOfView = 18.25f;
             zooming = false;
@@ -739,12 +739,12 @@ public class CDS38Constructor : MonoBehaviour {
                     // Going from zoomed in to zoomed out with the silencer fitted, the field of
                     // view rises from 9 to 26 in steps of 1, then settles at 27.75. The camera is
                     // pulled 0.23 to the side so the longer barrel fits in view.
-                    float _i3 = 9;
-                    while(_i3 < 27) {
-                        mainCamera.fieldOfView = _i3;
+                    float _i = 9;
+                    while(_i < 27) {
+                        mainCamera.fieldOfView = _i;
                         cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0, 0), Time.deltaTime * 25 / slowMoFactor);
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
-                        _i3++;
+                        _i++;
                     }
                     mainCamera.fieldOfView = 27.75f;
                     zooming = false;
@@ -757,11 +757,11 @@ public class CDS38Constructor : MonoBehaviour {
                     GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
                     // Zooming out without the silencer returns the field of view to 18.25 and puts
                     // the reload collider back at its cached place.
-                    float _i2 = 9;
-                    while(_i2 < 18) {
-                        mainCamera.fieldOfView = _i2;
+                    float _i = 9;
+                    while(_i < 18) {
+                        mainCamera.fieldOfView = _i;
                         yield return new WaitForSeconds(0.016f * slowMoFactor);
-                        _i2++;
+                        _i++;
                     }
                     mainCamera.fieldOfView = 18.25f;
                     reloadControlCollider.transform.position = reloadColliderPosition;
@@ -802,14 +802,14 @@ public class CDS38Constructor : MonoBehaviour {
         cameraControlScript.zoomedIn = false;
         cameraControlScript.zoomedOut = true;
         cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-        float _i3 = 18.25f;
-        while(_i3 < 27) {
-            mainCamera.fieldOfView = _i3;
+        float _i = 18.25f;
+        while(_i < 27) {
+            mainCamera.fieldOfView = _i;
             // This lerp uses unscaled 25 * deltaTime, unlike Zoom, so in slow motion it eases at a
             // different real speed.
             cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0, 0), Time.deltaTime * 25);
             yield return new WaitForSeconds(0.016f * slowMoFactor);
-            _i3++;
+            _i++;
         }
         mainCamera.fieldOfView = 27.75f;
         zooming = false;
@@ -1021,9 +1021,9 @@ public class CDS38Constructor : MonoBehaviour {
             if(isTutorialOn)TutorialStep(tutorialStep);
             unloadParent.transform.localPosition = new Vector3(-1.1f, -0.7f, 0.7f);
             // The camera is turned 180° about y to look at the gun from the other side.
-            Vector3 _y = mainCamera.transform.localEulerAngles;
-            _y.y = 180;
-            mainCamera.transform.localEulerAngles = _y;
+            Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+            cameraAngles.y = 180;
+            mainCamera.transform.localEulerAngles = cameraAngles;
             viewDifferentOffset = 3.281828f;
             viewHeightJumpOffset = 0;
             yield return new WaitForSeconds(0.2f);
@@ -1048,9 +1048,9 @@ public class CDS38Constructor : MonoBehaviour {
             gunBody.renderer.enabled = true;
             if(isTutorialOn)TutorialStep(tutorialStep);
             unloadParent.transform.localPosition = new Vector3(-0.217f, -0.666f, 0f);
-            Vector3 _y2 = mainCamera.transform.localEulerAngles;
-            _y2.y = 0;
-            mainCamera.transform.localEulerAngles = _y2;
+            Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+            cameraAngles.y = 0;
+            mainCamera.transform.localEulerAngles = cameraAngles;
             viewDifferentOffset = 0;
             viewHeightJumpOffset = 0;
             yield return new WaitForSeconds(0.2f);
@@ -1164,10 +1164,10 @@ public class CDS38Constructor : MonoBehaviour {
         // The arrow keeps easing toward arrowDestination only while step 4 is showing. Leaving
         // step 4, or turning the tutorial off, ends the coroutine and clears arrowAnimating.
         while(tutorialStep == 4 && isTutorialOn == true) {
-            float _ = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-            Vector3 _getArrowPostion = arrowTransform.position;
-            _getArrowPostion.x = _;
-            arrowTransform.position = _getArrowPostion;
+            float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+            Vector3 arrowPosition = arrowTransform.position;
+            arrowPosition.x = x;
+            arrowTransform.position = arrowPosition;
             yield return new WaitForSeconds(0.016f);
         }
         arrowAnimating = false;
@@ -1410,33 +1410,33 @@ public class CDS38Constructor : MonoBehaviour {
                 if(slidingTrigger != true)gunBody.animation.Play("HammerBack");
                 isCocked = true;
             }
-            int _refTemp = chamberPosition;
-            if(_refTemp == 1) {
+            int chamber = chamberPosition;
+            if(chamber == 1) {
                 if(position1 == true)chambered = true;
                 else chambered = false;
             }
             else {
-                if(_refTemp == 2) {
+                if(chamber == 2) {
                     if(position2 == true)chambered = true;
                     else chambered = false;
                 }
                 else {
-                    if(_refTemp == 3) {
+                    if(chamber == 3) {
                         if(position3 == true)chambered = true;
                         else chambered = false;
                     }
                     else {
-                        if(_refTemp == 4) {
+                        if(chamber == 4) {
                             if(position4 == true)chambered = true;
                             else chambered = false;
                         }
                         else {
-                            if(_refTemp == 5) {
+                            if(chamber == 5) {
                                 if(position5 == true)chambered = true;
                                 else chambered = false;
                             }
                             else {
-                                if(_refTemp == 6) {
+                                if(chamber == 6) {
                                     if(position6 == true)chambered = true;
                                     else chambered = false;
                                 }
@@ -1496,18 +1496,18 @@ public class CDS38Constructor : MonoBehaviour {
             // loaded, the cylinder is closed and ammo is positive. If any of these fails, the
             // hammer drops on an empty click.
             if(chambered == true && chamberOut != true && ammo > 0) {
-                int _refTemp3 = chamberPosition;
-                if(_refTemp3 == 1)position1 = false;
+                int chamber = chamberPosition;
+                if(chamber == 1)position1 = false;
                 else {
-                    if(_refTemp3 == 2)position2 = false;
+                    if(chamber == 2)position2 = false;
                     else {
-                        if(_refTemp3 == 3)position3 = false;
+                        if(chamber == 3)position3 = false;
                         else {
-                            if(_refTemp3 == 4)position4 = false;
+                            if(chamber == 4)position4 = false;
                             else {
-                                if(_refTemp3 == 5)position5 = false;
+                                if(chamber == 5)position5 = false;
                                 else {
-                                    if(_refTemp3 == 6)position6 = false;
+                                    if(chamber == 6)position6 = false;
                                 }
                             }
                         }
@@ -1586,10 +1586,10 @@ public class CDS38Constructor : MonoBehaviour {
 
 
     public virtual void UpdateClip() {
-        int _refTemp4 = ammo;
-        if(_refTemp4 == 0)clipIndicator.texture = ammo0;
+        int remaining = ammo;
+        if(remaining == 0)clipIndicator.texture = ammo0;
         else {
-            if(_refTemp4 == 1) {
+            if(remaining == 1) {
                 clipIndicator.texture = ammo1;
                 if(unlimitedAmmo != false) {
                     // Setting ammo to 7 rather than 6 means the clip indicator never shows 1 left.
@@ -1604,15 +1604,15 @@ public class CDS38Constructor : MonoBehaviour {
                 }
             }
             else {
-                if(_refTemp4 == 2)clipIndicator.texture = ammo2;
+                if(remaining == 2)clipIndicator.texture = ammo2;
                 else {
-                    if(_refTemp4 == 3)clipIndicator.texture = ammo3;
+                    if(remaining == 3)clipIndicator.texture = ammo3;
                     else {
-                        if(_refTemp4 == 4)clipIndicator.texture = ammo4;
+                        if(remaining == 4)clipIndicator.texture = ammo4;
                         else {
-                            if(_refTemp4 == 5)clipIndicator.texture = ammo5;
+                            if(remaining == 5)clipIndicator.texture = ammo5;
                             else {
-                                if(_refTemp4 == 6)clipIndicator.texture = ammo6;
+                                if(remaining == 6)clipIndicator.texture = ammo6;
                             }
                         }
                     }
@@ -1724,16 +1724,16 @@ public class CDS38Constructor : MonoBehaviour {
                     // The trigger is only moved while it stays between its rest x and the -0.057
                     // stop.
                     if(triggerCalc > -0.057f && triggerCalc < triggerReturnPosition) {
-                        Vector3 _currentPosition = trigger.transform.position;
-                        _currentPosition.x = triggerCalc;
-                        trigger.transform.position = _currentPosition;
+                        Vector3 triggerPosition = trigger.transform.position;
+                        triggerPosition.x = triggerCalc;
+                        trigger.transform.position = triggerPosition;
                     }
                     // The trigger's travel drives the hammer angle at 1000° per unit, clamped to
                     // 0..-45°. For example, 0.02 of travel gives -20°.
-                    float _convert = Mathf.Clamp((triggerCalc - triggerReturnPosition) * 1000, -45, 0);
-                    Vector3 _currentAngle = hammer.transform.localEulerAngles;
-                    _currentAngle.z = _convert;
-                    hammer.transform.localEulerAngles = _currentAngle;
+                    float hammerAngle = Mathf.Clamp((triggerCalc - triggerReturnPosition) * 1000, -45, 0);
+                    Vector3 hammerAngles = hammer.transform.localEulerAngles;
+                    hammerAngles.z = hammerAngle;
+                    hammer.transform.localEulerAngles = hammerAngles;
                     // Passing -0.045 fires once per touch, because canSlideTrigger stays false
                     // until the finger lifts.
                     if(triggerCalc >= -0.045f || triggerPulledBack == true) {
@@ -1779,39 +1779,39 @@ public class CDS38Constructor : MonoBehaviour {
                 // leaves the bullets where they are.
                 if(reloadCalc >= reloadReturnPosition.x) {
                     if(bulletsToMove > 0 && load1Ready) {
-                        Vector3 _currentPosition2 = load1.transform.position;
-                        _currentPosition2.x = reloadCalc;
-                        load1.transform.position = _currentPosition2;
+                        Vector3 loadPosition = load1.transform.position;
+                        loadPosition.x = reloadCalc;
+                        load1.transform.position = loadPosition;
                     }
                     if(bulletsToMove > 1 && load2Ready) {
-                        float _calc3 = reloadCalc - distanceBetweenBullets;
-                        Vector3 _currentPosition3 = load2.transform.position;
-                        _currentPosition3.x = _calc3;
-                        load2.transform.position = _currentPosition3;
+                        float x = reloadCalc - distanceBetweenBullets;
+                        Vector3 loadPosition = load2.transform.position;
+                        loadPosition.x = x;
+                        load2.transform.position = loadPosition;
                     }
                     if(bulletsToMove > 2 && load3Ready) {
-                        float _calc4 = reloadCalc - 2 * distanceBetweenBullets;
-                        Vector3 _currentPosition4 = load3.transform.position;
-                        _currentPosition4.x = _calc4;
-                        load3.transform.position = _currentPosition4;
+                        float x = reloadCalc - 2 * distanceBetweenBullets;
+                        Vector3 loadPosition = load3.transform.position;
+                        loadPosition.x = x;
+                        load3.transform.position = loadPosition;
                     }
                     if(bulletsToMove > 3 && load4Ready) {
-                        float _calc5 = reloadCalc - 3 * distanceBetweenBullets;
-                        Vector3 _currentPosition5 = load4.transform.position;
-                        _currentPosition5.x = _calc5;
-                        load4.transform.position = _currentPosition5;
+                        float x = reloadCalc - 3 * distanceBetweenBullets;
+                        Vector3 loadPosition = load4.transform.position;
+                        loadPosition.x = x;
+                        load4.transform.position = loadPosition;
                     }
                     if(bulletsToMove > 4 && load5Ready) {
-                        float _calc6 = reloadCalc - 4 * distanceBetweenBullets;
-                        Vector3 _currentPosition6 = load5.transform.position;
-                        _currentPosition6.x = _calc6;
-                        load5.transform.position = _currentPosition6;
+                        float x = reloadCalc - 4 * distanceBetweenBullets;
+                        Vector3 loadPosition = load5.transform.position;
+                        loadPosition.x = x;
+                        load5.transform.position = loadPosition;
                     }
                     if(bulletsToMove > 5 && load6Ready) {
-                        float _calc7 = reloadCalc - 5 * distanceBetweenBullets;
-                        Vector3 _currentPosition7 = load6.transform.position;
-                        _currentPosition7.x = _calc7;
-                        load6.transform.position = _currentPosition7;
+                        float x = reloadCalc - 5 * distanceBetweenBullets;
+                        Vector3 loadPosition = load6.transform.position;
+                        loadPosition.x = x;
+                        load6.transform.position = loadPosition;
                     }
                     // A bullet whose x passes 0.108 is taken as seated. It stops being draggable,
                     // plays its load animation and starts AnimateShell, which then updates ammo.
@@ -1911,8 +1911,8 @@ public class CDS38Constructor : MonoBehaviour {
         unloadingShells = true;
         // This shows one ejected sprite for each shell in the cylinder. The first
         // spentShellsInChamber of them use the spent-case row of the texture, 1/16 lower.
-        int _refTemp5 = shellsInChamber;
-        if(_refTemp5 == 1) {
+        int shells = shellsInChamber;
+        if(shells == 1) {
             unload1.active = true;
             unload2.active = false;
             unload3.active = false;
@@ -1921,7 +1921,7 @@ public class CDS38Constructor : MonoBehaviour {
             unload6.active = false;
         }
         else {
-            if(_refTemp5 == 2) {
+            if(shells == 2) {
                 unload1.active = true;
                 unload2.active = true;
                 unload3.active = false;
@@ -1930,7 +1930,7 @@ public class CDS38Constructor : MonoBehaviour {
                 unload6.active = false;
             }
             else {
-                if(_refTemp5 == 3) {
+                if(shells == 3) {
                     unload1.active = true;
                     unload2.active = true;
                     unload3.active = true;
@@ -1939,7 +1939,7 @@ public class CDS38Constructor : MonoBehaviour {
                     unload6.active = false;
                 }
                 else {
-                    if(_refTemp5 == 4) {
+                    if(shells == 4) {
                         unload1.active = true;
                         unload2.active = true;
                         unload3.active = true;
@@ -1948,7 +1948,7 @@ public class CDS38Constructor : MonoBehaviour {
                         unload6.active = false;
                     }
                     else {
-                        if(_refTemp5 == 5) {
+                        if(shells == 5) {
                             unload1.active = true;
                             unload2.active = true;
                             unload3.active = true;
@@ -1957,7 +1957,7 @@ public class CDS38Constructor : MonoBehaviour {
                             unload6.active = false;
                         }
                         else {
-                            if(_refTemp5 == 6) {
+                            if(shells == 6) {
                                 unload1.active = true;
                                 unload2.active = true;
                                 unload3.active = true;
@@ -1976,28 +1976,28 @@ public class CDS38Constructor : MonoBehaviour {
         unload4.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
         unload5.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
         unload6.renderer.material.SetTextureOffset("_MainTex", Vector2.zero);
-        int _refTemp6 = spentShellsInChamber;
-        if(_refTemp6 == 1)unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
+        int spent = spentShellsInChamber;
+        if(spent == 1)unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
         else {
-            if(_refTemp6 == 2) {
+            if(spent == 2) {
                 unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                 unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
             }
             else {
-                if(_refTemp6 == 3) {
+                if(spent == 3) {
                     unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                     unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                     unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                 }
                 else {
-                    if(_refTemp6 == 4) {
+                    if(spent == 4) {
                         unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                         unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                         unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                         unload4.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                     }
                     else {
-                        if(_refTemp6 == 5) {
+                        if(spent == 5) {
                             unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                             unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                             unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
@@ -2005,7 +2005,7 @@ public class CDS38Constructor : MonoBehaviour {
                             unload5.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                         }
                         else {
-                            if(_refTemp6 == 6) {
+                            if(spent == 6) {
                                 unload1.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                                 unload2.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
                                 unload3.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, -0.0625f));
@@ -2076,12 +2076,12 @@ public class CDS38Constructor : MonoBehaviour {
                 // or 2, one of the three spent-case sounds. Spent shells sound first, then full
                 // ones.
                 shellReference = UnityEngine.Random.Range(0, 3);
-                int _refTemp7 = shellReference;
-                if(_refTemp7 == 0)audio.PlayOneShot(shellEmpty);
+                int soundChoice = shellReference;
+                if(soundChoice == 0)audio.PlayOneShot(shellEmpty);
                 else {
-                    if(_refTemp7 == 1)audio.PlayOneShot(shellEmpty2);
+                    if(soundChoice == 1)audio.PlayOneShot(shellEmpty2);
                     else {
-                        if(_refTemp7 == 2)audio.PlayOneShot(shellEmpty3);
+                        if(soundChoice == 2)audio.PlayOneShot(shellEmpty3);
                     }
                 }
                 spent--;
@@ -2134,8 +2134,8 @@ public class CDS38Constructor : MonoBehaviour {
 
     public virtual void TutorialStep(int newStep) {
         tutorialStep = newStep;
-        int _ = tutorialStep;
-        if(_ == 1) {
+        int step = tutorialStep;
+        if(step == 1) {
             tutorialText.transform.position = new Vector3(0.338784f, 0.1729056f, 0f);
             tutorialText.texture = tutorialStep1;
             if(viewNormal == true) {
@@ -2154,7 +2154,7 @@ public class CDS38Constructor : MonoBehaviour {
             }
         }
         else {
-            if(_ == 2) {
+            if(step == 2) {
                 tutorialText.transform.position = new Vector3(0.338784f, 0.1729056f, 0f);
                 tutorialText.texture = tutorialStep2;
                 if(viewNormal == true)TutorialTrigger.transform.position = new Vector3(0.505f, 0.4172f, 0f);
@@ -2172,7 +2172,7 @@ public class CDS38Constructor : MonoBehaviour {
                 }
             }
             else {
-                if(_ == 3) {
+                if(step == 3) {
                     tutorialText.transform.position = new Vector3(0.338784f, 0.1729056f, 0f);
                     tutorialText.texture = tutorialStep3;
                     if(isTutorialOn == true) {
@@ -2182,7 +2182,7 @@ public class CDS38Constructor : MonoBehaviour {
                     }
                 }
                 else {
-                    if(_ == 4) {
+                    if(step == 4) {
                         tutorialText.transform.position = new Vector3(0.3704f, 0.3897f, 0f);
                         tutorialText.texture = tutorialStep4;
                         TutorialArrow.transform.position = new Vector3(0.2987f, 0.2426f, 0f);
@@ -2198,7 +2198,7 @@ public class CDS38Constructor : MonoBehaviour {
                         }
                     }
                     else {
-                        if(_ == 5) {
+                        if(step == 5) {
                             tutorialText.transform.position = new Vector3(0.338784f, 0.1729056f, 0f);
                             tutorialText.texture = tutorialStep5;
                             if(isTutorialOn == true) {

@@ -39,13 +39,13 @@ public class CannonCameraControl : MonoBehaviour
         // Panning happens only while zoomed in and out of sights view.
         if (zoomedIn && !sightsViewActive)
         {
-            Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-            Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+            Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Speed scales with the larger stick axis, not the vector length, so a full diagonal
             // deflection moves no faster than a full straight one; with speed 4 and stick (0.6,
             // 0.8) the factor is 4 * 0.8 = 3.2.
-            vector = vector * (speed * (vector2.x <= vector2.y ? vector2.y : vector2.x)) * Time.deltaTime;
-            ((Component) this).transform.position = ((Component) this).transform.position + vector * thumbstickDirection;
+            direction = direction * (speed * (axes.x <= axes.y ? axes.y : axes.x)) * Time.deltaTime;
+            ((Component) this).transform.position = ((Component) this).transform.position + direction * thumbstickDirection;
             Vector3 position = ((Component) this).transform.position;
             // Each axis is clamped and written back separately, so panning stops at the bounds
             // even under a large frame step.

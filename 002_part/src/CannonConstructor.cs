@@ -483,17 +483,17 @@ public class CannonConstructor : MonoBehaviour {
 			// The shake strength is the distance between the raw reading and the smoothed values.
 			// A sudden jolt gives a large value; a steady tilt fades toward zero as the filter
 			// catches up.
-			var a = Input.acceleration.x - myAccelerometer1;
-			var b = Input.acceleration.y - myAccelerometer2;
-			var c = Input.acceleration.z - myAccelerometer3;
+			var deltaX = Input.acceleration.x - myAccelerometer1;
+			var deltaY = Input.acceleration.y - myAccelerometer2;
+			var deltaZ = Input.acceleration.z - myAccelerometer3;
 
-			// Example: a raw jolt leaving a, b and c at 1.5, 1.5 and 0.5 gives rr = sqrt(2.25 +
-			// 2.25 + 0.25), about 2.18. That is still under the 2.2 threshold below, so the shake
-			// has to be harder than that to fire.
-			float rr = Mathf.Sqrt (a * a + b * b + c * c);
+			// Example: a raw jolt leaving deltaX, deltaY and deltaZ at 1.5, 1.5 and 0.5 gives
+			// shakeMagnitude = sqrt(2.25 + 2.25 + 0.25), about 2.18. That is still under the 2.2
+			// threshold below, so the shake has to be harder than that to fire.
+			float shakeMagnitude = Mathf.Sqrt (deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		
 			//If this value is too "quiet" we won't fire.  The number here is set.
-			if(rr >= 2.2f)
+			if(shakeMagnitude >= 2.2f)
 		    {
 				//Every half second we can shake the accelerometer.
 				if (Time.time > lastTime + 0.5f)
@@ -542,16 +542,16 @@ public class CannonConstructor : MonoBehaviour {
 			speedVector *= (Time.fixedDeltaTime);
 				
 			cameraTargetTransform.Translate(speedVector * objspeed );
-			var tzx = Mathf.Clamp(cameraTargetTransform.localPosition.z ,-0.65f,0.13f);
-			var vector = cameraTargetTransform.localPosition;
-			vector.z = tzx;
-			cameraTargetTransform.localPosition = vector;
+			var clampedZ = Mathf.Clamp(cameraTargetTransform.localPosition.z ,-0.65f,0.13f);
+			var targetPosition = cameraTargetTransform.localPosition;
+			targetPosition.z = clampedZ;
+			cameraTargetTransform.localPosition = targetPosition;
 			// The upper aim limit rises with the number of chocks pulled. With 0 chocks out it is
 			// 0.55, with 1 it is 0.70 and with 2 it is 0.85.
-			var test = Mathf.Clamp(cameraTargetTransform.localPosition.y, 0.13f, 0.55f + 0.15f * chocksNotInUse);
-			var vector4 = cameraTargetTransform.localPosition;
-			vector4.y = test;
-			cameraTargetTransform.localPosition = vector4;
+			var clampedY = Mathf.Clamp(cameraTargetTransform.localPosition.y, 0.13f, 0.55f + 0.15f * chocksNotInUse);
+			targetPosition = cameraTargetTransform.localPosition;
+			targetPosition.y = clampedY;
+			cameraTargetTransform.localPosition = targetPosition;
 
 			cameraTransform.LookAt(cameraTargetTransform);
 				
@@ -572,29 +572,29 @@ public class CannonConstructor : MonoBehaviour {
 					if (tiltControlTouched == false) {
 					// localEulerAngles reports z in 0..360, so a slight downward tilt reads as
 					// about 355, not -5.
-					var temp = gunBodyTransform.localEulerAngles.z;
+					var tiltAngle = gunBodyTransform.localEulerAngles.z;
 					if (gunBodyTransform.localEulerAngles.z != 0) {
 						// Within 0.05 degrees the tilt snaps to exactly 0, so the lerp below
 						// doesn't keep creeping toward zero forever.
-						if (Mathf.Abs (temp) <= 0.05f) {
-							var temp2 = gunBodyTransform.localEulerAngles;
-							temp2.z = 0;
-							gunBodyTransform.localEulerAngles = temp2;
+						if (Mathf.Abs (tiltAngle) <= 0.05f) {
+							var bodyAngles = gunBodyTransform.localEulerAngles;
+							bodyAngles.z = 0;
+							gunBodyTransform.localEulerAngles = bodyAngles;
 						}
-						else if (temp > 250f) {
+						else if (tiltAngle > 250f) {
 							// Dividing by slowMoFactor cancels the scaled deltaTime, so at
 							// timeScale 0.25 the cannon settles at the same real-time speed as
 							// normally.
-							var factor = Mathf.Lerp (temp, 360f, Time.deltaTime * 15.0f / slowMoFactor);
-							var temp2 = gunBodyTransform.localEulerAngles;
-							temp2.z = factor;
-							gunBodyTransform.localEulerAngles = temp2;
+							var factor = Mathf.Lerp (tiltAngle, 360f, Time.deltaTime * 15.0f / slowMoFactor);
+							var bodyAngles = gunBodyTransform.localEulerAngles;
+							bodyAngles.z = factor;
+							gunBodyTransform.localEulerAngles = bodyAngles;
 						}
 						else {
-							var factor = Mathf.Lerp (temp, 0f, Time.deltaTime * 15.0f / slowMoFactor);
-							var temp2 = gunBodyTransform.localEulerAngles;
-							temp2.z = factor;
-							gunBodyTransform.localEulerAngles = temp2;
+							var factor = Mathf.Lerp (tiltAngle, 0f, Time.deltaTime * 15.0f / slowMoFactor);
+							var bodyAngles = gunBodyTransform.localEulerAngles;
+							bodyAngles.z = factor;
+							gunBodyTransform.localEulerAngles = bodyAngles;
 						}
 					}
 				}
@@ -602,10 +602,10 @@ public class CannonConstructor : MonoBehaviour {
 				if (!zoomedIn) {
 					if(mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, 0, viewDifferentOffset)) cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25.0f / slowMoFactor);
 				} else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset) {
-					var temp = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25.0f / slowMoFactor);
-					var vector = cameraTransform.position;
-					vector.z = temp;
-					cameraTransform.position = vector;
+					var z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25.0f / slowMoFactor);
+					var cameraPosition = cameraTransform.position;
+					cameraPosition.z = z;
+					cameraTransform.position = cameraPosition;
 				}
 			}
 		}
@@ -929,14 +929,14 @@ public class CannonConstructor : MonoBehaviour {
 			if (viewNormal == true)
 			{
 				var y = 0;
-				var temp = mainCamera.transform.localEulerAngles;
-				temp.y = y;
-				mainCamera.transform.localEulerAngles = temp;
+				var cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = y;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			} else {
 				var y = 180;
-				var temp = mainCamera.transform.localEulerAngles;
-				temp.y = y;
-				mainCamera.transform.localEulerAngles = temp;
+				var cameraAngles = mainCamera.transform.localEulerAngles;
+				cameraAngles.y = y;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 			
 			audio.PlayOneShot(menuSound1);
@@ -964,15 +964,15 @@ public class CannonConstructor : MonoBehaviour {
 					// and 120 from the other side, turning toward the flight path.
 					grenadeFollowOffset = 1.188f;
 					var y =  58;
-					var temp = mainCamera.transform.localEulerAngles;
-					temp.y = y;
-					mainCamera.transform.localEulerAngles = temp;
+					var cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = y;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				} else {
 					grenadeFollowOffset = 1.188f;
 					var y = 120;
-					var temp = mainCamera.transform.localEulerAngles;
-					temp.y = y;
-					mainCamera.transform.localEulerAngles = temp;
+					var cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = y;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				}
 			}
 			audio.PlayOneShot(menuSound2);
@@ -1032,14 +1032,14 @@ public class CannonConstructor : MonoBehaviour {
 			if (cameraHasFollowed == false)
 			{
 					var y = 180;
-					var temp = mainCamera.transform.localEulerAngles;
-					temp.y = y;
-					mainCamera.transform.localEulerAngles = temp;
+					var cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = y;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				} else {
 					var y =  120;
-					var temp = mainCamera.transform.localEulerAngles;
-					temp.y = y;
-					mainCamera.transform.localEulerAngles = temp;
+					var cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = y;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 					grenadeFollowOffset = 1.188f;
 				}
 			// The final offset: 3.35 on the other side and 0 on the normal side, with the lift
@@ -1075,14 +1075,14 @@ public class CannonConstructor : MonoBehaviour {
 			if (cameraHasFollowed == false)
 				{
 					var y = 0;
-					var temp = mainCamera.transform.localEulerAngles;
-					temp.y = y;
-					mainCamera.transform.localEulerAngles = temp;
+					var cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = y;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				} else {
 					var y = 58;
-					var temp = mainCamera.transform.localEulerAngles;
-					temp.y = y;
-					mainCamera.transform.localEulerAngles = temp;
+					var cameraAngles = mainCamera.transform.localEulerAngles;
+					cameraAngles.y = y;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 					grenadeFollowOffset = 1.188f;
 				}
 			viewDifferentOffset = 0;
@@ -1274,10 +1274,10 @@ public class CannonConstructor : MonoBehaviour {
 		for (var i = 0; i < 48; i++)
 		{
 			cameraTransform.localPosition = Vector3.Lerp(cameraTransform.position, sightsViewCameraPosition, Time.deltaTime * smoothing);
-			var temp = cameraTransform.localEulerAngles;
+			var cameraAngles = cameraTransform.localEulerAngles;
 			var rangle = Mathf.Lerp(cameraTransform.localEulerAngles.y, 90, Time.deltaTime * smoothing);
-			temp.y = rangle;
-			cameraTransform.localEulerAngles = temp;
+			cameraAngles.y = rangle;
+			cameraTransform.localEulerAngles = cameraAngles;
 			yield return new WaitForSeconds(0.016f*slowMoFactor);
 		}
 		wick.renderer.enabled = false;
@@ -1311,9 +1311,9 @@ public class CannonConstructor : MonoBehaviour {
 		if (tutorialStep == 1) {
 			arrowAnimating = true;
 			while (tutorialStep == 1 && isTutorialOn == true) {
-				var vector = arrowTransform.position;
-				vector.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-				arrowTransform.position = vector;
+				var arrowPosition = arrowTransform.position;
+				arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -1322,9 +1322,9 @@ public class CannonConstructor : MonoBehaviour {
 		if (tutorialStep == 8) {
 			arrowAnimating = true;
 			while (tutorialStep == 8 && isTutorialOn == true) {
-				var vector = arrowTransform.position;
-				vector.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-				arrowTransform.position = vector;
+				var arrowPosition = arrowTransform.position;
+				arrowPosition.x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -1338,9 +1338,9 @@ public class CannonConstructor : MonoBehaviour {
 		if (tutorialStep == 4) {
 			arrowAnimatingVertical = true;
 			while (tutorialStep == 4 && isTutorialOn == true) {
-				var vector = arrowTransformVertical.position;
-				vector.y = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-				arrowTransformVertical.position = vector;
+				var arrowPosition = arrowTransformVertical.position;
+				arrowPosition.y = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+				arrowTransformVertical.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimatingVertical = false;
@@ -1349,9 +1349,9 @@ public class CannonConstructor : MonoBehaviour {
 		if (tutorialStep == 5) {
 			arrowAnimatingVertical = true;
 			while (tutorialStep == 5 && isTutorialOn == true) {
-				var vector = arrowTransformVertical.position;
-				vector.y = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
-				arrowTransformVertical.position = vector;
+				var arrowPosition = arrowTransformVertical.position;
+				arrowPosition.y = Mathf.Lerp(arrowTransformVertical.position.y, arrowDestinationVertical, Time.deltaTime * 4 / slowMoFactor);
+				arrowTransformVertical.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimatingVertical = false;
@@ -1761,9 +1761,9 @@ public class CannonConstructor : MonoBehaviour {
 		// Six frames ease the target toward the new offset, without fully reaching it.
 		for (var i = 0; i < 6; i++)
 		{
-			var vector = cameraTargetTransform.localPosition;
-			vector.z = Mathf.Lerp(cameraTargetTransform.localPosition.z, cannonTargetOriginalLocalPosition.z + cannonAimOffset, Time.deltaTime * 5 / slowMoFactor);
-			cameraTargetTransform.localPosition = vector;
+			var targetPosition = cameraTargetTransform.localPosition;
+			targetPosition.z = Mathf.Lerp(cameraTargetTransform.localPosition.z, cannonTargetOriginalLocalPosition.z + cannonAimOffset, Time.deltaTime * 5 / slowMoFactor);
+			cameraTargetTransform.localPosition = targetPosition;
 			yield return null;
 		}
 	}
@@ -1773,9 +1773,9 @@ public class CannonConstructor : MonoBehaviour {
 		// Moving the smoke to -3.02 keeps it clear of the broken cone. ResetCannon moves it back
 		// to -3.92.
 		float offsetAmount = -3.02f;
-		var vector = muzzleSmoke.transform.localPosition;
-		vector.x = offsetAmount;
-		muzzleSmoke.transform.localPosition = vector;
+		var smokePosition = muzzleSmoke.transform.localPosition;
+		smokePosition.x = offsetAmount;
+		muzzleSmoke.transform.localPosition = smokePosition;
 		//"the smoke is offset because the cone of the cannon results in an obstructed view of the smoke.  This way, it appears that the cannon doesn't burn through the smoke"
 		cannonExplosionParticle.Emit(10);
 		
@@ -1819,9 +1819,9 @@ public class CannonConstructor : MonoBehaviour {
 		muzzleSmoke.emit = false;
 		muzzleSmoke.maxEmission = 10;
 		float offsetAmount = -3.92f;
-		var vector = muzzleSmoke.transform.localPosition;
-		vector.x = offsetAmount;
-		muzzleSmoke.transform.localPosition = vector;
+		var smokePosition = muzzleSmoke.transform.localPosition;
+		smokePosition.x = offsetAmount;
+		muzzleSmoke.transform.localPosition = smokePosition;
 		gunBody.animation.Play("TubeIn");
 		yield return new WaitForSeconds(cannonResetTime[2]);
 		tripod.animation.Play("Close");
@@ -2063,10 +2063,10 @@ public class CannonConstructor : MonoBehaviour {
 					// The lower limit is -5 degrees per pulled chock: 0, -5 or -10. The upper
 					// limit is always 30.
 					if (tiltControlAdjustedOffset > chocksNotInUse * -5 && tiltControlAdjustedOffset < 30) {
-						var temp = tiltControlAdjustedOffset;
-						var temp2 = gunBodyTransform.localEulerAngles;
-						temp2.z = temp;
-						gunBodyTransform.localEulerAngles = temp2;
+						var tiltAngle = tiltControlAdjustedOffset;
+						var bodyAngles = gunBodyTransform.localEulerAngles;
+						bodyAngles.z = tiltAngle;
+						gunBodyTransform.localEulerAngles = bodyAngles;
 					}
 					// Past 15 degrees, the most recently loaded object falls out first. One object
 					// drops per 0.6 s while the tilt is held.

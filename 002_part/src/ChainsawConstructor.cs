@@ -100,16 +100,16 @@ public class ChainsawConstructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float myInput = 0f;
-		myInput = Input.acceleration.x - myAccelerometer1;
-		float myInput2 = 0f;
-		myInput2 = Input.acceleration.y - myAccelerometer2;
-		float myInput3 = 0f;
-		myInput3 = Input.acceleration.z - myAccelerometer3;
-		float mag = Mathf.Sqrt(myInput * myInput + myInput2 * myInput2 + myInput3 * myInput3);
+		float deltaX = 0f;
+		deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = 0f;
+		deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = 0f;
+		deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake must reach a magnitude of 2.2 to count at all. A second shake within 0.3 s of
 		// the last accepted one is ignored, so one jerk is not read as several pulls.
-		if (mag < 2.2f)
+		if (shakeMagnitude < 2.2f)
 			return;
 		if (Time.time <= lastTime + 0.3f)
 			return;
@@ -127,7 +127,7 @@ public class ChainsawConstructor : MonoBehaviour
 				TutorialStep(2);
 			// A hard yank (magnitude 3 or more) starts the engine at once. Otherwise the fifth
 			// weak pull starts it, because the count goes above 4.
-			if (mag >= 3 || yankAttempts > 4)
+			if (shakeMagnitude >= 3 || yankAttempts > 4)
 			{
 				StartCoroutine_Auto(StartChainsaw());
 				yankAttempts = 0;
@@ -349,12 +349,12 @@ public class ChainsawConstructor : MonoBehaviour
 			GUIZoomButton.texture = zoomButtonActiveGUI;
 			cameraControlScript.zoomedIn = true;
 			cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
-			float i2;
+			float i;
 			// Zoom in steps the field of view from 18.2 down to 11.2 in 8 frames and ends at
 			// 9.175.
-			for (i2 = 18.2f; i2 > 10; i2 -= 1)
+			for (i = 18.2f; i > 10; i -= 1)
 			{
-				mainCamera.fieldOfView = i2;
+				mainCamera.fieldOfView = i;
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.0537082f, 0.0449276f, viewDifferentOffset), Time.deltaTime * 25);
 				yield return new WaitForSeconds(0.016f * slowMoFactor);
 			}
@@ -512,9 +512,9 @@ public class ChainsawConstructor : MonoBehaviour
 			gunFront.renderer.enabled = true;
 			gunBody.renderer.enabled = true;
 			gunBack.renderer.enabled = false;
-			Vector3 cameraAngles2 = mainCamera.transform.localEulerAngles;
-			cameraAngles2.y = 0;
-			mainCamera.transform.localEulerAngles = cameraAngles2;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+			cameraAngles.y = 0;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
 			yield return new WaitForSeconds(0.2f);

@@ -304,8 +304,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     {
         // Pausing ends the analytics session but allows it to resume within 120000 ms (two
         // minutes). Resuming starts a session again.
-        bool a = true;
-        if (paused == a)
+        bool pausedState = true;
+        if (paused == pausedState)
         {
             FlurryAndroid.setContinueSessionMillis(120000L);
             FlurryAndroid.onEndSession();
@@ -345,8 +345,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         thumbstickControlGUI.guiTexture.enabled = false;
         // GetFloat returns 0 when the key was never saved, which falls into the regular-direction
         // branch.
-        float a = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
-        if (a == -1f)
+        float thumbstickDirection = UnityEngine.PlayerPrefs.GetFloat("thumbstickDirection");
+        if (thumbstickDirection == -1f)
         {
             cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.guiTexture.texture = this.invertedControlTexture;
@@ -400,8 +400,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         // shellRef is the round count after loading. It sets the indicator, hides that cartridge,
         // and sets the first empty chamber position to loaded.
-        int a = shellRef;
-        if (a == 1)
+        int shellNumber = shellRef;
+        if (shellNumber == 1)
         {
             this.clipIndicator.guiTexture.texture = this.ammo1;
             load1.active = false;
@@ -411,7 +411,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (a == 2)
+            if (shellNumber == 2)
             {
                 this.clipIndicator.guiTexture.texture = this.ammo2;
                 load2.active = false;
@@ -430,7 +430,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (a == 3)
+                if (shellNumber == 3)
                 {
                     this.clipIndicator.guiTexture.texture = this.ammo3;
                     load3.active = false;
@@ -454,7 +454,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    if (a == 4)
+                    if (shellNumber == 4)
                     {
                         this.clipIndicator.guiTexture.texture = this.ammo4;
                         load4.active = false;
@@ -485,7 +485,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     else
                     {
-                        if (a == 5)
+                        if (shellNumber == 5)
                         {
                             this.clipIndicator.guiTexture.texture = this.ammo5;
                             load5.active = false;
@@ -523,7 +523,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            if (a == 6)
+                            if (shellNumber == 6)
                             {
                                 this.clipIndicator.guiTexture.texture = this.ammo6;
                                 load6.active = false;
@@ -590,15 +590,15 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         myAccelerometer3 = ((UnityEngine.Input.acceleration.z * 1E-1f) + (myAccelerometer3 * 9E-1f));
         // Subtracting the smoothed value leaves only the sudden part of the motion, so holding the
         // device tilted does not count as a shake.
-        float a = UnityEngine.Input.acceleration.x - myAccelerometer1;
-        float i = UnityEngine.Input.acceleration.y - myAccelerometer2;
-        float w = UnityEngine.Input.acceleration.z - myAccelerometer3;
+        float deltaX = UnityEngine.Input.acceleration.x - myAccelerometer1;
+        float deltaY = UnityEngine.Input.acceleration.y - myAccelerometer2;
+        float deltaZ = UnityEngine.Input.acceleration.z - myAccelerometer3;
         // Length of that sudden-motion vector. It uses the same units as Input.acceleration, so
         // 2.2 means a jolt of about 2.2 g beyond the slow trend.
-        float x = UnityEngine.Mathf.Sqrt((((a * a) + (i * i)) + (w * w)));
+        float shakeMagnitude = UnityEngine.Mathf.Sqrt((((deltaX * deltaX) + (deltaY * deltaY)) + (deltaZ * deltaZ)));
         // The half-second gap after lastTime means one shake produces only one action, even though
         // the jolt spans several physics steps.
-        if (x >= 2.2f && UnityEngine.Time.time > (lastTime + 5E-1f))
+        if (shakeMagnitude >= 2.2f && UnityEngine.Time.time > (lastTime + 5E-1f))
         {
             // With the chamber out, a shake reloads. Otherwise it fires, but only when no shot or
             // other action is already running.
@@ -620,7 +620,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        bool @try = true;
+        bool expectedSliding = true;
         // Ejecting is done by turning the device upside down relative to the current view. Normal
         // view needs PortraitUpsideDown, and the other side needs Portrait.
         if (chamberOut && !unloadingShells && shellsInChamber > 0)
@@ -659,10 +659,10 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 // Simple gravity: the fall step grows by 0.0011 on every frame while the flask is
                 // released. From the 0.0331 set at touch, it takes about 10 frames to reach 0.044.
                 flaskAcceleration += fallingIncrement;
-                float w = flaskTransform.position.y - flaskAcceleration;
-                UnityEngine.Vector3 x = flaskTransform.position;
-                x.y = w;
-                flaskTransform.position = x;
+                float flaskY = flaskTransform.position.y - flaskAcceleration;
+                UnityEngine.Vector3 flaskPosition = flaskTransform.position;
+                flaskPosition.y = flaskY;
+                flaskTransform.position = flaskPosition;
             }
             // Once the dropped flask falls below y = -2.2 it is treated as gone. A new one is
             // brought in only while the gun is still tilted for loading.
@@ -728,16 +728,16 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 levering = false;
                 if (!isSettingsMenu)
                 {
-                    if (userSliding == @try)
+                    if (userSliding == expectedSliding)
                     {
                         // slideCalc is negative when the hammer is drawn back. The distance is
                         // clamped to 0..0.08 and scaled to a 0..1 volume, so -0.04 plays the
                         // release sound at 0.5.
-                        float a = -slideCalc;
-                        a = UnityEngine.Mathf.Clamp(a, ((float)0), 8E-2f);
-                        a /= 8E-2f;
+                        float volume = -slideCalc;
+                        volume = UnityEngine.Mathf.Clamp(volume, ((float)0), 8E-2f);
+                        volume /= 8E-2f;
                         userSliding = false;
-                        audio.PlayOneShot(letGo, a);
+                        audio.PlayOneShot(letGo, volume);
                         topLock = false;
                         topLockOffset = 0;
                         // A round is used up only if the hammer was actually drawn during this
@@ -764,9 +764,9 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         triggerOffsetCalc = false;
                         triggerPulledBack = false;
                         float i = triggerReturnPosition;
-                        UnityEngine.Vector3 w = trigger.transform.localPosition;
-                        w.x = i;
-                        trigger.transform.localPosition = w;
+                        UnityEngine.Vector3 triggerPosition = trigger.transform.localPosition;
+                        triggerPosition.x = i;
+                        trigger.transform.localPosition = triggerPosition;
                         slidingTrigger = false;
                     }
                     reloadOffsetCalc = false;
@@ -862,12 +862,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             if (viewNormal)
             {
-                int a = 0;
-                UnityEngine.GameObject[] i = this.chamberFrames;
-                int w = i.Length;
-                for (; a < w; ++a)
+                int frame = 0;
+                UnityEngine.GameObject[] frames = this.chamberFrames;
+                int frameCount = frames.Length;
+                for (; frame < frameCount; ++frame)
                 {
-                    i[a].renderer.enabled = false;
+                    frames[frame].renderer.enabled = false;
                     // Picks the frame to show as (step + 1) mod chamberVar. With 10 the indices
                     // run 1..9 then 0. With 5 they run 1,2,3,4,0 and repeat. The array needs at
                     // least 10 entries, or the 10 case indexes past its end.
@@ -878,12 +878,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                int x = 0;
-                UnityEngine.GameObject[] y = this.chamberFramesOS;
-                int z = y.Length;
-                for (; x < z; ++x)
+                int frame = 0;
+                UnityEngine.GameObject[] frames = this.chamberFramesOS;
+                int frameCount = frames.Length;
+                for (; frame < frameCount; ++frame)
                 {
-                    y[x].renderer.enabled = false;
+                    frames[frame].renderer.enabled = false;
                     this.chamberFramesOS[((incrementRef4 + 1) % chamberVar)].renderer.enabled = true;
                     incrementRef4++;
                     yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -919,13 +919,13 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             // Zooming back in from the silencer view steps the field of view down 1 per frame to
             // about 19. It then fixes it at 18.25, the normal view.
-            float i4 = 27.75f;
-            while (i4 > 19)
+            float i = 27.75f;
+            while (i > 19)
             {
-                mainCamera.fieldOfView = i4;
+                mainCamera.fieldOfView = i;
                 cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, originalCameraPosition, ((UnityEngine.Time.deltaTime * 25) / slowMoFactor));
                 yield return new UnityEngine.WaitForSeconds(((16f / 1E3f) * slowMoFactor));
-                i4 -= 1;
+                i -= 1;
             }
             mainCamera.fieldOfView = 18.25f;
             zooming = false;
@@ -942,13 +942,13 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     cameraControlScript.zoomedIn = false;
                     cameraControlScript.zoomedOut = true;
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-                    float i3 = 9;
-                    while (i3 < 27)
+                    float i = 9;
+                    while (i < 27)
                     {
-                        mainCamera.fieldOfView = i3;
+                        mainCamera.fieldOfView = i;
                         cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(2.3E-1f, ((float)0), ((float)0))), ((UnityEngine.Time.deltaTime * 25) / slowMoFactor));
                         yield return new UnityEngine.WaitForSeconds(((16f / 1E3f) * slowMoFactor));
-                        i3 += 1;
+                        i += 1;
                     }
                     mainCamera.fieldOfView = 27.75f;
                     reloadControlCollider.transform.position = reloadColliderPosition;
@@ -961,12 +961,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     zoomedIn = false;
                     cameraControlScript.zoomedIn = false;
                     cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
-                    float i2 = 9;
-                    while (i2 < 18)
+                    float i = 9;
+                    while (i < 18)
                     {
-                        mainCamera.fieldOfView = i2;
+                        mainCamera.fieldOfView = i;
                         yield return new UnityEngine.WaitForSeconds(((16f / 1E3f) * slowMoFactor));
-                        i2 += 1;
+                        i += 1;
                     }
                     mainCamera.fieldOfView = 18.25f;
                     GUIZoomButton.guiTexture.texture = this.zoomButtonInactiveGUI;
@@ -1012,13 +1012,13 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.HideGUI());
         // The silencer needs a wider view. The field of view widens to 27.75 and the camera slides
         // 0.23 right.
-        float i3 = 18.25f;
-        while (i3 < 27)
+        float i = 18.25f;
+        while (i < 27)
         {
-            mainCamera.fieldOfView = i3;
+            mainCamera.fieldOfView = i;
             cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(2.3E-1f, ((float)0), ((float)0))), (UnityEngine.Time.deltaTime * 25));
             yield return new UnityEngine.WaitForSeconds(((16f / 1E3f) * slowMoFactor));
-            i3 += 1;
+            i += 1;
         }
         mainCamera.fieldOfView = 27.75f;
         zooming = false;
@@ -1219,9 +1219,9 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             unloadParent.transform.localPosition = new UnityEngine.Vector3(((float)0), ((float)0), 0.7f);
             // The other side is shown by turning the camera 180 degrees around y and pushing it
             // 3.4 units along z.
-            UnityEngine.Vector3 i = mainCamera.transform.localEulerAngles;
-            i.y = 180;
-            mainCamera.transform.localEulerAngles = i;
+            UnityEngine.Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+            cameraAngles.y = 180;
+            mainCamera.transform.localEulerAngles = cameraAngles;
             viewDifferentOffset = 3.4f;
             viewHeightJumpOffset = 0;
             // movingToOtherSide blocks further toggles and hammer sliding until this last pause
@@ -1244,9 +1244,9 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 TutorialStep(tutorialStep);
             }
             unloadParent.transform.localPosition = new UnityEngine.Vector3(((float)0), ((float)0), ((float)0));
-            UnityEngine.Vector3 x = mainCamera.transform.localEulerAngles;
-            x.y = 0;
-            mainCamera.transform.localEulerAngles = x;
+            UnityEngine.Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+            cameraAngles.y = 0;
+            mainCamera.transform.localEulerAngles = cameraAngles;
             viewDifferentOffset = 0;
             viewHeightJumpOffset = 0;
             yield return new UnityEngine.WaitForSeconds(2E-1f);
@@ -1494,43 +1494,43 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 // Each cycle adds one round. The new count picks which cartridge to animate and
                 // which powder flag to set.
                 ammo++;
-                int a = ammo;
-                if (a == 1)
+                int remaining = ammo;
+                if (remaining == 1)
                 {
                     StartCoroutine(AnimateShell(load1, 1));
                     powderLoaded1 = true;
                 }
                 else
                 {
-                    if (a == 2)
+                    if (remaining == 2)
                     {
                         StartCoroutine(AnimateShell(load2, 2));
                         powderLoaded2 = true;
                     }
                     else
                     {
-                        if (a == 3)
+                        if (remaining == 3)
                         {
                             StartCoroutine(AnimateShell(load3, 3));
                             powderLoaded3 = true;
                         }
                         else
                         {
-                            if (a == 4)
+                            if (remaining == 4)
                             {
                                 StartCoroutine(AnimateShell(load4, 4));
                                 powderLoaded4 = true;
                             }
                             else
                             {
-                                if (a == 5)
+                                if (remaining == 5)
                                 {
                                     StartCoroutine(AnimateShell(load5, 5));
                                     powderLoaded5 = true;
                                 }
                                 else
                                 {
-                                    if (a == 6)
+                                    if (remaining == 6)
                                     {
                                         StartCoroutine(AnimateShell(load6, 6));
                                         powderLoaded6 = true;
@@ -1672,19 +1672,19 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     {
         if (!isFiring)
         {
-            UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
-            UnityEngine.RaycastHit i = default(UnityEngine.RaycastHit);
-            if (UnityEngine.Physics.Raycast(a, out i, ((float)5)))
+            UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
+            UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
+            if (UnityEngine.Physics.Raycast(ray, out hit, ((float)5)))
             {
-                UnityEngine.Transform w = i.transform;
+                UnityEngine.Transform hitTransform = hit.transform;
                 // The raycast only reaches 5 units. Controls are told apart by collider name, so
                 // renaming a collider in the scene breaks the match.
-                if (i.collider.name == "SpinControl" && !isBusy && !reloading)
+                if (hit.collider.name == "SpinControl" && !isBusy && !reloading)
                 {
                     userSpinning = true;
                     StartCoroutine(chamberSetSpin());
                 }
-                if (i.collider.name == "SlideControl" && !movingToOtherSide && !isBusy && !reloading)
+                if (hit.collider.name == "SlideControl" && !movingToOtherSide && !isBusy && !reloading)
                 {
                     // A tap on the hammer toggles it. The tutorial goes to the trigger step when a
                     // round is chambered and to reload when it is not.
@@ -1716,7 +1716,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 // The trigger control fires from a tap only when not zoomed in. Zoomed in,
                 // SlideTouch handles it as a drag.
-                if (i.collider.name == "TriggerControl" && !isBusy && !zoomedIn && !reloading)
+                if (hit.collider.name == "TriggerControl" && !isBusy && !zoomedIn && !reloading)
                 {
                     cameraControlScript.SetNavigate(false);
                     if (!isBusy && !isFiring && isCocked)
@@ -1738,10 +1738,10 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             // Advances the cylinder 1..6 and wraps around: 3 becomes 4, and 6 becomes (6 % 6) + 1
             // = 1. The value must stay in 1..6 for the chamber switch below to match any case.
             chamberPosition = ((chamberPosition % 6) + 1);
-            int a = chamberPosition;
+            int chamber = chamberPosition;
             // A chamber counts as live only if its position, lever and powder flags are all true.
             // If any one is false, the shot turns into a dry click in FireGun.
-            if (a == 1)
+            if (chamber == 1)
             {
                 if (position1 && leverLoad1 && powderLoaded1)
                 {
@@ -1754,7 +1754,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (a == 2)
+                if (chamber == 2)
                 {
                     if (position2 && leverLoad2 && powderLoaded2)
                     {
@@ -1767,7 +1767,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    if (a == 3)
+                    if (chamber == 3)
                     {
                         if (position3 && leverLoad3 && powderLoaded3)
                         {
@@ -1780,7 +1780,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     else
                     {
-                        if (a == 4)
+                        if (chamber == 4)
                         {
                             if (position4 && leverLoad4 && powderLoaded4)
                             {
@@ -1793,7 +1793,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            if (a == 5)
+                            if (chamber == 5)
                             {
                                 if (position5 && leverLoad5 && powderLoaded5)
                                 {
@@ -1806,7 +1806,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                             }
                             else
                             {
-                                if (a == 6)
+                                if (chamber == 6)
                                 {
                                     if (position6 && leverLoad6 && powderLoaded6)
                                     {
@@ -1838,12 +1838,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             if (viewNormal)
             {
-                int i = 0;
-                UnityEngine.GameObject[] w = this.chamberFrames;
-                int x = w.Length;
-                for (; i < x; ++i)
+                int frame = 0;
+                UnityEngine.GameObject[] frames = this.chamberFrames;
+                int frameCount = frames.Length;
+                for (; frame < frameCount; ++frame)
                 {
-                    w[i].renderer.enabled = false;
+                    frames[frame].renderer.enabled = false;
                     this.chamberFrames[((incrementRef1 + 1) % chamberVar1)].renderer.enabled = true;
                     incrementRef1++;
                     yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -1851,12 +1851,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                int y = 0;
-                UnityEngine.GameObject[] z = this.chamberFramesOS;
-                int @as = z.Length;
-                for (; y < @as; ++y)
+                int frame = 0;
+                UnityEngine.GameObject[] frames = this.chamberFramesOS;
+                int frameCount = frames.Length;
+                for (; frame < frameCount; ++frame)
                 {
-                    z[y].renderer.enabled = false;
+                    frames[frame].renderer.enabled = false;
                     this.chamberFramesOS[((incrementRef1 + 1) % chamberVar1)].renderer.enabled = true;
                     incrementRef1++;
                     yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -1917,38 +1917,38 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         {
             if (chambered && !chamberOut && ammo > 0)
             {
-                int a = chamberPosition;
-                if (a == 1)
+                int chamber = chamberPosition;
+                if (chamber == 1)
                 {
                     position1 = false;
                 }
                 else
                 {
-                    if (a == 2)
+                    if (chamber == 2)
                     {
                         position2 = false;
                     }
                     else
                     {
-                        if (a == 3)
+                        if (chamber == 3)
                         {
                             position3 = false;
                         }
                         else
                         {
-                            if (a == 4)
+                            if (chamber == 4)
                             {
                                 position4 = false;
                             }
                             else
                             {
-                                if (a == 5)
+                                if (chamber == 5)
                                 {
                                     position5 = false;
                                 }
                                 else
                                 {
-                                    if (a == 6)
+                                    if (chamber == 6)
                                     {
                                         position6 = false;
                                     }
@@ -2033,14 +2033,14 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     }
     public virtual void UpdateClip()
     {
-        int a = ammo;
-        if (a == 0)
+        int remaining = ammo;
+        if (remaining == 0)
         {
             clipIndicator.texture = this.ammo0;
         }
         else
         {
-            if (a == 1)
+            if (remaining == 1)
             {
                 clipIndicator.texture = this.ammo1;
                 // With unlimited ammo, the count never reaches 0. At 1 it jumps to 7, so the shot
@@ -2058,31 +2058,31 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (a == 2)
+                if (remaining == 2)
                 {
                     clipIndicator.texture = this.ammo2;
                 }
                 else
                 {
-                    if (a == 3)
+                    if (remaining == 3)
                     {
                         clipIndicator.texture = this.ammo3;
                     }
                     else
                     {
-                        if (a == 4)
+                        if (remaining == 4)
                         {
                             clipIndicator.texture = this.ammo4;
                         }
                         else
                         {
-                            if (a == 5)
+                            if (remaining == 5)
                             {
                                 clipIndicator.texture = this.ammo5;
                             }
                             else
                             {
-                                if (a == 6)
+                                if (remaining == 6)
                                 {
                                     clipIndicator.texture = this.ammo6;
                                 }
@@ -2178,20 +2178,20 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 // The flask follows the finger by the drag distance measured from the first hit
                 // point, added to where the flask stood at that moment. It therefore does not jump
                 // so that its centre sits under the finger.
-                float le0 = (flaskReturnPosition.x + (hit.point.x - flaskOffset.x));
-                UnityEngine.Vector3 le1 = flaskTransform.position;
-                le1.x = le0;
-                float le2 = (flaskReturnPosition.y + (hit.point.y - flaskOffset.y));
-                UnityEngine.Vector3 le3 = le1;
-                le3.y = le2;
-                flaskTransform.position = le3;
+                float x = (flaskReturnPosition.x + (hit.point.x - flaskOffset.x));
+                UnityEngine.Vector3 flaskPosition = flaskTransform.position;
+                flaskPosition.x = x;
+                float y = (flaskReturnPosition.y + (hit.point.y - flaskOffset.y));
+                UnityEngine.Vector3 newPosition = flaskPosition;
+                newPosition.y = y;
+                flaskTransform.position = newPosition;
                 // Maps the flask's x to a tilt angle. At x = 0.34 the angle is 360, meaning
                 // upright. Each 0.01 left adds 2.7 degrees of tilt. At x ≈ 0.073 the raw value is
                 // about 287.9 and is clamped to 288, so the tilt never goes past 72 degrees.
-                float le4 = UnityEngine.Mathf.Clamp(((((flaskTransform.position.x - 3.4E-1f) * 270) + 360)), ((float)288), ((float)360));
-                UnityEngine.Vector3 le5 = flaskTransform.localEulerAngles;
-                le5.x = le4;
-                flaskTransform.localEulerAngles = le5;
+                float tiltAngle = UnityEngine.Mathf.Clamp(((((flaskTransform.position.x - 3.4E-1f) * 270) + 360)), ((float)288), ((float)360));
+                UnityEngine.Vector3 flaskAngles = flaskTransform.localEulerAngles;
+                flaskAngles.x = tiltAngle;
+                flaskTransform.localEulerAngles = flaskAngles;
                 UnityEngine.Vector3 flaskCache = flaskTransform.position;
                 // Pouring starts only while the flask sits inside the box 0.02 < x < 0.111 and
                 // 0.36 < y < 0.5, and only if no pour or other action is running. The flaskLoading
@@ -2216,38 +2216,38 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         gunBody.animation.Rewind("LoadBullet");
                         gunBody.animation.Play("LoadBullet");
                     }
-                    int a = ammo;
-                    if (a == 1)
+                    int remaining = ammo;
+                    if (remaining == 1)
                     {
                         StartCoroutine(AnimateShell(load1, 1));
                     }
                     else
                     {
-                        if (a == 2)
+                        if (remaining == 2)
                         {
                             StartCoroutine(AnimateShell(load2, 2));
                         }
                         else
                         {
-                            if (a == 3)
+                            if (remaining == 3)
                             {
                                 StartCoroutine(AnimateShell(load3, 3));
                             }
                             else
                             {
-                                if (a == 4)
+                                if (remaining == 4)
                                 {
                                     StartCoroutine(AnimateShell(load4, 4));
                                 }
                                 else
                                 {
-                                    if (a == 5)
+                                    if (remaining == 5)
                                     {
                                         StartCoroutine(AnimateShell(load5, 5));
                                     }
                                     else
                                     {
-                                        if (a == 6)
+                                        if (remaining == 6)
                                         {
                                             StartCoroutine(AnimateShell(load6, 6));
                                         }
@@ -2281,12 +2281,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     if (viewNormal)
                     {
-                        int i = 0;
-                        UnityEngine.GameObject[] w = this.chamberFrames;
-                        int x = w.Length;
-                        for (; i < x; ++i)
+                        int frame = 0;
+                        UnityEngine.GameObject[] frames = this.chamberFrames;
+                        int frameCount = frames.Length;
+                        for (; frame < frameCount; ++frame)
                         {
-                            w[i].renderer.enabled = false;
+                            frames[frame].renderer.enabled = false;
                             this.chamberFrames[((incrementRef6 + 1) % chamberVar1)].renderer.enabled = true;
                             incrementRef6++;
                             yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -2294,12 +2294,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     else
                     {
-                        int y = 0;
-                        UnityEngine.GameObject[] z = this.chamberFramesOS;
-                        int @as = z.Length;
-                        for (; y < @as; ++y)
+                        int frame = 0;
+                        UnityEngine.GameObject[] frames = this.chamberFramesOS;
+                        int frameCount = frames.Length;
+                        for (; frame < frameCount; ++frame)
                         {
-                            z[y].renderer.enabled = false;
+                            frames[frame].renderer.enabled = false;
                             this.chamberFramesOS[((incrementRef6 + 1) % chamberVar1)].renderer.enabled = true;
                             incrementRef6++;
                             yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -2386,12 +2386,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         if (viewNormal)
                         {
-                            int by = 0;
-                            UnityEngine.GameObject[] @do = this.chamberFrames;
-                            int @if = @do.Length;
-                            for (; by < @if; ++by)
+                            int frame = 0;
+                            UnityEngine.GameObject[] frames = this.chamberFrames;
+                            int frameCount = frames.Length;
+                            for (; frame < frameCount; ++frame)
                             {
-                                @do[by].renderer.enabled = false;
+                                frames[frame].renderer.enabled = false;
                                 this.chamberFrames[((incrementRef7 + 1) % chamberVar2)].renderer.enabled = true;
                                 incrementRef7++;
                                 yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -2399,12 +2399,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            int @in = 0;
-                            UnityEngine.GameObject[] @is = this.chamberFramesOS;
-                            int on = @is.Length;
-                            for (; @in < on; ++@in)
+                            int frame = 0;
+                            UnityEngine.GameObject[] frames = this.chamberFramesOS;
+                            int frameCount = frames.Length;
+                            for (; frame < frameCount; ++frame)
                             {
-                                @is[@in].renderer.enabled = false;
+                                frames[frame].renderer.enabled = false;
                                 this.chamberFramesOS[((incrementRef7 + 1) % chamberVar2)].renderer.enabled = true;
                                 incrementRef7++;
                                 yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -2445,9 +2445,9 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 if (!(triggerCalc >= -2.4E-1f || triggerCalc <= triggerReturnPosition))
                 {
                     float aibs = triggerCalc;
-                    UnityEngine.Vector3 aibt = trigger.transform.localPosition;
-                    aibt.x = aibs;
-                    trigger.transform.localPosition = aibt;
+                    UnityEngine.Vector3 triggerPosition = trigger.transform.localPosition;
+                    triggerPosition.x = aibs;
+                    trigger.transform.localPosition = triggerPosition;
                 }
                 // triggerPulledBack makes a pull past -0.238 fire only once. It is cleared only
                 // when the finger lifts, so holding the trigger back does not keep firing.
@@ -2501,8 +2501,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         unloadingShells = true;
         // Only as many ejected shells are shown as were in the cylinder. A count of 0 leaves every
         // one as it was.
-        int a = shellsInChamber;
-        if (a == 1)
+        int shells = shellsInChamber;
+        if (shells == 1)
         {
             unload1.active = true;
             unload2.active = false;
@@ -2513,7 +2513,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (a == 2)
+            if (shells == 2)
             {
                 unload1.active = true;
                 unload2.active = true;
@@ -2524,7 +2524,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (a == 3)
+                if (shells == 3)
                 {
                     unload1.active = true;
                     unload2.active = true;
@@ -2535,7 +2535,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    if (a == 4)
+                    if (shells == 4)
                     {
                         unload1.active = true;
                         unload2.active = true;
@@ -2546,7 +2546,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     else
                     {
-                        if (a == 5)
+                        if (shells == 5)
                         {
                             unload1.active = true;
                             unload2.active = true;
@@ -2557,7 +2557,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            if (a == 6)
+                            if (shells == 6)
                             {
                                 unload1.active = true;
                                 unload2.active = true;
@@ -2579,21 +2579,21 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         unload6.renderer.material.SetTextureOffset("_MainTex", UnityEngine.Vector2.zero);
         // Spent shells use the next texture row (-0.0625) so they look fired. Unfired rounds keep
         // row 0, set just above.
-        int i = spentShellsInChamber;
-        if (i == 1)
+        int spent = spentShellsInChamber;
+        if (spent == 1)
         {
             unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
         }
         else
         {
-            if (i == 2)
+            if (spent == 2)
             {
                 unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
                 unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
             }
             else
             {
-                if (i == 3)
+                if (spent == 3)
                 {
                     unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
                     unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
@@ -2601,7 +2601,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    if (i == 4)
+                    if (spent == 4)
                     {
                         unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
                         unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
@@ -2610,7 +2610,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     else
                     {
-                        if (i == 5)
+                        if (spent == 5)
                         {
                             unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
                             unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
@@ -2620,7 +2620,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            if (i == 6)
+                            if (spent == 6)
                             {
                                 unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
                                 unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
@@ -2695,20 +2695,20 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             {
                 // The int range leaves out 3, so one of the three spent-shell clips is picked.
                 shellReference = UnityEngine.Random.Range(0, 3);
-                int a = shellReference;
-                if (a == 0)
+                int soundChoice = shellReference;
+                if (soundChoice == 0)
                 {
                     audio.PlayOneShot(this.shellEmpty);
                 }
                 else
                 {
-                    if (a == 1)
+                    if (soundChoice == 1)
                     {
                         audio.PlayOneShot(this.shellEmpty2);
                     }
                     else
                     {
-                        if (a == 2)
+                        if (soundChoice == 2)
                         {
                             audio.PlayOneShot(this.shellEmpty3);
                         }
@@ -2750,12 +2750,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             {
                 if (viewNormal)
                 {
-                    int a = 0;
-                    UnityEngine.GameObject[] w = this.chamberFrames;
-                    int x = w.Length;
-                    for (; a < x; ++a)
+                    int frame = 0;
+                    UnityEngine.GameObject[] frames = this.chamberFrames;
+                    int frameCount = frames.Length;
+                    for (; frame < frameCount; ++frame)
                     {
-                        w[a].renderer.enabled = false;
+                        frames[frame].renderer.enabled = false;
                         // The modulus is fixed at 10 here, while halfSpun is still flipped above.
                         // The next single step will therefore use the cycle length that follows
                         // this flip.
@@ -2766,12 +2766,12 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    int y = 0;
-                    UnityEngine.GameObject[] z = this.chamberFramesOS;
-                    int @as = z.Length;
-                    for (; y < @as; ++y)
+                    int frame = 0;
+                    UnityEngine.GameObject[] frames = this.chamberFramesOS;
+                    int frameCount = frames.Length;
+                    for (; frame < frameCount; ++frame)
                     {
-                        z[y].renderer.enabled = false;
+                        frames[frame].renderer.enabled = false;
                         this.chamberFramesOS[((incrementRef4 + 1) % 10)].renderer.enabled = true;
                         incrementRef4++;
                         yield return new UnityEngine.WaitForSeconds(16f / 1E3f);
@@ -2798,8 +2798,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     public virtual void TutorialStep(int newStep)
     {
         tutorialStep = newStep;
-        int a = tutorialStep;
-        if (a == 1)
+        int step = tutorialStep;
+        if (step == 1)
         {
             tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, ((float)0));
             tutorialText.guiTexture.texture = this.tutorialStep1;
@@ -2837,7 +2837,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (a == 2)
+            if (step == 2)
             {
                 tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, ((float)0));
                 tutorialText.guiTexture.texture = this.tutorialStep2;
@@ -2880,7 +2880,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (a == 3)
+                if (step == 3)
                 {
                     tutorialText.transform.position = new UnityEngine.Vector3(2.605E-1f, 1.7E-1f, ((float)0));
                     tutorialText.guiTexture.texture = this.tutorialStep3;
@@ -2902,7 +2902,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    if (a == 4)
+                    if (step == 4)
                     {
                         tutorialText.transform.position = new UnityEngine.Vector3(2.605E-1f, 1.7E-1f, ((float)0));
                         tutorialText.guiTexture.texture = this.tutorialStep4;
@@ -2911,17 +2911,17 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                             TutorialArrow.transform.position = new UnityEngine.Vector3(8.69E-1f, 5.236E-1f, ((float)0));
                             arrowDestination = 6.196E-1f;
                             int i = 0;
-                            UnityEngine.Vector3 w = TutorialArrow.transform.localScale;
-                            w.x = i;
-                            TutorialArrow.transform.localScale = w;
+                            UnityEngine.Vector3 arrowScale = TutorialArrow.transform.localScale;
+                            arrowScale.x = i;
+                            TutorialArrow.transform.localScale = arrowScale;
                         }
                         else
                         {
                             TutorialArrow.transform.position = new UnityEngine.Vector3(2.43E-2f, 5.153E-1f, ((float)0));
                             arrowDestination = 2.804E-1f;
-                            UnityEngine.Vector3 y = TutorialArrow.transform.localScale;
-                            y.x = -2E-1f;
-                            TutorialArrow.transform.localScale = y;
+                            UnityEngine.Vector3 arrowScale = TutorialArrow.transform.localScale;
+                            arrowScale.x = -2E-1f;
+                            TutorialArrow.transform.localScale = arrowScale;
                         }
                         if (isTutorialOn)
                         {
@@ -2945,7 +2945,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     else
                     {
-                        if (a == 5)
+                        if (step == 5)
                         {
                             tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, ((float)0));
                             tutorialText.guiTexture.texture = this.tutorialStep5;
@@ -2976,41 +2976,41 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator FadeIn(UnityEngine.GUITexture fadeIn)
     {
-        UnityEngine.Color w = fadeIn.color;
-        w.a = 0;
-        fadeIn.color = w;
+        UnityEngine.Color startColor = fadeIn.color;
+        startColor.a = 0;
+        fadeIn.color = startColor;
         fadeIn.guiTexture.enabled = true;
         float i = 0;
         // Alpha rises from 0 in steps of 0.025, one step per frame, so the fade takes 20 frames.
         // The final assignment makes it land exactly on 0.5.
         for (; i < 5E-1f; i += 2.5E-2f)
         {
-            UnityEngine.Color y = fadeIn.color;
-            y.a = i;
-            fadeIn.color = y;
+            UnityEngine.Color stepColor = fadeIn.color;
+            stepColor.a = i;
+            fadeIn.color = stepColor;
             yield return null;
         }
         float z = 5E-1f;
-        UnityEngine.Color @as = fadeIn.color;
-        @as.a = z;
-        fadeIn.color = @as;
+        UnityEngine.Color endColor = fadeIn.color;
+        endColor.a = z;
+        fadeIn.color = endColor;
     }
     public virtual System.Collections.IEnumerator FadeOut(UnityEngine.GUITexture fadeOut)
     {
         float i = 5E-1f;
         for (; i > 0; i -= 2.5E-2f)
         {
-            UnityEngine.Color w = fadeOut.color;
-            w.a = i;
-            fadeOut.color = w;
+            UnityEngine.Color stepColor = fadeOut.color;
+            stepColor.a = i;
+            fadeOut.color = stepColor;
             yield return null;
         }
         // Alpha is reset to 0.5 after the texture is disabled, so re-enabling it directly shows it
         // at full hint opacity.
         fadeOut.guiTexture.enabled = false;
-        UnityEngine.Color y = fadeOut.color;
-        y.a = 5E-1f;
-        fadeOut.color = y;
+        UnityEngine.Color endColor = fadeOut.color;
+        endColor.a = 5E-1f;
+        fadeOut.color = endColor;
     }
     public virtual void Main()
     {

@@ -669,8 +669,8 @@ public class F2000Constructor : MonoBehaviour
 
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		bool pausedState = true;
+		if (paused == pausedState)
 		{
 			// A continue window of 120000 ms (two minutes) lets a resume within that time count as
 			// the same analytics session.
@@ -707,8 +707,8 @@ public class F2000Constructor : MonoBehaviour
 		thumbstickControlGUI.enabled = false;
 		// PlayerPrefs.GetFloat returns 0 for a missing key, so only a stored -1 selects inverted
 		// control and a first run gets regular control.
-		float @float = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (@float == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -745,21 +745,21 @@ public class F2000Constructor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shake to fire. Each axis is smoothed with weight 0.1 on the new sample, and num4 compares
-	/// the current reading against the smoothed values.
+	/// Shake to fire. Each axis is smoothed with weight 0.1 on the new sample, and shakeMagnitude
+	/// compares the current reading against the smoothed values.
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
-		// Reacts when num4 reaches 2.2 and at least 0.5 s have passed. lastTime is updated even
-		// when nothing fires, so a blocked jolt still starts a new 0.5 s wait.
-		if (!(num4 < 2.2f) && !(Time.time <= lastTime + 0.5f))
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
+		// Reacts when shakeMagnitude reaches 2.2 and at least 0.5 s have passed. lastTime is
+		// updated even when nothing fires, so a blocked jolt still starts a new 0.5 s wait.
+		if (!(shakeMagnitude < 2.2f) && !(Time.time <= lastTime + 0.5f))
 		{
 			if (!needsBump && !isFiring && !isBusy && !triggerHeldDown)
 			{
@@ -776,7 +776,7 @@ public class F2000Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool expectedSliding = true;
 		touchPadInUse = cameraControlScript.moveTouchPad.touchPadInUse;
 		touchPadHidden = cameraControlScript.moveTouchPad.touchPadHidden;
 		// Camera follow. When zoomed in only z eases toward the side offset. At timeScale 0.25
@@ -786,9 +786,9 @@ public class F2000Constructor : MonoBehaviour
 			if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 			{
 				float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
-				Vector3 position = cameraTransform.position;
-				position.z = z;
-				cameraTransform.position = position;
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = z;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 		else if (!silenced)
@@ -805,10 +805,10 @@ public class F2000Constructor : MonoBehaviour
 		{
 			if (!RuntimeServices.EqualityOperator(mainCamera.transform.position.z, originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset)))
 			{
-				float z2 = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
-				Vector3 position2 = cameraTransform.position;
-				position2.z = z2;
-				cameraTransform.position = position2;
+				float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = z;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 		else if (mainCamera.transform.position != originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset))
@@ -834,10 +834,10 @@ public class F2000Constructor : MonoBehaviour
 		{
 			if (!ammoControlTouched)
 			{
-				float y = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				Vector3 localPosition = ammoTransform.localPosition;
-				localPosition.y = y;
-				ammoTransform.localPosition = localPosition;
+				float droppedY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = droppedY;
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration += 0.015f;
 			}
 			if (!(ammoTransform.localPosition.y >= -7f))
@@ -853,10 +853,10 @@ public class F2000Constructor : MonoBehaviour
 		{
 			if (!ammoControlTouched && newAmmoTouchedOnce)
 			{
-				float y2 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-				Vector3 localPosition2 = ammoTransform.localPosition;
-				localPosition2.y = y2;
-				ammoTransform.localPosition = localPosition2;
+				float droppedY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+				Vector3 ammoPosition = ammoTransform.localPosition;
+				ammoPosition.y = droppedY;
+				ammoTransform.localPosition = ammoPosition;
 				ammoAcceleration += 0.015f;
 			}
 			if (!(ammoTransform.localPosition.y >= -7f))
@@ -869,11 +869,11 @@ public class F2000Constructor : MonoBehaviour
 		}
 		// The pull latches once per drag when slideCalc passes -0.103. The slide snaps to -0.105
 		// and the pull sound plays; hammerSoundHasTriggered is cleared only on release.
-		if (userSliding == flag && !(slideCalc >= -0.103f) && !hammerSoundHasTriggered)
+		if (userSliding == expectedSliding && !(slideCalc >= -0.103f) && !hammerSoundHasTriggered)
 		{
-			Vector3 position3 = slide.transform.position;
-			position3.x = -0.105f;
-			slide.transform.position = position3;
+			Vector3 slidePosition = slide.transform.position;
+			slidePosition.x = -0.105f;
+			slide.transform.position = slidePosition;
 			audio.PlayOneShot(pullBack);
 			hammerSoundHasTriggered = true;
 			if (tutorialGroup == 1)
@@ -883,18 +883,18 @@ public class F2000Constructor : MonoBehaviour
 					tutorialStep = 2;
 					tutorialText.texture = tutorialStep2;
 					TutorialArrow.enabled = false;
-					Vector3 position4 = TutorialArrow.transform.position;
-					position4.x = 0.5f;
-					TutorialArrow.transform.position = position4;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.5f;
+					TutorialArrow.transform.position = arrowPosition;
 				}
 				else
 				{
 					tutorialStep = 4;
 					tutorialText.texture = tutorialStep4;
 					TutorialArrow.enabled = false;
-					Vector3 position5 = TutorialArrow.transform.position;
-					position5.x = 0.5f;
-					TutorialArrow.transform.position = position5;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.5f;
+					TutorialArrow.transform.position = arrowPosition;
 				}
 			}
 			// A chambered round is thrown out here, before the release chambers the next one. It
@@ -959,18 +959,18 @@ public class F2000Constructor : MonoBehaviour
 				GUIFireButton.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == expectedSliding)
 					{
 						// Release volume is how far slideCalc went past -0.13, capped at 0.08 and
 						// scaled to 0 to 1. For example, slideCalc -0.19 gives 0.06 and volume
 						// 0.75. A value of 0.25 or less (slideCalc above -0.15) plays nothing.
-						float num8 = 0f - slideCalc - 0.13f;
-						num8 = Mathf.Clamp(num8, 0, 0.08f);
-						num8 /= 0.08f;
+						float volume = 0f - slideCalc - 0.13f;
+						volume = Mathf.Clamp(volume, 0, 0.08f);
+						volume /= 0.08f;
 						userSliding = false;
-						if (!(num8 <= 0.25f))
+						if (!(volume <= 0.25f))
 						{
-							audio.PlayOneShot(letGo, num8);
+							audio.PlayOneShot(letGo, volume);
 						}
 						topLock = false;
 						topLockOffset = 0f;
@@ -994,9 +994,9 @@ public class F2000Constructor : MonoBehaviour
 									firstBulletFired = false;
 									tutorialText.texture = tutorialStep3;
 									TutorialArrow.enabled = false;
-									Vector3 position6 = TutorialArrow.transform.position;
-									position6.x = 0.5f;
-									TutorialArrow.transform.position = position6;
+									Vector3 arrowPosition = TutorialArrow.transform.position;
+									arrowPosition.x = 0.5f;
+									TutorialArrow.transform.position = arrowPosition;
 									if (viewNormal)
 									{
 										TutorialTrigger.transform.position = new Vector3(0.547f, 0.525f, -1f);
@@ -1015,9 +1015,9 @@ public class F2000Constructor : MonoBehaviour
 						// The release always puts the slide back at its cached rest x, however far
 						// it was dragged.
 						hammerSoundHasTriggered = false;
-						Vector3 position7 = slide.transform.position;
-						position7.x = slideReturnPosition;
-						slide.transform.position = position7;
+						Vector3 slidePosition = slide.transform.position;
+						slidePosition.x = slideReturnPosition;
+						slide.transform.position = slidePosition;
 					}
 					triggerOffsetCalc = false;
 					triggerPulledBack = false;
@@ -1037,9 +1037,9 @@ public class F2000Constructor : MonoBehaviour
 						// height.
 						if (ammoAttached)
 						{
-							Vector3 localPosition3 = ammoTransform.localPosition;
-							localPosition3.y = ammoCrateReturnPosition;
-							ammoTransform.localPosition = localPosition3;
+							Vector3 ammoPosition = ammoTransform.localPosition;
+							ammoPosition.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = ammoPosition;
 						}
 						magazineBoxCollider.size = new Vector3(0.09f, 0.12f, 0.05f);
 					}
@@ -1478,12 +1478,12 @@ public class F2000Constructor : MonoBehaviour
 				// arrowDestination are swapped.
 				if (tutorialGroup == 1)
 				{
-					Vector3 localScale = TutorialArrow.transform.localScale;
-					localScale.x = -0.0652f;
-					TutorialArrow.transform.localScale = localScale;
-					Vector3 position = TutorialArrow.transform.position;
-					position.x = 0.235f;
-					TutorialArrow.transform.position = position;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.235f;
+					TutorialArrow.transform.position = arrowPosition;
 					arrowDestination = 0.61f;
 					TutorialTrigger.transform.position = new Vector3(0.369f, 0.421f, -1f);
 				}
@@ -1491,22 +1491,22 @@ public class F2000Constructor : MonoBehaviour
 				{
 					if (tutorialStep == 1)
 					{
-						Vector3 position2 = TutorialArrow.transform.position;
-						position2.x = 0.19f;
-						TutorialArrow.transform.position = position2;
-						Vector3 localScale2 = TutorialArrow.transform.localScale;
-						localScale2.x = 0.0652f;
-						TutorialArrow.transform.localScale = localScale2;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.19f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.01f;
 					}
 					if (tutorialStep == 3)
 					{
-						Vector3 position3 = TutorialArrow.transform.position;
-						position3.x = 0.01f;
-						TutorialArrow.transform.position = position3;
-						Vector3 localScale3 = TutorialArrow.transform.localScale;
-						localScale3.x = -0.0652f;
-						TutorialArrow.transform.localScale = localScale3;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.01f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.19f;
 					}
 					if (tutorialStep == 4)
@@ -1563,12 +1563,12 @@ public class F2000Constructor : MonoBehaviour
 		{
 			if (tutorialGroup == 1)
 			{
-				Vector3 localScale4 = TutorialArrow.transform.localScale;
-				localScale4.x = 0.0652f;
-				TutorialArrow.transform.localScale = localScale4;
-				Vector3 position4 = TutorialArrow.transform.position;
-				position4.x = 0.66f;
-				TutorialArrow.transform.position = position4;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.66f;
+				TutorialArrow.transform.position = arrowPosition;
 				arrowDestination = 0.4f;
 				TutorialTrigger.transform.position = new Vector3(0.547f, 0.525f, -1f);
 			}
@@ -1576,22 +1576,22 @@ public class F2000Constructor : MonoBehaviour
 			{
 				if (tutorialStep == 1)
 				{
-					Vector3 position5 = TutorialArrow.transform.position;
-					position5.x = 0.701f;
-					TutorialArrow.transform.position = position5;
-					Vector3 localScale5 = TutorialArrow.transform.localScale;
-					localScale5.x = -0.0652f;
-					TutorialArrow.transform.localScale = localScale5;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.701f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.89f;
 				}
 				if (tutorialStep == 3)
 				{
-					Vector3 position6 = TutorialArrow.transform.position;
-					position6.x = 0.89f;
-					TutorialArrow.transform.position = position6;
-					Vector3 localScale6 = TutorialArrow.transform.localScale;
-					localScale6.x = 0.0652f;
-					TutorialArrow.transform.localScale = localScale6;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.89f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.701f;
 				}
 				if (tutorialStep == 4)
@@ -1600,9 +1600,9 @@ public class F2000Constructor : MonoBehaviour
 				}
 			}
 		}
-		Vector3 localEulerAngles2 = mainCamera.transform.localEulerAngles;
-		localEulerAngles2.y = 0f;
-		mainCamera.transform.localEulerAngles = localEulerAngles2;
+		Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+		cameraAngles.y = 0f;
+		mainCamera.transform.localEulerAngles = cameraAngles;
 		viewDifferentOffset = 0f;
 		viewHeightJumpOffset = 0f;
 		yield return new WaitForSeconds(0.2f);
@@ -1680,15 +1680,15 @@ public class F2000Constructor : MonoBehaviour
 		TutorialArrow.enabled = false;
 		if (viewNormal)
 		{
-			Vector3 position = TutorialArrow.transform.position;
-			position.x = 0.34f;
-			TutorialArrow.transform.position = position;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.34f;
+			TutorialArrow.transform.position = arrowPosition;
 		}
 		else
 		{
-			Vector3 position2 = TutorialArrow.transform.position;
-			position2.x = 0.5f;
-			TutorialArrow.transform.position = position2;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.5f;
+			TutorialArrow.transform.position = arrowPosition;
 		}
 		GUITutorialButton.texture = tutorialButtonInactiveGUI;
 		if (TutorialTrigger.enabled)
@@ -1718,9 +1718,9 @@ public class F2000Constructor : MonoBehaviour
 			{
 				// Dividing by slowMoFactor offsets the smaller scaled deltaTime in slow motion.
 				float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position = arrowTransform.position;
-				position.x = x;
-				arrowTransform.position = position;
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = x;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -1730,10 +1730,10 @@ public class F2000Constructor : MonoBehaviour
 			arrow2Animating = true;
 			while (tutorialStep == 3 && isTutorialOn)
 			{
-				float x2 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 position2 = arrowTransform.position;
-				position2.x = x2;
-				arrowTransform.position = position2;
+				float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = x;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrow2Animating = false;
@@ -1800,22 +1800,22 @@ public class F2000Constructor : MonoBehaviour
 			TutorialArrow.transform.position = position;
 			if (viewNormal)
 			{
-				Vector3 position2 = TutorialArrow.transform.position;
-				position2.x = 0.66f;
-				TutorialArrow.transform.position = position2;
-				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = 0.0652f;
-				TutorialArrow.transform.localScale = localScale;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.66f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.34f;
 			}
 			else
 			{
-				Vector3 position3 = TutorialArrow.transform.position;
-				position3.x = 0.235f;
-				TutorialArrow.transform.position = position3;
-				Vector3 localScale2 = TutorialArrow.transform.localScale;
-				localScale2.x = -0.0652f;
-				TutorialArrow.transform.localScale = localScale2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.235f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = -0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.61f;
 			}
 			if (!arrowAnimating)
@@ -1872,21 +1872,21 @@ public class F2000Constructor : MonoBehaviour
 		TutorialArrow.transform.position = position;
 		if (viewNormal)
 		{
-			Vector3 position2 = TutorialArrow.transform.position;
-			position2.x = 0.56f;
-			TutorialArrow.transform.position = position2;
-			Vector3 localScale = TutorialArrow.transform.localScale;
-			localScale.x = 0.0652f;
-			TutorialArrow.transform.localScale = localScale;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.56f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = 0.0652f;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		else
 		{
-			Vector3 position3 = TutorialArrow.transform.position;
-			position3.x = 0.45f;
-			TutorialArrow.transform.position = position3;
-			Vector3 localScale2 = TutorialArrow.transform.localScale;
-			localScale2.x = -0.0652f;
-			TutorialArrow.transform.localScale = localScale2;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.45f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = -0.0652f;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		if (!grenadeChambered)
 		{
@@ -1900,22 +1900,22 @@ public class F2000Constructor : MonoBehaviour
 				}
 				if (viewNormal)
 				{
-					Vector3 position4 = TutorialArrow.transform.position;
-					position4.x = 0.701f;
-					TutorialArrow.transform.position = position4;
-					Vector3 localScale3 = TutorialArrow.transform.localScale;
-					localScale3.x = -0.0652f;
-					TutorialArrow.transform.localScale = localScale3;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.701f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.89f;
 				}
 				else
 				{
-					Vector3 position5 = TutorialArrow.transform.position;
-					position5.x = 0.19f;
-					TutorialArrow.transform.position = position5;
-					Vector3 localScale4 = TutorialArrow.transform.localScale;
-					localScale4.x = 0.0652f;
-					TutorialArrow.transform.localScale = localScale4;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.19f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0.0652f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.01f;
 				}
 				TutorialArrow.enabled = true;
@@ -1945,16 +1945,16 @@ public class F2000Constructor : MonoBehaviour
 			tutorialText.texture = grenadeStep3;
 			if (viewNormal)
 			{
-				Vector3 position6 = TutorialArrow.transform.position;
-				position6.x = 0.89f;
-				TutorialArrow.transform.position = position6;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.89f;
+				TutorialArrow.transform.position = arrowPosition;
 				arrowDestination = 0.701f;
 			}
 			else
 			{
-				Vector3 position7 = TutorialArrow.transform.position;
-				position7.x = 0.01f;
-				TutorialArrow.transform.position = position7;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.01f;
+				TutorialArrow.transform.position = arrowPosition;
 				arrowDestination = 0.19f;
 			}
 		}
@@ -1988,8 +1988,8 @@ public class F2000Constructor : MonoBehaviour
 	public virtual void ToggleFireMode()
 	{
 		audio.PlayOneShot(menuSound1);
-		int num = fireMode;
-		if (num == 0)
+		int mode = fireMode;
+		if (mode == 0)
 		{
 			fireMode = 1;
 			if (viewNormal)
@@ -2006,7 +2006,7 @@ public class F2000Constructor : MonoBehaviour
 			}
 			switchIndicator.texture = switchSemi;
 		}
-		else if (num == 1)
+		else if (mode == 1)
 		{
 			fireMode = 2;
 			if (viewNormal)
@@ -2023,7 +2023,7 @@ public class F2000Constructor : MonoBehaviour
 			}
 			switchIndicator.texture = switchSafe;
 		}
-		else if (num == 2)
+		else if (mode == 2)
 		{
 			fireMode = 0;
 			if (viewNormal)
@@ -2349,22 +2349,22 @@ public class F2000Constructor : MonoBehaviour
 					TutorialArrow.transform.position = position;
 					if (viewNormal)
 					{
-						Vector3 position2 = TutorialArrow.transform.position;
-						position2.x = 0.66f;
-						TutorialArrow.transform.position = position2;
-						Vector3 localScale = TutorialArrow.transform.localScale;
-						localScale.x = 0.0652f;
-						TutorialArrow.transform.localScale = localScale;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.66f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.34f;
 					}
 					else
 					{
-						Vector3 position3 = TutorialArrow.transform.position;
-						position3.x = 0.235f;
-						TutorialArrow.transform.position = position3;
-						Vector3 localScale2 = TutorialArrow.transform.localScale;
-						localScale2.x = -0.0652f;
-						TutorialArrow.transform.localScale = localScale2;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.235f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.61f;
 					}
 					if (isTutorialOn && !arrowAnimating)
@@ -2433,22 +2433,22 @@ public class F2000Constructor : MonoBehaviour
 			}
 			if (viewNormal)
 			{
-				Vector3 position = TutorialArrow.transform.position;
-				position.x = 0.89f;
-				TutorialArrow.transform.position = position;
-				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = 0.0652f;
-				TutorialArrow.transform.localScale = localScale;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.89f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.701f;
 			}
 			else
 			{
-				Vector3 position2 = TutorialArrow.transform.position;
-				position2.x = 0.01f;
-				TutorialArrow.transform.position = position2;
-				Vector3 localScale2 = TutorialArrow.transform.localScale;
-				localScale2.x = -0.0652f;
-				TutorialArrow.transform.localScale = localScale2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.01f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = -0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.19f;
 			}
 			if (isTutorialOn && !arrow2Animating)
@@ -2743,22 +2743,22 @@ public class F2000Constructor : MonoBehaviour
 			tutorialText.texture = grenadeStep1;
 			if (viewNormal)
 			{
-				Vector3 position = TutorialArrow.transform.position;
-				position.x = 0.701f;
-				TutorialArrow.transform.position = position;
-				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = -0.0652f;
-				TutorialArrow.transform.localScale = localScale;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.701f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = -0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.89f;
 			}
 			else
 			{
-				Vector3 position2 = TutorialArrow.transform.position;
-				position2.x = 0.19f;
-				TutorialArrow.transform.position = position2;
-				Vector3 localScale2 = TutorialArrow.transform.localScale;
-				localScale2.x = 0.0652f;
-				TutorialArrow.transform.localScale = localScale2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.19f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.01f;
 			}
 			TutorialArrow.enabled = true;
@@ -3127,9 +3127,9 @@ public class F2000Constructor : MonoBehaviour
 			// changes outside that range and drives the latch in Update and the release volume.
 			if (!(slideCalc <= -0.105f) && !(slideCalc >= slideReturnPosition))
 			{
-				Vector3 position = slide.transform.position;
-				position.x = slideCalc;
-				slide.transform.position = position;
+				Vector3 slidePosition = slide.transform.position;
+				slidePosition.x = slideCalc;
+				slide.transform.position = slidePosition;
 			}
 			userSliding = true;
 			gunBody.animation.wrapMode = WrapMode.Once;
@@ -3163,9 +3163,9 @@ public class F2000Constructor : MonoBehaviour
 				if (!(ammoControlOffset > 0f))
 				{
 					float y = ammoCrateReturnPosition + ammoControlOffset;
-					Vector3 localPosition = ammoTransform.localPosition;
-					localPosition.y = y;
-					ammoTransform.localPosition = localPosition;
+					Vector3 ammoPosition = ammoTransform.localPosition;
+					ammoPosition.y = y;
+					ammoTransform.localPosition = ammoPosition;
 				}
 				if (!(ammoControlOffset >= -0.25f) && ammoAttached)
 				{
@@ -3178,10 +3178,10 @@ public class F2000Constructor : MonoBehaviour
 			{
 				if (ammoOnscreen)
 				{
-					float y2 = ammoCrateReturnPosition + ammoControlOffset;
-					Vector3 localPosition2 = ammoTransform.localPosition;
-					localPosition2.y = y2;
-					ammoTransform.localPosition = localPosition2;
+					float y = ammoCrateReturnPosition + ammoControlOffset;
+					Vector3 ammoPosition = ammoTransform.localPosition;
+					ammoPosition.y = y;
+					ammoTransform.localPosition = ammoPosition;
 				}
 				if (newAmmoOnScreen)
 				{
@@ -3193,11 +3193,11 @@ public class F2000Constructor : MonoBehaviour
 					Vector3 localEulerAngles = ammoTransform.localEulerAngles;
 					localEulerAngles.z = z;
 					ammoTransform.localEulerAngles = localEulerAngles;
-					Vector3 localPosition3 = ammoTransform.localPosition;
+					Vector3 ammoPosition = ammoTransform.localPosition;
 					// Insert window: x between 1.6 and 2, y between -1.4 and -1.08. From the start
 					// point (1.87, -2.29), x is already inside and y needs a lift of 0.89 to 1.21.
 					// That is finger travel of 0.089 to 0.121 upward.
-					if (localPosition3.x > 1.6f && localPosition3.x < 2f && localPosition3.y < -1.08f && localPosition3.y > -1.4f && !ammoAttached)
+					if (ammoPosition.x > 1.6f && ammoPosition.x < 2f && ammoPosition.y < -1.08f && ammoPosition.y > -1.4f && !ammoAttached)
 					{
 						audio.PlayOneShot(reload2);
 						gunBody.animation.Play("InsertClip");
@@ -3239,9 +3239,9 @@ public class F2000Constructor : MonoBehaviour
 			// flight.
 			if (!(GrenadeSlideCalc <= 0.248f) && !(GrenadeSlideCalc >= 0.401f) && !firingGrenade)
 			{
-				Vector3 position2 = grenadeSlide.transform.position;
-				position2.x = GrenadeSlideCalc;
-				grenadeSlide.transform.position = position2;
+				Vector3 grenadeSlidePosition = grenadeSlide.transform.position;
+				grenadeSlidePosition.x = GrenadeSlideCalc;
+				grenadeSlide.transform.position = grenadeSlidePosition;
 			}
 			// Past 0.398 the slide counts as fully open and snaps to 0.398; below 0.248 it counts
 			// as closed and snaps to 0.246. The flags only change on crossing a threshold, so each
@@ -3253,9 +3253,9 @@ public class F2000Constructor : MonoBehaviour
 					audio.PlayOneShot(grenadeSlideOpenSound);
 					grenadeSlideOpen = true;
 					grenadeSlideOpenFull = true;
-					Vector3 position3 = grenadeSlide.transform.position;
-					position3.x = 0.398f;
-					grenadeSlide.transform.position = position3;
+					Vector3 grenadeSlidePosition = grenadeSlide.transform.position;
+					grenadeSlidePosition.x = 0.398f;
+					grenadeSlide.transform.position = grenadeSlidePosition;
 					if (tutorialGroup == 2 && isTutorialOn && !grenadeChambered)
 					{
 						tutorialStep = 2;
@@ -3285,22 +3285,22 @@ public class F2000Constructor : MonoBehaviour
 					}
 					if (viewNormal)
 					{
-						Vector3 position4 = TutorialArrow.transform.position;
-						position4.x = 0.89f;
-						TutorialArrow.transform.position = position4;
-						Vector3 localScale = TutorialArrow.transform.localScale;
-						localScale.x = 0.0652f;
-						TutorialArrow.transform.localScale = localScale;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.89f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.701f;
 					}
 					else
 					{
-						Vector3 position5 = TutorialArrow.transform.position;
-						position5.x = 0.01f;
-						TutorialArrow.transform.position = position5;
-						Vector3 localScale2 = TutorialArrow.transform.localScale;
-						localScale2.x = -0.0652f;
-						TutorialArrow.transform.localScale = localScale2;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.01f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.19f;
 					}
 					if (!arrow2Animating)
@@ -3314,9 +3314,9 @@ public class F2000Constructor : MonoBehaviour
 				grenadeSlideOpen = false;
 				grenadeSlideClosedFull = true;
 				audio.PlayOneShot(grenadeSlideCloseSound);
-				Vector3 position6 = grenadeSlide.transform.position;
-				position6.x = 0.246f;
-				grenadeSlide.transform.position = position6;
+				Vector3 grenadeSlidePosition = grenadeSlide.transform.position;
+				grenadeSlidePosition.x = 0.246f;
+				grenadeSlide.transform.position = grenadeSlidePosition;
 				if (tutorialGroup == 2 && isTutorialOn && grenadeChambered)
 				{
 					tutorialStep = 4;
@@ -3350,22 +3350,22 @@ public class F2000Constructor : MonoBehaviour
 					}
 					if (viewNormal)
 					{
-						Vector3 position7 = TutorialArrow.transform.position;
-						position7.x = 0.701f;
-						TutorialArrow.transform.position = position7;
-						Vector3 localScale3 = TutorialArrow.transform.localScale;
-						localScale3.x = -0.0652f;
-						TutorialArrow.transform.localScale = localScale3;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.701f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = -0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.89f;
 					}
 					else
 					{
-						Vector3 position8 = TutorialArrow.transform.position;
-						position8.x = 0.19f;
-						TutorialArrow.transform.position = position8;
-						Vector3 localScale4 = TutorialArrow.transform.localScale;
-						localScale4.x = 0.0652f;
-						TutorialArrow.transform.localScale = localScale4;
+						Vector3 arrowPosition = TutorialArrow.transform.position;
+						arrowPosition.x = 0.19f;
+						TutorialArrow.transform.position = arrowPosition;
+						Vector3 arrowScale = TutorialArrow.transform.localScale;
+						arrowScale.x = 0.0652f;
+						TutorialArrow.transform.localScale = arrowScale;
 						arrowDestination = 0.01f;
 					}
 					if (!arrowAnimating)
@@ -3383,22 +3383,22 @@ public class F2000Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color color = (fadeIn.color = fadeIn.color);
-		color.a = 0;
-		fadeIn.color = color;
+		Color startColor = (fadeIn.color = fadeIn.color);
+		startColor.a = 0;
+		fadeIn.color = startColor;
 		fadeIn.enabled = true;
 		float i = 0f;
 		while (i < 0.5f)
 		{
-			Color color3 = fadeIn.color;
-			color3.a = i;
-			fadeIn.color = color3;
+			Color stepColor = fadeIn.color;
+			stepColor.a = i;
+			fadeIn.color = stepColor;
 			yield return null;
 			i += 0.025f;
 		}
-		Color color5 = fadeIn.color;
-		color5.a = 0.5f;
-		fadeIn.color = color5;
+		Color endColor = fadeIn.color;
+		endColor.a = 0.5f;
+		fadeIn.color = endColor;
 	}
 
 	/// <summary>
@@ -3409,15 +3409,15 @@ public class F2000Constructor : MonoBehaviour
 	{
 		for (float i = 0.5f; i > 0f; i -= 0.025f)
 		{
-			Color color = fadeOut.color;
-			color.a = i;
-			fadeOut.color = color;
+			Color stepColor = fadeOut.color;
+			stepColor.a = i;
+			fadeOut.color = stepColor;
 			yield return null;
 		}
 		fadeOut.enabled = false;
-		Color color3 = fadeOut.color;
-		color3.a = 0.5f;
-		fadeOut.color = color3;
+		Color endColor = fadeOut.color;
+		endColor.a = 0.5f;
+		fadeOut.color = endColor;
 	}
 
 	public virtual IEnumerator CollapseStock()
@@ -3461,8 +3461,8 @@ public class F2000Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void TutorialStep(int newStep)
 	{
-		int num = newStep;
-		if (num == 1)
+		int step = newStep;
+		if (step == 1)
 		{
 			tutorialStep = 1;
 			tutorialText.texture = tutorialStep1;
@@ -3471,22 +3471,22 @@ public class F2000Constructor : MonoBehaviour
 			TutorialArrow.transform.position = position;
 			if (viewNormal)
 			{
-				Vector3 position2 = TutorialArrow.transform.position;
-				position2.x = 0.66f;
-				TutorialArrow.transform.position = position2;
-				Vector3 localScale = TutorialArrow.transform.localScale;
-				localScale.x = 0.0652f;
-				TutorialArrow.transform.localScale = localScale;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.66f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = 0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.34f;
 			}
 			else
 			{
-				Vector3 position3 = TutorialArrow.transform.position;
-				position3.x = 0.235f;
-				TutorialArrow.transform.position = position3;
-				Vector3 localScale2 = TutorialArrow.transform.localScale;
-				localScale2.x = -0.0652f;
-				TutorialArrow.transform.localScale = localScale2;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.235f;
+				TutorialArrow.transform.position = arrowPosition;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
+				arrowScale.x = -0.0652f;
+				TutorialArrow.transform.localScale = arrowScale;
 				arrowDestination = 0.61f;
 			}
 			if (!arrowAnimating && isTutorialOn)
@@ -3494,15 +3494,15 @@ public class F2000Constructor : MonoBehaviour
 				StartCoroutine_Auto(AnimateArrow());
 			}
 		}
-		else if (num == 3)
+		else if (step == 3)
 		{
 			tutorialStep = 3;
 			firstBulletFired = false;
 			tutorialText.texture = tutorialStep3;
 			TutorialArrow.enabled = false;
-			Vector3 position4 = TutorialArrow.transform.position;
-			position4.x = 0.5f;
-			TutorialArrow.transform.position = position4;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.5f;
+			TutorialArrow.transform.position = arrowPosition;
 			if (viewNormal)
 			{
 				TutorialTrigger.transform.position = new Vector3(0.547f, 0.525f, -1f);

@@ -284,8 +284,8 @@ public class FNFalConstructor : MonoBehaviour
 	private int shellSoundEmitter;
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		bool pausedState = true;
+		if (paused == pausedState)
 		{
 			// Flurry keeps the session open for 120000 ms (2 minutes) after pausing. A quick
 			// return continues the same session.
@@ -415,7 +415,7 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool expectedSliding = true;
 		if (!zoomedIn && !zoomedOut && !stockFolded)
 		{
 			if (mainCamera.transform.position != originalCameraPosition + new Vector3(0, 0, viewDifferentOffset))
@@ -522,7 +522,7 @@ public class FNFalConstructor : MonoBehaviour
 		}
 		// Once the drag passes -0.0788 the slide snaps to its rear stop. hammerSoundHasTriggered
 		// lets this fire once per pull, not every frame.
-		if (userSliding == flag && !(slideCalc >= -0.0788f) && !hammerSoundHasTriggered)
+		if (userSliding == expectedSliding && !(slideCalc >= -0.0788f) && !hammerSoundHasTriggered)
 		{
 			Vector3 lockedSlidePosition = slide.transform.position;
 			lockedSlidePosition.x = -0.0789f;
@@ -597,7 +597,7 @@ public class FNFalConstructor : MonoBehaviour
 				GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == expectedSliding)
 					{
 						float newCalc;
 						// Release volume scales with pull distance. For example, slideCalc -0.04
@@ -684,7 +684,7 @@ public class FNFalConstructor : MonoBehaviour
 	}
 	public virtual IEnumerator ToggleFireMode()
 	{
-		bool flag = true;
+		bool expectedJustAuto = true;
 		audio.PlayOneShot(selectiveFireSound);
 		int modeVar = 1;
 		// modeVar allows only one transition per call. The nulls spread the checks over frames.
@@ -699,7 +699,7 @@ public class FNFalConstructor : MonoBehaviour
 		yield return null;
 		// modeJustAuto records the direction of travel through semi. The cycle is auto → semi →
 		// safe → semi → auto.
-		if (fireMode == 2 && modeVar == 1 && modeJustAuto == flag)
+		if (fireMode == 2 && modeVar == 1 && modeJustAuto == expectedJustAuto)
 		{
 			fireModeSemi.renderer.enabled = false;
 			fireModeSafe.renderer.enabled = true;

@@ -3005,10 +3005,10 @@ public class G36CConstructor : MonoBehaviour {
 					ammoTransform.localEulerAngles = new Vector3(ammoTransform.localEulerAngles.x, ammoTransform.localEulerAngles.y, (ammoTransform.localPosition.x - 0.3f) * 10); 
 					
 					
-					Vector3 temp2 = ammoTransform.localPosition;
+					Vector3 ammoPosition = ammoTransform.localPosition;
 					
 					//insert the clip once it is guided into place
-					if(!(temp2.x <= -0.5f) && !(temp2.x >= .5) && !(temp2.y  >= 0.6f) && !(temp2.y <= -0.6f) && !ammoAttached){ 
+					if(!(ammoPosition.x <= -0.5f) && !(ammoPosition.x >= .5) && !(ammoPosition.y  >= 0.6f) && !(ammoPosition.y <= -0.6f) && !ammoAttached){ 
 						
 						audio.PlayOneShot(reload2);
 						

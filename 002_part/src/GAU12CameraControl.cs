@@ -45,41 +45,41 @@ public class GAU12CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 position = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-			Vector2 vector = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scales the move by the larger absolute stick axis, so a diagonal push moves no
 			// faster than a full push on one axis. For example, a stick at (0.6, 0.8) gives a
 			// factor of 0.8.
-			position *= speed * ((!(vector.x > vector.y)) ? vector.y : vector.x);
-			position *= Time.deltaTime;
-			transform.position = transform.position + position * thumbstickDirection;
+			direction *= speed * ((!(axes.x > axes.y)) ? axes.y : axes.x);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
 			// While zoomed in, x is clamped to -0.25..0.4 and y to 0.36..0.5, each axis after the
 			// move, so the camera never leaves this box.
 			float x = Mathf.Clamp(transform.position.x, -0.25f, 0.4f);
-			Vector3 position2 = transform.position;
-			position2.x = x;
-			transform.position = position2;
+			Vector3 position = transform.position;
+			position.x = x;
+			transform.position = position;
 			float y = Mathf.Clamp(transform.position.y, 0.36f, 0.5f);
-			Vector3 position3 = transform.position;
-			position3.y = y;
-			transform.position = position3;
+			position = transform.position;
+			position.y = y;
+			transform.position = position;
 		}
 		else
 		{
-			Vector3 position4 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
-			Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			position4 *= speed * ((!(vector4.x > vector4.y)) ? vector4.y : vector4.x);
-			position4 *= Time.deltaTime;
-			transform.position = transform.position + position4 * thumbstickDirection;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * ((!(axes.x > axes.y)) ? axes.y : axes.x);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
 			// While zoomed out, the x range is far narrower and y is pinned to a fixed height, so
 			// vertical stick input has no lasting effect.
-			float x2 = Mathf.Clamp(transform.position.x, -0.025f, 0.076f);
-			Vector3 position5 = transform.position;
-			position5.x = x2;
-			transform.position = position5;
-			Vector3 position6 = transform.position;
-			position6.y = 0.3999996f;
-			transform.position = position6;
+			float x = Mathf.Clamp(transform.position.x, -0.025f, 0.076f);
+			Vector3 position = transform.position;
+			position.x = x;
+			transform.position = position;
+			position = transform.position;
+			position.y = 0.3999996f;
+			transform.position = position;
 		}
 	}
 

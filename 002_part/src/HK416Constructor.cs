@@ -841,8 +841,8 @@ public class HK416Constructor : MonoBehaviour
 
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		bool pausedState = true;
+		if (paused == pausedState)
 		{
 			// The session is ended with a continue window of 120000 ms (two minutes). A resume
 			// inside that window continues the same session.
@@ -878,8 +878,8 @@ public class HK416Constructor : MonoBehaviour
 		thumbstickControlGUI.enabled = false;
 		// GetFloat returns 0 for a missing key, so only a stored -1 selects inverted. A fresh
 		// install gets regular controls.
-		float @float = PlayerPrefs.GetFloat("thumbstickDirection");
-		if (@float == -1f)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.texture = invertedControlTexture;
@@ -922,13 +922,13 @@ public class HK416Constructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake of magnitude 2.2 or more, at most once per 0.5 s, acts as a shot. When needsBump
 		// is set, the same shake performs a Bump refill instead.
-		if (!(num4 < 2.2f) && !(Time.time <= lastTime + 0.5f))
+		if (!(shakeMagnitude < 2.2f) && !(Time.time <= lastTime + 0.5f))
 		{
 			if (!needsBump && !isFiring && !isBusy && !triggerHeldDown)
 			{
@@ -945,7 +945,7 @@ public class HK416Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool expectedSliding = true;
 		touchPadInUse = cameraControlScript.moveTouchPad.touchPadInUse;
 		touchPadHidden = cameraControlScript.moveTouchPad.touchPadHidden;
 		if (!zoomedIn)
@@ -1039,7 +1039,7 @@ public class HK416Constructor : MonoBehaviour
 		// slideCalc only drops below -0.22 on a full pull. hammerSoundHasTriggered makes the snap,
 		// the sound and the tutorial step run once per pull rather than every frame the finger
 		// stays back.
-		if (userSliding == flag && !(slideCalc >= -0.22f) && !hammerSoundHasTriggered)
+		if (userSliding == expectedSliding && !(slideCalc >= -0.22f) && !hammerSoundHasTriggered)
 		{
 			Vector3 slidePosition = slide.transform.position;
 			slidePosition.x = -0.22f;
@@ -1151,7 +1151,7 @@ public class HK416Constructor : MonoBehaviour
 				GUIFireButton.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == expectedSliding)
 					{
 						// Release volume comes from how far back the slide was. For example,
 						// slideCalc -0.19 gives 0.19 - 0.13 = 0.06, then 0.06 / 0.08 = 0.75. Pulls
@@ -1579,8 +1579,8 @@ public class HK416Constructor : MonoBehaviour
 	public virtual void ToggleUpperRail()
 	{
 		int num = upperRail;
-		int num2 = num;
-		if (num2 == 0)
+		int rail = num;
+		if (rail == 0)
 		{
 			nothingAttached = true;
 			scopeAttached = false;
@@ -1608,7 +1608,7 @@ public class HK416Constructor : MonoBehaviour
 			holographicAttachedGUI.texture = holographicDetachedTexture;
 			return;
 		}
-		if (num2 == 1)
+		if (rail == 1)
 		{
 			reflexAttached = true;
 			nothingAttached = false;
@@ -1641,7 +1641,7 @@ public class HK416Constructor : MonoBehaviour
 			holographicAttachedGUI.texture = holographicDetachedTexture;
 			return;
 		}
-		if (num2 == 2)
+		if (rail == 2)
 		{
 			holographicAttached = true;
 			reflexAttached = false;
@@ -1669,7 +1669,7 @@ public class HK416Constructor : MonoBehaviour
 			holographicAttachedGUI.texture = holographicAttachedTexture;
 			return;
 		}
-		if (num2 != 3)
+		if (rail != 3)
 		{
 			return;
 		}
@@ -1788,8 +1788,8 @@ public class HK416Constructor : MonoBehaviour
 	{
 		// lowerRailVar is held as an object, so the runtime equality helper compares the boxed
 		// number. While it is still null, none of the branches run.
-		object obj = lowerRailVar;
-		if (RuntimeServices.EqualityOperator(obj, 0))
+		object rail = lowerRailVar;
+		if (RuntimeServices.EqualityOperator(rail, 0))
 		{
 			gripAttached = true;
 			grenadeAttached = false;
@@ -1816,7 +1816,7 @@ public class HK416Constructor : MonoBehaviour
 			grenadeReverse.renderer.enabled = false;
 			return;
 		}
-		if (RuntimeServices.EqualityOperator(obj, 1))
+		if (RuntimeServices.EqualityOperator(rail, 1))
 		{
 			gripAttached = false;
 			grenadeAttached = true;
@@ -1843,7 +1843,7 @@ public class HK416Constructor : MonoBehaviour
 			grenadeAttachedGUI.texture = grenadeAttachedTexture;
 			return;
 		}
-		if (RuntimeServices.EqualityOperator(obj, 2))
+		if (RuntimeServices.EqualityOperator(rail, 2))
 		{
 			gripAttached = false;
 			grenadeAttached = false;
@@ -1879,8 +1879,8 @@ public class HK416Constructor : MonoBehaviour
 		// stockMode 0 shows stock01 and 1 shows stock02. Any other value matches neither branch
 		// and is left unchanged.
 		int num = stockMode;
-		int num2 = num;
-		if (num2 == 0)
+		int mode = num;
+		if (mode == 0)
 		{
 			stockMode = 1;
 			if (viewNormal)
@@ -1897,7 +1897,7 @@ public class HK416Constructor : MonoBehaviour
 			stockAttachedGUI.texture = stockFixedTexture;
 			return;
 		}
-		if (num2 != 1)
+		if (mode != 1)
 		{
 			return;
 		}
@@ -1930,8 +1930,8 @@ public class HK416Constructor : MonoBehaviour
 		// barrelVar 0 is the short assault barrel and 1 the long recon barrel. Each tap flips
 		// between them.
 		int num = barrelVar;
-		int num2 = num;
-		if (num2 == 0)
+		int barrelType = num;
+		if (barrelType == 0)
 		{
 			barrelVar = 1;
 			reconMode = true;
@@ -1955,7 +1955,7 @@ public class HK416Constructor : MonoBehaviour
 			localPosition.x = -0.08f;
 			newMuzzleFlash.transform.localPosition = localPosition;
 		}
-		else if (num2 == 1)
+		else if (barrelType == 1)
 		{
 			barrelVar = 0;
 			assaultMode = true;
@@ -2451,7 +2451,7 @@ public class HK416Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform t = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			// arrowAnimating and arrow2Animating keep a second loop from starting for step 1 or
@@ -2461,10 +2461,10 @@ public class HK416Constructor : MonoBehaviour
 			// when the step changes or the tutorial is turned off.
 			while (tutorialStep == 1 && isTutorialOn)
 			{
-				float x = Mathf.Lerp(t.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-				Vector3 position = t.position;
+				float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				Vector3 position = arrowTransform.position;
 				position.x = x;
-				t.position = position;
+				arrowTransform.position = position;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrowAnimating = false;
@@ -2474,10 +2474,10 @@ public class HK416Constructor : MonoBehaviour
 			arrow2Animating = true;
 			while (tutorialStep == 3 && isTutorialOn)
 			{
-				float x = Mathf.Lerp(t.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
-				Vector3 position = t.position;
+				float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4 / slowMoFactor);
+				Vector3 position = arrowTransform.position;
 				position.x = x;
-				t.position = position;
+				arrowTransform.position = position;
 				yield return new WaitForSeconds(0.016f);
 			}
 			arrow2Animating = false;
@@ -2592,8 +2592,8 @@ public class HK416Constructor : MonoBehaviour
 	{
 		audio.PlayOneShot(menuSound1);
 		int num = fireMode;
-		int num2 = num;
-		switch (num2)
+		int mode = num;
+		switch (mode)
 		{
 		case 0:
 			fireMode = 1;
@@ -3721,8 +3721,8 @@ public class HK416Constructor : MonoBehaviour
 	{
 		GameObject ejectedShell = null;
 		int num = ejectShellReference;
-		int num2 = num;
-		switch (num2)
+		int shellReference = num;
+		switch (shellReference)
 		{
 		case 1:
 			ejectedShell = shell1;
@@ -3771,8 +3771,8 @@ public class HK416Constructor : MonoBehaviour
 		ejectedShell.active = true;
 		ejectedShell.animation.Rewind("Eject");
 		ejectedShell.animation.Play("Eject");
-		int num3 = UnityEngine.Random.Range(0, 2);
-		if (num3 == 0)
+		int randomShellSpeed = UnityEngine.Random.Range(0, 2);
+		if (randomShellSpeed == 0)
 		{
 			StartCoroutine_Auto(ShellSpinSlow(ejectedShell));
 		}
@@ -3780,12 +3780,12 @@ public class HK416Constructor : MonoBehaviour
 		{
 			StartCoroutine_Auto(ShellSpinFast(ejectedShell));
 		}
-		float num5 = 0.6f + ejectShellReference / 10;
+		float waitTime = 0.6f + ejectShellReference / 10;
 		// Cycles the shared counter through 1 to 8: 8 % 8 is 0, which becomes 1. EjectBullet
 		// advances the same counter, so shells and live rounds take turns on one sequence.
 		ejectShellReference %= 8;
 		ejectShellReference++;
-		yield return new WaitForSeconds(num5);
+		yield return new WaitForSeconds(waitTime);
 		// Round robin over the shell AudioSources so overlapping landings don't cut each other
 		// off. Stop then Play restarts a source that is still busy.
 		shellSoundMaker[shellSoundEmitter].Stop();
@@ -3862,9 +3862,9 @@ public class HK416Constructor : MonoBehaviour
 	public virtual void UpdateClip()
 	{
 		int num = ammo;
-		int num2 = num;
+		int remaining = num;
 		// Values outside 0 to 30 match no case and leave the indicator texture unchanged.
-		switch (num2)
+		switch (remaining)
 		{
 		case 0:
 			clipIndicator.texture = ammo0;
@@ -3993,8 +3993,8 @@ public class HK416Constructor : MonoBehaviour
 	{
 		GameObject ejectedShell = null;
 		int num = ejectShellReference;
-		int num2 = num;
-		switch (num2)
+		int shellReference = num;
+		switch (shellReference)
 		{
 		case 1:
 			ejectedShell = bullet1;

@@ -39,63 +39,63 @@ public class HKG3CameraControl : MonoBehaviour
     {
         if (this.zoomedIn)
         {
-            Vector3 vector6 = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
-            Vector2 vector = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+            Vector3 direction = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
+            Vector2 axes = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
             // Speed scales with the larger absolute stick axis, so a diagonal push moves no faster
             // than a straight one; e.g. stick (0.6, -0.8) gives a factor of 0.8.
-            vector6 *= this.speed * ((vector.x <= vector.y) ? vector.y : vector.x);
-            vector6 *= Time.deltaTime;
-            base.transform.position = base.transform.position + (vector6 * this.thumbstickDirection);
+            direction *= this.speed * ((axes.x <= axes.y) ? axes.y : axes.x);
+            direction *= Time.deltaTime;
+            base.transform.position = base.transform.position + (direction * this.thumbstickDirection);
             if (this.silenced || this.knifeActive)
             {
-                vector6 = base.transform.position;
-                vector6.x = Mathf.Clamp(base.transform.position.x, -0.2684680f, 0.3f);
-                base.transform.position = vector6;
-                vector6.y = 0.3999996f;
-                base.transform.position = vector6;
+                Vector3 position = base.transform.position;
+                position.x = Mathf.Clamp(base.transform.position.x, -0.2684680f, 0.3f);
+                base.transform.position = position;
+                position.y = 0.3999996f;
+                base.transform.position = position;
             }
             else
             {
-                vector6 = base.transform.position;
-                vector6.x = Mathf.Clamp(base.transform.position.x, -0.2684680f, 0.2315320f);
-                base.transform.position = vector6;
+                Vector3 position = base.transform.position;
+                position.x = Mathf.Clamp(base.transform.position.x, -0.2684680f, 0.2315320f);
+                base.transform.position = position;
                 // Only the plain zoomed view allows vertical panning, within 0.38 to 0.44.
-                vector6.y = Mathf.Clamp(base.transform.position.y, 0.3800000f, 0.4400000f);
-                base.transform.position = vector6;
+                position.y = Mathf.Clamp(base.transform.position.y, 0.3800000f, 0.4400000f);
+                base.transform.position = position;
             }
         }
         else
         {
             if (this.silenced || this.knifeActive)
             {
-                Vector3 vector8 = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
-                Vector2 vector2 = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
-                float num1 = (vector2.x <= vector2.y) ? vector2.y : vector2.x;
-                vector8 *= this.speed * num1;
-                vector8 *= Time.deltaTime;
+                Vector3 direction = this.cameraTransform.TransformDirection(new Vector3(this.moveTouchPad.position.x, this.moveTouchPad.position.y, 0f));
+                Vector2 axes = new Vector2(Mathf.Abs(this.moveTouchPad.position.x), Mathf.Abs(this.moveTouchPad.position.y));
+                float largerAxis = (axes.x <= axes.y) ? axes.y : axes.x;
+                direction *= this.speed * largerAxis;
+                direction *= Time.deltaTime;
                 // While a grenade is being followed the stick input is computed but never applied,
                 // so only the clamp below moves the camera.
                 if (!this.followingGrenade)
                 {
-                    base.transform.position = base.transform.position + (vector8 * this.thumbstickDirection);
+                    base.transform.position = base.transform.position + (direction * this.thumbstickDirection);
                 }
-                vector8 = base.transform.position;
+                Vector3 position = base.transform.position;
                 if (!this.followingGrenade)
                 {
-                    vector8.x = Mathf.Clamp(base.transform.position.x, -0.02f, 0.1f);
-                    base.transform.position = vector8;
+                    position.x = Mathf.Clamp(base.transform.position.x, -0.02f, 0.1f);
+                    base.transform.position = position;
                 }
                 else
                 {
                     // The upper bound of 5 leaves room for the grenade-following movement, which
                     // the -0.02 to 0.1 range would cut off.
-                    vector8.x = Mathf.Clamp(base.transform.position.x, -0.02f, 5f);
-                    base.transform.position = vector8;
+                    position.x = Mathf.Clamp(base.transform.position.x, -0.02f, 5f);
+                    base.transform.position = position;
                 }
                 // Height is pinned, not clamped, so vertical stick input never changes y in this
                 // mode.
-                vector8.y = 0.3999996f;
-                base.transform.position = vector8;
+                position.y = 0.3999996f;
+                base.transform.position = position;
             }
         }
     }

@@ -22,68 +22,68 @@ public class HKP8CameraControl : MonoBehaviour
 	{
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			var vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			var axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// Scales by the larger axis deflection. For a stick at (0.6, -0.8), the move is
 			// multiplied by speed * 0.8, so a partial push pans slower.
-			vector *= speed * (vector2.x > vector2.y ? vector2.x : vector2.y);
+			direction *= speed * (axes.x > axes.y ? axes.x : axes.y);
 			// Frame time keeps the pan rate independent of frame rate.
-			vector *= Time.deltaTime;
-			base.transform.position = base.transform.position + vector * thumbstickDirection;
+			direction *= Time.deltaTime;
+			base.transform.position = base.transform.position + direction * thumbstickDirection;
 			if (silenced)
 			{
 				// X is clamped before y because the y bound below is computed from the clamped x.
-				float num = Mathf.Clamp(base.transform.position.x, -0.268468f, 0.65f);
+				float x = Mathf.Clamp(base.transform.position.x, -0.268468f, 0.65f);
 				Vector3 position = base.transform.position;
-				position.x = num;
+				position.x = x;
 				base.transform.position = position;
 				if (base.transform.position.x < 0.3303f)
 				{
 					// The lower y bound rises with x. At x = -0.269 it is 0.15, and at x = 0.3303
 					// it is 0.15 + 0.5993 / 1.5 ≈ 0.55, so it meets the fixed 0.55 used past that
 					// x.
-					float num2 = Mathf.Clamp(base.transform.position.y, 0.15f + (base.transform.position.x + 0.269f) / 1.5f, 0.55f);
-					Vector3 position2 = base.transform.position;
-					position2.y = num2;
-					base.transform.position = position2;
+					float y = Mathf.Clamp(base.transform.position.y, 0.15f + (base.transform.position.x + 0.269f) / 1.5f, 0.55f);
+					Vector3 positionY = base.transform.position;
+					positionY.y = y;
+					base.transform.position = positionY;
 				}
 				else
 				{
-					Vector3 position3 = base.transform.position;
-					position3.y = 0.55f;
-					base.transform.position = position3;
+					Vector3 positionY = base.transform.position;
+					positionY.y = 0.55f;
+					base.transform.position = positionY;
 				}
 			}
 			else
 			{
 				// When zoomed in without silencing, x is capped at 0.231532 and y gets the same
 				// rising lower bound.
-				float num4 = Mathf.Clamp(base.transform.position.x, -0.268468f, 0.231532f);
-				Vector3 position4 = base.transform.position;
-				position4.x = num4;
-				base.transform.position = position4;
-				float num5 = Mathf.Clamp(base.transform.position.y, 0.15f + (base.transform.position.x + 0.269f) / 1.5f, 0.55f);
-				Vector3 position5 = base.transform.position;
-				position5.y = num5;
-				base.transform.position = position5;
+				float x = Mathf.Clamp(base.transform.position.x, -0.268468f, 0.231532f);
+				Vector3 position = base.transform.position;
+				position.x = x;
+				base.transform.position = position;
+				float y = Mathf.Clamp(base.transform.position.y, 0.15f + (base.transform.position.x + 0.269f) / 1.5f, 0.55f);
+				position = base.transform.position;
+				position.y = y;
+				base.transform.position = position;
 			}
 		}
 		else if (silenced && !zoomedOut)
 		{
 			// Silenced but not zoomed in or out: the camera pans on x only.
-			Vector3 vector8 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			var vector9 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector8 *= speed * (vector9.x > vector9.y ? vector9.x : vector9.y);
-			vector8 *= Time.deltaTime;
-			base.transform.position = base.transform.position + vector8 * thumbstickDirection;
-			float num6 = Mathf.Clamp(base.transform.position.x, -0.018f, 0.450000018f);
-			Vector3 position6 = base.transform.position;
-			position6.x = num6;
-			base.transform.position = position6;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			var axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * (axes.x > axes.y ? axes.x : axes.y);
+			direction *= Time.deltaTime;
+			base.transform.position = base.transform.position + direction * thumbstickDirection;
+			float x = Mathf.Clamp(base.transform.position.x, -0.018f, 0.450000018f);
+			Vector3 position = base.transform.position;
+			position.x = x;
+			base.transform.position = position;
 			// Y is pinned, so vertical stick input has no lasting effect in this mode.
-			Vector3 position7 = base.transform.position;
-			position7.y = 0.399999619f;
-			base.transform.position = position7;
+			position = base.transform.position;
+			position.y = 0.399999619f;
+			base.transform.position = position;
 		}
 	}
 

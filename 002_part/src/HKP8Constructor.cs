@@ -421,8 +421,8 @@ public class HKP8Constructor : MonoBehaviour
 	public virtual void OnApplicationPause(bool paused)
 	{
 		// The comparison with true only picks between the pause and resume branches.
-		bool num = true;
-		if (paused == num)
+		bool pausedState = true;
+		if (paused == pausedState)
 		{
 			// On pause the analytics session ends, but it may continue if the app comes back
 			// within 120000 ms (2 minutes).
@@ -487,8 +487,8 @@ public class HKP8Constructor : MonoBehaviour
 		((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
 		// Only a stored -1 selects inverted; a missing key or any other value gives the regular
 		// direction.
-		float num = PlayerPrefs.GetFloat("thumbstickDirection");
-		if ((double)num == -1.0)
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
+		if ((double)thumbstickDirection == -1.0)
 		{
 			cameraControlScript.thumbstickDirection = (float)(-1);
 			thumbstickControlGUI.guiTexture.texture = (Texture)invertedControlTexture;
@@ -520,13 +520,13 @@ public class HKP8Constructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A jolt whose size is at least 2.2, at least 0.5 s after the last one, acts as a shake.
 		// It either fires or, when a magazine is waiting, seats it with Bump.
-		if (!(num4 < 2.2f) && !(Time.time <= lastTime + 0.5f))
+		if (!(shakeMagnitude < 2.2f) && !(Time.time <= lastTime + 0.5f))
 		{
 			if (!needsBump && !isFiring && !isBusy)
 			{
@@ -543,7 +543,7 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
+		bool expectedSliding = true;
 		if (!zoomedIn)
 		{
 			if (!zoomedOut)
@@ -583,7 +583,7 @@ public class HKP8Constructor : MonoBehaviour
 		// Once a drag takes the slide below -0.105, the slide counts as fully racked: it snaps to
 		// the -0.109 stop and this block runs once per drag, because hammerSoundHasTriggered is
 		// set here and only cleared on release.
-		if (userSliding == flag && !(slideCalc >= -0.105f) && !hammerSoundHasTriggered)
+		if (userSliding == expectedSliding && !(slideCalc >= -0.105f) && !hammerSoundHasTriggered)
 		{
 			isCocked = true;
 			if (decockerUp)
@@ -651,15 +651,15 @@ public class HKP8Constructor : MonoBehaviour
 				GUIFireButton.guiTexture.texture = (Texture)fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == expectedSliding)
 					{
 						// Release volume scales with how far the slide was pulled: 0 to 0.08 maps
 						// to 0 to 1. Example: slideCalc -0.04 gives volume 0.5.
-						float num = -slideCalc;
-						num = Mathf.Clamp(num, (float)0, 0.08f);
-						num /= 0.08f;
+						float volume = -slideCalc;
+						volume = Mathf.Clamp(volume, (float)0, 0.08f);
+						volume /= 0.08f;
 						userSliding = false;
-						audio.PlayOneShot(letGo, num);
+						audio.PlayOneShot(letGo, volume);
 						topLock = false;
 						topLockOffset = 0;
 						// Only a full rack chambers a round and takes one from the magazine. A
@@ -798,15 +798,15 @@ public class HKP8Constructor : MonoBehaviour
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			}
 			SetFilteredTexture(unfilteredTexture);
-			float iter0 = 27.75f;
+			float i = 27.75f;
 			// Field of view steps by 1 per 0.016 s (scaled by slow motion), then snaps to the
 			// exact end value.
-			while (iter0 > 19)
+			while (i > 19)
 			{
-				mainCamera.fieldOfView = iter0;
+				mainCamera.fieldOfView = i;
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
 				yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
-				iter0--;
+				i--;
 			}
 			mainCamera.fieldOfView = 18.25f;
 			zooming = false;
@@ -822,13 +822,13 @@ public class HKP8Constructor : MonoBehaviour
 				cameraControlScript.zoomedOut = true;
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 				SetFilteredTexture(filtered512);
-				float iter1 = 9;
-				while (iter1 < 27)
+				float i = 9;
+				while (i < 27)
 				{
-					mainCamera.fieldOfView = iter1;
+					mainCamera.fieldOfView = i;
 					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
 					yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
-					iter1++;
+					i++;
 				}
 				GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
 				mainCamera.fieldOfView = 27.75f;
@@ -841,12 +841,12 @@ public class HKP8Constructor : MonoBehaviour
 				cameraControlScript.zoomedIn = false;
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 				GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
-				float iter2 = 9;
-				while (iter2 < 18)
+				float i = 9;
+				while (i < 18)
 				{
-					mainCamera.fieldOfView = iter2;
+					mainCamera.fieldOfView = i;
 					yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
-					iter2++;
+					i++;
 				}
 				mainCamera.fieldOfView = 18.25f;
 				zooming = false;
@@ -863,14 +863,14 @@ public class HKP8Constructor : MonoBehaviour
 			cameraControlScript.zoomedIn = true;
 			cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
 			GUIZoomButton.guiTexture.texture = (Texture)zoomButtonActiveGUI;
-			float iter3 = 18.2f;
-			while (iter3 > 10)
+			float i = 18.2f;
+			while (i > 10)
 			{
-				mainCamera.fieldOfView = iter3;
+				mainCamera.fieldOfView = i;
 				// Unlike the other zoom loops, this easing is not divided by slowMoFactor.
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.0537082f, 0.0449276f, viewDifferentOffset), Time.deltaTime * 25);
 				yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
-				iter3--;
+				i--;
 			}
 			mainCamera.fieldOfView = 9.175f;
 			zooming = false;
@@ -886,13 +886,13 @@ public class HKP8Constructor : MonoBehaviour
 		cameraControlScript.zoomedOut = true;
 		cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
 		SetFilteredTexture(filtered512);
-		float iter0 = 18.25f;
-		while (iter0 < 27)
+		float i = 18.25f;
+		while (i < 27)
 		{
-			mainCamera.fieldOfView = iter0;
+			mainCamera.fieldOfView = i;
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, (float)0, viewDifferentOffset), Time.deltaTime * 25);
 			yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
-			iter0++;
+			i++;
 		}
 		mainCamera.fieldOfView = 27.75f;
 		zooming = false;
@@ -1018,12 +1018,12 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual IEnumerator ReturnCamera()
 	{
-		int iter0 = 1;
-		while (iter0 < 32)
+		int i = 1;
+		while (i < 32)
 		{
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition, Time.deltaTime * 25);
 			yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
-			iter0++;
+			i++;
 		}
 	}
 
@@ -1402,8 +1402,8 @@ public class HKP8Constructor : MonoBehaviour
 					// Each tap on the decocker steps safeState 1 → 2 → 3 → 1: safe, then decock
 					// (dropping a cocked hammer), then fire. The safety comes off again only at
 					// state 3 → 1. The decocker only works from the other-side view.
-					int iter0 = safeState;
-					switch (iter0)
+					int state = safeState;
+					switch (state)
 					{
 					case 1:
 					{
@@ -1592,8 +1592,8 @@ public class HKP8Constructor : MonoBehaviour
 		GameObject ejectedShell = null;
 		// Picks one of three shell sounds, 0 to 2.
 		int shellSoundReference = UnityEngine.Random.Range(0, 3);
-		int iter0 = ejectShellReference;
-		switch (iter0)
+		int shellReference = ejectShellReference;
+		switch (shellReference)
 		{
 		case 1:
 		{
@@ -1643,8 +1643,8 @@ public class HKP8Constructor : MonoBehaviour
 		float waitTime = (float)UnityEngine.Random.Range(0, 6);
 		waitTime /= 10;
 		yield return (object)new WaitForSeconds(0.5f + waitTime);
-		int iter1 = shellSoundReference;
-		switch (iter1)
+		int soundChoice = shellSoundReference;
+		switch (soundChoice)
 		{
 		case 0:
 		{
@@ -1667,54 +1667,54 @@ public class HKP8Constructor : MonoBehaviour
 	public virtual IEnumerator ShellSpin(GameObject shell, int fast)
 	{
 		yield return (object)new WaitForSeconds(0.02f);
-		float iter0 = 0;
-		float iter1;
-		while (iter0 < 8)
+		float row = 0;
+		float column;
+		while (row < 8)
 		{
-			iter1 = 0;
-			while (iter1 < 8)
+			column = 0;
+			while (column < 8)
 			{
 				// Sheet of 8 columns (0.125 wide) by rows 0.0625 high. In slow motion fast=1 skips
 				// every other frame in the first pass. A third pass runs only zoomed out.
-				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * iter1, iter0 * -0.0625f));
+				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
 				yield return (object)new WaitForSeconds(animationFrameTime);
-				iter1 = (float)(iter1 + 1 + fast);
+				column = (float)(column + 1 + fast);
 			}
-			iter0++;
+			row++;
 		}
-		iter0 = 0;
-		while (iter0 < 8)
+		row = 0;
+		while (row < 8)
 		{
-			iter1 = 0;
-			while (iter1 < 8)
+			column = 0;
+			while (column < 8)
 			{
-				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * iter1, iter0 * -0.0625f));
+				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
 				yield return (object)new WaitForSeconds(animationFrameTime);
-				iter1 += 2;
+				column += 2;
 			}
-			iter0++;
+			row++;
 		}
 		if (zoomedOut && fast == 1)
 		{
-			iter0 = 0;
-			while (iter0 < 8)
+			row = 0;
+			while (row < 8)
 			{
-				iter1 = 0;
-				while (iter1 < 8)
+				column = 0;
+				while (column < 8)
 				{
-					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * iter1, iter0 * -0.0625f));
+					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
 					yield return (object)new WaitForSeconds(animationFrameTime);
-					iter1 += 2;
+					column += 2;
 				}
-				iter0++;
+				row++;
 			}
 		}
 	}
 
 	public virtual void UpdateClip()
 	{
-		int iter0 = ammo;
-		switch (iter0)
+		int remaining = ammo;
+		switch (remaining)
 		{
 		case 0:
 		{
@@ -1825,8 +1825,8 @@ public class HKP8Constructor : MonoBehaviour
 	public virtual IEnumerator EjectBullet()
 	{
 		GameObject ejectedBullet = null;
-		int iter0 = ejectBulletReference;
-		switch (iter0)
+		int bulletReference = ejectBulletReference;
+		switch (bulletReference)
 		{
 		case 1:
 		{
@@ -1879,46 +1879,46 @@ public class HKP8Constructor : MonoBehaviour
 	public virtual IEnumerator BulletSpin(GameObject bullet, int fast)
 	{
 		yield return (object)new WaitForSeconds(0.02f);
-		float iter0 = 0;
-		float iter1;
-		while (iter0 < 8)
+		float row = 0;
+		float column;
+		while (row < 8)
 		{
-			iter1 = 0;
-			while (iter1 < 8)
+			column = 0;
+			while (column < 8)
 			{
 				// Bullet frames use the lower half of the sheet, offset by 0.5 in v. The third
 				// pass below has no 0.5 offset, so it shows shell frames.
-				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * iter1, 0.5f + iter0 * -0.0625f));
+				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.0625f));
 				yield return (object)new WaitForSeconds(animationFrameTime);
-				iter1 = (float)(iter1 + 1 + fast);
+				column = (float)(column + 1 + fast);
 			}
-			iter0++;
+			row++;
 		}
-		iter0 = 0;
-		while (iter0 < 8)
+		row = 0;
+		while (row < 8)
 		{
-			iter1 = 0;
-			while (iter1 < 8)
+			column = 0;
+			while (column < 8)
 			{
-				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * iter1, 0.5f + iter0 * -0.0625f));
+				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.0625f));
 				yield return (object)new WaitForSeconds(animationFrameTime);
-				iter1 += 2;
+				column += 2;
 			}
-			iter0++;
+			row++;
 		}
 		if (zoomedOut && fast == 1)
 		{
-			iter0 = 0;
-			while (iter0 < 8)
+			row = 0;
+			while (row < 8)
 			{
-				iter1 = 0;
-				while (iter1 < 8)
+				column = 0;
+				while (column < 8)
 				{
-					bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * iter1, iter0 * -0.0625f));
+					bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
 					yield return (object)new WaitForSeconds(animationFrameTime);
-					iter1 += 2;
+					column += 2;
 				}
-				iter0++;
+				row++;
 			}
 		}
 	}
@@ -2000,9 +2000,9 @@ public class HKP8Constructor : MonoBehaviour
 				triggerCalc = triggerReturnPosition + (hit.point.x - triggerOffset) / 2;
 				if (!(triggerCalc <= -0.032f) && !(triggerCalc >= triggerReturnPosition))
 				{
-					Vector3 position2 = trigger.transform.position;
-					position2.x = triggerCalc;
-					trigger.transform.position = position2;
+					Vector3 triggerPosition = trigger.transform.position;
+					triggerPosition.x = triggerCalc;
+					trigger.transform.position = triggerPosition;
 				}
 				// Past -0.03 the trigger breaks and fires once. triggerPulledBack blocks repeat
 				// shots until the finger lifts, where Update clears it.
@@ -2077,8 +2077,8 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		// Stores the step before the switch; steps outside 1 to 6 are stored but change nothing
 		// shown.
-		int iter0 = (tutorialStep = newStep);
-		switch (iter0)
+		int step = (tutorialStep = newStep);
+		switch (step)
 		{
 		case 1:
 		{
@@ -2090,17 +2090,17 @@ public class HKP8Constructor : MonoBehaviour
 			{
 				((Component)TutorialArrow).transform.position = new Vector3(0.5147f, 0.7622f, (float)0);
 				arrowDestination = 0.12f;
-				Vector3 localScale = ((Component)TutorialArrow).transform.localScale;
-				localScale.x = 0.0652f;
-				((Component)TutorialArrow).transform.localScale = localScale;
+				Vector3 arrowScale = ((Component)TutorialArrow).transform.localScale;
+				arrowScale.x = 0.0652f;
+				((Component)TutorialArrow).transform.localScale = arrowScale;
 			}
 			else
 			{
 				((Component)TutorialArrow).transform.position = new Vector3(0.3763f, 0.7622f, (float)0);
 				arrowDestination = 0.76f;
-				Vector3 localScale2 = ((Component)TutorialArrow).transform.localScale;
-				localScale2.x = -0.0652f;
-				((Component)TutorialArrow).transform.localScale = localScale2;
+				Vector3 arrowScale = ((Component)TutorialArrow).transform.localScale;
+				arrowScale.x = -0.0652f;
+				((Component)TutorialArrow).transform.localScale = arrowScale;
 			}
 			((Behaviour)TutorialTrigger).enabled = false;
 			if (isTutorialOn)
@@ -2118,9 +2118,9 @@ public class HKP8Constructor : MonoBehaviour
 			tutorialStep = 2;
 			tutorialText.texture = (Texture)tutorialStep2;
 			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 position = ((Component)TutorialArrow).transform.position;
-			position.x = 0.5f;
-			((Component)TutorialArrow).transform.position = position;
+			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			arrowPosition.x = 0.5f;
+			((Component)TutorialArrow).transform.position = arrowPosition;
 			((Behaviour)TutorialTrigger).enabled = false;
 			break;
 		}
@@ -2130,9 +2130,9 @@ public class HKP8Constructor : MonoBehaviour
 			firstBulletFired = false;
 			tutorialText.texture = (Texture)tutorialStep3;
 			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 position2 = ((Component)TutorialArrow).transform.position;
-			position2.x = 0.5f;
-			((Component)TutorialArrow).transform.position = position2;
+			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			arrowPosition.x = 0.5f;
+			((Component)TutorialArrow).transform.position = arrowPosition;
 			if (viewNormal)
 			{
 				((Component)TutorialTrigger).transform.position = new Vector3(0.5415f, 0.5247f, (float)0);
@@ -2156,9 +2156,9 @@ public class HKP8Constructor : MonoBehaviour
 			tutorialStep = 4;
 			tutorialText.texture = (Texture)tutorialStep4;
 			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 position3 = ((Component)TutorialArrow).transform.position;
-			position3.x = 0.5f;
-			((Component)TutorialArrow).transform.position = position3;
+			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			arrowPosition.x = 0.5f;
+			((Component)TutorialArrow).transform.position = arrowPosition;
 			((Behaviour)TutorialTrigger).enabled = false;
 			break;
 		}
@@ -2167,9 +2167,9 @@ public class HKP8Constructor : MonoBehaviour
 			tutorialStep = 5;
 			tutorialText.texture = (Texture)tutorialStep5;
 			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 position4 = ((Component)TutorialArrow).transform.position;
-			position4.x = 0.5f;
-			((Component)TutorialArrow).transform.position = position4;
+			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			arrowPosition.x = 0.5f;
+			((Component)TutorialArrow).transform.position = arrowPosition;
 			((Behaviour)TutorialTrigger).enabled = false;
 			break;
 		}
@@ -2208,16 +2208,16 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual IEnumerator TriggerFade()
 	{
-		float iter0 = 0.5f;
-		while (iter0 > 0)
+		float alpha = 0.5f;
+		while (alpha > 0)
 		{
 			Color color = TutorialTrigger.color;
-			color.a = iter0;
+			color.a = alpha;
 			TutorialTrigger.color = color;
 			yield return null;
 			// 0.025 per frame, so 20 frames from 0.5 to 0. Alpha is reset to 0.5 after hiding,
 			// ready for the next show.
-			iter0 -= 0.025f;
+			alpha -= 0.025f;
 		}
 		((Behaviour)TutorialTrigger).enabled = false;
 		Color finalColor = TutorialTrigger.color;
@@ -2231,14 +2231,14 @@ public class HKP8Constructor : MonoBehaviour
 		startColor.a = 0;
 		fadeIn.color = startColor;
 		((Behaviour)fadeIn).enabled = true;
-		float iter0 = 0;
-		while (iter0 < 0.5f)
+		float alpha = 0;
+		while (alpha < 0.5f)
 		{
 			Color color = fadeIn.color;
-			color.a = iter0;
+			color.a = alpha;
 			fadeIn.color = color;
 			yield return null;
-			iter0 += 0.025f;
+			alpha += 0.025f;
 		}
 		Color finalColor = fadeIn.color;
 		finalColor.a = 0.5f;
@@ -2247,14 +2247,14 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual IEnumerator FadeOut(GUITexture fadeOut)
 	{
-		float iter0 = 0.5f;
-		while (iter0 > 0)
+		float alpha = 0.5f;
+		while (alpha > 0)
 		{
 			Color color = fadeOut.color;
-			color.a = iter0;
+			color.a = alpha;
 			fadeOut.color = color;
 			yield return null;
-			iter0 -= 0.025f;
+			alpha -= 0.025f;
 		}
 		((Behaviour)fadeOut).enabled = false;
 		Color finalColor = fadeOut.color;

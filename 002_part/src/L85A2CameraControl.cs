@@ -33,14 +33,14 @@ public class L85A2CameraControl : MonoBehaviour
 		// nor knife, the camera stays put.
 		if (zoomedIn)
 		{
-			Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector2 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
 			// The offset is scaled by the larger stick axis, not the vector length. For example, a
 			// stick at (0.3, -0.8) gives a factor of 0.8, so the offset is multiplied by 4 × 0.8 =
 			// 3.2 and then by the frame time.
-			vector *= speed * ((!(vector2.x > vector2.y)) ? vector2.y : vector2.x);
-			vector *= Time.deltaTime;
-			transform.position = transform.position + vector * thumbstickDirection;
+			direction *= speed * ((!(axes.x > axes.y)) ? axes.y : axes.x);
+			direction *= Time.deltaTime;
+			transform.position = transform.position + direction * thumbstickDirection;
 			if (silenced || knifeActive)
 			{
 				// The silencer or knife widens the right-hand limit to 0.35, against 0.231532
@@ -50,52 +50,52 @@ public class L85A2CameraControl : MonoBehaviour
 				position.x = x;
 				transform.position = position;
 				// Height is pinned here, so vertical stick input has no lasting effect.
-				Vector3 position3 = transform.position;
-				position3.y = 0.3999996f;
-				transform.position = position3;
+				position = transform.position;
+				position.y = 0.3999996f;
+				transform.position = position;
 			}
 			else
 			{
-				float x2 = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
-				Vector3 position5 = transform.position;
-				position5.x = x2;
-				transform.position = position5;
-				float y2 = Mathf.Clamp(transform.position.y, 0.38f, 0.44f);
-				Vector3 position7 = transform.position;
-				position7.y = y2;
-				transform.position = position7;
+				float x = Mathf.Clamp(transform.position.x, -0.268468f, 0.231532f);
+				Vector3 position = transform.position;
+				position.x = x;
+				transform.position = position;
+				float y = Mathf.Clamp(transform.position.y, 0.38f, 0.44f);
+				position = transform.position;
+				position.y = y;
+				transform.position = position;
 			}
 		}
 		else if (silenced || knifeActive)
 		{
-			Vector3 vector3 = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
-			Vector2 vector4 = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
-			vector3 *= speed * ((!(vector4.x > vector4.y)) ? vector4.y : vector4.x);
-			vector3 *= Time.deltaTime;
+			Vector3 direction = cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
+			Vector2 axes = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+			direction *= speed * ((!(axes.x > axes.y)) ? axes.y : axes.x);
+			direction *= Time.deltaTime;
 			// While following a grenade, stick input is ignored. Only the x clamp below still
 			// applies.
 			if (!followingGrenade)
 			{
-				transform.position = transform.position + vector3 * thumbstickDirection;
+				transform.position = transform.position + direction * thumbstickDirection;
 			}
 			if (!followingGrenade)
 			{
-				float x3 = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
-				Vector3 position9 = transform.position;
-				position9.x = x3;
-				transform.position = position9;
+				float x = Mathf.Clamp(transform.position.x, -0.08f, 0.14f);
+				Vector3 position = transform.position;
+				position.x = x;
+				transform.position = position;
 			}
 			else
 			{
 				// The upper x bound rises to 5 while a grenade is followed.
-				float x5 = Mathf.Clamp(transform.position.x, -0.08f, 5f);
-				Vector3 position11 = transform.position;
-				position11.x = x5;
-				transform.position = position11;
+				float x = Mathf.Clamp(transform.position.x, -0.08f, 5f);
+				Vector3 position = transform.position;
+				position.x = x;
+				transform.position = position;
 			}
-			Vector3 position13 = transform.position;
-			position13.y = 0.3999996f;
-			transform.position = position13;
+			Vector3 positionY = transform.position;
+			positionY.y = 0.3999996f;
+			transform.position = positionY;
 		}
 	}
 	public virtual void SetZoom(bool i)

@@ -680,8 +680,8 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void OnApplicationPause(bool paused)
 	{
-		bool flag = true;
-		if (paused == flag)
+		bool pausedState = true;
+		if (paused == pausedState)
 		{
 			FlurryAndroid.setContinueSessionMillis(120000);
 			FlurryAndroid.onEndSession();
@@ -759,9 +759,9 @@ public class L85A2Constructor : MonoBehaviour
 		thumbstickControlGUI.guiTexture.enabled = false;
 		// GetFloat returns 0 when the key was never saved. Only an exact -1 selects inverted, so a
 		// first run falls through to regular.
-		float num = PlayerPrefs.GetFloat("thumbstickDirection");
+		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 		
-		if (num == -1f)
+		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
 			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
@@ -808,12 +808,12 @@ public class L85A2Constructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float num = Input.acceleration.x - myAccelerometer1;
-		float num2 = Input.acceleration.y - myAccelerometer2;
-		float num3 = Input.acceleration.z - myAccelerometer3;
-		float num4 = Mathf.Sqrt(num * num + num2 * num2 + num3 * num3);
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
+		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		
-		if (!(num4 < 2.2f))
+		if (!(shakeMagnitude < 2.2f))
 		{
 			// At most one shake action per 0.5 s of game time, so one physical shake yields one
 			// shot or one refill.
@@ -875,17 +875,17 @@ public class L85A2Constructor : MonoBehaviour
 				// Dividing by slowMoFactor offsets the smaller deltaTime under Time.timeScale
 				// 0.25. Example: 0.25 s × 25 / 0.25 is the same step as at normal speed.
 				float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
-				Vector3 vector = cameraTransform.position;
-				vector.z = z;
-				cameraTransform.position = vector;
+				Vector3 cameraPosition = cameraTransform.position;
+				cameraPosition.z = z;
+				cameraTransform.position = cameraPosition;
 			}
 		}
 		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
-			float z2 = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
-			Vector3 vector3 = cameraTransform.position;
-			vector3.z = z2;
-			cameraTransform.position = vector3;
+			float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
+			Vector3 cameraPosition = cameraTransform.position;
+			cameraPosition.z = z;
+			cameraTransform.position = cameraPosition;
 		}
 		
 		// The hardware Back and Menu keys act only after the first touch has been released
@@ -920,10 +920,10 @@ public class L85A2Constructor : MonoBehaviour
 			{
 				if (!ammoControlTouched)
 				{
-					float num3 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-					Vector3 vector5 = ammoTransform.localPosition;
-					vector5.y = num3;
-					ammoTransform.localPosition = vector5;
+					float droppedY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+					Vector3 ammoPosition = ammoTransform.localPosition;
+					ammoPosition.y = droppedY;
+					ammoTransform.localPosition = ammoPosition;
 					ammoAcceleration += 0.015f;
 				}
 				
@@ -948,10 +948,10 @@ public class L85A2Constructor : MonoBehaviour
 				{
 					if (newAmmoTouchedOnce)
 					{
-						float num5 = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
-						Vector3 vector7 = ammoTransform.localPosition;
-						vector7.y = num5;
-						ammoTransform.localPosition = vector7;
+						float droppedY = ammoTransform.localPosition.y - (0.05f + ammoAcceleration);
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = droppedY;
+						ammoTransform.localPosition = ammoPosition;
 						ammoAcceleration += 0.015f;
 					}
 				}
@@ -977,9 +977,9 @@ public class L85A2Constructor : MonoBehaviour
 			{
 				if (!hammerSoundHasTriggered)
 				{
-					Vector3 vector9 = slide.transform.position;
-					vector9.x = -0.26f;
-					slide.transform.position = vector9;
+					Vector3 slidePosition = slide.transform.position;
+					slidePosition.x = -0.26f;
+					slide.transform.position = slidePosition;
 					audio.PlayOneShot(pullBack);
 					hammerSoundHasTriggered = true;
 					// The tutorial moves to "fire" when there is a round to chamber and to
@@ -1084,14 +1084,14 @@ public class L85A2Constructor : MonoBehaviour
 						// (-slideCalc - 0.13) clamped to 0..0.08 and scaled to 0..1. Example:
 						// slideCalc -0.26 gives 0.13 → clamp 0.08 → 1.0, and -0.17 gives 0.04 →
 						// 0.5. Volumes of 0.25 or less (pulls short of -0.15) stay silent.
-						float num = 0f - slideCalc - 0.13f;
-						num = Mathf.Clamp(num, 0f, 0.08f);
-						num /= 0.08f;
+						float volume = 0f - slideCalc - 0.13f;
+						volume = Mathf.Clamp(volume, 0f, 0.08f);
+						volume /= 0.08f;
 						userSliding = false;
 						
-						if (!(num <= 0.25f))
+						if (!(volume <= 0.25f))
 						{
-							audio.PlayOneShot(letGo, num);
+							audio.PlayOneShot(letGo, volume);
 						}
 						
 						topLock = false;
@@ -1123,9 +1123,9 @@ public class L85A2Constructor : MonoBehaviour
 						hammerSoundHasTriggered = false;
 						// The slide always snaps back to the rest x cached in cacheReturnPosition,
 						// whether or not it reached full pull.
-						Vector3 vector = slide.transform.position;
-						vector.x = slideReturnPosition;
-						slide.transform.position = vector;
+						Vector3 slidePosition = slide.transform.position;
+						slidePosition.x = slideReturnPosition;
+						slide.transform.position = slidePosition;
 					}
 					
 					// Drag anchors are cleared here so the next touch on the slide, trigger or
@@ -1159,9 +1159,9 @@ public class L85A2Constructor : MonoBehaviour
 						// height. A detached one is left for Update to drop.
 						if (ammoAttached)
 						{
-							Vector3 vector3 = ammoTransform.localPosition;
-							vector3.y = ammoCrateReturnPosition;
-							ammoTransform.localPosition = vector3;
+							Vector3 ammoPosition = ammoTransform.localPosition;
+							ammoPosition.y = ammoCrateReturnPosition;
+							ammoTransform.localPosition = ammoPosition;
 						}
 						
 						// Shrinks the magazine hit box back from the enlarged drag size set in
@@ -1753,15 +1753,15 @@ public class L85A2Constructor : MonoBehaviour
 			}
 			
 			// A negative x scale mirrors the ammo indicator to match the reversed view.
-			Vector3 vector = clipIndicator.transform.localScale;
-			vector.x = -0.07875f;
-			clipIndicator.transform.localScale = vector;
+			Vector3 localScale = clipIndicator.transform.localScale;
+			localScale.x = -0.07875f;
+			clipIndicator.transform.localScale = localScale;
 			// Re-applies the current tutorial step so the arrow and trigger hints move to their
 			// other-side positions.
 			TutorialStep(tutorialGroup, tutorialStep);
-			Vector3 vector3 = mainCamera.transform.localEulerAngles;
-			vector3.y = 180;
-			mainCamera.transform.localEulerAngles = vector3;
+			Vector3 localEulerAngles = mainCamera.transform.localEulerAngles;
+			localEulerAngles.y = 180;
+			mainCamera.transform.localEulerAngles = localEulerAngles;
 			viewDifferentOffset = 3.4f;
 			viewHeightJumpOffset = 0f;
 			yield return new WaitForSeconds(0.2f);
@@ -1829,13 +1829,13 @@ public class L85A2Constructor : MonoBehaviour
 			carryHandleOtherSide.renderer.enabled = false;
 		}
 		
-		Vector3 vector5 = clipIndicator.transform.localScale;
-		vector5.x = 0.07875f;
-		clipIndicator.transform.localScale = vector5;
+		Vector3 indicatorScale = clipIndicator.transform.localScale;
+		indicatorScale.x = 0.07875f;
+		clipIndicator.transform.localScale = indicatorScale;
 		TutorialStep(tutorialGroup, tutorialStep);
-		Vector3 vector7 = mainCamera.transform.localEulerAngles;
-		vector7.y = 0;
-		mainCamera.transform.localEulerAngles = vector7;
+		Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
+		cameraAngles.y = 0;
+		mainCamera.transform.localEulerAngles = cameraAngles;
 		viewDifferentOffset = 0f;
 		viewHeightJumpOffset = 0f;
 		yield return new WaitForSeconds(0.2f);
@@ -1905,15 +1905,15 @@ public class L85A2Constructor : MonoBehaviour
 			
 			if (viewNormal)
 			{
-				Vector3 vector = TutorialArrow.transform.position;
-				vector.x = 0.34f;
-				TutorialArrow.transform.position = vector;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.34f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
 			else
 			{
-				Vector3 vector3 = TutorialArrow.transform.position;
-				vector3.x = 0.5f;
-				TutorialArrow.transform.position = vector3;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.5f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
 			
 			GUITutorialButton.guiTexture.texture = tutorialButtonInactiveGUI;
@@ -1959,10 +1959,10 @@ public class L85A2Constructor : MonoBehaviour
 					break;
 				}
 				
-				float num = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 vector = arrowTransform.position;
-				vector.x = num;
-				arrowTransform.position = vector;
+				float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = x;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			
@@ -1987,10 +1987,10 @@ public class L85A2Constructor : MonoBehaviour
 					break;
 				}
 				
-				float num3 = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
-				Vector3 vector3 = arrowTransform.position;
-				vector3.x = num3;
-				arrowTransform.position = vector3;
+				float x = Mathf.Lerp(arrowTransform.position.x, arrowDestination, Time.deltaTime * 4f / slowMoFactor);
+				Vector3 arrowPosition = arrowTransform.position;
+				arrowPosition.x = x;
+				arrowTransform.position = arrowPosition;
 				yield return new WaitForSeconds(0.016f);
 			}
 			
@@ -2106,27 +2106,27 @@ public class L85A2Constructor : MonoBehaviour
 			StartCoroutine_Auto(Zoom());
 		}
 		
-		Vector3 vector = TutorialArrow.transform.position;
-		vector.y = 0.46f;
-		TutorialArrow.transform.position = vector;
+		Vector3 position = TutorialArrow.transform.position;
+		position.y = 0.46f;
+		TutorialArrow.transform.position = position;
 		
 		if (viewNormal)
 		{
-			Vector3 vector3 = TutorialArrow.transform.position;
-			vector3.x = 0.56f;
-			TutorialArrow.transform.position = vector3;
-			Vector3 vector6 = TutorialArrow.transform.localScale;
-			vector6.x = 0;
-			TutorialArrow.transform.localScale = vector6;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.56f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = 0;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		else
 		{
-			Vector3 vector8 = TutorialArrow.transform.position;
-			vector8.x = 0.45f;
-			TutorialArrow.transform.position = vector8;
-			Vector3 vector10 = TutorialArrow.transform.localScale;
-			vector10.x = -0.2f;
-			TutorialArrow.transform.localScale = vector10;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
+			arrowPosition.x = 0.45f;
+			TutorialArrow.transform.position = arrowPosition;
+			Vector3 arrowScale = TutorialArrow.transform.localScale;
+			arrowScale.x = -0.2f;
+			TutorialArrow.transform.localScale = arrowScale;
 		}
 		
 		if (!grenadeChambered)
@@ -2967,37 +2967,37 @@ public class L85A2Constructor : MonoBehaviour
 	public virtual IEnumerator EjectShell()
 	{
 		GameObject ejectedShell = null;
-		int num = ejectShellReference;
+		int shellReference = ejectShellReference;
 		
-		if (num == 1)
+		if (shellReference == 1)
 		{
 			ejectedShell = shell1;
 		}
-		else if (num == 2)
+		else if (shellReference == 2)
 		{
 			ejectedShell = shell2;
 		}
-		else if (num == 3)
+		else if (shellReference == 3)
 		{
 			ejectedShell = shell3;
 		}
-		else if (num == 4)
+		else if (shellReference == 4)
 		{
 			ejectedShell = shell4;
 		}
-		else if (num == 5)
+		else if (shellReference == 5)
 		{
 			ejectedShell = shell5;
 		}
-		else if (num == 6)
+		else if (shellReference == 6)
 		{
 			ejectedShell = shell6;
 		}
-		else if (num == 7)
+		else if (shellReference == 7)
 		{
 			ejectedShell = shell7;
 		}
-		else if (num == 8)
+		else if (shellReference == 8)
 		{
 			ejectedShell = shell8;
 		}
@@ -3005,9 +3005,9 @@ public class L85A2Constructor : MonoBehaviour
 		ejectedShell.active = true;
 		ejectedShell.animation.Rewind("Eject");
 		ejectedShell.animation.Play("Eject");
-		int num2 = UnityEngine.Random.Range(0, 2);
+		int randomShellSpeed = UnityEngine.Random.Range(0, 2);
 		
-		if (num2 == 0)
+		if (randomShellSpeed == 0)
 		{
 			StartCoroutine_Auto(ShellSpinSlow(ejectedShell));
 		}
@@ -3070,9 +3070,9 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ShellSpinFast(GameObject shell)
 	{
-		int num = 0;
+		int p = 0;
 		
-		while (num < 2)
+		while (p < 2)
 		{
 			for (float i = 1f; i < 8f; i += 1f)
 			{
@@ -3090,7 +3090,7 @@ public class L85A2Constructor : MonoBehaviour
 				yield return new WaitForSeconds(animationFrameTime);
 			}
 			
-			num++;
+			p++;
 		}
 	}
 	
@@ -3100,9 +3100,9 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateClip()
 	{
-		int num = ammo;
+		int remaining = ammo;
 		
-		if (num == 0)
+		if (remaining == 0)
 		{
 			clipIndicator.guiTexture.texture = ammo0;
 			magazineBullet.renderer.enabled = false;
@@ -3110,7 +3110,7 @@ public class L85A2Constructor : MonoBehaviour
 			return;
 		}
 		
-		if (num == 1)
+		if (remaining == 1)
 		{
 			clipIndicator.guiTexture.texture = ammo1;
 			
@@ -3123,203 +3123,203 @@ public class L85A2Constructor : MonoBehaviour
 			return;
 		}
 		
-		if (num == 2)
+		if (remaining == 2)
 		{
 			clipIndicator.guiTexture.texture = ammo2;
 			
 			return;
 		}
 		
-		if (num == 3)
+		if (remaining == 3)
 		{
 			clipIndicator.guiTexture.texture = ammo3;
 			
 			return;
 		}
 		
-		if (num == 4)
+		if (remaining == 4)
 		{
 			clipIndicator.guiTexture.texture = ammo4;
 			
 			return;
 		}
 		
-		if (num == 5)
+		if (remaining == 5)
 		{
 			clipIndicator.guiTexture.texture = ammo5;
 			
 			return;
 		}
 		
-		if (num == 6)
+		if (remaining == 6)
 		{
 			clipIndicator.guiTexture.texture = ammo6;
 			
 			return;
 		}
 		
-		if (num == 7)
+		if (remaining == 7)
 		{
 			clipIndicator.guiTexture.texture = ammo7;
 			
 			return;
 		}
 		
-		if (num == 8)
+		if (remaining == 8)
 		{
 			clipIndicator.guiTexture.texture = ammo8;
 			
 			return;
 		}
 		
-		if (num == 9)
+		if (remaining == 9)
 		{
 			clipIndicator.guiTexture.texture = ammo9;
 			
 			return;
 		}
 		
-		if (num == 10)
+		if (remaining == 10)
 		{
 			clipIndicator.guiTexture.texture = ammo10;
 			
 			return;
 		}
 		
-		if (num == 11)
+		if (remaining == 11)
 		{
 			clipIndicator.guiTexture.texture = ammo11;
 			
 			return;
 		}
 		
-		if (num == 12)
+		if (remaining == 12)
 		{
 			clipIndicator.guiTexture.texture = ammo12;
 			
 			return;
 		}
 		
-		if (num == 13)
+		if (remaining == 13)
 		{
 			clipIndicator.guiTexture.texture = ammo13;
 			
 			return;
 		}
 		
-		if (num == 14)
+		if (remaining == 14)
 		{
 			clipIndicator.guiTexture.texture = ammo14;
 			
 			return;
 		}
 		
-		if (num == 15)
+		if (remaining == 15)
 		{
 			clipIndicator.guiTexture.texture = ammo15;
 			
 			return;
 		}
 		
-		if (num == 16)
+		if (remaining == 16)
 		{
 			clipIndicator.guiTexture.texture = ammo16;
 			
 			return;
 		}
 		
-		if (num == 17)
+		if (remaining == 17)
 		{
 			clipIndicator.guiTexture.texture = ammo17;
 			
 			return;
 		}
 		
-		if (num == 18)
+		if (remaining == 18)
 		{
 			clipIndicator.guiTexture.texture = ammo18;
 			
 			return;
 		}
 		
-		if (num == 19)
+		if (remaining == 19)
 		{
 			clipIndicator.guiTexture.texture = ammo19;
 			
 			return;
 		}
 		
-		if (num == 20)
+		if (remaining == 20)
 		{
 			clipIndicator.guiTexture.texture = ammo20;
 			
 			return;
 		}
 		
-		if (num == 21)
+		if (remaining == 21)
 		{
 			clipIndicator.guiTexture.texture = ammo21;
 			
 			return;
 		}
 		
-		if (num == 22)
+		if (remaining == 22)
 		{
 			clipIndicator.guiTexture.texture = ammo22;
 			
 			return;
 		}
 		
-		if (num == 23)
+		if (remaining == 23)
 		{
 			clipIndicator.guiTexture.texture = ammo23;
 			
 			return;
 		}
 		
-		if (num == 24)
+		if (remaining == 24)
 		{
 			clipIndicator.guiTexture.texture = ammo24;
 			
 			return;
 		}
 		
-		if (num == 25)
+		if (remaining == 25)
 		{
 			clipIndicator.guiTexture.texture = ammo25;
 			
 			return;
 		}
 		
-		if (num == 26)
+		if (remaining == 26)
 		{
 			clipIndicator.guiTexture.texture = ammo26;
 			
 			return;
 		}
 		
-		if (num == 27)
+		if (remaining == 27)
 		{
 			clipIndicator.guiTexture.texture = ammo27;
 			
 			return;
 		}
 		
-		if (num == 28)
+		if (remaining == 28)
 		{
 			clipIndicator.guiTexture.texture = ammo28;
 			
 			return;
 		}
 		
-		if (num == 29)
+		if (remaining == 29)
 		{
 			clipIndicator.guiTexture.texture = ammo29;
 			
 			return;
 		}
 		
-		if (num == 30)
+		if (remaining == 30)
 		{
 			clipIndicator.guiTexture.texture = ammo30;
 			
@@ -3360,37 +3360,37 @@ public class L85A2Constructor : MonoBehaviour
 	public virtual IEnumerator EjectBullet()
 	{
 		GameObject ejectedShell = null;
-		int num = ejectShellReference;
+		int shellReference = ejectShellReference;
 		
-		if (num == 1)
+		if (shellReference == 1)
 		{
 			ejectedShell = bullet1;
 		}
-		else if (num == 2)
+		else if (shellReference == 2)
 		{
 			ejectedShell = bullet2;
 		}
-		else if (num == 3)
+		else if (shellReference == 3)
 		{
 			ejectedShell = bullet3;
 		}
-		else if (num == 4)
+		else if (shellReference == 4)
 		{
 			ejectedShell = bullet4;
 		}
-		else if (num == 5)
+		else if (shellReference == 5)
 		{
 			ejectedShell = bullet5;
 		}
-		else if (num == 6)
+		else if (shellReference == 6)
 		{
 			ejectedShell = bullet6;
 		}
-		else if (num == 7)
+		else if (shellReference == 7)
 		{
 			ejectedShell = bullet7;
 		}
-		else if (num == 8)
+		else if (shellReference == 8)
 		{
 			ejectedShell = bullet8;
 		}
@@ -3398,9 +3398,9 @@ public class L85A2Constructor : MonoBehaviour
 		ejectedShell.active = true;
 		ejectedShell.animation.Rewind("Eject");
 		ejectedShell.animation.Play("Eject");
-		int num2 = UnityEngine.Random.Range(0, 2);
+		int randomShellSpeed = UnityEngine.Random.Range(0, 2);
 		
-		if (num2 == 0)
+		if (randomShellSpeed == 0)
 		{
 			StartCoroutine_Auto(ShellSpinSlow(ejectedShell));
 		}
@@ -3474,9 +3474,9 @@ public class L85A2Constructor : MonoBehaviour
 					{
 						if (!(slideCalc >= slideReturnPosition))
 						{
-							Vector3 vector = slide.transform.position;
-							vector.x = slideCalc;
-							slide.transform.position = vector;
+							Vector3 slidePosition = slide.transform.position;
+							slidePosition.x = slideCalc;
+							slide.transform.position = slidePosition;
 						}
 					}
 					
@@ -3520,10 +3520,10 @@ public class L85A2Constructor : MonoBehaviour
 					// -0.25, which also empties the count.
 					if (!(ammoControlOffset > 0f))
 					{
-						float num2 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 vector3 = ammoTransform.localPosition;
-						vector3.y = num2;
-						ammoTransform.localPosition = vector3;
+						float y = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = y;
+						ammoTransform.localPosition = ammoPosition;
 					}
 					
 					if (!(ammoControlOffset >= -0.25f))
@@ -3540,26 +3540,26 @@ public class L85A2Constructor : MonoBehaviour
 				{
 					if (ammoOnscreen)
 					{
-						float num4 = ammoCrateReturnPosition + ammoControlOffset;
-						Vector3 vector5 = ammoTransform.localPosition;
-						vector5.y = num4;
-						ammoTransform.localPosition = vector5;
+						float y = ammoCrateReturnPosition + ammoControlOffset;
+						Vector3 ammoPosition = ammoTransform.localPosition;
+						ammoPosition.y = y;
+						ammoTransform.localPosition = ammoPosition;
 					}
 					
 					if (newAmmoOnScreen)
 					{
 						ammoTransform.localPosition = newAmmoReturnPosition + new Vector3(ammoControlOffsetX, ammoControlOffset, 0f);
 						// The new magazine tilts with its distance from x 1.33, at 15° per unit.
-						float num6 = (ammoTransform.localPosition.x - 1.33f) * 15f;
-						Vector3 vector7 = ammoTransform.localEulerAngles;
-						vector7.z = num6;
-						ammoTransform.localEulerAngles = vector7;
-						Vector3 localPosition3 = ammoTransform.localPosition;
+						float tilt = (ammoTransform.localPosition.x - 1.33f) * 15f;
+						Vector3 ammoAngles = ammoTransform.localEulerAngles;
+						ammoAngles.z = tilt;
+						ammoTransform.localEulerAngles = ammoAngles;
+						Vector3 ammoPosition = ammoTransform.localPosition;
 						
 						// The magazine seats when it is brought inside x (-0.45, 0.3) and y (-1.5,
 						// -0.2). This refills to 30, and the tutorial goes to "fire" or "pull
 						// slide".
-						if (!(localPosition3.x <= -0.45f) && !(localPosition3.x >= 0.3f) && !(localPosition3.y >= -0.2f) && !(localPosition3.y <= -1.5f) && !ammoAttached)
+						if (!(ammoPosition.x <= -0.45f) && !(ammoPosition.x >= 0.3f) && !(ammoPosition.y >= -0.2f) && !(ammoPosition.y <= -1.5f) && !ammoAttached)
 						{
 							audio.PlayOneShot(reload2);
 							gunBody.animation.Play("ClipInShort");
@@ -3644,9 +3644,9 @@ public class L85A2Constructor : MonoBehaviour
 							// the top of the range.
 							if (!(grenadeSightsTransform.localEulerAngles.z >= 270f))
 							{
-								Vector3 vector9 = grenadeSightsTransform.localEulerAngles;
-								vector9.z = 359;
-								grenadeSightsTransform.localEulerAngles = vector9;
+								Vector3 sightsAngles = grenadeSightsTransform.localEulerAngles;
+								sightsAngles.z = 359;
+								grenadeSightsTransform.localEulerAngles = sightsAngles;
 								grenadeSightsCurrentRotation = 359f;
 							}
 						}
@@ -3658,10 +3658,10 @@ public class L85A2Constructor : MonoBehaviour
 						// 900° per unit, clamped to 270–360°. Example: a 0.01 drag from a rotation
 						// of 359 gives 350.
 						grenadeSightsOffset = sightsTouchPosition.x - hitInfo.point.x - (sightsTouchPosition.y - hitInfo.point.y);
-						float num10 = Mathf.Clamp(grenadeSightsOffset * 900f + grenadeSightsCurrentRotation, 270f, 360f);
-						Vector3 vector11 = grenadeSightsTransform.localEulerAngles;
-						vector11.z = num10;
-						grenadeSightsTransform.localEulerAngles = vector11;
+						float sightsRotation = Mathf.Clamp(grenadeSightsOffset * 900f + grenadeSightsCurrentRotation, 270f, 360f);
+						Vector3 sightsAngles = grenadeSightsTransform.localEulerAngles;
+						sightsAngles.z = sightsRotation;
+						grenadeSightsTransform.localEulerAngles = sightsAngles;
 					}
 					else if (handleAttached)
 					{
@@ -3777,22 +3777,22 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FadeIn(GUITexture fadeIn)
 	{
-		Color color2 = fadeIn.color;
-		color2.a = 0;
-		fadeIn.color = color2;
+		Color startColor = fadeIn.color;
+		startColor.a = 0;
+		fadeIn.color = startColor;
 		fadeIn.guiTexture.enabled = true;
 		
 		for (float i = 0f; i < 0.5f; i += 0.025f)
 		{
-			Color color5 = fadeIn.color;
-			color5.a = i;
-			fadeIn.color = color5;
+			Color stepColor = fadeIn.color;
+			stepColor.a = i;
+			fadeIn.color = stepColor;
 			yield return null;
 		}
 		
-		Color color8 = fadeIn.color;
-		color8.a = 0.5f;
-		fadeIn.color = color8;
+		Color endColor = fadeIn.color;
+		endColor.a = 0.5f;
+		fadeIn.color = endColor;
 	}
 	
 	/// <summary>
@@ -3803,16 +3803,16 @@ public class L85A2Constructor : MonoBehaviour
 	{
 		for (float i = 0.5f; i > 0f; i -= 0.025f)
 		{
-			Color color2 = fadeOut.color;
-			color2.a = i;
-			fadeOut.color = color2;
+			Color stepColor = fadeOut.color;
+			stepColor.a = i;
+			fadeOut.color = stepColor;
 			yield return null;
 		}
 		
 		fadeOut.guiTexture.enabled = false;
-		Color color5 = fadeOut.color;
-		color5.a = 0.5f;
-		fadeOut.color = color5;
+		Color endColor = fadeOut.color;
+		endColor.a = 0.5f;
+		fadeOut.color = endColor;
 	}
 	
 	public virtual IEnumerator CollapseStock()
@@ -3860,38 +3860,38 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void TutorialStep(int tutorialGroup, int newStep)
 	{
-		int num = tutorialGroup;
+		int group = tutorialGroup;
 		
-		if (num == 1)
+		if (group == 1)
 		{
-			int num2 = newStep;
+			int step = newStep;
 			
-			if (num2 == 1)
+			if (step == 1)
 			{
 				tutorialStep = 1;
 				tutorialText.guiTexture.texture = tutorialStep1;
-				Vector3 vector = TutorialArrow.transform.position;
-				vector.y = 0.651064f;
-				TutorialArrow.transform.position = vector;
+				Vector3 position = TutorialArrow.transform.position;
+				position.y = 0.651064f;
+				TutorialArrow.transform.position = position;
 				
 				if (viewNormal)
 				{
-					Vector3 vector3 = TutorialArrow.transform.position;
-					vector3.x = 0.3523978f;
-					TutorialArrow.transform.position = vector3;
-					Vector3 vector5 = TutorialArrow.transform.localScale;
-					vector5.x = 0.05875f;
-					TutorialArrow.transform.localScale = vector5;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.3523978f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0.05875f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.2115615f;
 				}
 				else
 				{
-					Vector3 vector7 = TutorialArrow.transform.position;
-					vector7.x = 0.6397893f;
-					TutorialArrow.transform.position = vector7;
-					Vector3 vector9 = TutorialArrow.transform.localScale;
-					vector9.x = -0.05875f;
-					TutorialArrow.transform.localScale = vector9;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.6397893f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.05875f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.7637452f;
 				}
 				
@@ -3904,25 +3904,25 @@ public class L85A2Constructor : MonoBehaviour
 					}
 				}
 			}
-			else if (num2 == 2)
+			else if (step == 2)
 			{
 				tutorialStep = 2;
 				tutorialText.guiTexture.texture = tutorialStep2;
 				TutorialArrow.guiTexture.enabled = false;
-				Vector3 vector11 = TutorialArrow.transform.position;
-				vector11.x = 0.5f;
-				TutorialArrow.transform.position = vector11;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.5f;
+				TutorialArrow.transform.position = arrowPosition;
 			}
-			else if (num2 == 3)
+			else if (step == 3)
 			{
 				tutorialStep = 3;
 				// Re-arms the first-shot check so the trigger hint fades after the next shot.
 				firstBulletFired = false;
 				tutorialText.guiTexture.texture = tutorialStep3;
 				TutorialArrow.guiTexture.enabled = false;
-				Vector3 vector13 = TutorialArrow.transform.position;
-				vector13.x = 0.5f;
-				TutorialArrow.transform.position = vector13;
+				Vector3 arrowPosition = TutorialArrow.transform.position;
+				arrowPosition.x = 0.5f;
+				TutorialArrow.transform.position = arrowPosition;
 				
 				if (viewNormal)
 				{
@@ -3941,18 +3941,18 @@ public class L85A2Constructor : MonoBehaviour
 					}
 				}
 			}
-			else if (num2 == 4)
+			else if (step == 4)
 			{
 				tutorialStep = 4;
 				tutorialText.guiTexture.texture = tutorialStep4;
 				TutorialArrow.guiTexture.enabled = false;
 			}
 		}
-		else if (num == 2)
+		else if (group == 2)
 		{
-			int num13 = newStep;
+			int step = newStep;
 			
-			if (num13 == 1)
+			if (step == 1)
 			{
 				tutorialStep = 1;
 				tutorialText.guiTexture.texture = grenadeStep1;
@@ -3964,22 +3964,22 @@ public class L85A2Constructor : MonoBehaviour
 				
 				if (viewNormal)
 				{
-					Vector3 vector17 = TutorialArrow.transform.position;
-					vector17.x = 0.701f;
-					TutorialArrow.transform.position = vector17;
-					Vector3 vector19 = TutorialArrow.transform.localScale;
-					vector19.x = -0.2f;
-					TutorialArrow.transform.localScale = vector19;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.701f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.2f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.89f;
 				}
 				else
 				{
-					Vector3 vector21 = TutorialArrow.transform.position;
-					vector21.x = 0.19f;
-					TutorialArrow.transform.position = vector21;
-					Vector3 vector23 = TutorialArrow.transform.localScale;
-					vector23.x = 0;
-					TutorialArrow.transform.localScale = vector23;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.19f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.01f;
 				}
 				
@@ -3993,7 +3993,7 @@ public class L85A2Constructor : MonoBehaviour
 					}
 				}
 			}
-			else if (num13 == 2)
+			else if (step == 2)
 			{
 				tutorialStep = 2;
 				tutorialText.guiTexture.texture = grenadeStep2;
@@ -4013,29 +4013,29 @@ public class L85A2Constructor : MonoBehaviour
 					}
 				}
 			}
-			else if (num13 == 3)
+			else if (step == 3)
 			{
 				tutorialStep = 3;
 				tutorialText.guiTexture.texture = grenadeStep3;
 				
 				if (viewNormal)
 				{
-					Vector3 vector25 = TutorialArrow.transform.position;
-					vector25.x = 0.85f;
-					TutorialArrow.transform.position = vector25;
-					Vector3 vector27 = TutorialArrow.transform.localScale;
-					vector27.x = 0;
-					TutorialArrow.transform.localScale = vector27;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.85f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = 0;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.601f;
 				}
 				else
 				{
-					Vector3 vector29 = TutorialArrow.transform.position;
-					vector29.x = 0.05f;
-					TutorialArrow.transform.position = vector29;
-					Vector3 vector31 = TutorialArrow.transform.localScale;
-					vector31.x = -0.2f;
-					TutorialArrow.transform.localScale = vector31;
+					Vector3 arrowPosition = TutorialArrow.transform.position;
+					arrowPosition.x = 0.05f;
+					TutorialArrow.transform.position = arrowPosition;
+					Vector3 arrowScale = TutorialArrow.transform.localScale;
+					arrowScale.x = -0.2f;
+					TutorialArrow.transform.localScale = arrowScale;
 					arrowDestination = 0.3f;
 				}
 				
@@ -4049,7 +4049,7 @@ public class L85A2Constructor : MonoBehaviour
 					}
 				}
 			}
-			else if (num13 == 4)
+			else if (step == 4)
 			{
 				TutorialArrow.guiTexture.enabled = false;
 				tutorialStep = 4;
