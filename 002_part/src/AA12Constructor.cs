@@ -1409,8 +1409,7 @@ public class AA12Constructor : MonoBehaviour
 	public virtual System.Collections.IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;

@@ -62,9 +62,8 @@ public class AG36CameraControl : MonoBehaviour
 				Vector3 position = transform.position;
 				position.x = xPos;
 				transform.position = position;
-				float yPos = 0.3999996f;
 				position = transform.position;
-				position.y = yPos;
+				position.y = 0.3999996f;
 				transform.position = position;
 			}
 			else
@@ -91,9 +90,8 @@ public class AG36CameraControl : MonoBehaviour
 			Vector3 position = transform.position;
 			position.x = xPos;
 			transform.position = position;
-			float yPos = 0.3999996f;
 			position = transform.position;
-			position.y = yPos;
+			position.y = 0.3999996f;
 			transform.position = position;
 		}
 	}

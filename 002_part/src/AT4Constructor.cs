@@ -1280,8 +1280,7 @@ StartCoroutine(ToggleSettings());
 public virtual IEnumerator AnimateArrow()
 {
 TutorialArrow.guiTexture.enabled = true;
-Transform arrowTransform = null;
-arrowTransform = TutorialArrow.transform;
+Transform arrowTransform = TutorialArrow.transform;
 if (tutorialStep == 1)
 {
 arrowAnimating = true;
@@ -1313,8 +1312,7 @@ arrowAnimating = false;
 public virtual IEnumerator AnimateArrowVertical()
 {
 TutorialArrowVertical.guiTexture.enabled = true;
-Transform arrowTransform = null;
-arrowTransform = TutorialArrowVertical.transform;
+Transform arrowTransform = TutorialArrowVertical.transform;
 if (tutorialStep == 5)
 {
 arrowAnimatingVertical = true;

@@ -1401,8 +1401,7 @@ public class Arwen37Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow keeps easing toward arrowDestination only while the tutorial stays on step 1.
 		while (tutorialStep == 1 && isTutorialOn)

@@ -1185,8 +1185,7 @@ public class ArxConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow ()
 	{
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if ( tutorialStep == 1 )
 		{
 			arrowAnimating = true;

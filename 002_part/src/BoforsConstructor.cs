@@ -1247,8 +1247,7 @@ public class BoforsConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		((Behaviour)TutorialArrow.guiTexture).enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = ((Component)TutorialArrow).transform;
+		Transform arrowTransform = ((Component)TutorialArrow).transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;
@@ -1280,8 +1279,7 @@ public class BoforsConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrowVertical()
 	{
 		((Behaviour)TutorialArrowVertical.guiTexture).enabled = true;
-		Transform arrowTransformVertical = null;
-		arrowTransformVertical = ((Component)TutorialArrowVertical).transform;
+		Transform arrowTransformVertical = ((Component)TutorialArrowVertical).transform;
 		if (tutorialStep == 4)
 		{
 			arrowAnimatingVertical = true;
@@ -1561,8 +1559,7 @@ public class BoforsConstructor : MonoBehaviour
 	public virtual IEnumerator FireGrenade()
 	{
 		grenadeLaunched = true;
-		GameObject grenade = null;
-		grenade = UnityEngine.Object.Instantiate(FireGrenadePrefab, fireGrenadeParent.position, fireGrenadeParent.rotation) as GameObject;
+		GameObject grenade = UnityEngine.Object.Instantiate(FireGrenadePrefab, fireGrenadeParent.position, fireGrenadeParent.rotation) as GameObject;
 		// When not following, the round is hidden and its brick physics disabled, so the wall is
 		// only knocked down while it is being watched.
 		if (!followingGrenade)

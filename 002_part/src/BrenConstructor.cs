@@ -1029,8 +1029,7 @@ public class BrenConstructor : MonoBehaviour {
 
 	public IEnumerator AnimateArrow(){
 		TutorialArrow.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		if(tutorialStep == 1){
 	arrowAnimating = true;
 		// Each arrow loop runs only while its step is current. arrowAnimating keeps a second loop
@@ -1072,8 +1071,7 @@ public class BrenConstructor : MonoBehaviour {
 	}
 	public IEnumerator AnimateArrowVertical(){
 		TutorialArrowVertical.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrowVertical.transform;
+		Transform arrowTransform = TutorialArrowVertical.transform;
 		
 		if(tutorialStep == 5){
 		arrowAnimatingVertical = true;

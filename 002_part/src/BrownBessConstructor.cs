@@ -1396,8 +1396,7 @@ public class BrownBessConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow moves only while the tutorial is on and at step 4. Changing either ends the
 		// coroutine and clears arrowAnimating.

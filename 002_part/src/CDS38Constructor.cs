@@ -1158,8 +1158,7 @@ public class CDS38Constructor : MonoBehaviour {
 
     public virtual IEnumerator AnimateArrow() {
         TutorialArrow.enabled = true;
-        Transform arrowTransform = null;
-        arrowTransform = TutorialArrow.transform;
+        Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
         // The arrow keeps easing toward arrowDestination only while step 4 is showing. Leaving
         // step 4, or turning the tutorial off, ends the coroutine and clears arrowAnimating.

@@ -100,12 +100,9 @@ public class ChainsawConstructor : MonoBehaviour
 		myAccelerometer1 = Input.acceleration.x * 0.1f + myAccelerometer1 * 0.9f;
 		myAccelerometer2 = Input.acceleration.y * 0.1f + myAccelerometer2 * 0.9f;
 		myAccelerometer3 = Input.acceleration.z * 0.1f + myAccelerometer3 * 0.9f;
-		float deltaX = 0f;
-		deltaX = Input.acceleration.x - myAccelerometer1;
-		float deltaY = 0f;
-		deltaY = Input.acceleration.y - myAccelerometer2;
-		float deltaZ = 0f;
-		deltaZ = Input.acceleration.z - myAccelerometer3;
+		float deltaX = Input.acceleration.x - myAccelerometer1;
+		float deltaY = Input.acceleration.y - myAccelerometer2;
+		float deltaZ = Input.acceleration.z - myAccelerometer3;
 		float shakeMagnitude = Mathf.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
 		// A shake must reach a magnitude of 2.2 to count at all. A second shake within 0.3 s of
 		// the last accepted one is ignored, so one jerk is not read as several pulls.

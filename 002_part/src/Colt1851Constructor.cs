@@ -763,9 +763,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     {
                         triggerOffsetCalc = false;
                         triggerPulledBack = false;
-                        float i = triggerReturnPosition;
                         UnityEngine.Vector3 triggerPosition = trigger.transform.localPosition;
-                        triggerPosition.x = i;
+                        triggerPosition.x = triggerReturnPosition;
                         trigger.transform.localPosition = triggerPosition;
                         slidingTrigger = false;
                     }
@@ -1377,8 +1376,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator AnimateArrow()
     {
         TutorialArrow.guiTexture.enabled = true;
-        UnityEngine.Transform arrowTransform  = null;
-        arrowTransform = TutorialArrow.transform;
+        UnityEngine.Transform arrowTransform = TutorialArrow.transform;
         arrowAnimating = true;
         // Runs only while the tutorial sits on step 4. Any step change or turning the tutorial off
         // ends the loop and clears arrowAnimating, which lets TutorialStep start it again.
@@ -2444,9 +2442,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 // above the rest position. Outside that band it stays where it was last placed.
                 if (!(triggerCalc >= -2.4E-1f || triggerCalc <= triggerReturnPosition))
                 {
-                    float aibs = triggerCalc;
                     UnityEngine.Vector3 triggerPosition = trigger.transform.localPosition;
-                    triggerPosition.x = aibs;
+                    triggerPosition.x = triggerCalc;
                     trigger.transform.localPosition = triggerPosition;
                 }
                 // triggerPulledBack makes a pull past -0.238 fire only once. It is cleared only
@@ -2910,9 +2907,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         {
                             TutorialArrow.transform.position = new UnityEngine.Vector3(8.69E-1f, 5.236E-1f, ((float)0));
                             arrowDestination = 6.196E-1f;
-                            int i = 0;
                             UnityEngine.Vector3 arrowScale = TutorialArrow.transform.localScale;
-                            arrowScale.x = i;
+                            arrowScale.x = 0;
                             TutorialArrow.transform.localScale = arrowScale;
                         }
                         else
@@ -2990,9 +2986,8 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             fadeIn.color = stepColor;
             yield return null;
         }
-        float z = 5E-1f;
         UnityEngine.Color endColor = fadeIn.color;
-        endColor.a = z;
+        endColor.a = 5E-1f;
         fadeIn.color = endColor;
     }
     public virtual System.Collections.IEnumerator FadeOut(UnityEngine.GUITexture fadeOut)

@@ -1351,8 +1351,7 @@ public class FNFalConstructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		arrowAnimating = true;
 		// The arrow animates only while the tutorial is on and at step 1. Leaving either condition
 		// ends the loop and clears arrowAnimating.

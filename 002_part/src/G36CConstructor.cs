@@ -1725,8 +1725,7 @@ public class G36CConstructor : MonoBehaviour {
 		
 		TutorialArrow.guiTexture.enabled = true;
 		
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		
 		if(tutorialStep == 1){
 			arrowAnimating = true;

@@ -1578,8 +1578,7 @@ public class HK416Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void ToggleUpperRail()
 	{
-		int num = upperRail;
-		int rail = num;
+		int rail = upperRail;
 		if (rail == 0)
 		{
 			nothingAttached = true;
@@ -1878,8 +1877,7 @@ public class HK416Constructor : MonoBehaviour
 	{
 		// stockMode 0 shows stock01 and 1 shows stock02. Any other value matches neither branch
 		// and is left unchanged.
-		int num = stockMode;
-		int mode = num;
+		int mode = stockMode;
 		if (mode == 0)
 		{
 			stockMode = 1;
@@ -1929,8 +1927,7 @@ public class HK416Constructor : MonoBehaviour
 	{
 		// barrelVar 0 is the short assault barrel and 1 the long recon barrel. Each tap flips
 		// between them.
-		int num = barrelVar;
-		int barrelType = num;
+		int barrelType = barrelVar;
 		if (barrelType == 0)
 		{
 			barrelVar = 1;
@@ -2591,8 +2588,7 @@ public class HK416Constructor : MonoBehaviour
 	public virtual void ToggleFireMode()
 	{
 		audio.PlayOneShot(menuSound1);
-		int num = fireMode;
-		int mode = num;
+		int mode = fireMode;
 		switch (mode)
 		{
 		case 0:
@@ -3720,8 +3716,7 @@ public class HK416Constructor : MonoBehaviour
 	public virtual IEnumerator EjectShell()
 	{
 		GameObject ejectedShell = null;
-		int num = ejectShellReference;
-		int shellReference = num;
+		int shellReference = ejectShellReference;
 		switch (shellReference)
 		{
 		case 1:
@@ -3861,8 +3856,7 @@ public class HK416Constructor : MonoBehaviour
 
 	public virtual void UpdateClip()
 	{
-		int num = ammo;
-		int remaining = num;
+		int remaining = ammo;
 		// Values outside 0 to 30 match no case and leave the indicator texture unchanged.
 		switch (remaining)
 		{
@@ -3992,8 +3986,7 @@ public class HK416Constructor : MonoBehaviour
 	public virtual IEnumerator EjectBullet()
 	{
 		GameObject ejectedShell = null;
-		int num = ejectShellReference;
-		int shellReference = num;
+		int shellReference = ejectShellReference;
 		switch (shellReference)
 		{
 		case 1:

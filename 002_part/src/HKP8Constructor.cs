@@ -1220,8 +1220,7 @@ public class HKP8Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		((Behaviour)TutorialArrow).enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = ((Component)TutorialArrow).transform;
+		Transform arrowTransform = ((Component)TutorialArrow).transform;
 		// Runs only while the tutorial is on step 1; changing step ends it.
 		while (tutorialStep == 1 && isTutorialOn)
 		{

@@ -845,7 +845,6 @@ public class L85A2Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		bool flag = true;
 		// The move pad is owned by the camera control script. It is mirrored here so slide and
 		// magazine drags are ignored while the pad has the finger.
 		touchPadInUse = cameraControlScript.moveTouchPad.touchPadInUse;
@@ -971,7 +970,7 @@ public class L85A2Constructor : MonoBehaviour
 		// Full slide pull. When the drag passes -0.25 the slide snaps to the -0.26 stop and the
 		// pull sound plays. hammerSoundHasTriggered limits this to once per drag, and release
 		// later reads the same flag to decide whether to chamber.
-		if (!(userSliding != flag))
+		if (!(userSliding != true))
 		{
 			if (!(slideCalc >= -0.25f))
 			{
@@ -1078,7 +1077,7 @@ public class L85A2Constructor : MonoBehaviour
 				
 				if (!isSettingsMenu)
 				{
-					if (userSliding == flag)
+					if (userSliding == true)
 					{
 						// The slide release sound scales with pull distance. The volume is
 						// (-slideCalc - 0.13) clamped to 0..0.08 and scaled to 0..1. Example:
@@ -1151,7 +1150,7 @@ public class L85A2Constructor : MonoBehaviour
 					// Restores the colliders that were turned off while the magazine was being
 					// dragged.
 					otherColliders.SetActiveRecursively(true);
-					magazineCollider.active = flag;
+					magazineCollider.active = true;
 					
 					if (ammoControlTouched)
 					{
@@ -1175,7 +1174,7 @@ public class L85A2Constructor : MonoBehaviour
 			}
 			else
 			{
-				firstTouch = flag;
+				firstTouch = true;
 			}
 		}
 		
@@ -1938,8 +1937,7 @@ public class L85A2Constructor : MonoBehaviour
 	public virtual IEnumerator AnimateArrow()
 	{
 		TutorialArrow.guiTexture.enabled = true;
-		Transform arrowTransform = null;
-		arrowTransform = TutorialArrow.transform;
+		Transform arrowTransform = TutorialArrow.transform;
 		
 		if (tutorialStep == 1)
 		{
