@@ -549,7 +549,7 @@ public virtual void Start()
 {
 Screen.orientation = ScreenOrientation.LandscapeLeft;
 // Gravity is reduced to -1 for the whole scene, giving slow, floaty debris.
-Physics.gravity = new Vector3((float) 0, (float) - 1, (float) 0);
+Physics.gravity = new Vector3(0f, -1f, 0f);
 chambered = true;
 originalCameraPosition = mainCamera.transform.position;
 slowMoGUI.guiTexture.texture = fastMo2DTexture;
@@ -584,7 +584,7 @@ frontSmoke.transform.parent = gunBody.transform;
 rearSmoke.transform.parent = gunBody.transform;
 frontExplosiveSmoke.transform.parent = gunBody.transform;
 explosiveSmoke.transform.parent = gunBody.transform;
-Time.timeScale = (float) 1;
+Time.timeScale = 1f;
 slowMoFactor = 1;
 }
 
@@ -679,7 +679,7 @@ else
 {
 // The target here ignores viewHeightJumpOffset, while the lerp below includes it. The lerp
 // therefore keeps running during the 0.25 s height bump of an other-side switch.
-if (mainCamera.transform.position != (originalCameraPosition + new Vector3(grenadeFollowOffset, (float) 0, viewDifferentOffset)))
+if (mainCamera.transform.position != (originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset)))
 {
 cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(grenadeFollowOffset, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 15 / slowMoFactor);
 }
@@ -723,7 +723,7 @@ if (zoomedIn && !perspectiveActive)
 {
 if (mainCamera.transform.position.z != (originalCameraPosition.z + viewDifferentOffset) && !flameOn)
 {
-cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(grenadeFollowOffset, (float) 0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
 }
 }
 }
@@ -731,8 +731,8 @@ cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCamera
 // this scene.
 if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 {
-Time.timeScale = (float) 1;
-Time.fixedDeltaTime = (float) 0.033;
+Time.timeScale = 1f;
+Time.fixedDeltaTime = 0.033f;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -834,8 +834,8 @@ if (GUIControlSelectGun.guiTexture.HitTest(fingerPos))
 {
 // Restores the normal physics step before leaving, because slow motion shortens it to 0.016 and
 // that value would persist into the next scene.
-Time.fixedDeltaTime = (float) 0.033;
-Time.timeScale = (float) 1;
+Time.fixedDeltaTime = 0.033f;
+Time.timeScale = 1f;
 PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 audio.PlayOneShot(menuSound1);
 Application.LoadLevel("Loading");
@@ -881,7 +881,7 @@ mainCamera.fieldOfView = i;
 yield return new WaitForSeconds(0.016f * slowMoFactor);
 i += 1;
 }
-mainCamera.fieldOfView = (float) 18.25;
+mainCamera.fieldOfView = 18.25f;
 zooming = false;
 }
 else
@@ -904,7 +904,7 @@ mainCamera.fieldOfView = i;
 yield return new WaitForSeconds(0.016f * slowMoFactor);
 i -= 1;
 }
-mainCamera.fieldOfView = (float) 9.175;
+mainCamera.fieldOfView = 9.175f;
 zooming = false;
 }
 }
@@ -932,12 +932,12 @@ audio.PlayOneShot(menuSound1);
 isSlowMo = false;
 cameraControlScript.moveTouchPad.slowMoFactor = 1;
 slowMoGUI.guiTexture.texture = fastMo2DTexture;
-audio.pitch = (float) 1;
-Time.timeScale = (float) 1;
+audio.pitch = 1f;
+Time.timeScale = 1f;
 slowMoFactor = 1;
 cameraControlScript.speed = 1;
 animationFrameTime = 0.016f;
-Time.fixedDeltaTime = (float) 0.033;
+Time.fixedDeltaTime = 0.033f;
 }
 else
 {
@@ -950,8 +950,8 @@ slowMoFactor = 0.25f;
 // Audio pitch is lowered to 0.75, not to 0.25, so sounds stay recognizable.
 audio.pitch = 0.75f;
 cameraControlScript.speed = 2;
-animationFrameTime = (float) 0.01;
-Time.fixedDeltaTime = (float) 0.016;
+animationFrameTime = 0.01f;
+Time.fixedDeltaTime = 0.016f;
 }
 }
 
@@ -1074,11 +1074,11 @@ mainCamera.transform.position = new Vector3(- 0.015f, 0.2f, 0.75f);
 }
 if (viewNormal)
 {
-mainCamera.transform.localEulerAngles = new Vector3((float) 0, (float) 0, (float) 0);
+mainCamera.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 }
 else
 {
-mainCamera.transform.localEulerAngles = new Vector3((float) 0, (float) 180, (float) 0);
+mainCamera.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 }
 if (viewNormal)
 {
@@ -1163,15 +1163,15 @@ else
 Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 120;
 mainCamera.transform.localEulerAngles = angles;
-grenadeFollowOffset = (float) 20.42;
-cameraControlScript.grenadeOffset = (float) 19.8;
+grenadeFollowOffset = 20.42f;
+cameraControlScript.grenadeOffset = 19.8f;
 }
 viewDifferentOffset = 1.62f;
-viewHeightJumpOffset = (float) 0.175;
+viewHeightJumpOffset = 0.175f;
 yield return new WaitForSeconds(0.25f * slowMoFactor);
 if (isTutorialOn)
 TutorialStep(tutorialStep);
-viewDifferentOffset = (float) 3.4;
+viewDifferentOffset = 3.4f;
 viewHeightJumpOffset = 0;
 // The gun model is swapped only outside the sight view, because there the sight model is shown in
 // its place.
@@ -1194,14 +1194,14 @@ mainCamera.transform.localEulerAngles = angles;
 }
 else
 {
-grenadeFollowOffset = (float) 21.38;
-cameraControlScript.grenadeOffset = (float) 20.6;
+grenadeFollowOffset = 21.38f;
+cameraControlScript.grenadeOffset = 20.6f;
 Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 48;
 mainCamera.transform.localEulerAngles = angles;
 }
-viewDifferentOffset = (float) 1.62;
-viewHeightJumpOffset = (float) 0.175;
+viewDifferentOffset = 1.62f;
+viewHeightJumpOffset = 0.175f;
 yield return new WaitForSeconds(0.25f * slowMoFactor);
 if (isTutorialOn)
 TutorialStep(tutorialStep);
@@ -1504,16 +1504,16 @@ perspective.renderer.enabled = false;
 cameraHasFollowed = true;
 if (viewNormal)
 {
-grenadeFollowOffset = (float) 21.38;
-cameraControlScript.grenadeOffset = (float) 21.38;
+grenadeFollowOffset = 21.38f;
+cameraControlScript.grenadeOffset = 21.38f;
 Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 48;
 mainCamera.transform.localEulerAngles = angles;
 }
 else
 {
-grenadeFollowOffset = (float) 20.42;
-cameraControlScript.grenadeOffset = (float) 21.19;
+grenadeFollowOffset = 20.42f;
+cameraControlScript.grenadeOffset = 21.19f;
 Vector3 angles = mainCamera.transform.localEulerAngles;
 angles.y = 120;
 mainCamera.transform.localEulerAngles = angles;
@@ -1601,7 +1601,7 @@ public virtual void CheckColliders()
 Ray ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
 RaycastHit hit = new RaycastHit();
 // Only colliders within 5 units of the camera count as touched.
-if (Physics.Raycast(ray, out hit, (float) 5))
+if (Physics.Raycast(ray, out hit, 5f))
 {
 if (hit.collider.name == "TriggerControl")
 {
@@ -1668,16 +1668,16 @@ cameraHasFollowed = true;
 Vector3 angles;
 if (viewNormal)
 {
-grenadeFollowOffset = (float) 21.38;
-cameraControlScript.grenadeOffset = (float) 21.38;
+grenadeFollowOffset = 21.38f;
+cameraControlScript.grenadeOffset = 21.38f;
 angles = mainCamera.transform.localEulerAngles;
 angles.y = 48;
 mainCamera.transform.localEulerAngles = angles;
 }
 else
 {
-grenadeFollowOffset = (float) 20.42;
-cameraControlScript.grenadeOffset = (float) 20.42;
+grenadeFollowOffset = 20.42f;
+cameraControlScript.grenadeOffset = 20.42f;
 angles = mainCamera.transform.localEulerAngles;
 angles.y = 120;
 mainCamera.transform.localEulerAngles = angles;
@@ -1706,7 +1706,7 @@ grenadeLaunched = true;
 missileInBarrel = false;
 missileInFirePosition = false;
 missileLaunched = true;
-missileSpeed = (float) 1.48;
+missileSpeed = 1.48f;
 // The rigidbody is added here, not in the prefab, and gravity is off, so the rocket flies straight
 // along the applied force.
 grenade.AddComponent(typeof(Rigidbody));
@@ -1716,23 +1716,23 @@ float randomVelocityMultiplier;
 // Hip-fire spread: forward force is scaled by 1 to 1.16, and the height and side multipliers vary
 // by -0.45 to 1.1 and -1.5 to 2.2. Example: a multiplier of 1.1 at normal speed gives a forward
 // force of 495.
-randomVelocityMultiplier = UnityEngine.Random.Range((float) 1, (float) 1.16);
-float randomHeightMultiplier = UnityEngine.Random.Range((float) -0.45, (float) 1.1);
-float randomSideMultiplier = UnityEngine.Random.Range((float) -1.5, (float) 2.2);
+randomVelocityMultiplier = UnityEngine.Random.Range(1f, 1.16f);
+float randomHeightMultiplier = UnityEngine.Random.Range(-0.45f, 1.1f);
+float randomSideMultiplier = UnityEngine.Random.Range(-1.5f, 2.2f);
 Vector3 forceDirection = new Vector3();
 // Direction from the sight bolt toward the aim target, lowered by 0.25 in y, then negated and
 // normalized.
-forceDirection = -(perspective.transform.position + perspectiveViewBoltOffset - cameraTargetTransform.position + new Vector3((float) 0, (float) -0.25, (float) 0));
+forceDirection = -(perspective.transform.position + perspectiveViewBoltOffset - cameraTargetTransform.position + new Vector3(0f, -0.25f, 0f));
 forceDirection.Normalize();
 if (perspectiveActive)
 {
 // Rolls the rocket around z to match the sight's current yaw, with a 90.5 degree base.
-grenade.transform.localEulerAngles = new Vector3(0, 0, (float) 90.5 - cameraTransform.localEulerAngles.y);
+grenade.transform.localEulerAngles = new Vector3(0, 0, 90.5f - cameraTransform.localEulerAngles.y);
 // Slow motion doubles every launch force.
 if (!isSlowMo)
-grenade.rigidbody.AddForce((float) 1000 * forceDirection);
+grenade.rigidbody.AddForce(1000f * forceDirection);
 else
-grenade.rigidbody.AddForce((float) 2000 * forceDirection);
+grenade.rigidbody.AddForce(2000f * forceDirection);
 }
 else if (!isSlowMo)
 grenade.rigidbody.AddForce(new Vector3(450 * randomVelocityMultiplier, randomHeightMultiplier * 10, randomSideMultiplier * 10));
@@ -1760,38 +1760,38 @@ cameraPosition.x = -0.01f;
 mainCamera.transform.localPosition = cameraPosition;
 yield return null;
 Vector3 scale = perspective.transform.localScale;
-scale.x = (float) 0.089328;
+scale.x = 0.089328f;
 perspective.transform.localScale = scale;
 scale = perspective.transform.localScale;
-scale.y = (float) 0.089328;
-perspective.transform.localScale = scale;
-yield return new WaitForSeconds(0.03f);
-scale = perspective.transform.localScale;
-scale.x = (float) 0.088328;
-perspective.transform.localScale = scale;
-scale = perspective.transform.localScale;
-scale.y = (float) 0.088328;
+scale.y = 0.089328f;
 perspective.transform.localScale = scale;
 yield return new WaitForSeconds(0.03f);
 scale = perspective.transform.localScale;
-scale.x = (float) 0.087328;
+scale.x = 0.088328f;
 perspective.transform.localScale = scale;
 scale = perspective.transform.localScale;
-scale.y = (float) 0.087328;
-perspective.transform.localScale = scale;
-yield return new WaitForSeconds(0.03f);
-scale = perspective.transform.localScale;
-scale.x = (float) 0.086328;
-perspective.transform.localScale = scale;
-scale = perspective.transform.localScale;
-scale.y = (float) 0.086328;
+scale.y = 0.088328f;
 perspective.transform.localScale = scale;
 yield return new WaitForSeconds(0.03f);
 scale = perspective.transform.localScale;
-scale.x = (float) 0.084328;
+scale.x = 0.087328f;
 perspective.transform.localScale = scale;
 scale = perspective.transform.localScale;
-scale.y = (float) 0.084328;
+scale.y = 0.087328f;
+perspective.transform.localScale = scale;
+yield return new WaitForSeconds(0.03f);
+scale = perspective.transform.localScale;
+scale.x = 0.086328f;
+perspective.transform.localScale = scale;
+scale = perspective.transform.localScale;
+scale.y = 0.086328f;
+perspective.transform.localScale = scale;
+yield return new WaitForSeconds(0.03f);
+scale = perspective.transform.localScale;
+scale.x = 0.084328f;
+perspective.transform.localScale = scale;
+scale = perspective.transform.localScale;
+scale.y = 0.084328f;
 perspective.transform.localScale = scale;
 }
 
@@ -1875,10 +1875,10 @@ public virtual IEnumerator MissileAppear()
 {
 missileFired = false;
 yield return new WaitForSeconds(0.25f);
-yield return new WaitForSeconds((float) 1);
+yield return new WaitForSeconds(1f);
 missile3D.renderer.enabled = false;
 gunBody.animation.Play("Trash");
-yield return new WaitForSeconds((float) 1);
+yield return new WaitForSeconds(1f);
 gunBody.animation.Play("NewLauncher");
 yield return new WaitForSeconds(0.43f);
 Component[] allRigidBodies = rigidBricks.GetComponentsInChildren(typeof(Rigidbody));
@@ -1916,7 +1916,7 @@ clipIndicator.guiTexture.texture = ammo1;
 public virtual IEnumerator TriggerHold()
 {
 isFiring = true;
-yield return new WaitForSeconds((float) 1);
+yield return new WaitForSeconds(1f);
 isFiring = false;
 }
 
@@ -1924,7 +1924,7 @@ public virtual void SlideTouch()
 {
 Ray ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
 RaycastHit hit = new RaycastHit();
-if (Physics.Raycast(ray, out hit, (float) 5) && !movingToOtherSide)
+if (Physics.Raycast(ray, out hit, 5f) && !movingToOtherSide)
 {
 }
 }
@@ -1936,9 +1936,9 @@ int step = tutorialStep;
 if (step == 1)
 {
 if (viewNormal)
-TutorialTrigger.transform.position = new Vector3((float) 0.4217, (float) 0.4336, (float) - 1);
+TutorialTrigger.transform.position = new Vector3(0.4217f, 0.4336f, -1f);
 else
-TutorialTrigger.transform.position = new Vector3((float) 0.4464, (float) 0.4336, (float) - 1);
+TutorialTrigger.transform.position = new Vector3(0.4464f, 0.4336f, -1f);
 // The trigger hint fades in only when it is not already showing, so repeated calls do not restart
 // the fade.
 if (isTutorialOn && !TutorialTrigger.guiTexture.enabled)

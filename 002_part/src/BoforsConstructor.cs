@@ -505,8 +505,8 @@ public class BoforsConstructor : MonoBehaviour
 		Time.fixedDeltaTime = 0.02f;
 		Physics.gravity = new Vector3(0f, -1f, 0f);
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
-		originalCameraPosition = ((Component)mainCamera).transform.position;
-		slowMoGUI.guiTexture.texture = (Texture)fastMo2DTexture;
+		originalCameraPosition = mainCamera.transform.position;
+		slowMoGUI.guiTexture.texture = fastMo2DTexture;
 		ammo = 6;
 		ammoLoaded.animation.Play("Ammo6");
 		unlimitedAmmo = false;
@@ -514,24 +514,24 @@ public class BoforsConstructor : MonoBehaviour
 		triggerSliding = false;
 		triggerPulledBack = false;
 		StartCoroutine(cacheReturnPosition());
-		cameraTransform = ((Component)mainCamera).transform;
+		cameraTransform = mainCamera.transform;
 		isSettingsMenu = false;
-		((Behaviour)settingsMenuGUI.guiTexture).enabled = false;
-		((Behaviour)slowMoGUI.guiTexture).enabled = false;
-		((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = false;
-		((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
+		settingsMenuGUI.guiTexture.enabled = false;
+		slowMoGUI.guiTexture.enabled = false;
+		unlimitedAmmoGUI.guiTexture.enabled = false;
+		thumbstickControlGUI.guiTexture.enabled = false;
 		// An unset key reads 0 and so selects the regular direction; only a stored -1 inverts it.
 		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 		if (thumbstickDirection == -1f)
 		{
 			cameraControlScript.thumbstickDirection = -1f;
-			thumbstickControlGUI.guiTexture.texture = (Texture)invertedControlTexture;
+			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
 			regularThumbstick = false;
 		}
 		else
 		{
 			cameraControlScript.thumbstickDirection = 1f;
-			thumbstickControlGUI.guiTexture.texture = (Texture)regularControlTexture;
+			thumbstickControlGUI.guiTexture.texture = regularControlTexture;
 			regularThumbstick = true;
 		}
 		newMuzzleFlash.transform.parent = gunBody.transform;
@@ -591,7 +591,7 @@ public class BoforsConstructor : MonoBehaviour
 		{
 			if (!zoomedOut)
 			{
-				if (((Component)mainCamera).transform.position != originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset) && !silenced && !knifeActive)
+				if (mainCamera.transform.position != originalCameraPosition + new Vector3(grenadeFollowOffset, 0f, viewDifferentOffset) && !silenced && !knifeActive)
 				{
 					// Lerp factor is divided by slowMoFactor so the camera keeps real-time speed
 					// under the 0.25 time scale: 25 becomes an effective 100 per scaled second.
@@ -633,12 +633,12 @@ public class BoforsConstructor : MonoBehaviour
 					}
 				}
 			}
-			else if (((Component)mainCamera).transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset))
+			else if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset))
 			{
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25f / slowMoFactor);
 			}
 		}
-		else if (((Component)mainCamera).transform.position.z != originalCameraPosition.z + viewDifferentOffset)
+		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
 			float cameraZ = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25f / slowMoFactor);
 			Vector3 position = cameraTransform.position;
@@ -652,12 +652,12 @@ public class BoforsConstructor : MonoBehaviour
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.033f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
 		}
 		if (Input.GetKeyUp(KeyCode.Menu) && firstTouch)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			StartCoroutine(ToggleSettings());
 		}
 		if (Input.GetMouseButtonDown(0) && firstTouch)
@@ -708,7 +708,7 @@ public class BoforsConstructor : MonoBehaviour
 				StartCoroutine(AutoFireHold());
 				upX = (int)Input.mousePosition.x;
 				upY = (int)Input.mousePosition.y;
-				GUIFireButton.guiTexture.texture = (Texture)fireButtonInactiveGUI;
+				GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
 					if (userSliding == expectedSliding)
@@ -719,7 +719,7 @@ public class BoforsConstructor : MonoBehaviour
 						releaseVolume = Mathf.Clamp(releaseVolume, 0f, 0.08f);
 						releaseVolume /= 0.08f;
 						userSliding = false;
-						((Component)this).audio.PlayOneShot(letGo, releaseVolume);
+						audio.PlayOneShot(letGo, releaseVolume);
 						topLock = false;
 						topLockOffset = 0f;
 						// A chamber is cycled only when the hammer sound fired during the slide.
@@ -778,7 +778,7 @@ public class BoforsConstructor : MonoBehaviour
 			Time.fixedDeltaTime = 0.033f;
 			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
 		}
 	}
@@ -802,7 +802,7 @@ public class BoforsConstructor : MonoBehaviour
 			{
 				cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
 			}
-			GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
+			GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 			float i = 9f;
 			while (i < 18f)
 			{
@@ -819,7 +819,7 @@ public class BoforsConstructor : MonoBehaviour
 			zoomedIn = true;
 			cameraControlScript.zoomedIn = true;
 			cameraControlScript.moveTouchPad.StartCoroutine(cameraControlScript.moveTouchPad.FlashGUI());
-			GUIZoomButton.guiTexture.texture = (Texture)zoomButtonActiveGUI;
+			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
 			float i = 18.2f;
 			while (i > 10f)
 			{
@@ -849,12 +849,12 @@ public class BoforsConstructor : MonoBehaviour
 	{
 		if (isSlowMo)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			isSlowMo = false;
 			newMuzzleAnimationScript.isSlowMo = false;
 			cameraControlScript.moveTouchPad.slowMoFactor = 1f;
-			slowMoGUI.guiTexture.texture = (Texture)fastMo2DTexture;
-			((Component)this).audio.pitch = 1f;
+			slowMoGUI.guiTexture.texture = fastMo2DTexture;
+			audio.pitch = 1f;
 			Time.timeScale = 1f;
 			slowMoFactor = 1f;
 			cameraControlScript.speed = 1f;
@@ -863,14 +863,14 @@ public class BoforsConstructor : MonoBehaviour
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			isSlowMo = true;
 			newMuzzleAnimationScript.isSlowMo = true;
 			cameraControlScript.moveTouchPad.slowMoFactor = 0.25f;
-			slowMoGUI.guiTexture.texture = (Texture)slowMo2DTexture;
+			slowMoGUI.guiTexture.texture = slowMo2DTexture;
 			Time.timeScale = 0.25f;
 			slowMoFactor = 0.25f;
-			((Component)this).audio.pitch = 0.75f;
+			audio.pitch = 0.75f;
 			cameraControlScript.speed = 2f;
 			animationFrameTime = 0.01f;
 			Time.fixedDeltaTime = 0.016f;
@@ -894,14 +894,14 @@ public class BoforsConstructor : MonoBehaviour
 	{
 		if (unlimitedAmmo)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			unlimitedAmmo = false;
-			unlimitedAmmoGUI.guiTexture.texture = (Texture)limitedAmmoTexture;
+			unlimitedAmmoGUI.guiTexture.texture = limitedAmmoTexture;
 			return;
 		}
-		((Component)this).audio.PlayOneShot(menuSound2);
+		audio.PlayOneShot(menuSound2);
 		unlimitedAmmo = true;
-		unlimitedAmmoGUI.guiTexture.texture = (Texture)unlimitedAmmoTexture;
+		unlimitedAmmoGUI.guiTexture.texture = unlimitedAmmoTexture;
 		ammo = 6;
 		ammoLoaded.renderer.enabled = true;
 		chambered = true;
@@ -920,19 +920,19 @@ public class BoforsConstructor : MonoBehaviour
 	{
 		if (regularThumbstick)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			regularThumbstick = false;
 			PlayerPrefs.SetFloat("thumbstickDirection", -1f);
 			cameraControlScript.thumbstickDirection = -1f;
-			thumbstickControlGUI.guiTexture.texture = (Texture)invertedControlTexture;
+			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			regularThumbstick = true;
 			PlayerPrefs.SetFloat("thumbstickDirection", 1f);
 			cameraControlScript.thumbstickDirection = 1f;
-			thumbstickControlGUI.guiTexture.texture = (Texture)regularControlTexture;
+			thumbstickControlGUI.guiTexture.texture = regularControlTexture;
 		}
 	}
 
@@ -943,17 +943,17 @@ public class BoforsConstructor : MonoBehaviour
 	public virtual void ChooseAccessories()
 	{
 		isAccessoriesMenu = true;
-		((Component)this).audio.PlayOneShot(menuSound2);
-		((Behaviour)settingsMenuGUI.guiTexture).enabled = false;
-		((Behaviour)slowMoGUI.guiTexture).enabled = false;
-		((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = false;
-		((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
-		((Behaviour)accessoriesMenuGUI.guiTexture).enabled = true;
+		audio.PlayOneShot(menuSound2);
+		settingsMenuGUI.guiTexture.enabled = false;
+		slowMoGUI.guiTexture.enabled = false;
+		unlimitedAmmoGUI.guiTexture.enabled = false;
+		thumbstickControlGUI.guiTexture.enabled = false;
+		accessoriesMenuGUI.guiTexture.enabled = true;
 	}
 
 	public virtual void CheckFollowMode()
 	{
-		if (((GUIElement)((Component)followIndicator).guiTexture).HitTest(fingerPos))
+		if (((GUIElement)followIndicator.guiTexture).HitTest(fingerPos))
 		{
 			StartCoroutine(ToggleFollowMode());
 		}
@@ -982,28 +982,28 @@ public class BoforsConstructor : MonoBehaviour
 				rigidBricks.animation.Play("Rebuild");
 			}
 			cameraHasFollowed = false;
-			((Component)followIndicator).guiTexture.texture = (Texture)followNO;
+			followIndicator.guiTexture.texture = followNO;
 			if (viewNormal)
 			{
-				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 				cameraAngles.y = 0f;
-				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 				cameraAngles.y = 180f;
-				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
-			((Component)this).audio.PlayOneShot(menuSound1);
-			for (int j = 0; j < ((Component)fireGrenadeParent).transform.childCount; j++)
+			audio.PlayOneShot(menuSound1);
+			for (int j = 0; j < fireGrenadeParent.transform.childCount; j++)
 			{
 				// Looks up by clone name, so only instances of a prefab named BoltFree are
 				// removed.
-				Transform transform = ((Component)fireGrenadeParent).transform.Find("BoltFree(Clone)");
+				Transform transform = fireGrenadeParent.transform.Find("BoltFree(Clone)");
 				if ((bool)transform)
 				{
-					UnityEngine.Object.Destroy(((Component)transform).gameObject);
+					UnityEngine.Object.Destroy(transform.gameObject);
 				}
 				yield return null;
 			}
@@ -1011,26 +1011,26 @@ public class BoforsConstructor : MonoBehaviour
 		else
 		{
 			followingGrenade = true;
-			((Component)followIndicator).guiTexture.texture = (Texture)followYES;
+			followIndicator.guiTexture.texture = followYES;
 			if (followingGrenade && !zoomedIn && grenadeLaunched)
 			{
 				cameraHasFollowed = true;
 				if (viewNormal)
 				{
 					grenadeFollowOffset = 1.188f;
-					Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+					Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 					cameraAngles.y = 58f;
-					((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				}
 				else
 				{
 					grenadeFollowOffset = 1.188f;
-					Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+					Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 					cameraAngles.y = 120f;
-					((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+					mainCamera.transform.localEulerAngles = cameraAngles;
 				}
 			}
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 		}
 	}
 
@@ -1085,15 +1085,15 @@ public class BoforsConstructor : MonoBehaviour
 			// on the other.
 			if (!cameraHasFollowed)
 			{
-				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 				cameraAngles.y = 180f;
-				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 			}
 			else
 			{
-				Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+				Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 				cameraAngles.y = 120f;
-				((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+				mainCamera.transform.localEulerAngles = cameraAngles;
 				grenadeFollowOffset = 1.188f;
 			}
 			viewDifferentOffset = 3.35f;
@@ -1122,15 +1122,15 @@ public class BoforsConstructor : MonoBehaviour
 		}
 		if (!cameraHasFollowed)
 		{
-			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = 0f;
-			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 		}
 		else
 		{
-			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = 58f;
-			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			grenadeFollowOffset = 1.188f;
 		}
 		viewDifferentOffset = 0f;
@@ -1156,27 +1156,27 @@ public class BoforsConstructor : MonoBehaviour
 		isBusy = true;
 		if (isSettingsMenu)
 		{
-			((Component)this).audio.PlayOneShot(menuSound1);
+			audio.PlayOneShot(menuSound1);
 			isSettingsMenu = false;
-			GUISettingsButton.guiTexture.texture = (Texture)settingsButtonInactiveGUI;
-			((Behaviour)settingsMenuGUI.guiTexture).enabled = false;
-			((Behaviour)slowMoGUI.guiTexture).enabled = false;
-			((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = false;
-			((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
-			((Behaviour)otherSideGUI.guiTexture).enabled = true;
-			((Behaviour)topMenuGUI.guiTexture).enabled = false;
+			GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
+			settingsMenuGUI.guiTexture.enabled = false;
+			slowMoGUI.guiTexture.enabled = false;
+			unlimitedAmmoGUI.guiTexture.enabled = false;
+			thumbstickControlGUI.guiTexture.enabled = false;
+			otherSideGUI.guiTexture.enabled = true;
+			topMenuGUI.guiTexture.enabled = false;
 		}
 		else
 		{
-			((Component)this).audio.PlayOneShot(menuSound2);
+			audio.PlayOneShot(menuSound2);
 			isSettingsMenu = true;
-			GUISettingsButton.guiTexture.texture = (Texture)settingsButtonActiveGUI;
-			((Behaviour)settingsMenuGUI.guiTexture).enabled = true;
-			((Behaviour)slowMoGUI.guiTexture).enabled = true;
-			((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = true;
-			((Behaviour)thumbstickControlGUI.guiTexture).enabled = true;
-			((Behaviour)otherSideGUI.guiTexture).enabled = false;
-			((Behaviour)topMenuGUI.guiTexture).enabled = true;
+			GUISettingsButton.guiTexture.texture = settingsButtonActiveGUI;
+			settingsMenuGUI.guiTexture.enabled = true;
+			slowMoGUI.guiTexture.enabled = true;
+			unlimitedAmmoGUI.guiTexture.enabled = true;
+			thumbstickControlGUI.guiTexture.enabled = true;
+			otherSideGUI.guiTexture.enabled = false;
+			topMenuGUI.guiTexture.enabled = true;
 			if (isTutorialOn)
 			{
 				ToggleTutorialObjects();
@@ -1214,8 +1214,8 @@ public class BoforsConstructor : MonoBehaviour
 				SlowMo();
 			}
 			isTutorialOn = true;
-			((Behaviour)tutorialText.guiTexture).enabled = true;
-			GUITutorialButton.guiTexture.texture = (Texture)tutorialButtonActiveGUI;
+			tutorialText.guiTexture.enabled = true;
+			GUITutorialButton.guiTexture.texture = tutorialButtonActiveGUI;
 			if (zoomedIn)
 			{
 				StartCoroutine(Zoom());
@@ -1225,15 +1225,15 @@ public class BoforsConstructor : MonoBehaviour
 		else
 		{
 			isTutorialOn = false;
-			((Behaviour)tutorialText.guiTexture).enabled = false;
-			((Behaviour)TutorialArrow.guiTexture).enabled = false;
-			((Behaviour)TutorialArrowVertical.guiTexture).enabled = false;
-			GUITutorialButton.guiTexture.texture = (Texture)tutorialButtonInactiveGUI;
-			if (((Behaviour)TutorialTrigger.guiTexture).enabled)
+			tutorialText.guiTexture.enabled = false;
+			TutorialArrow.guiTexture.enabled = false;
+			TutorialArrowVertical.guiTexture.enabled = false;
+			GUITutorialButton.guiTexture.texture = tutorialButtonInactiveGUI;
+			if (TutorialTrigger.guiTexture.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialTrigger));
 			}
-			if (((Behaviour)TutorialSlide.guiTexture).enabled)
+			if (TutorialSlide.guiTexture.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialSlide));
 			}
@@ -1246,8 +1246,8 @@ public class BoforsConstructor : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator AnimateArrow()
 	{
-		((Behaviour)TutorialArrow.guiTexture).enabled = true;
-		Transform arrowTransform = ((Component)TutorialArrow).transform;
+		TutorialArrow.guiTexture.enabled = true;
+		Transform arrowTransform = TutorialArrow.transform;
 		if (tutorialStep == 1)
 		{
 			arrowAnimating = true;
@@ -1278,8 +1278,8 @@ public class BoforsConstructor : MonoBehaviour
 
 	public virtual IEnumerator AnimateArrowVertical()
 	{
-		((Behaviour)TutorialArrowVertical.guiTexture).enabled = true;
-		Transform arrowTransformVertical = ((Component)TutorialArrowVertical).transform;
+		TutorialArrowVertical.guiTexture.enabled = true;
+		Transform arrowTransformVertical = TutorialArrowVertical.transform;
 		if (tutorialStep == 4)
 		{
 			arrowAnimatingVertical = true;
@@ -1317,7 +1317,7 @@ public class BoforsConstructor : MonoBehaviour
 				currentTapReference = triggerTapReference;
 			}
 			triggerHeldDown = true;
-			GUIFireButton.guiTexture.texture = (Texture)fireButtonActiveGUI;
+			GUIFireButton.guiTexture.texture = fireButtonActiveGUI;
 			if (!isBusy && !isFiring)
 			{
 				FireFromButton();
@@ -1357,7 +1357,7 @@ public class BoforsConstructor : MonoBehaviour
 			}
 			else
 			{
-				((Component)this).audio.PlayOneShot(emptyClick);
+				audio.PlayOneShot(emptyClick);
 			}
 		}
 	}
@@ -1395,7 +1395,7 @@ public class BoforsConstructor : MonoBehaviour
 			}
 			else
 			{
-				((Component)this).audio.PlayOneShot(emptyClick);
+				audio.PlayOneShot(emptyClick);
 			}
 		}
 	}
@@ -1456,7 +1456,7 @@ public class BoforsConstructor : MonoBehaviour
 				ammo = 7;
 				break;
 			}
-			((Component)this).audio.PlayOneShot(reload1);
+			audio.PlayOneShot(reload1);
 			chambered = true;
 			ammoIsLoading = false;
 			TutorialStep(1);
@@ -1466,7 +1466,7 @@ public class BoforsConstructor : MonoBehaviour
 	public virtual IEnumerator Bump()
 	{
 		ammo = 6;
-		((Component)this).audio.PlayOneShot(reload3);
+		audio.PlayOneShot(reload3);
 		if (!topLock)
 		{
 			gunBody.animation.Rewind("Bump");
@@ -1523,7 +1523,7 @@ public class BoforsConstructor : MonoBehaviour
 					}
 					else
 					{
-						((Component)this).audio.PlayOneShot(emptyClick);
+						audio.PlayOneShot(emptyClick);
 					}
 				}
 			}
@@ -1591,12 +1591,12 @@ public class BoforsConstructor : MonoBehaviour
 			if (viewNormal)
 			{
 				grenadeFollowOffset = 1.188f;
-				((Component)mainCamera).transform.localEulerAngles = new Vector3(0f, 58f, 0f);
+				mainCamera.transform.localEulerAngles = new Vector3(0f, 58f, 0f);
 			}
 			else
 			{
 				grenadeFollowOffset = 1.188f;
-				((Component)mainCamera).transform.localEulerAngles = new Vector3(0f, 120f, 0f);
+				mainCamera.transform.localEulerAngles = new Vector3(0f, 120f, 0f);
 			}
 		}
 		// grenadeLaunched stays true for 1 s, the window in which enabling follow mode swings the
@@ -1691,7 +1691,7 @@ public class BoforsConstructor : MonoBehaviour
 		// Silenced shots only play the silenced clip and skip the flash and the pooled sources.
 		if (silenced)
 		{
-			((Component)this).audio.PlayOneShot(silencedGunShot);
+			audio.PlayOneShot(silencedGunShot);
 			return;
 		}
 		newMuzzleFlash.active = true;
@@ -1753,23 +1753,23 @@ public class BoforsConstructor : MonoBehaviour
 		switch (tutorialStep)
 		{
 		case 1:
-			tutorialText.guiTexture.texture = (Texture)tutorialStep1;
+			tutorialText.guiTexture.texture = tutorialStep1;
 			if (viewNormal)
 			{
-				((Component)TutorialTrigger).transform.position = new Vector3(-0.009f, 0.4217f, 1f);
+				TutorialTrigger.transform.position = new Vector3(-0.009f, 0.4217f, 1f);
 			}
 			else
 			{
-				((Component)TutorialTrigger).transform.position = new Vector3(0.8509f, 0.4057f, 1f);
+				TutorialTrigger.transform.position = new Vector3(0.8509f, 0.4057f, 1f);
 			}
-			if (isTutorialOn && !((Behaviour)TutorialTrigger.guiTexture).enabled)
+			if (isTutorialOn && !TutorialTrigger.guiTexture.enabled)
 			{
 				StartCoroutine(FadeIn(TutorialTrigger));
 			}
 			break;
 		case 2:
-			tutorialText.guiTexture.texture = (Texture)tutorialStep2;
-			if (isTutorialOn && ((Behaviour)TutorialTrigger.guiTexture).enabled)
+			tutorialText.guiTexture.texture = tutorialStep2;
+			if (isTutorialOn && TutorialTrigger.guiTexture.enabled)
 			{
 				StartCoroutine(FadeOut(TutorialTrigger));
 			}
@@ -1782,7 +1782,7 @@ public class BoforsConstructor : MonoBehaviour
 		Color startColor = fadeIn.color;
 		startColor.a = 0f;
 		fadeIn.color = startColor;
-		((Behaviour)fadeIn.guiTexture).enabled = true;
+		fadeIn.guiTexture.enabled = true;
 		float i = 0f;
 		// Alpha rises by 0.025 per frame up to 0.5, so the fade takes 20 frames. FadeOut disables
 		// the texture and then restores alpha to 0.5, ready for the next fade-in.
@@ -1810,7 +1810,7 @@ public class BoforsConstructor : MonoBehaviour
 			yield return null;
 			i -= 0.025f;
 		}
-		((Behaviour)fadeOut.guiTexture).enabled = false;
+		fadeOut.guiTexture.enabled = false;
 		Color endColor = fadeOut.color;
 		endColor.a = 0.5f;
 		fadeOut.color = endColor;
@@ -1821,7 +1821,7 @@ public class BoforsConstructor : MonoBehaviour
 	/// </summary>
 	public virtual void Main()
 	{
-		cameraControlScript = (BoforsCameraControl)((Component)mainCamera).GetComponent(typeof(BoforsCameraControl));
+		cameraControlScript = (BoforsCameraControl)mainCamera.GetComponent(typeof(BoforsCameraControl));
 		newMuzzleAnimationScript = (AnimatedTextureUV)newMuzzleFlash.GetComponent(typeof(AnimatedTextureUV));
 		newMuzzleFlash.active = false;
 	}

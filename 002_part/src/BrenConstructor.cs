@@ -1160,7 +1160,7 @@ public class BrenConstructor : MonoBehaviour {
 	/// rounds per game second, which is 2 per real second in slow motion.
 	/// </summary>
 	public IEnumerator ConstantFireTimer(){
-		yield return new WaitForSeconds((float)0.125f);
+		yield return new WaitForSeconds(0.125f);
 		
 		if(triggerTapReference == currentTapReference){
 			CheckAutoFire();

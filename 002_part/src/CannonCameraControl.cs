@@ -21,13 +21,13 @@ public class CannonCameraControl : MonoBehaviour
     
     public CannonCameraControl()
     {
-        speed = (float) 4;
+        speed = 4f;
         slowMoFactor = 1;
     }
     
     public virtual IEnumerator Start()
     {
-        cameraTransform = (Transform) ((Component) this).GetComponent(typeof(Transform));
+        cameraTransform = (Transform) GetComponent(typeof(Transform));
         thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection", 1);
         // Hiding the stick waits one frame before it runs.
         yield return null;
@@ -45,15 +45,15 @@ public class CannonCameraControl : MonoBehaviour
             // deflection moves no faster than a full straight one; with speed 4 and stick (0.6,
             // 0.8) the factor is 4 * 0.8 = 3.2.
             direction = direction * (speed * (axes.x <= axes.y ? axes.y : axes.x)) * Time.deltaTime;
-            ((Component) this).transform.position = ((Component) this).transform.position + direction * thumbstickDirection;
-            Vector3 position = ((Component) this).transform.position;
+            transform.position = transform.position + direction * thumbstickDirection;
+            Vector3 position = transform.position;
             // Each axis is clamped and written back separately, so panning stops at the bounds
             // even under a large frame step.
             position.x = Mathf.Clamp(position.x, -0.268468f, 0.231532f);
-            ((Component) this).transform.position = position;
-            position = ((Component) this).transform.position;
+            transform.position = position;
+            position = transform.position;
             position.y = Mathf.Clamp(position.y, 0.3f, 0.432f);
-            ((Component) this).transform.position = position;
+            transform.position = position;
         }
     }
     

@@ -391,7 +391,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         {
             // 32 frames side by side in one texture, each 1/32 = 0.03125 wide. The last frame
             // starts at offset 0.96875.
-            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2((((float)i) * 3.125E-2f), ((float)0)));
+            shell.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2((((float)i) * 3.125E-2f), 0f));
             // WaitForSeconds counts scaled time. Multiplying by slowMoFactor cancels the time
             // scale: at 0.25 it waits 0.004 game seconds, which is still 16 ms of real time, so
             // the shell animation keeps its speed in slow motion.
@@ -634,11 +634,11 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 StartCoroutine(UnloadShells());
             }
         }
-        if (!zoomedIn && mainCamera.transform.position != (originalCameraPosition + new UnityEngine.Vector3(((float)0), ((float)0), viewDifferentOffset)))
+        if (!zoomedIn && mainCamera.transform.position != (originalCameraPosition + new UnityEngine.Vector3(0f, 0f, viewDifferentOffset)))
         {
             // Time.deltaTime shrinks with timeScale, so dividing by slowMoFactor keeps the camera
             // easing at the same real-time speed. At 0.25 the factor becomes deltaTime × 100.
-            cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(((float)0), viewHeightJumpOffset, viewDifferentOffset)), ((UnityEngine.Time.deltaTime * 25) / slowMoFactor));
+            cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(0f, viewHeightJumpOffset, viewDifferentOffset)), ((UnityEngine.Time.deltaTime * 25) / slowMoFactor));
         }
         if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape) && firstTouch)
         {
@@ -734,7 +734,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         // clamped to 0..0.08 and scaled to a 0..1 volume, so -0.04 plays the
                         // release sound at 0.5.
                         float volume = -slideCalc;
-                        volume = UnityEngine.Mathf.Clamp(volume, ((float)0), 8E-2f);
+                        volume = UnityEngine.Mathf.Clamp(volume, 0f, 8E-2f);
                         volume /= 8E-2f;
                         userSliding = false;
                         audio.PlayOneShot(letGo, volume);
@@ -779,23 +779,23 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     }
                     if (load2Ready)
                     {
-                        load2.transform.position = (reloadReturnPosition - new UnityEngine.Vector3(distanceBetweenBullets, ((float)0), ((float)0)));
+                        load2.transform.position = (reloadReturnPosition - new UnityEngine.Vector3(distanceBetweenBullets, 0f, 0f));
                     }
                     if (load3Ready)
                     {
-                        load3.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((2 * distanceBetweenBullets), ((float)0), ((float)0)));
+                        load3.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((2 * distanceBetweenBullets), 0f, 0f));
                     }
                     if (load4Ready)
                     {
-                        load4.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((3 * distanceBetweenBullets), ((float)0), ((float)0)));
+                        load4.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((3 * distanceBetweenBullets), 0f, 0f));
                     }
                     if (load5Ready)
                     {
-                        load5.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((4 * distanceBetweenBullets), ((float)0), ((float)0)));
+                        load5.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((4 * distanceBetweenBullets), 0f, 0f));
                     }
                     if (load6Ready)
                     {
-                        load6.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((5 * distanceBetweenBullets), ((float)0), ((float)0)));
+                        load6.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((5 * distanceBetweenBullets), 0f, 0f));
                     }
                 }
             }
@@ -945,7 +945,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     while (i < 27)
                     {
                         mainCamera.fieldOfView = i;
-                        cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(2.3E-1f, ((float)0), ((float)0))), ((UnityEngine.Time.deltaTime * 25) / slowMoFactor));
+                        cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(2.3E-1f, 0f, 0f)), ((UnityEngine.Time.deltaTime * 25) / slowMoFactor));
                         yield return new UnityEngine.WaitForSeconds(((16f / 1E3f) * slowMoFactor));
                         i += 1;
                     }
@@ -996,7 +996,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     i -= 1;
                 }
                 mainCamera.fieldOfView = 9.175f;
-                reloadControlCollider.transform.position = (reloadColliderPosition + new UnityEngine.Vector3(((float)0), 9E-2f, ((float)0)));
+                reloadControlCollider.transform.position = (reloadColliderPosition + new UnityEngine.Vector3(0f, 9E-2f, 0f));
                 zooming = false;
             }
         }
@@ -1015,7 +1015,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         while (i < 27)
         {
             mainCamera.fieldOfView = i;
-            cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(2.3E-1f, ((float)0), ((float)0))), (UnityEngine.Time.deltaTime * 25));
+            cameraTransform.position = UnityEngine.Vector3.Lerp(cameraTransform.position, (originalCameraPosition + new UnityEngine.Vector3(2.3E-1f, 0f, 0f)), (UnityEngine.Time.deltaTime * 25));
             yield return new UnityEngine.WaitForSeconds(((16f / 1E3f) * slowMoFactor));
             i += 1;
         }
@@ -1215,7 +1215,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             {
                 TutorialStep(tutorialStep);
             }
-            unloadParent.transform.localPosition = new UnityEngine.Vector3(((float)0), ((float)0), 0.7f);
+            unloadParent.transform.localPosition = new UnityEngine.Vector3(0f, 0f, 0.7f);
             // The other side is shown by turning the camera 180 degrees around y and pushing it
             // 3.4 units along z.
             UnityEngine.Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
@@ -1242,7 +1242,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             {
                 TutorialStep(tutorialStep);
             }
-            unloadParent.transform.localPosition = new UnityEngine.Vector3(((float)0), ((float)0), ((float)0));
+            unloadParent.transform.localPosition = new UnityEngine.Vector3(0f, 0f, 0f);
             UnityEngine.Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
             cameraAngles.y = 0;
             mainCamera.transform.localEulerAngles = cameraAngles;
@@ -1672,7 +1672,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         {
             UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
             UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
-            if (UnityEngine.Physics.Raycast(ray, out hit, ((float)5)))
+            if (UnityEngine.Physics.Raycast(ray, out hit, 5f))
             {
                 UnityEngine.Transform hitTransform = hit.transform;
                 // The raycast only reaches 5 units. Controls are told apart by collider name, so
@@ -2154,7 +2154,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
     {
         UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
         UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
-        if (UnityEngine.Physics.Raycast(ray, out hit, ((float)5)))
+        if (UnityEngine.Physics.Raycast(ray, out hit, 5f))
         {
             // Once a flask drag has begun, it keeps going even after the ray leaves the flask
             // collider, because flaskTouched holds it.
@@ -2186,7 +2186,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 // Maps the flask's x to a tilt angle. At x = 0.34 the angle is 360, meaning
                 // upright. Each 0.01 left adds 2.7 degrees of tilt. At x ≈ 0.073 the raw value is
                 // about 287.9 and is clamped to 288, so the tilt never goes past 72 degrees.
-                float tiltAngle = UnityEngine.Mathf.Clamp(((((flaskTransform.position.x - 3.4E-1f) * 270) + 360)), ((float)288), ((float)360));
+                float tiltAngle = UnityEngine.Mathf.Clamp(((((flaskTransform.position.x - 3.4E-1f) * 270) + 360)), 288f, 360f);
                 UnityEngine.Vector3 flaskAngles = flaskTransform.localEulerAngles;
                 flaskAngles.x = tiltAngle;
                 flaskTransform.localEulerAngles = flaskAngles;
@@ -2579,52 +2579,52 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         int spent = spentShellsInChamber;
         if (spent == 1)
         {
-            unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
+            unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
         }
         else
         {
             if (spent == 2)
             {
-                unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
+                unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
             }
             else
             {
                 if (spent == 3)
                 {
-                    unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                    unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                    unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
+                    unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                    unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                    unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
                 }
                 else
                 {
                     if (spent == 4)
                     {
-                        unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                        unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                        unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                        unload4.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
+                        unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                        unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                        unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                        unload4.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
                     }
                     else
                     {
                         if (spent == 5)
                         {
-                            unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                            unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                            unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                            unload4.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                            unload5.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
+                            unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                            unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                            unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                            unload4.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                            unload5.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
                         }
                         else
                         {
                             if (spent == 6)
                             {
-                                unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                                unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                                unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                                unload4.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                                unload5.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
-                                unload6.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(((float)0), -6.25E-2f));
+                                unload1.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                                unload2.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                                unload3.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                                unload4.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                                unload5.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
+                                unload6.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -6.25E-2f));
                             }
                         }
                     }
@@ -2652,11 +2652,11 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         load5.renderer.material.SetTextureOffset("_MainTex", UnityEngine.Vector2.zero);
         load6.renderer.material.SetTextureOffset("_MainTex", UnityEngine.Vector2.zero);
         load1.transform.position = reloadReturnPosition;
-        load2.transform.position = (reloadReturnPosition - new UnityEngine.Vector3(distanceBetweenBullets, ((float)0), ((float)0)));
-        load3.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((2 * distanceBetweenBullets), ((float)0), ((float)0)));
-        load4.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((3 * distanceBetweenBullets), ((float)0), ((float)0)));
-        load5.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((4 * distanceBetweenBullets), ((float)0), ((float)0)));
-        load6.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((5 * distanceBetweenBullets), ((float)0), ((float)0)));
+        load2.transform.position = (reloadReturnPosition - new UnityEngine.Vector3(distanceBetweenBullets, 0f, 0f));
+        load3.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((2 * distanceBetweenBullets), 0f, 0f));
+        load4.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((3 * distanceBetweenBullets), 0f, 0f));
+        load5.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((4 * distanceBetweenBullets), 0f, 0f));
+        load6.transform.position = (reloadReturnPosition - new UnityEngine.Vector3((5 * distanceBetweenBullets), 0f, 0f));
         load1.active = true;
         load2.active = true;
         load3.active = true;
@@ -2673,15 +2673,15 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         clipIndicator.guiTexture.texture = this.ammo0;
         // unloadingShells stays set for a second, so Update does not start another unload while
         // the device is still upside down.
-        yield return new UnityEngine.WaitForSeconds(((float)1));
+        yield return new UnityEngine.WaitForSeconds(1f);
         unloadingShells = false;
     }
     public virtual System.Collections.IEnumerator UnloadShellSounds(int shells, int spent)
     {
-        yield return new UnityEngine.WaitForSeconds(((float)1));
+        yield return new UnityEngine.WaitForSeconds(1f);
         // The float overload of Random.Range includes both ends, so the first gap is 0..0.2 s.
         // Later gaps are 0..0.3 s.
-        float randomWaitTime = UnityEngine.Random.Range(((float)0), 2E-1f);
+        float randomWaitTime = UnityEngine.Random.Range(0f, 2E-1f);
         int i = 0;
         int shellReference;
         for (; i < shells; ++i)
@@ -2718,7 +2718,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 audio.PlayOneShot(this.shellFull);
             }
             yield return new UnityEngine.WaitForSeconds(randomWaitTime);
-            randomWaitTime = UnityEngine.Random.Range(((float)0), 3E-1f);
+            randomWaitTime = UnityEngine.Random.Range(0f, 3E-1f);
         }
     }
     public virtual System.Collections.IEnumerator SpinChamber()
@@ -2788,7 +2788,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         }
         else
         {
-            yield return new UnityEngine.WaitForSeconds(((float)1));
+            yield return new UnityEngine.WaitForSeconds(1f);
         }
         slidingBullets = false;
     }
@@ -2798,18 +2798,18 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         int step = tutorialStep;
         if (step == 1)
         {
-            tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, ((float)0));
+            tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, 0f);
             tutorialText.guiTexture.texture = this.tutorialStep1;
             // Hint positions are in screen fractions and are mirrored for the other side, with a
             // reversed hammer texture there.
             if (viewNormal)
             {
-                TutorialHammer.transform.position = new UnityEngine.Vector3(3.23E-2f, 6.227E-1f, ((float)0));
+                TutorialHammer.transform.position = new UnityEngine.Vector3(3.23E-2f, 6.227E-1f, 0f);
                 TutorialHammer.guiTexture.texture = this.slideHammer;
             }
             else
             {
-                TutorialHammer.transform.position = new UnityEngine.Vector3(7.623E-1f, 6.227E-1f, ((float)0));
+                TutorialHammer.transform.position = new UnityEngine.Vector3(7.623E-1f, 6.227E-1f, 0f);
                 TutorialHammer.guiTexture.texture = this.slideHammerReverse;
             }
             if (isTutorialOn)
@@ -2836,15 +2836,15 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
         {
             if (step == 2)
             {
-                tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, ((float)0));
+                tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, 0f);
                 tutorialText.guiTexture.texture = this.tutorialStep2;
                 if (viewNormal)
                 {
-                    TutorialTrigger.transform.position = new UnityEngine.Vector3(2.733E-1f, 3.345E-1f, ((float)0));
+                    TutorialTrigger.transform.position = new UnityEngine.Vector3(2.733E-1f, 3.345E-1f, 0f);
                 }
                 else
                 {
-                    TutorialTrigger.transform.position = new UnityEngine.Vector3(6.18E-1f, 3.345E-1f, ((float)0));
+                    TutorialTrigger.transform.position = new UnityEngine.Vector3(6.18E-1f, 3.345E-1f, 0f);
                 }
                 if (isTutorialOn)
                 {
@@ -2879,7 +2879,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
             {
                 if (step == 3)
                 {
-                    tutorialText.transform.position = new UnityEngine.Vector3(2.605E-1f, 1.7E-1f, ((float)0));
+                    tutorialText.transform.position = new UnityEngine.Vector3(2.605E-1f, 1.7E-1f, 0f);
                     tutorialText.guiTexture.texture = this.tutorialStep3;
                     if (isTutorialOn)
                     {
@@ -2901,11 +2901,11 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                 {
                     if (step == 4)
                     {
-                        tutorialText.transform.position = new UnityEngine.Vector3(2.605E-1f, 1.7E-1f, ((float)0));
+                        tutorialText.transform.position = new UnityEngine.Vector3(2.605E-1f, 1.7E-1f, 0f);
                         tutorialText.guiTexture.texture = this.tutorialStep4;
                         if (viewNormal)
                         {
-                            TutorialArrow.transform.position = new UnityEngine.Vector3(8.69E-1f, 5.236E-1f, ((float)0));
+                            TutorialArrow.transform.position = new UnityEngine.Vector3(8.69E-1f, 5.236E-1f, 0f);
                             arrowDestination = 6.196E-1f;
                             UnityEngine.Vector3 arrowScale = TutorialArrow.transform.localScale;
                             arrowScale.x = 0;
@@ -2913,7 +2913,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            TutorialArrow.transform.position = new UnityEngine.Vector3(2.43E-2f, 5.153E-1f, ((float)0));
+                            TutorialArrow.transform.position = new UnityEngine.Vector3(2.43E-2f, 5.153E-1f, 0f);
                             arrowDestination = 2.804E-1f;
                             UnityEngine.Vector3 arrowScale = TutorialArrow.transform.localScale;
                             arrowScale.x = -2E-1f;
@@ -2943,7 +2943,7 @@ public class Colt1851Constructor : UnityEngine.MonoBehaviour
                     {
                         if (step == 5)
                         {
-                            tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, ((float)0));
+                            tutorialText.transform.position = new UnityEngine.Vector3(2.995E-1f, 1.729E-1f, 0f);
                             tutorialText.guiTexture.texture = this.tutorialStep5;
                             if (isTutorialOn)
                             {

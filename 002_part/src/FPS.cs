@@ -18,10 +18,10 @@ public class FPS : MonoBehaviour
     
     public void Start()
     {
-        if (!((Component) this).guiText)
+        if (!guiText)
         {
-            print((object) "FramesPerSecond needs a GUIText component!");
-            ((Behaviour) this).enabled = false;
+            print("FramesPerSecond needs a GUIText component!");
+            enabled = false;
         }
         else
             this.timeleft = this.updateInterval;
@@ -37,9 +37,9 @@ public class FPS : MonoBehaviour
         // Only refreshes the text and resets the counters once the interval has run out.
         if ((double) this.timeleft > 0)
             return;
-        ((Component) this).guiText.text = string.Empty + (this.accum / (float) this.frames).ToString("f2");
+        guiText.text = string.Empty + (this.accum / (float) this.frames).ToString("f2");
         this.timeleft = this.updateInterval;
-        this.accum = (float) 0;
+        this.accum = 0f;
         this.frames = 0;
     }
 }

@@ -637,16 +637,16 @@ public class GAU4Constructor : MonoBehaviour
             regularThumbstick = false;
             // The choice is stored as a float. Start treats only -1 as inverted, so a missing key,
             // which reads as 0, means regular.
-            PlayerPrefs.SetFloat("thumbstickDirection", (float)-1);
-            cameraControlScript.thumbstickDirection = (float)-1;
+            PlayerPrefs.SetFloat("thumbstickDirection", -1f);
+            cameraControlScript.thumbstickDirection = -1f;
             thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
         }
         else
         {
             audio.PlayOneShot(menuSound2);
             regularThumbstick = true;
-            PlayerPrefs.SetFloat("thumbstickDirection", (float)1);
-            cameraControlScript.thumbstickDirection = (float)1;
+            PlayerPrefs.SetFloat("thumbstickDirection", 1f);
+            cameraControlScript.thumbstickDirection = 1f;
             thumbstickControlGUI.guiTexture.texture = regularControlTexture;
         }
     }

@@ -48,7 +48,7 @@ public class HKGMGCameraControl : MonoBehaviour
         {
             // Converts stick input from camera-local to world axes, so panning follows the
             // camera's orientation.
-            Vector3 direction= cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, (float)0));
+            Vector3 direction= cameraTransform.TransformDirection(new Vector3(moveTouchPad.position.x, moveTouchPad.position.y, 0f));
             Vector2 thumbstickPosition = new Vector2( Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
             // Scales by the larger stick axis, so a stick at (0.3, -0.6) with speed 4 multiplies
             // the direction by 2.4, and the stick position also sets the direction's length.

@@ -451,58 +451,58 @@ public class HKP8Constructor : MonoBehaviour
 		GUIControlCloseMenu = GameObject.Find("GUIControl/GUIControl-CloseMenu");
 		GUIControlReload = GameObject.Find("GUIControl/GUIControl-Reload");
 		GUIControlSelectGun = GameObject.Find("GUIControl/GUIControl-SelectGun");
-		settingsButtonActiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-SettingsActive");
-		settingsButtonInactiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-SettingsInactive");
-		fireButtonActiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-FireActive");
-		fireButtonInactiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-FireInactive");
-		zoomButtonActiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-ZoomActive");
-		zoomButtonInactiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-ZoomInactive");
-		tutorialButtonActiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-TutorialActive");
-		tutorialButtonInactiveGUI = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-TutorialInactive");
-		slowMo2DTexture = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-MotionSlow");
-		fastMo2DTexture = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-MotionNormal");
-		unlimitedAmmoTexture = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-AmmoUnlimited");
-		limitedAmmoTexture = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-AmmoLimited");
-		regularControlTexture = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-ThumbstickRegular");
-		invertedControlTexture = (Texture2D)(object)Resources.Load("SimulatorGUI/Menu-ThumbstickInverted");
+		settingsButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-SettingsActive");
+		settingsButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-SettingsInactive");
+		fireButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-FireActive");
+		fireButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-FireInactive");
+		zoomButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-ZoomActive");
+		zoomButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-ZoomInactive");
+		tutorialButtonActiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-TutorialActive");
+		tutorialButtonInactiveGUI = (Texture2D)Resources.Load("SimulatorGUI/Menu-TutorialInactive");
+		slowMo2DTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-MotionSlow");
+		fastMo2DTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-MotionNormal");
+		unlimitedAmmoTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-AmmoUnlimited");
+		limitedAmmoTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-AmmoLimited");
+		regularControlTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-ThumbstickRegular");
+		invertedControlTexture = (Texture2D)Resources.Load("SimulatorGUI/Menu-ThumbstickInverted");
 	}
 
 	public virtual void Start()
 	{
 		FlurryAndroid.onPageView();
 		FlurryAndroid.logEvent("Launched Gun - P99", false);
-		originalCameraPosition = ((Component)mainCamera).transform.position;
-		slowMoGUI.guiTexture.texture = (Texture)fastMo2DTexture;
+		originalCameraPosition = mainCamera.transform.position;
+		slowMoGUI.guiTexture.texture = fastMo2DTexture;
 		ammo = 15;
 		unlimitedAmmo = false;
 		userSliding = false;
 		triggerSliding = false;
 		triggerPulledBack = false;
 		cacheReturnPosition();
-		cameraTransform = ((Component)mainCamera).transform;
+		cameraTransform = mainCamera.transform;
 		isSettingsMenu = false;
-		((Behaviour)settingsMenuGUI.guiTexture).enabled = false;
-		((Behaviour)slowMoGUI.guiTexture).enabled = false;
-		((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = false;
-		((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
+		settingsMenuGUI.guiTexture.enabled = false;
+		slowMoGUI.guiTexture.enabled = false;
+		unlimitedAmmoGUI.guiTexture.enabled = false;
+		thumbstickControlGUI.guiTexture.enabled = false;
 		// Only a stored -1 selects inverted; a missing key or any other value gives the regular
 		// direction.
 		float thumbstickDirection = PlayerPrefs.GetFloat("thumbstickDirection");
 		if ((double)thumbstickDirection == -1.0)
 		{
 			cameraControlScript.thumbstickDirection = (float)(-1);
-			thumbstickControlGUI.guiTexture.texture = (Texture)invertedControlTexture;
+			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
 			regularThumbstick = false;
 		}
 		else
 		{
-			cameraControlScript.thumbstickDirection = (float)1;
-			thumbstickControlGUI.guiTexture.texture = (Texture)regularControlTexture;
+			cameraControlScript.thumbstickDirection = 1f;
+			thumbstickControlGUI.guiTexture.texture = regularControlTexture;
 			regularThumbstick = true;
 		}
 		animationFrameTime = 0.016f;
 		newMuzzleFlash.transform.parent = gunFront.transform;
-		Time.timeScale = (float)1;
+		Time.timeScale = 1f;
 		slowMoFactor = 1;
 	}
 
@@ -551,17 +551,17 @@ public class HKP8Constructor : MonoBehaviour
 				// With no zoom, the camera eases toward the view offset each frame, skipped while
 				// silenced. Dividing by slowMoFactor keeps the easing at real-time speed under
 				// timeScale 0.25.
-				if (!silenced && ((Component)mainCamera).transform.position != originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset))
+				if (!silenced && mainCamera.transform.position != originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset))
 				{
-					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
 				}
 			}
-			else if (((Component)mainCamera).transform.position != originalCameraPosition + new Vector3(0.23f, (float)0, viewDifferentOffset))
+			else if (mainCamera.transform.position != originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset))
 			{
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, viewHeightJumpOffset, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
 			}
 		}
-		else if (((Component)mainCamera).transform.position.z != originalCameraPosition.z + viewDifferentOffset)
+		else if (mainCamera.transform.position.z != originalCameraPosition.z + viewDifferentOffset)
 		{
 			float z = Mathf.Lerp(cameraTransform.position.z, originalCameraPosition.z + viewDifferentOffset, Time.deltaTime * 25 / slowMoFactor);
 			Vector3 cameraPosition = cameraTransform.position;
@@ -570,7 +570,7 @@ public class HKP8Constructor : MonoBehaviour
 		}
 		if (Input.GetKeyUp(KeyCode.Escape) && firstTouch)
 		{
-			Time.timeScale = (float)1;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -648,7 +648,7 @@ public class HKP8Constructor : MonoBehaviour
 				upX = (int)Input.mousePosition.x;
 				upY = (int)Input.mousePosition.y;
 				cameraControlScript.SetNavigate(true);
-				GUIFireButton.guiTexture.texture = (Texture)fireButtonInactiveGUI;
+				GUIFireButton.guiTexture.texture = fireButtonInactiveGUI;
 				if (!isSettingsMenu)
 				{
 					if (userSliding == expectedSliding)
@@ -656,7 +656,7 @@ public class HKP8Constructor : MonoBehaviour
 						// Release volume scales with how far the slide was pulled: 0 to 0.08 maps
 						// to 0 to 1. Example: slideCalc -0.04 gives volume 0.5.
 						float volume = -slideCalc;
-						volume = Mathf.Clamp(volume, (float)0, 0.08f);
+						volume = Mathf.Clamp(volume, 0f, 0.08f);
 						volume /= 0.08f;
 						userSliding = false;
 						audio.PlayOneShot(letGo, volume);
@@ -746,7 +746,7 @@ public class HKP8Constructor : MonoBehaviour
 		}
 		slideOffsetCalc = false;
 		gunBody.animation.Play("SlideReturn");
-		yield return (object)new WaitForSeconds(0.1f * slowMoFactor);
+		yield return new WaitForSeconds(0.1f * slowMoFactor);
 		Vector3 slidePosition = slide.transform.position;
 		slidePosition.x = slideReturnPosition;
 		slide.transform.position = slidePosition;
@@ -769,7 +769,7 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		if (((GUIElement)GUIControlSelectGun.guiTexture).HitTest(fingerPos))
 		{
-			Time.timeScale = (float)1;
+			Time.timeScale = 1f;
 			PlayerPrefs.SetString("LoadLevel", "GunSelection3");
 			audio.PlayOneShot(menuSound1);
 			Application.LoadLevel("Loading");
@@ -792,7 +792,7 @@ public class HKP8Constructor : MonoBehaviour
 			zooming = true;
 			zoomedOut = false;
 			cameraControlScript.zoomedOut = false;
-			GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
+			GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 			if (silenced)
 			{
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
@@ -804,8 +804,8 @@ public class HKP8Constructor : MonoBehaviour
 			while (i > 19)
 			{
 				mainCamera.fieldOfView = i;
-				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3((float)0, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
-				yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0f, 0f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+				yield return new WaitForSeconds(0.016f * slowMoFactor);
 				i--;
 			}
 			mainCamera.fieldOfView = 18.25f;
@@ -826,11 +826,11 @@ public class HKP8Constructor : MonoBehaviour
 				while (i < 27)
 				{
 					mainCamera.fieldOfView = i;
-					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, (float)0, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
-					yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+					cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset), Time.deltaTime * 25 / slowMoFactor);
+					yield return new WaitForSeconds(0.016f * slowMoFactor);
 					i++;
 				}
-				GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
+				GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 				mainCamera.fieldOfView = 27.75f;
 				zooming = false;
 			}
@@ -840,12 +840,12 @@ public class HKP8Constructor : MonoBehaviour
 				zoomedIn = false;
 				cameraControlScript.zoomedIn = false;
 				cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.HideGUI());
-				GUIZoomButton.guiTexture.texture = (Texture)zoomButtonInactiveGUI;
+				GUIZoomButton.guiTexture.texture = zoomButtonInactiveGUI;
 				float i = 9;
 				while (i < 18)
 				{
 					mainCamera.fieldOfView = i;
-					yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+					yield return new WaitForSeconds(0.016f * slowMoFactor);
 					i++;
 				}
 				mainCamera.fieldOfView = 18.25f;
@@ -862,14 +862,14 @@ public class HKP8Constructor : MonoBehaviour
 			zoomedIn = true;
 			cameraControlScript.zoomedIn = true;
 			cameraControlScript.moveTouchPad.StartCoroutine_Auto(cameraControlScript.moveTouchPad.FlashGUI());
-			GUIZoomButton.guiTexture.texture = (Texture)zoomButtonActiveGUI;
+			GUIZoomButton.guiTexture.texture = zoomButtonActiveGUI;
 			float i = 18.2f;
 			while (i > 10)
 			{
 				mainCamera.fieldOfView = i;
 				// Unlike the other zoom loops, this easing is not divided by slowMoFactor.
 				cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(-0.0537082f, 0.0449276f, viewDifferentOffset), Time.deltaTime * 25);
-				yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+				yield return new WaitForSeconds(0.016f * slowMoFactor);
 				i--;
 			}
 			mainCamera.fieldOfView = 9.175f;
@@ -890,8 +890,8 @@ public class HKP8Constructor : MonoBehaviour
 		while (i < 27)
 		{
 			mainCamera.fieldOfView = i;
-			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, (float)0, viewDifferentOffset), Time.deltaTime * 25);
-			yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition + new Vector3(0.23f, 0f, viewDifferentOffset), Time.deltaTime * 25);
+			yield return new WaitForSeconds(0.016f * slowMoFactor);
 			i++;
 		}
 		mainCamera.fieldOfView = 27.75f;
@@ -915,9 +915,9 @@ public class HKP8Constructor : MonoBehaviour
 			isSlowMo = false;
 			newMuzzleAnimationScript.isSlowMo = false;
 			cameraControlScript.moveTouchPad.slowMoFactor = 1;
-			slowMoGUI.guiTexture.texture = (Texture)fastMo2DTexture;
-			audio.pitch = (float)1;
-			Time.timeScale = (float)1;
+			slowMoGUI.guiTexture.texture = fastMo2DTexture;
+			audio.pitch = 1f;
+			Time.timeScale = 1f;
 			slowMoFactor = 1;
 			cameraControlScript.speed = 1;
 			animationFrameTime = 0.02f;
@@ -928,7 +928,7 @@ public class HKP8Constructor : MonoBehaviour
 			isSlowMo = true;
 			newMuzzleAnimationScript.isSlowMo = true;
 			cameraControlScript.moveTouchPad.slowMoFactor = 0.25f;
-			slowMoGUI.guiTexture.texture = (Texture)slowMo2DTexture;
+			slowMoGUI.guiTexture.texture = slowMo2DTexture;
 			Time.timeScale = 0.25f;
 			slowMoFactor = 0.25f;
 			audio.pitch = 0.75f;
@@ -952,13 +952,13 @@ public class HKP8Constructor : MonoBehaviour
 		{
 			audio.PlayOneShot(menuSound1);
 			unlimitedAmmo = false;
-			unlimitedAmmoGUI.guiTexture.texture = (Texture)limitedAmmoTexture;
+			unlimitedAmmoGUI.guiTexture.texture = limitedAmmoTexture;
 		}
 		else
 		{
 			audio.PlayOneShot(menuSound2);
 			unlimitedAmmo = true;
-			unlimitedAmmoGUI.guiTexture.texture = (Texture)unlimitedAmmoTexture;
+			unlimitedAmmoGUI.guiTexture.texture = unlimitedAmmoTexture;
 			ammo = 15;
 			UpdateClip();
 		}
@@ -981,15 +981,15 @@ public class HKP8Constructor : MonoBehaviour
 			regularThumbstick = false;
 			PlayerPrefs.SetFloat("thumbstickDirection", (float)(-1));
 			cameraControlScript.thumbstickDirection = (float)(-1);
-			thumbstickControlGUI.guiTexture.texture = (Texture)invertedControlTexture;
+			thumbstickControlGUI.guiTexture.texture = invertedControlTexture;
 		}
 		else
 		{
 			audio.PlayOneShot(menuSound2);
 			regularThumbstick = true;
-			PlayerPrefs.SetFloat("thumbstickDirection", (float)1);
-			cameraControlScript.thumbstickDirection = (float)1;
-			thumbstickControlGUI.guiTexture.texture = (Texture)regularControlTexture;
+			PlayerPrefs.SetFloat("thumbstickDirection", 1f);
+			cameraControlScript.thumbstickDirection = 1f;
+			thumbstickControlGUI.guiTexture.texture = regularControlTexture;
 		}
 	}
 
@@ -1001,11 +1001,11 @@ public class HKP8Constructor : MonoBehaviour
 	{
 		isAccessoriesMenu = true;
 		audio.PlayOneShot(menuSound2);
-		((Behaviour)settingsMenuGUI.guiTexture).enabled = false;
-		((Behaviour)slowMoGUI.guiTexture).enabled = false;
-		((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = false;
-		((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
-		((Behaviour)accessoriesMenuGUI.guiTexture).enabled = true;
+		settingsMenuGUI.guiTexture.enabled = false;
+		slowMoGUI.guiTexture.enabled = false;
+		unlimitedAmmoGUI.guiTexture.enabled = false;
+		thumbstickControlGUI.guiTexture.enabled = false;
+		accessoriesMenuGUI.guiTexture.enabled = true;
 	}
 
 	public virtual void CheckSilencer()
@@ -1022,7 +1022,7 @@ public class HKP8Constructor : MonoBehaviour
 		while (i < 32)
 		{
 			cameraTransform.position = Vector3.Lerp(cameraTransform.position, originalCameraPosition, Time.deltaTime * 25);
-			yield return (object)new WaitForSeconds(0.016f * slowMoFactor);
+			yield return new WaitForSeconds(0.016f * slowMoFactor);
 			i++;
 		}
 	}
@@ -1046,12 +1046,12 @@ public class HKP8Constructor : MonoBehaviour
 			// Halfway through the switch, once the camera has moved toward the offset, the visible
 			// parts are swapped. The flipped indicator scale mirrors the clip graphic for the back
 			// view.
-			yield return (object)new WaitForSeconds(0.25f * slowMoFactor);
+			yield return new WaitForSeconds(0.25f * slowMoFactor);
 			((Renderer)gunBack.renderer).enabled = true;
 			((Renderer)slideOtherSide.renderer).enabled = true;
 			if (needsBump)
 			{
-				clipIndicator.texture = (Texture)ammoBumpReverse;
+				clipIndicator.texture = ammoBumpReverse;
 			}
 			((Renderer)gunFront.renderer).enabled = false;
 			((Renderer)slide.renderer).enabled = false;
@@ -1062,18 +1062,18 @@ public class HKP8Constructor : MonoBehaviour
 			((Renderer)magazineBullet.renderer).enabled = false;
 			((Renderer)magazineBulletOS.renderer).enabled = true;
 			((Renderer)innerBarrel.renderer).enabled = false;
-			((Component)clipIndicator).transform.localScale = new Vector3(-0.1305f, 0.3333f, (float)1);
+			clipIndicator.transform.localScale = new Vector3(-0.1305f, 0.3333f, 1f);
 			if (isTutorialOn)
 			{
 				TutorialStep(tutorialStep);
 			}
-			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = 180;
-			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 3.5f;
 			viewHeightJumpOffset = 0;
 			// This wait is not scaled by slowMoFactor.
-			yield return (object)new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
 		else
@@ -1081,12 +1081,12 @@ public class HKP8Constructor : MonoBehaviour
 			viewNormal = true;
 			viewDifferentOffset = 1.72f;
 			viewHeightJumpOffset = 0.175f;
-			yield return (object)new WaitForSeconds(0.25f * slowMoFactor);
+			yield return new WaitForSeconds(0.25f * slowMoFactor);
 			((Renderer)gunBack.renderer).enabled = false;
 			((Renderer)slideOtherSide.renderer).enabled = false;
 			if (needsBump)
 			{
-				clipIndicator.texture = (Texture)ammoBump;
+				clipIndicator.texture = ammoBump;
 			}
 			((Renderer)gunFront.renderer).enabled = true;
 			((Renderer)slide.renderer).enabled = true;
@@ -1101,13 +1101,13 @@ public class HKP8Constructor : MonoBehaviour
 			{
 				TutorialStep(tutorialStep);
 			}
-			((Component)clipIndicator).transform.localScale = new Vector3(0.1305f, 0.3333f, (float)1);
-			Vector3 cameraAngles = ((Component)mainCamera).transform.localEulerAngles;
+			clipIndicator.transform.localScale = new Vector3(0.1305f, 0.3333f, 1f);
+			Vector3 cameraAngles = mainCamera.transform.localEulerAngles;
 			cameraAngles.y = 0;
-			((Component)mainCamera).transform.localEulerAngles = cameraAngles;
+			mainCamera.transform.localEulerAngles = cameraAngles;
 			viewDifferentOffset = 0;
 			viewHeightJumpOffset = 0;
-			yield return (object)new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 			movingToOtherSide = false;
 		}
 	}
@@ -1127,25 +1127,25 @@ public class HKP8Constructor : MonoBehaviour
 		{
 			audio.PlayOneShot(menuSound1);
 			isSettingsMenu = false;
-			GUISettingsButton.guiTexture.texture = (Texture)settingsButtonInactiveGUI;
-			((Behaviour)settingsMenuGUI.guiTexture).enabled = false;
-			((Behaviour)slowMoGUI.guiTexture).enabled = false;
-			((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = false;
-			((Behaviour)thumbstickControlGUI.guiTexture).enabled = false;
-			((Behaviour)otherSideGUI.guiTexture).enabled = true;
-			((Behaviour)topMenuGUI.guiTexture).enabled = false;
+			GUISettingsButton.guiTexture.texture = settingsButtonInactiveGUI;
+			settingsMenuGUI.guiTexture.enabled = false;
+			slowMoGUI.guiTexture.enabled = false;
+			unlimitedAmmoGUI.guiTexture.enabled = false;
+			thumbstickControlGUI.guiTexture.enabled = false;
+			otherSideGUI.guiTexture.enabled = true;
+			topMenuGUI.guiTexture.enabled = false;
 		}
 		else
 		{
 			audio.PlayOneShot(menuSound2);
 			isSettingsMenu = true;
-			GUISettingsButton.guiTexture.texture = (Texture)settingsButtonActiveGUI;
-			((Behaviour)settingsMenuGUI.guiTexture).enabled = true;
-			((Behaviour)slowMoGUI.guiTexture).enabled = true;
-			((Behaviour)unlimitedAmmoGUI.guiTexture).enabled = true;
-			((Behaviour)thumbstickControlGUI.guiTexture).enabled = true;
-			((Behaviour)otherSideGUI.guiTexture).enabled = false;
-			((Behaviour)topMenuGUI.guiTexture).enabled = true;
+			GUISettingsButton.guiTexture.texture = settingsButtonActiveGUI;
+			settingsMenuGUI.guiTexture.enabled = true;
+			slowMoGUI.guiTexture.enabled = true;
+			unlimitedAmmoGUI.guiTexture.enabled = true;
+			thumbstickControlGUI.guiTexture.enabled = true;
+			otherSideGUI.guiTexture.enabled = false;
+			topMenuGUI.guiTexture.enabled = true;
 			if (isTutorialOn)
 			{
 				ToggleTutorialObjects();
@@ -1183,9 +1183,9 @@ public class HKP8Constructor : MonoBehaviour
 			{
 				SlowMo();
 			}
-			GUITutorialButton.guiTexture.texture = (Texture)tutorialButtonActiveGUI;
+			GUITutorialButton.guiTexture.texture = tutorialButtonActiveGUI;
 			isTutorialOn = true;
-			((Behaviour)tutorialText).enabled = true;
+			tutorialText.enabled = true;
 			if (!silenced)
 			{
 				if (zoomedIn)
@@ -1206,21 +1206,21 @@ public class HKP8Constructor : MonoBehaviour
 		else
 		{
 			isTutorialOn = false;
-			((Behaviour)tutorialText).enabled = false;
-			((Behaviour)TutorialArrow).enabled = false;
-			GUITutorialButton.guiTexture.texture = (Texture)tutorialButtonInactiveGUI;
-			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			tutorialText.enabled = false;
+			TutorialArrow.enabled = false;
+			GUITutorialButton.guiTexture.texture = tutorialButtonInactiveGUI;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
 			arrowPosition.x = 0.5f;
-			((Component)TutorialArrow).transform.position = arrowPosition;
-			((Behaviour)TutorialTrigger).enabled = false;
-			((Behaviour)TutorialSafety).enabled = false;
+			TutorialArrow.transform.position = arrowPosition;
+			TutorialTrigger.enabled = false;
+			TutorialSafety.enabled = false;
 		}
 	}
 
 	public virtual IEnumerator AnimateArrow()
 	{
-		((Behaviour)TutorialArrow).enabled = true;
-		Transform arrowTransform = ((Component)TutorialArrow).transform;
+		TutorialArrow.enabled = true;
+		Transform arrowTransform = TutorialArrow.transform;
 		// Runs only while the tutorial is on step 1; changing step ends it.
 		while (tutorialStep == 1 && isTutorialOn)
 		{
@@ -1228,7 +1228,7 @@ public class HKP8Constructor : MonoBehaviour
 			Vector3 arrowPosition = arrowTransform.position;
 			arrowPosition.x = arrowX;
 			arrowTransform.position = arrowPosition;
-			yield return (object)new WaitForSeconds(0.016f);
+			yield return new WaitForSeconds(0.016f);
 		}
 	}
 
@@ -1241,7 +1241,7 @@ public class HKP8Constructor : MonoBehaviour
 				FireFromButton();
 				cameraControlScript.SetNavigate(false);
 			}
-			GUIFireButton.guiTexture.texture = (Texture)fireButtonActiveGUI;
+			GUIFireButton.guiTexture.texture = fireButtonActiveGUI;
 		}
 	}
 
@@ -1334,7 +1334,7 @@ public class HKP8Constructor : MonoBehaviour
 				gunBody.animation.Play("ReloadToplock");
 			}
 			audio.PlayOneShot(reload1);
-			yield return (object)new WaitForSeconds(0.5f);
+			yield return new WaitForSeconds(0.5f);
 			if (viewNormal)
 			{
 				((Renderer)magazineBullet.renderer).enabled = true;
@@ -1343,15 +1343,15 @@ public class HKP8Constructor : MonoBehaviour
 			{
 				((Renderer)magazineBulletOS.renderer).enabled = true;
 			}
-			yield return (object)new WaitForSeconds(0.5f);
+			yield return new WaitForSeconds(0.5f);
 			audio.PlayOneShot(reload2);
 			if (viewNormal)
 			{
-				clipIndicator.texture = (Texture)ammoBump;
+				clipIndicator.texture = ammoBump;
 			}
 			else
 			{
-				clipIndicator.texture = (Texture)ammoBumpReverse;
+				clipIndicator.texture = ammoBumpReverse;
 			}
 			isBusy = false;
 			// Reload only sets needsBump. The magazine is refilled to 15 by Bump, from a second
@@ -1394,7 +1394,7 @@ public class HKP8Constructor : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit = default(RaycastHit);
-			if (Physics.Raycast(ray, out hit, (float)5))
+			if (Physics.Raycast(ray, out hit, 5f))
 			{
 				if (hit.collider.name == "DecockerControl" && !movingToOtherSide && !viewNormal)
 				{
@@ -1421,10 +1421,10 @@ public class HKP8Constructor : MonoBehaviour
 							audio.PlayOneShot(safety);
 							// This yield makes the whole collider check wait, so this coroutine
 							// must stay a coroutine.
-							yield return (object)new WaitForSeconds(0.1f);
+							yield return new WaitForSeconds(0.1f);
 							gunBody.animation.Play("HammerForward");
 						}
-						yield return (object)new WaitForSeconds(0.1f);
+						yield return new WaitForSeconds(0.1f);
 						audio.PlayOneShot(safety);
 						gunBody.animation.Play("Safe");
 						if (chambered)
@@ -1563,7 +1563,7 @@ public class HKP8Constructor : MonoBehaviour
 		{
 			((Renderer)magazineBulletOS.renderer).enabled = true;
 		}
-		yield return (object)new WaitForSeconds(ShowIn);
+		yield return new WaitForSeconds(ShowIn);
 		((Renderer)magazineBullet.renderer).enabled = false;
 		((Renderer)magazineBulletOS.renderer).enabled = false;
 	}
@@ -1625,7 +1625,7 @@ public class HKP8Constructor : MonoBehaviour
 			break;
 		}
 		}
-		((Renderer)ejectedShell.renderer).material.SetTextureOffset("_MainTex", new Vector2(0.125f, (float)0));
+		((Renderer)ejectedShell.renderer).material.SetTextureOffset("_MainTex", new Vector2(0.125f, 0f));
 		ejectedShell.active = true;
 		ejectedShell.animation.Play("Eject");
 		// Cycles through the six pooled shells: 1..6 then back to 1. Example: 6 % 6 = 0, then +1
@@ -1641,7 +1641,7 @@ public class HKP8Constructor : MonoBehaviour
 		// Random.Range with ints excludes the max, so the delay is 0.5 to 1.0 s in steps of 0.1.
 		float waitTime = (float)UnityEngine.Random.Range(0, 6);
 		waitTime /= 10;
-		yield return (object)new WaitForSeconds(0.5f + waitTime);
+		yield return new WaitForSeconds(0.5f + waitTime);
 		int soundChoice = shellSoundReference;
 		switch (soundChoice)
 		{
@@ -1665,7 +1665,7 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual IEnumerator ShellSpin(GameObject shell, int fast)
 	{
-		yield return (object)new WaitForSeconds(0.02f);
+		yield return new WaitForSeconds(0.02f);
 		float row = 0;
 		float column;
 		while (row < 8)
@@ -1676,7 +1676,7 @@ public class HKP8Constructor : MonoBehaviour
 				// Sheet of 8 columns (0.125 wide) by rows 0.0625 high. In slow motion fast=1 skips
 				// every other frame in the first pass. A third pass runs only zoomed out.
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				column = (float)(column + 1 + fast);
 			}
 			row++;
@@ -1688,7 +1688,7 @@ public class HKP8Constructor : MonoBehaviour
 			while (column < 8)
 			{
 				shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				column += 2;
 			}
 			row++;
@@ -1702,7 +1702,7 @@ public class HKP8Constructor : MonoBehaviour
 				while (column < 8)
 				{
 					shell.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
-					yield return (object)new WaitForSeconds(animationFrameTime);
+					yield return new WaitForSeconds(animationFrameTime);
 					column += 2;
 				}
 				row++;
@@ -1717,12 +1717,12 @@ public class HKP8Constructor : MonoBehaviour
 		{
 		case 0:
 		{
-			clipIndicator.texture = (Texture)ammo0;
+			clipIndicator.texture = ammo0;
 			break;
 		}
 		case 1:
 		{
-			clipIndicator.texture = (Texture)ammo1;
+			clipIndicator.texture = ammo1;
 			// Unlimited ammo refills to 15 when one round is left, after the indicator has already
 			// been set to the one-round texture. Only counts 0 to 15 change the indicator.
 			if (unlimitedAmmo)
@@ -1733,72 +1733,72 @@ public class HKP8Constructor : MonoBehaviour
 		}
 		case 2:
 		{
-			clipIndicator.texture = (Texture)ammo2;
+			clipIndicator.texture = ammo2;
 			break;
 		}
 		case 3:
 		{
-			clipIndicator.texture = (Texture)ammo3;
+			clipIndicator.texture = ammo3;
 			break;
 		}
 		case 4:
 		{
-			clipIndicator.texture = (Texture)ammo4;
+			clipIndicator.texture = ammo4;
 			break;
 		}
 		case 5:
 		{
-			clipIndicator.texture = (Texture)ammo5;
+			clipIndicator.texture = ammo5;
 			break;
 		}
 		case 6:
 		{
-			clipIndicator.texture = (Texture)ammo6;
+			clipIndicator.texture = ammo6;
 			break;
 		}
 		case 7:
 		{
-			clipIndicator.texture = (Texture)ammo7;
+			clipIndicator.texture = ammo7;
 			break;
 		}
 		case 8:
 		{
-			clipIndicator.texture = (Texture)ammo8;
+			clipIndicator.texture = ammo8;
 			break;
 		}
 		case 9:
 		{
-			clipIndicator.texture = (Texture)ammo9;
+			clipIndicator.texture = ammo9;
 			break;
 		}
 		case 10:
 		{
-			clipIndicator.texture = (Texture)ammo10;
+			clipIndicator.texture = ammo10;
 			break;
 		}
 		case 11:
 		{
-			clipIndicator.texture = (Texture)ammo11;
+			clipIndicator.texture = ammo11;
 			break;
 		}
 		case 12:
 		{
-			clipIndicator.texture = (Texture)ammo12;
+			clipIndicator.texture = ammo12;
 			break;
 		}
 		case 13:
 		{
-			clipIndicator.texture = (Texture)ammo13;
+			clipIndicator.texture = ammo13;
 			break;
 		}
 		case 14:
 		{
-			clipIndicator.texture = (Texture)ammo14;
+			clipIndicator.texture = ammo14;
 			break;
 		}
 		case 15:
 		{
-			clipIndicator.texture = (Texture)ammo15;
+			clipIndicator.texture = ammo15;
 			break;
 		}
 		}
@@ -1858,7 +1858,7 @@ public class HKP8Constructor : MonoBehaviour
 			break;
 		}
 		}
-		((Renderer)ejectedBullet.renderer).material.SetTextureOffset("_MainTex", new Vector2((float)0, 0.5f));
+		((Renderer)ejectedBullet.renderer).material.SetTextureOffset("_MainTex", new Vector2(0f, 0.5f));
 		ejectedBullet.active = true;
 		ejectedBullet.animation.Play("Eject");
 		ejectBulletReference %= 6;
@@ -1871,13 +1871,13 @@ public class HKP8Constructor : MonoBehaviour
 		StartCoroutine_Auto(BulletSpin(ejectedBullet, spinSpeed));
 		float waitTime = (float)UnityEngine.Random.Range(0, 6);
 		waitTime /= 10;
-		yield return (object)new WaitForSeconds(0.5f + waitTime);
+		yield return new WaitForSeconds(0.5f + waitTime);
 		audio.PlayOneShot(shellFull);
 	}
 
 	public virtual IEnumerator BulletSpin(GameObject bullet, int fast)
 	{
-		yield return (object)new WaitForSeconds(0.02f);
+		yield return new WaitForSeconds(0.02f);
 		float row = 0;
 		float column;
 		while (row < 8)
@@ -1888,7 +1888,7 @@ public class HKP8Constructor : MonoBehaviour
 				// Bullet frames use the lower half of the sheet, offset by 0.5 in v. The third
 				// pass below has no 0.5 offset, so it shows shell frames.
 				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.0625f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				column = (float)(column + 1 + fast);
 			}
 			row++;
@@ -1900,7 +1900,7 @@ public class HKP8Constructor : MonoBehaviour
 			while (column < 8)
 			{
 				bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, 0.5f + row * -0.0625f));
-				yield return (object)new WaitForSeconds(animationFrameTime);
+				yield return new WaitForSeconds(animationFrameTime);
 				column += 2;
 			}
 			row++;
@@ -1914,7 +1914,7 @@ public class HKP8Constructor : MonoBehaviour
 				while (column < 8)
 				{
 					bullet.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.125f * column, row * -0.0625f));
-					yield return (object)new WaitForSeconds(animationFrameTime);
+					yield return new WaitForSeconds(animationFrameTime);
 					column += 2;
 				}
 				row++;
@@ -1928,9 +1928,9 @@ public class HKP8Constructor : MonoBehaviour
 		slideHold = true;
 		// isFiring blocks another shot for 0.2 s. slideHold keeps the slide from dragging for 0.7
 		// s in all.
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		isFiring = false;
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		slideHold = false;
 	}
 
@@ -1940,20 +1940,20 @@ public class HKP8Constructor : MonoBehaviour
 
 	public virtual void SetFilteredTexture(Texture2D newTexture)
 	{
-		gunFront.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
-		gunBack.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
-		slideOtherSide.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
-		slide.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
-		trigger.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
-		innerBarrel.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
-		clipFull.renderer.material.SetTexture("_MainTex", (Texture)newTexture);
+		gunFront.renderer.material.SetTexture("_MainTex", newTexture);
+		gunBack.renderer.material.SetTexture("_MainTex", newTexture);
+		slideOtherSide.renderer.material.SetTexture("_MainTex", newTexture);
+		slide.renderer.material.SetTexture("_MainTex", newTexture);
+		trigger.renderer.material.SetTexture("_MainTex", newTexture);
+		innerBarrel.renderer.material.SetTexture("_MainTex", newTexture);
+		clipFull.renderer.material.SetTexture("_MainTex", newTexture);
 	}
 
 	public virtual void SlideTouch()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit = default(RaycastHit);
-		if (Physics.Raycast(ray, out hit, (float)5))
+		if (Physics.Raycast(ray, out hit, 5f))
 		{
 			if (hit.collider.name == "SlideControl" && !movingToOtherSide)
 			{
@@ -2082,30 +2082,30 @@ public class HKP8Constructor : MonoBehaviour
 		case 1:
 		{
 			tutorialStep = 1;
-			tutorialText.texture = (Texture)tutorialStep1;
+			tutorialText.texture = tutorialStep1;
 			// Arrow positions and destinations are screen fractions; the other side mirrors the
 			// arrow with a negative x scale.
 			if (viewNormal)
 			{
-				((Component)TutorialArrow).transform.position = new Vector3(0.5147f, 0.7622f, (float)0);
+				TutorialArrow.transform.position = new Vector3(0.5147f, 0.7622f, 0f);
 				arrowDestination = 0.12f;
-				Vector3 arrowScale = ((Component)TutorialArrow).transform.localScale;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
 				arrowScale.x = 0.0652f;
-				((Component)TutorialArrow).transform.localScale = arrowScale;
+				TutorialArrow.transform.localScale = arrowScale;
 			}
 			else
 			{
-				((Component)TutorialArrow).transform.position = new Vector3(0.3763f, 0.7622f, (float)0);
+				TutorialArrow.transform.position = new Vector3(0.3763f, 0.7622f, 0f);
 				arrowDestination = 0.76f;
-				Vector3 arrowScale = ((Component)TutorialArrow).transform.localScale;
+				Vector3 arrowScale = TutorialArrow.transform.localScale;
 				arrowScale.x = -0.0652f;
-				((Component)TutorialArrow).transform.localScale = arrowScale;
+				TutorialArrow.transform.localScale = arrowScale;
 			}
-			((Behaviour)TutorialTrigger).enabled = false;
+			TutorialTrigger.enabled = false;
 			if (isTutorialOn)
 			{
 				StartCoroutine_Auto(AnimateArrow());
-				if (((Behaviour)TutorialSafety).enabled)
+				if (TutorialSafety.enabled)
 				{
 					StartCoroutine_Auto(FadeOut(TutorialSafety));
 				}
@@ -2115,35 +2115,35 @@ public class HKP8Constructor : MonoBehaviour
 		case 2:
 		{
 			tutorialStep = 2;
-			tutorialText.texture = (Texture)tutorialStep2;
-			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			tutorialText.texture = tutorialStep2;
+			TutorialArrow.enabled = false;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
 			arrowPosition.x = 0.5f;
-			((Component)TutorialArrow).transform.position = arrowPosition;
-			((Behaviour)TutorialTrigger).enabled = false;
+			TutorialArrow.transform.position = arrowPosition;
+			TutorialTrigger.enabled = false;
 			break;
 		}
 		case 3:
 		{
 			tutorialStep = 3;
 			firstBulletFired = false;
-			tutorialText.texture = (Texture)tutorialStep3;
-			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			tutorialText.texture = tutorialStep3;
+			TutorialArrow.enabled = false;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
 			arrowPosition.x = 0.5f;
-			((Component)TutorialArrow).transform.position = arrowPosition;
+			TutorialArrow.transform.position = arrowPosition;
 			if (viewNormal)
 			{
-				((Component)TutorialTrigger).transform.position = new Vector3(0.5415f, 0.5247f, (float)0);
+				TutorialTrigger.transform.position = new Vector3(0.5415f, 0.5247f, 0f);
 			}
 			else
 			{
-				((Component)TutorialTrigger).transform.position = new Vector3(0.4659f, 0.5247f, (float)0);
+				TutorialTrigger.transform.position = new Vector3(0.4659f, 0.5247f, 0f);
 			}
 			if (isTutorialOn)
 			{
-				((Behaviour)TutorialTrigger).enabled = true;
-				if (((Behaviour)TutorialSafety).enabled)
+				TutorialTrigger.enabled = true;
+				if (TutorialSafety.enabled)
 				{
 					StartCoroutine_Auto(FadeOut(TutorialSafety));
 				}
@@ -2153,23 +2153,23 @@ public class HKP8Constructor : MonoBehaviour
 		case 4:
 		{
 			tutorialStep = 4;
-			tutorialText.texture = (Texture)tutorialStep4;
-			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			tutorialText.texture = tutorialStep4;
+			TutorialArrow.enabled = false;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
 			arrowPosition.x = 0.5f;
-			((Component)TutorialArrow).transform.position = arrowPosition;
-			((Behaviour)TutorialTrigger).enabled = false;
+			TutorialArrow.transform.position = arrowPosition;
+			TutorialTrigger.enabled = false;
 			break;
 		}
 		case 5:
 		{
 			tutorialStep = 5;
-			tutorialText.texture = (Texture)tutorialStep5;
-			((Behaviour)TutorialArrow).enabled = false;
-			Vector3 arrowPosition = ((Component)TutorialArrow).transform.position;
+			tutorialText.texture = tutorialStep5;
+			TutorialArrow.enabled = false;
+			Vector3 arrowPosition = TutorialArrow.transform.position;
 			arrowPosition.x = 0.5f;
-			((Component)TutorialArrow).transform.position = arrowPosition;
-			((Behaviour)TutorialTrigger).enabled = false;
+			TutorialArrow.transform.position = arrowPosition;
+			TutorialTrigger.enabled = false;
 			break;
 		}
 		case 6:
@@ -2177,25 +2177,25 @@ public class HKP8Constructor : MonoBehaviour
 			tutorialStep = 6;
 			if (viewNormal)
 			{
-				((Component)TutorialSafety).transform.position = new Vector3(0.0955f, 0.8164f, (float)0);
-				TutorialSafety.texture = (Texture)safetyNormalTexture;
+				TutorialSafety.transform.position = new Vector3(0.0955f, 0.8164f, 0f);
+				TutorialSafety.texture = safetyNormalTexture;
 			}
 			else
 			{
-				((Component)TutorialSafety).transform.position = new Vector3(0.5833f, 0.7047f, (float)0);
-				TutorialSafety.texture = (Texture)safetyOtherSideTexture;
+				TutorialSafety.transform.position = new Vector3(0.5833f, 0.7047f, 0f);
+				TutorialSafety.texture = safetyOtherSideTexture;
 			}
 			if (isTutorialOn)
 			{
-				if (!((Behaviour)TutorialSafety).enabled)
+				if (!TutorialSafety.enabled)
 				{
 					StartCoroutine_Auto(FadeIn(TutorialSafety));
 				}
-				if (((Behaviour)TutorialTrigger).enabled)
+				if (TutorialTrigger.enabled)
 				{
 					StartCoroutine_Auto(FadeOut(TutorialTrigger));
 				}
-				if (((Behaviour)TutorialArrow).enabled)
+				if (TutorialArrow.enabled)
 				{
 					StartCoroutine_Auto(FadeOut(TutorialArrow));
 				}
@@ -2218,7 +2218,7 @@ public class HKP8Constructor : MonoBehaviour
 			// ready for the next show.
 			alpha -= 0.025f;
 		}
-		((Behaviour)TutorialTrigger).enabled = false;
+		TutorialTrigger.enabled = false;
 		Color finalColor = TutorialTrigger.color;
 		finalColor.a = 0.5f;
 		TutorialTrigger.color = finalColor;
@@ -2229,7 +2229,7 @@ public class HKP8Constructor : MonoBehaviour
 		Color startColor = fadeIn.color;
 		startColor.a = 0;
 		fadeIn.color = startColor;
-		((Behaviour)fadeIn).enabled = true;
+		fadeIn.enabled = true;
 		float alpha = 0;
 		while (alpha < 0.5f)
 		{
@@ -2255,7 +2255,7 @@ public class HKP8Constructor : MonoBehaviour
 			yield return null;
 			alpha -= 0.025f;
 		}
-		((Behaviour)fadeOut).enabled = false;
+		fadeOut.enabled = false;
 		Color finalColor = fadeOut.color;
 		finalColor.a = 0.5f;
 		fadeOut.color = finalColor;
@@ -2266,7 +2266,7 @@ public class HKP8Constructor : MonoBehaviour
 	/// </summary>
 	public virtual void Main()
 	{
-		cameraControlScript = ((Component)mainCamera).GetComponent(typeof(HKP8CameraControl)) as HKP8CameraControl;
+		cameraControlScript = mainCamera.GetComponent(typeof(HKP8CameraControl)) as HKP8CameraControl;
 		newMuzzleAnimationScript = newMuzzleFlash.GetComponent(typeof(AnimatedTextureUV)) as AnimatedTextureUV;
 		newMuzzleFlash.active = false;
 	}
