@@ -955,9 +955,9 @@ public class MinigunConstructor : MonoBehaviour
 			isBusy = true;
 			yield return new WaitForSeconds(2.1f);
 			isBusy = false;
-			ammoReloading = false;
 			audio.PlayOneShot(reloadSound);
 		}
+		ammoReloading = false;
 		ammo = 300;
 		TutorialStep(1);
 	}

@@ -147,6 +147,15 @@ public class GunsMTests
 		Assert.Equal(rounds, (int)Show("ammo"));
 	}
 
+	/// <summary>The Minigun's reload tapped while the barrels still spin up refills the belt at once, and the belt leaves its reload scroll.</summary>
+	[Fact]
+	public void TheMinigunReloadedWhileFiringLeavesTheReloadScroll()
+	{
+		Play.Run(Arm + "drag GUIFireButton 0 0 10\ntap GUIControlReload\nframes 200", level: "Minigun");
+		Assert.Equal(300, (int)Show("ammo"));
+		Assert.False((bool)Show("ammoReloading"));
+	}
+
 	/// <summary>A single-shot launcher: the trigger held past the auto-fire wait fires its one round once, then clicks on the spent chamber.</summary>
 	[Fact]
 	public void TheML20sHeldTriggerFiresItsRoundOnce()
